@@ -90,35 +90,21 @@ public sealed partial class PowerPointImporter
 }
 
 /// <summary>
-/// The slide-by-slide half: the import provider the insert-slide dialog and the command line use.
-/// The presentation is read through OpenXml: each chosen slide becomes a slide of the receiving
+/// The slide-by-slide half, which the import provider (the insert-slide dialog's and the command
+/// line's) runs. The presentation is read through OpenXml: each chosen slide becomes a slide of the receiving
 /// scene, with its background, the shapes of its master and layout (when the slide shows them),
 /// its own shapes, its transition and its notes.
 /// </summary>
-public sealed partial class PowerPointImporter : IImportProvider, IImportErrorProcessor
+public sealed partial class PowerPointImporter : IImportErrorProcessor
 {
     private readonly PowerPointImporterErrors errors = new();
     private static readonly string[] PowerPointExtensions = [".pptx", ".pptm", ".ppsx", ".ppsm", ".potx", ".potm"];
-
-    /// <summary>
-    /// PowerPoint imports raise no continuation errors (those come from Quizmaker and Engage
-    /// content); the event is kept for the provider contract.
-    /// </summary>
-    public event ContinuationEventHandler ContinuationError
-    {
-        add { }
-        remove { }
-    }
-
-    public InProductContentId InProductContentId => InProductContentId.PowerPoint;
 
     public static bool IsPowerPointFile(string filename)
     {
         return !string.IsNullOrEmpty(filename)
             && PowerPointExtensions.Contains(Path.GetExtension(filename), StringComparer.OrdinalIgnoreCase);
     }
-
-    public bool SupportsCancel(ImportOperation operation) => true;
 
     /// <summary>
     /// Lists the presentation's slides by title, each selected; the status is the FetchSlidesResult
@@ -158,34 +144,6 @@ public sealed partial class PowerPointImporter : IImportProvider, IImportErrorPr
         return viewData;
     }
 
-    public void PrepareForImport(ImportContext context)
-    {
-        Canceled = false;
-    }
-
-    /// <summary>
-    /// Imports the slides chosen in the view data into the context's scene; the result is the
-    /// FetchSlidesResult the error processor reads (a shape that fails is logged and left out, the
-    /// import still succeeds).
-    /// </summary>
-    public object Import(ImportArgs importInfo, IProgress progress)
-    {
-        var chosen = importInfo.SlideInfo?.Items
-            .Where(item => item.Selected && item is ImportViewItem { Tag: int })
-            .Select(item => (int)((ImportViewItem)item).Tag)
-            .ToHashSet();
-        try
-        {
-            return ImportSlides(importInfo.Filename, importInfo.Context.ImportedScene, importInfo.Context.ResizeOptions, chosen, progress) == ImportResult.Canceled
-                ? FetchSlidesResult.Canceled
-                : FetchSlidesResult.Success;
-        }
-        catch (Exception e)
-        {
-            return FailureOf(e, importInfo.Filename);
-        }
-    }
-
     /// <summary>Why a presentation could not be read (a locked, read-only or encrypted file, or another failure).</summary>
     private static FetchSlidesResult FailureOf(Exception exception, string filename)
     {
@@ -205,25 +163,6 @@ public sealed partial class PowerPointImporter : IImportProvider, IImportErrorPr
     public ImportErrorDescription ProcessFetchCompleteErrorStatus(string filename, object errorState) => errors.ProcessFetchCompleteErrorStatus(filename, errorState);
 
     public ImportErrorDescription ProcessImportCompleteErrorStatus(string filename, object errorState, bool cancelled) => errors.ProcessImportCompleteErrorStatus(filename, errorState, cancelled);
-
-    /// <summary>
-    /// Makes a new story from the presentation (sized to its slides, one scene holding all of them)
-    /// for the command line's /import; the caller saves it.
-    /// </summary>
-    public static void CommandLineCreateStoryFromPowerPoint(string filename)
-    {
-        var summary = new PresentationSummary(filename);
-        var resizeOptions = new ImportResizeOptions(summary.SlideSize, summary.SlideSize, true, ResizeMode.Scale, ResizeFillAnchor.MiddleCenter, false, Rectangle.Empty, [], true);
-        var sceneSettings = new CreateSceneSettings { InsertInNewScene = true, NewSceneName = Path.GetFileNameWithoutExtension(filename) };
-        using var context = new ImportContext(new ImportOptions(resizeOptions, sceneSettings));
-        var importer = new PowerPointImporter();
-        if (importer.ImportSlides(filename, context.ImportedScene, resizeOptions, null, new CommandLineProgress()) == ImportResult.Canceled)
-        {
-            context.Abort();
-            return;
-        }
-        context.Commit();
-    }
 
     /// <summary>
     /// Imports the slides whose zero-based numbers are listed (all when null) at the end of the scene.
