@@ -169,7 +169,11 @@ public sealed partial class PowerPointImporter : IImportErrorProcessor
     /// </summary>
     internal ImportResult ImportSlides(string filename, IScene scene, ImportResizeOptions resizeOptions, ISet<int> slideNumbers, IProgress progress)
     {
-        using var presentationDocument = PresentationDocument.Open(filename, false, UriRelationshipErrorHandler.OpenSettings());
+        // The package is read from a copy in the import's temp folder: repairing broken relationship
+        // addresses needs write access, and the user's presentation stays untouched.
+        var workingCopy = Path.Combine(ImportTempPath, Guid.NewGuid().ToString("N") + Path.GetExtension(filename));
+        File.Copy(filename, workingCopy);
+        using var presentationDocument = PresentationDocument.Open(workingCopy, true, UriRelationshipErrorHandler.OpenSettings());
         var presentationPart = presentationDocument.PresentationPart ?? throw new Exception("No PresentationPart");
         var presentationImport = new PresentationImport(ImportTempPath, presentationPart);
         var partMetaLookup = new PartMetaLookup(presentationDocument);
@@ -294,7 +298,7 @@ public sealed partial class PowerPointImporter : IImportErrorProcessor
             return;
         }
         var textBodylike = new PresentationTextBodylike(body.TextBody);
-        var context = new ImportShapeContext(themelikeImport, colorMapImport, slidelikePart, new GeometryContext(slideSize, null), null, storylineSlide);
+        var context = new ImportShapeContext(themelikeImport, colorMapImport, slidelikePart, new GeometryContext(slideSize, Transformlike.FromSlidelikePart(slidelikePart)), null, storylineSlide);
         var notes = shapeImporter.CreateRichText(context, notesSlidePart, null, textBodylike, new NonListAndListStyles(textBodylike), null, false);
         if (!string.IsNullOrEmpty(notes))
         {
