@@ -152,7 +152,7 @@ public sealed class ImportContent:DisposableBase
         // them back on even if the import throws.
         ProjectFile.DisableExperiments();
         // Cache invalidation for accessibility issues stays suspended until the method returns.
-        using var _ = ContainerFactory.Container.Resolve<IGetPotentialIssues>().SuspendCacheInvalidation();
+        using var _ = ContainerFactoryBase.Container.Resolve<IGetPotentialIssues>().SuspendCacheInvalidation();
         try
         {
             return Provider.Import(args, progress);
