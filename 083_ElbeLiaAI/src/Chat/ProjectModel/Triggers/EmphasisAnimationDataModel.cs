@@ -21,7 +21,7 @@ internal sealed class EmphasisAnimationDataModel
     /// Copies ids out of the design data; the shape id uses its unique key while the animation id
     /// is the guid's plain string form.
     /// </summary>
-    public EmphasisAnimationDataModel(IEmphasisAnimationData emphasisAnimationData)
+    public EmphasisAnimationDataModel(Zaldaren.Design.Triggers.IEmphasisAnimationData emphasisAnimationData)
     {
         ShapeId = emphasisAnimationData.ShapeGuid.GetUniqueKey();
         EmphasisAnimationId = emphasisAnimationData.EmphasisAnimationGuid.ToString();

@@ -10,7 +10,7 @@ internal static class QuizTriggerHelper
         var action = trigger.Data.Action;
 
         // The prompt flag lives on the custom action data, which is created on first use.
-        if (action == Action.Quizprompt && triggerModel.PromptForUserName.HasValue)
+        if (action == Action.PrintQuizResultsSL && triggerModel.PromptForUserName.HasValue)
         {
             trigger.Data.CustomActionData ??= new CustomActionData();
 
@@ -52,7 +52,7 @@ internal static class QuizTriggerHelper
     {
         return trigger.Data.Action switch
         {
-            Action.Quizprompt => trigger.Data.CustomActionData?.BoolData,
+            Action.PrintQuizResultsSL => trigger.Data.CustomActionData?.BoolData,
             _ => null
         };
     }

@@ -29,8 +29,8 @@ internal static class SendXApiStatementTriggerHelper
         trigger.Data.XApiStatementData ??= XApiStatementDataCreator.Create();
 
         var statementData = (XApiStatementData)trigger.Data.XApiStatementData;
-        // Custom statements are left untouched, including their verb and target.
-        if (statementData.StatementType == Enums.XApiStatementType.Custom)
+        // Advanced statements are left untouched, including their verb and target.
+        if (statementData.StatementType == Enums.XApiStatementType.Advanced)
             return;
 
         if (triggerModel.XApiVerb.HasValue)
@@ -42,15 +42,15 @@ internal static class SendXApiStatementTriggerHelper
 
         switch (targetType)
         {
-            case XApiTargetType.Scene:
-                // Scene and shape targets change only when the id resolves; an unknown id leaves
+            case XApiTargetType.Slide:
+                // Slide and shape targets change only when the id resolves; an unknown id leaves
                 // the previous target as it was.
                 if (!string.IsNullOrEmpty(triggerModel.XApiStatementTargetId)
                     && projectModelHelper.TryGetRootSlideForXApiTarget(
                         triggerModel.XApiStatementTargetId,
                         out var targetSlide))
                 {
-                    statementData.TargetType = XApiTargetType.Scene;
+                    statementData.TargetType = XApiTargetType.Slide;
                     statementData.TargetGuid = targetSlide.Guid;
                     statementData.CustomTarget = TriggerDefaults.XApiStatementData.CustomTarget;
                 }

@@ -106,7 +106,7 @@ internal static class ShapeStateTriggerHelper
 
         // Toggle needs a toggle state; any other name is replaced by the default toggle state
         // before validation.
-        if (effectiveOperator == StateOperators.Toggle && !ShapeStatesHelpers.IsToggleState(resolvedStateName))
+        if (effectiveOperator == StateOperators.NOTAssignment && !ShapeStatesHelpers.IsToggleState(resolvedStateName))
             resolvedStateName = ShapeStatesHelpers.DefaultToggleShape;
 
         // Player buttons allow only their fixed states, so an unknown name becomes the default

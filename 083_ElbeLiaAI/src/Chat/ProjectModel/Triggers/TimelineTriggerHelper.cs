@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
 using static ElbeLia.Story;
@@ -193,11 +194,11 @@ internal static class TimelineTriggerHelper
         // relative time is set.
         if (double.IsPositiveInfinity(existingData.RelativeTime))
         {
-            return SeekTimeType.RelativeEnd;
+            return SeekTimeType.EndOfTimeline;
         }
         if (double.IsNegativeInfinity(existingData.RelativeTime))
         {
-            return SeekTimeType.RelativeBegin;
+            return SeekTimeType.StartOfTimeline;
         }
         if (existingData.CuePoint != NoCuePointSelected)
         {
@@ -261,10 +262,10 @@ internal static class TimelineTriggerHelper
 
                 seekData.UseRelativeTime = true;
                 break;
-            case SeekTimeType.RelativeBegin:
+            case SeekTimeType.StartOfTimeline:
                 seekData.RelativeTime = double.NegativeInfinity;
                 break;
-            case SeekTimeType.RelativeEnd:
+            case SeekTimeType.EndOfTimeline:
                 seekData.RelativeTime = double.PositiveInfinity;
                 break;
             default:

@@ -368,7 +368,7 @@ internal sealed class TriggerModel()
             // type, or data that is not XApiStatementData, leaves verb, target type and target
             // empty.
             var xApiData = trigger.Data.XApiStatementData as XApiStatementData;
-            if (xApiData is { StatementType: Zaldaren.Enums.XApiStatementType.Statement })
+            if (xApiData is { StatementType: Zaldaren.Enums.XApiStatementType.Basic })
             {
                 XApiVerb = xApiData.Verb;
                 XApiTargetType = xApiData.TargetType;

@@ -24,10 +24,10 @@ internal class TriggerTargetHelper
     /// </summary>
     internal static readonly HashSet<Action> ResultsSlideTargetActions = new()
     {
-        Action.ShowResultsSlide,
-        Action.ShowResultsSlideAndUnlockNextSlide,
-        Action.UnlockNextSlideAndUnlockNextSlide,
-        Action.ShowResultsSlideAndRetryQuiz
+        Action.SubmitQuizSL,
+        Action.ReviewQuizSL,
+        Action.ResetQuizSL,
+        Action.PrintQuizResultsSL
     };
 
     internal static bool IsResultsSlideTargetAction(Action action) =>
@@ -66,7 +66,7 @@ internal class TriggerTargetHelper
         data.HideSubSlideGuid = Guid.Empty;
         data.SetShapeStateGuid = Guid.Empty;
         data.SetShapeStateName = TriggerDefaults.Shape.SetShapeStateName;
-        data.SetStateOperator = StateOperators.Off;
+        data.SetStateOperator = StateOperators.Assignment;
         data.FrameStateGuid = TriggerDefaults.Frame.FrameStateGuid;
         data.MoveShapeGuid = Guid.Empty;
         data.MotionPathGuid = Guid.Empty;
@@ -91,7 +91,7 @@ internal class TriggerTargetHelper
         data.SeekTimelineData.TimeSeconds = 0d;
         data.SeekTimelineData.ModifyPlaybackState = false;
         data.SeekTimelineData.PlaybackState = SeekPlaybackState.Play;
-        data.ActionSubType = ActionSubType.None;
+        data.ActionSubType = ActionSubType.Specific;
         data.LightBoxShowNavigation = false;
         // A fresh instance, so a later results-slide write never edits data shared with another
         // trigger.
@@ -113,10 +113,10 @@ internal class TriggerTargetHelper
         // action without a case here throws ArgumentOutOfRangeException.
         switch (data.Action)
         {
-            case Action.ShowResultsSlide:
-            case Action.ShowResultsSlideAndUnlockNextSlide:
-            case Action.UnlockNextSlideAndUnlockNextSlide:
-            case Action.ShowResultsSlideAndRetryQuiz:
+            case Action.SubmitQuizSL:
+            case Action.ReviewQuizSL:
+            case Action.ResetQuizSL:
+            case Action.PrintQuizResultsSL:
                 return HandleCustomActionGuid(data);
             case Action.PauseTimeline:
                 return HandleActionGuid(data.PauseTimelineGuid, v => data.PauseTimelineGuid = v);
@@ -142,7 +142,7 @@ internal class TriggerTargetHelper
                 // A read with no emphasis data yields Guid.Empty; a write creates the data first.
                 return MoveShape(data.EmphasisAnimationData?.ShapeGuid ?? Guid.Empty, v =>
                     {
-                        data.EmphasisAnimationData ??= new EmphasisAnimationData();
+                        data.EmphasisAnimationData ??= new Zaldaren.Design.Triggers.EmphasisAnimationData();
                         data.EmphasisAnimationData.ShapeGuid = v;
                     });
             case Action.SetFocus:
@@ -199,7 +199,7 @@ internal class TriggerTargetHelper
                             data.StopSoundGuid = guid;
                         }
                     });
-            case Action.ClearVariable:
+            case Action.adjustVar:
                 return HandleVariableTarget(data.VariableGuid, v => data.VariableGuid = v);
             case Action.PrintSlide:
                 return PrintSlide(data.PrintSlideGuid, v => data.PrintSlideGuid = v);
@@ -227,7 +227,7 @@ internal class TriggerTargetHelper
             // from the slide rather than from the stored guid.
             if (string.IsNullOrEmpty(newId))
             {
-                return data.ActionSubType == ActionSubType.CurrentSlide
+                return data.ActionSubType == ActionSubType.Me
                     ? GetOwningSlide()?.UniqueKey
                     : existingGuid.GetUniqueKey();
             }
@@ -238,9 +238,9 @@ internal class TriggerTargetHelper
             setter(guid);
 
             Guid currentSlideGuid = GetOwningSlide()?.Guid ?? Guid.Empty;
-            // A target equal to the owning slide is flagged ThisSlide, which makes the read path
+            // A target equal to the owning slide is flagged Me, which makes the read path
             // report the slide's own key.
-            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.CurrentSlide : ActionSubType.None;
+            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.Me : ActionSubType.Specific;
 
             return newId;
         }
@@ -352,7 +352,7 @@ internal class TriggerTargetHelper
 
             // The sub type is reset before a concrete id is resolved, so a leftover Next or
             // Previous cannot hide the new target.
-            data.ActionSubType = ActionSubType.None;
+            data.ActionSubType = ActionSubType.Specific;
             return ResolveGuidTarget(existingGuid, setter,
                 id => ProjectModelHelper.GetSlideGuidFromUniqueKey(slTrigger.ITrigger.Project, id) ?? Guid.Empty);
         }
@@ -383,7 +383,7 @@ internal class TriggerTargetHelper
                 return newId;
             }
 
-            data.ActionSubType = ActionSubType.None;
+            data.ActionSubType = ActionSubType.Specific;
             return ResolveGuidTarget(existingGuid, setter, ResolveSceneTargetByUniqueKey);
         }
 
@@ -410,7 +410,7 @@ internal class TriggerTargetHelper
         {
             if (string.IsNullOrEmpty(newId))
             {
-                return data.ActionSubType == ActionSubType.CurrentSlide
+                return data.ActionSubType == ActionSubType.Me
                     ? GetOwningSlide()?.UniqueKey
                     : existingGuid.GetUniqueKey();
             }
@@ -421,7 +421,7 @@ internal class TriggerTargetHelper
             setter(guid);
 
             Guid currentSlideGuid = GetOwningSlide()?.Guid ?? Guid.Empty;
-            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.CurrentSlide : ActionSubType.None;
+            data.ActionSubType = guid.Equals(currentSlideGuid) ? ActionSubType.Me : ActionSubType.Specific;
 
             return newId;
         }
@@ -515,7 +515,7 @@ internal class TriggerTargetHelper
                     out Guid guid, out ActionSubType subType, out _))
             {
                 // Clear the stale id when the media can't be resolved.
-                setter(Guid.Empty, ActionSubType.None);
+                setter(Guid.Empty, ActionSubType.Specific);
                 return newId;
             }
 
@@ -527,12 +527,12 @@ internal class TriggerTargetHelper
         {
             if (string.IsNullOrEmpty(newId))
             {
-                // IncludeQuestions is reported as "CurrentSlide", so a write of that id has to map
-                // back to IncludeQuestions.
+                // Me is reported as "ThisSlide" and CurrentSlide as "CurrentSlide", the aliases that
+                // PrintSlideTargets maps back on a write.
                 return data.ActionSubType switch
                 {
-                    ActionSubType.CurrentSlide => "ThisSlide",
-                    ActionSubType.IncludeQuestions => "CurrentSlide",
+                    ActionSubType.Me => "ThisSlide",
+                    ActionSubType.CurrentSlide => "CurrentSlide",
                     _ => existingGuid.GetUniqueKey()
                 };
             }
@@ -544,7 +544,7 @@ internal class TriggerTargetHelper
                 return newId;
             }
 
-            data.ActionSubType = ActionSubType.None;
+            data.ActionSubType = ActionSubType.Specific;
             return ResolveGuidTarget(existingGuid, setter, id => ProjectModelHelper.GetSlideGuidFromUniqueKey(slTrigger.ITrigger.Project, id));
         }
 

@@ -78,7 +78,7 @@ internal static class EditTriggerConventions
             string.Equals(targetId, Previous, StringComparison.OrdinalIgnoreCase);
 
         /// <summary>
-        /// Returns false with ActionSubType.None for anything other than the two aliases, including
+        /// Returns false with ActionSubType.Specific for anything other than the two aliases, including
         /// null.
         /// </summary>
         internal static bool TryGetActionSubType(string targetId, out ActionSubType actionSubType)
@@ -95,14 +95,14 @@ internal static class EditTriggerConventions
                 return true;
             }
 
-            actionSubType = ActionSubType.None;
+            actionSubType = ActionSubType.Specific;
             return false;
         }
     }
 
     // ───────────────────────────────────────────────────
     //  Print actions expose readable aliases for "this" and "current" slide
-    //  while still storing the literal None / CurrentSubSlide values.
+    //  while still storing the literal Me / CurrentSlide values.
     // ───────────────────────────────────────────────────
     internal static class PrintSlideTargets
     {
@@ -114,25 +114,25 @@ internal static class EditTriggerConventions
             string.Equals(targetId, CurrentSlide, StringComparison.OrdinalIgnoreCase);
 
         /// <summary>
-        /// ThisSlide and an unknown alias both produce ActionSubType.None, so callers must use the
-        /// return value, not the out value, to tell them apart.
+        /// ThisSlide gives ActionSubType.Me and an unknown alias Specific; callers must use the
+        /// return value, not the out value, to tell a match apart.
         /// </summary>
         internal static bool TryGetActionSubType(string targetId, out ActionSubType actionSubType)
         {
             if (string.Equals(targetId, ThisSlide, StringComparison.OrdinalIgnoreCase))
             {
-                // "ThisSlide" is stored as the literal None value, not as a dedicated subtype.
-                actionSubType = ActionSubType.None;
+                // "ThisSlide" is stored as the literal Me value, not as a dedicated subtype.
+                actionSubType = ActionSubType.Me;
                 return true;
             }
 
             if (string.Equals(targetId, CurrentSlide, StringComparison.OrdinalIgnoreCase))
             {
-                actionSubType = ActionSubType.CurrentSubSlide;
+                actionSubType = ActionSubType.CurrentSlide;
                 return true;
             }
 
-            actionSubType = ActionSubType.None;
+            actionSubType = ActionSubType.Specific;
             return false;
         }
     }
@@ -167,7 +167,7 @@ internal static class EditTriggerConventions
                 return true;
             }
 
-            actionSubType = ActionSubType.None;
+            actionSubType = ActionSubType.Specific;
             return false;
         }
     }
