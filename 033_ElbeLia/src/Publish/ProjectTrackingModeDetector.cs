@@ -34,11 +34,11 @@ internal static class ProjectTrackingModeDetector {
                 options.Add(Resources.MultipleResultSlidesAreTracked);
             }
 
-            if (trackingMode.HasFlag(TrackingMode.SlidesViewed)) {
+            if (trackingMode.HasFlag(TrackingMode.Slides)) {
                 // Null tracking data, or any other slide source, adds no line.
-                if (quizManager.SlidesViewedTrackingData?.TotalSlidesSource == SlidesViewedMode.TotalSlidesInMenu) {
+                if (quizManager.SlidesViewedTrackingData?.TotalSlidesSource == SlidesViewedMode.SlidesInMenu) {
                     options.Add(string.Format(Resources.SlidesViewedTrackingModeSetTo, Resources.TotalSlidesInMenu));
-                } else if (quizManager.SlidesViewedTrackingData?.TotalSlidesSource == SlidesViewedMode.SlidesInProject) {
+                } else if (quizManager.SlidesViewedTrackingData?.TotalSlidesSource == SlidesViewedMode.AllSlidesInProject) {
                     options.Add(string.Format(
                         Resources.SlidesViewedTrackingModeSetTo,
                         string.Format(Zaldaren.Design.Properties.Resources.SlidesInProject, quizManager.SlideNumbers.Item1)));

@@ -60,7 +60,7 @@ public class PublishGateCoordinator(
 
         // Backfill recovery blocks behind a cancelable wait dialog, and its result replaces the
         // outcome that the switch below handles.
-        if (outcome == PublishStartOutcome.BackfillRequired) {
+        if (outcome == PublishStartOutcome.BackfillSourceRequired) {
             const int recoveryTimeoutSeconds = 5;
             ThreadedWaitDialogProgressData progressData = new() {
                 WaitMessage = Resources.PublishTrackingBackfillTitle,
@@ -85,10 +85,10 @@ public class PublishGateCoordinator(
             }
         }
 
-        // If recovery returns BackfillRequired again, that value reaches the default case and
+        // If recovery returns BackfillSourceRequired again, that value reaches the default case and
         // throws.
         switch (outcome) {
-            case PublishStartOutcome.Success:
+            case PublishStartOutcome.Proceed:
                 return PublishGateDecision.Proceed;
 
             case PublishStartOutcome.OutOfCredits:
@@ -105,7 +105,7 @@ public class PublishGateCoordinator(
 
                 // The source-only notice is sent before returning, so tracking records this
                 // publish instance as source-only. Cancel sends nothing.
-                if (resolution == OutOfCreditsResolution.SourceOnly) {
+                if (resolution == OutOfCreditsResolution.PublishSourceLanguageOnly) {
                     // Notify that this publish instance is running as source-only.
                     await orchestrator
                         .NotifySourceOnlyPublishStartingAsync(
@@ -115,18 +115,18 @@ public class PublishGateCoordinator(
                         .ConfigureAwait(true);
                 }
 
-                // Only Cancel and SourceOnly are mapped. Any other resolution throws.
+                // Only Halt and PublishSourceLanguageOnly are mapped. Any other resolution throws.
                 PublishGateDecision decision = ToGateDecision(resolution);
                 return decision;
 
-            case PublishStartOutcome.GeneralFailure:
+            case PublishStartOutcome.GeneralError:
                 // The error is shown here, and the caller only receives Cancel.
                 MessageBoxEx.ShowError(
                     Resources.PublishTrackingGeneralErrorMessage,
                     System.Windows.Forms.MessageBoxButtons.OK);
                 return PublishGateDecision.Cancel;
 
-            case PublishStartOutcome.PublishFailed:
+            case PublishStartOutcome.ConnectionError:
                 MessageBoxEx.ShowError(
                     Resources.PublishFailedErrorMessage,
                     System.Windows.Forms.MessageBoxButtons.OK);
@@ -151,8 +151,8 @@ public class PublishGateCoordinator(
     /// </summary>
     private static PublishGateDecision ToGateDecision(OutOfCreditsResolution resolution) {
         return resolution switch {
-            OutOfCreditsResolution.Cancel => PublishGateDecision.Cancel,
-            OutOfCreditsResolution.SourceOnly => PublishGateDecision.SourceOnly,
+            OutOfCreditsResolution.Halt => PublishGateDecision.Cancel,
+            OutOfCreditsResolution.PublishSourceLanguageOnly => PublishGateDecision.PublishSourceLanguageOnly,
             _ => throw new ArgumentOutOfRangeException(nameof(resolution), resolution, null)
         };
     }

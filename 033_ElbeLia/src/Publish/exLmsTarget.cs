@@ -129,14 +129,14 @@ namespace ElbeLia.Publish
 			resources.ApplyResources(this.buttonReporting, "buttonReporting");
 			resources.ApplyResources(this.labelLMS, "labelLMS");
 			resources.ApplyResources(this.labelMobile, "labelMobile");
-			this.labelMobile.LabelType = MetroLabelType.Information;
+			this.labelMobile.LabelType = MetroLabelType.Secondary;
 			resources.ApplyResources(this.linkLabelLearnMore, "linkLabelLearnMore");
 			resources.ApplyResources(this.buttonMetadata, "buttonMetadata");
 			resources.ApplyResources(this.labelDescription, "labelDescription");
 			resources.ApplyResources(this.textBoxDescription, "textBoxDescription");
 			resources.ApplyResources(this.labelLocation, "labelLocation");
 			resources.ApplyResources(this.labelProperties, "labelProperties");
-			this.labelProperties.LabelType = MetroLabelType.Information;
+			this.labelProperties.LabelType = MetroLabelType.Secondary;
 			resources.ApplyResources(this.labelFolder, "labelFolder");
 			resources.ApplyResources(this.textBoxFolder, "textBoxFolder");
 			resources.ApplyResources(this.buttonBrowse, "buttonBrowse");

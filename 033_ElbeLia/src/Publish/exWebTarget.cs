@@ -37,7 +37,7 @@ namespace ElbeLia.Publish
         }
 
         protected override PublishPropertiesBase CreatePropertiesInstance(IPublishTarget target) =>
-            new exPublishProperties(target);
+            new exPublishProperties(target, false);
 
         private TextBox textBoxAiTutorBundleUrl;
         private TextBox textBoxAiTutorMintUrl;
@@ -138,7 +138,7 @@ namespace ElbeLia.Publish
                 {
                     // ConfigureAwait(true) resumes on the UI thread, which the label and button
                     // updates below require.
-                    var key = await aiConnect.MintLearnerCourseApiKeyAsync(projectId, AssemblyEx.GetEntryAssemblyVersion().ToString(), AiTutorIntegrations.MintEndpointOverride).ConfigureAwait(true);
+                    var key = await aiConnect.MintLearnerCourseApiKeyAsync(projectId, AssemblyEx.GetEntryAssemblyVersion().ToString(), System.Threading.CancellationToken.None).ConfigureAwait(true);
                     this.labelAiTutorMintResult.Text = key?.Key != null
                         ? $"OK  key {key.Key[..Math.Min(8, key.Key.Length)]}...  enabled={key.Enabled}  id={projectId}\n" +
                           $"bundle {AiTutorIntegrations.BundleUrl(key) ?? "none - the service sent no bundleUrl"}"
