@@ -121,13 +121,13 @@ namespace ElbeLia.Localization
 			this.richTextBoxEx1.AutoWordSelection = true;
 			this.richTextBoxEx1.Location = new System.Drawing.Point(24, 24);
 			this.richTextBoxEx1.Margin = new System.Windows.Forms.Padding(24, 3, 24, 3);
-			this.richTextBoxEx1.MarkErrors = true;
+			this.richTextBoxEx1.SpellCheckEnabled = true;
 			this.richTextBoxEx1.Name = "richTextBoxEx1";
 			this.richTextBoxEx1.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
 			this.richTextBoxEx1.Size = new System.Drawing.Size(492, 302);
 			this.richTextBoxEx1.TabIndex = 4;
 			this.richTextBoxEx1.Text = "";
-			this.richTextBoxEx1.VerticalAlignment = Zaldaren.DataModel.Enums.VerticalAlign.Top;
+			this.richTextBoxEx1.VerticalAlignment = Zaldaren.Enums.VerticalAlign.Top;
 			// 
 			// EditingMultiLingualCourseDialog
 			// 

@@ -29,7 +29,7 @@ namespace ElbeLia.Publish
         {
             this.InitializeComponent();
 
-            this.labelLocation.Text = Resources.PublishLMSLRSTargetTitle;
+            this.labelLocation.Text = Properties.Resources.PublishLMSLRSTargetTitle;
         }
 
         /// <summary>
