@@ -13,6 +13,8 @@ namespace Zaldaren.ThreeSixty.Model
         EU,
         Global,
         NotSelected,
-        Cn
+        Cn,
+        // The region whose translation language list comes from the non-EU hosts (TranslationLanguageMap).
+        Canada
     }
 }

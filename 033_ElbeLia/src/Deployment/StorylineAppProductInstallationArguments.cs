@@ -7,10 +7,10 @@ namespace ElbeLia.Deployment;
 internal sealed class StorylineAppProductInstallationArguments : IProductInstallationArguments
 {
     /// <summary>
-    /// Every install relaunches the app when it finishes.
+    /// Every install runs attended: its progress shows, and it asks nothing.
     /// </summary>
     public ProductInstallMode GetInstallArguments(IProduct product) =>
-        ProductInstallMode.LaunchAfterInstall;
+        ProductInstallMode.Passive;
 
     /// <summary>
     /// Uninstalling through this path is not supported.

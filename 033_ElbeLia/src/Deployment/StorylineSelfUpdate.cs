@@ -12,6 +12,8 @@ using Zaldaren.ThreeSixty.Model.InstallerService;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Serilog;
 using SerilogTracing;
+using static ElbeLia.Deployment.StorylineDeploymentMessages;
+using AutomaticUpdateException = Zaldaren.ThreeSixty.App.ViewModel.Internal.AutomaticUpdateException;
 
 namespace ElbeLia.Deployment
 {
@@ -139,10 +141,10 @@ namespace ElbeLia.Deployment
 
 			IsFrozen = product is not null && productUpdateSettings.IsFrozen(product, product.InstalledVersion);
 
-			// && binds tighter than ||, so this reads (product present and UpdateApplicable) or
+			// && binds tighter than ||, so this reads (product present and UpdateAvailable) or
 			// (forced and frozen and versions differ). The second branch needs IsFrozen, which is
 			// only true for a non-null product.
-			IsUpdateAvailable = product is not null && product.State == ProductState.UpdateApplicable
+			IsUpdateAvailable = product is not null && product.State == ProductState.UpdateAvailable
 													 || forcedCheckForUpdates
 													 && IsFrozen
 													 && product.InstalledVersion != product.LatestAvailableVersion;
@@ -176,8 +178,8 @@ namespace ElbeLia.Deployment
 				logger.Information("Starting the self update");
 
 				// CanUpdate returned true, so targetProduct and rolloutDelay are non-null here.
-				analytics.Track(key: "automatic-update-started",
-					 values: new Dictionary<string, object>()
+				analytics.Track(eventName: "automatic-update-started",
+					 eventData: new Dictionary<string, object>()
 					 {
 						 { "old-channel", subscriptionChannelInformation.RawChannelId },
 						 { "old-version-build", targetProduct.InstalledVersion?.Build },
@@ -217,7 +219,7 @@ namespace ElbeLia.Deployment
 						logger.Information("Scheduling the self update");
 
 						await productInstallationScheduler.ScheduleAsync(targetProduct,
-							installerAction: async installerService =>
+							installationAction: async installerService =>
 							{
 								await installerService.ExecuteAsync(productService.GetInstallerPath(targetProduct, targetProduct.LatestAvailableVersion),
 									targetProduct,
@@ -228,7 +230,7 @@ namespace ElbeLia.Deployment
 								installationStarted = true;
 							},
 							 operation: ProductInstallOperation.Update,
-							 downloadProgress: null).ConfigureAwait(false);
+							 progress: null).ConfigureAwait(false);
 
 						// This return skips the "did not finish" log, but the finally block still
 						// runs.
@@ -336,7 +338,7 @@ namespace ElbeLia.Deployment
 				// Computed only for an existing product with an update available.
 				rolloutDelay = delayedRolloutService.CalculateRolloutDelay(
 					product: storylineProduct,
-					keyName: DelayedRolloutKeyName);
+					delayedRolloutKeyName: DelayedRolloutKeyName);
 
 				if (rolloutDelay.IsActive)
 				{

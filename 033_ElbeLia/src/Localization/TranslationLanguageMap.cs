@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Configuration.Subscriptions;
 using Zaldaren.Design.Publish.Player;
