@@ -1,3 +1,5 @@
+using System.Linq;
+using Microsoft.VisualStudio.Threading;
 using System.Threading.Tasks;
 using Zaldaren.Design;
 namespace ElbeLia.TeamSlides;
@@ -82,7 +84,7 @@ internal sealed class TeamTemplateOpener : ITeamTemplateOpener
             DispatchAiAltTextSuggestions();
             // The ready-for-interaction task is not awaited, so OpenAsync can complete before it
             // finishes.
-            projectProvider.Project?.DispatchReadyForInteraction(synchronously: true).Forget();
+            projectProvider.Project?.DispatchReadyForInteraction(true).Forget();
         }
     }
 
@@ -113,6 +115,6 @@ internal sealed class TeamTemplateOpener : ITeamTemplateOpener
             return;
         }
         
-        ApplicationDispatcher.Messages.Dispatch(new AssetsRequiringAltTextAdded(assets, nameof(TeamTemplateOpener), preserveExistingAltText: true));
+        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new AssetsRequiringAltTextAdded(assets, nameof(TeamTemplateOpener), true));
     }
 }

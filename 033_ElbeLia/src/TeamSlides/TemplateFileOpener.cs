@@ -3,6 +3,7 @@ namespace ElbeLia.TeamSlides;
 
 using Design;
 using Design.UI;
+using Zaldaren.Design.UI;
 using Zaldaren.Windows.Forms.Forms;
 
 internal sealed class TemplateFileOpener : ITemplateFileOpener
