@@ -346,10 +346,11 @@ internal sealed class ScreenRecorder2ImportService : IScreenRecorder2ImportServi
     private static IVideoAsset? AddRecording(RecordingCompletedArgs args, ScreenRecorder2ImportChoice choice)
     {
         var assets = MovieCommand.AddVideoAssets(
-            [
+            new[]
+            {
                 (args.VideoPath, choice.RecordingName),
-            ],
-            VideoImportSource.ScreenRecording,
+            },
+            Zaldaren.Design.Video.VideoImportSource.ScreenRecording,
             true,
             false);
         // Only the first asset is used, since exactly one file is passed; a null result means the
@@ -358,7 +359,7 @@ internal sealed class ScreenRecorder2ImportService : IScreenRecorder2ImportServi
     }
 
     private static RibbonMovieFromFileCommand MovieCommand =>
-        (RibbonMovieFromFileCommand)Command.GetCommand("RibbonMovieFromFile");
+        (RibbonMovieFromFileCommand)Zaldaren.Design.Commands.Command.GetCommand("RibbonMovieFromFile");
 
     private void TrackReviewed(ScreenRecorder2ImportDecision decision, Guid hostSessionId)
     {
