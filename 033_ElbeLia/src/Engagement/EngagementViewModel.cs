@@ -9,6 +9,8 @@ using ElbeLia.Internal;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Wpf;
 using Autofac;
+using Microsoft.VisualStudio.Threading;
+using Instances = Zaldaren.ThreeSixty.Model.Instances;
 using Microsoft.Extensions.Logging;
 
 namespace ElbeLia.Engagement;
@@ -101,14 +103,14 @@ internal sealed class EngagementViewModel : BrowserControlViewModelBase
     {
         SaveCreateEngagementData(json);
         _api
-            .CreateEngagementAsync(json)
+            .CreateEngagementAsync(json, System.Threading.CancellationToken.None)
             .Forget();
     }
 
     public void UpdateEngagement(string json)
     {
         _api
-            .UpdateEngagementAsync(json)
+            .UpdateEngagementAsync(json, System.Threading.CancellationToken.None)
             .Forget();
     }
 
@@ -176,7 +178,7 @@ internal sealed class EngagementViewModel : BrowserControlViewModelBase
         });
 
         _api
-            .UpdateEngagementAsync(updateJson)
+            .UpdateEngagementAsync(updateJson, System.Threading.CancellationToken.None)
             .Forget();
     }
 }
