@@ -13,8 +13,6 @@ namespace Zaldaren.ThreeSixty.Model
         EU,
         Global,
         NotSelected,
-        Cn,
-        // The region whose translation language list comes from the non-EU hosts (TranslationLanguageMap).
-        Canada
+        Cn
     }
 }
