@@ -71,6 +71,16 @@ namespace Zaldaren.Design
         public static bool CanEditSlide => HasProject && !Loading;
 
         /// <summary>
+        /// False between DisableExperiments and EnableExperiments (an import switches them off while
+        /// it runs): the model's read/write experiments don't run then.
+        /// </summary>
+        public static bool CanRunExperiments { get; private set; } = true;
+
+        public static void DisableExperiments() => CanRunExperiments = false;
+
+        public static void EnableExperiments() => CanRunExperiments = true;
+
+        /// <summary>
         /// The rules of the program (story or quiz) that makes and reads projects.
         /// </summary>
         public static IProjectRules ProjectRules { get; set; }
@@ -158,6 +168,12 @@ namespace Zaldaren.Design
         IProjectBase IProjectFile.Project => Project;
 
         public IPackage Package { get; private set; }
+
+        /// <summary>The package's extended properties (such as the program version that last saved it).</summary>
+        public IExtendedFileProperties FileProperties => Package?.FileProperties;
+
+        /// <summary>The features that the last save listed in the package's feature manifest.</summary>
+        public IReadOnlyList<string> SavedReferencedFeatures { get; internal set; } = Array.Empty<string>();
 
         public bool IsNew { get; set; }
 
