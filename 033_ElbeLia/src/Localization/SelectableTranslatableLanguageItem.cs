@@ -9,7 +9,7 @@ namespace ElbeLia.Localization
     /// Wraps matched <see cref="ITranslatableLanguage"/> from the translation provider
     /// into a view-model entry that can be selected.
     /// </summary>
-    public sealed class SelectableTranslatableLanguageItem : NotifyPropertyChangedSource, Zaldaren.Translation.ITranslatableLanguageItem
+    public sealed class SelectableTranslatableLanguageItem : NotifyPropertyChangedSource, Zaldaren.Translation.ITranslatableLanguageItem, ITranslatableLanguage
     {
         public string Code { get; init; }
         public bool SupportsFormality { get; init; }

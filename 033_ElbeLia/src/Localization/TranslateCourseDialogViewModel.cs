@@ -237,11 +237,11 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
     {
         // A new banner instance and id are created on every gate result, so each result counts as
         // a separate banner appearance for analytics.
-        NovaCreditBanner = novaCreditGateResult.Decision is NovaCreditGateDecision.PromptToBuyCredits or NovaCreditGateDecision.BlockedNoCredits
+        NovaCreditBanner = novaCreditGateResult.Decision is NovaCreditGateDecision.ProceedWithNotice or NovaCreditGateDecision.Blocked
             ? new NovaCreditBannerViewModel(Guid.NewGuid(), novaCreditGateResult, standardAnalytics, session, overrideRegistry)
             : null;
-        IsBlockedByNovaCredits = novaCreditGateResult.Decision == NovaCreditGateDecision.BlockedNoCredits;
-        TranslationConsumesCredits = novaCreditGateResult.BillingDecision is { WasFetched: true, CreditSystem: LocalizationCreditSystem.NovaCredits };
+        IsBlockedByNovaCredits = novaCreditGateResult.Decision == NovaCreditGateDecision.Blocked;
+        TranslationConsumesCredits = novaCreditGateResult.BillingDecision is { WasFetched: true, CreditSystem: LocalizationCreditSystem.Credits };
         // Only an actual Nova Credits spend, only when the caller asks (success path),
         // and only while the usage banner setting is on.
         NovaCreditsUsageBanner = announceCreditsUsage && novaCreditGateResult.Decision == NovaCreditGateDecision.Proceed && TranslationConsumesCredits && settingPersistence.GetSetting("BannerNovaCreditsUsage", true)
@@ -269,8 +269,8 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
         var urlParams = new Dictionary<string, string> { { "sent_from", "storyline_translate_dialog" } };
         // The URL is resolved for analytics before the link is opened. Both steps are skipped when
         // InProductContent is null.
-        TrackAddNovaCreditsClicked(Instances.InProductContent?.GetUrl(addNovaCreditsContentId, urlParams));
-        Instances.InProductContent?.OpenHelpLink(addNovaCreditsContentId, urlParams);
+        TrackAddNovaCreditsClicked(Zaldaren.Instances.InProductContent?.GetUrl(addNovaCreditsContentId, urlParams));
+        Zaldaren.Instances.InProductContent?.OpenHelpLink(addNovaCreditsContentId, urlParams);
     }
 
     internal void TrackAddNovaCreditsShown()
@@ -881,7 +881,7 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
                 return false;
             }
 
-            return item.Name.Contains(targetLanguagesSearchText, StringComparison.OrdinalIgnoreCase);
+            return Zaldaren.StringExtensions.Contains(item.Name, targetLanguagesSearchText, StringComparison.OrdinalIgnoreCase);
         }
 
         return false;
