@@ -26,7 +26,7 @@ namespace ElbeLia.Internal
         private readonly IEnterpriseOverrides _enterpriseOverrides;
         private readonly JoinableTaskFactory _joinableTaskFactory;
         private readonly ILegacyFeedbackViewModel _legacyFeedbackViewModel;
-        private readonly ProductProgressBar _productProgressBarFactory;
+        private readonly DelegateFactories.ProductProgressBar _productProgressBarFactory;
         private readonly IProductService _productService;
         private readonly IStorylineAutomaticUpdateOnCloseSetting _storylineAutomaticUpdateOnCloseSetting;
         private readonly ElbeLia.Deployment.IStorylineSelfUpdate _storylineSelfUpdate;
@@ -45,7 +45,7 @@ namespace ElbeLia.Internal
                                              Zaldaren.IInProductContent inProductContent,
                                              JoinableTaskFactory joinableTaskFactory,
                                              ILegacyFeedbackViewModel legacyFeedbackViewModel,
-                                             ProductProgressBar productProgressBarFactory,
+                                             DelegateFactories.ProductProgressBar productProgressBarFactory,
                                              IProductService productService,
                                              IStorylineAutomaticUpdateOnCloseSetting storylineAutomaticUpdateOnCloseSetting,
                                              ElbeLia.Deployment.IStorylineSelfUpdate storylineSelfUpdate,
@@ -313,7 +313,7 @@ namespace ElbeLia.Internal
             // result and failures are not observed here.
             if (this.RequestedUpdateOnClose && this.IsUpdateAvailable)
             {
-                System.Threading.Tasks.Task.Run(() => this._storylineSelfUpdate.PrepareForUpdateOnCloseAsync(this._storylineProduct!)).Forget();
+                Zaldaren.JoinableTaskExtensions.Forget(System.Threading.Tasks.Task.Run(() => this._storylineSelfUpdate.PrepareForUpdateOnCloseAsync(this._storylineProduct!)));
             }
         }
 
@@ -321,7 +321,7 @@ namespace ElbeLia.Internal
         {
             // The version list is empty when updates are disabled by policy or the product is
             // absent or not on the production channel.
-            if (this._enterpriseOverrides.AreUpdatesDisabled || this._storylineProduct?.Channel != ProductChannel.Production)
+            if (this._enterpriseOverrides.AreUpdatesDisabled || this._storylineProduct?.Channel != ProductChannel.Stable)
             {
                 return Array.Empty<AvailableVersionItemViewModel>();
             }
