@@ -12,6 +12,7 @@ using Zaldaren.ThreeSixty.Model.InstallerService;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Serilog;
 using SerilogTracing;
+using static ElbeLia.Deployment.StorylineDeploymentMessages;
 
 namespace ElbeLia.Deployment
 {
