@@ -7,6 +7,7 @@ using Zaldaren.Diagnostics;
 using Zaldaren.ErrorReporting;
 using Zaldaren.Windows.Forms;
 using ElbeLia.Forms;
+using ElbeLia.Internal.Moniker;
 using ElbeLia.Runtime.Remoting;
 
 namespace ElbeLia
@@ -62,8 +63,31 @@ namespace ElbeLia
                         return 1;
                     }
 
+                    // A storyline: link the program was started with: its action runs once the
+                    // window has shown; a follow-up runs after that, on the window's thread.
+                    var linkAction = container.Resolve<IStorylineLinkDispatcher>().Dispatch(StorylineMonikerRequest.Parse(args));
+
                     using (var mainForm = container.Resolve<exMainForm>())
                     {
+                        if (linkAction is not null)
+                        {
+                            var followUp = linkAction is IStorylineLinkFollowUpAction followUpAction
+                                ? new StorylineLinkFollowUpScheduler(followUpAction, action => mainForm.BeginInvoke(action))
+                                : null;
+                            mainForm.Shown += (_, _) =>
+                            {
+                                if (followUp is not null)
+                                {
+                                    followUp.Run();
+                                    followUp.OnShown();
+                                }
+                                else
+                                {
+                                    linkAction.Run();
+                                }
+                            };
+                        }
+
                         container.Resolve<ISplash>().Hide();
                         Application.Run(mainForm);
                     }

@@ -77,6 +77,10 @@ public enum PlayerParts : long
     /// <summary>The player's own resources alone, as a preview needs them.</summary>
     PlayerResources = 1L << 26,
 
+    Ai = 1L << 27,
+
+    Full = ~None,
+
     LMS = Lms,
     TinCanPublishing = Tincan,
     XApi = Tincan,

@@ -40,5 +40,7 @@ public enum PlayerWriterType
     /// <summary>
     /// The slides of a slide-bank scene are written as well (a preview of question bank slides).
     /// </summary>
-    SceneSlides = 4096
+    SceneSlides = 4096,
+
+    Review = 8192
 }

@@ -44,6 +44,11 @@ namespace Zaldaren.Globalization.Translation
         public  sealed class PendingChangesRequested
         {
         }
+
+        /// <summary>Review change requests were applied to the project's translations.</summary>
+        public sealed class ChangesApplied
+        {
+        }
         
         public sealed class GlossaryMetaChanged
         {

@@ -103,6 +103,7 @@ namespace Zaldaren.Windows.Forms.Commands
         {
             pendingEvents |= events;
             EventChanged?.Invoke(this, new UICommandEventArgs(events));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new UICommandMessages.EventChanged(events));
         }
 
         public void SuspendEvents()

@@ -66,7 +66,7 @@ namespace ElbeLia.Internal
             this.LearnWhatsNewCommand = new NavigateToInProductContentCommand(InProductContentId.Announcements, inProductContent, urlHandler);
             // Reloads the section whenever an update check completes, so the shown versions and
             // flags follow the latest result.
-            this._messagesSubscription = Messages.ObserveOnCurrent<ElbeLia.Deployment.StorylineDeploymentMessages.UpdateCheckComplete>(false).Subscribe(_ => this.Load());
+            this._messagesSubscription = Messages.ObserveOnCurrent<ElbeLia.Deployment.StorylineDeploymentMessages.UpdateCheckComplete>().Subscribe(_ => this.Load());
         }
 
         public SettingsGroup Group => SettingsGroup.General;

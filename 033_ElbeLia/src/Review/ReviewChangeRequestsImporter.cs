@@ -14,6 +14,7 @@ using Zaldaren.Design.Publish.ThreeSixty.Model;
 using Zaldaren.Diagnostics;
 using Zaldaren.Globalization;
 using Zaldaren.Globalization.HumanTranslationReview;
+using static Zaldaren.Globalization.Translation.Messages;
 using ElbeLia.Commands;
 using ElbeLia.Localization;
 using ElbeLia.Properties;
@@ -41,7 +42,7 @@ public class ReviewChangeRequestsImporter(
 {
     public void Import(ILanguage language)
     {
-        var project = Design.ProjectProvider.Current;
+        var project = Zaldaren.Design.ProjectProvider.Current;
 
         var projectId = project?.LocalizationProjectId;
 
@@ -65,13 +66,13 @@ public class ReviewChangeRequestsImporter(
         }
 
         engagementWindowLauncher?.ShowWindow([Features.LocalizationPlg.IsAvailable()
-            ? EngagementAction.OpenTranslationScreen
-            : EngagementAction.OpenGitHubReview]);
+            ? EngagementAction.PlgValidationsImported
+            : EngagementAction.ValidationsImported]);
     }
 
     public void ImportAll()
     {
-        var project = Design.ProjectProvider.Current;
+        var project = Zaldaren.Design.ProjectProvider.Current;
 
         var projectId = project?.LocalizationProjectId;
 
@@ -95,8 +96,8 @@ public class ReviewChangeRequestsImporter(
         }
 
         engagementWindowLauncher?.ShowWindow([Features.LocalizationPlg.IsAvailable()
-            ? EngagementAction.OpenTranslationScreen
-            : EngagementAction.OpenGitHubReview]);
+            ? EngagementAction.PlgValidationsImported
+            : EngagementAction.ValidationsImported]);
     }
 
     private static void HandleExceptionDuringImport(Exception exception, string projectId, string languageCode)
@@ -105,14 +106,14 @@ public class ReviewChangeRequestsImporter(
 
         var transException = new ChangeRequestImportException(exception, projectId, languageCode, null);
         transException.AddTag("ThreeSixtyWeb");
-        Instances.ErrorReporter.SendSilentlyAsync(transException).Forget();
+        Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(transException).Forget();
 
         MessageBoxEx.Show(Resources.ReviewTranslationImportFailed);
     }
 
     public void ImportFromFile(string jsonFilePath, ILanguage language, bool suppressResultsDialog = false)
     {
-        var project = Design.ProjectProvider.Current;
+        var project = Zaldaren.Design.ProjectProvider.Current;
         var projectId = project?.LocalizationProjectId;
 
         try
@@ -141,8 +142,8 @@ public class ReviewChangeRequestsImporter(
         }
 
         engagementWindowLauncher?.ShowWindow([Features.LocalizationPlg.IsAvailable()
-            ? EngagementAction.OpenTranslationScreen
-            : EngagementAction.OpenGitHubReview]);
+            ? EngagementAction.PlgValidationsImported
+            : EngagementAction.ValidationsImported]);
     }
 
     private static async Task<bool> RetryFailedTranslationsAsync(IEnumerable<RequestResult> requestResults, 
@@ -159,7 +160,7 @@ public class ReviewChangeRequestsImporter(
                     tasks.Add(joinableTaskFactory.RunAsync(async () =>
                     {
                         await failedTranslation.RetryTask().ConfigureAwait(false);
-                        failedTranslation.Status = TranslationStatus.Completed;
+                        failedTranslation.Status = TranslationStatus.Applied;
                     }).Task);
                 }
                 catch (Exception)
@@ -225,7 +226,7 @@ public class ReviewChangeRequestsImporter(
         }
         else
         {
-            var errorCount = Design.ProjectProvider.Current.GetLayoutIssueCount();
+            var errorCount = Zaldaren.Design.ProjectProvider.Current.GetLayoutIssueCount();
 
             if (errorCount > 0)
             {
@@ -240,7 +241,7 @@ public class ReviewChangeRequestsImporter(
                     true);
                 if (choice == DialogResult.Yes)
                 {
-                    Command.GetCommand<RibbonErrorListCommand>().Execute(true);
+                    Zaldaren.Design.Commands.Command.GetCommand<RibbonErrorListCommand>().Execute(true);
                 }
             }
             else
@@ -406,10 +407,10 @@ public class ReviewChangeRequestsImporter(
             }
             catch(Exception e)
             {
-                Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
             }
 
-            Instances.Analytics.Track("review-translation-import",
+            Zaldaren.Instances.Analytics.Track("review-translation-import",
                 new Dictionary<string, object>
                 {
                     ["translation-items-count"] = appliedChanges.projectChangeRequestIds.Count,
@@ -446,7 +447,7 @@ public class ReviewChangeRequestsImporter(
         }
         catch (Exception ex)
         {
-            Instances.ErrorReporter.SendSilentlyAsync(new PreApplyCaptureException(
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new PreApplyCaptureException(
                 ex, targetLanguage.Name, changeRequests.Items.Count)).Forget();
             // Continue with import but skip validation
             validationEnabled = false;
@@ -481,7 +482,7 @@ public class ReviewChangeRequestsImporter(
                     
                 if (validationResult.TotalFailures > 0)
                 {
-                    Instances.ErrorReporter.SendSilentlyAsync(new ValidationMismatchException(
+                    Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new ValidationMismatchException(
                         validationResult, targetLanguage.Name, project.LocalizationProjectId, 
                         string.Join(", ", appliedChanges.projectChangeRequestIds))).Forget();
                 }
@@ -489,7 +490,7 @@ public class ReviewChangeRequestsImporter(
             catch (Exception ex)
             {
                 // If post-read fails, send exception for diagnostics but continue
-                Instances.ErrorReporter.SendSilentlyAsync(new PostApplyCaptureException(
+                Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(new PostApplyCaptureException(
                     ex, targetLanguage.Name, appliedChanges.projectChangeRequestIds.Count)).Forget();
             }
         }
@@ -504,9 +505,9 @@ public class ReviewChangeRequestsImporter(
         if (languageCodes.Any())
         {
             // Notify other documents that changes have been applied.
-            messageDispatcher.Dispatch(new Messages.ChangesApplied());
+            messageDispatcher.Dispatch(new ChangesApplied());
 
-            var displayLanguage = Design.ProjectProvider.Current.Languages.DisplayLanguage.Name.ToLower();
+            var displayLanguage = Zaldaren.Design.ProjectProvider.Current.Languages.DisplayLanguage.Name.ToLower();
             if (languageCodes.Contains(displayLanguage))
             {
                 // If the currently showed language is reference update with new changes
@@ -514,7 +515,7 @@ public class ReviewChangeRequestsImporter(
             }
 
             // In case an update not yet has been detected, explicitly mark the project document dirty.
-            Design.ProjectProvider.Current.ProjectFile.MakeDirty(true);
+            Zaldaren.Design.ProjectProvider.Current.ProjectFile.MakeDirty(true);
         }
     }
     

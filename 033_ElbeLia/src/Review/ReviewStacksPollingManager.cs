@@ -7,6 +7,8 @@ using Zaldaren.ThreeSixty.Model;
 using System.Reactive.Linq;
 using System.Reactive;
 using Zaldaren.Design.Commands;
+using static Zaldaren.Globalization.Translation.Messages;
+using static Zaldaren.Windows.Forms.Commands.UICommandMessages;
 
 namespace ElbeLia.Review;
 
@@ -27,7 +29,7 @@ public class ReviewStacksPollingManager : IDisposable
         IServiceToggles serviceToggles)
     {
         IObservable<Unit> projectSavedDoneSync = messageDispatcher.GetObservable<EventChanged>()
-            .Where(message => message.EventCode.HasFlag(ProjectEvent.Save))
+            .Where(message => ((ProjectEvent)message.EventCode).HasFlag(ProjectEvent.HistoryChanged))
             .Select(_ => Unit.Default);
         IObservable<Unit> translationsToReviewSynced = messageDispatcher.GetObservable<LanguagesChanged>()
             .Select(_ => Unit.Default);

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 namespace ElbeLia.TeamSlides;
 
 using Zaldaren.Design;
+using Zaldaren.Design.UI;
 using ElbeLia.Quiz;
 using Zaldaren.Windows.Forms.Forms;
 using Autofac.Features.Indexed;
@@ -79,9 +80,9 @@ internal sealed class IncludedSlides : IIncludedSlides
         }
     }
 
-    private bool IsStoryView => this.mainForm.CurrentView == MainForm.ViewType.Story;
+    private bool IsStoryView => this.mainForm.CurrentView == ViewType.Story;
 
-    private bool IsQuestionBankView => this.mainForm.CurrentView == MainForm.ViewType.QuestionBank;
+    private bool IsQuestionBankView => this.mainForm.CurrentView == ViewType.QuestionBank;
 
     public IncludedSlides(IIndex<string, ISlideListControlWrapper> slideListControls, IMainForm mainForm)
     {
