@@ -301,6 +301,34 @@ namespace Zaldaren.Design
             }
         }
 
+        /// <summary>
+        /// Changes the project size: each slide (and, when asked, each master and layout) records the
+        /// resize in its calculator, as do the calculators given, and its shapes are resized by it.
+        /// </summary>
+        public void ResizeSlides(System.Drawing.Size newSize, System.Drawing.Size newSlideSize, bool resizeMasters,
+            IEnumerable<IResizeCalculator> resizeCalculators, System.Drawing.Rectangle cropRectangle, ResizeMode mode,
+            ResizeFillAnchor fillAnchor)
+        {
+            var oldSize = Size;
+            var slides = GetAllScenes().SelectMany(scene => scene.Slides).Cast<ISlideBase>();
+            if (resizeMasters)
+            {
+                slides = slides.Concat(DefaultTheme.MasterSlides.SelectMany(master => new ISlideBase[] { master }.Concat(master.Layouts)));
+            }
+
+            foreach (var calculator in slides.Select(slide => slide.ResizeCalculator).Concat(resizeCalculators))
+            {
+                calculator.Update(mode, fillAnchor, cropRectangle, newSlideSize, oldSize);
+            }
+
+            foreach (var slide in slides.OfType<SlideBase>())
+            {
+                slide.Resize(oldSize, newSlideSize);
+            }
+
+            Size = newSize;
+        }
+
         #endregion
     
         #region Interface views

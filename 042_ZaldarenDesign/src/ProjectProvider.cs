@@ -93,6 +93,17 @@ namespace Zaldaren.Design
         public static Size DefaultHighDefinitionProjectSize => AuthoringSettings.DefaultHighDefinitionProjectSize;
 
         /// <summary>
+        /// The preset sizes, in the order of <see cref="Zaldaren.Windows.Forms.ProjectSize.DefaultProjectSize"/>.
+        /// </summary>
+        public static System.Collections.Generic.IList<Size> DefaultProjectSizes { get; } = new[]
+        {
+            AuthoringSettings.DefaultHighDefinitionProjectSize, AuthoringSettings.Default16By9ProjectSize,
+            AuthoringSettings.DefaultPortraitProjectSize, AuthoringSettings.Default4By3ProjectSize
+        };
+
+        public static Size DefaultProjectSizeToSize(Zaldaren.Windows.Forms.ProjectSize.DefaultProjectSize size) => DefaultProjectSizes[(int)size];
+
+        /// <summary>
         /// The largest story size: 2047 pixels a side, as the story size dialog allows.
         /// </summary>
         public static Size MaxProjectSize { get; } = new Size(2047, 2047);

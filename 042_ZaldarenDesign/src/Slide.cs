@@ -63,7 +63,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     private BackgroundTimeManagerVisibilityState backgroundTimeManagerVisibility;
 
-    private IResizeCalculator resizeCalculator;
+    private IResizeCalculator resizeCalculator = new ResizeCalculator();
 
     private bool hidden;
 

@@ -10,8 +10,14 @@ namespace Zaldaren.IO.Storage
     public sealed class CompoundFile : IDisposable
     {
         private RootStorage rootStorage;
+        private SummaryInformation summary;
 
         public Folder Root { get; private set; }
+
+        /// <summary>
+        /// The file's summary information, read when first asked for.
+        /// </summary>
+        public SummaryInformation Summary => summary ??= SummaryInformation.Read(rootStorage);
 
         public void Open(string path, bool readOnly)
         {
@@ -26,6 +32,7 @@ namespace Zaldaren.IO.Storage
             rootStorage?.Dispose();
             rootStorage = null;
             Root = null;
+            summary = null;
         }
     }
 }

@@ -266,7 +266,7 @@ public sealed class TrimmingForm : BaseDialogForm
 
             // The proxy reports the editor's own loading progress inside the slice that starts at
             // the current percentage.
-            using (new ProgressReportingProxy(progress, story.RecordingEditor, progressPerStepPercent * completed, progressPerStep * 5, calculateSteps: true, supportsCancellation: true))
+            using (new ProgressReportingProxy(progress, story.RecordingEditor, progressPerStepPercent * completed, progressPerStep * 5))
             {
                 recordingToken = story.RecordingEditor.BeginUsingEditor(nameof(TrimmingForm) + ": Commit Cache Data", recording);
             }
@@ -534,7 +534,7 @@ public sealed class TrimmingForm : BaseDialogForm
                 fbrPlayer.GotoFrame(ActionData.ActionEndFrame);
                 break;
 
-            case TrimmingHostSelected.Current:
+            case TrimmingHostSelected.None:
                 break;
 
             default:
@@ -594,7 +594,7 @@ public sealed class TrimmingForm : BaseDialogForm
         {
             switch (fbrPlayer.Selected)
             {
-                case TrimmingHostSelected.Current:
+                case TrimmingHostSelected.None:
                     break;
 
                 case TrimmingHostSelected.StartFrame:
@@ -605,7 +605,7 @@ public sealed class TrimmingForm : BaseDialogForm
                     fbrPlayer.GotoFrame(ActionData.ActionEndFrame);
                     break;
 
-                case TrimmingHostSelected.BackgroundFrame:
+                case TrimmingHostSelected.SingleFrame:
                     fbrPlayer.GotoFrame(ActionData.BackgroundFrame);
                     break;
 

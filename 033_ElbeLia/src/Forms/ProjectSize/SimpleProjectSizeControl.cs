@@ -316,7 +316,7 @@ namespace ElbeLia.Forms.ProjectSize
 
         private void NotifyIsValidChanged()
         {
-            IsValidChanged?.Invoke(this, Zaldaren.ThreeSixty.Model.EventArgs.Create(IsValid));
+            IsValidChanged?.Invoke(this, EventArgs.Create(IsValid));
         }
 
         private bool ValidateSpinBoxes()

@@ -1,5 +1,6 @@
 using Zaldaren.Configuration;
 using Zaldaren.Design;
+using Zaldaren.Enums;
 using Zaldaren.Globalization;
 using ElbeLia.Properties;
 using Zaldaren.ThreeSixty.Model;
@@ -100,14 +101,14 @@ namespace ElbeLia.Forms.ProjectSize
             {
                 // No resize calculators are passed. The fill anchor is fixed at bottom middle.
                 story.ResizeSlides(newSize, newSize, true, resizeCalculators, defaultCropRectangle, resizeMode,
-                    ResizeFillAnchor.BottomMiddle);
+                    ResizeFillAnchor.BottomCenter);
             }
         }
 
         /// <summary>
-        /// Without scaling, a size that grows in both directions grows the slides, and one that
-        /// shrinks in both shrinks them. A mixed change such as wider but shorter, or any change
-        /// with scaling on, uses Fit.
+        /// Without scaling, a size that grows in both directions fills (shapes keep their size and
+        /// move by the fill anchor), and one that shrinks in both crops to the crop rectangle. A
+        /// mixed change such as wider but shorter, or any change with scaling on, scales.
         /// </summary>
         private static ResizeMode GetResizeMode(Size oldSize, Size newSize, bool scaleToFit)
         {
@@ -117,20 +118,20 @@ namespace ElbeLia.Forms.ProjectSize
             {
                 if (newSize.Height >= oldSize.Height && newSize.Width >= oldSize.Width)
                 {
-                    result = ResizeMode.Grow;
+                    result = ResizeMode.Fill;
                 }
                 else if (newSize.Height <= oldSize.Height && newSize.Width <= oldSize.Width)
                 {
-                    result = ResizeMode.Shrink;
+                    result = ResizeMode.Crop;
                 }
                 else
                 {
-                    result = ResizeMode.Fit;
+                    result = ResizeMode.Scale;
                 }
             }
             else
             {
-                result = ResizeMode.Fit;
+                result = ResizeMode.Scale;
             }
             return result;
         }

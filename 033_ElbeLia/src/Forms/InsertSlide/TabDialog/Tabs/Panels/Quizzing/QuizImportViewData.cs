@@ -15,7 +15,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
         public QuizImportViewData(InsertSlideSubGroups subGroup, List<InsertSlideLayout> excludedLayouts) : base()
         {
             excludes = excludedLayouts;
-            var parentGrouping = new ImportViewItem(InsertSlideGroupData.GetGroupDescription(InsertSlideSubGroupData.GetGroup(subGroup)), System.Guid.NewGuid());
+            var parentGrouping = new ImportViewItem(InsertSlideGroupData.GetGroupDescription(InsertSlideSubGroupData.GetGroup(subGroup)), System.Guid.NewGuid(), null);
             LoadSubGroupData(subGroup, parentGrouping);
      
             Items.Add(parentGrouping);

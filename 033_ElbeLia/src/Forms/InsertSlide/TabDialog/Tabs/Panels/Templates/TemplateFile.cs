@@ -46,7 +46,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates
 
                 if (string.IsNullOrEmpty(workingPath) || !File.Exists(workingPath))
                 {
-                    workingPath = PathHelper.GetTempFileName(FileEnvironmentSettings.TempDirectory, ".storytemplate");
+                    workingPath = PathHelper.GetTempFileName(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.TempDirectory, ".storytemplate");
                     File.Copy(Path, workingPath, true);
                     WorkingPaths[key] = workingPath;
                 }
