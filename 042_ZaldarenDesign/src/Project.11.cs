@@ -167,9 +167,13 @@ namespace Zaldaren.Design
         #region Output
 
         /// <summary>
-        /// Slides are published at the project's size.
+        /// Slides are published at the project's size: setting it scales the slides to the new size.
         /// </summary>
-        public Size OutputSize => Size;
+        public Size OutputSize
+        {
+            get => Size;
+            set => ResizeSlides(value, value, true, Array.Empty<IResizeCalculator>(), new Rectangle(Point.Empty, value), ResizeMode.Scale, ResizeFillAnchor.MiddleCenter);
+        }
 
         /// <summary>
         /// The folder a publish writes into: the project file's name, made safe for the file system

@@ -5,6 +5,7 @@ using System;
 using System.Windows.Forms;
 
 using Design;
+using Zaldaren.Design;
 
 
 
