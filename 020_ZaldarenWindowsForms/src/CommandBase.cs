@@ -28,6 +28,7 @@ namespace Zaldaren.Windows.Forms
         private bool isChecked;
         private int suspendCount;
         private int ownUpdateCount;
+        private int ownRunCount;
         private IToolTipProvider toolTipProvider;
 
         /// <summary>The undo manager commands group their changes in.</summary>
@@ -42,6 +43,9 @@ namespace Zaldaren.Windows.Forms
 
         /// <summary>Whether this command is working out its state (in its OnUpdate).</summary>
         public bool IsUpdating => ownUpdateCount > 0;
+
+        /// <summary>Whether this command is running (in its OnExecute).</summary>
+        public bool IsExecuting => ownRunCount > 0;
 
         public static IObservable<ActiveCommandCount> WhenActiveCommandCountChanged => whenActiveCommandCountChanged;
 
@@ -316,6 +320,7 @@ namespace Zaldaren.Windows.Forms
         private void BeginRun(object[] values)
         {
             runValues = values;
+            ownRunCount++;
             activeCommandCount++;
             whenActiveCommandCountChanged.OnNext(ActiveCommandCount.Create(activeCommandCount));
             OnExecuting(values);
@@ -323,6 +328,7 @@ namespace Zaldaren.Windows.Forms
 
         private void EndRun()
         {
+            ownRunCount--;
             activeCommandCount = Math.Max(0, activeCommandCount - 1);
             whenActiveCommandCountChanged.OnNext(ActiveCommandCount.Create(activeCommandCount));
             OnExecuted(runValues);

@@ -862,6 +862,18 @@ namespace ElbeLia.Shared
         _8pxsquare_handle,
 
         [Resource("Icon16CoreAi.png")]
-        Icon16CoreAi
+        Icon16CoreAi,
+
+        [Resource("ai_sound_effects_disabled.png")]
+        ai_sound_effects_disabled,
+
+        [Resource("ai_sound_effects_closed_captions_disabled.png")]
+        ai_sound_effects_closed_captions_disabled,
+
+        [Resource("ai_tts_disabled.png")]
+        ai_tts_disabled,
+
+        [Resource("ai_tts_closed_captions_disabled.png")]
+        ai_tts_closed_captions_disabled
     }
 }

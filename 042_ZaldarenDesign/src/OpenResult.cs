@@ -11,6 +11,9 @@ namespace Zaldaren.Design
         Cancel,
         Continue,
         NoSortIndex,
-        LocalizationPlg
+        LocalizationPlg,
+        Unknown,
+        Error,
+        ErrorFileNotFound
     }
 }

@@ -321,6 +321,11 @@ namespace Zaldaren.Design
         /// </summary>
         public virtual bool CanClose() => !Saving;
 
+        /// <summary>Lets go of the file on disk (see <see cref="IPackage.Release"/>) until <see cref="Reload"/>.</summary>
+        public void Release() => Package?.Release();
+
+        public void Reload() => Package?.Reload();
+
         public virtual void Close()
         {
             if (ReferenceEquals(Current, this))

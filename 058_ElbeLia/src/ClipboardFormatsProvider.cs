@@ -14,7 +14,7 @@ namespace ElbeLia
         private static readonly IReadOnlyList<ClipboardFormatDescriptor> KnownFormats =
             new[]
             {
-                CreateXmlDescriptor(TableCellsClipboardData.XmlDataFormat.Name, ClipboardPayloadKind.DuplicateObject)
+                CreateXmlDescriptor(TableCellsClipboardData.XmlDataFormat.Name, ClipboardPayloadKind.TableCells)
             };
 
         public override IReadOnlyList<ClipboardFormatDescriptor> GetFormats()

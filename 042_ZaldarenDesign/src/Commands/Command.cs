@@ -39,6 +39,22 @@ public static class Command
     public static bool CheckOpenResult(OpenResult result, string fileName) =>
         result == OpenResult.Success || result == OpenResult.Continue;
 
+    /// <summary>
+    /// Opens the project file in the main window; with loadExisting the file must already be on disk.
+    /// </summary>
+    public static OpenResult Open(string fileName, bool loadExisting)
+    {
+        if (loadExisting && !System.IO.File.Exists(fileName))
+        {
+            return OpenResult.ErrorFileNotFound;
+        }
+        return MainForm?.OpenProject(fileName) ?? OpenResult.Unknown;
+    }
+
+    /// <summary>True when the open failed.</summary>
+    public static bool IsNegativeOpenResult(OpenResult result) =>
+        result == OpenResult.Fail || result == OpenResult.Error || result == OpenResult.ErrorFileNotFound;
+
     public static void SuspendEvents() => Commands?.SuspendEvents();
 
     public static void ResumeEvents() => Commands?.ResumeEvents();

@@ -60,7 +60,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 //If file is not dirty
                 if (ProjectFile.IsDirty == false)
                 {
-                    SendItemInfo info = new SendItemInfo(Project.GetTitle(true), ProjectFile.FileName);
+                    SendItemInfo info = new SendItemInfo(((IProjectBase)Project).GetTitle(true), ProjectFile.FileName);
                     // Releases the project file before mailing so the mail step can read it, and
                     // always reloads it afterwards, even if sending throws.
                     ProjectFile.Release();

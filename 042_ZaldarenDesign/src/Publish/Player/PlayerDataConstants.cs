@@ -402,6 +402,7 @@ namespace Zaldaren.Design.Publish.Player
         Scaled,
         Locked, //size the application to same size as player
         LockedFit, //fits the outline of the content. the application is sized based on initialzed contentSize
+        Video169,
 
     };
 

@@ -38,7 +38,7 @@ namespace Zaldaren.Design.UI.AutoRecovery
             });
 
             // Only file names are sent, comma-joined, not full paths.
-            Analytics.Track("auto-recovery-form-load", new Dictionary<string, object>{
+            Zaldaren.Instances.Analytics.Track("auto-recovery-form-load", new Dictionary<string, object>{
                 {"auto-recovery-files", string.Join(",", autoRecoveryFiles.Select(file => file.Name))}
             }) ;
         }
@@ -81,7 +81,7 @@ namespace Zaldaren.Design.UI.AutoRecovery
                 result = OpenResult.Success;
             }
 
-            Analytics.Track("auto-recovery-form-recover", new Dictionary<string, object>{
+            Zaldaren.Instances.Analytics.Track("auto-recovery-form-recover", new Dictionary<string, object>{
                 {"auto-recovery-files", item.RecoveredFileInfo.Name},
                 {"auto-recovery-result", result.ToString()}
             });
@@ -98,7 +98,7 @@ namespace Zaldaren.Design.UI.AutoRecovery
 
             // Tracking runs before the copy, so it is recorded even if the copy then fails.
             // Cancelling the browse records nothing.
-            Analytics.Track("auto-recovery-form-save", new Dictionary<string, object>{
+            Zaldaren.Instances.Analytics.Track("auto-recovery-form-save", new Dictionary<string, object>{
                 {"auto-recovery-files", item.RecoveredFileInfo.Name},
             });
 
