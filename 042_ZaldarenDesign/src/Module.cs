@@ -12,7 +12,7 @@ namespace Zaldaren.Design;
 /// the theme library as <see cref="ThemesProvider.Current"/>,
 /// the undo manager of the current project for what records undoable changes, the registry of the
 /// program's commands, the translation export's outline levels and ids, the missing fonts dialog,
-/// and the Reach 360 publishing services.
+/// the captions bulk export and the Reach 360 publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -30,6 +30,9 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<AccessibilityChecker.PotentialIssuesProvider>().As<AccessibilityChecker.IGetPotentialIssues>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
         builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();
+        builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportTargetProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportTargetProvider>().SingleInstance();
+        builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportFileNameProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportFileNameProvider>().SingleInstance();
+        builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsBulkExportService>().As<ClosedCaptions.Export.IClosedCaptionsBulkExportService>().SingleInstance();
 
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }

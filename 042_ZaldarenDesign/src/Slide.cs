@@ -739,11 +739,15 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     /// </summary>
     public virtual Bridgewater.Player.Objects.bwSlide GetSlideObject(Player.IPlayerService service, Bridgewater.Player.Objects.bwISlideContainer slideContainer)
     {
-        var slide = new Bridgewater.Player.Objects.bwSlide(UniqueKey, Name, TotalDuration, Size.Width, Size.Height, ShouldResume());
+        var slide = CreateSlide(service);
         PublishSlideBackground(service, slide);
         PublishTriggers(service, slide, false);
         return slide;
     }
+
+    /// <summary>The bare player object for this slide: its id, title, timeline length, size and resume setting.</summary>
+    protected Bridgewater.Player.Objects.bwSlide CreateSlide(Player.IPlayerService service) =>
+        new Bridgewater.Player.Objects.bwSlide(UniqueKey, Name, TotalDuration, Size.Width, Size.Height, ShouldResume());
 
     /// <summary>
     /// The slide that the next-slide setting names: a slide of this scene, the first slide of a

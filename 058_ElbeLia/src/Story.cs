@@ -53,6 +53,11 @@ namespace ElbeLia
             {
                 readScenes = new StorylineScenes(sceneList, context) { Project = this };
             }
+            var quizManagerElement = xelement.Element("quizMgr");
+            if (quizManagerElement != null)
+            {
+                quizManager = new Quiz.QuizManager(quizManagerElement, context);
+            }
         }
 
         protected Story(SerializationInfo info, StreamingContext context) : base(StoryFile.CurrentFile, null)
@@ -62,8 +67,8 @@ namespace ElbeLia
         /// <summary>The story file that holds this story.</summary>
         public StoryFile StoryFile => (StoryFile)ProjectFile;
 
-        /// <summary>The quizzes and question banks of the story.</summary>
-        public IQuizManager QuizManager => quizManager;
+        /// <summary>The quizzes and question banks of the story (read with it, else made on first use).</summary>
+        public IQuizManager QuizManager => quizManager ??= new Quiz.QuizManager(this);
 
         /// <summary>The recordings that the story's step slides were made from.</summary>
         public IRecordings Recordings => recordings;
@@ -97,7 +102,7 @@ namespace ElbeLia
 
         /// <summary>The quiz whose result slide has the given guid; null when none has.</summary>
         public IQuiz GetQuiz(Guid resultSlideGuid) =>
-            QuizManager?.GetAllQuizzes().FirstOrDefault(quiz => quiz.ResultSlideGuid == resultSlideGuid);
+            quizManager?.GetAllQuizzes().FirstOrDefault(quiz => quiz.ResultSlideGuid == resultSlideGuid);
 
         /// <summary>Whether a scene of the story shows the asset with changes not yet written.</summary>
         public bool AssetIsDirty(Guid assetGuid) => Scenes.Any(scene => scene.AssetIsDirty(assetGuid));
@@ -116,6 +121,17 @@ namespace ElbeLia
             {
                 scene.UpdateForAsset(assetGuid);
             }
+        }
+
+        /// <summary>The project's element, with the story's quizzes and question banks.</summary>
+        protected override XElement CreateXElement(IXWriter writer, XName name)
+        {
+            var element = base.CreateXElement(writer, name);
+            if (quizManager != null)
+            {
+                element.Add(quizManager.CreateXElement(writer));
+            }
+            return element;
         }
 
         /// <summary>The scenes read from the story's file, else new ones.</summary>

@@ -53,12 +53,12 @@ namespace ElbeLia.Quiz
         public override IList<string> GetAdditionalEmbedChars()
         {
             var res = new List<string>();
-            var toc = Project.TableOfContents.GetToc(Project.QuizManager.QuestionBanks.GetScene(QuestionBankID));
+            var toc = Project.TableOfContents.GetToc(Story.QuizManager.QuestionBanks.GetScene(QuestionBankID));
             foreach (var question in GetQuestions())
             {
                 if (question.ExcludeFromDraw == false)
                 {
-                    var slide = Project.QuizManager.QuestionBanks.GetScene(QuestionBankID)?.GetSlide(question.SlideGuid) as IStorylineSlideBase;
+                    var slide = Story.QuizManager.QuestionBanks.GetScene(QuestionBankID)?.GetSlide(question.SlideGuid) as IStorylineSlideBase;
                     if (slide != null)
                     {
                         res.Add(slide.DisplayName);
@@ -75,7 +75,7 @@ namespace ElbeLia.Quiz
 
         public IList<IQuiz> GetAssociatedQuizzes()
         {
-            return Project.QuizManager.GetQuizzes().Where(q => q.GetQuestionIDs().Contains(this.Guid)).ToList();
+            return Story.QuizManager.GetQuizzes().Where(q => q.GetQuestionIDs().Contains(this.Guid)).ToList();
         }
 
         private Guid questionbankid = Guid.Empty;
@@ -141,7 +141,7 @@ namespace ElbeLia.Quiz
         {
             if (PublishSynchedWithQuestionBank)
             {
-                var questionBankScene = Project.QuizManager.QuestionBanks.GetScene(questionbankid) as IQuestionBankScene;
+                var questionBankScene = Story.QuizManager.QuestionBanks.GetScene(questionbankid) as IQuestionBankScene;
                 if (questionBankScene != null)
                 {
                     randomize = questionBankScene.Randomize;
@@ -194,12 +194,12 @@ namespace ElbeLia.Quiz
 
         public IQuestionBankScene GetQuestionBankScene()
         {
-            return Project?.QuizManager.QuestionBanks.GetScene(QuestionBankID) as IQuestionBankScene;
+            return Story?.QuizManager.QuestionBanks.GetScene(QuestionBankID) as IQuestionBankScene;
         }
 
         public string GetQuestionBankName()
         {
-            IScene s = Project?.QuizManager.QuestionBanks.GetScene(QuestionBankID);
+            IScene s = Story?.QuizManager.QuestionBanks.GetScene(QuestionBankID);
             if (s == null)
                 return string.Empty;
             return s.DisplayName;
@@ -225,7 +225,7 @@ namespace ElbeLia.Quiz
         {
             using (UndoManager?.DisableUndoRegistration())
             {
-                IScene s = Project?.QuizManager.QuestionBanks.GetScene(QuestionBankID);
+                IScene s = Story?.QuizManager.QuestionBanks.GetScene(QuestionBankID);
                 if (s != null)
                 {
                     var allslideGuids = new List<Guid>();
@@ -270,10 +270,10 @@ namespace ElbeLia.Quiz
                         }
 
                         // Validate the previous linking
-                        if (question.Link.HasFlag(GridListItemLinkType.TopLink) == false && previousQuestion != null &&
-                            previousQuestion.Link.HasFlag(GridListItemLinkType.BottomLink) == true)
+                        if (question.Link.HasFlag(GridListItemLinkType.above) == false && previousQuestion != null &&
+                            previousQuestion.Link.HasFlag(GridListItemLinkType.below) == true)
                         {
-                            previousQuestion.Link = previousQuestion.Link ^ GridListItemLinkType.BottomLink;
+                            previousQuestion.Link = previousQuestion.Link ^ GridListItemLinkType.below;
                         }
 
                         previousQuestion = question;
@@ -478,7 +478,7 @@ namespace ElbeLia.Quiz
 
             bwSlideDraw slideDraw = new bwSlideDraw(this.UniqueKey, this.Randomize, 0, null)
             {
-                ElapsedTimeMode = eElapsedTimeMode.None,
+                ElapsedTimeMode = eElapsedTimeMode.normal,
                 LMSId = "QuestionDraw" + Index.ToString() + 1.ToString(),
                 NavIndex = GetNavIndex()
             };
@@ -528,7 +528,7 @@ namespace ElbeLia.Quiz
         public IList<bwSlideRef> GetSlideRefs()
         {
             var slideRefs = new List<bwSlideRef>();
-            IScene s = Project.QuizManager.QuestionBanks.GetScene(QuestionBankID);
+            IScene s = Story.QuizManager.QuestionBanks.GetScene(QuestionBankID);
             if (s != null)
             {
                 // are we synching the questions with the question bank
@@ -538,8 +538,8 @@ namespace ElbeLia.Quiz
                     foreach (ISlide slide in s.Slides.AsReadOnly())
                     {
                         IStorylineSlideBase so = (IStorylineSlideBase)slide;
-                        bool hasTopLink = (so.LinkType & GridListItemLinkType.TopLink) > 0;
-                        bool hasBottomLink = (so.LinkType & GridListItemLinkType.BottomLink) > 0;
+                        bool hasTopLink = (so.LinkType & GridListItemLinkType.above) > 0;
+                        bool hasBottomLink = (so.LinkType & GridListItemLinkType.below) > 0;
 
                         var bs = new bwSlideRef(slide.UniqueKey, false, hasTopLink, hasBottomLink)
                         {
@@ -587,17 +587,17 @@ namespace ElbeLia.Quiz
 
                             // If the next question is excluded from the draw, linkBottom is false.
                             // Then the next included question starts with linkTop false.
-                            linkBottom = nextQuestion != null && nextQuestion.ExcludeFromDraw == false && (question.Link.HasFlag(GridListItemLinkType.BottomLink) || nextQuestion.Link.HasFlag(GridListItemLinkType.TopLink));
+                            linkBottom = nextQuestion != null && nextQuestion.ExcludeFromDraw == false && (question.Link.HasFlag(GridListItemLinkType.below) || nextQuestion.Link.HasFlag(GridListItemLinkType.above));
 
                             // The first question keeps its own TopLink even though no earlier
                             // question exists. Likewise the last question keeps its own
                             // BottomLink.
-                            if (i == 0 && question.Link.HasFlag(GridListItemLinkType.TopLink))
+                            if (i == 0 && question.Link.HasFlag(GridListItemLinkType.above))
                             {
                                 linkTop = true;
                             }
 
-                            if (i == questions.Count - 1 && question.Link.HasFlag(GridListItemLinkType.BottomLink))
+                            if (i == questions.Count - 1 && question.Link.HasFlag(GridListItemLinkType.below))
                             {
                                 linkBottom = true;
                             }
@@ -650,7 +650,7 @@ namespace ElbeLia.Quiz
         IList<IPlayerOutlineItem> IPlayerOutline.GetItems(IPlayerService service, bool topLevel, System.Collections.Generic.List<Guid> constrainTo)
         {
             System.Collections.Generic.List<IPlayerOutlineItem> res = new System.Collections.Generic.List<IPlayerOutlineItem>();
-            IScene s = Project.QuizManager.QuestionBanks.GetScene(QuestionBankID);
+            IScene s = Story.QuizManager.QuestionBanks.GetScene(QuestionBankID);
             if (s != null)
             {
                 foreach (var question in GetQuestions())
@@ -675,7 +675,7 @@ namespace ElbeLia.Quiz
         /// </summary>
         public override bool HasPlayerBottomButtons()
         {
-            var s = this.Project.QuizManager.QuestionBanks.GetScene(this.QuestionBankID);
+            var s = this.Story.QuizManager.QuestionBanks.GetScene(this.QuestionBankID);
             if (s != null)
             {
                 foreach (ISlide slide in s.Slides)
@@ -711,7 +711,7 @@ namespace ElbeLia.Quiz
 
         public override string TranslationSectionHeader
         {
-            get { return string.Format(Storyline.Shared.Properties.Resources.QuestionBankDrawHyphenFormattable, DisplayName); }
+            get { return string.Format(ElbeLia.Shared.Properties.Resources.QuestionBankDrawHyphenFormattable, DisplayName); }
         }
     }
 }

@@ -212,6 +212,12 @@ namespace ElbeLia.Slides
                 .ToList();
         }
 
+        /// <summary>The slide's place in the player's navigation: none (-1), which the published slide takes as it is.</summary>
+        public int GetNavIndex()
+        {
+            return -1;
+        }
+
         #region XML
 
         private static class SerializationConstants
