@@ -21,11 +21,14 @@ public abstract class XPackage : XPartContainer, IPackage
     private readonly HashSet<string> reservedUris = new(StringComparer.OrdinalIgnoreCase);
     private readonly List<IDataPart> dataParts = new();
     private readonly PackageErrors errors = new();
+    private readonly FileAccess fileAccess;
     private bool disposed;
+    private bool released;
 
     protected XPackage(string path, FileMode fileMode, FileAccess fileAccess)
     {
         FilePath = path;
+        this.fileAccess = fileAccess;
         PersistedPackage = PackageShim.Open(path, fileMode, fileAccess,
             fileAccess == FileAccess.Read ? FileShare.Read : FileShare.None);
         if (fileMode != FileMode.Create && fileMode != FileMode.CreateNew)
@@ -34,7 +37,7 @@ public abstract class XPackage : XPartContainer, IPackage
         }
     }
 
-    public IPersistedPackage PersistedPackage { get; }
+    public IPersistedPackage PersistedPackage { get; private set; }
 
     public string FilePath { get; }
 
@@ -127,6 +130,12 @@ public abstract class XPackage : XPartContainer, IPackage
     public void Reload()
     {
         ThrowIfObjectDisposed();
+        if (released)
+        {
+            PersistedPackage = PackageShim.Open(FilePath, FileMode.Open, fileAccess,
+                fileAccess == FileAccess.Read ? FileShare.Read : FileShare.None);
+            released = false;
+        }
         PartDictionary.Clear();
         ReferenceRelationshipList.Clear();
         dataParts.Clear();
@@ -150,9 +159,17 @@ public abstract class XPackage : XPartContainer, IPackage
     }
 
     /// <summary>
-    /// Gives up the file without writing what was not saved.
+    /// Gives up the file without writing what was not saved, until <see cref="Reload"/> reads it again.
     /// </summary>
-    public void Release() => Close();
+    public void Release()
+    {
+        ThrowIfObjectDisposed();
+        if (!released)
+        {
+            released = true;
+            PersistedPackage.Close();
+        }
+    }
 
     public void Close()
     {
@@ -161,7 +178,10 @@ public abstract class XPackage : XPartContainer, IPackage
             return;
         }
         disposed = true;
-        PersistedPackage.Close();
+        if (!released)
+        {
+            PersistedPackage.Close();
+        }
     }
 
     public void Dispose() => Close();
