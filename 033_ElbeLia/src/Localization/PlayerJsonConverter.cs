@@ -25,13 +25,13 @@ using SpanStyle = Zaldaren.Text.Xml.SpanStyle;
 
 namespace ElbeLia.Localization
 {
-  internal class PlayerJsonConverter
+  internal static class PlayerJsonConverter
   {
     /// <summary>
     /// Produces caption JSON with its "text" wrapper removed and source styles attached as import
     /// data.
     /// </summary>
-    public static JObject GetJsonTextForCaptions(IBlock block, Zaldaren.Text.BlockStyle blockStyle)
+    public static JObject GetJsonTextForCaptions(this IBlock block, Zaldaren.Text.BlockStyle blockStyle)
     {
       var obj = GetJObjectForCaptions(block, blockStyle);
 
@@ -44,16 +44,14 @@ namespace ElbeLia.Localization
     private static JObject GetJObjectForCaptions(IBlock block, Zaldaren.Text.BlockStyle blockStyle)
     {
       var content = new Content(new List<IBlock> { block });
+      // Captions are serialized without script analysis or text styles: their blocks carry no runs.
       var converter = new Zaldaren.Text.JsonConverter(content, blockStyle,
-        DefaultFontCache.Instance);
+        DefaultFontCache.Instance, DefaultColorFactory.Instance, null, null);
 
-      // Both branches yield the same object; the feature flag only avoids a text round trip.
-      return Features.FurtherSerializationOptimizations.IsAvailable()
-        ? converter.ConvertedJObject
-        : JObject.Parse(converter.ConvertedText);
+      return converter.ConvertedJObject;
     }
 
-    public static JObject GetJsonText(string xmlText)
+    public static JObject GetJsonText(this string xmlText)
     {
       using var textEditor = new TextEditor();
       textEditor.LoadRtfOrState(xmlText);
@@ -70,9 +68,7 @@ namespace ElbeLia.Localization
     {
       var textControl = textEditor.Control;
 
-      return Features.FurtherSerializationOptimizations.IsAvailable()
-        ? textControl.ToFormattedJObject()
-        : JObject.Parse(textControl.ToFormattedText(10000, TextConvertType.Html5Text));
+      return textControl.ToFormattedJObject();
     }
 
     public static JObject GetJsonText(TranscriptPublisher transcriptionPublisher,
@@ -95,27 +91,14 @@ namespace ElbeLia.Localization
       var textRecords = new TextRecords();
       var textControl = textEditor.Control;
 
-      if (Features.FurtherSerializationOptimizations.IsAvailable())
-      {
-        var jObject = textControl.ToFormattedJObject();
+      var jObject = textControl.ToFormattedJObject();
 
-        return writer.AddJObjectTextToEmbed(jObject,
-          PlayerTextType.TranscriptText, _ => false, textControl,
-          string.Empty, TextDirection.Inherit, textRecords);
-      }
-
-      // Width is made absolute because layout width may be negative.
-      var text = textControl.ToFormattedText(Math.Abs(textControl.LayoutBounds.Width),
-        TextConvertType.Html5Text);
-
-      writer.AddJsonTextToEmbed(ref text, PlayerTextType.TranscriptText,
-        _ => false, textControl, string.Empty, TextDirection.Inherit,
-        textRecords);
-
-      return JObject.Parse(text);
+      return writer.AddJObjectTextToEmbed(jObject,
+        PlayerTextType.TranscriptText, _ => false, textControl,
+        string.Empty, TextDirection.Inherit, textRecords);
     }
 
-    public static JObject GetJsonText(string xmlText, TextBoxBase textBoxBase, IPlayerWriter writer)
+    public static JObject GetJsonText(this string xmlText, TextBoxBase textBoxBase, IPlayerWriter writer)
     {
       var obj = GetJObject(xmlText, textBoxBase, writer);
 
@@ -133,9 +116,7 @@ namespace ElbeLia.Localization
         textUniqueId, (int)Math.Abs(textBoxBase.Width),
         textBoxBase.DocumentScaleFactor);
 
-      return Features.FurtherSerializationOptimizations.IsAvailable()
-        ? playerText.OriginalObject
-        : JObject.Parse(playerText.Html5VarText);
+      return playerText.OriginalObject;
     }
 
     /// <summary>

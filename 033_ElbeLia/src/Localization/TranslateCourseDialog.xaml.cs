@@ -137,7 +137,7 @@ namespace ElbeLia.Localization
         {
             if (!novaCreditGateTask.IsCompleted)
             {
-                Mouse.OverrideCursor = Cursors.Wait;
+                Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
             }
 
             try
@@ -195,7 +195,7 @@ namespace ElbeLia.Localization
             if (TranslateCourseDialogViewModel.SourceLanguages.Count == 0)
             {
                 MessageBoxEx.ShowWarning(
-                    Resources.MissingSourceLanguage,
+                    ElbeLia.Properties.Resources.MissingSourceLanguage,
                     System.Windows.Forms.MessageBoxButtons.OK);
             }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;
@@ -29,8 +30,8 @@ namespace ElbeLia.Ai.ContentGeneration
 
         public bool IsPictureSelected => IsShapeSelected && SelectedShape is IPictureShape;
 
-        public bool IsTtsSelected => IsShapeSelected && SelectedShape is IAiSound { SoundType: AiSoundType.Speech };
-        public bool IsSfxSelected => IsShapeSelected && SelectedShape is IAiSound { SoundType: AiSoundType.Effect };
+        public bool IsTtsSelected => IsShapeSelected && SelectedShape is IAiSound { SoundType: AiSoundType.TextToSpeech };
+        public bool IsSfxSelected => IsShapeSelected && SelectedShape is IAiSound { SoundType: AiSoundType.SoundEffects };
 
         public StorylineStateProvider(IProjectProvider projectProvider, ISelectedSlidesProvider selectedSlidesProvider, ISelectedScenesProvider selectedScenesProvider)
         {
@@ -57,7 +58,7 @@ namespace ElbeLia.Ai.ContentGeneration
                 projectProvider.CurrentSlide,
                 selectedSlidesProvider.SelectedSlides.ToList(),
                 selectedSlidesProvider.SelectedSlides.OfType<IAiSlideInput>()
-                    .Where(s => s.AiSlideInputType != AiSlideInputType.None)
+                    .Where(s => s.AiSlideInputType != AiSlideInputType.Slide)
                     .Cast<ISlide>()
                     .ToList(),
                 selectedScenesProvider.SelectedScenes.ToList(),
@@ -68,9 +69,9 @@ namespace ElbeLia.Ai.ContentGeneration
             string GetSlideViewType() => ((projectProvider.CurrentSlide as IAiSlideInput)?.AiSlideInputType)
                                          switch
                                          {
-                                             AiSlideInputType.Draw => "QuestionDraw",
-                                             AiSlideInputType.MultipleChoice => "MultipleChoiceQuestion",
-                                             AiSlideInputType.MultipleResponse => "MultipleResponseQuestion",
+                                             AiSlideInputType.SlideDraw => "QuestionDraw",
+                                             AiSlideInputType.MultipleChoiceQuestion => "MultipleChoiceQuestion",
+                                             AiSlideInputType.MultipleResponseQuestion => "MultipleResponseQuestion",
                                              AiSlideInputType.Question => "Question",
                                              AiSlideInputType.Results => "Results",
                                              _ => "Slide"
