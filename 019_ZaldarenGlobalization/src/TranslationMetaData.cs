@@ -36,6 +36,10 @@ namespace Zaldaren.Globalization
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public SlideDrawData SlideDraw { get; set; }
 
+        /// <summary>The full name of the unit's type in the program.</summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string StorylineType { get; set; }
+
         /// <summary>Present when the unit is the text of a correct answer.</summary>
         public sealed class CorrectAnswerData
         {

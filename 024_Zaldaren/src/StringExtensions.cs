@@ -8,6 +8,13 @@ public static class StringExtensions
 {
     public static bool EqualsIgnoreCase(this string value, string other) => string.Equals(value, other, StringComparison.OrdinalIgnoreCase);
 
+    /// <summary>
+    /// Each part between <paramref name="separator"/>s with its first letter in upper case.
+    /// </summary>
+    public static string ToTitleCase(this string value, string separator) =>
+        string.Join(separator, value.Split(new[] { separator }, StringSplitOptions.None)
+            .Select(part => part.Length == 0 ? part : char.ToUpperInvariant(part[0]) + part.Substring(1)));
+
     public static bool EndsWithIgnoreCase(this string value, string suffix) => value.EndsWith(suffix, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>

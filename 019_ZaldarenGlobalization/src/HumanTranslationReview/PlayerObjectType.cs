@@ -153,6 +153,21 @@ public enum PlayerObjectType
     /// <summary>
     ///     asset.json (an asset's synthesized script); after Unknown, so no earlier value moves
     /// </summary>
-    Asset
+    Asset,
+
+    /// <summary>
+    ///     top-bar.json (the player's top bar links)
+    /// </summary>
+    TopBar,
+
+    /// <summary>
+    ///     quiz-results-message.json
+    /// </summary>
+    QuizResultsMessage,
+
+    /// <summary>
+    ///     results-slide-assessment.json
+    /// </summary>
+    ResultsSlideAssessment
 
 }

@@ -58,7 +58,7 @@ namespace ElbeLia.Localization
                 return null;
             }
 
-            var translationUnits = translationItemProcessor.ReviewItemsForLanguage(targetLanguage, contentProvider).ToList();
+            var translationUnits = translationItemProcessor.ReviewItemsForLanguage(targetLanguage, (ITranslationItemsProvider)contentProvider).ToList();
             var questionBankDictionary = story.QuizManager.QuestionBanks
                 .ToDictionary(questionBank => questionBank.Guid, questionBank => questionBank);
 
@@ -97,7 +97,7 @@ namespace ElbeLia.Localization
                             Children = scene
                             .Slides
                             .Where(s => slideToPublish == null || s == slideToPublish)
-                            .Select((Func<Design.ISlide, TranslationsUiGroup>)(slide => new TranslationsUiGroup(
+                            .Select((Func<Zaldaren.Design.ISlide, TranslationsUiGroup>)(slide => new TranslationsUiGroup(
                                 new TranslationsPath
                                 {
                                     PlayerObjectType = PlayerObjectType.Slide,
@@ -186,11 +186,11 @@ namespace ElbeLia.Localization
                         return unit.TranslationUnitFormat switch
                         {
                             TranslationUnitFormat.PlainText => [BuildPlainTextTranslationsItem(project, unit, targetLanguage, uiGroupIds)],
-                            TranslationUnitFormat.Html when unit is TextBoxBase textBoxBase =>
+                            TranslationUnitFormat.Rtf or TranslationUnitFormat.Document when unit is TextBoxBase textBoxBase =>
                             [
                                 BuildJsonItem(project, writer, unit, textBoxBase, targetLanguage, uiGroupIds)
                             ],
-                            TranslationUnitFormat.Html =>
+                            TranslationUnitFormat.Rtf or TranslationUnitFormat.Document =>
                                 unit.Id.EndsWith("Note", StringComparison.Ordinal)
                                     ? [BuildNotesItem(project, unit, transcriptionPublisher, writer, unit.Path.JumpToContextId, sourceLanguage, targetLanguage, uiGroupIds)]
                                     : [BuildJsonItem(unit, targetLanguage, uiGroupIds)],
@@ -269,7 +269,7 @@ namespace ElbeLia.Localization
             TranslationsUiGroup uiGroup = new TranslationsUiGroup
             {
                 Id = "project",
-                Title = translationUnits.FirstOrDefault(unit => unit.Path?.PlayerObjectType == PlayerObjectType.ProjectName)?.GetLocalizedTextForLanguage(target) ?? "project",
+                Title = translationUnits.FirstOrDefault(unit => unit.Path?.PlayerObjectType == PlayerObjectType.ProjectTitle)?.GetLocalizedTextForLanguage(target) ?? "project",
                 CanFilter = true,
                 Children =
                 [
@@ -289,7 +289,7 @@ namespace ElbeLia.Localization
             {
                 uiGroup.Children.Add(new TranslationsUiGroup(new TranslationsPath
                 {
-                    PlayerObjectType = PlayerObjectType.MenuBar,
+                    PlayerObjectType = PlayerObjectType.Menu,
                     JumpToContextId = "menu",
                     Id = "menu"
                 })
@@ -300,7 +300,7 @@ namespace ElbeLia.Localization
                 });
             }
 
-            if (translationUnits.Any(unit => unit.Path.PlayerObjectType == PlayerObjectType.GlossaryTerm))
+            if (translationUnits.Any(unit => unit.Path.PlayerObjectType == PlayerObjectType.GlossaryItem))
             {
                 uiGroup.Children.Add(new TranslationsUiGroup(new TranslationsPath
                 {
@@ -332,11 +332,11 @@ namespace ElbeLia.Localization
                 });
             }
 
-            if (translationUnits.Any(unit => unit.Path.PlayerObjectType == PlayerObjectType.CourseVariable))
+            if (translationUnits.Any(unit => unit.Path.PlayerObjectType == PlayerObjectType.Variable))
             {
                 uiGroup.Children.Add(new TranslationsUiGroup(new TranslationsPath
                 {
-                    PlayerObjectType = PlayerObjectType.CourseVariable,
+                    PlayerObjectType = PlayerObjectType.Variable,
                     JumpToContextId = "variables",
                     Id = "variables"
                 })
@@ -624,9 +624,9 @@ namespace ElbeLia.Localization
                 Source = unit.SourceDocument.GetJsonText(),
                 Target = unit.GetLocalizedDocumentForLanguage(target).GetJsonText(),
                 UiGroups = uiGroupIds,
-                Meta = unit.MetaData
+                Meta = unit.MetaData,
+                SegmentId = unit.Id
             };
-            translationsItem.SegmentId = unit.Id;
             return translationsItem;
         }
 
@@ -652,9 +652,9 @@ namespace ElbeLia.Localization
                     : null,
 
                 UiGroups = [.. uiGroupIds, .. additionalPaths.Select(path => path.JumpToContextId)],
-                Meta = unit.MetaData
+                Meta = unit.MetaData,
+                SegmentId = unit.Id
             };
-            textResult.SegmentId = unit.Id;
 
             return textResult;
         }
@@ -679,9 +679,9 @@ namespace ElbeLia.Localization
                     }
                     : null,
                 UiGroups = uiGroupIds,
-                Meta = unit.MetaData
+                Meta = unit.MetaData,
+                SegmentId = unit.Id
             };
-            translationsItem.SegmentId = unit.Id;
 
             return translationsItem;
         }
@@ -770,7 +770,7 @@ namespace ElbeLia.Localization
             secondaryPaths.AddRange(mediaAsset.Consumers.OfType<Shape>().Select(consumer => new TranslationsPath
             {
                 PlayerObjectType = path.PlayerObjectType,
-                JumpToContextId = consumer.Slide.GetParentId(),
+                JumpToContextId = TranslationUnitHelper.GetParentId(consumer.Slide),
                 Id = consumer.UniqueKey,
                 PropertyName = path.PropertyName
             }));
@@ -805,9 +805,9 @@ namespace ElbeLia.Localization
 
                 Target = PlayerJsonConverter.GetJsonText(transcriptionPublisher, writer, transcript, target),
                 UiGroups = uiGroupIds,
-                Meta = unit.MetaData
+                Meta = unit.MetaData,
+                SegmentId = unit.Id
             };
-            translationsItem.SegmentId = unit.Id;
             return translationsItem;
         }
 
