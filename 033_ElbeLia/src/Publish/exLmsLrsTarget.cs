@@ -29,7 +29,7 @@ namespace ElbeLia.Publish
         {
             this.InitializeComponent();
 
-            this.labelLocation.Text = Properties.Resources.PublishLMSLRSTargetTitle;
+            this.labelLocation.Text = ElbeLia.Properties.Resources.PublishLMSLRSTargetTitle;
         }
 
         /// <summary>

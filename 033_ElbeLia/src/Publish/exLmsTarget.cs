@@ -73,7 +73,7 @@ namespace ElbeLia.Publish
 		{
 			// The dialog opens on the Completions tab.
 			var options = new ReportingOptions(isStorylineOnly: true, initialActiveTab: ReportingOptions.Tab.Completions);
-			return ReportingTrackingDialog.ShowReportingTrackingDialog(StoryFile.CurrentProject.QuizManager, lmsdata, options);
+			return ReportingTrackingDialog.Show(StoryFile.CurrentProject.QuizManager, lmsdata, options);
 		}
 
 		#region Dispose

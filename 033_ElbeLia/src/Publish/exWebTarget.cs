@@ -10,6 +10,7 @@ using Zaldaren.Design;
 using Zaldaren.ThreeSixty.Model;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren;
 
 namespace ElbeLia.Publish
 {

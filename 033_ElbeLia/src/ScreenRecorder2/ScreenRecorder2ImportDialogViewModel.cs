@@ -137,7 +137,7 @@ namespace ElbeLia.ScreenRecorder2
             {
                 return IsTheaterMode
                     ? Properties.Resources.ScreenRecorder2ImportDialogExitFullScreen
-                    : Design.Properties.Resources.FullScreen;
+                    : Zaldaren.Design.Properties.Resources.FullScreen;
             }
         }
 

@@ -558,7 +558,7 @@ namespace ElbeLia.ScreenRecorder2
             catch (Exception exception)
             {
                 Logger.LogError(exception, "Importing the Screen Recorder 2 recording at {VideoPath} failed.", args.VideoPath);
-                await ErrorReporter.SendSilentlyAsync(exception).ConfigureAwait(false);
+                await Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).ConfigureAwait(false);
             }
 
             // The file check runs off the UI thread; the message box then needs the main thread. A
