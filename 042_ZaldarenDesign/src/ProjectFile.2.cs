@@ -181,13 +181,39 @@ namespace Zaldaren.Design
             }
         }
 
+        /// <summary>
+        /// Rewrites the current file's progress events before they are raised; an event whose first
+        /// element comes back false is not raised.
+        /// </summary>
+        public static Func<ProgressEventArgs, Tuple<bool, ProgressEventArgs>> ProgressFilter { get; set; }
+
         public void OnProgress(ProgressEventArgs e)
         {
             if (CanRaiseEvents)
             {
+                if (ProgressFilter != null)
+                {
+                    var filtered = ProgressFilter(e);
+                    if (!filtered.Item1)
+                    {
+                        return;
+                    }
+
+                    e = filtered.Item2;
+                }
+
                 Progress?.Invoke(this, e);
             }
         }
+
+        /// <summary>Passes the current file's progress on as a percentage.</summary>
+        public static void NotifyProgress(int percentage) =>
+            Current?.OnProgress(new ProgressEventArgs(Current, ProgressOperation.Progress, ProgressSpecified.Percentage, null, 100, percentage));
+
+        /// <summary>Shows or, with done, hides the current file's progress, with an optional message.</summary>
+        public static void NotifyProgress(bool done, string message) =>
+            Current?.OnProgress(new ProgressEventArgs(Current, done ? ProgressOperation.Hide : ProgressOperation.Show,
+                message == null ? ProgressSpecified.None : ProgressSpecified.Message, message, 0, 0));
 
         /// <summary>
         /// Passes a step of the current file's progress on (the dispatcher's messages during a

@@ -183,6 +183,16 @@ namespace Zaldaren.Design
         /// </summary>
         public bool Importing { get; set; }
 
+        /// <summary>Sets <see cref="Importing"/> until the returned scope is disposed.</summary>
+        public IDisposable BeginImporting()
+        {
+            Importing = true;
+            return System.Reactive.Disposables.Disposable.Create(() => Importing = false);
+        }
+
+        /// <summary>The licence checks a file's feature manifest is held against; none in this version.</summary>
+        public IReadOnlyList<IForbiddenFeatureEnforcer> FeatureEnforcers { get; } = Array.Empty<IForbiddenFeatureEnforcer>();
+
         public bool Saving { get; private set; }
 
         public bool LegacyProject { get; set; }

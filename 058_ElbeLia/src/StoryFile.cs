@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Document;
@@ -184,6 +185,35 @@ namespace ElbeLia
             }
 
             return OpenResult.Success;
+        }
+
+        /// <summary>True when the file is a compound (structured storage) file, the older package format.</summary>
+        public static bool IsStorageFile(string fileName)
+        {
+            byte[] signature = { 0xD0, 0xCF, 0x11, 0xE0, 0xA1, 0xB1, 0x1A, 0xE1 };
+            var header = new byte[signature.Length];
+            using (var stream = File.OpenRead(fileName))
+            {
+                return stream.Read(header, 0, header.Length) == header.Length && header.AsSpan().SequenceEqual(signature);
+            }
+        }
+
+        /// <summary>
+        /// True when the story's feature manifest names a feature this version lacks, or one that an
+        /// enforcer forbids.
+        /// </summary>
+        public static bool IsMissingOrForbiddenFeatures(string fileName, IFileVersionEnforcer fileVersionEnforcer, IEnumerable<IForbiddenFeatureEnforcer> featureEnforcers)
+        {
+            using (var package = OpenPackage(fileName))
+            {
+                if (package == null)
+                {
+                    return false;
+                }
+
+                return fileVersionEnforcer.GetMissingFeatures(XStreamingContext.GetFeatureManifest(package)).Any()
+                    || ForbiddenFeaturesHelper.ForbiddenFeatures(package, featureEnforcers);
+            }
         }
 
         /// <summary>Opens a story package to read; null when the file is missing or no package.</summary>

@@ -9,7 +9,8 @@ namespace Zaldaren.ComponentModel
     {
         Show,
         Progress,
-        Hide
+        Hide,
+        Output
     }
 
     /// <summary>
@@ -26,6 +27,7 @@ namespace Zaldaren.ComponentModel
         /// <summary>
         /// All is 7 (1 + 2 + 4), which leaves out StepBy (8).
         /// </summary>
-        All = 7
+        All = 7,
+        Percentage = 16
     }
 }

@@ -32,6 +32,16 @@ namespace Zaldaren.Enums
         /// select next slide "anchored"
         /// </summary>
         [XmlEnum("anch")]
-        anchored = 0x8
+        anchored = 0x8,
+
+        /// <summary>
+        /// the first slide of a group of slides
+        /// </summary>
+        FirstSlideInGroup = 0x10,
+
+        /// <summary>
+        /// the group's other slides are shown under its first slide
+        /// </summary>
+        ShowChildren = 0x20
     }
 }

@@ -33,5 +33,14 @@ namespace Zaldaren.Design.TabOrder
 
         public static string BuildContainerKey(ITabOrderedObjectContainer container) =>
             container?.UniqueKey ?? string.Empty;
+
+        /// <summary>
+        /// The key with its leading container key (the slide it was made under) replaced by the new
+        /// container's key; a key that does not start with the old container's key is returned as is.
+        /// </summary>
+        public static string ReplaceTopLevelParentKey(string key, string oldParentKey, ITabOrderedObjectContainer newParent) =>
+            !string.IsNullOrEmpty(oldParentKey) && key.StartsWith(oldParentKey, System.StringComparison.Ordinal)
+                ? BuildContainerKey(newParent) + key.Substring(oldParentKey.Length)
+                : key;
     }
 }

@@ -36,6 +36,8 @@ using Zaldaren.Design.TabOrder;
 
 namespace ElbeLia.Import.StoryLine
 {
+    using ProgressEventArgs = Zaldaren.ComponentModel.ProgressEventArgs;
+
     public sealed class ImportStoryLineProject : DisposableBase, IImportViewData
     {
 
@@ -202,7 +204,7 @@ namespace ElbeLia.Import.StoryLine
                     newstoryfile.SuspendEvents();
 
                     // templates are not loaded
-                    if (newstoryfile.LoadFromFile(filename, true, false) == OpenResult.success)
+                    if (newstoryfile.LoadFromFile(filename, true, false) == OpenResult.Success)
                     {
                         progress.UpdateProgress(0);
 
@@ -623,10 +625,10 @@ namespace ElbeLia.Import.StoryLine
             {
                 progressReporter = progress;
                 OpenResult openResult = storyFile.LoadFromFile(Filename, true, false);
-                if (openResult == OpenResult.missingfeatures || openResult == OpenResult.forbiddenfeatures)
+                if (openResult == OpenResult.Cancel || openResult == OpenResult.LocalizationPlg)
                     return _ImportResult.missingfeatures;
 
-                if (openResult != OpenResult.success)
+                if (openResult != OpenResult.Success)
                     return _ImportResult.failure;
             }
             finally
@@ -667,7 +669,7 @@ namespace ElbeLia.Import.StoryLine
                 return;
             }
 
-            ApplicationDispatcher.Messages.Dispatch(new AssetsRequiringAltTextAdded(assets, nameof(ImportStoryLineProject), true));
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new AssetsRequiringAltTextAdded(assets, nameof(ImportStoryLineProject), true));
         }
 
 
@@ -920,22 +922,22 @@ namespace ElbeLia.Import.StoryLine
         {
             foreach (ITriggerBase trigger in triggers)
             {
-                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.ChangeState && trigger.Data.ActionSubType == ActionSubType.JumpTo)
+                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide && trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     jumpToOtherSceneGuids.Add(new OldNewGuid(trigger.Data.JumpToSlideGuid, Guid.Empty));
                     continue;
                 }
-                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.ChangeScene && trigger.Data.ActionSubType == ActionSubType.JumpTo)
+                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToScene && trigger.Data.ActionSubType == ActionSubType.Specific)
                 {
                     jumpToOtherSceneGuids.Add(new OldNewGuid(trigger.Data.JumpToSceneGuid, Guid.Empty));
                     continue;
                 }
-                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.ChangeState && trigger.Data.FrameActionGuid == TriggerCollection.nextbuttonTriggerGuid)
+                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide && trigger.Data.FrameActionGuid == TriggerCollection.nextbuttonTriggerGuid)
                 {
                     jumpToOtherSceneGuids.Add(new OldNewGuid(trigger.Data.JumpToSlideGuid, Guid.Empty));
                     continue;
                 }
-                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.ChangeState && trigger.Data.FrameActionGuid == TriggerCollection.PrevButtonTriggerGuid)
+                if (trigger.Data.Action == Zaldaren.Design.Triggers.Action.jumpToSlide && trigger.Data.FrameActionGuid == TriggerCollection.PrevButtonTriggerGuid)
                 {
                     jumpToOtherSceneGuids.Add(new OldNewGuid(trigger.Data.JumpToSlideGuid, Guid.Empty));
                     continue;
@@ -1261,9 +1263,9 @@ namespace ElbeLia.Import.StoryLine
                         return;
 
 
-                    createdslides.AddRange(scene.Slides.ToArray().GetRange(slideCount, scene.Slides.Count-slideCount));
+                    createdslides.AddRange(scene.Slides.ToList().GetRange(slideCount, scene.Slides.Count-slideCount));
                     // Update scene naming on results interactions
-                    foreach (var interaction in slides.OfType<IStorylineSlideBase>().Select(slide => slide.GetInteraction()).OfType<IResultsInteraction>())
+                    foreach (var interaction in slides.OfType<IStorylineSlideBase>().Select(slide => slide.GetInteraction()).OfType<ElbeLia.Shapes.Interactions.IResultsInteraction>())
                     {
                         // Result interactions refresh their property paths so scene names point
                         // into the destination project.
