@@ -250,7 +250,7 @@ public abstract class MainForm : MainFormBase
     }
 
     /// <summary>Holds back the window's painting and progress while a project is replaced.</summary>
-    protected void Suspend()
+    public void Suspend()
     {
         if (suspendCount++ == 0)
         {
@@ -259,7 +259,7 @@ public abstract class MainForm : MainFormBase
         }
     }
 
-    protected void Resume()
+    public void Resume()
     {
         if (suspendCount > 0 && --suspendCount == 0)
         {

@@ -283,7 +283,7 @@ public class ImportContext : DisposableBase, IImportTransaction
             undoGroup = ProgramState.Story.UndoManager.BeginUndoGrouping(Resources.NewSlide,null);
             undoGroup.Add(ProgramState.Story.Scenes);
             undoGroup.Add(ProgramState.Story.DefaultTheme.MasterSlides);
-            ProgramState.Story.AddAllTextStylesToUndoGroup(undoGroup);
+            TextStylesHelper.AddAllTextStylesToUndoGroup(ProgramState.Story, undoGroup);
             // Slides are added only for the existing target scene; a new scene is covered by the
             // Scenes collection above.
             if (Options.CreateSceneSettings.Scene is not null)

@@ -59,6 +59,6 @@ public sealed class NewSlideImportContext(ImportOptions options) : ImportContext
 
 		ProgramState.CurrentSlide = CreatedSlides.First();
 
-		ProjectFile.Current.NotifyCurrentSlideChanged(ProgramState.CurrentSlide);
+		ProjectFile.NotifyCurrentSlideChanged();
 	}
 }
