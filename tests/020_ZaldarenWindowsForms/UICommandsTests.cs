@@ -30,6 +30,27 @@ namespace Zaldaren.Tests.WindowsForms
             Assert.Equal(0u, commands.PendingEvents);
         }
 
+        // The program loads its one assembly, where its own version of a design command may come
+        // before the design command it derives from: the name still finds the program's version.
+        [Fact]
+        public void ASubclassOfTheSameNameKeepsTheNameWhicheverComesFirst()
+        {
+            using var commands = new UICommands();
+            commands.LoadFromAssembly(typeof(UICommandsTests).Assembly);
+            Assert.IsType<ProgramUndoCommand>(commands.GetCommand("Undo"));
+            Assert.IsType<DesignUndoCommand>(commands.GetCommand<DesignUndoCommand>());
+        }
+
+        [Command("Undo")]
+        private sealed class ProgramUndoCommand : DesignUndoCommand
+        {
+        }
+
+        [Command("Undo")]
+        private class DesignUndoCommand : UICommandBase
+        {
+        }
+
         [Command("SlideChanged")]
         private sealed class SlideChangedCommand : UICommandBase
         {

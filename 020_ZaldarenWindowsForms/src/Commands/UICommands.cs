@@ -28,7 +28,8 @@ namespace Zaldaren.Windows.Forms.Commands
 
         /// <summary>
         /// Creates one of each concrete command class that has a constructor without parameters
-        /// (public or not); a command of a name already loaded takes that name over.
+        /// (public or not); a command of a name already loaded takes that name over, unless the
+        /// command holding it derives from the new one.
         /// </summary>
         public void LoadFromAssembly(Assembly assembly)
         {
@@ -42,7 +43,11 @@ namespace Zaldaren.Windows.Forms.Commands
                     continue;
 
                 var command = (ICommand)constructor.Invoke(null);
-                commandsByName[CommandAttribute.GetName(type)] = command;
+                string name = CommandAttribute.GetName(type);
+                // A subclass of the same name (the program's own version of a design command) keeps
+                // the name whichever of the two the assembly lists first.
+                if (!commandsByName.TryGetValue(name, out ICommand holder) || !holder.GetType().IsSubclassOf(type))
+                    commandsByName[name] = command;
                 commandsByType[type] = command;
             }
         }

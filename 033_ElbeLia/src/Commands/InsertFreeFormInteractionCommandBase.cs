@@ -79,8 +79,8 @@ public class InsertFreeFormInteractionCommandBase : BaseCommand
 			else
 			{
 				SetupInteractionForExistingSlide(slide);
-				// Page feedback needs sub-slides, and these are added to the undo group too.
-				if (interactionBaseShape.FeedbackType == InteractionFeedbackType.Page)
+				// Feedback by interaction needs sub-slides, and these are added to the undo group too.
+				if (interactionBaseShape.FeedbackType == InteractionFeedbackType.ByInteraction)
 				{
 					interactionBaseShape.CreateInteractionSubSlides();
 					undoGroup.Add(slide.SubSlides);

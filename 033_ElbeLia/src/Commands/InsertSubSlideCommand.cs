@@ -31,7 +31,7 @@ public sealed class InsertSubSlideCommand : BaseCommand
             {
                 // The new layer is built over the slide's layer collection and selected inside one
                 // undo step, so undo removes it.
-                slide.SetSelectedTimeManager(new SubSlide(slide.SubSlides));
+                slide.SetSelectedTimeManager(new SubSlide(slide.SubSlides), Zaldaren.Timeline.Interfaces.Model.TimeManagerChangeReason.Add);
             }
         }
     }

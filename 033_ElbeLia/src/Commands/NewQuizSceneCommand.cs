@@ -32,7 +32,7 @@ namespace ElbeLia.Commands
 
       protected override void OnExecute( params object[] values )
       {
-         View = View.Design;
+         View = Zaldaren.Design.UI.ViewType.Design;
 
          // Adding the scene and setting its type form one undo step.
          using( UndoManager.BeginUndoGrouping( ElbeLia.Properties.Resources.NewQuizScene ) )

@@ -35,7 +35,7 @@ namespace ElbeLia.Commands
 
       public override string Text => Zaldaren.Resources.Properties.Resources.NewNewLineScene;
 
-      public override string ToolTipTitle => Import.NewSceneToolTip;
+      public override string ToolTipTitle => ElbeLia.Properties.Resources.NewSceneToolTip;
 
 
       protected override void OnExecute( params object[] values )

@@ -61,7 +61,7 @@ namespace ElbeLia.Commands
         {
             // The view is switched before the update and undo scopes open, so the switch is not
             // recorded as part of the new-scene undo step.
-            View = ProjectView.Slide;
+            View = Zaldaren.Design.UI.ViewType.Slide;
 
             // The update scope wraps the undo group, so the view refreshes once after both the
             // scene and any first slide exist.

@@ -27,7 +27,7 @@ public class PublishCommand : Zaldaren.Design.Commands.PublishCommand
 
         // In form view the form controls are committed first, and then the slide view is committed
         // as well.
-        if (View == Zaldaren.Design.ViewType.FormView)
+        if (View == ElbeLia.Design.exView.FormView)
         {
             ElbeLia.Forms.FormView.FormView.Instance.CommitControls();
         }

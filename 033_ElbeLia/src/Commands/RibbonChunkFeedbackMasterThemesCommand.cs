@@ -32,7 +32,7 @@ namespace ElbeLia.Commands
         {
             get
             {
-                return BaseCommand.View == ProjectView.Stage &&
+                return BaseCommand.View == Zaldaren.Design.UI.ViewType.Slide &&
                     ((exStage)BaseCommand.Stage).IsViewingFeedbackMaster();
             }
         }

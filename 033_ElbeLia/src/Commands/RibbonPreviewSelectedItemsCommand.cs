@@ -44,13 +44,13 @@ public sealed class RibbonPreviewSelectedItemsCommand : Zaldaren.Design.Commands
             // the content.
             if (SelectedSlidesProvider.SelectedSlides.Any())
             {
-                return SelectedSlidesProvider.SelectedSlides.First().GetAbsoluteKey();
+                return SelectedSlidesProvider.SelectedSlides.First().GetAbsoluteKey(null);
             }
             else
             {
                 // Falls back to the base start when no scene is selected or the first scene has no
                 // slides.
-                return SelectedScenesProvider.SelectedScenes.FirstOrDefault()?.Slides.FirstOrDefault()?.GetAbsoluteKey() ??
+                return SelectedScenesProvider.SelectedScenes.FirstOrDefault()?.Slides.FirstOrDefault()?.GetAbsoluteKey(null) ??
                     base.StartingID;
             }
         }

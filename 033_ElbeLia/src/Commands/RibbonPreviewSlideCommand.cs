@@ -22,7 +22,7 @@ namespace ElbeLia.Commands
         /// is selected.
         /// </summary>
         protected override string StartingID =>
-            !useCurrentSlide ? SelectedSlidesProvider.SelectedSlides.FirstOrDefault().GetAbsoluteKey() : ProjectProvider.CurrentSlide.GetAbsoluteKey();
+            !useCurrentSlide ? SelectedSlidesProvider.SelectedSlides.FirstOrDefault().GetAbsoluteKey(null) : ProjectProvider.CurrentSlide.GetAbsoluteKey(null);
 
         protected override Zaldaren.Player.IPlayerContentProvider ContentProvider =>
             !useCurrentSlide ? SelectedSlidesPlayerContentProvider : ProjectProvider.CurrentSlide as Zaldaren.Player.IPlayerContentProvider;
@@ -38,12 +38,12 @@ namespace ElbeLia.Commands
             base.OnUpdate();
             // Set before Enabled and Refresh so that StartingID and ContentProvider read the view
             // this update saw.
-            useCurrentSlide = View == View.SlideMasterPage;
+            useCurrentSlide = View == Zaldaren.Design.UI.ViewType.SlideMaster;
 
             // Master view needs a current slide that is not a question bank slide. Other views
             // need exactly one selected slide and must not be the question banks page.
             Enabled = HasProject && (View ==
-                                     View.SlideMasterPage ? ProjectProvider.CurrentSlide != null && ProjectProvider.CurrentSlide is not Quiz.IQuestionBankSlide : SelectedSlidesProvider.SelectedSlides.Count() == 1 && View != View.QuestionBanksPage);
+                                     Zaldaren.Design.UI.ViewType.SlideMaster ? ProjectProvider.CurrentSlide != null && ProjectProvider.CurrentSlide is not Quiz.IQuestionBankSlide : SelectedSlidesProvider.SelectedSlides.Count() == 1 && View != Zaldaren.Design.UI.ViewType.QuestionBanks);
             Refresh();
         }
     }

@@ -43,7 +43,7 @@ namespace ElbeLia.Commands
 					// The current slide is set before switching to the master view, so the page
 					// shown is that slide.
 					ProjectProvider.CurrentSlide = translator.Slide;
-					View = View.SlideMasterPage;
+					View = Zaldaren.Design.UI.ViewType.SlideMaster;
 					MainForm.ShowSlidePage(ProjectProvider.CurrentSlide as ISlidePage);
 				}
 			}

@@ -40,7 +40,7 @@ BaseCommand, IRibbonPopupCommand
 		protected override void OnUpdate()
 		{
 			// Needs a project, a current slide and a stage, and is off on the question banks page.
-			Enabled = HasProject && ProjectProvider.CurrentSlideBase != null && Stage != null && View != View.QuestionBanksPage;
+			Enabled = HasProject && ProjectProvider.CurrentSlideBase != null && Stage != null && View != Zaldaren.Design.UI.ViewType.QuestionBanks;
 			Visible = true;
 		}
 

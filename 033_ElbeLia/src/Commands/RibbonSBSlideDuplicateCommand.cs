@@ -65,7 +65,7 @@ public sealed class RibbonSBSlideDuplicateCommand : BaseCommand
                         // The selection is copied as an array snapshot before pasting, so the
                         // pasted slides cannot change the list being copied.
                         scene.Slides.Copy(selectedSlides.ToArray());
-                        scene.Slides.Paste();
+                        scene.Slides.Paste(Zaldaren.Model.PasteFormatting.None);
                     }
                     finally
                     {

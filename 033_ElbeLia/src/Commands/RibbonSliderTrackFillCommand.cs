@@ -23,7 +23,7 @@ public sealed class RibbonSliderTrackFillCommand : RibbonShapeBaseCommand, IRibb
 
     private RibbonSliderTrackFillCommand()
     {
-        Image = Resources.StockResources.GetSharedImage(Resources.StockImages.Background16);
+        Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Background16);
         QuickAccessKey = "LF";
     }
 

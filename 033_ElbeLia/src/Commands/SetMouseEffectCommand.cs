@@ -78,7 +78,7 @@ namespace ElbeLia.Commands
         {
             // Visible follows Enabled, so the button is hidden, not greyed, when there is no
             // slide.
-            Enabled = HasProject && StoryFile.CurrentSlide != null;
+            Enabled = HasProject && ProjectProvider.CurrentSlide != null;
             Visible = Enabled;
         }
     }

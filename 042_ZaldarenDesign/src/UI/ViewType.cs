@@ -25,6 +25,7 @@ public static class ViewType
     // Other names the commands give the views that Views holds: the story (scenes) view, the slide
     // (design) view, the slide master (layout editing) view and the start page.
     public const int Scenes = Views.Project;
+    public const int Scene = Views.Project;
     public const int Design = Views.Slide;
     public const int Slide = Views.Slide;
     public const int LayoutEdit = Views.Master;

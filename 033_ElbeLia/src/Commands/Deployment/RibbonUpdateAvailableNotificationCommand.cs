@@ -54,7 +54,7 @@ public class RibbonUpdateAvailableNotificationCommand : RibbonChunkCommand, IRib
         // Re-evaluates visibility each time an update check completes, since project events are
         // turned off above.
         _messagesSubscription = Zaldaren.ApplicationDispatcher.Messages.
-                                                      Observe<StorylineDeploymentMessages.UpdateCheckComplete>(false).
+                                                      Observe<StorylineDeploymentMessages.UpdateCheckComplete>().
                                                       Subscribe(_ => Update());
     }
 
@@ -74,7 +74,7 @@ public class RibbonUpdateAvailableNotificationCommand : RibbonChunkCommand, IRib
             _hasShownToast = true;
             // The toast action runs the same handler as the button, fire-and-forget, and stays up
             // for 5000 ms.
-            _toasterService.Pop(ToastType.OK, Resources.UpdateAvailableToastNotificationText, 5000, Resources.UpdateAvailableToastActionText, () => OnExecuteAsync().Forget(), false);
+            _toasterService.Pop(ToastType.AppUpdate, Resources.UpdateAvailableToastNotificationText, 5000, Resources.UpdateAvailableToastActionText, () => Zaldaren.JoinableTaskExtensions.Forget(OnExecuteAsync()), false);
         }
 
         Visible = updateAvailable;

@@ -58,9 +58,9 @@ namespace ElbeLia.Commands.DialCommands
 			if (currentlySelectedShapes == null || !currentlySelectedShapes.Any())
 				return false;
 
-			// LOGIC - Show only if no shape is a music dial and at least one shape is a primary dial
-			return currentlySelectedShapes.All(d => d.DialData.DialType != DialType.Music)
-			       && currentlySelectedShapes.Any(d => d.DialData.DialType == DialType.Primary);
+			// LOGIC - Show only if no shape is a built-in dial and at least one shape is a custom dial
+			return currentlySelectedShapes.All(d => d.DialData.DialType != DialType.BuiltInDial)
+			       && currentlySelectedShapes.Any(d => d.DialData.DialType == DialType.Dial);
 		}
 		
 		private static void RemoveDialDataFromShapes(List<IDialConvertible> currentlySelectedShapes)

@@ -77,8 +77,8 @@ namespace ElbeLia.Ribbon.Widgets
                 path.CloseAllFigures();
 
                 DrawingTheme theme = ProjectProvider.DrawingTheme;
-                // Painted in the normal, pressed and selected states combined.
-                this.QuickStyle.Paint(new PaintLayerEventArgs(theme), g, markerBounds, path, 0, AppearanceDrawState.Normal | AppearanceDrawState.Pressed | AppearanceDrawState.Selected, null);
+                // The whole appearance is painted.
+                this.QuickStyle.Paint(new PaintLayerEventArgs(theme), g, markerBounds, path, 0, AppearanceDrawState.All, null);
 
                 using (var format = new StringFormat(StringFormatFlags.NoWrap))
                 {

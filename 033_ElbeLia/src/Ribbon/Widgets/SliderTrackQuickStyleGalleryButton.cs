@@ -41,8 +41,8 @@ namespace ElbeLia.Ribbon.Widgets
 
          var trackType = SliderPainterFactory.GetSliderTrackTypeFromQuickStyle((IQuickStyle) QuickStyle);
 
-         // Line tracks are drawn 5 px high and all other track types 10 px high.
-         var trackHeight = trackType == SliderTrackType.Line ? 5 : 10;
+         // Mini tracks are drawn 5 px high and all other track types 10 px high.
+         var trackHeight = trackType == SliderTrackType.Mini ? 5 : 10;
          var trackRect = new Rectangle(bounds.Left + (bounds.Width - 30) / 2,
             bounds.Top + (bounds.Height - trackHeight) / 2,
             30,
@@ -52,8 +52,8 @@ namespace ElbeLia.Ribbon.Widgets
          {
             switch (trackType)
             {
-               case SliderTrackType.ProgressBar:
-               case SliderTrackType.Line:
+               case SliderTrackType.Round:
+               case SliderTrackType.Mini:
                   {
                      // The arc width equals the track height, so each end is a half-ellipse and
                      // the track gets fully rounded caps.
@@ -63,10 +63,10 @@ namespace ElbeLia.Ribbon.Widgets
                      path.CloseAllFigures();
                   }
                   break;
-               case SliderTrackType.Block:
+               case SliderTrackType.Square:
                   path.AddRectangle(trackRect);
                   break;
-               // Only ProgressBar, Line and Block are handled; any other track type throws here.
+               // Only Round, Mini and Square are handled; any other track type throws here.
                default:
                   throw new NotImplementedException();
             }
