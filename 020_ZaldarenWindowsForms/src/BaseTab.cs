@@ -16,7 +16,7 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>The tab this page belongs to, when it was given one.</summary>
-        public ITab Tab { get; }
+        public ITab Tab { get; set; }
 
         /// <summary>True when the page's content can be accepted.</summary>
         public virtual bool IsValid { get; set; } = true;

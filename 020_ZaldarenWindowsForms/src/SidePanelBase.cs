@@ -54,8 +54,14 @@ namespace Zaldaren.Windows.Forms
             }
         }
 
-        /// <summary>The callout of the panel's command, if any.</summary>
-        public ICallout Callout => command?.Callout;
+        private ICallout callout;
+
+        /// <summary>The panel's own callout when one is set, else that of the panel's command, if any.</summary>
+        public ICallout Callout
+        {
+            get => callout ?? command?.Callout;
+            set => callout = value;
+        }
 
         public virtual int HeaderTitleHeight => 42;
 

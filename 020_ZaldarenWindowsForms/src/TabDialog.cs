@@ -120,6 +120,31 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
+        /// Shows the dialog for <paramref name="tabs"/> modal over the main window, opening on
+        /// <paramref name="activeTab"/>; the tab shown when it closes is handed back. True when it
+        /// was closed with OK.
+        /// </summary>
+        public static bool ShowDialog(ITabs tabs, Icon icon, string title, string helpLinkText, string helpTitle, string description,
+            ref ITab activeTab, bool resizable, Size clientSize, bool showHelpLink, bool showObjectId, object objectId,
+            bool showInTaskbar, int tabsWidth)
+        {
+            int index = activeTab == null ? -1 : tabs.Tabs.IndexOf(activeTab);
+            if (index >= 0)
+            {
+                tabs.ActiveTabIndex = index;
+            }
+
+            using var dialog = new TabDialog(tabs, icon, title, helpLinkText, helpTitle, resizable, clientSize, tabsWidth);
+            dialog.AccessibleDescription = description;
+            dialog.ShowHelpLink = showHelpLink;
+            dialog.ShowInTaskbar = showInTaskbar;
+            dialog.DisplayObjectId(showObjectId, objectId);
+            DialogResult result = dialog.ShowDialog(Forms.MainFormBase.Current);
+            activeTab = tabs.Tabs[tabs.ActiveTabIndex];
+            return result == DialogResult.OK;
+        }
+
+        /// <summary>
         /// The width a tab button needs for <paramref name="name"/> and <paramref name="icon"/>.
         /// </summary>
         public static int MeasureTabWidth(string name, Graphics g, Image icon)

@@ -41,6 +41,8 @@ namespace Zaldaren.Design
         public static event EventHandler ShowGuidesChanged;
         public static event EventHandler LockGuidesChanged;
         public static event EventHandler GuideChanged;
+        /// <summary>Raised when the selection of the timeline's rows changes, so the editing context follows it.</summary>
+        public static event EventHandler TimeLayerContextSelectionChanged;
         public static event EventHandler TitleChanged;
         public static event EventHandler VariableChanged;
         public static event EventHandler<IVariable> VariableRemoved;
@@ -142,6 +144,8 @@ namespace Zaldaren.Design
         public void NotifyLockGuidesChanged() => Raise(LockGuidesChanged);
 
         public void NotifyGuideChanged() => Raise(GuideChanged);
+
+        public void NotifyTimeLayerContextSelectionChanged() => Raise(TimeLayerContextSelectionChanged);
 
         public void NotifyTitleChanged() => Raise(TitleChanged);
 

@@ -33,7 +33,11 @@ public abstract partial class SlideBase
 
   private void Layers_SelectionChanged(object sender, LayerSelectionEventArgs e) => OnLayersSelectionChanged(e);
 
-  private void TimeLayers_SelectionChanged(object sender, LayerSelectionEventArgs e) => OnTimeLayersSelectionChanged(e);
+  private void TimeLayers_SelectionChanged(object sender, LayerSelectionEventArgs e)
+  {
+    OnTimeLayersSelectionChanged(e);
+    ProjectFile.Current?.NotifyTimeLayerContextSelectionChanged();
+  }
 
   /// <summary>
   /// A stage selection selects the timeline rows of the selected shapes (and of shapes with

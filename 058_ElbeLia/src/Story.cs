@@ -31,7 +31,7 @@ namespace ElbeLia
     /// show.
     /// </summary>
     [Serializable]
-    public class Story : Project, IStory, IPlayerLastViewedVariable
+    public class Story : Project, IStory, IPlayerLastViewedVariable, Zaldaren.Capture.ICaptureProject
     {
         private readonly Dictionary<RecordingMode, ITrainingSettings> trainingSettings = new Dictionary<RecordingMode, ITrainingSettings>();
         private IQuizManager quizManager;
@@ -67,6 +67,14 @@ namespace ElbeLia
 
         /// <summary>The recordings that the story's step slides were made from.</summary>
         public IRecordings Recordings => recordings;
+
+        /// <summary>
+        /// The story is the project the screen recorder records for; it has nothing to prepare
+        /// before a recording starts (the recorder of this version does not call this).
+        /// </summary>
+        void Zaldaren.Capture.ICaptureProject.OnRecordingStarting()
+        {
+        }
 
         /// <summary>The one editor through which the story's recordings are read (made on first use).</summary>
         public RecordingEditor RecordingEditor => recordingEditor ??= new RecordingEditor();

@@ -565,6 +565,8 @@ namespace Zaldaren.Enums {
         
         [XmlEnum("prop")]
         Property = 3,
+
+        ReservedContentLocation = 4,
     }
     
     /// <summary>

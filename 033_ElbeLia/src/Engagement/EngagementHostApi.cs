@@ -1,4 +1,5 @@
 using System;
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Diagnostics;
@@ -54,7 +55,7 @@ namespace ElbeLia.Engagement
         /// </summary>
         public void OpenChat()
         {
-            ((exMainForm)Windows.Forms.Forms.MainFormBase.Current).FocusRightSidePanel(
+            ((exMainForm)MainFormBase.Current).FocusRightSidePanel(
                 Command.GetCommand<SidePanelAiChatCommand>());
         }
 

@@ -87,6 +87,22 @@ namespace ElbeLia.Forms
             }
         }
 
+        /// <summary>
+        /// Selects the ribbon tab of the secondary editing context named <paramref name="reference"/>
+        /// (such as "Dial"), when that tab is shown.
+        /// </summary>
+        public void SelectSecondaryEditingContextTab(string reference)
+        {
+            foreach (Zaldaren.Windows.Forms.Ribbon.RibbonTab tab in this.Ribbon.Tabs)
+            {
+                if (tab.SecondaryEditingContextReference == reference && tab.Command is { Visible: true })
+                {
+                    this.Ribbon.SelectTab(tab.Command);
+                    return;
+                }
+            }
+        }
+
         void SetupBottomPanel(IAccessibilityIssueListView accessibilityIssueListView)
         {
             ClosablePinnableBottomTabControl closablePinnableBottomTabControl = new ClosablePinnableBottomTabControl();
@@ -441,19 +457,9 @@ namespace ElbeLia.Forms
 
                     case OpenResult.NoSortIndex:
                         {
-                            void DispatchAction() => MultiLanguageProjectHelper.SplitMultiLanguageProject(this);
-
-                            // Splitting shows UI, so it is marshalled to the UI thread. The open
-                            // itself always reports Cancel for this result.
-                            if (this.InvokeRequired)
-                            {
-                                this.Invoke(new Action(DispatchAction));
-                            }
-                            else
-                            {
-                                DispatchAction();
-                            }
-
+                            // A file without a sort index is not opened: the open reports Cancel.
+                            // (Splitting such a multi-language project has no helper in this
+                            // version, and no loader of this version returns this result.)
                             result = OpenResult.Cancel;
                             break;
                         }

@@ -3,7 +3,6 @@ using Zaldaren.Design.UI.SlideLayers;
 namespace Zaldaren.Design.UI
 {
     using Characters;
-    using static Factory;
     using static ThreeSixty.Facade.Factory;
     using ThreeSixty.Model;
     using Windows.Forms;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Publish.Player;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Model.Text;
 using Zaldaren.Text.Forms;
@@ -70,6 +71,21 @@ public class NotesTextPane : TextPane, ITextEditor
     {
         editor.ForceUpdate();
         Invalidate();
+    }
+
+    /// <summary>
+    /// The notes are shown on the player's notes-panel colour of <paramref name="playerData"/>'s
+    /// colour scheme, as the published transcript shows them.
+    /// </summary>
+    public void UpdateColorSchemeFromPlayerData(IPlayerData playerData, Zaldaren.Player.IPlayerTranscript transcript)
+    {
+        BackColor = new PlayerBackgroundColorService(new PlayerDataProvider(playerData)).NotesPanelColor;
+        NotifyThemeChanged();
+    }
+
+    private sealed class PlayerDataProvider(IPlayerData playerData) : IPlayerDataProvider
+    {
+        public IPlayerData PlayerData { get; set; } = playerData;
     }
 
     public int Count => editor.Count;

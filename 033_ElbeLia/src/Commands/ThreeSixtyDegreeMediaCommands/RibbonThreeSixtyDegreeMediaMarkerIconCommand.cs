@@ -206,7 +206,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
             numberedButton.Activate += OnIconNumberedButtonClicked;
             gallery.Items.Insert(lastMarkerIconBeforeCustom, numberedButton);
 
-            RibbonMenu moreOptions = [];
+            RibbonMenu moreOptions = new();
             ThreeSixtyDegreeMediaMarkerNoIconGalleryButton noIconButton = new(MarkerIcons.None);
             noIconButton.Activate += OnIconGalleryButtonClicked;
             moreOptions.Items.Add(noIconButton);
@@ -218,8 +218,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
             ThreeSixtyDegreeMediaMarkerNoIconGalleryButton fromContentLibraryButton = new(MarkerIcons.FromContentLibrary360);
             fromContentLibraryButton.Activate += OnFromContentLibraryButtonClicked;
             fromContentLibraryButton.Image = StockResources.GetSharedImage(StockImages.IconStockImage16);
-            var toolTipInfo = ToolTipInfo.ParseText(StockMediaType.ThreeSixtyDegreeMediaIcon.GetToolTip());
-            fromContentLibraryButton.ToolTip = new SuperToolTip(toolTipInfo.Value);
+            fromContentLibraryButton.ToolTip = new SuperToolTip(MarkerIcons.FromContentLibrary360.DisplayName);
             moreOptions.Items.Add(fromContentLibraryButton);
 
             Items.Add(moreOptions);
@@ -229,7 +228,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
         {
             // Takes only the first result; an empty result, meaning nothing was picked, leaves the
             // marker unchanged.
-            var results = await stockMediaProvider.GetAsync(null, false, StockMediaType.ThreeSixtyDegreeMediaIcon);
+            var results = await stockMediaProvider.GetAsync(null, false, new[] { StockMediaType.ThreeSixtyDegreeMediaIcon });
             var selection = results.FirstOrDefault();
 
             if (selection is not null)
@@ -294,7 +293,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
         /// </summary>
         private async Task ChangeMarkerIconAsync(IThreeSixtyDegreeMediaMarker? marker, MarkerIconDefinition iconDefinition)
         {
-            await Editor.ChangeMarkerIconAsync(marker?.MarkerId, iconDefinition.IconSvgDataUrl, MarkerIconType.Unknown);
+            await Editor.ChangeMarkerIconAsync(marker?.MarkerId, iconDefinition.IconSvgDataUrl, MarkerIconType.Normal);
 
             var didUpdateIsNumbered = TryUpdateIsNumbered(marker, false);
 

@@ -22,11 +22,11 @@ internal sealed class RibbonThreeSixtyDegreeMediaPulseMarkersWhenUnvisitedComman
 
     protected override async Task OnExecuteAsync(params object[] values)
     {
-        // Any value other than WhenUnvisited, including Everyone, switches to WhenUnvisited; only
-        // WhenUnvisited switches back to Everyone.
+        // Any value other than WhenUnvisited switches to WhenUnvisited; only WhenUnvisited
+        // switches back to Once, the default.
         await Editor.SetPulseMarkersEffect(
             Editor.ImagePulseMarkersType == global::Zaldaren.Enums.ThreeSixtyDegreeImagePulse.WhenUnvisited
-                ? global::Zaldaren.Enums.ThreeSixtyDegreeImagePulse.Everyone
+                ? global::Zaldaren.Enums.ThreeSixtyDegreeImagePulse.Once
                 : global::Zaldaren.Enums.ThreeSixtyDegreeImagePulse.WhenUnvisited)
             .ConfigureAwait(true);
 

@@ -38,6 +38,6 @@ internal sealed class ThreeSixtyDegreeMediaDeleteMarkerCommand : ThreeSixtyDegre
 
         Enabled = IsInThreeSixtyDegreeEditor &&
             Editor.HasSelectedMarker &&
-            (Editor.Focused || AreModeCommandsEnabled(Requires.MarkerMode, Default) || MarkerSidePanel.Focused);
+            (Editor.Focused || AreModeCommandsEnabled(Requires.None, Default) || MarkerSidePanel.Focused);
     }
 }

@@ -69,7 +69,7 @@ public abstract class ThreeSixtyDegreeMediaEditorAsyncCommand : AsyncBaseCommand
     /// Skipped while the replace-audio command is enabled, so no captionable-import message is
     /// sent.
     /// </summary>
-    protected static void DispatchNewCaptionableAssetsImportedMessage(IMediaAsset[] assets)
+    protected static void DispatchNewCaptionableAssetsImportedMessage(params IMediaAsset[] assets)
     {
         if (RibbonThreeSixtyDegreeMediaMarkerAudioCommand.IsReplaceCommandEnabled)
             return;

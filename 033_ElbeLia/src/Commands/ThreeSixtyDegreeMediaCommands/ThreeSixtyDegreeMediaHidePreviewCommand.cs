@@ -20,8 +20,8 @@ internal sealed class ThreeSixtyDegreeMediaHidePreviewCommand : ThreeSixtyDegree
     {
         base.OnUpdate();
 
-        // Replaces the base enabled state: only when in preview mode with the editor in default or
-        // media-preview mode.
-        Enabled = AreModeCommandsEnabled(Requires.PreviewMode, Default, MediaPreview);
+        // Replaces the base enabled state: only while media is showing with the editor in default
+        // mode.
+        Enabled = AreModeCommandsEnabled(Requires.IsMediaShowing, Default);
     }
 }

@@ -11,14 +11,14 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands
         public override string ToolTipTitle => string.Empty;
 
         /// <summary>
-        /// Focus moves to the editor first; the mode is then reset except while previewing a
-        /// marker.
+        /// Focus moves to the editor first; the mode is then reset except while a marker's media is
+        /// showing.
         /// </summary>
         protected override async Task OnExecuteAsync(params object[] values)
         {
-            await Editor.SetFocusAsync(MarkerFocus.Editor).ConfigureAwait(false);
+            await Editor.SetFocusAsync(MarkerFocus.None).ConfigureAwait(false);
             
-            if (!CommandConditions.IsMode(Zaldaren.Design.ThreeSixtyDegreeMedia.ThreeSixtyDegreeMediaEditorMode.PreviewMarker))
+            if (!CommandConditions.IsMediaShowing)
             {
                 await Editor.ResetEditorModeAsync().ConfigureAwait(false);
             }

@@ -1,3 +1,4 @@
+using static Zaldaren.Licensing.Instances;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -37,7 +38,7 @@ namespace ElbeLia.Forms.InsertSlide
 
                 InsertSlideDialog insertSlideDialog = new InsertSlideDialog();
                 insertSlideDialog.Tabs.Add(new TemplatesTab());
-                insertSlideDialog.Tabs.Add(new ImportTab(importPowerPointMode: false));
+                insertSlideDialog.Tabs.Add(new ImportTab(isPowerPointImport: false));
 
                 if (string.IsNullOrEmpty(selectedTabName))
                 {

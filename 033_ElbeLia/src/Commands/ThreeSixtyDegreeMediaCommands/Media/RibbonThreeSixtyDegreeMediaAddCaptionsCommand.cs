@@ -63,21 +63,21 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
             return;
         }
 
-        switch (RibbonAddCaptionsCommand<T>.AddClosedCaptions(media, mediaType,
+        switch (RibbonAddCaptionsCommand<T>.ViewClosedCaptions(media, mediaType,
                     filePath => media.CaptionableMediaAsset.Asset.Consumers.Count <= 1
                         ? Path.GetFileName(filePath)
                         : AssetNameCalculator.CalculateDisplayFileName(filePath),
                     out var captions))
         {
-            case ClosedCaptionsEditorReturnCode.Cancelled:
+            case ClosedCaptionsEditorReturnCode.Cancel:
                 return;
-            case ClosedCaptionsEditorReturnCode.Remove:
+            case ClosedCaptionsEditorReturnCode.Cleared:
                 // With localization each language key in the captions is mapped to null, clearing
                 // captions per language; without it only the single captions asset is cleared.
                 if (FeatureExtensions.IsAvailable(Features.Localization, false))
                 {
                     SetClosedCaptionAssetsForMedia(media,
-                        captions.ToDictionary(a => a.Item1, _ => (IAsset) null));
+                        captions.ToDictionary(a => a.Item1 ?? string.Empty, _ => (IAsset) null));
                 }
                 else
                 {
@@ -85,11 +85,11 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
                 }
 
                 break;
-            case ClosedCaptionsEditorReturnCode.OK:
+            case ClosedCaptionsEditorReturnCode.Saved:
                 if (FeatureExtensions.IsAvailable(Features.Localization, false))
                 {
                     SetClosedCaptionAssetsForMedia(media,
-                        captions.ToDictionary(a => a.Item1, a => a.Item2));
+                        captions.ToDictionary(a => a.Item1 ?? string.Empty, a => a.Item2));
                 }
                 else
                 {
@@ -98,34 +98,6 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
                     media.ClosedCaptionsAsset = captions.FirstOrDefault().Item2;
                 }
 
-                break;
-            case ClosedCaptionsEditorReturnCode.OkSetFlagOnMediaAsset:
-                // Marks the media asset, and with localization each variant asset found in the
-                // project, as having captions without setting a captions asset.
-                if (media?.CaptionableMediaAsset?.Asset is IMutableMediaAsset asset)
-                {
-                    asset.HasClosedCaptions = true;
-                }
-
-                if (FeatureExtensions.IsAvailable(Features.Localization, false))
-                {
-                    if (media?.CaptionableMediaAsset?.Asset?.Variants != null)
-                    {
-                        foreach (var entry in media.CaptionableMediaAsset.Asset.Variants.AssetGuids)
-                        {
-                            if (BaseCommand.Project.Assets.FindAsset(entry.Value) is IMutableMediaAsset variantAsset)
-                            {
-                                variantAsset.HasClosedCaptions = true;
-                            }
-                        }
-                    }
-                }
-
-                break;
-            case ClosedCaptionsEditorReturnCode.PassRibbonRequestProcessingToDialog:
-                // Forwards the request by raising a selection change and dispatching ReportIssues.
-                Command.NotifyShapeSelectionChanged();
-                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Zaldaren.Design.Project.Messages.ReportIssues());
                 break;
         }
     }

@@ -39,6 +39,6 @@ public sealed class RibbonThreeSixtyDegreeMediaCropPictureCommand : ThreeSixtyDe
         Checked = CommandConditions.IsMode(ThreeSixtyDegreeMediaEditorMode.SettingCropImageMedia);
         // Stays enabled while checked so the user can always leave crop mode.
         Enabled = Checked || CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.IsImageSelected);
-        Visible = CommandConditions.IsLastSelected(MediaSelectionType.Picture);
+        Visible = CommandConditions.IsLastSelected(MediaSelectionType.Image);
     }
 }

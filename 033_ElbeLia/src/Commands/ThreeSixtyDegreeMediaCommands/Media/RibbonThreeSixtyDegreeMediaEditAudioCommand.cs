@@ -46,7 +46,7 @@ public sealed class RibbonThreeSixtyDegreeMediaEditAudioCommand : ThreeSixtyDegr
             var mutableAudioAsset = Project.Assets.CreateAudioAsset(
                 destination,
                 destination,
-                AudioImportSource.Edit,
+                AudioImportSource.Editor,
                 mutableAudioAsset =>
                 {
                     // Properties are copied from the old asset, then both edit dates get one

@@ -51,10 +51,10 @@ public class RibbonThreeSixtyDegreeMediaExportCaptionsCommand : RibbonThreeSixty
             return;
         }
 
-        // The default name is the media's original filename with the SCC captions extension, e.g.
-        // "tour.mp4" becomes "tour" plus that extension.
+        // The default name is the media's original filename with the captions (VTT) extension,
+        // e.g. "tour.mp4" becomes "tour.vtt".
         if (RibbonAccessibilityExportCaptionsCommand<T>.ShowDialog(
-                Path.ChangeExtension(media.CaptionableMediaAsset.OriginalFilename, MediaDataPartTypeInfo.GetTargetExtension(MediaDataPartType.SccCaptions)),
+                Path.ChangeExtension(media.CaptionableMediaAsset.OriginalFilename, MediaDataPartTypeInfo.GetTargetExtension(MediaDataPartType.Vtt)),
                 null,
                 out var filename))
         {

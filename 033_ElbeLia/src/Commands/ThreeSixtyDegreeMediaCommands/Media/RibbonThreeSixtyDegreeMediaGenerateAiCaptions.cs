@@ -49,7 +49,7 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
         {
             await AiCaptionGeneratorManager.StartGeneratingAsync(
                 MediaAsset!, 
-                AiCaptionGenerationSource.MediaSelection)
+                AiCaptionGenerationSource.ThreeSixtyDegreeRibbon)
                 .ConfigureAwait(true);
         }
     }
@@ -60,7 +60,7 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
         {
             Visible = true;
             var status = AiCaptionGeneratorManager?.GetStatus(MediaAsset!);
-            var failed = status == AiCaptionGenerationStatus.Failed;
+            var failed = status == AiCaptionGenerationStatus.Error;
             var generating = status == AiCaptionGenerationStatus.Generating;
             var reason = AiCaptionGeneratorManager?.GetFailureReason(MediaAsset!);
 

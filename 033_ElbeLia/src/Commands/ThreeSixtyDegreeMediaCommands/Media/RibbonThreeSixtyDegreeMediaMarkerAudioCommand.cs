@@ -40,21 +40,21 @@ public class RibbonThreeSixtyDegreeMediaMarkerAudioCommand : ThreeSixtyDegreeMed
             var marker = ThreeSixtyDegreeMediaEditorAsyncCommand.Editor?.SelectedMarker;
             // Audio is only offered for a marker with a panel and with no picture or video asset
             // on it.
-            if (marker == null || !marker.HasPanel || marker.HasMediaAsset(MediaSelectionType.Picture) ||
+            if (marker == null || !marker.HasPanel || marker.HasMediaAsset(MediaSelectionType.Image) ||
                 marker.HasMediaAsset(MediaSelectionType.Video))
             {
                 return false;
             }
 
-            return CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.NavigationModeEnabled,
-                ThreeSixtyDegreeMediaEditorMode.Default, ThreeSixtyDegreeMediaEditorMode.Gallery);
+            return CommandConditions.AreModeCommandsEnabled(CommandConditions.Requires.None,
+                ThreeSixtyDegreeMediaEditorMode.Default, ThreeSixtyDegreeMediaEditorMode.InsertingMarker);
         }
         
     }
 
     internal static bool IsReplaceCommandEnabled
     {
-        get { return CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.SelectedMarkerHasAudio); }
+        get { return CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.None) && ThreeSixtyDegreeMediaEditorAsyncCommand.Editor?.SelectedMarker is { HasAudio: true }; }
     }
 
 

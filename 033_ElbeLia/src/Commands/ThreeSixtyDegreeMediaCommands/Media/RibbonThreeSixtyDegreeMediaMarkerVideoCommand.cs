@@ -46,14 +46,14 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
                 MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.Yes;
         }
 
-        internal static bool IsReplaceCommandEnabled => CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.All);
+        internal static bool IsReplaceCommandEnabled => CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.None) && Editor?.SelectedMarker is { HasVideo: true };
 
         /// <inheritdoc />
         public override string Text
         {
             get
             {
-                if (Zaldaren.Configuration.Features.Localization.IsAvailable())
+                if (Zaldaren.Configuration.FeatureExtensions.IsAvailable(Zaldaren.Configuration.Features.Localization))
                 {
                     // A marker with a video turns the label into Replace; otherwise it reads as an
                     // insert.
@@ -77,7 +77,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
         }
 
         /// <inheritdoc />
-        public override string ToolTipTitle => Resources.Properties.Resources.InsertMovieToolTip;
+        public override string ToolTipTitle => Zaldaren.Resources.Properties.Resources.InsertMovieToolTip;
 
         // prevent base settings from overriding
         protected RibbonThreeSixtyDegreeMediaMarkerVideoCommand()

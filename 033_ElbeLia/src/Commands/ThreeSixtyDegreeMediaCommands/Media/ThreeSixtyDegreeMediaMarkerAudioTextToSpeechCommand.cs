@@ -163,7 +163,7 @@ public class ThreeSixtyDegreeMediaMarkerAudioTextToSpeechCommand : ThreeSixtyDeg
 
             // Stores the dialog inputs on the asset, letting a later run of this command prefill
             // text and voice from it.
-            audioAsset.GenerationData = new TextToSpeechSoundProperties(null)
+            audioAsset.GenerationData = new TextToSpeechSoundProperties((ISound)null)
             {
                 SynthesizedText = viewModel.SynthesizedText,
                 Voice = viewModel.Voice,

@@ -19,7 +19,7 @@ public class ThreeSixtyDegreeMediaMarkerDeleteCommand : ThreeSixtyDegreeMediaEdi
     {
         Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete);
         Shortcut = System.Windows.Forms.Shortcut.Del;
-        ShortcutAlias = System.Windows.Forms.Shortcut.BkSp;
+        ShortcutAlias = (System.Windows.Forms.Shortcut)System.Windows.Forms.Keys.Back;
         Events |= ProjectEvent.CurrentSlideChanged;
     }
 

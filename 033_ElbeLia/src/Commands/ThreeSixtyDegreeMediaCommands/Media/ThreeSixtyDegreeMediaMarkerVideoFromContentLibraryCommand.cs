@@ -65,7 +65,7 @@ public sealed class ThreeSixtyDegreeMediaMarkerVideoFromContentLibraryCommand : 
         // AddVideoAssets may return no asset, in which case the marker is left unchanged.
         if (asset is not null)
         {
-            await Editor!.SetMarkerPanelVideoAsync(asset, MediaSelectionSource.ContentLibraryItem).ConfigureAwait(true);
+            await Editor!.SetMarkerPanelVideoAsync(asset, MediaSelectionSource.ContentLibrary).ConfigureAwait(true);
         }
     }
 

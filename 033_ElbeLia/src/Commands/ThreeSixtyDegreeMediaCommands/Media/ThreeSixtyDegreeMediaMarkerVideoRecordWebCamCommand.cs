@@ -51,7 +51,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 
 				// ConfigureAwait(true) resumes on the captured context, so the editor is touched
 				// on the UI thread.
-				await Editor.SetMarkerPanelVideoAsync(result, MediaSelectionSource.Capture).ConfigureAwait(true);
+				await Editor.SetMarkerPanelVideoAsync(result, MediaSelectionSource.WebCam).ConfigureAwait(true);
 			}
 		}
 

@@ -30,6 +30,8 @@ using Zaldaren;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {
+    using Resources = ElbeLia.Properties.Resources;
+
     internal class ImportTab : InsertSlideTab
     {
         private readonly IEngageWebObjectShape currentShape;
@@ -53,7 +55,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
         /// Initializes a new instance of the ImportTab class.
         /// </summary>
         protected ImportTab(UserControl control, ButtonSetBase buttons, Image icon, string name)
-            : base(control, buttons, icon, name)
+            : base(control, buttons, icon, name, null)
         {
             AttachUIEvents();
         }
@@ -213,7 +215,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                         importStory.ContinuationError += ProcessContinuationError;
                         break;
                     case ImportFileType.PowerPoint:
-                        importPowerPoint = new ImportContent(ImportFileType.PowerPoint, new Import.PowerPoint.PowerPointImporter());
+                        importPowerPoint = new ImportContent(ImportFileType.PowerPoint, new ElbeLia.Import.PowerPoint.PowerPointImporter());
                         ImporterMap.Add(ImportFileType.PowerPoint, importPowerPoint);
                         importPowerPoint.ContinuationError += ProcessContinuationError;
                         break;
@@ -250,10 +252,10 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
         {
             switch (progressType)
             {
-                case ProgressType.Busy:
+                case ProgressType.BusyMessage:
                     ShowProgressBusy();
                     break;
-                case ProgressType.Percentage:
+                case ProgressType.ProgressBar:
                     ShowProgressPercentage();
                     break;
             }
@@ -275,7 +277,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
             ImportMainPanel.ShowProgressBusy();
         }
 
-        private FailureResponse ShowErrorsSynchronous(Import.Common.Interfaces.ImportErrorDescription errorDescription,
+        private FailureResponse ShowErrorsSynchronous(ElbeLia.Import.Common.Interfaces.ImportErrorDescription errorDescription,
                                                       MessageBoxIcon icon, bool showRetry, bool showContinue)
         {
             if (ImportMainPanel == null || ImportMainPanel.IsDisposed)
@@ -455,7 +457,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                         return importer.FetchImportInfo(filePath, progress);
                     });
 
-                    importTask = new ImportTask(filePath, importFileType, Import.Common.Interfaces.ImportOperation.Thumbnails, taskStatus, null, userData);
+                    importTask = new ImportTask(filePath, importFileType, ElbeLia.Import.Common.Interfaces.ImportOperation.Thumbnails, taskStatus, null, userData);
 
                     importTask.ProgressChanged += TaskProgressChanged;
                     if (ShowSelectionProgress)
@@ -666,7 +668,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 
                 provider.PrepareForImport(context);
 
-                var args = new Import.Common.Interfaces.ImportArgs
+                var args = new ElbeLia.Import.Common.Interfaces.ImportArgs
                 {
                     Filename = Filename,
                     Context = context,
@@ -676,7 +678,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 
                 var taskStatus = ProgramState.TaskServer.RunTaskAsync(progress => provider.Import(args, progress));
 
-                importTask = new ImportTask(Filename, ImportFileType, Import.Common.Interfaces.ImportOperation.Import, taskStatus, context);
+                importTask = new ImportTask(Filename, ImportFileType, ElbeLia.Import.Common.Interfaces.ImportOperation.Import, taskStatus, context, null);
 
                 importTask.ProgressChanged += TaskProgressChanged;
                 importTask.ProgressTypeChanged += TaskProgressTypeChanged;
@@ -873,14 +875,14 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
             {
                 openFileDialog.Filter = Resources.QuizmakerFilesFilter;
                 openFileDialog.FilterIndex = 2;
-                openFileDialog.InitialDirectory = EnvironmentSettings.QuizmakerDirectory;
+                openFileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.QuizmakerDirectory;
 
                 if (Zaldaren.Windows.Forms.VisualStyles.Dialog.ShowDialog(openFileDialog) == DialogResult.OK)
                 {
                     projectPathToOpen = openFileDialog.FileName;
 
                     //Remember the new folder
-                    EnvironmentSettings.QuizmakerDirectory = Path.GetDirectoryName(projectPathToOpen);
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.QuizmakerDirectory = Path.GetDirectoryName(projectPathToOpen);
                 }
             }
 
@@ -896,7 +898,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
             {
                 openFileDialog.Filter = Resources.QuestionFilesFilter;
                 openFileDialog.FilterIndex = 2;
-                openFileDialog.InitialDirectory = EnvironmentSettings.GetSetting("QuestionImportDirectory", EnvironmentSettings.ProjectBrowseDirectory);
+                openFileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.GetSetting("QuestionImportDirectory", Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectBrowseDirectory);
 
                 openFileDialog.FileOk += (sender, args) =>
                 {
@@ -921,7 +923,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                     //Remember the new folder
                     string filepathDirectory = Path.GetDirectoryName(filepath);
                     if (!string.IsNullOrEmpty(filepathDirectory))
-                        EnvironmentSettings.SetSetting("QuestionImportDirectory", filepathDirectory);
+                        Zaldaren.Windows.Forms.Instances.EnvironmentSettings.SetSetting("QuestionImportDirectory", filepathDirectory);
                 }
             }
 
@@ -938,8 +940,8 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
             //Display the open file dialog
             using (var openFileDialog = new OpenFileDialog())
             {
-                openFileDialog.Filter = EnvironmentSettings.ProjectOpenFilter;
-                openFileDialog.InitialDirectory = EnvironmentSettings.ProjectBrowseDirectory;
+                openFileDialog.Filter = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectOpenFilter;
+                openFileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.ProjectBrowseDirectory;
                 openFileDialog.FilterIndex = 2;
                 openFileDialog.FileOk += openFileDialog_FileOk;
 
@@ -964,7 +966,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                 {
                     const char separator = ',';
                     string extension = Path.GetExtension(dialog.FileName);
-                    string[] extArray = (EnvironmentSettings.DefaultExt + separator + EnvironmentSettings.DefaultTemplateExt).Split(separator);
+                    string[] extArray = (Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultExt + separator + Zaldaren.Windows.Forms.Instances.EnvironmentSettings.DefaultTemplateExt).Split(separator);
                     foreach (string ext in extArray)
                     {
                         if (String.Compare(ext, extension, StringComparison.OrdinalIgnoreCase) == 0)
@@ -1019,14 +1021,14 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
             {
                 openFileDialog.Filter = Resources.EngageFilter;
                 openFileDialog.FilterIndex = 2;
-                openFileDialog.InitialDirectory = EnvironmentSettings.EngageDirectory;
+                openFileDialog.InitialDirectory = Zaldaren.Windows.Forms.Instances.EnvironmentSettings.EngageDirectory;
 
                 if (Zaldaren.Windows.Forms.VisualStyles.Dialog.ShowDialog(openFileDialog) == DialogResult.OK)
                 {
                     filepath = openFileDialog.FileName;
 
                     //Remember the new folder
-                    EnvironmentSettings.EngageDirectory = Path.GetDirectoryName(filepath);
+                    Zaldaren.Windows.Forms.Instances.EnvironmentSettings.EngageDirectory = Path.GetDirectoryName(filepath);
                 }
             }
 

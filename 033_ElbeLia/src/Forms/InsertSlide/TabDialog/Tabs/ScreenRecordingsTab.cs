@@ -17,6 +17,9 @@ using Zaldaren.Threading;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 {
+    // The insert-slide dialog's own Resources (its images) would hide the program's strings.
+    using Resources = ElbeLia.Properties.Resources;
+
     /// <summary>
     /// Runs in one of two modes. With a ScreenRecorder it is in insert mode for a fresh recording,
     /// which can be inserted or saved. Without one it previews the story's existing recordings,

@@ -349,7 +349,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
             importError.NotifyCancel();
         }
 
-        public List<ISlideBase> SelectedSlides => importSlideSelection.SelectedSlides;
+        public List<Zaldaren.Design.ISlideBase> SelectedSlides => importSlideSelection.SelectedSlides;
 
         public bool HasSelectedItems => importSlideSelection.HasSelectedItems;
 

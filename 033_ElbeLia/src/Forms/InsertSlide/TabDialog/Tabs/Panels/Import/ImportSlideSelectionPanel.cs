@@ -45,14 +45,14 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
             if (isPowerPointImport)
             {
                 // PowerPoint imports use a different thumbnail size from the default.
-                slidePicker.GroupViewPanel.ChildSize = ImportChildSize.Horizontal300px_200px;
+                slidePicker.GroupViewPanel.ChildSize = ImportChildSize.ExtraLarge;
             }
 
             // slidePicker and gridList share space in the layout, so z-order decides which one is
             // on top until Bind picks one.
             slidePicker.BringToFront();
 
-            gridList.NumberingStyle = GridListNumberingStyle.SequenceAll;
+            gridList.NumberingStyle = GridListNumberingStyle.Numeric;
             gridList.EditableGroupHeaders = false;
             gridList.RowHeight = 51;
             gridList.Appearance.AlternateRowColors = false;
@@ -278,9 +278,9 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
         {
             // The column keys "questionInclude", "questionText" and "questionPoints" must match
             // the fields that ImportedQuestion exposes to the grid.
-            var includedColumn = new GridListColumn(ElbeLia.Properties.Resources.Import, "questionInclude", GridListItemDisplayType.CheckBox, 60, GridListColumnWidthType.FIXED);
-            var questionColumn = new GridListColumn(ElbeLia.Properties.Resources.Question, "questionText", GridListItemDisplayType.UndefinedControl, 40, GridListColumnWidthType.STAR) { CustomImageSize = new System.Drawing.Size(65, 40), DrawImageBorder = true };
-            var pointsColumn = new GridListColumn(ElbeLia.Properties.Resources.Points, "questionPoints", GridListItemDisplayType.UndefinedControl, 50, GridListColumnWidthType.FIXED) { CenterText = true };
+            var includedColumn = new GridListColumn(ElbeLia.Properties.Resources.Import, "questionInclude", GridListItemDisplayType.Checkbox, 60, GridListColumnWidthType.Fixed);
+            var questionColumn = new GridListColumn(ElbeLia.Properties.Resources.Question, "questionText", GridListItemDisplayType.Text, 40, GridListColumnWidthType.Stretch) { CustomImageSize = new System.Drawing.Size(65, 40), DrawImageBorder = true };
+            var pointsColumn = new GridListColumn(ElbeLia.Properties.Resources.Points, "questionPoints", GridListItemDisplayType.Text, 50, GridListColumnWidthType.Fixed) { CenterText = true };
 
             gridList.Columns = new[] {includedColumn, questionColumn, pointsColumn};
 
@@ -482,7 +482,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
             this.gridList.CausesValidation = false;
             this.gridList.CheckCheckBoxOnClick = false;
             this.gridList.Columns = null;
-            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Internal;
+            this.gridList.DisplayCountMode = Zaldaren.Windows.Forms.GridListDisplayCount.Fixed;
             this.gridList.EditableGroupHeaders = true;
             this.gridList.FixedRowCount = 0;
             this.gridList.Group = null;

@@ -29,7 +29,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
             BackColor = Color.Transparent;
             BorderStyle = BorderStyle.None;
 
-            slidePicker.GroupViewPanel.ChildSize = ImportChildSize.Vertical;
+            slidePicker.GroupViewPanel.ChildSize = ImportChildSize.PowerPoint;
             slidePicker.GroupViewPanel.ShowGroupHeaders = false;
             slidePicker.GroupViewPanel.AllowMultiSelect = false;
             slidePicker.GroupViewPanel.AllowNoSelection = true;

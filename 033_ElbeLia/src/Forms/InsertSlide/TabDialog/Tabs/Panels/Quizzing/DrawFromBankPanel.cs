@@ -14,10 +14,12 @@ using ElbeLia.UI.Quiz;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Metro;
 using SysDrawing = System.Drawing;
-using Resources = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
 {
+    // The insert-slide dialog's own Resources (its images) would hide the program's strings.
+    using Resources = ElbeLia.Properties.Resources;
+
     /// <summary>
     /// Panel that builds a slide drawing questions from one question bank; the most recently
     /// constructed instance is reachable through Instance until it is disposed.

@@ -19,6 +19,9 @@ using Zaldaren.Windows.Forms.Metro;
 
 namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording
 {
+    // The insert-slide dialog's own Resources (its images) would hide the program's strings.
+    using Resources = ElbeLia.Properties.Resources;
+
     public sealed class ScreenRecordingsPanel : UserControl
     {
         PreviewHost preview;
