@@ -3,7 +3,6 @@ using Zaldaren.Design.UI.SlideLayers;
 namespace Zaldaren.Design.UI
 {
     using Characters;
-    using static Factory;
     using static ThreeSixty.Facade.Factory;
     using ThreeSixty.Model;
     using Windows.Forms;
@@ -30,7 +29,7 @@ namespace Zaldaren.Design.UI
         private System.Windows.Forms.ToolTip toolTip;
         private MetroComboBox comboBoxName;
 
-        protected override InProductContentId? InProductContentId => Design.InProductContentId.Added360StateBuiltin;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.Added360StateBuiltin;
 
         public AddShapeStateForm()
         {
@@ -243,7 +242,7 @@ namespace Zaldaren.Design.UI
                     metroComboBoxItem => this.comboBoxName.Items.Add(metroComboBoxItem),
                     (headerDescription, metroComboBoxItem) => this.comboBoxName.Add(headerDescription, metroComboBoxItem),
                     this.shapestates.Shape as ICharacterShape,
-                    CharacterFactory.Default,
+                    CharacterFactory,
                     new CharacterShapeFactory(),
                     new ComboBoxItemFactory())
                 .CreateTarget();
