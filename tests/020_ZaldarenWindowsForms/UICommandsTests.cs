@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Xunit;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
@@ -28,6 +30,19 @@ namespace Zaldaren.Tests.WindowsForms
             commands.ResumeEvents();
             Assert.Equal(1, slideCommand.Updates);
             Assert.Equal(0u, commands.PendingEvents);
+        }
+
+        [Fact]
+        public void NotifiedEventsReachTheMessageHubsListeners()
+        {
+            using var commands = new UICommands();
+            var received = new List<uint>();
+            using (ApplicationDispatcher.Messages.Observe<UICommandMessages.EventChanged>().Subscribe(message => received.Add(message.EventCode)))
+            {
+                commands.NotifyEventChanged(64);
+            }
+
+            Assert.Equal(new[] { 64u }, received);
         }
 
         [Command("SlideChanged")]
