@@ -164,8 +164,6 @@ namespace ElbeLia
                 Zaldaren.Design.Instances.ClassFactory = args.Instance;
             });
 
-            builder.RegisterType<StorylineCallbackMessageWindow>().AsSelf().SingleInstance();
-
             builder.RegisterType<OidcSignInStateFileProtector>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
@@ -243,6 +241,9 @@ namespace ElbeLia
             // There is no SingleInstance here, so the lambda runs on every resolve and returns
             // whatever ProjectFile.TimelineService holds at that moment. ExternallyOwned stops the
             // container from disposing it.
+            // The one timeline model of the program, which the slide view's timeline and the
+            // registration below read from ProjectFile.
+            builder.RegisterAutoActivatingSingleton<Zaldaren.Timeline.Model.TimelineService>(args => ProjectFile.TimelineService = args.Instance);
             builder.Register(_ => ProjectFile.TimelineService)
                 .As<Zaldaren.Timeline.Model.ITimelineService>()
                 .ExternallyOwned();
@@ -389,8 +390,10 @@ namespace ElbeLia
             builder.RegisterType<TeamTemplateOpener>().AsImplementedInterfaces()
                 .SingleInstance();
 
-            builder.RegisterType<TemplateFileOpener>().AsImplementedInterfaces()
+            builder.RegisterType<ElbeLia.TeamSlides.TemplateFileOpener>().AsImplementedInterfaces()
                 .SingleInstance();
+            // The design part's opener, which the team slides one hands the file to.
+            builder.RegisterType<Zaldaren.Design.TemplateFileOpener>().AsSelf().SingleInstance();
 
             builder.RegisterType<LocalizationDemoFileDownloader>()
                 .As<ILocalizationDemoFileDownloader>()
@@ -439,7 +442,6 @@ namespace ElbeLia
 
             builder.RegisterType<SelectedScenesPlayerOutline>().AsSelf().SingleInstance();
 
-            builder.RegisterType<Zaldaren.Design.UI.FeatureRestrictions.FeatureRestrictionsViewModel>().AsSelf();
             builder.RegisterType<Zaldaren.Design.UI.FeatureRestrictions.FeatureRestrictionsView>().AsSelf().SingleInstance();
 
             builder.Register(context => new FontUsageFinder(new Zaldaren.Text.DocumentStateHelperWrapper(), context.Resolve<Microsoft.VisualStudio.Threading.JoinableTaskFactory>()))
@@ -589,6 +591,11 @@ namespace ElbeLia
             builder.RegisterType<User>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
+
+            // The team and its shared media, as the team media browser reads them.
+            builder.RegisterType<ElbeLia.Subscription.Team>().As<ElbeLia.Subscription.ITeam>().SingleInstance();
+            builder.RegisterType<ElbeLia.TeamMedia.TeamMediaSynchronizer>().As<ElbeLia.TeamMedia.ITeamMediaSynchronizer>().SingleInstance();
+            builder.RegisterType<ElbeLia.TeamMedia.TeamMedia>().As<ElbeLia.TeamMedia.ITeamMedia>().SingleInstance();
 
             builder.RegisterType<GenerationDataTranslatableStringBuilder>().AsImplementedInterfaces().SingleInstance();
 
