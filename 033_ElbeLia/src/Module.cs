@@ -184,6 +184,9 @@ namespace ElbeLia
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
+            // The custom URL scheme's callback, which a second instance hands this one.
+            builder.RegisterType<Zaldaren.OidcData>().As<Zaldaren.IOidcData>().SingleInstance();
+
             builder.RegisterType<StorylineOidcCustomUrlSchemeListener>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
