@@ -200,6 +200,13 @@ public class MetroComboBox : ComboBox, IMetroComboBox
 
     protected virtual Color GetItemBorderColor(DrawItemEventArgs e) => GetItemFillColor(e);
 
+    /// <summary>Fills an item's bounds with its fill color.</summary>
+    protected void PaintItemBackGround(DrawItemEventArgs e)
+    {
+        using (var brush = new SolidBrush(GetItemFillColor(e)))
+            e.Graphics.FillRectangle(brush, e.Bounds);
+    }
+
     /// <summary>Where an item's description goes: the right part of the item.</summary>
     protected virtual Rectangle GetItemDescriptionRectangle(DrawItemEventArgs e)
     {
@@ -287,8 +294,7 @@ public class MetroComboBox : ComboBox, IMetroComboBox
         if (e.Index < 0 || e.Index >= Items.Count)
             return;
 
-        using (var brush = new SolidBrush(GetItemFillColor(e)))
-            e.Graphics.FillRectangle(brush, e.Bounds);
+        PaintItemBackGround(e);
 
         int left = e.Bounds.Left + TextOffset;
         if (Items[e.Index] is IMetroComboBoxItem { Image: { } image })

@@ -65,7 +65,7 @@ internal sealed class SlideNumbersComboBox : MetroComboBox
         // Status highlight background
         using SolidBrush brush = new(MutableBoxedStyleExtensions.BoxedErrorBackColor);
         using Pen pen = new(MutableBoxedStyleExtensions.BoxedErrorForeColor) { DashStyle = DashStyle.Dash };
-        using GraphicsPath path = RoundedRectanglePath.GetRoundedRectanglePath(new Rectangle(statusPoint, statusSize), 4);
+        using GraphicsPath path = RoundedRectanglePath.GetRoundedRectanglePath(new Rectangle(statusPoint, statusSize), 4, RoundedCorner.All);
         // Fill comes before the dashed outline so the fill does not cover the border.
         graphics.FillPath(brush, path);
         graphics.DrawPath(pen, path);
