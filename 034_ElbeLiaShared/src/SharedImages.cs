@@ -862,6 +862,9 @@ namespace ElbeLia.Shared
         _8pxsquare_handle,
 
         [Resource("Icon16CoreAi.png")]
-        Icon16CoreAi
+        Icon16CoreAi,
+
+        [Resource("WarningFlat.png")]
+        WarningFlat
     }
 }

@@ -41,6 +41,7 @@ namespace ElbeLia
         [NonSerialized]
         private RecordingEditor recordingEditor;
         private SlideNumberProvider slideNumberProvider;
+        private static readonly PropertyStore.Descriptor PropSlideNumbersMode = PropertyStore.CreateDescriptor(LastPropertyId + 1);
 
         public Story(StoryFile storyFile, Guid? projectGuid = null) : base(storyFile, projectGuid)
         {
@@ -73,6 +74,13 @@ namespace ElbeLia
 
         /// <summary>The numbers of the story's slides and scenes (made on first use).</summary>
         public SlideNumberProvider SlideNumberProvider => slideNumberProvider ??= new SlideNumberProvider(this);
+
+        /// <summary>Whether inserted slide numbers count the story's slides or the menu's (stored with the story).</summary>
+        public SlideNumbersMode SlideNumbersMode
+        {
+            get => (SlideNumbersMode)Properties.GetInteger(PropSlideNumbersMode, (int)SlideNumbersMode.None);
+            set => Properties.SetInteger(PropSlideNumbersMode, (int)value);
+        }
 
         /// <summary>The mouse cursors that the story's recordings show.</summary>
         public CursorContext CursorContext => cursorContext;

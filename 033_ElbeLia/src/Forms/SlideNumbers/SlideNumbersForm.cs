@@ -203,7 +203,7 @@ public class SlideNumbersForm : BaseDialogForm
         GetItems(ISlide slide)
     {
         var numbering = ((Story)slide.Project).SlideNumberProvider.Get(slide);
-        var lookup = Configuration.ContainerFactoryBase.Container.Resolve<ISlideNumberDescriptionLookupFactory>().CreateLookup(slide);
+        var lookup = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<ISlideNumberDescriptionLookupFactory>().CreateLookup(slide);
 
         return (new object[] {
               new SlideNumbersComboBoxItem(Properties.Resources.SlideHeaderComboItem, true)
