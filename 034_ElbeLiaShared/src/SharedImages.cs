@@ -392,6 +392,9 @@ namespace ElbeLia.Shared
         [Resource("ResizeStory.png")]
         ResizeStory,
 
+        [Resource("WarningFlat.png")]
+        WarningFlat,
+
         [Resource("Results16x16.png")]
         Results16x16,
 
@@ -862,9 +865,6 @@ namespace ElbeLia.Shared
         _8pxsquare_handle,
 
         [Resource("Icon16CoreAi.png")]
-        Icon16CoreAi,
-
-        [Resource("WarningFlat.png")]
-        WarningFlat
+        Icon16CoreAi
     }
 }
