@@ -392,6 +392,9 @@ namespace ElbeLia.Shared
         [Resource("ResizeStory.png")]
         ResizeStory,
 
+        [Resource("WarningFlat.png")]
+        WarningFlat,
+
         [Resource("Results16x16.png")]
         Results16x16,
 
