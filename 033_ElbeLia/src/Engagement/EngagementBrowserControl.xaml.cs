@@ -30,7 +30,7 @@ namespace ElbeLia.Engagement
                 hostApi = new EngagementHostApi(
                     CefBrowser,
                     ViewModel,
-                    Configuration.ContainerFactoryBase.Container.Resolve<IProjectProvider>(),
+                    Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IProjectProvider>(),
                     ShowMessageBox);
             };
         }
@@ -79,7 +79,7 @@ namespace ElbeLia.Engagement
         {
             base.OnMouseDoubleClick(e);
             // Every double-click on the browser opens the developer tools.
-            ShowDevTools(CefBrowser, debug: true);
+            ShowDevTools(CefBrowser);
         }
     }
 }

@@ -54,13 +54,13 @@ namespace ElbeLia.Engagement
         /// </summary>
         public void OpenChat()
         {
-            ((exMainForm)Windows.Forms.Forms.MainFormBase.Current).FocusRightSidePanel(
+            ((exMainForm)MainFormBase.Current).FocusRightSidePanel(
                 Command.GetCommand<SidePanelAiChatCommand>());
         }
 
         public void OpenUrl(string url)
         {
-            CommonUtils.OpenLink(url);
+            Zaldaren.CommonUtils.OpenLink(url);
         }
 
         public void CreateEngagement(string json)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
@@ -14,6 +15,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf;
 using Autofac;
+using Microsoft.VisualStudio.Threading;
 using Size = System.Drawing.Size;
 using GrowthIdentityResponse = Zaldaren.ThreeSixty.Model.Growth.GrowthIdentityResponse;
 using StorylineEngagement = Zaldaren.ThreeSixty.Model.Growth.StorylineEngagement;
@@ -54,9 +56,8 @@ internal partial class EngagementWindow : IDisposable
     /// <param name="callingClassFullName">Calling class full name to track user actions</param>
     public static bool ShowWindowIfFeatureUnavailable(ISubscriptionFeature feature, string callingClassFullName = "")
     {
-        // The force flag acts as if the feature were enabled but not in trial, so the window
-        // always opens.
-        var status = Features.EngagementWindowForce.IsAvailable() ? SubscriptionFeatureStatus.FeatureOnNotInTrial : feature.Status;
+        // The force flag acts as if the feature were active, and the window always opens.
+        var status = Features.EngagementWindowForce.IsAvailable() ? SubscriptionFeatureStatus.Active : feature.Status;
 
         TrackAnalytics(
             string.IsNullOrEmpty(callingClassFullName) ? GetCallingClassName() : callingClassFullName, 
@@ -81,18 +82,19 @@ internal partial class EngagementWindow : IDisposable
         
         switch (status)
         {
-            case SubscriptionFeatureStatus.TrialExpired:
-            case SubscriptionFeatureStatus.FeatureOffInTrial:
-            case SubscriptionFeatureStatus.FeatureOnNotInTrial:
-            case SubscriptionFeatureStatus.FeatureOnInTrial:
-            case SubscriptionFeatureStatus.ResolutionRequired:
-            case SubscriptionFeatureStatus.ValidateTrialFeatures:
-            case SubscriptionFeatureStatus.NotAuthorized:
+            case SubscriptionFeatureStatus.TrialEnded:
+            case SubscriptionFeatureStatus.TrialDisabled:
+            case SubscriptionFeatureStatus.Inactive:
+            case SubscriptionFeatureStatus.Prohibited:
+            case SubscriptionFeatureStatus.Flagged:
+            case SubscriptionFeatureStatus.ProEnded:
+            case SubscriptionFeatureStatus.NoAccess:
+            case SubscriptionFeatureStatus.Cancelled:
                 return true;
 
-            case SubscriptionFeatureStatus.NotSignedIn:
-            case SubscriptionFeatureStatus.NotInLicense:
-            case SubscriptionFeatureStatus.NotInPackage:
+            case SubscriptionFeatureStatus.Active:
+            case SubscriptionFeatureStatus.Trial:
+            case SubscriptionFeatureStatus.Paid:
                 return false;
 
             default:
@@ -151,7 +153,7 @@ internal partial class EngagementWindow : IDisposable
         }
         catch (Exception e)
         {
-            Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(e).Forget();
             return string.Empty;
         }
     }
@@ -220,7 +222,7 @@ internal partial class EngagementWindow : IDisposable
             ForceEngagement = Features.EngagementWindowForce.IsAvailable() ? "ai_slider_modal" : null,
         };
         
-        var response = await Growth.GetIdentityAsync(identityParameters).ConfigureAwait(true);
+        var response = await Growth.GetIdentityAsync(identityParameters, CancellationToken.None).ConfigureAwait(true);
         if (!ShouldShowWindow(response)) return null;
         // Set only after a usable response arrives, so an empty response lets a later call try
         // again.
@@ -237,13 +239,13 @@ internal partial class EngagementWindow : IDisposable
         {
             var payloadParameters = new EngagementPayloadParameters
             {
-                Action = CommonUtils.GetDescriptionAttribute(action),
+                Action = Zaldaren.CommonUtils.GetDescriptionAttribute(action),
                 Lang = System.Globalization.CultureInfo.CurrentUICulture.Name,
                 Location = productVersion,
                 ForceEngagement = forceEngagement
             };
             
-            var engagement = await Growth.GetEngagementPayloadAsync(payloadParameters).ConfigureAwait(true);
+            var engagement = await Growth.GetEngagementPayloadAsync(payloadParameters, CancellationToken.None).ConfigureAwait(true);
             if (ShouldShowWindow(engagement))
             {
                 return new EngagementViewModel(new Size(engagement.Parameters.X, engagement.Parameters.Y), engagement.Url);
@@ -262,6 +264,9 @@ internal partial class EngagementWindow : IDisposable
     private static bool ShouldShowWindow(StorylineEngagement? engagement) =>
         engagement?.Url is not null;
 
+    private static bool ShouldShowWindow(Zaldaren.ThreeSixty.Model.StorylineEngagement? engagement) =>
+        engagement?.Url is not null;
+
     private static void TrackAnalytics(string callingClassName, string featureName, string featureStatus)
     {
         var analytics = new Dictionary<string, object>
@@ -271,6 +276,6 @@ internal partial class EngagementWindow : IDisposable
             ["subscription-feature-status"] = featureStatus
         };
 
-        Instances.Analytics.Track("subscription-feature-accessed", analytics);
+        Zaldaren.Instances.Analytics.Track("subscription-feature-accessed", analytics);
     }
 }
