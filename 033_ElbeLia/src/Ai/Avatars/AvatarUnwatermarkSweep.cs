@@ -31,6 +31,7 @@ using Serilog;
 using StreamJsonRpc;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -108,7 +109,7 @@ internal sealed class AvatarUnwatermarkSweep : IDisposable {
         if (!suppressAnalytics) {
             aiAnalyticsHelper.TrackAvatarEvent(
                 "AI Avatar Watermark Sweep",
-                AnalyticsHelper.EmptyProperties.SetItem("watermark_asset_count", assets.Count),
+                Zaldaren.Analytics.AnalyticsHelper.EmptyProperties.SetItem("watermark_asset_count", assets.Count),
                 projectFeature: "avatar:edit",
                 analyticsSweepId: sweepId);
         }
@@ -259,7 +260,7 @@ internal sealed class AvatarUnwatermarkSweep : IDisposable {
 
             // The old asset is kept but marked hidden-if-unused, so once nothing consumes it
             // FindWatermarkedAssets no longer picks it up.
-            project.ReplaceAsset(new ReplacementAssetInfo(asset.Asset, newAsset));
+            project.ReplaceAsset(new ReplacementAssetInfo((IAsset)asset.Asset, (IAsset)newAsset));
             asset.Asset.IsHiddenIfNotUsed = true;
         }
 
@@ -328,7 +329,7 @@ internal sealed class AvatarUnwatermarkSweep : IDisposable {
             OutputFilePath = filePath
         };
 
-        if (project.Assets?.CreateVideoAsset(importAsset, insertedAsset => insertedAsset.CopyPropertiesFrom(asset.Asset))
+        if (project.Assets?.CreateVideoAsset(importAsset, insertedAsset => insertedAsset.CopyPropertiesFrom((IAsset)asset.Asset))
                 is not IMutableVideoAsset newAsset) {
             return null;
         }
@@ -370,7 +371,7 @@ internal sealed class AvatarUnwatermarkSweep : IDisposable {
                 return false;
             }
 
-            await using Stream fileStream = fileSystem.FileCreate(targetFilePath);
+            using Stream fileStream = fileSystem.FileCreate(targetFilePath);
             await fileStream.WriteAsync(bytes, cancellationToken).ConfigureAwait(false);
             await fileStream.FlushAsync(cancellationToken).ConfigureAwait(false);
             return true;
@@ -401,7 +402,7 @@ internal sealed class AvatarUnwatermarkSweep : IDisposable {
         };
         aiAnalyticsHelper.TrackAvatarEvent(
             "AI Avatar Watermark Removed",
-            AnalyticsHelper.EmptyProperties
+            Zaldaren.Analytics.AnalyticsHelper.EmptyProperties
                 .SetItem("watermark_removal_outcome", outcome)
                 .SetItem("watermark_removal_reason", reason),
             projectFeature: "avatar:edit",

@@ -6,6 +6,6 @@ namespace ElbeLia.Ai.Unwatermark
     /// </summary>
     internal sealed record UnwatermarkDisposition(
         UnwatermarkDispositionKind Kind,
-        TimeSpan? RetryAfter,
-        string? Reason);
+        TimeSpan? RetryAfter = null,
+        string? Reason = null);
 }

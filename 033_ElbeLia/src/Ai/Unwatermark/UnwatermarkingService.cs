@@ -202,7 +202,7 @@ namespace ElbeLia.Ai.Unwatermark
                 catch (Exception exception)
                 {
                     logger.Error(exception, "Failed to start AI watermark removal");
-                    errorReporter.SendSilentlyAsync(exception).Forget();
+                    Zaldaren.JoinableTaskExtensions.Forget(errorReporter.SendSilentlyAsync(exception));
                 }
             }).Forget();
         }
@@ -226,7 +226,7 @@ namespace ElbeLia.Ai.Unwatermark
             if (showStartToast)
             {
                 toasterService.Pop(
-                    ToastType.UserAction,
+                    ToastType.Info,
                     Resources.AiAvatarUnwatermarkJobStatusMessage,
                     5000);
             }
@@ -245,7 +245,7 @@ namespace ElbeLia.Ai.Unwatermark
 
         private void CompleteJob()
         {
-            UpdateJob(BackgroundJobStatus.CompleteSuccess, Resources.Complete);
+            UpdateJob(BackgroundJobStatus.Complete, Resources.Complete);
         }
 
         private void UpdateJob(BackgroundJobStatus status, string statusMessage)
@@ -271,7 +271,7 @@ namespace ElbeLia.Ai.Unwatermark
                 : () => jtf.RunAsync(onRetry).Forget();
 
             backgroundJob.Update(
-                BackgroundJobStatus.Error,
+                BackgroundJobStatus.Failed,
                 Resources.AiAvatarUnwatermarkFailedJobStatusMessage,
                 _ => action(),
                 jobActionText,
