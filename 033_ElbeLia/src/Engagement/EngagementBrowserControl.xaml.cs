@@ -30,7 +30,7 @@ namespace ElbeLia.Engagement
                 hostApi = new EngagementHostApi(
                     CefBrowser,
                     ViewModel,
-                    ContainerFactoryBase.Container.Resolve<IProjectProvider>(),
+                    Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IProjectProvider>(),
                     ShowMessageBox);
             };
         }

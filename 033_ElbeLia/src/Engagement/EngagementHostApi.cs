@@ -61,7 +61,7 @@ namespace ElbeLia.Engagement
 
         public void OpenUrl(string url)
         {
-            CommonUtils.OpenLink(url);
+            Zaldaren.CommonUtils.OpenLink(url);
         }
 
         public void CreateEngagement(string json)

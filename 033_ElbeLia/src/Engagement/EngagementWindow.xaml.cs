@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
@@ -15,7 +16,6 @@ using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Wpf;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
-using CommonUtils = Zaldaren.CommonUtils;
 using Size = System.Drawing.Size;
 using GrowthIdentityResponse = Zaldaren.ThreeSixty.Model.Growth.GrowthIdentityResponse;
 using StorylineEngagement = Zaldaren.ThreeSixty.Model.Growth.StorylineEngagement;
@@ -56,8 +56,8 @@ internal partial class EngagementWindow : IDisposable
     /// <param name="callingClassFullName">Calling class full name to track user actions</param>
     public static bool ShowWindowIfFeatureUnavailable(ISubscriptionFeature feature, string callingClassFullName = "")
     {
-        // The force flag acts as if the feature were inactive, so the window always opens.
-        var status = Features.EngagementWindowForce.IsAvailable() ? SubscriptionFeatureStatus.Inactive : feature.Status;
+        // The force flag acts as if the feature were active, and the window always opens.
+        var status = Features.EngagementWindowForce.IsAvailable() ? SubscriptionFeatureStatus.Active : feature.Status;
 
         TrackAnalytics(
             string.IsNullOrEmpty(callingClassFullName) ? GetCallingClassName() : callingClassFullName, 
@@ -80,8 +80,6 @@ internal partial class EngagementWindow : IDisposable
         // The force flag makes every status trigger, including ones the switch below rejects.
         if (Features.EngagementWindowForce.IsAvailable()) return true;
         
-        // A feature is available while its subscription is active, in trial or paid; every
-        // other status of this version blocks it and brings up the window.
         switch (status)
         {
             case SubscriptionFeatureStatus.TrialEnded:
@@ -224,7 +222,7 @@ internal partial class EngagementWindow : IDisposable
             ForceEngagement = Features.EngagementWindowForce.IsAvailable() ? "ai_slider_modal" : null,
         };
         
-        var response = await Growth.GetIdentityAsync(identityParameters, System.Threading.CancellationToken.None).ConfigureAwait(true);
+        var response = await Growth.GetIdentityAsync(identityParameters, CancellationToken.None).ConfigureAwait(true);
         if (!ShouldShowWindow(response)) return null;
         // Set only after a usable response arrives, so an empty response lets a later call try
         // again.
@@ -241,13 +239,13 @@ internal partial class EngagementWindow : IDisposable
         {
             var payloadParameters = new EngagementPayloadParameters
             {
-                Action = CommonUtils.GetDescriptionAttribute(action),
+                Action = Zaldaren.CommonUtils.GetDescriptionAttribute(action),
                 Lang = System.Globalization.CultureInfo.CurrentUICulture.Name,
                 Location = productVersion,
                 ForceEngagement = forceEngagement
             };
             
-            var engagement = await Growth.GetEngagementPayloadAsync(payloadParameters, System.Threading.CancellationToken.None).ConfigureAwait(true);
+            var engagement = await Growth.GetEngagementPayloadAsync(payloadParameters, CancellationToken.None).ConfigureAwait(true);
             if (ShouldShowWindow(engagement))
             {
                 return new EngagementViewModel(new Size(engagement.Parameters.X, engagement.Parameters.Y), engagement.Url);
@@ -266,7 +264,6 @@ internal partial class EngagementWindow : IDisposable
     private static bool ShouldShowWindow(StorylineEngagement? engagement) =>
         engagement?.Url is not null;
 
-    /// <summary>The seeded engagement payload counts the same way: only with a URL.</summary>
     private static bool ShouldShowWindow(Zaldaren.ThreeSixty.Model.StorylineEngagement? engagement) =>
         engagement?.Url is not null;
 
