@@ -80,7 +80,7 @@ sealed partial class ScreenRecorder2ImportDialog : DialogWindow, IComponentConne
         FitPlayerToPreview();
     }
 
-    void OnVideoLoaded(object? sender, EventArgs e) => JoinableTaskExtensions.Forget(joinableTaskFactory.RunAsync(async () => {
+    void OnVideoLoaded(object? sender, EventArgs e) => Zaldaren.JoinableTaskExtensions.Forget(joinableTaskFactory.RunAsync(async () => {
         // VideoLoaded may be raised off the UI thread; the UI elements below may only be touched
         // on the main thread.
         await joinableTaskFactory.SwitchToMainThreadAsync();
@@ -190,8 +190,8 @@ sealed partial class ScreenRecorder2ImportDialog : DialogWindow, IComponentConne
     /// Cancel and any other result map to null.
     /// </summary>
     bool? AskToSaveForLater() => MessageBoxEx.Show(new WindowWrapper(new WindowInteropHelper(this).Handle),
-                    Resources.ScreenRecorder2ImportDialogSaveForLater,
-                    Resources.SaveRecordingDialogTitle,
+                    ElbeLia.Properties.Resources.ScreenRecorder2ImportDialogSaveForLater,
+                    ElbeLia.Properties.Resources.SaveRecordingDialogTitle,
                     MessageBoxButtons.YesNoCancel,
                     MessageBoxIcon.Question) switch {
                         FormsDialogResult.Yes => true,
