@@ -14,7 +14,6 @@ using ElbeLia.AI.Chat.Dev;
 using ElbeLia.AI.Chat.Dev.TriageTesting;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.UI.ViewModel;
-using ElbeLia.AI.Chat.UI.ViewModel.Items;
 using Zaldaren.ThreeSixty.Model.AI;
 using Zaldaren.Windows;
 using Microsoft.VisualStudio.Threading;

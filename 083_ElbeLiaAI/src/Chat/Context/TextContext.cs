@@ -128,7 +128,7 @@ internal sealed class TextContext
     }
 
     /// <summary>The selected text alone when this target has a live selection; otherwise the whole shape.</summary>
-    public string GetDocumentState(bool selectedOnly)
+    public string GetDocumentState(bool selectedOnly = false)
     {
         // For a context built without a selection, both branches yield the whole shape's state.
         return selectedOnly ? SelectedDocumentState : SourceDocumentState;

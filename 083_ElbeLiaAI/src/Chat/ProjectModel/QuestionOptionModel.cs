@@ -93,7 +93,7 @@ internal sealed class QuestionOptionModel
                     Id = shape.UniqueKey,
                     Label = label,
                     Text = dropDown.PlainText,
-                    Pair = dropDown.DropDown.PlainText
+                    Pair = dropDown.DropDown.CorrectAnswerText
                 },
                 _ => FromTextShape(shape, index, includeCorrectness: false)
             };

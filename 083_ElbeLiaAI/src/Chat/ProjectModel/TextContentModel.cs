@@ -231,6 +231,12 @@ internal sealed partial class TextContentModel
         ResolveEffectiveSpanStyle(span, ResolveEffectiveBlockStyle(block, themeStyle));
 
     /// <summary>
+    /// The block's own style stacked over the shape theme style: the block's resolved paragraph style.
+    /// </summary>
+    internal static IBlockStyle ResolveEffectiveBlockStyle(IBlock block, IBlockStyle themeStyle) =>
+        BlockStyles.Stacked(block.Style, themeStyle);
+
+    /// <summary>
     /// Stacks <see cref="ISpan" /> and fully resolved <see cref="IBlockStyle" /> (materialized block, not lazy-only).
     /// </summary>
     internal static ISpanStyle ResolveEffectiveSpanStyle(ISpan span, IBlockStyle effectiveBlockStyle) =>
@@ -350,7 +356,7 @@ internal sealed partial class TextContentModel
         }
 
         if (applied)
-            resultBlock.style = style;
+            resultBlock.style = new Zaldaren.Text.Xml.BlockStyle(style);
     }
 
     /// <summary>
@@ -366,11 +372,8 @@ internal sealed partial class TextContentModel
         {
             ListType = listType
         };
-        // Numbered lists without a format default to Double. Other list types keep the engine's
-        // format unless one is given.
-        if (model.ListType == ListType.Number)
-            listStyle.ListTypeFormat = model.ListTypeFormat ?? ListTypeFormat.Double;
-        else if (model.ListTypeFormat is { } listTypeFormat)
+        // A list keeps the engine's format unless one is given.
+        if (model.ListTypeFormat is { } listTypeFormat)
             listStyle.ListTypeFormat = listTypeFormat;
         // Only code points that fit in one UTF-16 char, 0 to 0xFFFF, are used. A value like
         // 0x1F600 is dropped rather than truncated.

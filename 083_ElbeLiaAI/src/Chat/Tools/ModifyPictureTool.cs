@@ -8,7 +8,6 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Enums;
 using Zaldaren.Design;
 using Zaldaren.Design.Properties;
-using Zaldaren.Design.Shapes.Animations.Captivate;
 using Zaldaren.Design.UI;
 using Zaldaren.Design.UI.Ribbon;
 using ElbeLia.AI.Analytics;

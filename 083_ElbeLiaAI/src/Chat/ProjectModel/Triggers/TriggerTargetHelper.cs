@@ -38,9 +38,7 @@ internal class TriggerTargetHelper
     /// still reaches that switch and throws if it has no case there.
     /// </summary>
     internal static bool ActionUsesTarget(Action action) =>
-        action is not (Action.jumpToFileUrl or Action.noAction or Action.StartMultiscreenSignIn or Action.restartProject
-            or Action.Navigate or Action.StopAllAudio or Action.StopAllVideo or Action.noAction or Action.Notice
-            or Action.HideAndPauseAllPlayerMedia or Action.PlayAllPausedMedia);
+        action is not (Action.jumpToFileUrl or Action.noAction or Action.restartProject);
 
     /// <summary>
     /// A null or empty newId makes this a read, so nothing is written; use ClearTargetData to blank
@@ -206,16 +204,8 @@ internal class TriggerTargetHelper
             case Action.submitInteraction:
                 return MoveShape(data.SubmitInteractionGuid, v => data.SubmitInteractionGuid = v);
             case Action.restartProject:
-            case Action.Navigate:
-            case Action.StopAllAudio:
-            case Action.StopAllVideo:
-            case Action.StartMultiscreenSignIn:
             case Action.jumpToFileUrl:
             case Action.noAction:
-            case Action.Notice:
-            case Action.noAction:
-            case Action.HideAndPauseAllPlayerMedia:
-            case Action.PlayAllPausedMedia:
                 return null;
             default:
                 throw new ArgumentOutOfRangeException();

@@ -6,7 +6,6 @@ using ElbeLia.AI.Utils;
 using Zaldaren.DataModel.Enums;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Animations;
-using Zaldaren.Design.DataModel.Timeline;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI;
 using Zaldaren.Text;

@@ -15,8 +15,6 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Animations.Args;
 using ElbeLia.AI.Chat.Tools.Animations.Results;
 using ElbeLia.AI.Chat.Tools.ToolResults;
-using ElbeLia.AI.Chat.UI.Context;
-using ElbeLia.AI.Extensions;
 using ElbeLia.AI.Utils;
 using Microsoft.Extensions.AI;
 using Microsoft.VisualStudio.Threading;
@@ -33,7 +31,7 @@ using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 /// <param name="joinableTaskFactory">The joinable task factory.</param>
 [Description("Creates or modifies exit animations on shapes, and can also adjust shape end times. Report everything in the args for this tool and DO NOT add any assistant message.")]
 internal sealed class CreateOrUpdateExitAnimationTool(
-    Design.UI.IStorylineContext storylineContext,
+    Zaldaren.Design.UI.IStorylineContext storylineContext,
     ProjectModelHelper projectModelHelper,
     PreviewHelper previewHelper,
     JoinableTaskFactory joinableTaskFactory)

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;
-using ElbeLia.AI.Chat.Messages.ToolCall;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Animations.Args;
 using ElbeLia.AI.Chat.Tools.Animations.Results;

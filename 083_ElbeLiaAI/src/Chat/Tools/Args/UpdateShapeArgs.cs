@@ -8,7 +8,7 @@ namespace ElbeLia.AI.Chat.Tools.Args;
 /// <summary>
 /// Tool args whose jq query output is checked against the ShapeUpdateModel schema.
 /// </summary>
-[SchemaCustomizer(typeof(UpdateShapeArgsSchemaCustomizer))]
+[SchemaCustomizer(typeof(CreateOrUpdateShapeArgsSchemaCustomizer))]
 internal sealed class UpdateShapeArgs : IJqSlideToolArgs
 {
     /// <summary>

@@ -1,3 +1,4 @@
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -150,7 +151,7 @@ internal class ShowMeTool : SyncToolBase<ShowMeToolArgs> {
                 highlightable.LocationPath,
                 highlightScope);
             completion.TrySetResult(commandHighlighted);
-        }).Forget();
+        }).Task.Forget();
     }
 
     private async Task<bool> TryHighlightCommandAfterTabSwitchAsync(string locationPath, HighlightScope highlightScope) {

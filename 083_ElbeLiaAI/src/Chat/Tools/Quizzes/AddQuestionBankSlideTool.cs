@@ -16,7 +16,7 @@ using System.Linq;
 namespace ElbeLia.AI.Chat.Tools.Quizzes
 {
     [Description("Adds a Draw from Question Bank slide that draws questions from an existing question bank. insertAfterId sets the location: a slide id places the new slide directly after that slide, or directly before it when insertBefore is true; a scene id adds it to the end of that scene; omitting it adds the slide to a new scene.")]
-    internal sealed class AddQuestionBankSlideTool : SyncToolBase<AddQuestionBankSlideToolArgs>, Zaldaren.Undo.ISupportUndo, IToolBeginsOnMainThread
+    internal sealed class AddQuestionBankSlideTool : SyncToolBase<AddQuestionBankSlideToolArgs>, ISupportUndo, IToolBeginsOnMainThread
     {
         private readonly IProjectProvider projectProvider;
 

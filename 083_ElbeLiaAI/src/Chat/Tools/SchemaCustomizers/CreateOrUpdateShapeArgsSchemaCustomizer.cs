@@ -34,20 +34,7 @@ internal sealed class CreateOrUpdateShapeArgsSchemaCustomizer: IToolArgsSchemaCu
         {
             // Insert at the start of the property
             jsonObject.Insert(0, "enum", new JsonArray([.. TriggerEvents.Events
-                .Where(EventIsSupported)
                 .Select(triggerEvent => JsonValue.Create(triggerEvent.Id))]));
         }
-    }
-
-    private bool EventIsSupported(TriggerEvent triggerEvent)
-    {
-        // Events in the Widevine group are left out of the enum, so the assistant is never offered
-        // them as trigger events.
-        if (triggerEvent.Group == TriggerEventsGroups.Widevine)
-        {
-            return false;
-        }
-
-        return true;
     }
 }

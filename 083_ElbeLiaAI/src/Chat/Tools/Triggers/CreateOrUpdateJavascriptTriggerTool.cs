@@ -320,7 +320,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
 
         // The trigger's UniqueKey is returned so a later call can pass it as Id to update the same
         // trigger.
-        return StreamingToolResult.Success(new(trigger.UniqueKey, triggerCreated ? "Created" : "Updated"), block);
+        return StreamingToolResult.Success(new { TriggerId = trigger.UniqueKey, Result = triggerCreated ? "Created" : "Updated" }, block);
     }
 
     private void Preview(string slideId)
@@ -331,7 +331,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
     private void ViewChanged()
     {
         // Every block is set to the same preview state, including blocks from earlier calls.
-        var inPreview = storylineContext.View == MainFormViewPaneType.Preview;
+        var inPreview = (StorylineView)storylineContext.View == StorylineView.Preview;
 
         foreach (var block in streamingBlockService.GetAllBlocks())
         {

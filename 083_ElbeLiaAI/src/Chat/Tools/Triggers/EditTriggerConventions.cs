@@ -178,19 +178,19 @@ internal static class EditTriggerConventions
     internal static class RestoreOnMouseLeave
     {
         /// <summary>
-        /// Only show, hide and toggle style actions on objects, image popups and popups are listed;
-        /// other actions never get the restore option.
+        /// The actions a hover can undo when the pointer leaves (as the trigger model describes the
+        /// option); other actions never get the restore option.
         /// </summary>
         private static readonly HashSet<Action> SupportedActions =
         [
-            Action.ShowObject,
-            Action.HideObject,
-            Action.ToggleObjectVisibility,
-            Action.ShowImagePopup,
-            Action.HideImagePopup,
-            Action.ToggleImagePopup,
-            Action.ShowPopup,
-            Action.HidePopup
+            Action.changeShapeState,
+            Action.showSubSlide,
+            Action.hideSubSlide,
+            Action.playMedia,
+            Action.pauseMedia,
+            Action.stopMedia,
+            Action.PauseTimeline,
+            Action.ResumeTimeline
         ];
 
         internal static bool SupportsAction(Action action) => SupportedActions.Contains(action);

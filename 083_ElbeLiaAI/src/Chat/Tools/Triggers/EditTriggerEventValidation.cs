@@ -111,7 +111,6 @@ internal static class EditTriggerEventValidation
     {
         Action.changeShapeState,
         Action.Move,
-        Action.GotoSlideTime,
         Action.submitInteraction
     };
 
@@ -132,11 +131,10 @@ internal static class EditTriggerEventValidation
         !string.IsNullOrEmpty(eventId) && SupportedEventIds.Contains(eventId);
 
     /// <summary>
-    /// None and LoadFlow are the only actions rejected. Every other Action value counts as
-    /// supported.
+    /// None is the only action rejected. Every other Action value counts as supported.
     /// </summary>
     internal static bool IsSupportedAction(Action action) =>
-        action != Action.noAction && action != Action.LoadFlow;
+        action != Action.noAction;
 
     internal static bool IsClickFamilyEvent(string eventId) =>
         string.Equals(eventId, "OnClick", StringComparison.OrdinalIgnoreCase) ||
@@ -2191,7 +2189,7 @@ internal static class EditTriggerEventValidation
             return true;
 
         // This operator on a Boolean variable needs no value.
-        if (effectiveOperator == Operators.ControlRemotePresetPostPicker &&
+        if (effectiveOperator == Operators.NOTAssignment &&
             variable.VariableDataType == VariableDataType.Boolean)
             return true;
 
@@ -2231,7 +2229,7 @@ internal static class EditTriggerEventValidation
         if (existingData.UseRandom)
             return true;
 
-        if (effectiveOperator == Operators.ControlRemotePresetPostPicker)
+        if (effectiveOperator == Operators.NOTAssignment)
             return true;
 
         // A stored Number adjust using Assignment or an integer operator counts as having a value.

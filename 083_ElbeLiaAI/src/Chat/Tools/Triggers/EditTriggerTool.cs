@@ -249,7 +249,7 @@ internal class EditTriggerTool : JqSlideToolBase<EditTriggerToolArgs, IReadOnlyL
             variables = VariableContextBuilder.Build(
                 slideBase.Project,
                 slideBase,
-                includeEditableResultsDetail: true),
+                includeBuiltInVariables: true),
             resultsSlides = ResultsSlideContextBuilder.Build(slideBase.Project),
             interactionTargets = InteractionTargetContextBuilder.Build(slideBase),
             languages = LanguageContextBuilder.Build(slideBase.Project)
@@ -495,20 +495,20 @@ internal class EditTriggerTool : JqSlideToolBase<EditTriggerToolArgs, IReadOnlyL
 
         // The requested action wins over the trigger's stored action when both exist.
         var action = update.Action ?? trigger.Data.Action;
-        if (action != Action.ExecuteAction_PlayVideo || trigger.Data.PlayVideoGuid == Guid.Empty)
+        if (action != Action.playMedia || trigger.Data.PlayVideoGuid == Guid.Empty)
         {
             return;
         }
 
         var video = FindVideoShapeInScope(slideBase, trigger.Data.PlayVideoGuid);
-        if (video == null || video.Play == PlayMovie.Always)
+        if (video == null || video.Play == PlayMovie.FromTrigger)
         {
             return;
         }
 
         // The video shape is tracked for undo before its Play setting changes.
         undoGroup?.Add(video);
-        video.Play = PlayMovie.Always;
+        video.Play = PlayMovie.FromTrigger;
         Zaldaren.Design.Commands.Command.NotifyShapeAnimationChanged();
     }
 

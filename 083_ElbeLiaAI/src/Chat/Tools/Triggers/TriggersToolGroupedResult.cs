@@ -90,7 +90,8 @@ namespace ElbeLia.AI.Chat.Tools.Triggers
             return GroupHeaderLinkModel.ForTrigger(
                 action,
                 TriggerDisplayTextFormatter.GetShortTitle(trigger) ?? successfulTriggers[0].Title,
-                TriggerNavigationMarkdownBuilder.BuildTriggerNavigationQuery(trigger));
+                trigger.Guid,
+                TriggerNavigationMarkdownBuilder.GetNavigationContextId(trigger));
         }
 
         private static bool IsCreatingOnly(IList<TriggerToolResult> triggerToolResults)

@@ -1,3 +1,4 @@
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 using System;
 using System.ComponentModel;
 using ElbeLia.AI.Chat.Agents;

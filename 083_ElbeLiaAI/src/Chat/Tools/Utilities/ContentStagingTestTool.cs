@@ -1,3 +1,4 @@
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 using System.ComponentModel;
 using System.Drawing;
 using Zaldaren.Configuration;

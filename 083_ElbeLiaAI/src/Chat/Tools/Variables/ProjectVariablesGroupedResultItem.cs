@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using Zaldaren.Design.UI.Variables;
 using Zaldaren.Enums;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
@@ -19,7 +18,7 @@ internal sealed class ProjectVariablesGroupedResultItem : ToolGroupedResultItem
         string description,
         ResponseType responseType,
         string errorMessage)
-        : base(isSuccess, groupKey: null, title, description, responseType, errorMessage)
+        : base(isSuccess, shapeId: null, title, description, responseType, errorMessage)
     {
     }
 

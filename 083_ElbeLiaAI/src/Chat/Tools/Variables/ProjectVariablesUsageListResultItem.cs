@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Zaldaren.Design.UI.Variables;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 
@@ -13,7 +12,7 @@ internal sealed class ProjectVariablesUsageListResultItem : ToolGroupedResultIte
     public IReadOnlyList<VariableUsageDescription> Usages { get; }
 
     public ProjectVariablesUsageListResultItem(string summaryTitle, IReadOnlyList<VariableUsageDescription> usages)
-        : base(isSuccess: true, groupKey: null, title: summaryTitle, description: string.Empty, ResponseType.Generation, errorMessage: null)
+        : base(isSuccess: true, shapeId: null, title: summaryTitle, description: string.Empty, ResponseType.Generation, errorMessage: null)
     {
         this.Usages = usages;
     }

@@ -8,7 +8,6 @@ using Zaldaren.Resources;
 using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.UI.Converters;
 using ElbeLia.AI.Utils;
-using ElbeLia.Player;
 using ElbeLia.Shared;
 using Zaldaren.ThreeSixty.Model.AI;
 using ICSharpCode.AvalonEdit.Rendering;

@@ -6,7 +6,7 @@ namespace ElbeLia.AI.Chat.Tools.Animations.Args;
 /// <summary>
 /// Represents arguments for adding or updating an emphasis animation tool.
 /// </summary>
-[SchemaCustomizer(typeof(CreateOrUpdateEmphasisAnimationToolArgsSchemaCustomizer))]
+[SchemaCustomizer(typeof(TriggerUpdateModelSchemaCustomizer))]
 sealed class CreateOrUpdateEmphasisAnimationToolArgs
 {
     /// <summary>

@@ -6,7 +6,7 @@ using System.Text.Json.Serialization;
 
 namespace ElbeLia.AI.Chat.Tools.QuestionSettings.Args;
 
-[SchemaCustomizer(typeof(QuestionSettingsToolArgsSchemaCustomizer))]
+[SchemaCustomizer(typeof(QuestionSettingsArgsSchemaCustomizer))]
 internal sealed class QuestionSettingsToolArgs
 {
     /// <summary>

@@ -373,7 +373,7 @@ namespace ElbeLia.AI.Chat.Tools.Writer.Document
         internal static bool IsValidMargin(int margin) => margin >= 0;
 
         internal static bool ScrollOnOverflowApplies(Autofit autofit) =>
-            autofit == Autofit.GrowHeightOnly;
+            autofit == Autofit.Resize;
 
         private static void ReportIgnoredLayout(
             WriterTextBoxLayout layout, ITextBoxBase textBox, List<string> droppedTokens)
@@ -1284,7 +1284,7 @@ namespace ElbeLia.AI.Chat.Tools.Writer.Document
         {
             // Only theme references are collected. Direct colors need no reuse, since ToTextColor
             // would write them directly anyway.
-            if (color is { ThemeColorType: not ThemeColorType.Default } value
+            if (color is { ThemeColorType: not ThemeColorType.None } value
                 && importContext.SourceThemeColors.Contains(value) == false)
             {
                 importContext.SourceThemeColors.Add(value);
@@ -1722,7 +1722,7 @@ namespace ElbeLia.AI.Chat.Tools.Writer.Document
                 }
                 links.Add(new WriterSourceLink(
                     spanIndex > 0 ? sourceSpans[spanIndex - 1].Text : string.Empty,
-                    string.Concat(sourceSpans[spanIndex..(runEnd + 1)].Select(sourceSpan => sourceSpan.Text)),
+                    string.Concat(sourceSpans.Skip(spanIndex).Take(runEnd + 1 - spanIndex).Select(sourceSpan => sourceSpan.Text)),
                     runEnd < sourceSpans.Length - 1 ? sourceSpans[runEnd + 1].Text : string.Empty));
                 spanIndex = runEnd + 1;
             }

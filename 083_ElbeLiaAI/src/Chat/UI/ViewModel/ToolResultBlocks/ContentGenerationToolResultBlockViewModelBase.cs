@@ -89,9 +89,14 @@ namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks
                 if (SetField(ref isWorking, value))
                 {
                     OnPropertyChanged(nameof(IsMessageTabStoppable));
+                    OnPropertyChanged(nameof(IsStatusShimmering));
                 }
             }
         }
+
+        public bool IsStatusShimmering => IsWorking;
+
+        public bool ActivityAnimationEnabled => System.Windows.SystemParameters.ClientAreaAnimation;
 
         public NavigateCommand Navigate { get; }
 

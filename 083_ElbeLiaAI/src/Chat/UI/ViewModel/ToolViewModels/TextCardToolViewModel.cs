@@ -1,4 +1,3 @@
-using Zaldaren.Design.DataModel.BackgroundAudio;
 using Zaldaren.Windows.Forms.Forms;
 using ICommand = System.Windows.Input.ICommand;
 using Resources = ElbeLia.AI.Properties.Resources;

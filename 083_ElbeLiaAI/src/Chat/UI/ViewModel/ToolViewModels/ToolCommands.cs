@@ -1,7 +1,5 @@
 using ElbeLia.AI.Chat.UI.ViewModel;
-using ElbeLia.AI.Media;
 using ElbeLia.AI.Utils;
-using ElbeLia.AI.Views;
 using ElbeLia.Shared;
 using Clipboard = System.Windows.Clipboard;
 using MessageBox = System.Windows.MessageBox;

@@ -9,7 +9,6 @@ using Zaldaren.Reactive;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.Themes;
 using Zaldaren.Wpf;
-using Zaldaren.Wpf.ColorPicker;
 using Color = System.Drawing.Color;
 using Resources = ElbeLia.AI.Properties.Resources;
 using System;

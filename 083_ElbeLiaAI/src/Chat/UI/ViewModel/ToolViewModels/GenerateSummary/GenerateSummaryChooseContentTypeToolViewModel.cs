@@ -28,7 +28,7 @@ internal class GenerateSummaryChooseContentTypeToolViewModel : ChooseContentType
     /// <summary>
     /// The tool result is accepted but not used; only the base services are passed on.
     /// </summary>
-    public GenerateSummaryChooseContentTypeToolViewModel(GenerateSummaryChooseContentTypeToolResult toolResult, IChatMessageService chatMessageService, Design.UI.IStorylineContext storylineContext, IUndoGroup undoGroup)
+    public GenerateSummaryChooseContentTypeToolViewModel(GenerateSummaryChooseContentTypeToolResult toolResult, IChatMessageService chatMessageService, Zaldaren.Design.UI.IStorylineContext storylineContext, IUndoGroup undoGroup)
     : base(chatMessageService, storylineContext, undoGroup)
     {
     }
