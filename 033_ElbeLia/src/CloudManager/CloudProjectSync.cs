@@ -146,6 +146,13 @@ internal sealed class CloudProjectSync : IDisposable
     public void CommitSave(string filePath, Guid? stageId) =>
         joinableTaskFactory.Run(() => service.CommitSaveAsync(filePath, stageId));
 
+    /// <summary>
+    /// The document no longer uses the file (it was saved under another name): the service takes
+    /// its project as closed.
+    /// </summary>
+    public void NotifyFileReleased(string filePath) =>
+        joinableTaskFactory.Run(() => service.ProjectClosedAsync(filePath));
+
     public void AcknowledgePreservedCopy(string filePath, string preservedCopyPath) =>
         joinableTaskFactory.Run(() => service.AcknowledgePreservedCopyAsync(filePath, preservedCopyPath));
 

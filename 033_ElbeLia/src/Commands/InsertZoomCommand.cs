@@ -55,7 +55,7 @@ namespace ElbeLia.Commands
         /// </summary>
         protected override void OnExecute(params object[] values)
         {
-            var slide = ProgramState.CurrentSlide as Slides.IStorylineZoomPanSlideBase;
+            var slide = ProgramState.CurrentSlide as ElbeLia.Slides.IStorylineZoomPanSlideBase;
             if (slide != null)
             {
                 Stage.Focus();
@@ -85,7 +85,7 @@ namespace ElbeLia.Commands
             Visible = true;
             // Only enabled while editing a slide that supports zoom-pan, and not while a shape
             // state is being edited.
-            Enabled = EditingSlide && !EditingShapeState && ProjectProvider.CurrentSlideBase is Slides.IStorylineZoomPanSlideBase;
+            Enabled = EditingSlide && !EditingShapeState && ProjectProvider.CurrentSlideBase is ElbeLia.Slides.IStorylineZoomPanSlideBase;
         }
         #endregion
     }

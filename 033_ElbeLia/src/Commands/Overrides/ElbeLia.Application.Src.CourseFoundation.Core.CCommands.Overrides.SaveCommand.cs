@@ -71,7 +71,7 @@ public sealed class SaveCommand : Zaldaren.Design.Commands.SaveCommand, IHasChan
 
     protected override void OnExecute(params object[] values)
     {
-        if (FormView.Instance != null && BaseCommand.View == ViewPage.Home)
+        if (FormView.Instance != null && BaseCommand.View == ElbeLia.Design.exView.FormView)
         {
             // Pending edits in the form view are committed first so that the save includes them.
             FormView.Instance.CommitControls();

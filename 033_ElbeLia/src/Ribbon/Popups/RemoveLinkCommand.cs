@@ -32,7 +32,7 @@ public class RemoveLinkCommand : LinkQuestionBaseCommand
         // changes.
         using (UndoManager.BeginUndoGrouping(Properties.Resources.ChangeLock, null))
         {
-            GridList?.LinkSelectedItem(Zaldaren.Windows.Forms.GridListItemLinkType.none);
+            GridList?.LinkSelectedItem(Zaldaren.Enums.GridListItemLinkType.none);
         }
     }
 
@@ -40,7 +40,7 @@ public class RemoveLinkCommand : LinkQuestionBaseCommand
     {
         // Always visible. It is disabled when there is no grid list or the selected item cannot be
         // unlinked.
-        Enabled = GridList != null && GridList.CanLinkSelectedItem(Zaldaren.Windows.Forms.GridListItemLinkType.none);
+        Enabled = GridList != null && GridList.CanLinkSelectedItem(Zaldaren.Enums.GridListItemLinkType.none);
         Visible = true;
     }
 }
