@@ -29,7 +29,7 @@ namespace Zaldaren.Design.UI
         private System.Windows.Forms.ToolTip toolTip;
         private MetroComboBox comboBoxName;
 
-        protected override InProductContentId? InProductContentId => Design.InProductContentId.Added360StateBuiltin;
+        protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.Added360StateBuiltin;
 
         public AddShapeStateForm()
         {
@@ -242,7 +242,7 @@ namespace Zaldaren.Design.UI
                     metroComboBoxItem => this.comboBoxName.Items.Add(metroComboBoxItem),
                     (headerDescription, metroComboBoxItem) => this.comboBoxName.Add(headerDescription, metroComboBoxItem),
                     this.shapestates.Shape as ICharacterShape,
-                    CharacterFactory.Default,
+                    CharacterFactory,
                     new CharacterShapeFactory(),
                     new ComboBoxItemFactory())
                 .CreateTarget();

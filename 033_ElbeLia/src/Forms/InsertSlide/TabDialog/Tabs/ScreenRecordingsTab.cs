@@ -30,7 +30,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
         #region Instance
 
         public ScreenRecordingsTab()
-            : base(new ScreenRecordingMainPanel(), new InsertButtons(), null, Resources.ScreenRecordingsTab, InProductContentId.ScreenRecording)
+            : base(new ScreenRecordingMainPanel(), new InsertButtons(), null, Resources.ScreenRecordingsTab, Zaldaren.InProductContentId.ScreenRecording)
         {
             AttachUIEvents();
             ConfigureImporter();

@@ -284,7 +284,8 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
         }
 
         /// <summary>
-        /// Wider shuffle column for cultures whose header text is longer; 130 otherwise.
+        /// Wider shuffle column for cultures whose header text is longer (German, Spanish); 130
+        /// otherwise.
         /// </summary>
         int IncludeInShuffleColumWidth
         {
@@ -292,10 +293,8 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             {
                 switch (Workspace.ZaldarenCulture)
                 {
-                    case ZaldarenCultureCode.DanishDenmark: //DA_DK	    
-                        return 150;
-                    case ZaldarenCultureCode.GermanGermany: //DE_DE
-                    case ZaldarenCultureCode.SpanishSpain: //ES_ES
+                    case ZaldarenCultureCode.German: //DE_DE
+                    case ZaldarenCultureCode.Spanish: //ES_ES
                         return 180;
                     default:
                         return 130;
@@ -316,9 +315,9 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
                 DrawImageBorder = true
             };
 
-            GridListColumn includeInShuffleColumn = new GridListColumn(Resources.GridListColumnIncludeInShuffle, QuestionBankSlideQuestionTranslator.dataIDIncludeInShuffle, GridListItemDisplayType.ButtonWithText, IncludeInShuffleColumWidth, GridListColumnWidthType.Fixed);
+            GridListColumn includeInShuffleColumn = new GridListColumn(Resources.GridListColumnIncludeInShuffle, QuestionBankSlideQuestionTranslator.dataIDIncludeInShuffle, GridListItemDisplayType.ImageButton, IncludeInShuffleColumWidth, GridListColumnWidthType.Fixed);
 
-            gridList.NumberingStyle = GridListNumberingStyle.ItemNumber;
+            gridList.NumberingStyle = GridListNumberingStyle.Numeric;
             gridList.Columns = new GridListColumn[] { topicColumn, includeInShuffleColumn };
          }
 
@@ -569,7 +568,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             // linkLabelEdit
             // 
             resources.ApplyResources(this.linkLabelEdit, "linkLabelEdit");
-            this.linkLabelEdit.LabelType = MetroLinkLabelType.Action;
+            this.linkLabelEdit.LabelType = MetroLinkLabelType.Normal;
             this.linkLabelEdit.Name = "linkLabelEdit";
             this.linkLabelEdit.TabStop = true;
             // 
@@ -647,7 +646,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             this.gridList.CausesValidation = false;
             this.gridList.CheckCheckBoxOnClick = false;
             this.gridList.Columns = null;
-            this.gridList.DisplayCountMode = GridListDisplayCount.ItemCount;
+            this.gridList.DisplayCountMode = GridListDisplayCount.Unlimited;
             this.gridList.EditableGroupHeaders = true;
             this.gridList.FixedRowCount = 0;
             this.gridList.Group = null;

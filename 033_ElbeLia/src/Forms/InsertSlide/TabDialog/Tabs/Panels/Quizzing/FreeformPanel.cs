@@ -20,17 +20,15 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
 
         protected override InsertSlideSubGroups SubGroup
         {
-            get { return InsertSlideSubGroups.Freeform; }
+            get { return InsertSlideSubGroups.FreeformQuestions; }
         }
 
         protected override List<InsertSlideLayout> ExcludedLayouts
         {
             get
             {
-                // Adds to the base exclusions, so the missed-questions layout is not offered among
-                // freeform layouts.
+                // The base exclusions; this version has no missed-questions layout to add to them.
                 var excludeLayouts = base.ExcludedLayouts;
-                excludeLayouts.Add(InsertSlideLayout.MissedQuestions);
                 return excludeLayouts;
             }
         }

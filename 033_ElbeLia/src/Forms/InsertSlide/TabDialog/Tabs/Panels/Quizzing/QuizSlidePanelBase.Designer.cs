@@ -72,7 +72,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             // 
             resources.ApplyResources(this.labelTitle, "labelTitle");
             this.labelTitle.Name = "labelTitle";
-            this.labelTitle.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.BodyBold;
+            this.labelTitle.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Primary;
             // 
             // labelDescription
             // 

@@ -31,7 +31,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             slidePicker.GroupViewPanel.ShowGroupHeaders = false;
             slidePicker.GroupViewPanel.OnSelectionChange += this.slidePicker_OnSelectionChange;
             slidePicker.GroupViewPanel.OnItemDoubleClicked += this.slidePicker_OnItemDoubleClicked;
-            slidePicker.BackColor = Windows.Forms.Metro.MetroTheme.ColorTable.WindowBottomPanelColor;
+            slidePicker.BackColor = Zaldaren.Windows.Forms.Metro.MetroTheme.ColorTable.WindowBottomPanelColor;
         }
 
         private void slidePicker_OnItemDoubleClicked(object sender, EventArgs e)
@@ -152,7 +152,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
         {
             get
             {
-                return InsertSlideSubGroups.Question;
+                return InsertSlideSubGroups.GradedQuestions;
             }
         }
 
@@ -205,7 +205,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
 
                         var interactionInserted = new InteractionInsertedHandler();
                         // Single() throws unless the new slide has exactly one IInteraction shape.
-                        interactionInserted.OnInteractionInserted(new SlideSelection(), insertedSlide, insertedSlide.Shapes.OfType<Design.Shapes.IInteraction>().Single());
+                        interactionInserted.OnInteractionInserted(new SlideSelection(), insertedSlide, insertedSlide.Shapes.OfType<Zaldaren.Design.Shapes.IInteraction>().Single());
 
                     }
                     count++;

@@ -743,7 +743,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording
             // linkLabelOptions
             // 
             resources.ApplyResources(linkLabelOptions, "linkLabelOptions");
-            linkLabelOptions.LabelType = MetroLinkLabelType.Link;
+            linkLabelOptions.LabelType = MetroLinkLabelType.Normal;
             linkLabelOptions.Name = "linkLabelOptions";
             linkLabelOptions.TabStop = true;
             linkLabelOptions.Click += linkLabelOptions_Click;
@@ -784,7 +784,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording
             // linkLabelDeleteRecording
             // 
             resources.ApplyResources(linkLabelDeleteRecording, "linkLabelDeleteRecording");
-            linkLabelDeleteRecording.LabelType = MetroLinkLabelType.Link;
+            linkLabelDeleteRecording.LabelType = MetroLinkLabelType.Normal;
             linkLabelDeleteRecording.Name = "linkLabelDeleteRecording";
             linkLabelDeleteRecording.TabStop = true;
             // 

@@ -13,6 +13,8 @@ using Zaldaren.Windows.Forms.Spelling;
 using System.ComponentModel;
 using System.Diagnostics;
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Drawing;
 using System.Windows.Forms;
 using Zaldaren.Design.ThreeSixtyDegreeMedia;
@@ -59,7 +61,7 @@ public sealed class TemplateSlideSelectionPanel : ImportSlideSelectionPanel, IRe
 
     private void panelInfo_Clicked(object? sender, EventArgs e)
     {
-        Instances.InProductContent.OpenHelpLink(InProductContentId.TemplatesEditing);
+        Zaldaren.Instances.InProductContent.OpenHelpLink(Zaldaren.InProductContentId.TemplatesEditing);
     }
 
     public void ShowInfo()
@@ -216,7 +218,7 @@ public sealed class TemplateSlideSelectionPanel : ImportSlideSelectionPanel, IRe
 
     private void linkLabelDownload_MouseClick(object sender, MouseEventArgs e)
     {
-        Instances.InProductContent.OpenHelpLink(InProductContentId.TemplatesEditing);
+        Zaldaren.Instances.InProductContent.OpenHelpLink(Zaldaren.InProductContentId.TemplatesEditing);
     }
 
     private ImportMainPanel? ImportMainPanel => this.Parent as ImportMainPanel;
@@ -564,14 +566,14 @@ public sealed class TemplateSlideSelectionPanel : ImportSlideSelectionPanel, IRe
         this.richTextBox.Name = "richTextBox";
         this.richTextBox.ReadOnly = true;
         this.richTextBox.ShortcutsEnabled = false;
-        this.richTextBox.VerticalAlignment = VerticalAlign.Top;
+        this.richTextBox.VerticalAlignment = Zaldaren.Enums.VerticalAlign.Top;
         //
         // labelTitle
         //
         resources.ApplyResources(this.labelTitle, "labelTitle");
         this.labelTitle.AutoEllipsis = true;
         this.labelTitle.Name = "labelTitle";
-        this.labelTitle.LabelType = MetroLabelType.Title;
+        this.labelTitle.LabelType = MetroLabelType.Header;
         //
         // pictureBox
         //
