@@ -7561,6 +7561,7 @@ namespace Zaldaren.Resources
         [Resource("Bookmark.png")]
         Bookmark,
         [Resource("Storyboard_BrokenLink.png")]
-        Storyboard_BrokenLink
+        Storyboard_BrokenLink,
+        Config16
     }
 }

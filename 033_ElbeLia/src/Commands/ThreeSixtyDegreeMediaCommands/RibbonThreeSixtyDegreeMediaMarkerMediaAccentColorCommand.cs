@@ -13,13 +13,13 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands;
 internal sealed class RibbonThreeSixtyDegreeMediaMarkerMediaAccentColorCommand : RibbonThreeSixtyDegreeMediaMarkerAccentColorCommand
 {
     /// <summary>
-    /// Enabled for a video, a 360 graphic or a selected marker; the nested color commands share
+    /// Enabled for a selected video, image or marker button; the nested color commands share
     /// this rule.
     /// </summary>
     private static bool IsCommandEnabled =>
-       CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.Video) ||
-       CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.ThreeSixtyDegreeMedia360Graphic) ||
-       CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.ThreeSixtyDegreeMediaMarker);
+       CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsVideoSelected) ||
+       CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsImageSelected) ||
+       CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsButtonSelected);
 
     protected override event EventHandler InvalidateButtonEvent
     {
@@ -31,9 +31,9 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerMediaAccentColorCommand :
     {
         get
         {
-            // With a marker selected, the same button sets the marker's panel button color, so it
+            // With the marker's button selected, the same button sets the panel button color, so it
             // gets a different tooltip.
-            if (CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.ThreeSixtyDegreeMediaMarker))
+            if (CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsButtonSelected))
             {
                 return Properties.Resources.ThreeSixtyDegreeMediaButtonAccentColorTooltip;
             }
@@ -54,7 +54,7 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerMediaAccentColorCommand :
     {
         get
         {
-            if (CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.ThreeSixtyDegreeMediaMarker))
+            if (CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsButtonSelected))
             {
                 return FormatterContext.ThreeSixtyDegreeMediaMarkerPanelButtonColor;
             }
@@ -153,9 +153,9 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerMediaAccentColorCommand :
         {
             base.OnUpdate();
 
-            // Offered only when no marker is selected, which matches how CurrentAccentColor
+            // Offered only when the marker's button is not selected, which matches how CurrentAccentColor
             // switches to the panel button color.
-            Visible = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.ThreeSixtyDegreeMediaMarker) is false;
+            Visible = CommandConditions.AreRequiredCommandsEnabled(CommandConditions.Requires.IsButtonSelected) is false;
             Enabled = IsCommandEnabled;
             // Checked means the player's own accent color is used; a missing marker counts as
             // checked.

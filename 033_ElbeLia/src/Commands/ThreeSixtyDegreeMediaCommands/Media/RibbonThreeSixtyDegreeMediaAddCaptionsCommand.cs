@@ -9,6 +9,8 @@ using Zaldaren.Design.ThreeSixtyDegreeMedia;
 using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Resources;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media;
 

@@ -562,7 +562,7 @@ public sealed class TemplateSlideSelectionPanel : ImportSlideSelectionPanel, IRe
         this.richTextBox.Autofit = TextAutofit.None;
         this.richTextBox.AutoWordSelection = true;
         this.richTextBox.Cursor = Cursors.Default;
-        this.richTextBox.MarkErrors = true;
+        this.richTextBox.SpellCheckEnabled = true;
         this.richTextBox.Name = "richTextBox";
         this.richTextBox.ReadOnly = true;
         this.richTextBox.ShortcutsEnabled = false;
