@@ -103,6 +103,27 @@ namespace ElbeLia
         public ITrainingSettings GetTrainingSettings(RecordingMode recordingMode) =>
             trainingSettings.TryGetValue(recordingMode, out var settings) ? settings : null;
 
+        /// <summary>The training settings of view-mode recording slides, as the recording panels edit them.</summary>
+        public ITrainingSettings ViewSettings
+        {
+            get => GetTrainingSettings(RecordingMode.View);
+            set => trainingSettings[RecordingMode.View] = value;
+        }
+
+        /// <summary>The training settings of try-mode recording slides.</summary>
+        public ITrainingSettings TrySettings
+        {
+            get => GetTrainingSettings(RecordingMode.Try);
+            set => trainingSettings[RecordingMode.Try] = value;
+        }
+
+        /// <summary>The training settings of test-mode recording slides.</summary>
+        public ITrainingSettings TestSettings
+        {
+            get => GetTrainingSettings(RecordingMode.Test);
+            set => trainingSettings[RecordingMode.Test] = value;
+        }
+
         /// <summary>The quiz whose result slide has the given guid; null when none has.</summary>
         public IQuiz GetQuiz(Guid resultSlideGuid) =>
             QuizManager?.GetAllQuizzes().FirstOrDefault(quiz => quiz.ResultSlideGuid == resultSlideGuid);
