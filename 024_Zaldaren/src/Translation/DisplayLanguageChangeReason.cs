@@ -35,5 +35,10 @@ public enum DisplayLanguageChangeReason
     /// <summary>
     ///     The display language went back to the source before a translation was launched.
     /// </summary>
-    TranslationLaunch
+    TranslationLaunch,
+
+    /// <summary>
+    ///     Shows an avatar video in its target language.
+    /// </summary>
+    Avatars
 }
