@@ -62,8 +62,8 @@ namespace ElbeLia
         /// <summary>The story file that holds this story.</summary>
         public StoryFile StoryFile => (StoryFile)ProjectFile;
 
-        /// <summary>The quizzes and question banks of the story.</summary>
-        public IQuizManager QuizManager => quizManager;
+        /// <summary>The quizzes and question banks of the story (made on first use).</summary>
+        public IQuizManager QuizManager => quizManager ??= new ElbeLia.Quiz.QuizManager(this);
 
         /// <summary>The recordings that the story's step slides were made from.</summary>
         public IRecordings Recordings => recordings;
