@@ -375,7 +375,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording
             {
                 switch (InsertType)
                 {
-                    case RecordingMode.Empty: textBoxSceneName.Text = ""; break;
+                    case RecordingMode.None:  textBoxSceneName.Text = ""; break;
                     case RecordingMode.View:  textBoxSceneName.Text = Resources.ViewScene; break;
                     case RecordingMode.Try:   textBoxSceneName.Text = Resources.TryScene; break;
                     case RecordingMode.Test:  textBoxSceneName.Text = Resources.TestScene; break;
