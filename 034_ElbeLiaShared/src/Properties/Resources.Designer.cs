@@ -1243,11 +1243,5 @@ namespace ElbeLia.Shared.Properties {
                 return ResourceManager.GetString("WordDefaultFooter", resourceCulture);
             }
         }
-
-        internal static string ImportAiAudioCommandText {
-            get {
-                return ResourceManager.GetString("ImportAiAudioCommandText", resourceCulture);
-            }
-        }
     }
 }

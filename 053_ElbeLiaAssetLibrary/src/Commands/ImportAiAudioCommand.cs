@@ -23,7 +23,7 @@ namespace ElbeLia.AssetLibrary.Commands
     internal class ImportAiAudioCommand : AsyncBaseCommand
     {
         protected readonly AssetLibraryWindowViewModel assetLibraryWindowViewModel;
-        private global::Zaldaren.Windows.Forms.ICommand aiMediaCommand;
+        private Windows.Forms.ICommand aiMediaCommand;
         private readonly IAiAudioManager audioManager;
 
         public override string Text => global::ElbeLia.Shared.Properties.Resources.ImportAiAudioCommandText;
@@ -36,8 +36,8 @@ namespace ElbeLia.AssetLibrary.Commands
         /// Looked up once on first use and cached; the cast assumes the registered "InsertAiTts"
         /// command also implements IAiAudioProvider.
         /// </summary>
-        private global::Zaldaren.Windows.Forms.ICommand AiCommand =>
-            aiMediaCommand ??= (global::Zaldaren.Windows.Forms.ICommand)Design.Commands.Command.GetCommand("InsertAiTts");
+        private Windows.Forms.ICommand AiCommand =>
+            aiMediaCommand ??= (Windows.Forms.ICommand)Design.Commands.Command.GetCommand("InsertAiTts");
 
         public ImportAiAudioCommand(AssetLibraryWindowViewModel viewModel)
         {

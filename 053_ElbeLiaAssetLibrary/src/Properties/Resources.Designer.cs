@@ -264,12 +264,6 @@ namespace ElbeLia.AssetLibrary.Properties {
             }
         }
 
-        internal static string ReplaceSoundTransactionName {
-            get {
-                return ResourceManager.GetString("ReplaceSoundTransactionName", resourceCulture);
-            }
-        }
-
         internal static System.Drawing.Bitmap Audio {
             get {
                 return (System.Drawing.Bitmap)ResourceManager.GetObject("Audio", resourceCulture);

@@ -7,7 +7,6 @@ using System.Windows.Input;
 using ElbeLia.AssetLibrary.Internal;
 using ElbeLia.AssetLibrary.Scope;
 using Zaldaren.ApplicationDispatcher;
-using Zaldaren.Undo;
 using Zaldaren.Wpf;
 
 namespace ElbeLia.AssetLibrary.ViewModels;
@@ -30,7 +29,6 @@ internal sealed class AssetLibraryWindowViewModel : NotifyPropertyChangedSource,
     public AssetLibraryWindowViewModel(IEnumerable<AssetPropertiesViewModelBase> filters, ICommand newCommand)
     {
         Filters = filters.ToList();
-        AudioPropertiesViewModel = Filters.OfType<AudioPropertiesViewModel>().FirstOrDefault();
         selectedFilter = Filters.FirstOrDefault();
         NewCommand = newCommand;
         historyRequests = Messages.Observe<AssetLibraryHistoryEventArgs>().Subscribe(args => args.ViewModel = this);
@@ -39,8 +37,6 @@ internal sealed class AssetLibraryWindowViewModel : NotifyPropertyChangedSource,
     public IReadOnlyList<AssetPropertiesViewModelBase> Filters { get; }
 
     public ObservableCollection<AssetLibraryItem> Items { get; } = new ObservableCollection<AssetLibraryItem>();
-
-    public AudioPropertiesViewModel AudioPropertiesViewModel { get; }
 
     /// <summary>
     /// Adds an item of the selected kind.
@@ -87,8 +83,6 @@ internal sealed class AssetLibraryWindowViewModel : NotifyPropertyChangedSource,
     }
 
     public void ClearSearch() => FilterText = string.Empty;
-
-    public IUndoGroup BeginUndoGroup(string actionName) => UndoExtensions.UndoManager.BeginUndoGrouping(actionName);
 
     public void SelectFilterForItemType(AssetLibraryItemType itemType) =>
         SelectedFilter = Filters.FirstOrDefault(filter => filter.ItemType == itemType) ?? SelectedFilter;
