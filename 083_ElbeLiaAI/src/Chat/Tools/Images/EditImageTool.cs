@@ -62,7 +62,7 @@ internal sealed class EditImageTool(
     {
         // Set this first, because ResolveInitialIterationId falls back to CurrentIterationId when
         // no earlier iteration is found. A fresh edit then becomes the root of its own chain.
-        args.CurrentIterationId = CommonUtils.UniqueKey(Guid.NewGuid());
+        args.CurrentIterationId = CommonUtils.GetUniqueKey(Guid.NewGuid());
         args.InitialIterationId = ResolveInitialIterationId(args);
         args.SourceImageHasTransparency = TryDetectMainSourceImageTransparency(args);
     }

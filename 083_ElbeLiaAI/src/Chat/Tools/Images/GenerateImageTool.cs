@@ -39,7 +39,7 @@ internal sealed class GenerateImageTool(
     /// </summary>
     protected override void PrepArgs(GenerateImageToolArgs args)
     {
-        args.CurrentIterationId = CommonUtils.UniqueKey(Guid.NewGuid());
+        args.CurrentIterationId = CommonUtils.GetUniqueKey(Guid.NewGuid());
     }
 
     protected override Task StartImageOperationAsync(

@@ -39,7 +39,7 @@ internal sealed class MasterLayoutOperationsHelper
         // strip to work on.
         if (targetLayout == null)
         {
-            if (BaseCommand.View != ViewType.MasterSlideView)
+            if (BaseCommand.View != ViewType.SlideMaster)
             {
                 slideView.EnterMasterSlideView();
             }
@@ -49,14 +49,14 @@ internal sealed class MasterLayoutOperationsHelper
 
         // An active content master or layout already in master view is shown as is, so the strip
         // does not jump to the resolved target.
-        if (BaseCommand.View == ViewType.MasterSlideView &&
+        if (BaseCommand.View == ViewType.SlideMaster &&
             ProjectProvider.CurrentSlide is IBaseLayout activeLayout &&
             IsContentMasterOrLayout(activeLayout))
         {
             slideView.ShowMasterOrLayout(activeLayout);
             return;
         }
-        if (BaseCommand.View != ViewType.MasterSlideView)
+        if (BaseCommand.View != ViewType.SlideMaster)
         {
             slideView.EnterMasterSlideView();
         }

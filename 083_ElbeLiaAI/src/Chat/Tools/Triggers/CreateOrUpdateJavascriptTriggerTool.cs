@@ -1,3 +1,4 @@
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 using Zaldaren;
 using Resources = ElbeLia.AI.Properties.Resources;
 using Design = Zaldaren.Design;
