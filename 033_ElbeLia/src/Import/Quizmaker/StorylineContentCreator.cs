@@ -4,6 +4,7 @@ using System.ComponentModel.Design;
 using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Triggers;
+using Zaldaren.Enums;
 using ElbeLia.Import.StoryLine;
 using ElbeLia.Quiz;
 using ElbeLia.Quizmaker;
@@ -27,9 +28,7 @@ namespace ElbeLia.Import.Quizmaker
 
             if (story.Size != newSize)
             {
-                story.BeginResize();
-                story.Resize(newSize,newSize);
-                story.EndResize();
+                story.ResizeSlides(newSize, newSize, true, Array.Empty<IResizeCalculator>(), System.Drawing.Rectangle.Empty, ResizeMode.Scale, ResizeFillAnchor.BottomCenter);
             }
         }
 
@@ -161,7 +160,7 @@ namespace ElbeLia.Import.Quizmaker
                 ProjectFile.ProjectRules = oldRules;
                 // Loading the import file can change ProjectFile.Current, so it is pointed back at
                 // the story's project file.
-                ProjectFile.Current = storyline.ProjectFile;
+                ProjectFile.Current = storyline.StoryFile;
                 projectFileToImport.Dispose();
                 // Always closes the progress display, including after a failure.
                 ProjectFile.NotifyProgress(true, null);
@@ -184,7 +183,7 @@ namespace ElbeLia.Import.Quizmaker
 
             var resultSlide = quizProject.QuizManager.GetQMResultSlide();
 
-            importer.PasteSlidesToScene(scene.ProjectFile, new[] { resultSlide }, scene);
+            importer.PasteSlidesToScene(scene.ProjectFile, new[] { resultSlide }, scene, null);
 
             var myScene = scene.Slides.AsReadOnly();
 
@@ -207,7 +206,7 @@ namespace ElbeLia.Import.Quizmaker
                 var resultsIxn = ShapeFactory.Create<ResultsInteraction>(slide);
 
                 resultsIxn.Location = resultsInteraction.Location;
-                resultsIxn.Source = Enums.ResultsInteractionSource.Quizmaker;
+                resultsIxn.Source = Zaldaren.Enums.ResultsInteractionSource.QuizmakerImport;
                 resultsIxn.ReportResultSlideInsertion();
 
                 // We don't need the interaction from the question file as we recreated it with the
@@ -226,19 +225,19 @@ namespace ElbeLia.Import.Quizmaker
 
                 // swap quiz guids 
 
-                newQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(newQuiz.PassPctGuid, currentQuiz.PassPctGuid));
-                newQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(newQuiz.PassPointsGuid, currentQuiz.PassPointsGuid));
-                newQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(newQuiz.PassedGuid, currentQuiz.PassedGuid));
-                newQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(newQuiz.ScorePctGuid, currentQuiz.ScorePctGuid));
-                newQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(newQuiz.ScorePointsGuid, currentQuiz.ScorePointsGuid));
+                newQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(newQuiz.PassPctGuid, currentQuiz.PassPctGuid));
+                newQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(newQuiz.PassPointsGuid, currentQuiz.PassPointsGuid));
+                newQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(newQuiz.PassedGuid, currentQuiz.PassedGuid));
+                newQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(newQuiz.ScorePctGuid, currentQuiz.ScorePctGuid));
+                newQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(newQuiz.ScorePointsGuid, currentQuiz.ScorePointsGuid));
 
                 // Gives currentQuiz the new quiz's old guids, so the two sets are exchanged rather
                 // than duplicated.
-                currentQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(currentQuiz.PassPctGuid, passPctGuid));
-                currentQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(currentQuiz.PassPointsGuid, passPointsGuid));
-                currentQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(currentQuiz.PassedGuid, passedGuid));
-                currentQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(currentQuiz.ScorePctGuid, scorePctGuid));
-                currentQuiz.UpdateGuids(new Collections.GuidChangedEventArgs(currentQuiz.ScorePointsGuid, scorePointsGuid));
+                currentQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(currentQuiz.PassPctGuid, passPctGuid));
+                currentQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(currentQuiz.PassPointsGuid, passPointsGuid));
+                currentQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(currentQuiz.PassedGuid, passedGuid));
+                currentQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(currentQuiz.ScorePctGuid, scorePctGuid));
+                currentQuiz.UpdateGuids(new Zaldaren.Collections.GuidChangedEventArgs(currentQuiz.ScorePointsGuid, scorePointsGuid));
 
                 // set quiz params
                 // copy existing quiz interaction settings from the results slide into the newly created quiz.
@@ -257,20 +256,6 @@ namespace ElbeLia.Import.Quizmaker
                 // The old interaction is removed only after its settings and guids have been
                 // copied across.
                 slide.Shapes.Remove(resultsInteraction);
-
-                // Remove the review data set from the slide that was newly created.
-                // At this point we don't have a connection between the review data set and the
-                // results panel. The code above doesn't grab the review data set settings so we
-                // have nothing to restore. The render layer will compute it when rendering
-                // anyway.
-                var triggersToRemove = slide.Triggers.Where(t => TriggerActions.FindByAction(t.Data.Action)?.Action == Zaldaren.Design.Triggers.Action.ResultsPanel_SetReviewContent).ToList();
-
-                // ToList above is needed because the trigger collection is changed inside this
-                // loop.
-                foreach (var trigger in triggersToRemove)
-                {
-                    slide.Triggers.Remove(trigger);
-                }
             }
         }
     }

@@ -741,7 +741,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                             // Report slide insertions
                             foreach (var result in createdSlides.OfType<IStorylineSlideBase>().Select(sb => sb.GetInteraction()).OfType<IResultsInteraction>())
                             {
-                                result.Source = ResultsInteractionSource.LmsImportPublish;
+                                result.Source = ResultsInteractionSource.StorylineImport;
                                 result.ReportResultSlideInsertion();
                             }
 
