@@ -205,7 +205,7 @@ namespace ElbeLia.Import.Quizmaker
                 // pasted one is removed further down.
                 var resultsIxn = ShapeFactory.Create<ResultsInteraction>(slide);
 
-                resultsIxn.Location = resultsInteraction.Location;
+                resultsIxn.Location = ((IShape)resultsInteraction).Location;
                 resultsIxn.Source = Zaldaren.Enums.ResultsInteractionSource.QuizmakerImport;
                 resultsIxn.ReportResultSlideInsertion();
 

@@ -73,8 +73,8 @@ namespace ElbeLia.Quizmaker.Project
         private UnusedShapesCollection unusedOptionShapes;
         /// <summary>
         /// Both finish URLs default to a bare scheme. They are only published when the matching
-        /// finish action is OpenURL, or in the non-LMS path whenever the success action is not
-        /// ClosePlayer.
+        /// finish action is OpenUrl, or in the non-graded path whenever the success action is not
+        /// CloseWindow.
         /// </summary>
         private string resultFinishUrlSuccess = "http://";
         private string resultFinishUrlFailure = "http://";
@@ -291,7 +291,7 @@ namespace ElbeLia.Quizmaker.Project
             // snapshot only when no live quiz exists. A normal write stores only the snapshot,
             // which is null once UpdateGuids has registered it. In that case no quiz element is
             // written at all.
-            var serializeQuiz = ((Zaldaren.Package.IModelWriter)writer).Context.State.HasFlag(Zaldaren.Package.ModelWriterContextState.Recovery) ?
+            var serializeQuiz = ((Zaldaren.Package.IModelWriter)writer).Context.State.HasFlag(Zaldaren.Package.ModelWriterContextState.AutoSave) ?
                 GetQuiz(false) ?? serializedquiz :
                 serializedquiz;
             if (serializeQuiz != null)
@@ -375,7 +375,7 @@ namespace ElbeLia.Quizmaker.Project
             // it, and it returns after the first removal.
             foreach (var trigger in Slide.Triggers.AsReadOnly())
             {
-                if (trigger.Group == TriggerGroup.Object)
+                if (trigger.Group == TriggerGroup.NextButton)
                 {
                     Slide.Triggers.Remove(trigger);
                     return;
@@ -497,8 +497,8 @@ namespace ElbeLia.Quizmaker.Project
         {
             get
             {
-                // Always reports Quizzing; the setter ignores the value.
-                return ResultsInteractionSource.Quizzing;
+                // Always reports QuizmakerImport; the setter ignores the value.
+                return ResultsInteractionSource.QuizmakerImport;
             }
             set
             {
@@ -512,7 +512,7 @@ namespace ElbeLia.Quizmaker.Project
 
         public void ReportResultSlideInsertion()
         {
-            Instances.Analytics.Track("results-slide-inserted",
+            Zaldaren.Instances.Analytics.Track("results-slide-inserted",
                 new Dictionary<string, object>
                 {
                     ["results-slide-source"] = this.Source,
@@ -543,11 +543,11 @@ namespace ElbeLia.Quizmaker.Project
                 // status line with a mark, the score rows, and a line with result text. The
                 // failure status line reuses the success line's top and centre, so both marks sit
                 // at the same height.
-                if (this.type == ResultSlideType.QuizzingBranching)
+                if (this.type == ResultSlideType.Graded)
                 {
                     ISubSlide successSlide = new ElbeLia.Shapes.Interactions.ResultSubSlide(myslide.SubSlides);
                     successguid = successSlide.Guid;
-                    successSlide.Appearance.FillType = FillType.BackgroundFill;
+                    successSlide.Appearance.FillType = FillType.Solid;
                     successSlide.Name = Resx.ResultSlideSuccessSubSlideName;
 
                     ITextBox textBox = ShapeFactory.CreateShape<ITextBox>(successSlide);
@@ -576,7 +576,7 @@ namespace ElbeLia.Quizmaker.Project
 
                     ISubSlide failSlide = new ElbeLia.Shapes.Interactions.ResultSubSlide(myslide.SubSlides);
                     failureguid = failSlide.Guid;
-                    failSlide.Appearance.FillType = FillType.BackgroundFill;
+                    failSlide.Appearance.FillType = FillType.Solid;
                     failSlide.Name = Resx.ResultSlideFailureSubSlideName;
                     textBox = ShapeFactory.CreateShape<ITextBox>(failSlide);
                     textBox.PlaceholderType = PlaceholderType.Body;
@@ -639,13 +639,13 @@ namespace ElbeLia.Quizmaker.Project
                 ISlide myslide = Slide as ISlide;
                 ISubSlide failSlide = SubSlideFailure;
                 ISubSlide successSlide = SubSlideSuccess;
-                if (type == ResultSlideType.QuizzingBranching)
+                if (type == ResultSlideType.Graded)
                 {
                     // Branching uses the quiz's passed flag only when results mode is Pass and
                     // MustPass is set. Otherwise success is score points at least equal to pass
                     // points, and failure is strictly less. The two conditions are complementary,
                     // so exactly one layer opens.
-                    bool passedSuccess = myquiz.ResultsMode == Enums.QuizResultsMode.Pass && myquiz.MustPass;
+                    bool passedSuccess = myquiz.ResultsMode == Enums.QuizResultsMode.ResultsSlides && myquiz.MustPass;
                     if (successSlide != null)
                     {
                         var trigger = SuccessTrigger;
@@ -654,9 +654,9 @@ namespace ElbeLia.Quizmaker.Project
                             // Each branch trigger is created once, on the OnStart event, and shows
                             // its subslide. Its Guid is kept so that later calls clear and rebuild
                             // the conditions on the same trigger instead of adding a duplicate.
-                            trigger = TriggerBaseCreator.Create(Resx.ResultSlideSuccessTriggerName, TriggerType.Mouse, null);
+                            trigger = TriggerBaseCreator.Create(Resx.ResultSlideSuccessTriggerName, TriggerType.Internal, null);
                             successtriggerguid = trigger.Guid;
-                            trigger.Data.Action = Action.SubSlide;
+                            trigger.Data.Action = Action.showSubSlide;
                             trigger.Data.OnStringEvent = "OnStart";
                             trigger.Data.ShowSubSlideGuid = successSlide.Guid;
                             myslide.Triggers.Add(trigger);
@@ -672,14 +672,14 @@ namespace ElbeLia.Quizmaker.Project
                         {
                             condition.VariableGuid = myquiz.PassedGuid;
                             condition.BoolValue = "True";
-                            condition.TriggerConditionDataType = TriggerConditionDataType.BooleanData;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.Equality;
                         }
                         else
                         {
                             condition.VariableGuid = myquiz.ScorePointsGuid;
                             condition.Variable2Guid = myquiz.PassPointsGuid;
-                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableData;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.GreaterThanOrEqualTo;
                         }
                         trigger.Conditions.Add(condition);
@@ -689,9 +689,9 @@ namespace ElbeLia.Quizmaker.Project
                         var failTrigger = FailureTrigger;
                         if (failTrigger == null)
                         {
-                            failTrigger = TriggerBaseCreator.Create(Resx.ResultSlideFailureTriggerName, TriggerType.Mouse, null);
+                            failTrigger = TriggerBaseCreator.Create(Resx.ResultSlideFailureTriggerName, TriggerType.Internal, null);
                             failuretriggerguid = failTrigger.Guid;
-                            failTrigger.Data.Action = Action.SubSlide;
+                            failTrigger.Data.Action = Action.showSubSlide;
                             failTrigger.Data.OnStringEvent = "OnStart";
                             failTrigger.Data.ShowSubSlideGuid = failSlide.Guid;
                             myslide.Triggers.Add(failTrigger);
@@ -705,14 +705,14 @@ namespace ElbeLia.Quizmaker.Project
                         {
                             condition.VariableGuid = myquiz.PassedGuid;
                             condition.BoolValue = "False";
-                            condition.TriggerConditionDataType = TriggerConditionDataType.BooleanData;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.Equality;
                         }
                         else
                         {
                             condition.VariableGuid = myquiz.ScorePointsGuid;
                             condition.Variable2Guid = myquiz.PassPointsGuid;
-                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableData;
+                            condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
                             condition._Operator = Operators.LessThan;
                         }
                     }
@@ -754,7 +754,7 @@ namespace ElbeLia.Quizmaker.Project
             // width minus 80.
             myshape.Location = new RectangleF(40f, CenterY, slide.Size.Width - 80f, 0.0f);
             myshape.Appearance.LineStyle.LineWidth = 1.5f;
-            myshape.Appearance.LineType = Enums.LineType.Triangle;
+            myshape.Appearance.LineType = Enums.LineType.Solid;
             myshape.Appearance.SolidLine.Color = ThemeColor.FromTheme(ThemeColorType.Dark1, 100000);
             myshape.Appearance.Shadow.Distance = 3f;
             myshape.Appearance.Shadow.Color = ThemeColor.FromColor(Color.FromArgb(62, Color.Black), 100000);
@@ -1004,8 +1004,8 @@ namespace ElbeLia.Quizmaker.Project
                         // - 2*(20 + 30) = 170. The passing score row lands one row lower, at 270 -
                         // 20 - 30 = 220.
                         userScoreShape.Location = new RectangleF(CenterX + innermargin, CenterY - 2 * (textspacing + userScoreShape.Height), userScoreShape.Width, userScoreShape.Height);
-                        userScoreShape.Autofit = Project.UseNewAutofitDefaults ? Enums.Autofit.AutofitText : Enums.Autofit.AutofitShape;
-                        userScoreShape.VerticalAlign = Enums.VerticalAlign.TopAligned;
+                        userScoreShape.Autofit = Project.UseNewAutofitDefaults ? Enums.Autofit.Text : Enums.Autofit.Shape;
+                        userScoreShape.VerticalAlign = Enums.VerticalAlign.Top;
                         userScoreShape.WrapText = true;
                         // The width is set after Left is known and stretches the box to the right
                         // margin. On a 720-wide slide, Left = 360 + 40 = 400 and Width = 720 - 400
@@ -1022,7 +1022,7 @@ namespace ElbeLia.Quizmaker.Project
             IShape userScore = GetUserScoreShape(slideType);
             if (userScore != null)
             {
-                userScore.Delete(DeleteReason.OptionRemoved);
+                userScore.Delete(DeleteReason.UserRequested);
             }
             RemoveUserScoreLabelShape(slideType);
         }
@@ -1093,7 +1093,7 @@ namespace ElbeLia.Quizmaker.Project
             IShape userScoreLabel = GetUserScoreLabelShape(slideType);
             if (userScoreLabel != null)
             {
-                userScoreLabel.Delete(DeleteReason.OptionRemoved);
+                userScoreLabel.Delete(DeleteReason.UserRequested);
             }
         }
 
@@ -1194,8 +1194,8 @@ namespace ElbeLia.Quizmaker.Project
                         // and then the pass points name.
                         passingScoreShape.Text = string.Format(Resx.ResultSlidePassingVarsTextBoxText, pct.Name, points.Name);
                         passingScoreShape.Location = new RectangleF(CenterX + innermargin, CenterY - textspacing - passingScoreShape.Height, passingScoreShape.Width, passingScoreShape.Height);
-                        passingScoreShape.Autofit = Project.UseNewAutofitDefaults ? Enums.Autofit.AutofitText : Enums.Autofit.AutofitShape;
-                        passingScoreShape.VerticalAlign = Enums.VerticalAlign.TopAligned;
+                        passingScoreShape.Autofit = Project.UseNewAutofitDefaults ? Enums.Autofit.Text : Enums.Autofit.Shape;
+                        passingScoreShape.VerticalAlign = Enums.VerticalAlign.Top;
                         passingScoreShape.WrapText = true;
                         passingScoreShape.Width = Slide.Size.Width - passingScoreShape.Left - innermargin;
                     }
@@ -1209,7 +1209,7 @@ namespace ElbeLia.Quizmaker.Project
             IShape passingScore = GetPassingScoreShape(slideType);
             if (passingScore != null)
             {
-                passingScore.Delete(DeleteReason.OptionRemoved);
+                passingScore.Delete(DeleteReason.UserRequested);
             }
             RemovePassingScoreLabelShape(slideType);
         }
@@ -1275,7 +1275,7 @@ namespace ElbeLia.Quizmaker.Project
             IShape passingScoreLabel = GetPassingScoreLabelShape(slideType);
             if (passingScoreLabel != null)
             {
-                passingScoreLabel.Delete(DeleteReason.OptionRemoved);
+                passingScoreLabel.Delete(DeleteReason.UserRequested);
             }
         }
 
@@ -1377,21 +1377,21 @@ namespace ElbeLia.Quizmaker.Project
                 {
                     if (guid.Equals(failurePrintGuid))
                     {
-                        prefix = ResultButtons.Print.ToString();
+                        prefix = ResultButtons.PrintResults.ToString();
                         slideType = ResultSlideBaseType.Failure;
                     }
                     else
                     {
                         if (guid.Equals(failureRetryGuid))
                         {
-                            prefix = ResultButtons.Retry.ToString();
+                            prefix = ResultButtons.RetryQuiz.ToString();
                             slideType = ResultSlideBaseType.Failure;
                         }
                         else
                         {
                             if (guid.Equals(failureReviewGuid))
                             {
-                                prefix = ResultButtons.Review.ToString();
+                                prefix = ResultButtons.ReviewQuiz.ToString();
                                 slideType = ResultSlideBaseType.Failure;
                             }
                             else
@@ -1426,21 +1426,21 @@ namespace ElbeLia.Quizmaker.Project
                                             {
                                                 if (guid.Equals(successPrintGuid))
                                                 {
-                                                    prefix = ResultButtons.Print.ToString();
+                                                    prefix = ResultButtons.PrintResults.ToString();
                                                     slideType = ResultSlideBaseType.Success;
                                                 }
                                                 else
                                                 {
                                                     if (guid.Equals(successRetryGuid))
                                                     {
-                                                        prefix = ResultButtons.Retry.ToString();
+                                                        prefix = ResultButtons.RetryQuiz.ToString();
                                                         slideType = ResultSlideBaseType.Success;
                                                     }
                                                     else
                                                     {
                                                         if (guid.Equals(successReviewGuid))
                                                         {
-                                                            prefix = ResultButtons.Review.ToString();
+                                                            prefix = ResultButtons.ReviewQuiz.ToString();
                                                             slideType = ResultSlideBaseType.Success;
                                                         }
                                                         else
@@ -1475,14 +1475,14 @@ namespace ElbeLia.Quizmaker.Project
                                                                         {
                                                                             if (guid.Equals(surveyPrintGuid))
                                                                             {
-                                                                                prefix = ResultButtons.Print.ToString();
+                                                                                prefix = ResultButtons.PrintResults.ToString();
                                                                                 slideType = ResultSlideBaseType.Root;
                                                                             }
                                                                             else
                                                                             {
                                                                                 if (guid.Equals(surveyRetryGuid))
                                                                                 {
-                                                                                    prefix = ResultButtons.Retry.ToString();
+                                                                                    prefix = ResultButtons.RetryQuiz.ToString();
                                                                                     slideType = ResultSlideBaseType.Root;
                                                                                 }
                                                                                 else
@@ -1723,7 +1723,7 @@ namespace ElbeLia.Quizmaker.Project
 
         private void CreateReviewShape(ResultSlideBaseType buttonType)
         {
-            ResultButtons resultButtonType = buttonType == ResultSlideBaseType.Root ? ResultButtons.ReviewSurvey : ResultButtons.Review;
+            ResultButtons resultButtonType = buttonType == ResultSlideBaseType.Root ? ResultButtons.ReviewSurvey : ResultButtons.ReviewQuiz;
             IResultButtonShape textBox = null;
             if (buttonType == ResultSlideBaseType.Root)
             {
@@ -1788,10 +1788,10 @@ namespace ElbeLia.Quizmaker.Project
                 textBox.Location = location;
                 textBox.UserDefinedLocation = false;
                 // The click trigger is named from the button's current plain text and uses a
-                // custom action on OnClick.
-                ITriggerBase trigger = TriggerBaseCreator.Create(textBox.PlainText, TriggerType.Mouse, (data) =>
+                // review action on OnClick.
+                ITriggerBase trigger = TriggerBaseCreator.Create(textBox.PlainText, TriggerType.Click, (data) =>
                 {
-                    data.Action = Zaldaren.Design.Triggers.Action.CustomAction;
+                    data.Action = Zaldaren.Design.Triggers.Action.ReviewQuizSL;
                     data.OnStringEvent = "OnClick";
                 });
                 // The trigger is given the review action keyed to this slide's Guid only when it
@@ -1814,7 +1814,7 @@ namespace ElbeLia.Quizmaker.Project
                 AddShapesToHistory(button.Slide, button);
                 // The deleted button is excluded from the history group, and the remaining ones
                 // are re-centred or re-paired straight after it.
-                button.Delete(DeleteReason.OptionRemoved);
+                button.Delete(DeleteReason.UserRequested);
                 // Make sure we move now
                 if (ShouldMovePrint(buttonType) && ShouldMoveRetry(buttonType))
                 {
@@ -1965,7 +1965,7 @@ namespace ElbeLia.Quizmaker.Project
             if (buttonType == ResultSlideBaseType.Root)
             {
                 AddShapesToHistory(Slide);
-                textBox = CreateResultButton(Slide, ResultButtons.Print, buttonType);
+                textBox = CreateResultButton(Slide, ResultButtons.PrintResults, buttonType);
                 surveyPrintGuid = textBox.Guid;
             }
             else if (buttonType == ResultSlideBaseType.Success)
@@ -1974,7 +1974,7 @@ namespace ElbeLia.Quizmaker.Project
                 if (subslide != null)
                 {
                     AddShapesToHistory(subslide);
-                    textBox = CreateResultButton(subslide, ResultButtons.Print, buttonType);
+                    textBox = CreateResultButton(subslide, ResultButtons.PrintResults, buttonType);
                     successPrintGuid = textBox.Guid;
                 }
             }
@@ -1984,7 +1984,7 @@ namespace ElbeLia.Quizmaker.Project
                 if (subslide != null)
                 {
                     AddShapesToHistory(subslide);
-                    textBox = CreateResultButton(subslide, ResultButtons.Print, buttonType);
+                    textBox = CreateResultButton(subslide, ResultButtons.PrintResults, buttonType);
                     failurePrintGuid = textBox.Guid;
                 }
             }
@@ -2041,7 +2041,7 @@ namespace ElbeLia.Quizmaker.Project
             if (button != null)
             {
                 AddShapesToHistory(button.Slide, button);
-                button.Delete(DeleteReason.OptionRemoved);
+                button.Delete(DeleteReason.UserRequested);
                 if (ShouldMoveReview(buttonType) && ShouldMoveRetry(buttonType))
                 {
                     // 2 remain
@@ -2126,7 +2126,7 @@ namespace ElbeLia.Quizmaker.Project
             if (buttonType == ResultSlideBaseType.Root)
             {
                 AddShapesToHistory(Slide);
-                textBox = CreateResultButton(Slide, ResultButtons.Retry, buttonType);
+                textBox = CreateResultButton(Slide, ResultButtons.RetryQuiz, buttonType);
                 surveyRetryGuid = textBox.Guid;
             }
             else if (buttonType == ResultSlideBaseType.Success)
@@ -2135,7 +2135,7 @@ namespace ElbeLia.Quizmaker.Project
                 if (subslide != null)
                 {
                     AddShapesToHistory(subslide);
-                    textBox = CreateResultButton(subslide, ResultButtons.Retry, buttonType);
+                    textBox = CreateResultButton(subslide, ResultButtons.RetryQuiz, buttonType);
                     successRetryGuid = textBox.Guid;
                 }
             }
@@ -2145,7 +2145,7 @@ namespace ElbeLia.Quizmaker.Project
                 if (subslide != null)
                 {
                     AddShapesToHistory(subslide);
-                    textBox = CreateResultButton(subslide, ResultButtons.Retry, buttonType);
+                    textBox = CreateResultButton(subslide, ResultButtons.RetryQuiz, buttonType);
                     failureRetryGuid = textBox.Guid;
                 }
             }
@@ -2194,8 +2194,8 @@ namespace ElbeLia.Quizmaker.Project
                     }
                     textBox.Location = location;
                     textBox.UserDefinedLocation = false;
-                    ITriggerBase trigger = TriggerBaseCreator.Create(Resx.ResultSlideResetTriggerName, TriggerType.Mouse, null);
-                    trigger.Data.Action = Zaldaren.Design.Triggers.Action.ResetQuiz;
+                    ITriggerBase trigger = TriggerBaseCreator.Create(Resx.ResultSlideResetTriggerName, TriggerType.Click, null);
+                    trigger.Data.Action = Zaldaren.Design.Triggers.Action.ResetQuizSL;
 
                     if (trigger.Data.CustomActionData.IsEmpty)
                     {
@@ -2215,11 +2215,11 @@ namespace ElbeLia.Quizmaker.Project
                     if (GetQuiz() != null)
                     {
                         // If a quiz exists on this slide, default to first question
-                        trigger = TriggerBaseCreator.Create(Resx.ResultSlideGotoFirstTriggerName, TriggerType.Mouse,
+                        trigger = TriggerBaseCreator.Create(Resx.ResultSlideGotoFirstTriggerName, TriggerType.Click,
                             (data) =>
                             {
-                                data.Action = Zaldaren.Design.Triggers.Action.JumpToScene;
-                                data.ActionSubType = ActionSubType.Relative;
+                                data.Action = Zaldaren.Design.Triggers.Action.jumpToScene;
+                                data.ActionSubType = ActionSubType.Specific;
                                 data.OnStringEvent = "OnClick";
                             });
                         textBox.Triggers.Add(trigger);
@@ -2239,7 +2239,7 @@ namespace ElbeLia.Quizmaker.Project
             if (button != null)
             {
                 AddShapesToHistory(button.Slide, button);
-                button.Delete(DeleteReason.OptionRemoved);
+                button.Delete(DeleteReason.UserRequested);
                 // Make sure we move now
                 if (ShouldMovePrint(buttonType) && ShouldMoveReview(buttonType))
                 {
@@ -2503,10 +2503,10 @@ namespace ElbeLia.Quizmaker.Project
             }
             else
             {
-                // In LMS mode the finish action depends on whether the quiz was passed. The passed
+                // In a graded quiz the finish action depends on whether the quiz was passed. The passed
                 // flag is read two levels up from this slide's scope, and a missing LMS result
                 // quiz means no finish action is added.
-                if (Story.QuizManager.QuizType == QuizType.LMS)
+                if (Story.QuizManager.QuizType == QuizType.Graded)
                 {
                     QuizmakerQuiz myQuiz = this.GetQmQuiz();
                     if (myQuiz != null)
@@ -2515,15 +2515,15 @@ namespace ElbeLia.Quizmaker.Project
                             "_parent", "_parent", myQuiz.UniqueKey, "Passed");
                         // Passed equal to true takes the success action and anything else takes
                         // the failure action. Each action defaults to closing the player unless
-                        // its setting is OpenURL.
+                        // its setting is OpenUrl.
                         bwActIfThen myif = new bwActIfThen(new bwCompare(eCompareOp.eq, passpath, eValueType.var, "true", eValueType.boolean));
                         bwAction actionThen = new bwActClosePlayer();
-                        if (FinishActionSuccess == ResultFinishAction.OpenURL)
+                        if (FinishActionSuccess == ResultFinishAction.OpenUrl)
                         {
                             actionThen = new bwActOpenUrl(ResultFinishUrlSuccess, "_self");
                         }
                         bwAction actionElse = new bwActClosePlayer();
-                        if (FinishActionFailure == ResultFinishAction.OpenURL)
+                        if (FinishActionFailure == ResultFinishAction.OpenUrl)
                         {
                             actionElse = new bwActOpenUrl(ResultFinishUrlFailure, "_self");
                         }
@@ -2534,9 +2534,9 @@ namespace ElbeLia.Quizmaker.Project
                 }
                 else
                 {
-                    // Outside LMS mode only the success finish settings are used. Any value other
-                    // than ClosePlayer opens the success URL in the same window.
-                    if (FinishActionSuccess == ResultFinishAction.ClosePlayer)
+                    // Outside a graded quiz only the success finish settings are used. Any value other
+                    // than CloseWindow opens the success URL in the same window.
+                    if (FinishActionSuccess == ResultFinishAction.CloseWindow)
                     {
                         bwActClosePlayer act = new bwActClosePlayer();
                         eventObject.AddAction(act);
@@ -2626,7 +2626,7 @@ namespace ElbeLia.Quizmaker.Project
         private List<IShape> GetResultButtons()
         {
             var buttons = new List<IShape>();
-            if (ResultSlideType == ResultSlideType.QuizzingBranching)
+            if (ResultSlideType == ResultSlideType.Graded)
             {
                 IShape retryshape = GetRetryShape(ResultSlideBaseType.Success);
                 if (retryshape != null)
@@ -3053,7 +3053,7 @@ namespace ElbeLia.Quizmaker.Project
         private void UpdateResetTrigger(QuizmakerQuiz myQuiz)
         {
             List<IShape> resultButtons = new List<IShape>();
-            if (ResultSlideType == ResultSlideType.QuizzingBranching)
+            if (ResultSlideType == ResultSlideType.Graded)
             {
                 IShape resetShape = GetRetryShape(ResultSlideBaseType.Success);
                 if (resetShape != null)
@@ -3077,23 +3077,23 @@ namespace ElbeLia.Quizmaker.Project
             //in this case, we must update the first question gotoslide
             foreach (IShape resultButton in resultButtons)
             {
-                // The last relative jump-to-slide trigger on each retry button is pointed at the
-                // quiz's first slide, or at Guid.Empty when there is none. The last relative scene
+                // The last specific jump-to-slide trigger on each retry button is pointed at the
+                // quiz's first slide, or at Guid.Empty when there is none. The last specific scene
                 // jump is pointed at the primary scene.
                 ITriggerBase gotoslide = resultButton.Triggers.LastOrDefault(
                     trigger => trigger.Data.Action ==
-                               Zaldaren.Design.Triggers.Action.JumpToSlide
+                               Zaldaren.Design.Triggers.Action.jumpToSlide
                     && trigger.Data.ActionSubType ==
-                    ActionSubType.Relative);
+                    ActionSubType.Specific);
                 if (gotoslide != null)
                 {
                     gotoslide.Data.JumpToSlideGuid = myQuiz.GetFirstSlideInQuiz()?.Guid ?? Guid.Empty;
                 }
                 var gotoscene = resultButton.Triggers.LastOrDefault(
                     trigger => trigger.Data.Action ==
-                               Zaldaren.Design.Triggers.Action.JumpToScene
+                               Zaldaren.Design.Triggers.Action.jumpToScene
                     && trigger.Data.ActionSubType ==
-                    ActionSubType.Relative);
+                    ActionSubType.Specific);
                 if (
                         gotoscene != null &&
                         Project.Primary != null)
