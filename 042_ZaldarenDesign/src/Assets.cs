@@ -214,6 +214,24 @@ internal sealed partial class Assets : DisposableBase, IAssets
         }, createAction);
     }
 
+    public Zaldaren.Design.ThreeDMedia.IThreeDObjectAsset CreateThreeDObjectAsset(string sourceFileName, Action<IMutableAsset> createAction = null)
+    {
+        return (Zaldaren.Design.ThreeDMedia.IThreeDObjectAsset)AddNew(new Zaldaren.Design.ThreeDMedia.ThreeDObjectAsset(), asset => asset.LoadFromFile(sourceFileName, sourceFileName), createAction);
+    }
+
+    public Zaldaren.Design.ThreeDMedia.IThreeDObjectAsset CreateThreeDObjectAsset(string name, byte[] buffer, Action<IMutableAsset> createAction = null)
+    {
+        return (Zaldaren.Design.ThreeDMedia.IThreeDObjectAsset)AddNew(new Zaldaren.Design.ThreeDMedia.ThreeDObjectAsset(), asset =>
+        {
+            asset.OriginalFilename = Path.GetFileName(name);
+            asset.AssetType = AssetTypeCalculator.CalculateFromFileName(name);
+            asset.CalculateDisplayName(Path.GetFileNameWithoutExtension(name));
+            using var stream = new MemoryStream(buffer ?? Array.Empty<byte>());
+            asset.SetBuffer(stream);
+            return true;
+        }, createAction);
+    }
+
     public IAsset FindCharacterAsset(ICharacterShapeConfiguration configuration, params IAssetConsumer[] consumers)
     {
         var asset = collection.AsReadOnly().OfType<ICharacterAsset>()

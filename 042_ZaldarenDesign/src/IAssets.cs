@@ -89,6 +89,12 @@ public interface IAssets : IEnumerable<IAsset>, ITranslationItemsProvider, ITran
 
     IVideoAsset CreateVideoAsset(VideoImportAsset importVideo, Action<IMutableVideoAsset> createAction = null);
 
+    /// <summary>A 3D model asset read from a model file (.glb).</summary>
+    Zaldaren.Design.ThreeDMedia.IThreeDObjectAsset CreateThreeDObjectAsset(string sourceFileName, Action<IMutableAsset> createAction = null);
+
+    /// <summary>A 3D model asset from a model file's bytes; name gives its file name and display name.</summary>
+    Zaldaren.Design.ThreeDMedia.IThreeDObjectAsset CreateThreeDObjectAsset(string name, byte[] buffer, Action<IMutableAsset> createAction = null);
+
     /// <summary>
     /// Dispose the returned handle to end the batch update.
     /// </summary>

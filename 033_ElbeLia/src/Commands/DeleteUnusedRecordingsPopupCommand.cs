@@ -5,7 +5,6 @@ namespace ElbeLia.Commands
     using Zaldaren.Design.Commands;
     using Zaldaren.Resources;
     using Zaldaren.Resources.Properties;
-    using Solution;
     using System.Reactive.Linq;
     using ElbeLia.Capture.Interfaces;
     using Zaldaren.Windows.Forms;
@@ -45,7 +44,7 @@ namespace ElbeLia.Commands
             if (prj == null || prj.Recordings == null) { return; }
 
             // Pending slide edits are committed first so the used state reflects them.
-            Stage?.SlideView.Commit(commitTimelines: false, force: true);
+            Stage?.SlideView.Commit(false, true);
 
             if (Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(ElbeLia.Properties.Resources.DeleteUnusedRecordingsConfirm, System.Windows.Forms.MessageBoxButtons.YesNo) == System.Windows.Forms.DialogResult.Yes)
             {

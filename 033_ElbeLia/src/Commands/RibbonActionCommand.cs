@@ -21,7 +21,7 @@ public sealed class RibbonActionCommand : BaseCommand
     /// <summary>
     /// The tooltip names the shortcut only while the shortcut command is enabled.
     /// </summary>
-    public override string ToolTipTitle => UICommands.GetCommand<TriggerWizardShortcutKeyCommand>().Enabled ?
+    public override string ToolTipTitle => Zaldaren.Windows.Forms.Instances.UICommands.GetCommand<TriggerWizardShortcutKeyCommand>().Enabled ?
         Zaldaren.Resources.Properties.Resources.TriggerWithShortcutToolTip :
         Zaldaren.Resources.Properties.Resources.TriggerToolTip;
 
@@ -65,15 +65,15 @@ public sealed class RibbonActionCommand : BaseCommand
             return;
         }
 
-        if (View == ViewType.SlideView)
+        if (View == Zaldaren.Design.UI.ViewType.Slide)
         {
             base.OnUpdate();
         }
 
-        if (View == ViewType.GridView)
+        if (View == Zaldaren.Design.UI.ViewType.GridView)
         {
             var slideListControl = ((ElbeLia.Forms.exMainForm)MainForm).StoryBoard;
-            Enabled = slideListControl is not null && slideListControl.SelectedSlide() is not null;
+            Enabled = slideListControl is not null && slideListControl.SelectedSlides().Count > 0;
         }
 
         // This final assignment overrides the enablement set by the view-specific checks above.

@@ -54,7 +54,7 @@ namespace ElbeLia.Commands
 				var destinationFileName = Path.Combine(destinationDir, "Zaldaren-Logs.zip");
 				// Gets a name that does not clash with an existing file, so an earlier export is
 				// not overwritten.
-				var destinationFileFullName = FileHelper.GetUniqueFileName(destinationFileName, false, true);
+				var destinationFileFullName = FileHelper.GetUniqueFileName(destinationFileName);
 
 				JoinableTaskFactory.RunWithProgress(
 					(progress, cancellationToken) =>

@@ -79,7 +79,7 @@ namespace ElbeLia.Commands
 				visibility = interaction is IFreeFormInteractionBaseShape && !(interaction is IResultsInteraction);
 			}
 
-			Enabled = visibility && Stage != null && Stage.ActiveSlideBase is ISlide && View == ProjectViewType.Slide && !(Stage.ActiveSlideBase is Player.IPlayerSlideDraw);
+			Enabled = visibility && Stage != null && Stage.ActiveSlideBase is ISlide && View == ProjectViewType.Slide && !(Stage.ActiveSlideBase is Zaldaren.Player.IPlayerSlideDraw);
 
 			Refresh();
 		}

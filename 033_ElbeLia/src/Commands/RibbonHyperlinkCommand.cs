@@ -43,16 +43,10 @@ namespace ElbeLia.Commands
 				return DialogResult.OK;
 			}
 
-			//get the text and allow it to be changed
-			string text = hyperLink.Text;
-			// The trigger is seeded with the current link text so the dialog opens showing it; the
-			// new text is written back only on OK.
+			// The trigger is seeded with the current link text; the dialog edits the link's target
+			// and browser options, and the link keeps its text.
 			hyperlinkTrigger.LinkText = hyperLink.Text;
-			var result = HyperlinkOptions.Show(hyperlinkTrigger, ref text);
-			if (result == DialogResult.OK)
-			{
-				hyperLink.Text = text;
-			}
+			var result = HyperlinkOptions.Show(hyperlinkTrigger);
 
 			return result;
 		}

@@ -47,8 +47,8 @@ namespace ElbeLia.Commands
 		{
 			// Enabling also needs a project and a current scene, so the button can be visible and
 			// still disabled.
-			Enabled = HasProject && View == ProjectViewType.QuestionBank && ProjectProvider.CurrentScene != null;
-			Visible = View == ProjectViewType.QuestionBank;
+			Enabled = HasProject && View == Zaldaren.Design.UI.ViewType.QuestionBank && ProjectProvider.CurrentScene != null;
+			Visible = View == Zaldaren.Design.UI.ViewType.QuestionBank;
 		}
 	}
 }

@@ -55,7 +55,7 @@ namespace ElbeLia.Commands
 				return null;
 
 			// The single encoded capture is added with Camera as its import source.
-			return AddMovieClips(new[] { enc }, VideoImportSource.Camera);
+			return AddMovieClips(new[] { fileName }, VideoImportSource.Camera);
 		}
 	}
 }

@@ -28,6 +28,6 @@ public sealed class RibbonNewQuestionBankCommand : BaseCommand
 
     protected override void OnExecute(params object[] values)
     {
-        NewQuestionBankForm.ShowNewQuestionBankForm(isTopLevelBank: true);
+        NewQuestionBankForm.ShowNewQuestionBankForm(showQuestionBanksPage: true);
     }
 }

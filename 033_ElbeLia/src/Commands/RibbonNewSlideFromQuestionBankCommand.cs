@@ -36,6 +36,6 @@ public sealed class RibbonNewSlideFromQuestionBankCommand :
 
     protected override InsertSlideGroups Group
     {
-        get { return InsertSlideGroups.RandomFromQuestionBank; }
+        get { return InsertSlideGroups.QuestionBankQuestions; }
     }
 }

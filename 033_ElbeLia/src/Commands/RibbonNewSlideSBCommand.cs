@@ -45,7 +45,7 @@ public class RibbonNewSlideSBCommand : RibbonNewSlideCommand
     }
 
 
-    protected virtual InsertSlideGroups Group => InsertSlideGroups.None;
+    protected virtual InsertSlideGroups Group => InsertSlideGroups.All;
 
     protected override void OnExecute(params object[] values)
     {
@@ -55,7 +55,7 @@ public class RibbonNewSlideSBCommand : RibbonNewSlideCommand
 
         if (SlideView is exSlideView exView &&
             exView.FormView != null &&
-            exView.SlideViewMode == FormView.SlideViewMode.Form)
+            exView.SlideViewMode == ElbeLia.Forms.FormView.SlideViewMode.Form)
         {
             exView.FormView.Commit();
         }
@@ -64,13 +64,13 @@ public class RibbonNewSlideSBCommand : RibbonNewSlideCommand
         // which slide is current.
         ISlide slide = ProjectProvider.CurrentSlide; 
         // Analytics are skipped for slides drawn from a question bank.
-        bool sendAnalytics = Group != InsertSlideGroups.RandomFromQuestionBank;
+        bool sendAnalytics = Group != InsertSlideGroups.QuestionBankQuestions;
         SlideCreateInfo slideCreateInfo = Group switch
         {
-            InsertSlideGroups.RandomFromQuestionBank => InsertSlideDialog.ShowDrawFromBankDialog(),
-            InsertSlideGroups.Templates => InsertSlideDialog.ShowInsertSlideDialog(ElbeLia.Properties.Resources.TemplatesTab),
-            InsertSlideGroups.Import => InsertSlideDialog.ShowInsertSlideDialog(ElbeLia.Properties.Resources.TabNameImport),
-            InsertSlideGroups.ScreenCapture => InsertSlideDialog.ShowInsertSlideDialog(ElbeLia.Properties.Resources.ScreenRecordingsTab),
+            InsertSlideGroups.QuestionBankQuestions => InsertSlideDialog.ShowDrawFromBankDialog(),
+            InsertSlideGroups.SlideTemplates => InsertSlideDialog.ShowInsertSlideDialog(ElbeLia.Properties.Resources.TemplatesTab),
+            InsertSlideGroups.ImportSlides => InsertSlideDialog.ShowInsertSlideDialog(ElbeLia.Properties.Resources.TabNameImport),
+            InsertSlideGroups.CaptureSlides => InsertSlideDialog.ShowInsertSlideDialog(ElbeLia.Properties.Resources.ScreenRecordingsTab),
             _ => InsertSlideDialog.ShowInsertSlideDialog()
         };
 
@@ -91,7 +91,7 @@ public class RibbonNewSlideSBCommand : RibbonNewSlideCommand
             }
             // The change is announced after the batch closes, so listeners see the final slide
             // order.
-            ProjectFile.NotifyCurrentSlideChanged(newSlide);
+            ProjectFile.NotifyCurrentSlideChanged();
 
             if (slideCreateInfo.IsNewStory)
             {

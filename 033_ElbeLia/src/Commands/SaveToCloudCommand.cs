@@ -28,6 +28,7 @@ namespace ElbeLia.Commands
     using Properties;
     using Serilog;
     using ElbeLia.CloudManager;
+    using Command = Zaldaren.Design.Commands.Command;
 
     /// <summary>
     /// Saves the open project to an Zaldaren 360 cloud project, so it is stored there
@@ -204,7 +205,7 @@ namespace ElbeLia.Commands
                     MessageBoxEx.ShowWarning(
                         "Sign in to Zaldaren 360 to save a project to the cloud.",
                         MessageBoxButtons.OK,
-                        callerInfo: new CallerInfoSeparator());
+                        callerInfoSeparator: new CallerInfoSeparator());
 
                     return false;
                 }
@@ -265,7 +266,7 @@ namespace ElbeLia.Commands
                     MessageBoxEx.ShowWarning(
                         "The signed-in Zaldaren 360 account changed, so this project can't be saved to the cloud right now. Choose where to save a copy on this computer instead.",
                         MessageBoxButtons.OK,
-                        callerInfo: new CallerInfoSeparator());
+                        callerInfoSeparator: new CallerInfoSeparator());
 
                     return true;
                 }
@@ -404,7 +405,7 @@ namespace ElbeLia.Commands
                     ? "Sign in to Zaldaren 360 to save this cloud project. Choose where to save a copy on this computer for now."
                     : "This cloud project belongs to a different Zaldaren 360 account, so it can't be saved while you're signed in as this account. Choose where to save a copy on this computer instead.",
                 MessageBoxButtons.OK,
-                callerInfo: new CallerInfoSeparator());
+                callerInfoSeparator: new CallerInfoSeparator());
 
             return false;
         }
@@ -461,25 +462,25 @@ namespace ElbeLia.Commands
                     MessageBoxEx.ShowWarning(
                         "Saving to the cloud for the first time needs an internet connection, and the cloud project service couldn't be reached. Your project hasn't been saved yet - use Save to your computer for now, or try again once you're online.",
                         MessageBoxButtons.OK,
-                        callerInfo: new CallerInfoSeparator());
+                        callerInfoSeparator: new CallerInfoSeparator());
                     return null;
                 case CloudProjectCreateOutcomeKind.AccountChanged:
                     MessageBoxEx.ShowWarning(
                         "You signed in with a different Zaldaren 360 account while the cloud project was being created, so your project hasn't been saved. Save again with the account you want to use.",
                         MessageBoxButtons.OK,
-                        callerInfo: new CallerInfoSeparator());
+                        callerInfoSeparator: new CallerInfoSeparator());
                     return null;
                 case CloudProjectCreateOutcomeKind.NotSignedIn:
                     MessageBoxEx.ShowWarning(
                         "Sign in to Zaldaren 360 to save a project to the cloud.",
                         MessageBoxButtons.OK,
-                        callerInfo: new CallerInfoSeparator());
+                        callerInfoSeparator: new CallerInfoSeparator());
                     return null;
                 case CloudProjectCreateOutcomeKind.Failed:
                     MessageBoxEx.ShowWarning(
                         "Saving to the cloud ran into an unexpected problem, so your project hasn't been saved yet. Use Save to your computer for now, or try again.",
                         MessageBoxButtons.OK,
-                        callerInfo: new CallerInfoSeparator());
+                        callerInfoSeparator: new CallerInfoSeparator());
                     return null;
                 default:
                     // A new outcome kind must be handled here, or the save throws.

@@ -41,7 +41,7 @@ namespace ElbeLia.Commands
         protected override void OnUpdate()
         {
             // Visible only in the Scene view, while Enabled depends only on an open project.
-            this.Visible = View == ViewType.Scene;
+            this.Visible = View == Zaldaren.Design.UI.ViewType.Scene;
             this.Enabled = ProjectFile.Current != null;
         }
     }

@@ -32,7 +32,7 @@ public sealed class SlideBasePropertiesCommand : TimeManagerPropertiesCommand
     {
         // Only for the slide itself in normal view, with nothing selected and no shape state being
         // edited.
-        Visible = EditingSlide && !EditingShapeState && View == Enums.ValueView.NormalView && FormatterContext.Shapes.Count == 0;
+        Visible = EditingSlide && !EditingShapeState && View == Zaldaren.Enums.ValueView.NormalView && FormatterContext.Shapes.Count == 0;
         Enabled = true;
     }
 }

@@ -2623,5 +2623,14 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("NumericAnswerValueTypeNotBetween", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string.
+        /// </summary>
+        public static string NotTracked {
+            get {
+                return ResourceManager.GetString("NotTracked", resourceCulture);
+            }
+        }
     }
 }

@@ -139,6 +139,22 @@ public static class Wrapper
         }
     }
 
+    /// <summary>
+    /// Records a webcam take in the webcam dialog. This version's dialog (WebCamDialog) captures
+    /// nothing of its own, so no take comes back: the result is false, file is left untouched and
+    /// encodingPackage is null.
+    /// </summary>
+    public static bool RecordWebcam(ref string file, out IEncodingPackage encodingPackage, IWin32Window owner = null)
+    {
+        encodingPackage = null;
+        using (var dialog = new WebCamDialog())
+        {
+            dialog.ShowDialog(owner);
+        }
+
+        return false;
+    }
+
     public class EditVideoResult
     {
         public string SourceFilePath { get; set; }

@@ -144,6 +144,12 @@ namespace ElbeLia.AI.Properties {
             }
         }
         
+        internal static string AiChatDisabledMessage {
+            get {
+                return ResourceManager.GetString("AiChatDisabledMessage", resourceCulture);
+            }
+        }
+        
         internal static string AiChatActivityWorking {
             get {
                 return ResourceManager.GetString("AiChatActivityWorking", resourceCulture);

@@ -31,7 +31,7 @@ public sealed class ChangePictureFromAiCommand : ChangePictureCommand, IAiImageR
     /// <summary>
     /// Resolved lazily on first use and then cached in the field.
     /// </summary>
-    private IStorylineContext StorylineContext => storylineContext ??= Container.Resolve<IStorylineContext>();
+    private IStorylineContext StorylineContext => storylineContext ??= ContainerFactoryBase.Container.Resolve<IStorylineContext>();
 
     public ChangePictureFromAiCommand()
     {

@@ -240,7 +240,7 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
     // Force refresh the slide if we were editing
     if (BaseCommand.SlideView is { Visible: true } slideView)
     {
-      (slideView.ParentForm as MainFormBase)?.UpdateEditingContext(forceSwitchView: true);
+      (slideView.ParentForm as MainFormBase)?.UpdateEditingContext(true);
     }
 
     // Only the first shape's key is returned, even when several images were inserted.

@@ -40,7 +40,7 @@ internal sealed class RibbonAiAddQuestionCommand : RibbonAiAssistantBaseCommand
   protected override string BeginWorkflowHiddenPrompt => Properties.Resources.GenerateQuestionHiddenPrompt;
 
   /// <inheritdoc />
-  protected override KnownAgent KnownAgent => KnownAgent.GenerateQuestion;
+  protected override KnownAgent KnownAgent => KnownAgent.QuizAssistant;
 
   /// <inheritdoc />
   protected override string TaskType => "question:generate";

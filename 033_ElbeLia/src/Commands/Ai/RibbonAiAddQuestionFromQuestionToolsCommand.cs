@@ -40,7 +40,7 @@ namespace ElbeLia.Commands.Ai
 
         /// <inheritdoc />
         protected override ElbeLia.AI.Chat.Agents.KnownAgent KnownAgent =>
-            ElbeLia.AI.Chat.Agents.KnownAgent.StorylineGeneration;
+            ElbeLia.AI.Chat.Agents.KnownAgent.QuizAssistant;
 
         /// <inheritdoc />
         protected override string TaskType => "question:generate";

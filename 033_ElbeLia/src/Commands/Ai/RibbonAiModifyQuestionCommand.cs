@@ -52,7 +52,7 @@ namespace ElbeLia.Commands.Ai
             ElbeLia.Properties.Resources.ModifyQuestionHiddenPrompt;
 
         /// <inheritdoc />
-        protected override KnownAgent KnownAgent => KnownAgent.StorylineGeneration;
+        protected override KnownAgent KnownAgent => KnownAgent.QuizAssistant;
 
         /// <inheritdoc />
         protected override string TaskType => "question:edit";

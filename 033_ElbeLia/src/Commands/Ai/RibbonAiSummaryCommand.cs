@@ -39,7 +39,7 @@ namespace ElbeLia.Commands.Ai
 
         /// <inheritdoc />
         protected override ElbeLia.AI.Chat.Agents.KnownAgent KnownAgent =>
-            ElbeLia.AI.Chat.Agents.KnownAgent.Storyline3MetaNarrativeGeneration;
+            ElbeLia.AI.Chat.Agents.KnownAgent.SummaryGenerator;
 
         /// <inheritdoc />
         protected override string TaskType => "summary:generate";

@@ -107,7 +107,7 @@ namespace ElbeLia.Commands.Ai
                     ClearSlideEditorSelection();
 
                     await ShowAiWriterAsync(
-                        SlideView.InplaceEditor.Control,
+                        (Zaldaren.Text.Forms.TextPane)SlideView.InplaceEditor.Control,
                         initialPrompt).ConfigureAwait(true);
                 }
                 else

@@ -59,7 +59,7 @@ namespace ElbeLia.Commands.Ai
                         SelectAllIfEmpty(SlideView.InplaceEditor);
 
                         await ShowAiWriterAsync(
-                            SlideView.InplaceEditor.Control,
+                            (Zaldaren.Text.Forms.TextPane)SlideView.InplaceEditor.Control,
                             initialPrompt).ConfigureAwait(true);
                     }
 

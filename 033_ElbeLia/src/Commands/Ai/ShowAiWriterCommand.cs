@@ -104,7 +104,7 @@ internal class ShowAiWriterCommand : AsyncBaseCommand
 	{
 		get
 		{
-			if (View == StoryView.Slide)
+			if (View == Zaldaren.Design.UI.ViewType.Slide)
 			{
 				return !FormatterContext.EditingNotes;
 			}

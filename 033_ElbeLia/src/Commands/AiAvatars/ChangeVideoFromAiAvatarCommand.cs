@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.AiAvatars
 
         public ChangeVideoFromAiAvatarCommand()
         {
-            Events = Design.Commands.ProjectEvent.None;
+            Events = Zaldaren.Design.Commands.ProjectEvent.None;
             Image = StockResources.GetSharedImage(StockImages.ChangeLearningResource);
         }
 
@@ -67,8 +67,8 @@ namespace ElbeLia.Commands.AiAvatars
         {
             get
             {
-                var video = ChangeableVideoContext.VideoToChange as Design.Shapes.Controls.Video;
-                var supportedAvatarVideo = video is not Design.Shapes.AiAvatars.AiAvatarVideo avatarVideo
+                var video = ChangeableVideoContext.VideoToChange as Zaldaren.Design.Shapes.Controls.Video;
+                var supportedAvatarVideo = video is not Zaldaren.Design.Shapes.AiAvatars.AiAvatarVideo avatarVideo
                     || avatarVideo.HasVideoAsset;
 
                 return supportedAvatarVideo

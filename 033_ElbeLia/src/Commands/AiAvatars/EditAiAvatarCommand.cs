@@ -32,15 +32,15 @@ namespace ElbeLia.Commands.AiAvatars
         {
             // Refreshes on selection change, because visibility depends only on the selected
             // shape.
-            Events = Design.Commands.ProjectEvent.ShapeSelectionChanged;
+            Events = Zaldaren.Design.Commands.ProjectEvent.ShapeSelectionChanged;
             Image  = StockResources.GetSharedImage(StockImages.ChangeLearningResource);
         }
 
         protected override void OnUpdate()
         {
             Visible = AiAvatarsAvailable
-                && Design.UI.Ribbon.FormatterContext.Shapes.Count == 1
-                && Design.UI.Ribbon.FormatterContext.Shapes[0] is IAiAvatarShape;
+                && Zaldaren.Design.UI.Ribbon.FormatterContext.Shapes.Count == 1
+                && Zaldaren.Design.UI.Ribbon.FormatterContext.Shapes[0] is IAiAvatarShape;
 
             Enabled = Visible;
         }
@@ -49,9 +49,9 @@ namespace ElbeLia.Commands.AiAvatars
         {
             // OnUpdate guarantees that exactly one avatar shape is selected, so index 0 is assumed
             // present when this runs.
-            var selectedAvatar = Design.UI.Ribbon.FormatterContext.Shapes[0] as IAiAvatarShape;
+            var selectedAvatar = Zaldaren.Design.UI.Ribbon.FormatterContext.Shapes[0] as IAiAvatarShape;
             var currentLanguage
-                = (selectedAvatar as Design.Shapes.AiAvatars.AiAvatarVideo)?
+                = (selectedAvatar as Zaldaren.Design.Shapes.AiAvatars.AiAvatarVideo)?
                     .Project?.Languages?.DisplayLanguage;
 
             var currentAvatarDataJson = BuildInitialAvatarDataJson(
@@ -82,7 +82,7 @@ namespace ElbeLia.Commands.AiAvatars
 
             var languageMedia = avatarMedia.GetLanguageMedia(displayLanguage, languages);
             // Falls back to the base media when no media exists for the display language.
-            var media = (Design.Ai.Avatars.IAiAvatarLanguageMedia?)languageMedia ?? avatarMedia;
+            var media = (Zaldaren.Design.Ai.Avatars.IAiAvatarLanguageMedia?)languageMedia ?? avatarMedia;
 
             var audioSettings = media.Audio?.AiAvatarAudioSettings
                 ?? avatarMedia.Audio?.AiAvatarAudioSettings;
@@ -92,7 +92,7 @@ namespace ElbeLia.Commands.AiAvatars
             var transcript
                 = languageMedia?.Audio?.Transcript
                     ?? languageMedia?.Audio?.AiAvatarAudioSettings?.Text
-                    ?? avatarMedia.LocalizedTranscript.Get(languages, displayLanguage)
+                    ?? avatarMedia.LocalizedTranscript.Get(languages, displayLanguage, null)
                     ?? avatarMedia.Audio?.Transcript;
 
             // The anonymous property names are the JSON keys the dialog reads. Renaming one

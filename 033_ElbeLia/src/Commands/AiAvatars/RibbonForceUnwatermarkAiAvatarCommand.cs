@@ -32,6 +32,6 @@ namespace ElbeLia.Commands.AiAvatars
         }
 
         protected override Task OnExecuteAsync(params object[] values)
-            => Container.Resolve<UnwatermarkingService>().RunAsync(resetActivityEvenIfAlreadyStarted: true);
+            => Container.Resolve<UnwatermarkingService>().RunAsync(showStartToast: true);
     }
 }

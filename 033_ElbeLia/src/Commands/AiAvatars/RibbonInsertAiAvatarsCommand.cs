@@ -45,7 +45,7 @@ namespace ElbeLia.Commands.AiAvatars
 
         public RibbonInsertAiAvatarsCommand()
         {
-            Events = Design.Commands.ProjectEvent.None;
+            Events = Zaldaren.Design.Commands.ProjectEvent.None;
             Image = StockResources.GetSharedImage(StockImages.AddLearningResource);
         }
 

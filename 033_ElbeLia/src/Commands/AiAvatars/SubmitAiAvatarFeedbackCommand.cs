@@ -45,7 +45,7 @@ namespace ElbeLia.Commands.AiAvatars
             if (payload.IsThumbsUp)
             {
                 // Thumbs up needs no reason, so it is submitted straight away without the dialog.
-                SubmitFeedback(avatarShape, "explicit_positive", reasonKey: null, detailText: null, hasContactConsent: false);
+                SubmitFeedback(avatarShape, Zaldaren.ThreeSixty.Model.AI.FeedbackRating.ExplicitPositive, reasonKey: null, detailText: null, hasContactConsent: false);
                 return;
             }
 
@@ -57,7 +57,7 @@ namespace ElbeLia.Commands.AiAvatars
                     return; // cancelled — stay as-is
                 }
 
-                SubmitFeedback(avatarShape, "explicit_negative", result.ReasonKey, result.DetailText, result.HasContactConsent);
+                SubmitFeedback(avatarShape, Zaldaren.ThreeSixty.Model.AI.FeedbackRating.ExplicitNegative, result.ReasonKey, result.DetailText, result.HasContactConsent);
             });
         }
 
@@ -67,7 +67,7 @@ namespace ElbeLia.Commands.AiAvatars
         /// </summary>
         private static void SubmitFeedback(
             IAiAvatarShape avatarShape,
-            string rating,
+            Zaldaren.ThreeSixty.Model.AI.FeedbackRating rating,
             string reasonKey,
             string detailText,
             bool hasContactConsent)
@@ -111,7 +111,7 @@ namespace ElbeLia.Commands.AiAvatars
 
             // The callback runs only on failure; success leaves the flag set and the project
             // dirty.
-            reporter.Submit(avatarShape, rating, reasonKey, detailText, hasContactConsent, () =>
+            reporter.Submit(avatarShape, (avatarShape as AiAvatarVideo)?.Project?.Languages?.DisplayLanguage, rating, reasonKey, detailText, hasContactConsent, () =>
             {
                 // Feedback request failed — revert GenerationData so the user can retry.
                 if (avatarShape is AiAvatarVideo av && av.Asset is IMutableAsset ma)

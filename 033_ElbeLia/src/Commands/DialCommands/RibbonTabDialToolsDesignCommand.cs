@@ -45,10 +45,9 @@ namespace ElbeLia.Commands.DialCommands
 		/// <inheritdoc />
 		protected override void OnUpdate()
 		{
-			var shouldBeVisible = DialIsSelected() && (View == ViewMode.Default || View == ViewMode.Normal);
-			// Acts only on a change, and never with no stage or in filter mode, so the tab keeps
-			// its state then.
-			if (shouldBeVisible != Visible && Stage != null && Stage.Mode != StageMode.Filter)
+			var shouldBeVisible = DialIsSelected() && View == Zaldaren.Design.UI.ViewType.Slide;
+			// Acts only on a change, and never with no stage, so the tab keeps its state then.
+			if (shouldBeVisible != Visible && Stage != null)
 			{
 				Visible = shouldBeVisible;
 
@@ -64,7 +63,7 @@ namespace ElbeLia.Commands.DialCommands
 				return false;
 
 			// Only primary dials bring up the tab. Other dial types do not.
-			return FormatterContext.Shapes.Any(s => s.DialData.DialType == Zaldaren.Enums.DialType.Primary);
+			return FormatterContext.Shapes.Any(s => s.DialData.DialType == Zaldaren.Enums.DialType.Dial);
 		}
 	}
 }

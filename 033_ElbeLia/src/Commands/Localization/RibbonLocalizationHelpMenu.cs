@@ -45,7 +45,7 @@ internal class RibbonLocalizationHelpMenu : Menu
 
         helpMenu.Items.Add(
             new RibbonMenuItem(
-                Command.GetCommand<RibbonParticipateInUserResearch>(),
+                Command.GetCommand<RibbonLocalizationUserResearch>(),
                 FeedbackGroupName));
 
         localizationMenuItem.Items.Add(helpMenu);

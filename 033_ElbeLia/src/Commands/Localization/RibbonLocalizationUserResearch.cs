@@ -10,7 +10,7 @@ namespace ElbeLia.Commands.Localization;
 
 /// <summary>
 /// Command that opens the user-research help link for languages, shown only to localization users
-/// who are not on the upgrade paywall.
+/// who have access to the feature.
 /// </summary>
 public class RibbonLocalizationUserResearch : SubscriptionFeatureCommand
 {
@@ -38,7 +38,7 @@ public class RibbonLocalizationUserResearch : SubscriptionFeatureCommand
     protected override void UpdateSubscriptionFeatureStatus()
     {
         this.Visible = Features.Localization.IsAvailable() && 
-                       Subscription.Status != Paywall.PaywallType.Upgrade;
+                       SubscriptionFeatures.Localization.Status != SubscriptionFeatureStatus.NoAccess;
     }
 
     public override ISubscriptionFeature SubscriptionFeature => SubscriptionFeatures.Localization;

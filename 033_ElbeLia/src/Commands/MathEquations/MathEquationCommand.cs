@@ -65,7 +65,7 @@ public abstract class MathEquationCommand : BaseCommand
         {
             // Only runs when the slide view is shown inside a MainFormBase, so the editing context
             // reflects the new or replaced shape.
-            mainForm.UpdateEditingContext(withCurrentObjectContext: true);
+            mainForm.UpdateEditingContext(true);
         }
     }
 

@@ -36,13 +36,13 @@ internal class RibbonInsertSlideNumberCommand : BaseCommand, IRibbonPopupCommand
         {
             // A mode read from the variable that is currently selected wins. Only when it is None
             // does the choice fall back to the project setting, and with no project it falls back
-            // to CourseSetting.
+            // to Project.
             SlideNumbers.SlideNumbersMode mode =
                 SlideNumbers.SlideNumberVariables.GetVariableMode(FormatterContext.VariableGuid);
 
             if (mode == SlideNumbers.SlideNumbersMode.None)
             {
-                return StoryFile.CurrentProject?.SlideNumbersMode ?? SlideNumbers.SlideNumbersMode.CourseSetting;
+                return StoryFile.CurrentProject?.SlideNumbersMode ?? SlideNumbers.SlideNumbersMode.Project;
             }
 
             return mode;

@@ -30,10 +30,10 @@ internal class RibbonInsertFreeformQuestionsFromContentLibraryTemplateCommand
     protected sealed override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
 
     /// <summary>
-    /// Keeps only layouts in the NewQuestions subgroup, so the gallery lists new question templates
+    /// Keeps only layouts in the FreeformQuestions subgroup, so the gallery lists new question templates
     /// and leaves out other layouts.
     /// </summary>
-    protected sealed override IEnumerable<InsertSlideLayout> InsertSlideLayouts => base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.NewQuestions);
+    protected sealed override IEnumerable<InsertSlideLayout> InsertSlideLayouts => base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.FreeformQuestions);
 
     /// <summary>
     /// Only freeform question slides are included, which separates this command from the graded and

@@ -53,12 +53,11 @@ namespace ElbeLia.Commands.Slides
         protected virtual IEnumerable<InsertSlideLayout> InsertSlideLayouts => ((InsertSlideLayout[])Enum.GetValues(typeof(InsertSlideLayout))).Cast<InsertSlideLayout>().Where(insertSlideLayout => SlideCategories.Contains(insertSlideLayout.GetSlideCategory()) && FilterByFeatureFlag(insertSlideLayout));
 
         /// <summary>
-        /// False only for layouts in the SLIDE_LAYOUTS_FOR_ELEARNING subgroup, so those are never
-        /// offered as built-in slides.
+        /// False only for layouts in no subgroup, so those are never offered as built-in slides.
         /// </summary>
-        internal static bool FilterByFeatureFlag(InsertSlideLayout layout) => InsertSlideLayoutData.GetSubGroup(layout) != InsertSlideSubGroups.SLIDE_LAYOUTS_FOR_ELEARNING;
+        internal static bool FilterByFeatureFlag(InsertSlideLayout layout) => InsertSlideLayoutData.GetSubGroup(layout) != InsertSlideSubGroups.None;
 
-        protected virtual IContentLibraryViewOptions SlideViewOptions => new ContentLibrary.ViewModel.Internal.SlideViewOptions(true);
+        protected virtual IContentLibraryViewOptions SlideViewOptions => new Zaldaren.ContentLibrary.ViewModel.Internal.SlideViewOptions(true);
 
         public virtual string Caption => Resources.InsertSlide;
 
@@ -102,7 +101,7 @@ namespace ElbeLia.Commands.Slides
         /// SlideInserter gets its own SlideSelection and InteractionInsertedHandlerFactory,
         /// separate from the instances kept in fields.
         /// </summary>
-        protected RibbonInsertFromContentLibraryTemplateCommand(IBuiltInSlideFactory builtInSlideFactory, IInsertInteractionOperationFactory insertInteractionOperationFactory, ISlideInsertion slideInsertion, Templates.IFactory factory, IImportTransactionFactory importTransactionFactory) : this(() => ContentLibrary.View.Factory.View, new TemplateImporterFactory(ThreeSixty.Facade.Factory.TemplateFactory, factory), ContentLibrary.View.Factory.SlideUsages, builtInSlideFactory, insertInteractionOperationFactory, new InteractionInsertedHandlerFactory(), new SlideSelection(), slideInsertion, new AspectRatioProvider(), new SlideInserter(ProjectProvider.Instance, new SlideSelection(), new InteractionInsertedHandlerFactory(), new WaitCursorWrapper(), importTransactionFactory))
+        protected RibbonInsertFromContentLibraryTemplateCommand(IBuiltInSlideFactory builtInSlideFactory, IInsertInteractionOperationFactory insertInteractionOperationFactory, ISlideInsertion slideInsertion, Templates.IFactory factory, IImportTransactionFactory importTransactionFactory) : this(() => Zaldaren.ContentLibrary.View.Factory.View, new TemplateImporterFactory(Zaldaren.ThreeSixty.Facade.Factory.TemplateFactory, factory), Zaldaren.ContentLibrary.View.Factory.SlideUsages, builtInSlideFactory, insertInteractionOperationFactory, new InteractionInsertedHandlerFactory(), new SlideSelection(), slideInsertion, new AspectRatioProvider(), new SlideInserter(ProjectProvider.Instance, new SlideSelection(), new InteractionInsertedHandlerFactory(), new WaitCursorWrapper(), importTransactionFactory))
         {
         }
 
@@ -133,7 +132,7 @@ namespace ElbeLia.Commands.Slides
             // project access need.
             using (new WaitCursor())
             {
-                connectionStatus = await ThreeSixty.Facade.Factory.Connection.CheckContentLibraryTemplatesStatusAsync().ConfigureAwait(true);
+                connectionStatus = await Zaldaren.ThreeSixty.Facade.Factory.Connection.CheckContentLibraryTemplatesStatusAsync().ConfigureAwait(true);
             }
             // Materialised once so the browser's result is enumerated only once. The cast throws
             // if Project is not a Story.
@@ -190,7 +189,7 @@ namespace ElbeLia.Commands.Slides
                 // Library picks, with any built-in picks, go through slideInserter. Importers use
                 // the project's current aspect ratio, and its result decides whether usage is
                 // recorded.
-                insertSuccessful = await slideInserter.InsertSlidesAsync(importTransaction => System.Threading.Tasks.Task.FromResult<IEnumerable<IImporter>>(templateImporterFactory.CreateImporters(contentLibrarySlideMetas, importTransaction, aspectRatioProvider.GetAspectRatio(Project))), () => slideInsertion.Execute(projectFileEvents, new RibbonInsertFromContentLibraryTemplateCommandSlideSource(insertInteractionOperationFactory, insertSlideLayouts)), ResultsInteractionSource.TemplateBrowser, currentView).ConfigureAwait(true);
+                insertSuccessful = await slideInserter.InsertSlidesAsync(importTransaction => System.Threading.Tasks.Task.FromResult<IEnumerable<IImporter>>(templateImporterFactory.CreateImporters(contentLibrarySlideMetas, importTransaction, aspectRatioProvider.GetAspectRatio(Project))), () => slideInsertion.Execute(projectFileEvents, new RibbonInsertFromContentLibraryTemplateCommandSlideSource(insertInteractionOperationFactory, insertSlideLayouts)), ResultsInteractionSource.ContentLibrary, currentView).ConfigureAwait(true);
             }
 
             if (insertSuccessful)

@@ -22,7 +22,7 @@ namespace ElbeLia.Commands.Slides
         /// Only the graded-question subgroup of the question-category layouts, after the base
         /// exclusion.
         /// </summary>
-        protected sealed override IEnumerable<InsertSlideLayout> InsertSlideLayouts => base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.GRADED_QUESTION_LAYOUTS);
+        protected sealed override IEnumerable<InsertSlideLayout> InsertSlideLayouts => base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.GradedQuestions);
 
         /// <summary>
         /// IncludedSlideTypeFilters defaults to this, so the filter list also holds only graded

@@ -21,7 +21,7 @@ namespace ElbeLia.Commands.Slides
 
         protected sealed override IEnumerable<SlideCategory> SlideCategories => new[] { SlideCategory.Question };
 
-        protected RibbonInsertQuestionsFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(ContentLibrary.View.Factory.SlideUsages, ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
+        protected RibbonInsertQuestionsFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(Zaldaren.ContentLibrary.View.Factory.SlideUsages, Zaldaren.ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
         {
         }
 

@@ -25,7 +25,7 @@ namespace ElbeLia.Commands.Slides
 
         protected override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
 
-        protected RibbonInsertResultsFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(ContentLibrary.View.Factory.SlideUsages, ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
+        protected RibbonInsertResultsFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(Zaldaren.ContentLibrary.View.Factory.SlideUsages, Zaldaren.ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
         {
             QuickAccessKey = "NQ";
             Image = SR.GetSharedImage(SharedImages.RESULTS_16x16);

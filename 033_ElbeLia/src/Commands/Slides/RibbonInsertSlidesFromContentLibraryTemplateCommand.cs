@@ -34,7 +34,7 @@ namespace ElbeLia.Commands.Slides
         /// </summary>
         protected override IEnumerable<InsertSlideLayout> InsertSlideLayouts => Enumerable.Empty<InsertSlideLayout>();
 
-        public RibbonInsertSlidesFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Zaldaren.Design.Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(ContentLibrary.View.Factory.SlideUsages, ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
+        public RibbonInsertSlidesFromContentLibraryTemplateCommand() : base(new BuiltInSlideFactory(), new InsertInteractionOperationFactory(Zaldaren.Design.Rules.ApplicationRules, () => ProgramState.UndoManager), new SlideInsertion(new SceneSelection(), new SlideSelection()), new Factory(Zaldaren.ContentLibrary.View.Factory.SlideUsages, Zaldaren.ContentLibrary.View.Factory.TemplateUsages), new ImportTransactionFactory(ProjectProvider.Instance))
         {
             UpdateEvents = 2u;
             QuickAccessKey = "C";

@@ -24,7 +24,7 @@ internal class RibbonInsertSlidesFromLocalTemplateCommand : RibbonNewSlideSBComm
     /// <summary>
     /// Picks which group of insert-slide sources the base command opens with.
     /// </summary>
-    protected override InsertSlideGroups Group => InsertSlideGroups.LocalTemplates;
+    protected override InsertSlideGroups Group => InsertSlideGroups.SlideTemplates;
 
     protected RibbonInsertSlidesFromLocalTemplateCommand()
     {

@@ -43,10 +43,10 @@ namespace ElbeLia.Commands.Slides
         protected sealed override IEnumerable<SlideType> SlideTypeFiltersToApply => Enumerable.Empty<SlideType>();
 
         /// <summary>
-        /// Only layouts whose subgroup is Questions are kept from the base list.
+        /// Only layouts whose subgroup is SurveyQuestions are kept from the base list.
         /// </summary>
         protected sealed override IEnumerable<InsertSlideLayout> InsertSlideLayouts =>
-            base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.Questions);
+            base.InsertSlideLayouts.Where(layout => InsertSlideLayoutData.GetSubGroup(layout) == InsertSlideSubGroups.SurveyQuestions);
 
         /// <summary>
         /// Survey question is the only slide type offered.
@@ -82,7 +82,7 @@ namespace ElbeLia.Commands.Slides
         protected override void OnUpdate()
         {
             base.OnUpdate();
-            Visible &= View != View.INTERACTIONS;
+            Visible &= View != Zaldaren.Enums.ValueView.QuestionView;
         }
     }
 }

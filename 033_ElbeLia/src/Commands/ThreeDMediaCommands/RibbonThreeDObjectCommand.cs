@@ -73,8 +73,8 @@ public sealed class RibbonThreeDObjectCommand : BaseCommand, IRibbonPopupCommand
                             ((ThreeDObject)shape).Initialize(
                                 slide: ProjectProvider.CurrentSlideBase, 
                                 asset: glbAsset,
-                                name: Path.GetFileName(filePath), 
-                                createInBrowser: false,
+                                customName: Path.GetFileName(filePath), 
+                                aiGenerated: false,
                                 browser: null);
                         });
                     }

@@ -21,7 +21,7 @@ namespace Zaldaren.Design.Commands.Ribbon
     {
         protected RibbonMovieRecordCommand() : base()
         {
-            Image = Zaldaren.Resources.Properties.Resources.RecordWebCam;
+            Image = StockResources.GetSharedImage(StockImages.Camera_Gif_Small);
         }
         public override string Text => Properties.Resources.AndRecordWebcamDotDotDot;
 
@@ -37,7 +37,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             // RecordWebcam takes the path by ref and may change it; the encoding package is used
             // only when it returns true.
             if (Zaldaren.Video.Design.Wrapper.RecordWebcam(ref file, out var encodingPackage, null))
-                return AddVideoAsset(encodingPackage);
+                return Zaldaren.Design.Video.VideoImporter.AddVideoAssetCore(encodingPackage, file, null, VideoImportSource.Webcam);
             return null;
         }
 
@@ -56,7 +56,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 
             IList<IVideoShape>? result = null;
             if (Zaldaren.Video.Design.Wrapper.RecordWebcam(ref file, out var encodingPackage, null))
-                result = AddMovieClips(new IEncodingPackage[] { encodingPackage }, VideoImportSource.Webcam);
+                result = AddMovieClips(new[] { file }, VideoImportSource.Webcam);
 
             // The editing context is reloaded only after at least one clip was added and while the
             // slide view is visible inside a MainFormBase.
@@ -65,7 +65,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                 && SlideView != null
                 && SlideView.Visible
                 && SlideView.ParentForm is MainFormBase mb)
-                mb.UpdateEditingContext(forceReload: true);
+                mb.UpdateEditingContext(true);
 
             return result;
         }

@@ -1040,6 +1040,9 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             }
         }
         
+        /// <summary>Whether the error list panel is shown: expanded or floating.</summary>
+        public bool IsPanelOpen => !isCollapsed || isFloating;
+
         /// <summary>Notifies the view model that the error list has expanded or collapsed.</summary>
         /// <param name="collapsed">A flag indicating whether the error list is collapsed.</param>
         internal void NotifyCollapsedChanged(bool collapsed)

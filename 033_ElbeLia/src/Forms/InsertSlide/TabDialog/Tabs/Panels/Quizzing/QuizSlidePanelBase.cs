@@ -91,7 +91,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             InsertSlideLayout layout = (InsertSlideLayout)selectedItem.Tag;
             var description = InsertSlideLayoutData.GetDescription(layout);
             var title = InsertSlideLayoutData.GetTitle(layout).StripMnemonic();
-            Image image = selectedItem.Thumbnail;
+            Image image = ((IImportItem)selectedItem).Thumbnail;
             this.pictureBox.Image = image;
             this.labelDescription.Text = description;
             this.labelTitle.Text = title;
