@@ -31,6 +31,6 @@ namespace ElbeLia.Commands
         /// Shown and enabled only when a story exists and the designer view is active; both flags
         /// always match.
         /// </summary>
-        protected override void OnUpdate() => Visible = Enabled = (ProgramState.Story != null && View == ViewMode.Designer);
+        protected override void OnUpdate() => Visible = Enabled = (ProgramState.Story != null && View == Zaldaren.Design.UI.ViewType.Design);
     }
 }

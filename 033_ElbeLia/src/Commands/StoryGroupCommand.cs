@@ -31,7 +31,7 @@ namespace ElbeLia.Commands
             // Unlike the board command, enabled and visible are separate: it can show disabled in
             // the designer when there is no story.
             Enabled = (ProgramState.Story != null);
-            Visible = (View == ViewMode.Designer);
+            Visible = (View == Zaldaren.Design.UI.ViewType.Design);
         }
     }
 }

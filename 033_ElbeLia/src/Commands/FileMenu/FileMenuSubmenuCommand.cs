@@ -229,12 +229,11 @@ namespace ElbeLia.Commands.FileMenu
         }
         
         /// <summary>
-        /// Opening is blocked in the Mastering and Trash views and while a project is loading.
+        /// Opening is blocked in the slide master view and while a project is loading.
         /// </summary>
         internal static bool IsOpenAvailable()
         {
-            return View != Design.MainViewMode.Mastering && 
-                   View != Design.MainViewMode.Trash &&
+            return View != Zaldaren.Design.UI.ViewType.SlideMaster && 
                    !Zaldaren.Design.ProjectFileBase<Zaldaren.Design.IProject>.Loading;
         }
     }

@@ -15,6 +15,7 @@ using Autofac;
 using Autofac.Core;
 using Autofac.Core.Resolving;
 using System.Threading.Tasks;
+using System.Collections.Generic;
 
 namespace ElbeLia.Commands.Slides;
 
@@ -72,12 +73,12 @@ internal class RibbonInsertSlidesFromTeamSlidesCommand : TeamSlidesCommand, Zald
         var parameters = new List<Parameter>
         {
             new TypedParameter(typeof(IWin32Window), MainForm),
-            new TypedParameter(typeof(ContentLibrary.View.IView), ContentLibrary.View.Factory.View),
+            new TypedParameter(typeof(Zaldaren.ContentLibrary.View.IView), Zaldaren.ContentLibrary.View.Factory.View),
             new TypedParameter(typeof(int), View),
         };
         
         // A fresh operation per execution, so no state carries over between runs.
-        var operation = Configuration.ContainerFactoryBase
+        var operation = Zaldaren.Configuration.ContainerFactoryBase
             .Container
             .Resolve<InsertNewTeamSlidesOperation>(parameters);
 
