@@ -1269,5 +1269,15 @@ public class ShapeLayer : Layer, IShapeLayer
 
     #endregion
 
+    /// <summary>
+    /// Paints the shape outside the stage for the given context with the given theme, without
+    /// handles (the form view's hotspot thumbnail paints each shape of the slide this way).
+    /// </summary>
+    public void PaintTo(IImageContext context, Graphics graphics, Zaldaren.Drawing.Theme.DrawingTheme theme)
+    {
+        using var e = new PaintLayerEventArgs(context, graphics, Location, graphics.ClipBounds, Rotation, PaintState.Default, DrawHandleState.Never, null, null, null, theme);
+        Paint(e);
+    }
+
     public override string ToString() => Shape?.ToString() ?? base.ToString();
 }

@@ -463,7 +463,7 @@ namespace ElbeLia.Shapes.Interactions
                 }
 
                 return ((float) Slide.Size.Width / Slide.Size.Height) > 1.34f &&
-                       Slide.Size.Height > ProjectProvider.Default16By9ProjectSize.Height
+                       Slide.Size.Height > Zaldaren.UserSettings.AuthoringSettings.Default16By9ProjectSize.Height
                     ? (float) Slide.Size.Width / Slide.Size.Height / 1.33f
                     : 1;
             }
@@ -908,7 +908,7 @@ namespace ElbeLia.Shapes.Interactions
             circle.Parent = group;
 
             // icon
-            IShape icon = (IShape) new SvgToVectorShapeConverter(new ImageContainerFactory(), new SvgIconRenderer(new SvgPathCoordinatesNormalizer()), new LocationCalculator(), Instances.ErrorReporter)
+            IShape icon = (IShape) new SvgToVectorShapeConverter(new ImageContainerFactory(), new SvgIconRenderer(new SvgPathCoordinatesNormalizer()), new LocationCalculator(), Zaldaren.Instances.ErrorReporter)
                 .ConvertToShape(
                     new MemoryStream(iconSvg),
                     new SizeF(iconDiameter, iconDiameter),
@@ -962,7 +962,7 @@ namespace ElbeLia.Shapes.Interactions
                     scoreTextBox.Text = te.Control.Document.State;
                 }
 
-                scoreTextBox.VerticalAlign = VerticalAlign.Middle;
+                scoreTextBox.VerticalAlign = Zaldaren.Enums.VerticalAlign.Middle;
                 scoreTextBox.Location = new RectangleF(left, this.ResultsBoxTop, this.ResultsBoxWidth,
                     this.ResultsBoxHeight);
             }
@@ -1391,7 +1391,7 @@ namespace ElbeLia.Shapes.Interactions
                     // the right edge.
                     pctResult.Location = new RectangleF(this.CenterX + InnerMargin, this.CenterY - (2 * (TextSpacing + pctResult.Height)), pctResult.Width, pctResult.Height);
                     pctResult.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.Text : Autofit.None;
-                    pctResult.VerticalAlign = VerticalAlign.Top;
+                    pctResult.VerticalAlign = Zaldaren.Enums.VerticalAlign.Top;
                     pctResult.WrapText = true;
                     pctResult.Width = this.Slide.Size.Width - pctResult.Left - InnerMargin;
                 }
@@ -1421,7 +1421,7 @@ namespace ElbeLia.Shapes.Interactions
                     pctResult.Text = string.Format(Properties.CaptureResources.Resources.ResultSlidePassingVarsTextBoxText, pctvar.Name, ptsvar.Name);
                     pctResult.Location = new RectangleF(this.CenterX + InnerMargin, this.CenterY - TextSpacing - pctResult.Height, pctResult.Width, pctResult.Height);
                     pctResult.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.Text : Autofit.None;
-                    pctResult.VerticalAlign = VerticalAlign.Top;
+                    pctResult.VerticalAlign = Zaldaren.Enums.VerticalAlign.Top;
                     pctResult.WrapText = true;
                     pctResult.Width = this.Slide.Size.Width - pctResult.Left - InnerMargin;
                 }
@@ -1873,7 +1873,7 @@ namespace ElbeLia.Shapes.Interactions
 
         public void ReportResultSlideInsertion()
         {
-            Instances.Analytics.Track("results-slide-inserted",
+            Zaldaren.Instances.Analytics.Track("results-slide-inserted",
                 new Dictionary<string, object>
                 {
                     ["results-slide-source"] = this.Source,
@@ -1962,9 +1962,9 @@ namespace ElbeLia.Shapes.Interactions
                 new XElement("source", this.source)
             );
 
-            // The quiz and its variable names are written only with project state, so the slide
-            // can recreate them on load or paste.
-            if ((writer.Context.State & IXContextState.WriteProjectState) != 0)
+            // The quiz and its variable names are written only for the clipboard, so a pasted
+            // slide can recreate them.
+            if ((writer.Context.State & Zaldaren.Package.ModelWriterContextState.Clipboard) != 0)
             {
                 IQuiz quiz = this.GetQuiz(false) ?? this.serializedquiz;
                 if (quiz is not null)

@@ -869,7 +869,7 @@ internal sealed class HotspotInteractionPanel : Panel
                 // With no image, the hotspot area is laid out from the interaction's size so
                 // hotspots still have somewhere to draw.
                 Rectangle prag = new(0, 0, (int)parentcontrol.HotspotControl.Interaction.Size.Width, (int)parentcontrol.HotspotControl.Interaction.Size.Height);
-                imagerect = new Rectangle(0, 0, Width, Height).ShrinkRectangleToFit(prag);
+                imagerect = DrawingHelper.ShrinkRectangleToFit(new Rectangle(0, 0, Width, Height), prag);
             }
 
             //If needed, draw a overlay preview of a hot spot that is currently being drawn
@@ -877,9 +877,9 @@ internal sealed class HotspotInteractionPanel : Panel
             {
                 HotspotType hotspottype = GetCurrentType();
                 Rectangle rect = GetCurrentRect();
-                // The preview colour uses the first-hotspot and Likert rule, not
+                // The preview colour uses the first-hotspot and survey rule, not
                 // GetNewHotspotCorrect, so it can differ from the colour stored on commit.
-                bool correct = (HotspotCount == 0) || (InteractionData.ScoreType == InteractionScoreType.Likert);
+                bool correct = (HotspotCount == 0) || InteractionData.IsSurvey;
                 List<Point>? points = null;
 
                 if (createmode == HotspotCreateMode.Freeform)
@@ -933,7 +933,7 @@ internal sealed class HotspotInteractionPanel : Panel
                         points = choice.HotspotPoints;
                     }
 
-                    bool correct = choice.Checked || (InteractionData.ScoreType == InteractionScoreType.Likert);
+                    bool correct = choice.Checked || InteractionData.IsSurvey;
                     PaintHotspot(e.Graphics, choice.HotspotType, rect, selected, correct, points, false, choice.HotspotRotation);
                 }
             }
@@ -1192,13 +1192,13 @@ internal sealed class HotspotInteractionPanel : Panel
         {
             // The XOR outline is only drawn unrotated, because it is not drawn through the rotated
             // transform.
-            if (Utility.FloatingPointHelper.Equal(rotation, 0))
+            if (Zaldaren.Utility.FloatingPointHelper.Equal(rotation, 0))
             {
                 gdi32.DrawXORRectangle(g, rect);
             }
 
             using Matrix matrixn = g.Transform;
-            Image hBmp = SR.GetSharedImage(SharedImages.sm_red);
+            Image hBmp = SR.GetSharedImage(SharedImages._8pxsquare_handle);
             Rectangle bmpTranslate = new(0, 0, hBmp.Width, hBmp.Height);
 
             // New Top Left for 'Rotated' Rect
@@ -1300,7 +1300,7 @@ internal sealed class HotspotInteractionPanel : Panel
         // The image itself which matched the size ratio of the panel
         // to the slide, or simply the image if no slide has been assigned
 
-        imagerect = new Rectangle(0, 0, Width, Height).ShrinkRectangleToFit(sourceRect);
+        imagerect = DrawingHelper.ShrinkRectangleToFit(new Rectangle(0, 0, Width, Height), sourceRect);
         // The fitted image is pinned to the panel's top-left corner, whatever position
         // ShrinkRectangleToFit returns.
         imagerect.X = 0;

@@ -75,7 +75,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             this.TextBoxQuestion.Leave += this.TextBoxQuestionLeave;
 
             // The top panel is hidden for interactions that are not hotspot interactions.
-            if (!(interaction is IHotspotInteractionShape))
+            if (!(interaction is HotspotInteraction))
             {
                 this.PanelTopHidden.Hide();
             }
@@ -328,14 +328,14 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         #region Properties
 
         /// <summary>
-        /// The right-side minimum is wider (460 instead of 300) only for Overall feedback. A null
+        /// The right-side minimum is wider (460 instead of 300) only for question-level (ByInteraction) feedback. A null
         /// interaction falls back to the default of 300.
         /// </summary>
         int AbsoluteMinRightWidth
         {
             get
             {
-                if (this.Interaction == null || this.Interaction.FeedbackType != InteractionFeedbackType.Overall)
+                if (this.Interaction == null || this.Interaction.FeedbackType != InteractionFeedbackType.ByInteraction)
                 {
                     return AbsoluteMinRightWidthDefault;
                 }
@@ -574,9 +574,9 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             this.columnoppositepoints = new GridListColumn(
                 Resources.GridListColumnNameCorrectPoints,
                 "dataIDInteractionOppositePoints",
-                GridListItemDisplayType.Number,
+                GridListItemDisplayType.Spinner,
                 60,
-                GridListColumnWidthType.Pixel) { CenterText = true };
+                GridListColumnWidthType.Fixed) { CenterText = true };
 
             this.ColumnFeedbackPoints.Width = 100;
             this.columnoppositepoints.Width = 100;
@@ -731,16 +731,16 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             {
                 if (col.DataID == "dataIDInteractionText")
                 {
-                    // Under Overall feedback, the hotspot name column is fixed at 100 pixels to
+                    // Under question-level feedback, the hotspot name column is fixed at 100 pixels to
                     // leave room for the other columns.
-                    if (this.InteractionData.FeedbackType == InteractionFeedbackType.Overall)
+                    if (this.InteractionData.FeedbackType == InteractionFeedbackType.ByInteraction)
                     {
-                        col.WidthType = GridListColumnWidthType.Pixel;
+                        col.WidthType = GridListColumnWidthType.Fixed;
                         col.Width = 100;
                     }
                     else
                     {
-                        col.WidthType = GridListColumnWidthType.None;
+                        col.WidthType = GridListColumnWidthType.Stretch;
                     }
                 }
             }
@@ -750,8 +750,8 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
         /// <summary>
         /// Shows and sizes the feedback grid to match the feedback and score type. The bottom panel
-        /// height is chosen per branch and applied at the end: 118 for attempt scoring under
-        /// AllChoices, 250 for AllChoices with more than one attempt, 162 for Overall, and 206
+        /// height is chosen per branch and applied at the end: 118 for per-choice scoring under
+        /// per-choice feedback, 250 for per-choice feedback with more than one attempt, 162 for question-level feedback, and 206
         /// otherwise.
         /// </summary>
         protected override void UpdateFeedbackList()
@@ -761,13 +761,13 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             this.ColumnFeedbackPoints.Title = Resources.ColumnFeedbackPointsTitle;
 
             var height = 206;
-            if (interaction.FeedbackType == InteractionFeedbackType.AllChoices)
+            if (interaction.FeedbackType == InteractionFeedbackType.ByChoice)
             {
                 // Default true/false feedback is turned off when every choice has its own
                 // feedback.
                 interaction.FeedbackTranslator.DefaultFeedbackMode = false;
 
-                if (interaction.ScoreType == InteractionScoreType.Attempts)
+                if (interaction.ScoreType == InteractionScoreType.ByChoice)
                 {
                     height = 118;
                 }
@@ -785,17 +785,17 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                 {
                     if (c.DataID == "dataIDInteractionFeedback")
                     {
-                        if ((interaction.SupportedFeedbackTypes & InteractionFeedbackType.AllChoices) != 0)
+                        if ((interaction.SupportedFeedbackTypes & InteractionFeedbackType.ByChoice) != 0)
                         {
-                            c.Visible = interaction.FeedbackType == InteractionFeedbackType.AllChoices;
+                            c.Visible = interaction.FeedbackType == InteractionFeedbackType.ByChoice;
                             visibleFeedback = c.Visible;
                         }
                     }
                     else if (c.DataID == "dataIDInteractionPoints")
                     {
-                        if ((interaction.SupportedScoreTypes & InteractionScoreType.Sum) != 0)
+                        if ((interaction.SupportedScoreTypes & InteractionScoreType.ByInteraction) != 0)
                         {
-                            c.Visible = interaction.ScoreType == InteractionScoreType.Sum;
+                            c.Visible = interaction.ScoreType == InteractionScoreType.ByInteraction;
                             col = c;
                         }
                     }
@@ -809,10 +809,10 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                 {
                     // The points column gets a fixed pixel width only when the feedback text
                     // column is visible beside it.
-                    col.WidthType = visibleFeedback ? GridListColumnWidthType.Pixel : GridListColumnWidthType.None;
+                    col.WidthType = visibleFeedback ? GridListColumnWidthType.Fixed : GridListColumnWidthType.Stretch;
                 }
             }
-            else if (interaction.FeedbackType == InteractionFeedbackType.None && interaction.ScoreType != InteractionScoreType.Sum)
+            else if (interaction.FeedbackType == InteractionFeedbackType.None && interaction.ScoreType != InteractionScoreType.ByInteraction)
             {
                 this.PanelBottom.Hide();
                 this.Padding = new Padding(0, 0, 0, 14);
@@ -827,9 +827,9 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
                 // Set to false to ensure that the Show default True/False feedback setting
                 // is NOT on when not in the correct feedback mode.
-                interaction.FeedbackTranslator.DefaultFeedbackMode = interaction.FeedbackType == InteractionFeedbackType.Overall;
+                interaction.FeedbackTranslator.DefaultFeedbackMode = interaction.FeedbackType == InteractionFeedbackType.ByInteraction;
 
-                if (interaction.FeedbackType == InteractionFeedbackType.Overall)
+                if (interaction.FeedbackType == InteractionFeedbackType.ByInteraction)
                 {
                     if (this.InteractionData.Attempts == InteractionAttempts.One)
                     {
@@ -837,9 +837,9 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                     }
                     else
                     {
-                        // This branch is entered only when FeedbackType is Overall, so the
+                        // This branch is entered only when FeedbackType is ByInteraction, so the
                         // condition always gives 162.
-                        height = this.InteractionData.FeedbackType == InteractionFeedbackType.Overall ? 162 : 206;
+                        height = this.InteractionData.FeedbackType == InteractionFeedbackType.ByInteraction ? 162 : 206;
                     }
                 }
 
@@ -847,26 +847,26 @@ namespace ElbeLia.Forms.FormView.QuestionControls
                 {
                     if (c.DataID == "dataIDInteractionFeedback")
                     {
-                        if ((interaction.SupportedFeedbackTypes & InteractionFeedbackType.AllChoices) != 0)
+                        if ((interaction.SupportedFeedbackTypes & InteractionFeedbackType.ByChoice) != 0)
                         {
-                            c.Visible = interaction.FeedbackType == InteractionFeedbackType.Overall;
+                            c.Visible = interaction.FeedbackType == InteractionFeedbackType.ByInteraction;
                             visibleFeedback = c.Visible;
                         }
                     }
                     else if (c.DataID == "dataIDInteractionPoints")
                     {
-                        if ((interaction.SupportedScoreTypes & InteractionScoreType.Sum) != 0)
+                        if ((interaction.SupportedScoreTypes & InteractionScoreType.ByInteraction) != 0)
                         {
-                            c.Visible = interaction.ScoreType == InteractionScoreType.Sum;
+                            c.Visible = interaction.ScoreType == InteractionScoreType.ByInteraction;
                             col = c;
                         }
                     }
                     else if (c.DataID == "dataIDInteractionOppositePoints")
                     {
-                        // Under Overall feedback with summed scoring, the grid shows both a
+                        // Under question-level feedback and scoring, the grid shows both a
                         // correct-points column and an incorrect-points column. The existing
                         // points column is renamed to Incorrect for this case.
-                        if (interaction.ScoreType == InteractionScoreType.Sum && interaction.FeedbackType == InteractionFeedbackType.Overall)
+                        if (interaction.ScoreType == InteractionScoreType.ByInteraction && interaction.FeedbackType == InteractionFeedbackType.ByInteraction)
                         {
                             this.ColumnFeedbackPoints.Title = Resources.ColumnIncorrectPoints;
                             c.Visible = true;
@@ -880,7 +880,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
                 if (col != null)
                 {
-                    col.WidthType = visibleFeedback ? GridListColumnWidthType.Pixel : GridListColumnWidthType.None;
+                    col.WidthType = visibleFeedback ? GridListColumnWidthType.Fixed : GridListColumnWidthType.Stretch;
                 }
 
                 this.FeedbackGridList.UpdateGrid();

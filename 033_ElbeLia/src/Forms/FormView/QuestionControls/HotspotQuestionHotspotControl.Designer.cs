@@ -83,7 +83,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             // labelChoices
             // 
             resources.ApplyResources(this.labelChoices, "labelChoices");
-            this.labelChoices.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.ChooseMany;
+            this.labelChoices.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Secondary;
             this.labelChoices.Name = "labelChoices";
             // 
             // panelTop

@@ -22,7 +22,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// </summary>
         private static readonly List<ZaldarenCultureCode> MultilineBottomPanelCultures = new List<ZaldarenCultureCode>
         {
-            ZaldarenCultureCode.FrFr, ZaldarenCultureCode.StorylineDefaultEnUs, ZaldarenCultureCode.IdId
+            ZaldarenCultureCode.French, ZaldarenCultureCode.English
         };
 
         private CommandContextMenuStrip menu;
