@@ -37,7 +37,7 @@ internal class RibbonChunkFormViewAttemptsCommand : RibbonChunkCommand
             Visible = !interaction.IsSurvey || interaction is IFreeFormInteractionBaseShape;
 
             if (interaction is IEssayInteractionShape or 
-                               IHowManyInteractionShape or
+                               HowManyInteraction or
                                IShortAnswerInteractionShape or 
                                IResultsInteraction or
                                IFreeFormHotspotInteractionShape)

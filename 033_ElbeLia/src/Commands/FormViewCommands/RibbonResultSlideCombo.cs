@@ -122,14 +122,14 @@ namespace ElbeLia.Commands.FormViewCommands
         }
 
         /// <summary>
-        /// Only quizzes in QuestionBank results mode count. The first quiz listing the slide's Guid
+        /// Only quizzes in Questions results mode count. The first quiz listing the slide's Guid
         /// wins.
         /// </summary>
         private IStorylineSlideBase GetResultSlideFromSlide(IStorylineSlideBase slide)
         {
             foreach (IQuiz quiz in StoryFile.CurrentProject.QuizManager.GetQuizzes())
             {
-                if (quiz.ResultsMode == QuizResultsMode.QuestionBank)
+                if (quiz.ResultsMode == QuizResultsMode.Questions)
                 {
                     foreach (Guid guid in quiz.GetQuestionIDs())
                     {

@@ -103,7 +103,7 @@ namespace ElbeLia.Commands.FormViewCommands
             base.OnSelectedItemChanged(e);
             if (!updating)
             {
-                if (MainFormBase.CurrentView == Design.MainViewMode.FormView)
+                if (MainFormBase.CurrentView == Zaldaren.Design.CurrentView.QuestionForm)
                 {
                     FormView.Instance.CommitControls();
                 }

@@ -80,7 +80,7 @@ namespace ElbeLia.Commands.FormViewCommands
             if (shape == null) return;
             if (!this.updating)
             {
-                if (MainFormBase.CurrentView == Design.MainViewMode.FormView)
+                if (MainFormBase.CurrentView == Zaldaren.Design.CurrentView.QuestionForm)
                 {
                     FormView.Instance.CommitControls();
                 }

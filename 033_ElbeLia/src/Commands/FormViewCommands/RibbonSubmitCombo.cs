@@ -29,8 +29,6 @@ namespace ElbeLia.Commands.FormViewCommands
             //add items.
             foreach (InteractionSubmissionType item in Enum.GetValues(typeof(InteractionSubmissionType)))
             {
-                // This value is never offered, so a shape already using it gets no checked item.
-                if (item == InteractionSubmissionType.GoBackButtonOrShapeClick) continue;
                 this.Items.Add(new RibbonSubmitComboItem(item));
                 // Each listed type adds 26 px to a base of 2. For example, three listed types give
                 // 80.

@@ -114,9 +114,9 @@ namespace ElbeLia.UI.Quiz.ResultSlide
                 return;
             }
 
-            // Interactive result slides keep the question-mode passing score disabled.
+            // Blank result slides keep the question-mode passing score disabled.
             // UpdateEnabledUI does not touch these controls, so this setting is kept.
-            if (Interaction.ResultSlideType == ResultSlideType.Interactive)
+            if (Interaction.ResultSlideType == ResultSlideType.Blank)
             {
                 spinButtonScore.Enabled = false;
                 labelPassingScore.Enabled = false;

@@ -7,7 +7,7 @@ using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.UI.Quiz.ResultSlide
 {
-    internal sealed partial class ResultPropertiesDialog : BaseDialogForm
+    internal sealed partial class ResultPropertiesDialog : BaseDialogForm, IResultSlidePropertiesView
     {
         private System.ComponentModel.IContainer components;
 
@@ -37,6 +37,23 @@ namespace ElbeLia.UI.Quiz.ResultSlide
         public void SaveData()
         {
             this.resultPropertiesControl.SaveData();
+        }
+
+        /// <summary>
+        /// The result slide's properties view (shown when a result slide is inserted or its
+        /// properties are opened): loads the current result slide's settings and writes them back
+        /// when the user confirms.
+        /// </summary>
+        bool IResultSlidePropertiesView.Show()
+        {
+            this.LoadData();
+            if (this.ShowDialog() != DialogResult.OK)
+            {
+                return false;
+            }
+
+            this.SaveData();
+            return true;
         }
 
         protected override void Dispose(bool disposing)
