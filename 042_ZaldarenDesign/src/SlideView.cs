@@ -91,6 +91,16 @@ public partial class SlideView : UserControl
     }
 
     /// <summary>
+    /// Enters the master view from the slide view: the edits in progress are committed and the main
+    /// window shows the master view (view 12), whose view change shows the master strip.
+    /// </summary>
+    public virtual void EnterMasterSlideView()
+    {
+        Commit(updateCurrentSlide: true, noMasterThumbsUpdate: false);
+        SetMainFormView(Views.Master);
+    }
+
+    /// <summary>
     /// Leaves the master view for the slide view: the edits in progress are committed, the master
     /// strip is hidden and the main window shows the slide view (view 11).
     /// </summary>
