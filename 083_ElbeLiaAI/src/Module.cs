@@ -20,7 +20,7 @@ using JavascriptTriggerActiveBlockCoordinator = ElbeLia.AI.Chat.Tools.Triggers.J
 using ProjectVariablesTool = ElbeLia.AI.Chat.Tools.Variables.ProjectVariablesTool;
 using ShowMeTool = ElbeLia.AI.Chat.Tools.DocumentationAndHelp.ShowMeTool;
 using TriggerTargetHelper = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerTargetHelper;
-using UpdateSlideTool = ElbeLia.AI.Chat.Tools.Slides.UpdateSlideTool;
+using UpdateSlideTool = ElbeLia.AI.Chat.Tools.UpdateSlideTool;
 using UpdateThemeColorsTool = ElbeLia.AI.Chat.Tools.Themes.UpdateThemeColorsTool;
 
 using System.Reflection;

@@ -15,6 +15,7 @@ using ChatMessage = Zaldaren.ThreeSixty.Model.AI.ChatMessage;
 namespace ElbeLia.AI.Chat
 {
 using Agent = ElbeLia.AI.Chat.Agents.Agent;
+using ShapeModel = ElbeLia.AI.Chat.ProjectModel.ShapeModel;
     internal sealed partial class ChatManager : IChatManager
     {
         /// <summary>

@@ -229,7 +229,7 @@ internal sealed partial class ChatManager : IChatManager
 
         // An unknown tool name resolves to null and becomes a failure result. The call and its
         // failure are still recorded in history.
-        var tool = Configuration.ContainerFactoryBase.Container.ResolveOptionalNamed<ITool>(call.ToolName);
+        var tool = Zaldaren.Configuration.ContainerFactoryBase.Container.ResolveOptionalNamed<ITool>(call.ToolName);
         // Project state is read before the tool runs, so a change made outside the chat is flagged
         // here and not credited to this tool.
         var stateBefore = ReadProjectStateBeforeToolCall();

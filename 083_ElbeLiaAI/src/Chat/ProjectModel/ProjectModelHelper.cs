@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Diagnostics.CodeAnalysis;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.ToolResults;
+using Autofac;
 using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
@@ -172,6 +173,71 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
         var trigger = new Trigger();
         triggers?.Add(trigger);
         return trigger;
+    }
+
+    /// <summary>
+    /// The id of the slide, layer or object whose triggers hold <paramref name="trigger"/>.
+    /// </summary>
+    public string? GetTriggerSourceId(ITriggerBase trigger) =>
+        Triggers.TriggerModel.GetSourceId(trigger);
+
+    /// <summary>
+    /// The id of what the trigger's action acts on; null for an action that has no target.
+    /// </summary>
+    public string? GetTriggerTargetId(ITriggerBase trigger) =>
+        Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<Triggers.TriggerTargetHelper>().GetTargetId(trigger);
+
+    /// <summary>
+    /// Writes the assistant's trigger model onto <paramref name="trigger"/>: the values the model sets (name,
+    /// event, action, script, target, hover restore, lightbox navigation), then the event's and the action's
+    /// own fields, its conditions and its else action. False with the error when the conditions or the else
+    /// action can't be applied (the trigger may then be partly written).
+    /// </summary>
+    public bool TrySetTriggerProperties(Triggers.TriggerModel triggerModel, ITriggerBase trigger, ISlideBase slideBase, out string? error)
+    {
+        var triggerTargetHelper = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<Triggers.TriggerTargetHelper>();
+        var data = trigger.Data;
+        var actionChanging = triggerModel.Action.HasValue && triggerModel.Action.Value != data.Action;
+        // A Move that names no target keeps the one the trigger had before its action changed.
+        var targetBefore = triggerTargetHelper.GetTargetId(trigger);
+
+        if (triggerModel.TriggerName != null)
+        {
+            data.TriggerName = triggerModel.TriggerName;
+        }
+
+        if (!string.IsNullOrEmpty(triggerModel.OnStringEvent))
+        {
+            data.OnStringEvent = triggerModel.OnStringEvent;
+        }
+
+        if (triggerModel.Action.HasValue)
+        {
+            data.Action = triggerModel.Action.Value;
+        }
+
+        if (triggerModel.JavaScript != null)
+        {
+            data.JavaScript = triggerModel.JavaScript;
+        }
+
+        if (!string.IsNullOrEmpty(triggerModel.TargetId))
+        {
+            triggerTargetHelper.SetTargetId(trigger, triggerModel.TargetId, slideBase);
+        }
+
+        if (triggerModel.RestoreOnMouseLeave.HasValue)
+        {
+            data.RestoreOnMouseLeave = triggerModel.RestoreOnMouseLeave.Value;
+        }
+
+        if (triggerModel.LightBoxShowNavigation.HasValue)
+        {
+            data.LightBoxShowNavigation = triggerModel.LightBoxShowNavigation.Value;
+        }
+
+        return Triggers.TriggerModelApplicator.TryApplySpecializedFields(
+            triggerModel, trigger, slideBase, actionChanging, this, triggerTargetHelper, targetBefore, out error);
     }
 
     public void DeleteTrigger(ITriggerBase trigger)

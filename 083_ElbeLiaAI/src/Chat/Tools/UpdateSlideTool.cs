@@ -39,7 +39,7 @@ internal class UpdateSlideTool : SyncToolBase<SlideBaseModel>, IToolBeginsOnMain
 
         // The slide is added to the undo group before any property changes so the whole update can
         // be reverted.
-        _ = undoGroup.Add(slide);
+        undoGroup.Add(slide);
 
         string resultMessage = string.Empty;
         resultMessage += this.SetDuration(slide, args.DurationMilliseconds);
@@ -86,7 +86,7 @@ internal class UpdateSlideTool : SyncToolBase<SlideBaseModel>, IToolBeginsOnMain
         // The original nullable duration is passed, while the setter writes the clamped integer.
         this.SetProperty(duration, _ => slide.Duration = targetDuration);
         // Redraws the timeline so the new length shows at once.
-        storylineContext.SlideView.Timeline.Invalidate();
+        storylineContext.SlideView.Timeline.Invalidate(true);
         return resultMessage;
     }
 }

@@ -155,7 +155,7 @@ sealed class CreateOrUpdateEntranceAnimationTool(
 		finally
         {
 			// The timeline is redrawn even when the update failed or threw.
-			StorylineContext.SlideView.Timeline.Invalidate(force: true);
+			StorylineContext.SlideView.Timeline.Invalidate(invalidateChildren: true);
         }
     }
 

@@ -172,7 +172,7 @@ internal sealed class CreateOrUpdateExitAnimationTool(
         finally
         {
             // The timeline is redrawn whether the change succeeded, failed or threw.
-            StorylineContext.SlideView.Timeline.Invalidate();
+            StorylineContext.SlideView.Timeline.Invalidate(true);
         }
 
         void AdjustEndTime(IShape s)

@@ -25,7 +25,7 @@ sealed class GetShapeTextTool : SyncToolBase<Tools.Args.GetShapeTextArgs>
     /// <summary>
     /// Resolved lazily from the container on first use rather than injected.
     /// </summary>
-    private IAgencyManager AgencyManager => agencyManager ?? (agencyManager = Configuration.ContainerFactoryBase.Container.Resolve<IAgencyManager>());
+    private IAgencyManager AgencyManager => agencyManager ?? (agencyManager = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IAgencyManager>());
     private readonly ProjectModelHelper projectModelHelper;
 
     public override ResponseType ResponseType => ResponseType.Conversation;

@@ -14,6 +14,19 @@ internal class ToolResult: IToolResult
 
     public bool AwaitsUserReply { get; set; }
 
+    public ToolResult()
+    {
+    }
+
+    /// <summary>
+    /// A failure made this way holds its message as ToolResponse, as <see cref="Failure(string)"/> does.
+    /// </summary>
+    public ToolResult(bool isSuccessful, object toolResponse)
+    {
+        IsSuccessful = isSuccessful;
+        ToolResponse = toolResponse;
+    }
+
     /// <summary>
     /// Message is set only on success; failures put their text in ToolResponse instead.
     /// </summary>

@@ -3,6 +3,7 @@ using System.Windows.Input;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.Args;
+using ElbeLia.AI.Chat.Tools.ToolResults;
 using Zaldaren.Wpf;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks
