@@ -359,7 +359,7 @@ public sealed class PlayerWriter : IPlayerWriter, IPlayerContentConsumer
 
         var publisher = new PlayerContentPublisher(this);
         publisher.InitializeCreateContent(this, contentProvider);
-        if (!publisher.CreateContentScenes(settings, contentProvider) || Cancelled)
+        if (publisher.CreateContentScenes(settings, contentProvider) || Cancelled)
         {
             return false;
         }

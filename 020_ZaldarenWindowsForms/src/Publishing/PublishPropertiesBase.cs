@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Xml;
 using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Doubles.Xml;
@@ -53,6 +54,28 @@ namespace Zaldaren.Windows.Forms.Publishing
         {
             return ContainerFactoryBase.Container.Resolve<IPublishCompressionSettingsProvider>()
                 .GetPublishCompressionSettings(currentSettings);
+        }
+
+        /// <summary>
+        /// The name of the compression the settings hold: custom when their option says so, else the
+        /// standard one (also for no settings).
+        /// </summary>
+        protected static string GetOptimizationString(string compressionSettingsXml)
+        {
+            var doc = new XmlDocument();
+            try
+            {
+                doc.LoadXml(compressionSettingsXml);
+            }
+            catch (XmlException)
+            {
+                return Zaldaren.Resources.Properties.Resources.OptimizedStandard;
+            }
+
+            var option = doc.SelectSingleNode("//" + BaseTarget.GlobalAudioCompressionPrefix + "publishcompression/option") as XmlElement;
+            return string.Equals(option?.GetAttribute("value"), "custom", System.StringComparison.OrdinalIgnoreCase)
+                ? Zaldaren.Resources.Properties.Resources.OptimizedCustom
+                : Zaldaren.Resources.Properties.Resources.OptimizedStandard;
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Reactive.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Autofac;
+using Zaldaren;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Configuration;
@@ -127,15 +128,15 @@ public partial class exPublishProperties : PublishPropertiesBase
         linkLabelTracking.Click += linkLabelTracking_Click;
         linkLabelPublish.Click += linkLabelPublish_Click;
 
-        linkLabelHtml5Info.Image = SR.GetSharedImage(SharedImages.InfoIcon);
+        linkLabelHtml5Info.Image = SR.GetSharedImage(SharedImages.InfoIcon14x14);
         linkLabelHtml5Info.Cursor = Cursors.Hand;
         linkLabelHtml5Info.Click += LinkLabelHtml5Info_Click;
 
-        linkLabelModernPlayerInfo.Image = SR.GetSharedImage(SharedImages.InfoIcon);
+        linkLabelModernPlayerInfo.Image = SR.GetSharedImage(SharedImages.InfoIcon14x14);
         linkLabelModernPlayerInfo.Cursor = Cursors.Hand;
         linkLabelModernPlayerInfo.Click += LinkLabelModernPlayerInfo_Click;
 
-        linkLabelTrackingOptionsInfo.Image = SR.GetSharedImage(SharedImages.InfoIcon);
+        linkLabelTrackingOptionsInfo.Image = SR.GetSharedImage(SharedImages.InfoIcon14x14);
         linkLabelTrackingOptionsInfo.Cursor = Cursors.Hand;
         linkLabelTrackingOptionsInfo.Click += (_, _) => ShowTrackingOptionsWarningDialog();
 
@@ -267,7 +268,7 @@ public partial class exPublishProperties : PublishPropertiesBase
         // Every publish target picks up the new player title, not just the one this panel shows.
         foreach (var publishTarget in Target.PublishTargets.Targets)
         {
-            publishTarget.UpdateTitle(title);
+            publishTarget.UI?.UpdateTitle(title);
         }
 
         UpdateUI();
@@ -368,7 +369,7 @@ public partial class exPublishProperties : PublishPropertiesBase
         {
             switch (WriterType)
             {
-                case PlayerWriterType.SlidesOnly:
+                case PlayerWriterType.Slide:
                     var slide = StoryFile.CurrentProject.GetSlide(TargetGuid);
                     if (slide != null)
                     {
@@ -376,21 +377,21 @@ public partial class exPublishProperties : PublishPropertiesBase
                         // IPlayerContentProvider; otherwise the cast yields null and the provider
                         // is set to null.
                         tc.PlayerContentProvider = slide as IPlayerContentProvider;
-                        tc.PublishType = PlayerWriterType.SingleSlide;
+                        tc.PublishType = PlayerWriterType.Slide;
                         return;
                     }
 
                     break;
-                case PlayerWriterType.SceneOnly:
+                case PlayerWriterType.Scene:
                     var scene = StoryFile.CurrentProject.GetScene(TargetGuid);
                     // A scene with no slides is treated as missing and publishing falls back to
                     // the whole project.
                     if (scene != null && scene.Slides.Count > 0)
                     {
-                        tc.PlayerContentProvider = scene;
+                        tc.PlayerContentProvider = scene as IPlayerContentProvider;
                         // Scene publishing is stored as SceneOnly combined with All, unlike the
                         // slide case, which switches to SingleSlide.
-                        tc.PublishType = PlayerWriterType.SceneOnly | PlayerWriterType.All;
+                        tc.PublishType = PlayerWriterType.Scene | PlayerWriterType.Project;
                         return;
                     }
 
@@ -401,15 +402,15 @@ public partial class exPublishProperties : PublishPropertiesBase
             // WriterType is reset too, so the link text and the next GetState agree with what will
             // actually be published.
             tc.PlayerContentProvider = StoryFile.CurrentProject;
-            tc.PublishType = PlayerWriterType.All;
-            WriterType = PlayerWriterType.All;
+            tc.PublishType = PlayerWriterType.Project;
+            WriterType = PlayerWriterType.Project;
         }
     }
 
     protected void UpdateUI()
     {
         linkLabelQuality.Text = Target.UI is not null
-            ? base.GetOptimizationString(Target.UI.AudioSettingsXml!)
+            ? GetOptimizationString(Target.UI.AudioSettingsXml!)
             : string.Empty;
 
         var story = StoryFile.CurrentProject;
@@ -432,9 +433,9 @@ public partial class exPublishProperties : PublishPropertiesBase
         if (savedFormat != null)
             SetPublishFormatVisibility();
 
-        if (savedFormat != PublishFormat.Default)
+        if (savedFormat != PublishConstants.DefaultPublishFormat)
         {
-            savedFormat = PublishFormat.Default;
+            savedFormat = PublishConstants.DefaultPublishFormat;
             SetPublishFormatVisibility();
         }
 
@@ -457,9 +458,17 @@ public partial class exPublishProperties : PublishPropertiesBase
         linkLabelFormats.Text = GetPublishFormatLinkText(Target.UI as IMobileTargetProperties);
     }
 
+    /// <summary>
+    /// The name of the target's publish format (HTML5 is the only one).
+    /// </summary>
+    private static string GetPublishFormatLinkText(IMobileTargetProperties targetProperties)
+    {
+        return targetProperties?.Format == PublishFormat.HTML5 ? Zaldaren.Resources.Properties.Resources.HTML5Only : string.Empty;
+    }
+
     private void SetPublishFormatVisibility()
     {
-        if (Target.SupportsPublishFormats && savedFormat != PublishFormat.Default)
+        if (Target.SupportsPublishFormats && savedFormat != PublishConstants.DefaultPublishFormat)
         {
             panelFormats.Show();
         }
@@ -479,7 +488,7 @@ public partial class exPublishProperties : PublishPropertiesBase
             return Resources.MultipleTrackingOptions;
         }
 
-        if (trackingMode.HasFlag(TrackingMode.ResultsSlide))
+        if (trackingMode.HasFlag(TrackingMode.Results))
         {
             var resultSlides = story.QuizManager.QuizzesWithEnabledSubmissionTriggers.ToList();
             if (resultSlides.Count > 1)
@@ -498,19 +507,19 @@ public partial class exPublishProperties : PublishPropertiesBase
             return Resources.ResultsSlideUnassigned;
         }
 
-        if (trackingMode.HasFlag(TrackingMode.CourseCompletedOnResult))
+        if (trackingMode.HasFlag(TrackingMode.Trigger))
             return Zaldaren.Resources.Properties.Resources.CompleteCourseTrigger;
 
-        if (trackingMode.HasFlag(TrackingMode.CompleteBySlide))
+        if (trackingMode.HasFlag(TrackingMode.Slides))
         {
             var slidesViewedMode = ((IQuizManager)story.QuizManager).SlidesViewedTrackingData.TotalSlidesSource;
             // Unknown SlidesViewedMode values throw, so a new mode must be added to both switches
             // in this method.
             var totalSlidesCount = slidesViewedMode switch
             {
-                SlidesViewedMode.All => ((IQuizManager)story.QuizManager).SlideNumbers.TotalSlidesCount,
-                SlidesViewedMode.Menu => ((IQuizManager)story.QuizManager).SlideNumbers.TotalSlidesInMenuCount,
-                SlidesViewedMode.Branching => ((IQuizManager)story.QuizManager).SlideNumbers.TotalSlidesInBranchCount,
+                SlidesViewedMode.AllSlidesInProject => ((IQuizManager)story.QuizManager).SlideNumbers.Item2,
+                SlidesViewedMode.SlidesInMenu => ((IQuizManager)story.QuizManager).SlideNumbers.Item1,
+                SlidesViewedMode.NumberedSlidesInProject => ((IQuizManager)story.QuizManager).SlideNumbers.Item5,
                 _ => throw new ArgumentOutOfRangeException()
             };
             var totalSlidesRequiredForCompletion =
@@ -526,9 +535,9 @@ public partial class exPublishProperties : PublishPropertiesBase
             slidesViewedMode = ((IQuizManager)story.QuizManager).SlidesViewedTrackingData.TotalSlidesSource;
             var unformatted = slidesViewedMode switch
             {
-                SlidesViewedMode.All => Resources.SlidesViewedXofY,
-                SlidesViewedMode.Menu => Resources.SlidesViewedInMenuXofY,
-                SlidesViewedMode.Branching => Resources.SlidesViewedXofY,
+                SlidesViewedMode.AllSlidesInProject => Resources.SlidesViewedXofY,
+                SlidesViewedMode.SlidesInMenu => Resources.SlidesViewedInMenuXofY,
+                SlidesViewedMode.NumberedSlidesInProject => Resources.SlidesViewedXofY,
                 _ => throw new ArgumentOutOfRangeException()
             };
             return string.Format(unformatted, totalSlidesRequiredForCompletion, totalSlidesCount);
@@ -547,7 +556,7 @@ public partial class exPublishProperties : PublishPropertiesBase
     {
         switch (WriterType)
         {
-            case PlayerWriterType.SlidesOnly:
+            case PlayerWriterType.Slide:
                 var slide = StoryFile.CurrentProject.GetSlide(TargetGuid);
                 if (slide != null)
                 {
@@ -555,7 +564,7 @@ public partial class exPublishProperties : PublishPropertiesBase
                 }
 
                 break;
-            case PlayerWriterType.SceneOnly:
+            case PlayerWriterType.Scene:
                 var scene = StoryFile.CurrentProject.GetScene(TargetGuid);
                 if (scene != null)
                 {
@@ -591,8 +600,8 @@ public partial class exPublishProperties : PublishPropertiesBase
 
     private string PublishScopeString => WriterType switch
     {
-        PlayerWriterType.SlidesOnly => PublishSlide,
-        PlayerWriterType.SceneOnly => PublishScene,
+        PlayerWriterType.Slide => PublishSlide,
+        PlayerWriterType.Scene => PublishScene,
         _ => PublishProject
     };
 
@@ -615,7 +624,7 @@ public partial class exPublishProperties : PublishPropertiesBase
                     .Select(item => (item, false)));
 
             PublishSettingsWriter.WriteLanguageOptionsElement(writer, LanguageNodeName, languageOptions,
-                Target.UI.LanguageOutputType == LanguageOutputType.Combined);
+                Target.UI.LanguageOutputType == LanguageOutputType.CombinedIntoOneFolder);
         }
     }
 
@@ -639,9 +648,9 @@ public partial class exPublishProperties : PublishPropertiesBase
                     // scope attribute leaves WriterType as it was.
                     WriterType = scope switch
                     {
-                        PublishScene => PlayerWriterType.SceneOnly,
-                        PublishSlide => PlayerWriterType.SlidesOnly,
-                        _ => PlayerWriterType.All
+                        PublishScene => PlayerWriterType.Scene,
+                        PublishSlide => PlayerWriterType.Slide,
+                        _ => PlayerWriterType.Project
                     };
                 }
 
@@ -662,8 +671,8 @@ public partial class exPublishProperties : PublishPropertiesBase
                     if (languagesNode?.Attributes["p:primaryLanguage"] != null)
                     {
                         Target.UI.LanguageOutputType = languagesNode.Attributes["p:singleOutput"]?.Value == "1"
-                            ? LanguageOutputType.Combined
-                            : LanguageOutputType.Separate;
+                            ? LanguageOutputType.CombinedIntoOneFolder
+                            : LanguageOutputType.SeparatedIntoIndividualFolders;
 
                         var childNodes = languagesNode.ChildNodes.OfType<XmlElement>().ToList();
                         // Only languages saved as selected="1" and still present in the project
@@ -681,14 +690,14 @@ public partial class exPublishProperties : PublishPropertiesBase
                         cultureInfos.AddRange(projectCultureInfos.Where(cultureInfo => childNodes.Find(node => node.Name.EqualsIgnoreCase(cultureInfo.Name)) == null));
                         // Review targets keep every language; other targets are narrowed by
                         // FilterForPlg.
-                        Target.UI.Languages = Target is ReviewTargetContext ? cultureInfos : cultureInfos.FilterForPlg();
+                        Target.UI.Languages = Target is ReviewTargetContext ? cultureInfos : PublishLanguageFilter.FilterForPlg(cultureInfos);
                     }
                     else
                     {
                         // set the default languages for an existing project
                         Target.UI.Languages = Target is ReviewTargetContext ?
                             projectCultureInfos.ToList() :
-                            projectCultureInfos.ToList().FilterForPlg();
+                            PublishLanguageFilter.FilterForPlg(projectCultureInfos.ToList());
                     }
                 }
             }
@@ -700,14 +709,14 @@ public partial class exPublishProperties : PublishPropertiesBase
         else
         {
             // Default to publishing all
-            WriterType = PlayerWriterType.All;
+            WriterType = PlayerWriterType.Project;
 
             if (Features.Localization.IsAvailable())
             {
                 var projectCultureInfos = ProjectProvider.Current.Languages;
                 Target.UI.Languages = Target is ReviewTargetContext ?
                     projectCultureInfos.ToList() :
-                    projectCultureInfos.ToList().FilterForPlg();
+                    PublishLanguageFilter.FilterForPlg(projectCultureInfos.ToList());
             }
         }
 
@@ -773,8 +782,8 @@ public partial class exPublishProperties : PublishPropertiesBase
     private void ShowTrackingOptionsWarningDialog()
     {
         ContainerFactoryBase.Container.Resolve<FeatureRestrictionsView>()
-            .Show(Design.Properties.Resources.UnsupportedLmsTrackingMode,
-                Design.Properties.Resources.AODoesNotSupportExpandedTracking,
+            .Show(Zaldaren.Design.Properties.Resources.UnsupportedLmsTrackingMode,
+                Zaldaren.Design.Properties.Resources.AODoesNotSupportExpandedTracking,
                 ProjectTrackingModeDetector.GetSelectedExpandedTrackingOptions(StoryFile.CurrentProject).ToList(),
                 InProductContentId.UnsupportedLms, ParentForm);
     }

@@ -76,13 +76,13 @@ partial class exPublishProperties
             // linkLabelTrackingOptionsInfo
             // 
             resources.ApplyResources(this.linkLabelTrackingOptionsInfo, "linkLabelTrackingOptionsInfo");
-            this.linkLabelTrackingOptionsInfo.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelTrackingOptionsInfo.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelTrackingOptionsInfo.Name = "linkLabelTrackingOptionsInfo";
             // 
             // linkLabelTracking
             // 
             resources.ApplyResources(this.linkLabelTracking, "linkLabelTracking");
-            this.linkLabelTracking.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelTracking.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelTracking.Name = "linkLabelTracking";
             // 
             // labelTracking
@@ -103,7 +103,7 @@ partial class exPublishProperties
             // linkLabelPlayer
             // 
             resources.ApplyResources(this.linkLabelPlayer, "linkLabelPlayer");
-            this.linkLabelPlayer.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelPlayer.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelPlayer.Name = "linkLabelPlayer";
             // 
             // labelPlayer
@@ -114,7 +114,7 @@ partial class exPublishProperties
             // linkLabelQuality
             // 
             resources.ApplyResources(this.linkLabelQuality, "linkLabelQuality");
-            this.linkLabelQuality.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelQuality.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelQuality.Name = "linkLabelQuality";
             // 
             // labelQuality
@@ -132,7 +132,7 @@ partial class exPublishProperties
             // linkLabelPublish
             // 
             resources.ApplyResources(this.linkLabelPublish, "linkLabelPublish");
-            this.linkLabelPublish.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelPublish.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelPublish.Name = "linkLabelPublish";
             // 
             // labelPublish
@@ -151,13 +151,13 @@ partial class exPublishProperties
             // linkLabelHtml5Info
             // 
             resources.ApplyResources(this.linkLabelHtml5Info, "linkLabelHtml5Info");
-            this.linkLabelHtml5Info.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelHtml5Info.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelHtml5Info.Name = "linkLabelHtml5Info";
             // 
             // linkLabelFormats
             // 
             resources.ApplyResources(this.linkLabelFormats, "linkLabelFormats");
-            this.linkLabelFormats.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelFormats.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelFormats.Name = "linkLabelFormats";
             // 
             // labelFormats
@@ -168,7 +168,7 @@ partial class exPublishProperties
             // linkLabelModernPlayer
             // 
             resources.ApplyResources(this.linkLabelModernPlayerInfo, "linkLabelModernPlayer");
-            this.linkLabelModernPlayerInfo.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Open;
+            this.linkLabelModernPlayerInfo.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.linkLabelModernPlayerInfo.Name = "linkLabelModernPlayer";
             // 
             // exPublishProperties

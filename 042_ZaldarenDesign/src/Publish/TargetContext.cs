@@ -74,6 +74,11 @@ public class TargetContext : IPublishTarget
     public IPlayerContentProvider PlayerContentProvider { get; set; }
 
     /// <summary>
+    /// The scope of the publish (the whole project, a scene or a slide), as the target's properties set it.
+    /// </summary>
+    public PlayerWriterType PublishType { get; set; } = PlayerWriterType.Project;
+
+    /// <summary>
     /// The parts of the player this target writes.
     /// </summary>
     public PlayerParts Parts { get; set; }
@@ -201,7 +206,7 @@ public class TargetContext : IPublishTarget
 
             using (playerTaskState = new CancellationTokenPlayerTaskState(System.Threading.CancellationToken.None))
             {
-                var worker = new PublishWorker(Project, PlayerWriterType.Publish, Parts, PlayerContentProvider ?? Project,
+                var worker = new PublishWorker(Project, PlayerWriterType.Publish | PublishType, Parts, PlayerContentProvider ?? Project,
                     playerTaskState, playerWriterFactory as IPlayerWriterFactory ?? new PlayerWriterFactory(), args.Files, folder)
                 {
                     XApiData = GetXApiData(),

@@ -68,6 +68,11 @@ public class ReviewTargetContext : TargetContext, IFactory, IDisposable
         Updated?.Invoke(this, EventArgs.Empty);
     }
 
+    /// <summary>
+    /// Dismisses the review page's callout (shown while the online page is the current one).
+    /// </summary>
+    public void DismissReviewBackupsCallout() => (targetContext as IOnlineTargetContext)?.DismissBetaCallout();
+
     public void Dispose()
     {
         container?.Dispose();
