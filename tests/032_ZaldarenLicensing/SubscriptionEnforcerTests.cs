@@ -153,7 +153,7 @@ namespace Zaldaren.Tests.Licensing
             if (Features.StorylineSignIn.IsAvailable())
                 Assert.Equal(1, signInLauncher.SignIns);
             else
-                Assert.Equal(Product.LandaraDesktop, Assert.Single(productLauncher.Launched));
+                Assert.Equal(Product.DesktopApp, Assert.Single(productLauncher.Launched));
         }
 
         [Fact]

@@ -28,11 +28,11 @@ internal sealed class StudioButtonMenuFactory
         return buttonMenuItemFactory(new[]
         {
             new MenuCommand(Properties.Resources.Presenter360,
-                new Command(() => productLauncher.Launch(Product.Presenter360, productChannel.ToString(), Architecture.X86))),
+                new Command(() => productLauncher.Launch(Product.Presenter, productChannel.ToString(), Architecture.X86))),
             new MenuCommand(Properties.Resources.Quizmaker360,
-                new Command(() => productLauncher.Launch(Product.QuizMaker360, productChannel.ToString(), Architecture.X86))),
+                new Command(() => productLauncher.Launch(Product.Quizmaker, productChannel.ToString(), Architecture.X86))),
             new MenuCommand(Properties.Resources.Engage360,
-                new Command(() => productLauncher.Launch(Product.Engage360, productChannel.ToString(), Architecture.X86)))
+                new Command(() => productLauncher.Launch(Product.Engage, productChannel.ToString(), Architecture.X86)))
         });
     }
 }

@@ -25,6 +25,9 @@ internal sealed class Module : Autofac.Module
         builder.RegisterType<Zaldaren.Net.Http.UserAgent>()
             .AsImplementedInterfaces()
             .SingleInstance();
+        builder.RegisterType<ProductLauncher>()
+            .AsImplementedInterfaces()
+            .SingleInstance();
         // The message hub for the services that take it (model code dispatches through Messages).
         builder.RegisterType<Zaldaren.ApplicationDispatcher.MessageDispatcher>()
             .AsImplementedInterfaces()

@@ -121,7 +121,7 @@ internal sealed class SubscriptionEnforcerDialog : ISubscriptionEnforcerDialog
         {
             this.signInLauncher.BeginSignIn();
         }
-        else if (this.productLauncher.Launch(Product.LandaraDesktop, "", Architecture.X86))
+        else if (this.productLauncher.Launch(Product.DesktopApp, "", Architecture.X86))
         {
             return;
         }

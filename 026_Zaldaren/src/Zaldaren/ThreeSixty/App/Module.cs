@@ -36,6 +36,8 @@ namespace Zaldaren.ThreeSixty.App
             builder.RegisterType<TempDirectoryCleaner>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<NotifyIconWrapper>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ApplicationIcon>().AsImplementedInterfaces().SingleInstance();            
+            // The sign-in callback that a second start hands over the single-instance pipe.
+            builder.RegisterType<OidcData>().AsImplementedInterfaces().SingleInstance();
             // This page is one shared instance and is always set out of Storyline view mode when
             // created.
             builder.RegisterType<DiagnosticsPage>().As<IDiagnosticsPage>().OnActivated(args => args.Instance.InStorylineViewMode = false).SingleInstance();
