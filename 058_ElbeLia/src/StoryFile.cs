@@ -253,8 +253,10 @@ namespace ElbeLia
 
         protected override void InitializeNewProjectFile(IProject newProject)
         {
-            // The new story's first scene, current as the main window's NewProject expects.
+            // The new story's first scene, current as the main window's NewProject expects, and its
+            // player: the players factory's current one (a copy of the workspace's default player).
             ProjectProvider.CurrentScene = newProject.Scenes.New();
+            newProject.PlayerData = newProject.PlayersFactory.CurrentPlayer;
         }
 
         protected override IProject CreateProjectInstance(XElement xelement, IXContext context) => new Story(xelement, context);

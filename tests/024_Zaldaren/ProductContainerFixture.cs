@@ -29,6 +29,9 @@ namespace Zaldaren.Tests.Foundation
             LogsDirectory = Path.Combine(Path.GetTempPath(), "zaldaren-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(LogsDirectory);
             Container = new TestContainerFactory(new FixedLogsDirectory(LogsDirectory)).Create();
+            // The story rules that the program's host sets at start (Host.Load): a story's players
+            // factory and quiz manager read them.
+            Zaldaren.Design.ProjectFile.ProjectRules = new ElbeLia.StorylineProjectRules();
         }
 
         public ILifetimeScope Container { get; }

@@ -36,6 +36,7 @@ using Zaldaren.Model.Text;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
+using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 using ElbeLia.Triggers;
 
 namespace ElbeLia.Shapes.Interactions
@@ -908,7 +909,7 @@ namespace ElbeLia.Shapes.Interactions
             circle.Parent = group;
 
             // icon
-            IShape icon = (IShape) new SvgToVectorShapeConverter(new ImageContainerFactory(), new SvgIconRenderer(new SvgPathCoordinatesNormalizer()), new LocationCalculator(), Instances.ErrorReporter)
+            IShape icon = (IShape) new SvgToVectorShapeConverter(new ImageContainerFactory(), new SvgIconRenderer(new SvgPathCoordinatesNormalizer()), new LocationCalculator(), Zaldaren.Instances.ErrorReporter)
                 .ConvertToShape(
                     new MemoryStream(iconSvg),
                     new SizeF(iconDiameter, iconDiameter),
@@ -1873,7 +1874,7 @@ namespace ElbeLia.Shapes.Interactions
 
         public void ReportResultSlideInsertion()
         {
-            Instances.Analytics.Track("results-slide-inserted",
+            Zaldaren.Instances.Analytics.Track("results-slide-inserted",
                 new Dictionary<string, object>
                 {
                     ["results-slide-source"] = this.Source,
@@ -1962,9 +1963,9 @@ namespace ElbeLia.Shapes.Interactions
                 new XElement("source", this.source)
             );
 
-            // The quiz and its variable names are written only with project state, so the slide
-            // can recreate them on load or paste.
-            if ((writer.Context.State & IXContextState.WriteProjectState) != 0)
+            // The quiz and its variable names are written only to the clipboard, so a pasted slide
+            // can recreate them (a saved story keeps its quizzes in its quiz manager).
+            if ((writer.Context.State & Zaldaren.Package.ModelWriterContextState.Clipboard) != 0)
             {
                 IQuiz quiz = this.GetQuiz(false) ?? this.serializedquiz;
                 if (quiz is not null)
