@@ -568,6 +568,10 @@ namespace CefSharp
         public static void Paste(this IWebBrowser browser)
         {
         }
+
+        public static void SelectAll(this IWebBrowser browser)
+        {
+        }
     }
 
     namespace DevTools

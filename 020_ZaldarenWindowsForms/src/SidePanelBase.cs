@@ -31,7 +31,7 @@ namespace Zaldaren.Windows.Forms
                 Unsubscribe();
                 command = value;
                 Subscribe();
-                ApplyCommand();
+                Update(command);
             }
         }
 
@@ -138,10 +138,11 @@ namespace Zaldaren.Windows.Forms
 
         private void Command_Updated(object sender, CommandEventArgs e)
         {
-            ApplyCommand();
+            Update(command);
         }
 
-        private void ApplyCommand()
+        /// <summary>Takes the command's text and visibility; panels override it to read more of their command.</summary>
+        protected virtual void Update(ICommand command)
         {
             if (command == null)
             {

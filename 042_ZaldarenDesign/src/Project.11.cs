@@ -421,6 +421,14 @@ namespace Zaldaren.Design
             }
 
             /// <summary>
+            /// A review item was linked to or unlinked from the project.
+            /// </summary>
+            public sealed class LinkedReviewItemsChanged : ProjectMessage
+            {
+                public LinkedReviewItemsChanged(IProject project) : base(project) { }
+            }
+
+            /// <summary>
             /// The scene being edited changed.
             /// </summary>
             public sealed class SceneChanged

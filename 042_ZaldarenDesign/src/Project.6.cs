@@ -458,6 +458,7 @@ namespace Zaldaren.Design
             if (linkedReviewItems.Contains(reviewItemId)) return;
             linkedReviewItems.Add(reviewItemId);
             MakeDirty(false);
+            Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.LinkedReviewItemsChanged(this));
         }
 
         public void UnlinkReviewItem(string reviewItemId)
@@ -465,6 +466,7 @@ namespace Zaldaren.Design
             if (linkedReviewItems.Remove(reviewItemId))
             {
                 MakeDirty(false);
+                Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.LinkedReviewItemsChanged(this));
             }
         }
 

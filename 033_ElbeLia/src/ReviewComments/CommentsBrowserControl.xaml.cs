@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;
@@ -40,7 +41,7 @@ internal partial class CommentsBrowserControl : BrowserControlBase
             ContainerFactoryBase.Container.Resolve<IHttpClientFactory>().Create(
                 this.ProxyProvider),
             projectProvider: ContainerFactoryBase.Container.Resolve<IProjectProvider>(),
-            showMessageBox: this.ShowMessageBox);
+            showMessageBoxBox: this.ShowMessageBox);
     }
 
     protected override void Initialize()

@@ -63,7 +63,7 @@ namespace ElbeLia.ReviewComments
             var mapToUnit = new Func<object, Unit>(_ => Unit.Default);
 
             var eventChanged = messageDispatcher.GetObservable<EventChanged>()
-                .Where(message => ((ProjectEvent)message.EventCode).HasFlag(ProjectEvent.Project))
+                .Where(message => ((ProjectEvent)message.EventCode).HasFlag(ProjectEvent.CurrentProjectChanged))
                 .Select(mapToUnit);
             var added = messageDispatcher.GetObservable<SlideMessages.Added>()
                 .Select(mapToUnit);
@@ -71,8 +71,8 @@ namespace ElbeLia.ReviewComments
                 .Select(mapToUnit);
             var removed = messageDispatcher.GetObservable<SlideMessages.Removed>()
                 .Select(mapToUnit);
-            var nameChanged = messageDispatcher.GetObservable<NameChanged>()
-                .Where(nameChanged => SlideLayerHelper.GetType(nameChanged.SlideBase) == SlideLayerType.mainLayer)
+            var nameChanged = messageDispatcher.GetObservable<SlideBase.Messages.NameChanged>()
+                .Where(nameChanged => SlideLayerHelper.GetType(nameChanged.SlideBase) == SlideLayerType.SlideBaseLayer)
                 .Select(mapToUnit);
             var sceneMoved = messageDispatcher.GetObservable<SceneMessages.Moved>()
                 .Select(mapToUnit);
@@ -91,7 +91,7 @@ namespace ElbeLia.ReviewComments
                 .Select(_ => GetSlideNameDictionary(projectProvider))
                 .Subscribe(slideNameDictionarySubject);
 
-            var projectMetadata = messageDispatcher.GetObservable<LinkedReviewItemsChanged>()
+            var projectMetadata = messageDispatcher.GetObservable<Zaldaren.Design.Project.Messages.LinkedReviewItemsChanged>()
                 .Select(mapToUnit)
                 .Merge(eventChanged);
 
@@ -110,26 +110,28 @@ namespace ElbeLia.ReviewComments
         }
 
         /// <summary>
-        /// Slide events pass in Storyboard, Filmstrip or Storyline360 view; review-item events pass
-        /// only in Filmstrip or Storyline360.
+        /// Slide events pass in the storyboard, slide or form view; review-item events pass
+        /// only in the slide or form view.
         /// </summary>
         public static bool EventChangedAndCurrentViewFilter(EventChanged eventChanged, IMainForm mainForm)
         {
-            bool slideEvent = ((ProjectEvent)eventChanged.EventCode).HasFlag(ProjectEvent.Slide);
+            bool slideEvent = ((ProjectEvent)eventChanged.EventCode).HasFlag(ProjectEvent.CurrentSlideChanged);
             if (slideEvent)
             {
                 slideEvent = mainForm.CurrentView is
-                    Shell.ViewEvents.Storyboard or
-                    Shell.ViewEvents.Filmstrip or
-                    Shell.ViewEvents.Storyline360;
+                    ElbeLia.Design.exView.Storyboard or
+                    ElbeLia.Design.exView.Slide or
+                    ElbeLia.Design.exView.FormView;
             }
 
-            bool reviewItemEvent = ((ProjectEvent)eventChanged.EventCode).HasFlag(ProjectEvent.ReviewItem);
+            // This version raises no event of its own for the review item shown: the current slide's
+        // change stands for it.
+        bool reviewItemEvent = ((ProjectEvent)eventChanged.EventCode).HasFlag(ProjectEvent.CurrentSlideChanged);
             if (reviewItemEvent)
             {
                 reviewItemEvent = mainForm.CurrentView is
-                    Shell.ViewEvents.Filmstrip or
-                    Shell.ViewEvents.Storyline360;
+                    ElbeLia.Design.exView.Slide or
+                    ElbeLia.Design.exView.FormView;
             }
 
             return reviewItemEvent || slideEvent;
@@ -139,7 +141,7 @@ namespace ElbeLia.ReviewComments
         {
             // Slide events can report the Storyboard marker; review-item events always report the
             // current slide key.
-            return ((ProjectEvent)eventChanged.EventCode).HasFlag(ProjectEvent.Slide)
+            return ((ProjectEvent)eventChanged.EventCode).HasFlag(ProjectEvent.CurrentSlideChanged)
                 ? CheckStoryboardView(mainForm, projectProvider)
                 : ((ICollectionItem)projectProvider.CurrentSlide)?.UniqueKey;
         }
@@ -148,7 +150,7 @@ namespace ElbeLia.ReviewComments
         {
             // In Storyboard view the page gets the literal "Storyboard" instead of a slide key;
             // with no current slide the result is null.
-            return mainForm.CurrentView == Shell.ViewEvents.Storyboard
+            return mainForm.CurrentView == ElbeLia.Design.exView.Storyboard
                 ? "Storyboard"
                 : ((ICollectionItem)projectProvider.CurrentSlide)?.UniqueKey;
         }

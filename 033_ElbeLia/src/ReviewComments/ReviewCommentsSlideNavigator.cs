@@ -33,22 +33,22 @@ namespace ElbeLia.ReviewComments
 
             ProjectProvider.CurrentSlide = slide;
 
-            if (MainFormBase.CurrentView != Storyboard)
+            if (MainFormBase.CurrentView != ElbeLia.Design.exView.Storyboard)
             {
-                if (MainFormBase.CurrentView == Shell.ViewEvents.Storyline360)
+                if (MainFormBase.CurrentView == ElbeLia.Design.exView.FormView)
                 {
-                    // In Storyline360 view, only slides without question shapes switch to
-                    // Filmstrip; other views stay as they are.
+                    // In the form view, only slides without question shapes switch to
+                    // the slide view; other views stay as they are.
                     if (slide is exSlideBase exSlide && !exSlide.HasQuestionShapes)
                     {
-                        MainFormBase.CurrentView = Filmstrip;
+                        MainFormBase.CurrentView = ElbeLia.Design.exView.Slide;
                     }
                 }
             }
             else
             {
-                // From Storyboard the view always moves to Filmstrip so the chosen slide is shown.
-                MainFormBase.CurrentView = Filmstrip;
+                // From Storyboard the view always moves to the slide view so the chosen slide is shown.
+                MainFormBase.CurrentView = ElbeLia.Design.exView.Slide;
             }
         }
     }

@@ -48,7 +48,7 @@ public class ReviewContentInserter : IDisposable
 
         // Only the slide and slide layout views accept insertions; any other view silently ignores
         // the request.
-        if (MainFormBase.CurrentView == (int)ViewMode.Slide || MainFormBase.CurrentView == (int)ViewMode.SlideLayout)
+        if (MainFormBase.CurrentView == ElbeLia.Design.exView.Slide || MainFormBase.CurrentView == ElbeLia.Design.exView.Master)
         {
             using (IUndoGroup undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.InsertImageCommandTransactionName))
             {
@@ -58,7 +58,7 @@ public class ReviewContentInserter : IDisposable
 
                 // A layout view is switched to the slide view, so the shape lands on the slide
                 // itself.
-                MainFormBase.CurrentView = (int)ViewMode.Slide;
+                MainFormBase.CurrentView = ElbeLia.Design.exView.Slide;
 
                 using (waitCursor.Show())
                 {
@@ -85,13 +85,13 @@ public class ReviewContentInserter : IDisposable
             return;
         }
 
-        if (MainFormBase.CurrentView == (int)ViewMode.Slide || MainFormBase.CurrentView == (int)ViewMode.SlideLayout)
+        if (MainFormBase.CurrentView == ElbeLia.Design.exView.Slide || MainFormBase.CurrentView == ElbeLia.Design.exView.Master)
         {
             using (IUndoGroup undoGroup = UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.InsertTextToolTip))
             {
                 undoGroup.Add(ProjectProvider.CurrentSlide);
 
-                MainFormBase.CurrentView = (int)ViewMode.Slide;
+                MainFormBase.CurrentView = ElbeLia.Design.exView.Slide;
 
                 using (waitCursor.Show())
                 {

@@ -80,7 +80,7 @@ namespace ElbeLia.Forms.ZoomPan
             InitializeComponent();
 
             // In the designer, skip wiring and sizing.
-            if (Configuration.IDE.DesignMode)
+            if (Zaldaren.Configuration.IDE.DesignMode)
                 return;
 
             this.BackColor = SystemColors.Control;
@@ -101,7 +101,7 @@ namespace ElbeLia.Forms.ZoomPan
             spinButtonZoomPct.Minimum = minpct;
             spinButtonZoomPct.Maximum = maxpct;
 
-            buttonDelete.Image = Resources.StockResources.GetSharedImage(Resources.StockImages.Delete);
+            buttonDelete.Image = Zaldaren.Resources.StockResources.GetSharedImage(Zaldaren.Resources.StockImages.Delete);
 
             // events
             buttonInsert.Click += buttonInsert_Click;
@@ -126,7 +126,7 @@ namespace ElbeLia.Forms.ZoomPan
 
         private void comboBoxSpeed_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            Slide.CurrentZoomPan.ZoomSpeed = (Enums.ZoomPanZoomSpeed)comboBoxSpeed.SelectedItem;
+            Slide.CurrentZoomPan.ZoomSpeed = (Zaldaren.Enums.ZoomPanZoomSpeed)comboBoxSpeed.SelectedItem;
         }
 
 
@@ -348,7 +348,7 @@ namespace ElbeLia.Forms.ZoomPan
                 comboBoxView.Items.Add(item);
             }
 
-            foreach (var item in Enum.GetValues(typeof(Enums.ZoomPanZoomSpeed)))
+            foreach (var item in Enum.GetValues(typeof(Zaldaren.Enums.ZoomPanZoomSpeed)))
             {
                 comboBoxSpeed.Items.Add(item);
             }
@@ -606,7 +606,7 @@ namespace ElbeLia.Forms.ZoomPan
                 {
                 Stage = com.GetStage();
                 SlideView = com.GetSlideView();
-                Slide =( Design.ProjectProvider.CurrentSlide) as Slides.IStorylineZoomPanSlideBase;
+                Slide =( Zaldaren.Design.ProjectProvider.CurrentSlide) as Slides.IStorylineZoomPanSlideBase;
                 }
                 finally
                 {
@@ -617,14 +617,14 @@ namespace ElbeLia.Forms.ZoomPan
 
         private void MakeTimelineVisible()
         {
-            if (Design.ProjectProvider.CurrentSlide == null)
+            if (Zaldaren.Design.ProjectProvider.CurrentSlide == null)
                 return;
 
             // Captures the workspace timeline settings, so hiding the panel can restore the
             // minimized state.
-            timelinewasvisible = Design.Workspace.GetSetting("timelinevisible", true) == true?1:0
+            timelinewasvisible = Zaldaren.Design.Workspace.GetSetting("timelinevisible", true) == true?1:0
 ;
-            timelinewasminimized = Design.Workspace.GetSetting("timelineminimized", true);
+            timelinewasminimized = Zaldaren.Design.Workspace.GetSetting("timelineminimized", true);
 
             if (SlideView.TimelineMinimized)
             {
@@ -650,7 +650,7 @@ namespace ElbeLia.Forms.ZoomPan
                 }
 
                 // when not visible, we need to uncheck the toggle menu
-                Design.Commands.Command.GetCommand("RibbonShowTimeline").Update();
+                Zaldaren.Design.Commands.Command.GetCommand("RibbonShowTimeline").Update();
             }
         }
 
@@ -907,9 +907,9 @@ namespace ElbeLia.Forms.ZoomPan
             resources.ApplyResources(textBoxName, "textBoxName");
             textBoxName.Autofit = Zaldaren.Model.Text.TextAutofit.None;
             textBoxName.AutoWordSelection = true;
-            textBoxName.MarkErrors = true;
+            textBoxName.SpellCheckEnabled = true;
             textBoxName.Name = "textBoxName";
-            textBoxName.VerticalAlignment = Enums.VerticalAlign.Top;
+            textBoxName.VerticalAlignment = Zaldaren.Enums.VerticalAlign.Top;
             // 
             // labelName
             // 

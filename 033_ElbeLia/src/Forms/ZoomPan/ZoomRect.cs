@@ -242,18 +242,18 @@ public sealed class ZoomRect
             {
                 foreach (var context in shape.TimeLayerContexts.ToArray())
                 {
-                    context.Layer.Deselect(Drawing.Imaging.SelectionReason.MouseUp);
+                    context.Layer.Deselect(global::Zaldaren.Drawing.Imaging.SelectionReason.MouseUp);
                 }
             }
             foreach (var context in parent.ParentZoomPan.Slide.CurrentZoomPan.Time.TimeLayerContexts.ToArray())
             {
                 if (context == parent.ParentZoomPan.Slide.CurrentZoomPan)
                 {
-                    context.Layer.Select(Drawing.Imaging.SelectionReason.MouseUp);
+                    context.Layer.Select(global::Zaldaren.Drawing.Imaging.SelectionReason.MouseUp);
                 }
                 else
                 {
-                    context.Layer.Deselect(Drawing.Imaging.SelectionReason.MouseUp);
+                    context.Layer.Deselect(global::Zaldaren.Drawing.Imaging.SelectionReason.MouseUp);
                 }
             }
         }

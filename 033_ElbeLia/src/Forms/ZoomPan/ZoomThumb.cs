@@ -222,7 +222,7 @@ public sealed class ZoomThumb : PanelEx
             return displayrect.Contains(p);
         }
 
-        internal System.Drawing.Point Center => ImagingHelper.CenterPt(displayrect);
+        internal System.Drawing.Point Center => displayrect.CenterPt();
 
         internal void Select()
         {

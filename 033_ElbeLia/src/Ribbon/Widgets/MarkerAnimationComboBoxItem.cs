@@ -13,9 +13,9 @@ namespace ElbeLia.Ribbon.Widgets
     public sealed class MarkerAnimationComboBoxItem : GalleryButton
     {
         /// <summary>
-        /// Push is kept when the single-argument constructor is used.
+        /// Default is kept when the single-argument constructor is used.
         /// </summary>
-        private Zaldaren.Enums.MarkerAnimation animation = Zaldaren.Enums.MarkerAnimation.Push;
+        private Zaldaren.Enums.MarkerAnimation animation = Zaldaren.Enums.MarkerAnimation.Default;
         private readonly MarkerAnimationComboBox combobox;
 
         public Zaldaren.Enums.MarkerAnimation Animation

@@ -77,13 +77,9 @@ namespace ElbeLia.Ribbon.Widgets
             null,
             ProjectProvider.DrawingTheme);
 
+         // The other version shrank the knob of three styles (Rotella, SteamPower, WavyLine) that this
+         // version's slider styles do not have: every knob takes the full button height.
          var knobHeight = bounds.Height;
-         // These three styles get a knob at 66% of the button height, for example 30 px becomes 19
-         // px after the int cast truncates.
-         if (sliderStyle == SliderStyle.Rotella || sliderStyle == SliderStyle.SteamPower || sliderStyle == SliderStyle.WavyLine)
-         {
-            knobHeight = (int) (knobHeight * 0.66F);
-         }
 
          var thumbSize = painter.GetThumbSize(knobHeight, painter.DefaultThumbHeight);
          // A thumb wider than the drawable width (bounds minus 2 px on each side) is scaled down
