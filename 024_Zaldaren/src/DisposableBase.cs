@@ -8,10 +8,13 @@ namespace Zaldaren;
 /// </summary>
 public abstract class DisposableBase : IDisposable
 {
-    /// <summary>True once Dispose has finished.</summary>
+    /// <summary>True once Dispose has finished; no part of a derived class's XML form (the project
+    /// summaries are read and written by XmlSerializer).</summary>
+    [System.Xml.Serialization.XmlIgnore]
     public bool IsDisposed { get; private set; }
 
     /// <summary>True while Dispose is running.</summary>
+    [System.Xml.Serialization.XmlIgnore]
     public bool IsDisposing { get; private set; }
 
     ~DisposableBase()
