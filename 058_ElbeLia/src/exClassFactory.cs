@@ -186,7 +186,7 @@ namespace ElbeLia
 
         public override ITableOfContents CreateTableOfContents(XElement xelement, IXContext context)
         {
-            return xelement.Name.LocalName == "toc" ? new StorylineTableOfContents(xelement, context) : base.CreateTableOfContents(xelement, context);
+            return xelement.Name.LocalName == "toc" ? new TableOfContents(xelement, context) : base.CreateTableOfContents(xelement, context);
         }
     }
 }
