@@ -59,6 +59,11 @@ namespace ElbeLia
             {
                 quizManager = new Quiz.QuizManager(quizManagerElement, context);
             }
+            var recordingsElement = xelement.Element("recLst");
+            if (recordingsElement != null)
+            {
+                recordings = new Recordings(recordingsElement, context);
+            }
         }
 
         protected Story(SerializationInfo info, StreamingContext context) : base(StoryFile.CurrentFile, null)
@@ -97,6 +102,9 @@ namespace ElbeLia
 
         /// <summary>The mouse cursors that the story's recordings show.</summary>
         public CursorContext CursorContext => cursorContext;
+
+        /// <summary>Makes the story's cursor context where it has none, before a recording's slides are made.</summary>
+        public void EnsureCursorContext() => cursorContext ??= new CursorContext();
 
         /// <summary>The name of a slide in the program's words, one and many (a quiz says "question").</summary>
         protected virtual string MonikerSingular => global::Zaldaren.Resources.Properties.Resources.Slide;
@@ -160,7 +168,7 @@ namespace ElbeLia
             }
         }
 
-        /// <summary>The project's element, with the story's quizzes and question banks.</summary>
+        /// <summary>The project's element, with the story's quizzes and question banks and its recordings.</summary>
         protected override XElement CreateXElement(IXWriter writer, XName name)
         {
             var element = base.CreateXElement(writer, name);
@@ -168,6 +176,7 @@ namespace ElbeLia
             {
                 element.Add(quizManager.CreateXElement(writer));
             }
+            element.Add(recordings.CreateXElement(writer, "recLst"));
             return element;
         }
 

@@ -39,6 +39,15 @@ namespace ElbeLia
 
         public static Story CurrentProject => CurrentFile?.Story;
 
+        private static ElbeLia.Capture.Actions.Helper.CaptureCaptions captureCaptions;
+
+        /// <summary>
+        /// The captions that describe a recorded step in each language (the program's
+        /// Content\ActionDescriptions.xml), read on first use.
+        /// </summary>
+        public static ElbeLia.Capture.Actions.Helper.CaptureCaptions CaptureCaptions =>
+            captureCaptions ??= ElbeLia.Capture.Actions.Helper.CaptureCaptions.LoadFromResourceXML();
+
         /// <summary>Raised when a scene has become another kind of scene (a recording's scene a plain one).</summary>
         public static event EventHandler<SceneEventArgs> SceneTypeChanged;
 

@@ -49,6 +49,12 @@ namespace Zaldaren.Enums
         [XmlEnum("closes")]
         Closes,
         [XmlEnum("wndForeGrnd")]
-        WindowToForeground
+        WindowToForeground,
+        /// <summary>
+        /// A still of the screen that a recording step shows (a screenshot taken while recording, a
+        /// tooltip's screen, the recording's first screen).
+        /// </summary>
+        [XmlEnum("screenshot")]
+        Screenshot
     }
 }

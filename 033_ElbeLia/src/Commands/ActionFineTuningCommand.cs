@@ -36,7 +36,7 @@ public sealed class ActionFineTuningCommand : BaseCommand
         {
             tran.Add(ProjectProvider.CurrentScene);
 
-            if (ProjectProvider.CurrentSlide is Capture.Recording.IActionContainer actionSlideProvider)
+            if (ProjectProvider.CurrentSlide is Zaldaren.Capture.Recording.IActionContainer actionSlideProvider)
             {
                 using (var trimmingForm = new TrimmingForm(actionSlideProvider))
                 {
@@ -53,7 +53,7 @@ public sealed class ActionFineTuningCommand : BaseCommand
 
     protected override void OnUpdate()
     {
-        var currentSlide = ProjectProvider.CurrentSlide as Capture.Recording.IActionContainer;
+        var currentSlide = ProjectProvider.CurrentSlide as Zaldaren.Capture.Recording.IActionContainer;
         // Only slides that hold an action container with a recording qualify.
         Enabled = HasProject
                   && ProjectProvider.CurrentSlide != null

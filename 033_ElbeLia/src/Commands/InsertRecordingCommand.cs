@@ -2,6 +2,7 @@ using ElbeLia.Capture.Import;
 using ElbeLia.Capture.Interfaces;
 using Zaldaren.Threading;
 using Zaldaren.Design.Commands;
+using Zaldaren.Enums;
 namespace ElbeLia.Commands;
 
 public sealed class InsertRecordingCommand : BaseCommand
@@ -39,21 +40,21 @@ public sealed class InsertRecordingCommand : BaseCommand
 
     public static void CreateSlides(IRecording recording,RecordingImportContext settings, IProgress progress)
     {
-        // Dispatches to the slide-creation command for the mode. Any mode not listed creates
-        // nothing.
+        // Dispatches to the slide-creation command for the mode, which reads the recording from the
+        // import context and the progress after it. Any mode not listed creates nothing.
         switch (settings.RecordingMode)
         {
             case RecordingMode.View:
-                Command.GetCommand("CreateViewSlides").Execute(recording, settings, progress);
+                Command.GetCommand("CreateViewSlides").Execute(settings, progress);
                 break;
             case RecordingMode.Try:
-                Command.GetCommand("CreateTrySlides").Execute(recording, settings, progress);
+                Command.GetCommand("CreateTrySlides").Execute(settings, progress);
                 break;
             case RecordingMode.Test:
-                Command.GetCommand("CreateTestSlides").Execute(recording, settings, progress);
+                Command.GetCommand("CreateTestSlides").Execute(settings, progress);
                 break;
             case RecordingMode.Video:
-                Command.GetCommand("CreateVideoSlide").Execute(recording, settings, progress);
+                Command.GetCommand("CreateVideoSlide").Execute(settings, progress);
                 break;
         }
     }

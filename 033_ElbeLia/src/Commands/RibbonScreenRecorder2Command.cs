@@ -46,7 +46,7 @@ public class RibbonScreenRecorder2Command : AsyncFeatureCommand, IRibbonPopupCom
     /// <summary>
     /// Gets the badge type.
     /// </summary>
-    public override FeatureBadgeType? BadgeType => FeatureBadgeType.NextGen;
+    public override FeatureBadgeType? BadgeType => FeatureBadgeType.New;
 
     /// <summary>Gets the accessible name.</summary>
     public override string AccessibleName
@@ -111,7 +111,7 @@ public class RibbonScreenRecorder2Command : AsyncFeatureCommand, IRibbonPopupCom
         Visible &= IsSupported;
         // Enabled requires the command to be visible, a project to be open, and the view to be
         // something other than the timeline.
-        Enabled = Visible && HasProject && View != ControlView.Timeline;
+        Enabled = Visible && HasProject && View != Zaldaren.Design.UI.ViewType.TimelineOnly;
     }
 
     /// <summary>

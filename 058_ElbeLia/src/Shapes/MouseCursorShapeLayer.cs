@@ -764,14 +764,14 @@ public sealed class MouseCursorShapeLayer : exShapeLayerBase
         {
             switch (effect)
             {
-                case MouseEffect.Simple:
+                case MouseEffect.Effect1:
                 {
                     var rect = new System.Drawing.Rectangle(point.X - 5, point.Y - 5, 10, 10);
                     g.DrawEllipse(pen, rect);
                     break;
                 }
 
-                case MouseEffect.Ripple:
+                case MouseEffect.Effect2:
                 {
                     var rect = new System.Drawing.Rectangle(point.X - 5, point.Y - 5, 10, 10);
                     g.DrawEllipse(pen, rect);
@@ -780,7 +780,7 @@ public sealed class MouseCursorShapeLayer : exShapeLayerBase
                     break;
                 }
 
-                case MouseEffect.Spotlight:
+                case MouseEffect.Effect3:
                 {
                     var rect = new System.Drawing.Rectangle(point.X - 5, point.Y - 5, 10, 10);
                     g.DrawRectangle(pen, rect);

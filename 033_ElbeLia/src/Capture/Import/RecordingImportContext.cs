@@ -3,12 +3,15 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using Zaldaren.Capture.Recording;
+using Zaldaren;
 using Zaldaren.Design;
+using Zaldaren.Design.Commands;
 using Zaldaren.Diagnostics;
 using Zaldaren.Enums;
 using ElbeLia.Capture.Interfaces;
 using ElbeLia.Capture.Recording;
 using ElbeLia.Properties;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 using Zaldaren.Undo;
 using Zaldaren.Win32;
 using Zaldaren.Windows.Forms.Forms;
@@ -186,13 +189,13 @@ namespace ElbeLia.Capture.Import
             // untouched.
             switch (RecordingMode)
             {
-                case RecordingMode.HintCaptionsOnControl:
+                case RecordingMode.View:
                     ProgramState.Story.ViewSettings = TrainingSettings;
                     break;
-                case RecordingMode.DoItWithMe:
+                case RecordingMode.Try:
                     ProgramState.Story.TrySettings = TrainingSettings;
                     break;
-                case RecordingMode.DoItForMe:
+                case RecordingMode.Test:
                     ProgramState.Story.TestSettings = TrainingSettings;
                     break;
             }
@@ -309,7 +312,7 @@ namespace ElbeLia.Capture.Import
                     AbortHistory();
                     if (IsNewStory)
                     {
-                        Windows.Forms.Forms.MainFormBase.Current?.UnBind();
+                        MainFormBase.Current?.UnBind();
                         ProjectFile.Current.Close();
                         ProjectFile.Current = null;
                     }
@@ -542,7 +545,7 @@ namespace ElbeLia.Capture.Import
         {
             if (IsNewStory)
             {
-                ProgramState.MainForm.View = StageView.Slide;
+                ProgramState.MainForm.View = Views.Slide;
             }
         }
 
@@ -580,27 +583,27 @@ namespace ElbeLia.Capture.Import
                 case RecordingMode.Video:
                     result.Add("show-mouse-cursor", ShowMouseInVideoExport);
                     break;
-                case RecordingMode.DoItForMe:
+                case RecordingMode.Test:
                     result.Add("show-correct-feedback", TrainingSettings?.ShowCorrectFeedback);
                     result.Add("show-incorrect-feedback", TrainingSettings?.ShowIncorrectFeedback);
                     result.Add("create-result-slide", TrainingSettings?.CreateResultSlide);
                     result.Add("try-again-feedback", TrainingSettings?.ShowTryAgainFeedback);
                     break;
-                case RecordingMode.DoItWithMe:
+                case RecordingMode.Try:
                     result.Add("captions-language", TrainingSettings?.Language?.Code);
                     result.Add("show-correct-feedback", TrainingSettings?.ShowCorrectFeedback);
                     result.Add("show-hand-cursor", TrainingSettings?.ShowHandCursorWhenHovering);
                     result.Add("show-hint-captions", TrainingSettings?.ShowHintCaptions.AnalyticsString());
                     break;
-                case RecordingMode.HintCaptionsOnControl:
+                case RecordingMode.View:
                     result.Add("captions-language", TrainingSettings?.Language?.Code);
                     // True only when hint captions are set to Always; a null TrainingSettings
                     // gives false.
-                    result.Add("add-captions", TrainingSettings?.ShowHintCaptions == HintCaptionSetting.Always);
+                    result.Add("add-captions", TrainingSettings?.ShowHintCaptions == HintCaptionSetting.AlwaysShow);
                     result.Add("show-mouse-cursor", TrainingSettings?.ShowMouse);
                     result.Add("indicate-clicks", TrainingSettings?.AddClickHighlightBoxes);
                     break;
-                case RecordingMode.DoNotImport:
+                case RecordingMode.None:
                 default:
                     break;
             }

@@ -38,9 +38,9 @@ public sealed class MouseEffectContext : IGalleryContext<MouseEffectGalleryButto
     gallery.ClearItems();
 
     gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.None)));
-    gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.MouseDown)));
-    gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.MouseMove)));
-    gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.MouseUp)));
+    gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.Effect1)));
+    gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.Effect2)));
+    gallery.AddItem(new MouseEffectGalleryButton(gallery, Command.GetCommand("SetMouseEffect"), new MouseEffectData(MouseEffect.Effect3)));
 
     return true;
   }

@@ -78,13 +78,13 @@ public sealed class MouseEffectGalleryButton : RibbonGalleryButton<MouseEffectDa
   {
     get
     {
-      IMouseCursorShape shape = exFormatterContext.Cursor;
+      IMouseCursorShape shape = ElbeLia.Design.UI.Ribbon.exFormatterContext.Cursor;
       if (shape is null)
       {
         return null;
       }
 
-      return StoryFile.CurrentProject.CursorContext.GetCursor(shape);
+      return StoryFile.CurrentProject.CursorContext.GetCursor(shape.CursorID);
     }
   }
 

@@ -498,7 +498,7 @@ namespace ElbeLia.Capture.Actions.Controller
 
         private void AddDefaultScreenshot()
         {
-            IActionCreateInfo createInfo = new ActionCreateInfo(Recording.GetRecordingRectangle());
+            IActionCreateInfo createInfo = new ActionCreateInfo(Recording.GetRecordingRectangle(null));
 
             createInfo.ActionType = ActionType.Screenshot;
             createInfo.Index = 0;
@@ -508,7 +508,7 @@ namespace ElbeLia.Capture.Actions.Controller
 
             if (Recording != null)
             {
-                Rectangle client = Recording.GetRecordingRectangle();
+                Rectangle client = Recording.GetRecordingRectangle(null);
                 // The cursor is placed at the centre of the recording area, e.g. 1280x720 gives
                 // (640,360).
                 createInfo.CursorPosition = Point.Round(new PointF((float)(client.Width / 2.0), (float)(client.Height / 2.0)));
@@ -885,7 +885,7 @@ namespace ElbeLia.Capture.Actions.Controller
 
             createInfo.ForegroundWindowHandle = firstKeyPress.ForegroundWindowHandle;
             createInfo.Index = shortcut.Index;
-            createInfo.ActionType = ActionType.KeyboardShortcutAction;
+            createInfo.ActionType = ActionType.ShortcutPressed;
             createInfo.WindowHandle = firstKeyPress.HWnd;
 
             // Meta Data
@@ -939,7 +939,7 @@ namespace ElbeLia.Capture.Actions.Controller
 
             createInfo.ForegroundWindowHandle = firstKeyStroke.ForegroundWindowHandle;
             createInfo.Index = firstKeyStroke.Index;
-            createInfo.ActionType = ActionType.KeyboardActionTyping;
+            createInfo.ActionType = ActionType.TextTyped;
             createInfo.WindowHandle = firstKeyStroke.HWnd;
 
 
@@ -1168,7 +1168,7 @@ namespace ElbeLia.Capture.Actions.Controller
         {
             ActionCreateInfo createInfo = new ActionCreateInfo(startWheelEvent.RecordingRect);
 
-            createInfo.ActionType = ActionType.MouseWheelAction;
+            createInfo.ActionType = ActionType.MouseWheelScroll;
             createInfo.Index = startWheelEvent.Index;
 
             // Meta Data

@@ -127,7 +127,7 @@ public sealed class ActionShapeHelper
         System.Drawing.Rectangle deadZone, Point vertex, int starttime, int duration, bool showAnchor,
         ObjectDirection direction = ObjectDirection.None)
     {
-        if (!force && trainingSettings.ShowHintCaptions != HintCaptionSetting.Visible)
+        if (!force && trainingSettings.ShowHintCaptions != HintCaptionSetting.AlwaysShow)
         {
             return null;
         }
@@ -544,7 +544,7 @@ public sealed class ActionShapeHelper
 
     public static Zaldaren.Design.IShape CreateAlert(ITrainingSettings trainingSettings, Zaldaren.Design.ISlide slide, string text, int starttime, int duration, bool force = false)
     {
-        if (!force && trainingSettings.ShowHintCaptions != HintCaptionSetting.Visible)
+        if (!force && trainingSettings.ShowHintCaptions != HintCaptionSetting.AlwaysShow)
         {
             return null;
         }
@@ -576,7 +576,7 @@ public sealed class ActionShapeHelper
             return null;
         }
 
-        slide.AdvanceMode = AdvanceMode.ClickAction;
+        slide.AdvanceMode = AdvanceMode.ByUser;
 
         // Controls taller than 50 pixels count as multi-line even when the action is not flagged
         // that way.
@@ -852,7 +852,7 @@ public sealed class ActionShapeHelper
             return null;
         }
 
-        slide.AdvanceMode = AdvanceMode.ClickAction;
+        slide.AdvanceMode = AdvanceMode.ByUser;
         IClickableAreaRectangleShape clickableArea = null;
         if (trainingSettings.UseInteractionForClickBoxesAndKeyboardInputs)
         {
@@ -1059,12 +1059,11 @@ public sealed class ActionShapeHelper
 
     private static bool IsDoubleClick(IAction action)
     {
-        // MouseDown, MouseUp and RightMouseUp are grouped with DoubleClick here, so they map to
-        // the double-click event.
-        if (action is IClickAction c && (c.ActionType == ActionType.DoubleClick ||
-                                         c.ActionType == ActionType.MouseDown ||
-                                         c.ActionType == ActionType.MouseUp ||
-                                         c.ActionType == ActionType.RightMouseUp))
+        // Every button's double click maps to the double-click event.
+        if (action is IClickAction c && (c.ActionType == ActionType.LeftDoubleClick ||
+                                         c.ActionType == ActionType.RightDoubleClick ||
+                                         c.ActionType == ActionType.MiddleDoubleClick ||
+                                         c.ActionType == ActionType.OtherDoubleClick))
         {
             return true;
         }
@@ -1131,7 +1130,7 @@ public sealed class ActionShapeHelper
             return false;
         }
 
-        slide.AdvanceMode = AdvanceMode.ClickAction;
+        slide.AdvanceMode = AdvanceMode.ByUser;
         var interaction = ShapeFactory.Create<ShortcutKeysInteraction>(slide);
         interaction.Left = 0;
         interaction.Top = 0;

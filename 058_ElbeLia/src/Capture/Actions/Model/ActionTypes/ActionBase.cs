@@ -27,7 +27,7 @@ using Zaldaren.Timeline;
 namespace ElbeLia.Capture.Actions.Model.ActionTypes
 {
     [Serializable]
-    public abstract class ActionBase : HistoryCollectionItem, IRecordingAction
+    public abstract class ActionBase : HistoryCollectionItem, IRecordingAction, IAction
     {
         #region Variables
 
@@ -319,7 +319,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
 
             // The font and tooltip list are optional elements. When absent they stay null, which
             // HasTooltips relies on.
-            this.controlFont = xelement.HasElement("font") ? new FontDescriptor(xelement.Element("font"), context) : (IFontDescriptor) null;
+            this.controlFont = xelement.HasElement("font") ? new Zaldaren.Capture.InputEvents.Model.FontDescriptor(xelement.Element("font"), context) : (IFontDescriptor) null;
             recordingRectangle = xelement.Element("recRect").ToRectangle();
 
             tooltips = xelement.HasElement("toolTipLst") ? xelement.Element("toolTipLst").ToList(item => new TooltipAction(item, context)).ToArray() : null;
@@ -340,11 +340,11 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
                  new XAttribute("end", endFrame),
                  new XAttribute("foreHwnd", foregroundWindowHandle.ToInt32()),
                  new XAttribute("createIdx", createdIndex),
-                 backgroundColor.ToXAttribute("backClr"),
+                 backgroundColor.ToRgbXAttribute("backClr"),
                  controlLocation.CreateXElement("ctrlLoc"),
                  cursorPosition.CreateXElement("curPos"),
                  controlFont?.CreateXElement(writer, "font"),
-                 tooltips?.ToList().CreateXElement("toolTipLst", item => item.CreateXElement(writer)),
+                 tooltips?.ToList().CreateXElement<ITooltipAction>("toolTipLst", item => item.CreateXElement(writer)),
                  recordingRectangle.CreateXElement("recRect")
             );
 
@@ -458,8 +458,8 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
 
         protected void SetSlideName(ISlide slide, string text, RecordingMode recordingMode)
         {
-            // In VideoVoice mode slides keep their existing name.
-            if (recordingMode != RecordingMode.VideoVoice)
+            // In Video mode slides keep their existing name.
+            if (recordingMode != RecordingMode.Video)
             {
                 slide.Name = text;
             }

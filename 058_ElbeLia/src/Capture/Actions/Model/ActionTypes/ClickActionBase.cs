@@ -112,7 +112,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
 
                 // For list items the captured text names the entry better than the accessible
                 // name.
-                if (Role == AccessibilityHelper.Role.ListItem && !string.IsNullOrEmpty(ControlText))
+                if (Role == AccessibilityHelper.Role.ROLE_SYSTEM_LISTITEM && !string.IsNullOrEmpty(ControlText))
                 {
                     name = ControlText;
                 }
@@ -145,15 +145,15 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
                 switch (ActionType)
                 {
                     case ActionType.LeftClick:
-                    case ActionType.ApplicationChanged:
-                    case ActionType.InputError:
+                    case ActionType.MiddleClick:
+                    case ActionType.OtherClick:
                         return "OnClick";
                     case ActionType.RightClick:
-                    case ActionType.RightClickMouseUp:
+                    case ActionType.RightDoubleClick:
                         return "OnRightClick";
-                    case ActionType.DoubleClick:
-                    case ActionType.DoubleClickClock:
-                    case ActionType.SupportedApplicationChanged:
+                    case ActionType.LeftDoubleClick:
+                    case ActionType.MiddleDoubleClick:
+                    case ActionType.OtherDoubleClick:
                         return "OnDoubleClick";
                     default:
                         return String.Empty;
@@ -226,7 +226,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
 
                 slide.StateAssociationGuid = associationGuid;
 
-                slide.AdvanceMode = AdvanceMode.None;
+                slide.AdvanceMode = AdvanceMode.ByUser;
 
                 slide.StateAssociationGuid = associationGuid;
 
@@ -292,7 +292,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
                 shape = ActionShapeHelper.CreateCalloutFromControlLocation(trainingSettings, this, slide, recording, ActionDescriptionRTF(trainingSettings.Language.Code), ControlLocation, 0, 3000);
 
                 // For click only make this a persistent call out in video training 
-                if (shape != null && trainingSettings.RecordingMode != RecordingMode.Picture)
+                if (shape != null && trainingSettings.RecordingMode != RecordingMode.View)
                 {
                     shape.ShowUntilEnd = true;
                     shape.Animations.Exit = null;
