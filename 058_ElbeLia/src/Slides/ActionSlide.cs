@@ -34,7 +34,7 @@ using Zaldaren.Diagnostics;
 namespace ElbeLia.Slides
 {
 	[Serializable]
-	public sealed class ActionSlide : exRecordingSlide, IActionSlide
+	public sealed class ActionSlide : exRecordingSlide, IActionSlide, IActionContainer
 	{
         #region Fields
 
@@ -80,7 +80,7 @@ namespace ElbeLia.Slides
             // Slide length in milliseconds, assuming the player's usual time unit.
             this.TotalDuration = 4000;
 
-            this.AdvanceMode = AdvanceMode.UntilFinishedPlaying;
+            this.AdvanceMode = AdvanceMode.Automatically;
             this.OriginalBackgroundImageFrame = pauseframe;
             // The original frame and the current frame start equal; the current one may later move
             // while the original stays as recorded.
@@ -442,7 +442,7 @@ namespace ElbeLia.Slides
 					}
 
 					if (ActionSubFrame != null)
-						ActionSubFrame.SetPosterImage(bmpWrapper);
+						ActionSubFrame.SetPosterImage((Bitmap)bmpWrapper);
 				}
 			}
 		}
