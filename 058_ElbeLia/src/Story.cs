@@ -160,14 +160,6 @@ namespace ElbeLia
             }
         }
 
-        /// <summary>The ids of the content library templates the story's slides came from, each once.</summary>
-        public IEnumerable<string> InUseTemplates => Scenes
-            .SelectMany(scene => scene.Slides)
-            .OfType<ElbeLia.Slides.IStorylineSlideBase>()
-            .Select(slide => slide.ContentLibraryTemplateId)
-            .Where(id => !string.IsNullOrEmpty(id))
-            .Distinct();
-
         /// <summary>The project's element, with the story's quizzes and question banks.</summary>
         protected override XElement CreateXElement(IXWriter writer, XName name)
         {
@@ -237,5 +229,13 @@ namespace ElbeLia
         public override void OnDeserialization(object sender)
         {
         }
+
+        /// <summary>The ids of the content library templates the story's slides came from, each once.</summary>
+        public IEnumerable<string> InUseTemplates => Scenes
+            .SelectMany(scene => scene.Slides)
+            .OfType<ElbeLia.Slides.IStorylineSlideBase>()
+            .Select(slide => slide.ContentLibraryTemplateId)
+            .Where(id => !string.IsNullOrEmpty(id))
+            .Distinct();
     }
 }

@@ -21,9 +21,6 @@ namespace ElbeLia.Commands;
 /// </summary>
 internal sealed class RibbonInsertScreenRecorder2RecordingCommand : AsyncBaseCommand
 {
-    private static Serilog.ILogger Logger =>
-        ContainerFactoryBase.Container.Resolve<Serilog.ILogger>().ForContext<RibbonInsertScreenRecorder2RecordingCommand>();
-
     internal RibbonInsertScreenRecorder2RecordingCommand()
     {
         Events = ProjectEvent.CurrentSlideChanged;
