@@ -40,10 +40,10 @@ namespace ElbeLia.Commands
             }
 
             // Make sure that pending changes do not resurrect objects that we would otherwise delete:
-            Stage?.SlideView.Commit(commitTimelines: false, force: true);
+            Stage?.SlideView.Commit();
 
             // With none unused, the user is told so and no confirmation is asked.
-            var unusedRecordings = Storyline.ScreenRecorder2.ScreenRecorder2Recordings.Unused(project.Assets);
+            var unusedRecordings = ElbeLia.ScreenRecorder2.ScreenRecorder2Recordings.Unused(project.Assets);
             if(unusedRecordings.Count == 0)
             {
                 Zaldaren.Windows.Forms.MessageBoxEx.ShowInformation(ElbeLia.Properties.Resources.DeleteUnusedScreenRecordingsNone);
@@ -59,7 +59,7 @@ namespace ElbeLia.Commands
             // UndoManager may be null, in which case Hide receives a null transaction.
             using(var transaction = project.UndoManager?.BeginUndoGrouping(ElbeLia.Properties.Resources.DeleteUnusedScreenRecordings, null))
             {
-                Storyline.ScreenRecorder2.ScreenRecorder2Recordings.Hide(unusedRecordings, transaction);
+                ElbeLia.ScreenRecorder2.ScreenRecorder2Recordings.Hide(unusedRecordings, transaction);
             }
 
             // It is safe to rely on the undo CollectionChanged event (which will not be raised when nested transactions aren't completed), to set dirty state.

@@ -21,6 +21,8 @@ namespace ElbeLia.Commands;
 /// </summary>
 internal sealed class RibbonInsertScreenRecorder2RecordingCommand : AsyncBaseCommand
 {
+    private static readonly ILogger Logger = Log.ForContext<RibbonInsertScreenRecorder2RecordingCommand>();
+
     internal RibbonInsertScreenRecorder2RecordingCommand()
     {
         Events = ProjectEvent.CurrentSlideChanged;
