@@ -10,10 +10,18 @@ namespace ElbeLia.Ribbon.Popups
     /// </summary>
     internal sealed class TeamSlidesRibbonPopup : RibbonPopup
     {
-        private readonly RibbonMenu ribbonMenu;
+        private RibbonMenu? ribbonMenu;
 
-        public TeamSlidesRibbonPopup()
+        /// <summary>
+        /// The menu is built on the first opening: the popup is made while the commands are being
+        /// loaded, before the commands its entries show may stand.
+        /// </summary>
+        protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
         {
+            base.OnBeforePopup(e);
+            if (ribbonMenu is not null)
+                return;
+
             ribbonMenu = new RibbonMenu();
             ribbonMenu.Items.Add(new RibbonMenuItem(Command.GetCommand<RibbonAddSelectedSlidesToTeamSlidesCommand>()));
             ribbonMenu.Items.Add(new RibbonMenuItem(Command.GetCommand<RibbonAddSelectedSceneToTeamSlidesCommand>()));
@@ -25,7 +33,10 @@ namespace ElbeLia.Ribbon.Popups
         {
             base.Dispose(disposing);
             if (disposing)
-                ribbonMenu.Dispose();
+            {
+                ribbonMenu?.Dispose();
+                ribbonMenu = null;
+            }
         }
     }
 }
