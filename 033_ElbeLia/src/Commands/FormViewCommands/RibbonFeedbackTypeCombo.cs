@@ -28,9 +28,9 @@ namespace ElbeLia.Commands.FormViewCommands {
             this.DisplaySize = new Size(70, 22);
             this.DropDownSize = new Size(70, 26);
             this.ShowScrollBar = false;
-            this.Items.Add(new RibbonFeedbackTypeComboItem(InteractionFeedbackType.Default));
-            this.Items.Add(new RibbonFeedbackTypeComboItem(InteractionFeedbackType.Immediate));
-            this.Items.Add(new RibbonFeedbackTypeComboItem(InteractionFeedbackType.InstantChecklist));
+            this.Items.Add(new RibbonFeedbackTypeComboItem(InteractionFeedbackType.None));
+            this.Items.Add(new RibbonFeedbackTypeComboItem(InteractionFeedbackType.ByInteraction));
+            this.Items.Add(new RibbonFeedbackTypeComboItem(InteractionFeedbackType.ByChoice));
         }
 
         /// <summary>
@@ -50,9 +50,9 @@ namespace ElbeLia.Commands.FormViewCommands {
                 var height = 2;
 
                 foreach (RibbonFeedbackTypeComboItem item in this.Items) {
-                    // Default always stays visible; the other types show only when their flag is
+                    // None always stays visible; the other types show only when their flag is
                     // set in the supported mask.
-                    item.Visible = item.FeedbackType == InteractionFeedbackType.Default || (item.FeedbackType & feedbackTypes) > 0;
+                    item.Visible = item.FeedbackType == InteractionFeedbackType.None || (item.FeedbackType & feedbackTypes) > 0;
                     if (item.Visible) {
                         height += item.MinimumSize.Height + 4;
                     }

@@ -47,14 +47,14 @@ namespace ElbeLia.Commands.FormViewCommands {
         public WidgetBase Widget => this.AttemptsCombo;
 
         /// <summary>
-        /// Attempts are disabled when no question is selected, when feedback is Immediate, or for
-        /// surveys.
+        /// Attempts are disabled when no question is selected or for surveys (as the question
+        /// list's attempts cell).
         /// </summary>
         protected override void OnUpdate() {
             this.AttemptsCombo.Update();
 
             var interaction = TabCommands.RibbonTabQuestionCommand.GetInteraction();
-            this.Enabled = interaction != null && interaction.FeedbackType != Zaldaren.Enums.InteractionFeedbackType.Immediate && !interaction.IsSurvey;
+            this.Enabled = interaction != null && !interaction.IsSurvey;
 
             this.Refresh();
         }

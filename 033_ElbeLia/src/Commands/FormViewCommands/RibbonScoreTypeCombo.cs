@@ -28,9 +28,9 @@ namespace ElbeLia.Commands.FormViewCommands
             DropDownSize = new Size(70, 26);
             ShowScrollBar = false;
 
-            Items.Add(new RibbonScoreTypeComboItem(InteractionScoreType.FreeForm));
-            Items.Add(new RibbonScoreTypeComboItem(InteractionScoreType.Manual));
-            Items.Add(new RibbonScoreTypeComboItem(InteractionScoreType.Assessment));
+            Items.Add(new RibbonScoreTypeComboItem(InteractionScoreType.None));
+            Items.Add(new RibbonScoreTypeComboItem(InteractionScoreType.ByChoice));
+            Items.Add(new RibbonScoreTypeComboItem(InteractionScoreType.ByInteraction));
         }
 
         /// <summary>
@@ -49,14 +49,14 @@ namespace ElbeLia.Commands.FormViewCommands
                 //For each item set visibility and selection
                 foreach (RibbonScoreTypeComboItem comboItem in Items)
                 {
-                    // Support is tested as a bit flag against SupportedScoreTypes. FreeForm is
+                    // Support is tested as a bit flag against SupportedScoreTypes. None is
                     // then decided separately below.
-                    comboItem.Visible = comboItem.ScoreType == InteractionScoreType.FreeForm ||
+                    comboItem.Visible = comboItem.ScoreType == InteractionScoreType.None ||
                                         (comboItem.ScoreType & st) > 0;
 
-                    if (comboItem.ScoreType == InteractionScoreType.FreeForm)
+                    if (comboItem.ScoreType == InteractionScoreType.None)
                     {
-                        // FreeForm is shown only for free-form shapes that report IsFreeForm,
+                        // None is shown only for free-form shapes that report IsFreeForm,
                         // whatever the flags say.
                         if (shape is IFreeFormInteractionBaseShape freeForm)
                             comboItem.Visible = freeForm.IsFreeForm;
