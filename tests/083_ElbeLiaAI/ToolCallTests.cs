@@ -1,0 +1,116 @@
+using System;
+using System.Linq;
+using Autofac;
+using ElbeLia.AI.Chat.ProjectModel;
+using ElbeLia.AI.Chat.Tools;
+using ElbeLia.AI.Chat.Tools.Utilities;
+using Microsoft.VisualStudio.Threading;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.UI;
+using Zaldaren.Tests.AuthoringStart;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.ThreeSixty.Model.AI;
+
+namespace Zaldaren.Tests.AI
+{
+    /// <summary>
+    /// A call of the assistant's tools as the program makes it (ToolHelper: the tool registered under the
+    /// call's name, run in one undo step of the open story), over a new story.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class ToolCallTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public ToolCallTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // The assistant's undo takes back the last step of the open story (here a new layer), through
+        // the tool the call names, and its redo puts it back.
+        [Fact]
+        public void ACallOfTheUndoRedoToolUndoesAndRedoesTheLastStepOfTheStory()
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var scope = fixture.Container.BeginLifetimeScope(b =>
+            {
+                CreateStoryTests.RegisterProgramModules(b, fixture);
+                // As 033's and 083's modules register them.
+                b.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
+                b.RegisterType<ElbeLia.Localization.TranslationActivity>().As<ElbeLia.Localization.ITranslationActivity>().SingleInstance();
+                b.RegisterType<ElbeLia.Localization.TranslationProgressTracker>().As<ElbeLia.Localization.ITranslationProgressTracker>().SingleInstance();
+                b.RegisterType<ElbeLia.Localization.RunningTranslationUndoGate>().As<Zaldaren.Design.Localization.ITranslationUndoGate>().SingleInstance();
+                b.RegisterInstance(new JoinableTaskContext().Factory).As<JoinableTaskFactory>();
+                b.RegisterType<ElbeLia.AI.Utils.TokenReplacer>().AsSelf();
+                b.RegisterType<SchemaGenerator>().AsImplementedInterfaces();
+                b.RegisterType<ToolHelper>().AsSelf();
+                b.RegisterType<UndoRedoTool>().As<ITool>().Named<ITool>(nameof(UndoRedoTool));
+            }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    var file = new ElbeLia.StoryFile();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(Array.Empty<object>());
+                    var slide = Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides));
+                    ProjectProvider.CurrentSlide = slide;
+                    var layer = slide.TimeManagerController.NewTimeManager();
+                    var helper = scope.Resolve<ToolHelper>();
+                    var jtf = scope.Resolve<JoinableTaskFactory>();
+
+                    var undo = jtf.Run(() => helper.CallToolAsync(Call("{}")));
+                    Assert.True(undo.IsSuccessful, undo.ToolResponse?.ToString());
+                    Assert.Empty(slide.SubSlides);
+
+                    var redo = jtf.Run(() => helper.CallToolAsync(Call("{\"Redo\":true}")));
+                    Assert.True(redo.IsSuccessful, redo.ToolResponse?.ToString());
+                    Assert.Same(layer, Assert.Single(slide.SubSlides));
+                    file.Close();
+                }
+                finally
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        private static ChatToolCall Call(string arguments) => new ChatToolCall
+        {
+            Id = "call-1",
+            Function = new ChatToolCallFunction { Name = nameof(UndoRedoTool), Arguments = arguments },
+        };
+
+        /// <summary>The program's context of the open story, as the assistant's tools read it.</summary>
+        private sealed class StoryContext : IStorylineContext
+        {
+            public IProject Project { get; set; }
+            public IProjectFile ActiveProjectFile => ProjectFile.Current;
+            public ProjectFile CurrentProjectFile => ProjectFile.Current;
+            public IScene CurrentScene { get; set; }
+            public ISlide CurrentSlide { get; set; }
+            public ISlideBase CurrentSlideBase => CurrentSlide;
+            public int View => 0;
+            public bool EditingSlide => false;
+            public IPreviewView PreviewView => null;
+            public SlideView SlideView => null;
+            public IntPtr MainFormHandle => IntPtr.Zero;
+            public IThemes ThemesProvider => null;
+            public IKnownCommands KnownCommands => null;
+            public Zaldaren.Design.Localization.ITranslationUndoGate TranslationUndoGate => null;
+            public IProjectFile CreateNewProjectFile() => throw new NotSupportedException();
+            public void RefreshFormView() { }
+            public bool TrySetStoryViewSceneCollapsed(IScene scene, bool collapsed) => false;
+            public bool EditTheme(Zaldaren.Drawing.Theme.IThemeColors theme) => false;
+            public Guid? AddToMediaLibrary(byte[] imageBytes, Zaldaren.Design.Ai.AiImageGenerationData aiImageGenerationData) => null;
+            public void NotifyAiGeneratedPictureReplaced(IChangePicture changePicture, Zaldaren.Design.Commands.IReplacementImageInfo replacementImageInfo, byte[] preferredImageBytes = null) { }
+        }
+    }
+}
