@@ -240,6 +240,20 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
             triggerModel, trigger, slideBase, actionChanging, this, triggerTargetHelper, targetBefore, out error);
     }
 
+    /// <summary>
+    /// <see cref="TrySetTriggerProperties"/> on the slide of the trigger's source, for the tools that write a
+    /// trigger beside a shape's other changes and report no trigger error of their own; no model changes nothing.
+    /// </summary>
+    public void SetTriggerProperties(Triggers.TriggerModel? triggerModel, ITriggerBase trigger)
+    {
+        if (triggerModel is null)
+        {
+            return;
+        }
+
+        TrySetTriggerProperties(triggerModel, trigger, trigger.ITrigger as ISlideBase ?? (trigger.ITrigger as IShape)?.Slide, out _);
+    }
+
     public void DeleteTrigger(ITriggerBase trigger)
     {
         trigger.BeforeDeleteTrigger();

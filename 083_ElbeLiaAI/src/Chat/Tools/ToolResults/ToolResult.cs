@@ -30,7 +30,7 @@ internal class ToolResult: IToolResult
     /// <summary>
     /// Message is set only on success; failures put their text in ToolResponse instead.
     /// </summary>
-    public static IToolResult Success(object toolResponse, string message = null)
+    public static IToolResult Success(object toolResponse = null, string message = null)
     {
         return new ToolResult
         {
