@@ -10,6 +10,16 @@ namespace Zaldaren.Windows.Forms.Publishing
     /// </summary>
     public class PublishArgs : EventArgs
     {
+        private readonly Dictionary<ILanguage, Zaldaren.Bridgewater.Player.bwContent> contents = new Dictionary<ILanguage, Zaldaren.Bridgewater.Player.bwContent>();
+
+        /// <summary>
+        /// The player content published for the language (null when none was).
+        /// </summary>
+        public Zaldaren.Bridgewater.Player.bwContent GetContentForLanguage(ILanguage language) =>
+            language != null && contents.TryGetValue(language, out var content) ? content : null;
+
+        public void SetContentForLanguage(ILanguage language, Zaldaren.Bridgewater.Player.bwContent content) => contents[language] = content;
+
         /// <summary>The folder the output is written to.</summary>
         public string OutputFolder { get; set; }
 

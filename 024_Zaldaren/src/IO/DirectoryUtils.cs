@@ -90,5 +90,20 @@ namespace Zaldaren.IO
 
             return emptied;
         }
+
+        /// <summary>Copies the directory's files and subdirectories into the destination, overwriting files there.</summary>
+        public static void Copy(string sourcePath, string destinationPath)
+        {
+            Directory.CreateDirectory(destinationPath);
+            foreach (var file in Directory.GetFiles(sourcePath))
+            {
+                File.Copy(file, Path.Combine(destinationPath, Path.GetFileName(file)), true);
+            }
+
+            foreach (var directory in Directory.GetDirectories(sourcePath))
+            {
+                Copy(directory, Path.Combine(destinationPath, Path.GetFileName(directory)));
+            }
+        }
     }
 }

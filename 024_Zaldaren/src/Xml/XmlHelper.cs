@@ -21,6 +21,16 @@ namespace Zaldaren.Xml
         }
 
         /// <summary>
+        /// The node's attribute <paramref name="name" /> read as a <typeparamref name="T" /> (invariant text), or the
+        /// default when the node has none.
+        /// </summary>
+        public static T ParseAttribute<T>(XmlNode node, string name, T defaultValue)
+        {
+            XmlAttribute attribute = node.Attributes?[name];
+            return attribute != null ? (T)Convert.ChangeType(attribute.Value, typeof(T), CultureInfo.InvariantCulture) : defaultValue;
+        }
+
+        /// <summary>
         /// The first child element of the node named <paramref name="childNodeName" />, or null when it has none.
         /// </summary>
         public static XmlNode GetChildNode(XmlNode parentNode, string childNodeName)

@@ -9,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
+using Microsoft.VisualStudio.Threading;
 using Zaldaren.Design;
 using Zaldaren.Drawing;
 using Zaldaren.Model;
@@ -70,11 +71,11 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
         this.videoPanel.Margin = leftRightPadding;
         this.audioPanel.Margin = leftRightPadding;
         this.imagePanel.Margin = leftRightPadding;
-        this.videoQualityLabel.LabelType = MetroLabelType.SemiBold;
+        this.videoQualityLabel.LabelType = MetroLabelType.SectionHeader;
         this.videoQualityLabel.Margin = Padding.Empty;
-        this.audioQualityLabel.LabelType = MetroLabelType.SemiBold;
+        this.audioQualityLabel.LabelType = MetroLabelType.SectionHeader;
         this.audioQualityLabel.Margin = Padding.Empty;
-        this.imageQualityLabel.LabelType = MetroLabelType.SemiBold;
+        this.imageQualityLabel.LabelType = MetroLabelType.SectionHeader;
         this.imageQualityLabel.Margin = Padding.Empty;
         this.videoQualityLabel.Margin = SetVerticalPadding(Padding.Empty, 0, 10);
         var borderColor = Color.FromArgb(255, 221, 227, 231);
@@ -476,7 +477,7 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
         }
         catch (Exception ex)
         {
-            Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
         }
     }
     public static string SaveXml(XmlDocument xd)
@@ -600,7 +601,7 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
             this.videoPanel.Controls.Add(this.nonStreamingVideoGroupBox);
             this.videoPanel.Name = "videoPanel";
             resources.ApplyResources(this.videoQualityLabel, "videoQualityLabel");
-            this.videoQualityLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.ExtraBold;
+            this.videoQualityLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SectionHeader;
             this.videoQualityLabel.Name = "videoQualityLabel";
             resources.ApplyResources(this.streamingVideoGroupBox, "streamingVideoGroupBox");
             this.streamingVideoGroupBox.Controls.Add(this.streamingVideoPanel);
@@ -659,7 +660,7 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
             this.audioPanel.Controls.Add(this.checkBoxNormalizeAudio);
             this.audioPanel.Name = "audioPanel";
             resources.ApplyResources(this.audioQualityLabel, "audioQualityLabel");
-            this.audioQualityLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.ExtraBold;
+            this.audioQualityLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SectionHeader;
             this.audioQualityLabel.Name = "audioQualityLabel";
             resources.ApplyResources(this.audioSliderPanel, "audioSliderPanel");
             this.audioSliderPanel.Controls.Add(this.trackBarAudio);
@@ -670,7 +671,7 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
             this.imagePanel.Controls.Add(this.imageSliderPanel);
             this.imagePanel.Name = "imagePanel";
             resources.ApplyResources(this.imageQualityLabel, "imageQualityLabel");
-            this.imageQualityLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.ExtraBold;
+            this.imageQualityLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.SectionHeader;
             this.imageQualityLabel.Name = "imageQualityLabel";
             resources.ApplyResources(this.imageSliderPanel, "imageSliderPanel");
             this.imageSliderPanel.Controls.Add(this.trackBarImage);
@@ -682,7 +683,7 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
             this.resetPanel.Name = "resetPanel";
             resources.ApplyResources(this.resetButton, "resetButton");
             this.resetButton.DisabledLinkColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(168)))), ((int)(((byte)(168)))));
-            this.resetButton.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.UnorderedListItem;
+            this.resetButton.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
             this.resetButton.Name = "resetButton";
             this.resetButton.TabStop = true;
             this.resetButton.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.resetButton_LinkClicked);
@@ -735,7 +736,7 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
     /// </summary>
     public static DialogResult ShowPublishCompression(ref string xmlSettings)
     {
-        using PublishCompressionForm publishCompressionForm = new PublishCompressionForm();
+        using var publishCompressionForm = new Zaldaren.Windows.Forms.Metro.MetroDialog();
         publishCompressionForm.Text = Zaldaren.Resources.Properties.Resources.PublishQuality;
         IPublishCompressionControl publishCompressionControl = GetPublishCompressionControl();
 

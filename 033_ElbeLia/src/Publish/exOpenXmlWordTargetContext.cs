@@ -21,6 +21,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using Zaldaren;
 
 namespace ElbeLia.Publish
 {
@@ -75,11 +76,11 @@ namespace ElbeLia.Publish
             if (paragraph != null)
             {
                 // modify the first paragraph to show title
-                docx.TypeText(paragraph, title + NewLine, OpenXmlTextStyle.Header);
+                docx.TypeText(paragraph, title + NewLine, OpenXmlTextStyle.Title);
             }
             else
             {
-                docx.TypeText(title + NewLine, OpenXmlTextStyle.Header);
+                docx.TypeText(title + NewLine, OpenXmlTextStyle.Title);
             }
 
             // The primary scene goes first, then the remaining scenes in project order; the
@@ -158,7 +159,7 @@ namespace ElbeLia.Publish
                     else if ((int)question.Attempts != 10000)
                         attemptText = string.Format(ElbeLia.Properties.Resources.XAttemptsPermitted, (object)question.Attempts.GetHashCode());
 
-                    docx.TypeTextItalic(string.Format(ElbeLia.Properties.Resources.QuestionCorrectPointsAttempts, GetInteractionTypeString(question), question.CorrectPoints, attemptText), OpenXmlTextStyle.Small);
+                    docx.TypeTextItalic(string.Format(ElbeLia.Properties.Resources.QuestionCorrectPointsAttempts, GetInteractionTypeString(question), question.CorrectPoints, attemptText), OpenXmlTextStyle.Normal);
                 }
 
                 var bank = slide as IQuestionBankSlide;
@@ -232,12 +233,12 @@ namespace ElbeLia.Publish
             {
                 // multiple choice - display correct and choices
                 case InteractionType.FillInTheBlank:
-                case InteractionType.MultipleChoice:
-                case InteractionType.MultipleResponse:
+                case InteractionType.MultiChoice:
+                case InteractionType.MultiResponse:
                 case InteractionType.TrueFalse:
-                case InteractionType.Matching:
-                case InteractionType.Sequencing:
-                    if (question.FeedbackType == InteractionFeedbackType.PerChoice)
+                case InteractionType.FreeFormPickOne:
+                case InteractionType.FreeFormPickMany:
+                    if (question.FeedbackType == InteractionFeedbackType.ByChoice)
                     {
                         if (question.IsSurvey)
                             AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.Choice, ElbeLia.Properties.Resources.Feedback }, options.Language);
@@ -254,19 +255,19 @@ namespace ElbeLia.Publish
 
                     break;
 
-                case InteractionType.FileAttachment:
-                case InteractionType.Rating:
+                case InteractionType.WordBank:
                     AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.Choice, ElbeLia.Properties.Resources.Correct }, options.Language);
                     break;
 
-                case InteractionType.FreeFormText:
-                case InteractionType.KeyPressEntry:
-                case InteractionType.FeedbackQuestion:
+                case InteractionType.PickOne:
+                case InteractionType.PickMany:
+                case InteractionType.WhichWord:
                 case InteractionType.ShortAnswer:
                     AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.Choice }, options.Language);
                     break;
 
-                case InteractionType.FreeFormNumeric:
+                case InteractionType.Numeric:
+                case InteractionType.HowMany:
                     // numeric, display options
                     // no results -- it's a survey
                     if (question.IsSurvey)
@@ -275,46 +276,46 @@ namespace ElbeLia.Publish
                         AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.AcceptableNumericValues, string.Empty }, options.Language);
                     break;
 
-                case InteractionType.FreeFormMemo:
-                case InteractionType.MemoInput:
-                case InteractionType.UploadText:
-                case InteractionType.TrueFalseBinary:
+                case InteractionType.Essay:
+                case InteractionType.FreeFormTextEntry:
+                case InteractionType.FreeFormShortcutKey:
                     // leave lines
                     docx.TypeText(NewLine + NewLine + NewLine + NewLine + NewLine);
                     break;
 
-                case InteractionType.Hotspot:
+                case InteractionType.HotSpot:
+                case InteractionType.FreeFormHotspot:
                     // leave lines
                     docx.TypeText(NewLine + NewLine + NewLine + NewLine + NewLine + NewLine + NewLine + NewLine + NewLine + NewLine);
                     break;
 
-                case InteractionType.Checkbox:
-                case InteractionType.OptionButton:
+                case InteractionType.MatchingDragDrop:
+                case InteractionType.MatchingDropDown:
                     AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.Correct, ElbeLia.Properties.Resources.Choice }, options.Language);
                     break;
 
-                case InteractionType.ChartXvY:
-                case InteractionType.FindOnImage:
+                case InteractionType.SequenceDragDrop:
+                case InteractionType.SequenceDropDown:
                     AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.CorrectOrder }, options.Language);
                     break;
 
                 // not add any table
-                case InteractionType.Results:
-                case InteractionType.CourseResults:
+                case InteractionType.Tabs:
+                case InteractionType.LabeledGraphic:
                     addParagraph = false;
                     break;
 
                 // likert
-                case InteractionType.Likert:
+                case InteractionType.LikertScale:
                     AddLikertScale(docx, question, options.Language);
                     break;
 
-                case InteractionType.DragAndDrop:
+                case InteractionType.FreeFormDragDrop:
                     AddResultTable(docx, question, new[] { ElbeLia.Properties.Resources.DragItem, ElbeLia.Properties.Resources.DropTarget }, options.Language);
                     AddDragDropPropertiesTable(docx, question);
                     break;
 
-                case InteractionType.ResultSlide:
+                case InteractionType.Results:
                     AddResultSlideResultsForTable(docx, question, options.Language);
                     AddResultSlidePropertiesTable(docx, question);
                     break;
@@ -324,7 +325,7 @@ namespace ElbeLia.Publish
                 docx.AddEmptyParagraph();
 
             // correct and incorrect feedback
-            if (!question.IsSurvey && question.FeedbackType == InteractionFeedbackType.FeedbackSphere)
+            if (!question.IsSurvey && question.FeedbackType == InteractionFeedbackType.ByInteraction)
             {
                 var correctFeedback = GetFeedbackText(question.CorrectFeedbackSubslide, options.Language);
                 var incorrectFeedback = GetFeedbackText(question.IncorrectFeedbackSubslide, options.Language);
@@ -341,7 +342,7 @@ namespace ElbeLia.Publish
                     docx.TypeText(incorrectFeedback + NewLine);
                 }
             }
-            else if (question.FeedbackType == InteractionFeedbackType.FeedbackSphere)
+            else if (question.FeedbackType == InteractionFeedbackType.ByInteraction)
             {
                 var thankYou = GetFeedbackText(question.ThankYouFeedbackSubslide, options.Language);
 
@@ -371,7 +372,7 @@ namespace ElbeLia.Publish
 
             var bankResults = string.Format(ElbeLia.Properties.Resources.DrawXQuestionYfromZ, countMode, orderMode, scene.Name);
 
-            docx.TypeText(bankResults + NewLine, OpenXmlTextStyle.Small);
+            docx.TypeText(bankResults + NewLine, OpenXmlTextStyle.Normal);
         }
 
         private static void AddResultSlideResultsForTable(OpenXmlWordDoc docx, IInteractionBaseShape question, ILanguage language)
@@ -443,11 +444,11 @@ namespace ElbeLia.Publish
                 string timerMode;
                 switch (quiz.TimerMode)
                 {
-                    case TimerMode.QuestionsOnly:
+                    case TimerMode.StartOnFirstInteraction:
                         timerMode = Shared.Properties.Resources.WithFirstQuestion;
                         break;
 
-                    case TimerMode.SlidesAndQuestions:
+                    case TimerMode.StartOnCourseStart:
                         timerMode = Shared.Properties.Resources.WithFirstSlide;
                         break;
 
@@ -503,7 +504,7 @@ namespace ElbeLia.Publish
             var rows = new List<string>();
 
             if (dd.ReturnToStartPoint)
-                rows.Add(dd.ReturnMode == DragDropReturnMode.ReturnToDragPointUnlessCorrectTarget ? ElbeLia.Properties.Resources.OutsideCorrectDropTarget : ElbeLia.Properties.Resources.OutsideAnyCorrectDropTarget);
+                rows.Add(dd.ReturnMode == DragDropReturnMode.OutsideCorrectDropTarget ? ElbeLia.Properties.Resources.OutsideCorrectDropTarget : ElbeLia.Properties.Resources.OutsideAnyCorrectDropTarget);
 
             if (dd.RevealDragOneAtTime)
                 rows.Add(ElbeLia.Properties.Resources.RevealOneAtTime);
@@ -513,23 +514,23 @@ namespace ElbeLia.Publish
                 string snapLocation;
                 switch (dd.SnapLocation)
                 {
-                    case DragDropSnapLocation.InitialDragPoint:
+                    case DragDropSnapLocation.Free:
                         snapLocation = ElbeLia.Properties.Resources.DragDropSnapLocationFree;
                         break;
 
-                    case DragDropSnapLocation.SnapToTargetCenter:
+                    case DragDropSnapLocation.SnapToCenter:
                         snapLocation = ElbeLia.Properties.Resources.DragDropSnapLocationSnapToCenter;
                         break;
 
-                    case DragDropSnapLocation.StackOffsetFromTarget:
+                    case DragDropSnapLocation.StackOffset:
                         snapLocation = ElbeLia.Properties.Resources.DragDropSnapLocationStackOffset;
                         break;
 
-                    case DragDropSnapLocation.StackRandomWithinTarget:
+                    case DragDropSnapLocation.StackRandom:
                         snapLocation = ElbeLia.Properties.Resources.DragDropSnapLocationStackRandom;
                         break;
 
-                    case DragDropSnapLocation.TileWithinTarget:
+                    case DragDropSnapLocation.Tile:
                         snapLocation = ElbeLia.Properties.Resources.DragDropSnapLocationTile;
                         break;
 
@@ -624,7 +625,7 @@ namespace ElbeLia.Publish
                         subSlide.Shapes.Layers.DrawThumbnail(subSlide as IImageContext, g, pagingContext: subSlide, theme: theme, state: PaintState.Slide | PaintState.Question, language: language);
                     }
 
-                    var finalSize = Drawing.DrawingHelper.ShrinkImageToFit(new System.Drawing.Rectangle(0, 0, maxSize, maxSize), bitmap);
+                    var finalSize = Zaldaren.Drawing.DrawingHelper.ShrinkImageToFit(new System.Drawing.Rectangle(0, 0, maxSize, maxSize), bitmap);
                     docx.AddImage(bitmap, finalSize.Size);
                 }
                 finally
@@ -638,7 +639,7 @@ namespace ElbeLia.Publish
             {
                 using (var img = subSlide.GetSlideImage(Math.Max(subSlide.Size.Width, subSlide.Size.Height), false, PaintState.Slide | PaintState.Question, language))
                 {
-                    var finalSize = Drawing.DrawingHelper.ShrinkImageToFit(new System.Drawing.Rectangle(0, 0, maxSize, maxSize), img);
+                    var finalSize = Zaldaren.Drawing.DrawingHelper.ShrinkImageToFit(new System.Drawing.Rectangle(0, 0, maxSize, maxSize), img);
                     using (var g = System.Drawing.Graphics.FromImage(img))
                     { // draw lines around image to help user know the boundaries, as the background is white
                         g.DrawRectangle(System.Drawing.Pens.LightGray, 0, 0, img.Width - 1, img.Height - 1);
@@ -656,7 +657,7 @@ namespace ElbeLia.Publish
             // it after AddImage; the caller must dispose it once the rest of the slide has been
             // written.
             var img = slide.GetSlideImage(Math.Max(slide.Size.Width, slide.Size.Height), false, state, language);
-            var finalSize = Drawing.DrawingHelper.ShrinkImageToFit(new System.Drawing.Rectangle(0, 0, maxSize, maxSize), img);
+            var finalSize = Zaldaren.Drawing.DrawingHelper.ShrinkImageToFit(new System.Drawing.Rectangle(0, 0, maxSize, maxSize), img);
 
             // note: this graphics object is referenced by the image passed into 'AddImage' --
             // that is why this method returns the image; it MUST be disposed of by the caller
@@ -698,10 +699,10 @@ namespace ElbeLia.Publish
             {
                 switch (question.InteractionType)
                 {
-                    case InteractionType.Checkbox:
-                    case InteractionType.OptionButton:
-                    case InteractionType.FreeFormNumeric:
-                    case InteractionType.DragAndDrop:
+                    case InteractionType.MatchingDragDrop:
+                    case InteractionType.MatchingDropDown:
+                    case InteractionType.Numeric:
+                    case InteractionType.FreeFormDragDrop:
                         // These types pass their own column sets and all columns take width 0.
                         foreach (var column in columnNames.Skip(1))
                             columns.Add(column, 0);
@@ -740,21 +741,21 @@ namespace ElbeLia.Publish
             {
                 // Choices that are not of the shape type expected for this case give null and are
                 // skipped.
-                case InteractionType.OptionButton:
+                case InteractionType.MatchingDropDown:
                     var labeledDropdown = choice as IInteractionLabeledDropDownShape;
 
                     return labeledDropdown == null ? null : new[] { GetPlainText(labeledDropdown.Text), GetPlainText(labeledDropdown.DropDown.Text) };
 
-                case InteractionType.Checkbox:
-                    var dragDrop = choice as Design.Shapes.Controls.IMatchingDragDropItemShape;
+                case InteractionType.MatchingDragDrop:
+                    var dragDrop = choice as Zaldaren.Design.Shapes.Controls.IMatchingDragDropItemShape;
 
                     return dragDrop == null ? null : new[] { GetPlainText(dragDrop.DropArea.Text), GetPlainText(dragDrop.DragItem.Text) };
 
-                case InteractionType.FreeFormNumeric:
+                case InteractionType.Numeric:
                     var format = (IInteractionFreeFormChoice)choice;
 
-                    // The Any comparison has no bound to show, so it adds no row.
-                    if (format.NumericCompareType == InteractionNumericCompareType.Any)
+                    // A comparison of none has no bound to show, so it adds no row.
+                    if (format.NumericCompareType == InteractionNumericCompareType.none)
                         return null;
 
                     // Between and NotBetween need both bounds; every other comparison shows only
@@ -764,13 +765,13 @@ namespace ElbeLia.Publish
                             new[] { format.NumericCompareType.GetLocalizedDescription(), format.NumberA.ToString(CultureInfo.InvariantCulture), format.NumberB.ToString(CultureInfo.InvariantCulture) } :
                             new[] { format.NumericCompareType.GetLocalizedDescription(), format.NumberA.ToString(CultureInfo.InvariantCulture) };
 
-                case InteractionType.DragAndDrop:
+                case InteractionType.FreeFormDragDrop:
                     // The first cell is the dragged shape's text and the second is the text of its
                     // matched drop shape.
                     return new[] { GetPlainTextFromFreeForm(question, choice, language), GetPlainTextFromFreeForm(question, choice, language, true) };
 
-                case InteractionType.Matching:
-                case InteractionType.Sequencing:
+                case InteractionType.FreeFormPickOne:
+                case InteractionType.FreeFormPickMany:
                     // to get shape data, this is a free-form
                     if (columnCount <= 1)
                         return new[] { GetPlainTextFromFreeForm(question, choice, language) };
@@ -779,7 +780,7 @@ namespace ElbeLia.Publish
                     // from HandleQuestionInteractions; the feedback cell is added only for
                     // per-choice feedback when a third column exists.
                     var bankCheck = new List<string>(columnCount) { IsCorrect(choice) ? "X" : " ", GetPlainTextFromFreeForm(question, choice, language) };
-                    if (question.FeedbackType == InteractionFeedbackType.PerChoice && columnCount > 2)
+                    if (question.FeedbackType == InteractionFeedbackType.ByChoice && columnCount > 2)
                         bankCheck.Add(GetFeedbackText(question, choice.GetScoringDataInstance().FeedbackGuid, language));
 
                     return bankCheck.ToArray();
@@ -791,7 +792,7 @@ namespace ElbeLia.Publish
 
                     // "X" marks a correct choice; a single space keeps the cell from being empty.
                     var result = new List<string>(columnCount) { IsCorrect(choice) ? "X" : " ", GetPlainText(choice, language) };
-                    if (question.FeedbackType == InteractionFeedbackType.PerChoice && columnCount > 2)
+                    if (question.FeedbackType == InteractionFeedbackType.ByChoice && columnCount > 2)
                         result.Add(GetFeedbackText(question, choice.GetScoringDataInstance().FeedbackGuid, language));
 
                     return result.ToArray();
@@ -856,7 +857,7 @@ namespace ElbeLia.Publish
 
             // Only RTF or document-state strings go through the editor; any other string is
             // returned as it is.
-            if (Text.DocumentStateHelper.IsRtf(value) || Text.DocumentStateHelper.IsDocument(value))
+            if (Zaldaren.Text.DocumentStateHelper.IsRtf(value) || Zaldaren.Text.DocumentStateHelper.IsDocument(value))
             {
                 using (var editor = new TextEditor())
                 {

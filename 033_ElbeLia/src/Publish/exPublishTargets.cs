@@ -17,6 +17,8 @@ using Microsoft.VisualStudio.Threading;
 using Serilog;
 
 namespace ElbeLia.Publish {
+    using Resources = Zaldaren.Windows.Forms.Properties.Resources;
+
     /// <summary>
     /// Publishing destinations for a project, with publish tracking hooks delegated to the publish
     /// gate coordinator.
@@ -56,7 +58,7 @@ namespace ElbeLia.Publish {
             AddTarget("TabLMSIcon.png", Resources.LMSLRS, "LMS / LRS", typeof(exLmsLrsTarget), typeof(LmsLrsTargetContext));
 
             if (serviceToggles.IsReachEnabled)
-                AddTarget("TabReach360Icon.png", Resources.ShareWithReachThreeSixty, "Reach 360", typeof(exReachThreeSixtyTarget), typeof(Design.Publish.ReachThreeSixty.TargetContext));
+                AddTarget("TabReach360Icon.png", Resources.ShareWithReachThreeSixty, "Reach 360", typeof(exReachThreeSixtyTarget), typeof(Zaldaren.Design.Publish.ReachThreeSixty.TargetContext));
         }
 
         /// <summary>
@@ -154,7 +156,7 @@ namespace ElbeLia.Publish {
             // The Reach target context is cast to LmsLrsTargetContext to reach LmsData; if the
             // context type registered for this target stops deriving from it, this cast throws
             // InvalidCastException when the reporting dialog is opened.
-            var lmsData = ((Design.Publish.LmsLrsTargetContext)(this.Target as Design.Publish.ReachThreeSixty.TargetContext)).LmsData;
+            var lmsData = ((Zaldaren.Design.Publish.LmsLrsTargetContext)(this.Target as Zaldaren.Design.Publish.ReachThreeSixty.TargetContext)).LmsData;
             // XML is captured before the dialog so edits can be detected; comparing serialized
             // forms catches any changed tracking or bookmarking setting without field-by-field
             // checks.
@@ -195,7 +197,7 @@ namespace ElbeLia.Publish {
             // Validation is cancelled while the project has no tracking option selected, keeping
             // focus on this target until the user picks at least one.
             if (!ProjectTrackingModeDetector.AreAnyTrackingOptionsSelected(StoryFile.CurrentProject)) {
-                MessageBoxEx.ShowWarning(this.ParentForm, Design.Properties.Resources.SelectAtLeastOneTrackingOption);
+                MessageBoxEx.ShowWarning(this.ParentForm, Zaldaren.Design.Properties.Resources.SelectAtLeastOneTrackingOption);
                 e.Cancel = true;
             }
         }
@@ -244,7 +246,7 @@ namespace ElbeLia.Publish {
             this.UpdateMobileUI();
             // Title text is set after InitializeComponent and UpdateMobileUI so that neither can
             // overwrite it.
-            this.labelLocation.Text = Storyline.Properties.Resources.PublishReviewTargetTitle;
+            this.labelLocation.Text = ElbeLia.Properties.Resources.PublishReviewTargetTitle;
         }
         /// <summary> 
         /// Clean up any resources being used.

@@ -68,12 +68,12 @@ public class exVideoTarget : exWebTarget
     {
         InitializeComponent();
 
-        labelLocation.Text = Properties.Resources.PublishVideoTargetTitle;
+        labelLocation.Text = ElbeLia.Properties.Resources.PublishVideoTargetTitle;
         labelProperties.Visible = false;
 
         // The multi-language layout needs extra room above the size and quality section, so the
         // whole block moves down together.
-        if (ProjectProvider.Current?.IsMultiLanguageProject ?? false)
+        if (Zaldaren.Design.ProjectProvider.Current?.IsMultiLanguageProject ?? false)
         {
             // shift down the size/quality section for multi-language projects
             sizeAndQualityLabel.Top += 14;
@@ -113,10 +113,10 @@ public class exVideoTarget : exWebTarget
         ignoreNextButtonNavigationRadioButton.BringToFront();
 
         Size sProjectSize = Target.ProjectMetadata.Size;
-        this.dimensionsComboBox.AddItem($"{Resources.Properties.Resources.TenEightyHD} ({GetScaledWidth(sProjectSize, TenEightyHeight)}x{TenEightyHeight})");
-        this.dimensionsComboBox.AddItem($"{Resources.Properties.Resources.SevenTwentyHD} ({GetScaledWidth(sProjectSize, SevenTwentyHeight)}x{SevenTwentyHeight})");
-        this.dimensionsComboBox.AddItem($"{Resources.Properties.Resources.FiveFortySD} ({GetScaledWidth(sProjectSize, FiveFortyHeight)}x{FiveFortyHeight})");
-        this.dimensionsComboBox.AddItem($"{Resources.Properties.Resources.SlideSize} ({sProjectSize.Width}x{sProjectSize.Height})");
+        this.dimensionsComboBox.AddItem($"{Zaldaren.Resources.Properties.Resources.TenEightyHD} ({GetScaledWidth(sProjectSize, TenEightyHeight)}x{TenEightyHeight})");
+        this.dimensionsComboBox.AddItem($"{Zaldaren.Resources.Properties.Resources.SevenTwentyHD} ({GetScaledWidth(sProjectSize, SevenTwentyHeight)}x{SevenTwentyHeight})");
+        this.dimensionsComboBox.AddItem($"{Zaldaren.Resources.Properties.Resources.FiveFortySD} ({GetScaledWidth(sProjectSize, FiveFortyHeight)}x{FiveFortyHeight})");
+        this.dimensionsComboBox.AddItem($"{Zaldaren.Resources.Properties.Resources.SlideSize} ({sProjectSize.Width}x{sProjectSize.Height})");
         // This default has to be set after the four items are added, because the index refers to
         // them.
         this.dimensionsComboBox.SelectedIndex = DefaultDimensionsComboBoxSelectedIndex;
@@ -149,9 +149,9 @@ public class exVideoTarget : exWebTarget
     {
         base.UpdateParts();
 
-        // Forces the video format and turns off the iOS and offline outputs no matter what the
-        // base class set.
-        base.Target.PublishTargets.Format = PublishFormat.Video;
+        // Forces the HTML5 format (the video is captured from it) and turns off the iOS and offline
+        // outputs no matter what the base class set.
+        base.Target.PublishTargets.Format = PublishFormat.HTML5;
         base.Target.PublishTargets.iOS = false;
         base.Target.PublishTargets.Offline = false;
        
@@ -281,13 +281,13 @@ public class exVideoTarget : exWebTarget
         switch (trackBarValue)
         {
             case 0:
-                return Resources.Properties.Resources.Low;
+                return Zaldaren.Resources.Properties.Resources.Low;
             case 1:
-                return Resources.Properties.Resources.Medium;
+                return Zaldaren.Resources.Properties.Resources.Medium;
             case 2:
-                return Resources.Properties.Resources.High;
+                return Zaldaren.Resources.Properties.Resources.High;
             case 3:
-                return Resources.Properties.Resources.VeryHigh;
+                return Zaldaren.Resources.Properties.Resources.VeryHigh;
             default:
                 throw new Exception();
         }
@@ -401,13 +401,11 @@ public class exVideoTarget : exWebTarget
         // 
         resources.ApplyResources(this.volumeLevelCheckBox, "volumeLevelCheckBox");
         this.volumeLevelCheckBox.Name = "volumeLevelCheckBox";
-        this.volumeLevelCheckBox.UseVisualStyleBackColor = true;
         // 
         // debugHtml5Checkbox
         // 
         resources.ApplyResources(this.debugHtml5Checkbox, "debugHtml5Checkbox");
         this.debugHtml5Checkbox.Name = "debugHtml5Checkbox";
-        this.debugHtml5Checkbox.UseVisualStyleBackColor = true;
         // 
         // propertiesAreaLabel
         // 

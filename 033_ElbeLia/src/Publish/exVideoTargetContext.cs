@@ -99,8 +99,8 @@ namespace ElbeLia.Publish
 
         public exVideoTargetContext()
         {
-            // Project links off for presentations. Closed Captions true so VideoProvider can display CCs.
-            Parts = PlayerParts.SeekBar | PlayerParts.SoundButton | PlayerParts.ClosedCaptionsButton;
+            // The HTML5 player and its launch page, written for the MP4 capture.
+            Parts = PlayerParts.Html5 | PlayerParts.HtmlPlayer | PlayerParts.MP4;
         }
         
         public override void Cancel()
@@ -125,7 +125,7 @@ namespace ElbeLia.Publish
 
             if (PublishTargets.DebugHTML5Only)
                 info.FileName = Html5Path;
-            else if (Features.Localization.IsAvailable() && UI.LanguageOutputType == LanguageOutputType.TemplateLanguageSelection)
+            else if (Features.Localization.IsAvailable() && UI.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
                 info.FileName = files.FirstOrDefault();
             else
                 info.FileName = OutputFile;
@@ -144,7 +144,7 @@ namespace ElbeLia.Publish
                 // it was actually written.
                 args.Files.Clear();
 
-                if (args.LanguageOutputType == LanguageOutputType.TemplateLanguageSelection)
+                if (args.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders)
                 {
                     args.OutputFolder = GetFolderName(UserSelectedOutputFolder);
                     
@@ -384,7 +384,7 @@ namespace ElbeLia.Publish
             // Languages[0] is read whenever template selection is on, so that list must not be
             // empty here. A single language equal to the primary one takes the single-culture
             // path.
-            if (args.LanguageOutputType == LanguageOutputType.TemplateLanguageSelection
+            if (args.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders
                 && (args.Languages.Count > 1 || !args.Languages[0].Equals(Project.Languages.PrimaryLanguage)))
             {
                 var encodeStep = 0;
@@ -445,7 +445,7 @@ namespace ElbeLia.Publish
                 captionsFormat,
                 new StreamWriterFactory(),
                 new StreamReaderFactory(),
-                Instances.ProductInformation);
+                Zaldaren.Configuration.Instances.ProductInformation);
             var consolidatedCaptionsFile = consolidatedCaptionsBuilder.Build(projectPublishData, tempVideoFilePath);
             // An empty result from the builder means no file to move.
             if (string.IsNullOrWhiteSpace(consolidatedCaptionsFile))

@@ -215,6 +215,7 @@ public class TargetContext : IPublishTarget
 
                 if (worker.PerformPublish() && !Cancelled)
                 {
+                    args.SetContentForLanguage(setting.Language, worker.Writer.Content);
                     SaveFiles(worker.Writer, folder, title);
                     if (PerformPostProcessing(new NullProgressProvider<PublishProgressSectionId>(), worker.Writer.Content, args))
                     {
