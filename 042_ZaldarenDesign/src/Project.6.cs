@@ -46,7 +46,12 @@ namespace Zaldaren.Design
         public string PublishSettings
         {
             get => Properties.GetString(PropPublishSettings, string.Empty);
-            set => Properties.SetString(PropPublishSettings, value);
+            set
+            {
+                Properties.SetString(PropPublishSettings, value);
+                // The publish setting is read again from the new settings when next asked for.
+                publishsetting = null;
+            }
         }
 
         public string AudioSettings
@@ -359,7 +364,10 @@ namespace Zaldaren.Design
 
         public CharacterNameMap CharacterNameMap => characterNameMap ?? (characterNameMap = new CharacterNameMap());
 
-        public PublishSetting PublishSetting => publishsetting;
+        /// <summary>
+        /// The publish setting read from the project's publish settings (global compression).
+        /// </summary>
+        public PublishSetting PublishSetting => publishsetting ??= PublishSetting.FromXml(PublishSettings, "global_");
 
         public string PreviewFolder => previewfolder;
 
