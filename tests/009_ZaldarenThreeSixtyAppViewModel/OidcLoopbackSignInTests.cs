@@ -62,6 +62,38 @@ namespace Zaldaren.Tests.ThreeSixtyApp
             Assert.DoesNotContain("POST /connect/token", standIn.Requests);
         }
 
+        // Signing in through the custom URL scheme: the browser starts a second copy of the app
+        // with the callback address, that copy hands its command line over the first copy's pipe
+        // (SingleInstance) to the sign-in data that the app's container registers, and the first
+        // copy's listener takes the code from it.
+        [Fact]
+        public async Task TheCodeASecondStartHandsOverThePipeIsExchangedForTokens()
+        {
+            var saved = ContainerFactoryBase.Container;
+            using (var scope = products.Container.BeginLifetimeScope(b => b.RegisterType<OidcData>().AsImplementedInterfaces().SingleInstance()))
+            using (var first = new SingleInstance(new WaitHandleFactory("first-" + Guid.NewGuid().ToString("N"), "activation-" + Guid.NewGuid().ToString("N"))))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    _ = first.StartNamedPipeConnectionAsync(Array.Empty<string>());
+                    var config = new StandInOidcConfig(standIn.BaseAddress, 0);
+                    var browser = new SecondStart(standIn.SignInUser("learner@example.com"));
+                    var login = new OidcLogin(new OidcCustomUrlSchemeListener(config, scope.Resolve<IOidcData>()), CreateClient(config), browser, scope.Resolve<ILogger>());
+
+                    var result = await login.BeginLoginAsync(CancellationToken.None);
+
+                    Assert.False(result.IsError, result.Error);
+                    Assert.NotNull(result.AccessToken);
+                    Assert.Equal(config.CustomSchemeRedirectUri, browser.RedirectUri);
+                }
+                finally
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
         public void Dispose() => standIn.Dispose();
 
         private OidcLogin CreateLogin(IUrlHandler browser)
@@ -69,9 +101,11 @@ namespace Zaldaren.Tests.ThreeSixtyApp
             var config = new StandInOidcConfig(standIn.BaseAddress, FreePort());
             var logger = products.Container.Resolve<ILogger>();
             var listener = new OidcLoopbackListener(config, new HttpPostListenerFactory(new RecordingAnalytics(), logger), logger);
-            var client = new OidcClientWrapper(config, new DefaultProxySettings(), new Zaldaren.Configuration.Internal.ProxySettings(products.Container.Resolve<ICommonSettings>(), products.Container.Resolve<Zaldaren.Configuration.Internal.IProtectData>()));
-            return new OidcLogin(listener, client, browser, logger);
+            return new OidcLogin(listener, CreateClient(config), browser, logger);
         }
+
+        private OidcClientWrapper CreateClient(IOidcConfig config) =>
+            new OidcClientWrapper(config, new DefaultProxySettings(), new Zaldaren.Configuration.Internal.ProxySettings(products.Container.Resolve<ICommonSettings>(), products.Container.Resolve<Zaldaren.Configuration.Internal.IProtectData>()));
 
         private static int FreePort()
         {
@@ -111,6 +145,42 @@ namespace Zaldaren.Tests.ThreeSixtyApp
                     using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }))
                     {
                         await client.PostAsync(RedirectUri, form);
+                    }
+                });
+            }
+
+            public void Open(Func<Uri> uriProviderFunc, bool allowOpenInHostBrowser = true) => Open(uriProviderFunc(), allowOpenInHostBrowser);
+        }
+
+        /// <summary>
+        /// The browser, the sign-in page and the second copy of the app that the browser starts
+        /// with the callback address: the copy connects to the first copy's pipe and hands it its
+        /// command line, as SingleInstance's client does before it exits.
+        /// </summary>
+        private sealed class SecondStart : IUrlHandler
+        {
+            private readonly string code;
+
+            public SecondStart(string code)
+            {
+                this.code = code;
+            }
+
+            public string RedirectUri { get; private set; }
+
+            public void Open(Uri uri, bool allowOpenInHostBrowser = true)
+            {
+                var query = uri.Query.TrimStart('?').Split('&').Select(pair => pair.Split('='))
+                    .ToDictionary(pair => Uri.UnescapeDataString(pair[0]), pair => Uri.UnescapeDataString(pair[1].Replace('+', ' ')));
+                RedirectUri = query["redirect_uri"];
+                var callback = RedirectUri + "?code=" + Uri.EscapeDataString(code) + "&state=" + Uri.EscapeDataString(query["state"]);
+                Task.Run(async () =>
+                {
+                    var pipeName = "7A28E975EBC7471FB50C9A7B2224BDF1" + Environment.UserDomainName + Environment.UserName;
+                    using (var client = new System.IO.Pipes.NamedPipeClientStream(".", pipeName, System.IO.Pipes.PipeDirection.InOut, System.IO.Pipes.PipeOptions.Asynchronous))
+                    {
+                        await client.ConnectAsync(5000);
+                        await StreamJsonRpc.JsonRpc.Attach<IOidcData>(client).CallbackDataAsync(new[] { callback });
                     }
                 });
             }
