@@ -464,7 +464,7 @@ namespace ElbeLia.Shapes.Interactions
                 }
 
                 return ((float) Slide.Size.Width / Slide.Size.Height) > 1.34f &&
-                       Slide.Size.Height > ProjectProvider.Default16By9ProjectSize.Height
+                       Slide.Size.Height > Zaldaren.UserSettings.AuthoringSettings.Default16By9ProjectSize.Height
                     ? (float) Slide.Size.Width / Slide.Size.Height / 1.33f
                     : 1;
             }
@@ -963,7 +963,7 @@ namespace ElbeLia.Shapes.Interactions
                     scoreTextBox.Text = te.Control.Document.State;
                 }
 
-                scoreTextBox.VerticalAlign = VerticalAlign.Middle;
+                scoreTextBox.VerticalAlign = Zaldaren.Enums.VerticalAlign.Middle;
                 scoreTextBox.Location = new RectangleF(left, this.ResultsBoxTop, this.ResultsBoxWidth,
                     this.ResultsBoxHeight);
             }
@@ -1392,7 +1392,7 @@ namespace ElbeLia.Shapes.Interactions
                     // the right edge.
                     pctResult.Location = new RectangleF(this.CenterX + InnerMargin, this.CenterY - (2 * (TextSpacing + pctResult.Height)), pctResult.Width, pctResult.Height);
                     pctResult.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.Text : Autofit.None;
-                    pctResult.VerticalAlign = VerticalAlign.Top;
+                    pctResult.VerticalAlign = Zaldaren.Enums.VerticalAlign.Top;
                     pctResult.WrapText = true;
                     pctResult.Width = this.Slide.Size.Width - pctResult.Left - InnerMargin;
                 }
@@ -1422,7 +1422,7 @@ namespace ElbeLia.Shapes.Interactions
                     pctResult.Text = string.Format(Properties.CaptureResources.Resources.ResultSlidePassingVarsTextBoxText, pctvar.Name, ptsvar.Name);
                     pctResult.Location = new RectangleF(this.CenterX + InnerMargin, this.CenterY - TextSpacing - pctResult.Height, pctResult.Width, pctResult.Height);
                     pctResult.Autofit = this.Project.UseNewAutofitDefaults ? Autofit.Text : Autofit.None;
-                    pctResult.VerticalAlign = VerticalAlign.Top;
+                    pctResult.VerticalAlign = Zaldaren.Enums.VerticalAlign.Top;
                     pctResult.WrapText = true;
                     pctResult.Width = this.Slide.Size.Width - pctResult.Left - InnerMargin;
                 }
@@ -1963,8 +1963,8 @@ namespace ElbeLia.Shapes.Interactions
                 new XElement("source", this.source)
             );
 
-            // The quiz and its variable names are written only to the clipboard, so a pasted slide
-            // can recreate them (a saved story keeps its quizzes in its quiz manager).
+            // The quiz and its variable names are written only for the clipboard, so a pasted
+            // slide can recreate them.
             if ((writer.Context.State & Zaldaren.Package.ModelWriterContextState.Clipboard) != 0)
             {
                 IQuiz quiz = this.GetQuiz(false) ?? this.serializedquiz;
