@@ -38,6 +38,11 @@ namespace Zaldaren.ThreeSixty.App
             builder.RegisterType<ApplicationIcon>().AsImplementedInterfaces().SingleInstance();            
             // The sign-in callback that a second start hands over the single-instance pipe.
             builder.RegisterType<OidcData>().AsImplementedInterfaces().SingleInstance();
+            // The timers and the JSON serializer that the session and service observables and the
+            // diagnostics page take, as the desktop service's and the authoring program's modules
+            // register them.
+            builder.RegisterType<TimerFactory>().AsImplementedInterfaces();
+            builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
             // This page is one shared instance and is always set out of Storyline view mode when
             // created.
             builder.RegisterType<DiagnosticsPage>().As<IDiagnosticsPage>().OnActivated(args => args.Instance.InStorylineViewMode = false).SingleInstance();
