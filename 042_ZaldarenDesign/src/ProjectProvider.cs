@@ -92,8 +92,6 @@ namespace Zaldaren.Design
 
         public static Size DefaultHighDefinitionProjectSize => AuthoringSettings.DefaultHighDefinitionProjectSize;
 
-        public static Size Default16By9ProjectSize => AuthoringSettings.Default16By9ProjectSize;
-
         /// <summary>
         /// The preset sizes, in the order of <see cref="Zaldaren.Windows.Forms.ProjectSize.DefaultProjectSize"/>.
         /// </summary>

@@ -36,7 +36,6 @@ using Zaldaren.Model.Text;
 using Zaldaren.Player;
 using Zaldaren.Runtime.Serialization;
 using ElbeLia.Quiz;
-using VerticalAlign = Zaldaren.Enums.VerticalAlign;
 using ElbeLia.Triggers;
 
 namespace ElbeLia.Shapes.Interactions
