@@ -40,7 +40,7 @@ namespace ElbeLia.Commands
             }
 
             // Make sure that pending changes do not resurrect objects that we would otherwise delete:
-            Stage?.SlideView.Commit(false, true);
+            Stage?.SlideView.Commit();
 
             // With none unused, the user is told so and no confirmation is asked.
             var unusedRecordings = ElbeLia.ScreenRecorder2.ScreenRecorder2Recordings.Unused(project.Assets);
