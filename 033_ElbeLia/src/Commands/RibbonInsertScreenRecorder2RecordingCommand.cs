@@ -21,8 +21,7 @@ namespace ElbeLia.Commands;
 /// </summary>
 internal sealed class RibbonInsertScreenRecorder2RecordingCommand : AsyncBaseCommand
 {
-    private static Serilog.ILogger Logger =>
-        ContainerFactoryBase.Container.Resolve<Serilog.ILogger>().ForContext<RibbonInsertScreenRecorder2RecordingCommand>();
+    private static readonly ILogger Logger = Log.ForContext<RibbonInsertScreenRecorder2RecordingCommand>();
 
     internal RibbonInsertScreenRecorder2RecordingCommand()
     {
