@@ -585,7 +585,7 @@ namespace ElbeLia.Capture.Recording
                                     if (firstKeyframe)
                                     {
                                         //First visual slide, slide transition
-                                        iSlide.Transition = TransitionCreator.CreateTransition(Zaldaren.Design.Transitions.SlideTransition.Wipe);
+                                        iSlide.Transition = TransitionCreator.CreateTransition(Zaldaren.Design.Transitions.SlideTransition.Uncover);
                                         iSlide.TransitionDuration = TimeSpan.FromMilliseconds(750);
                                         firstKeyframe = false;
                                     }

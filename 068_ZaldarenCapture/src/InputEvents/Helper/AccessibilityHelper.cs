@@ -91,6 +91,12 @@ public static class AccessibilityHelper
     }
 
     /// <summary>
+    /// A regular font of the given face and size, for a control whose own font is not known.
+    /// </summary>
+    public static Interfaces.IFontDescriptor CreateFontDescriptor(string name, float size, GraphicsUnit unit) =>
+        new Model.FontDescriptor(name, size, unit, FontStyle.Regular);
+
+    /// <summary>
     /// The accessible object at a screen point and the child there; null where there is none or no
     /// accessibility runtime.
     /// </summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.Runtime.Serialization;
 
@@ -13,7 +14,7 @@ namespace Zaldaren.Capture.InputEvents.Model;
 /// same fields in its model.
 /// </summary>
 [Serializable]
-public sealed class Shortcut : IShortcut
+public sealed class Shortcut : IShortcut, IXElementCreator
 {
     public Shortcut()
     {
@@ -30,6 +31,31 @@ public sealed class Shortcut : IShortcut
         StartMarkerID = other.StartMarkerID;
         EndMarkerID = other.EndMarkerID;
     }
+
+    /// <summary>
+    /// Read from a "shortCut" element; the attribute names are the model schema's.
+    /// </summary>
+    public Shortcut(XElement xelement, IXContext context)
+    {
+        Keys.AddRange(xelement.Elements("key").Select(key => (Keys)(int)key));
+        Shift = (bool?)xelement.Attribute("shift") ?? false;
+        Ctrl = (bool?)xelement.Attribute("ctrl") ?? false;
+        Alt = (bool?)xelement.Attribute("alt") ?? false;
+        StartMarkerID = (int?)xelement.Attribute("startId") ?? 0;
+        EndMarkerID = (int?)xelement.Attribute("endId") ?? 0;
+        EventTime = (DateTime?)xelement.Attribute("eventDT") ?? DateTime.MinValue;
+        Index = (int?)xelement.Attribute("idx") ?? 0;
+    }
+
+    public XElement CreateXElement(IXWriter writer, XName name = null) => new XElement(name ?? "shortCut",
+        new XAttribute("shift", Shift),
+        new XAttribute("ctrl", Ctrl),
+        new XAttribute("alt", Alt),
+        new XAttribute("startId", StartMarkerID),
+        new XAttribute("endId", EndMarkerID),
+        new XAttribute("eventDT", EventTime),
+        new XAttribute("idx", Index),
+        Keys.Select(key => new XElement("key", (int)key)));
 
     public List<Keys> Keys { get; } = new List<Keys>();
 

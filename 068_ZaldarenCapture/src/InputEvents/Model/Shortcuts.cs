@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Xml.Linq;
 using Zaldaren.Capture.InputEvents.Interfaces;
 using Zaldaren.History;
 using Zaldaren.Runtime.Serialization;
@@ -19,4 +21,16 @@ public sealed class Shortcuts : HistoryCollectionBase<IShortcut>, IShortcuts
         : base(other, copyOptions)
     {
     }
+
+    public Shortcuts(XElement xelement, IXContext context)
+        : base(xelement, context)
+    {
+    }
+
+    protected override IShortcut CreateChildItem(XElement xelement, IXContext context) => new Shortcut(xelement, context);
+
+    /// <summary>
+    /// Each shortcut's text, joined by ", " in the order typed.
+    /// </summary>
+    public override string ToString() => string.Join(", ", this.Select(shortcut => shortcut.ToString()));
 }

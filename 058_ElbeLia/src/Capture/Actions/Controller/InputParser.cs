@@ -915,15 +915,15 @@ namespace ElbeLia.Capture.Actions.Controller
                 // With no font known from the control, Arial is sized from the caret height; a
                 // known font keeps its face and style and only gets a new size. Either way
                 // InternalLeading is set below.
-                double size = FontDescriptor.GetFontSizeFromCaretHeight("Arial", fontHeight).Points;
+                double size = Zaldaren.Capture.InputEvents.Model.FontDescriptor.GetFontSizeFromCaretHeight("Arial", fontHeight).Points;
                 font = AccessibilityHelper.CreateFontDescriptor("Arial", (float)size, GraphicsUnit.Point);
             }
             else
             {
-                font.Size = (float)FontDescriptor.GetFontSizeFromCaretHeight(font.Name, fontHeight, font.Style).Points;
+                font.Size = (float)Zaldaren.Capture.InputEvents.Model.FontDescriptor.GetFontSizeFromCaretHeight(font.Name, fontHeight, font.Style).Points;
             }
 
-            font.InternalLeading = FontDescriptor.GetFontInternalLeadingFromCaretHeight(font.Name, fontHeight, font.Style);
+            font.InternalLeading = Zaldaren.Capture.InputEvents.Model.FontDescriptor.GetFontInternalLeadingFromCaretHeight(font.Name, fontHeight, font.Style);
             return font;
         }
 

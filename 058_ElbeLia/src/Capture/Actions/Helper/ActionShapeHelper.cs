@@ -424,7 +424,7 @@ public sealed class ActionShapeHelper
         if (tb != null)
         {
             tb.WrapText = true;
-            tb.Autofit = Zaldaren.Enums.Autofit.ShrinkTextAndExpandShape;
+            tb.Autofit = Zaldaren.Enums.Autofit.Resize;
             int width = 0;
             // The editor is used to measure the text's natural unwrapped width at the text box's
             // document scale. Its state is then copied back as the text.
@@ -614,7 +614,7 @@ public sealed class ActionShapeHelper
         }
 
         var ks = interaction.TextBox;
-        ks.Autofit = Zaldaren.Enums.Autofit.ExpandShapeOnly;
+        ks.Autofit = Zaldaren.Enums.Autofit.Resize;
         ks.MultiLine = hasMultipleLine;
         ks.SetFocusOnShow = true;
         var intersection =
@@ -632,11 +632,11 @@ public sealed class ActionShapeHelper
         if (hasMultipleLine)
         {
             toggleTextMarginHeight = 4;
-            ks.VerticalAlign = VerticalAlign.Top;
+            ks.VerticalAlign = Zaldaren.Enums.VerticalAlign.Top;
         }
         else
         {
-            ks.VerticalAlign = VerticalAlign.Middle;
+            ks.VerticalAlign = Zaldaren.Enums.VerticalAlign.Middle;
         }
         ks.TextMarginLeft = anchorOffset;
         ks.TextMarginTop = toggleTextMarginHeight;
@@ -647,7 +647,7 @@ public sealed class ActionShapeHelper
         ks.Appearance.DefaultForeColor = action.FontColor;
         ks.Appearance.FillType = FillType.Solid;
         ks.Appearance.SolidFill.Color = action.BackgroundColor;
-        ks.Appearance.LineType = LineType.NoLine;
+        ks.Appearance.LineType = LineType.None;
         ks.Appearance.DefaultFontName = action.ControlFont.Name;
         ks.Appearance.SetDefaultFontSize(action.ControlFont.Size);
         ks.Appearance.DefaultFontStyle = action.ControlFont.Style;
@@ -817,7 +817,7 @@ public sealed class ActionShapeHelper
     {
         var trigger = TriggerBaseCreator.Create();
         trigger.Data.OnStringEvent = "OnStart";
-        trigger.Data.Action = Action.ShowSubSlide;
+        trigger.Data.Action = Action.showSubSlide;
         trigger.Data.ShowSubSlideGuid = subslide.Guid;
         // Sets both the show and the hide target to the same sub-slide.
         trigger.Data.HideSubSlideGuid = subslide.Guid;
@@ -828,7 +828,7 @@ public sealed class ActionShapeHelper
     {
         var trigger = TriggerBaseCreator.Create();
         trigger.Data.OnStringEvent = "OnMouseHover";
-        trigger.Data.Action = Action.ShowSubSlide;
+        trigger.Data.Action = Action.showSubSlide;
         trigger.Data.ShowSubSlideGuid = subslide.Guid;
         trigger.Data.HideSubSlideGuid = subslide.Guid;
         hoverShape.Triggers.Add(trigger);
@@ -838,7 +838,7 @@ public sealed class ActionShapeHelper
     {
         var trigger = TriggerBaseCreator.Create();
         trigger.Data.OnStringEvent = evt;
-        trigger.Data.Action = Action.ShowSubSlide;
+        trigger.Data.Action = Action.showSubSlide;
         trigger.Data.ShowSubSlideGuid = subslide.Guid;
         shape.Triggers.Add(trigger);
         return trigger;
@@ -897,9 +897,9 @@ public sealed class ActionShapeHelper
         if (trainingSettings.ShowTryAgainFeedback)
         {
             // A click outside the hotspot shows the try-again sub-slide.
-            var failureSubslide = InteractionBase.CreateSubSlide(slide, FeedbackSlideType.Try, false, shape);
+            var failureSubslide = InteractionBase.CreateSubSlide(slide, FeedbackSlideType.TryAgain, false, shape, Guid.Empty);
             var trigger = GetShowSubSlideOnClickOutsideTrigger(new List<Zaldaren.Design.IShape>() { shape },
-                TriggerType.Correct, failureSubslide);
+                TriggerType.Internal, failureSubslide);
             slide.Triggers.Add(trigger);
         }
     }
@@ -909,7 +909,7 @@ public sealed class ActionShapeHelper
     {
         var trigger = TriggerBaseCreator.Create(String.Empty, triggerType);
         trigger.Data.OnStringEvent = "OnClicksOutSide";
-        trigger.Data.Action = Action.ShowSubSlide;
+        trigger.Data.Action = Action.showSubSlide;
         trigger.Data.ShowSubSlideGuid = failureSubslide.Guid;
 
         foreach (var shape in excludeShapes)
@@ -923,7 +923,7 @@ public sealed class ActionShapeHelper
     private static void AddSuccessTriggersForHotspot(IActionSlide slide, IClickableAreaRectangleShape shape, IAction action,
         ITrainingSettings trainingSettings)
     {
-        var successSubslide = InteractionBase.CreateSubSlide(slide, FeedbackSlideType.Correct, false, shape);
+        var successSubslide = InteractionBase.CreateSubSlide(slide, FeedbackSlideType.Correct, false, shape, Guid.Empty);
 
         var showTrigger = CreateShowAnimationTrigger(slide, shape, successSubslide, action, trainingSettings);
         var dontShowTrigger = CreateDontShowAnimationTrigger(slide, shape, successSubslide, action, trainingSettings);
@@ -960,10 +960,10 @@ public sealed class ActionShapeHelper
         // on the animation's completion, so feedback appears only after it finishes.
         if (showAnimation && slide.ActionSubFrame != null)
         {
-            trigger1 = TriggerBaseCreator.Create(type: default(TriggerType));
+            trigger1 = TriggerBaseCreator.Create(String.Empty, default(TriggerType));
             trigger1.Data.OnStringEvent = evt;
-            trigger1.Data.ActionSubType = ActionSubType.Animation;
-            trigger1.Data.Action = Action.PlayMedia;
+            trigger1.Data.ActionSubType = ActionSubType.MediaVideo;
+            trigger1.Data.Action = Action.playMedia;
             trigger1.Data.PlayVideoGuid = slide.ActionSubFrame.Guid;
             shapeToAttachEvent = slide.ActionSubFrame;
             evt = "OnMediaComplete"; // Make sure the events get attached to animation. 
@@ -971,9 +971,9 @@ public sealed class ActionShapeHelper
 
         if (trainingSettings.ShowCorrectFeedback)
         {
-            var trigger2 = TriggerBaseCreator.Create(type: TriggerType.Correct);
+            var trigger2 = TriggerBaseCreator.Create(String.Empty, TriggerType.Internal);
             trigger2.Data.OnStringEvent = evt;
-            trigger2.Data.Action = Action.ShowSubSlide;
+            trigger2.Data.Action = Action.showSubSlide;
             trigger2.Data.ShowSubSlideGuid = successSubslide.Guid;
             // With no animation trigger, the feedback or continue trigger itself is returned for
             // the caller to attach.
@@ -988,10 +988,10 @@ public sealed class ActionShapeHelper
         }
         else
         {
-            var trigger2 = TriggerBaseCreator.Create(type: TriggerType.Correct);
+            var trigger2 = TriggerBaseCreator.Create(String.Empty, TriggerType.Internal);
             trigger2.Data.OnStringEvent = evt;
-            trigger2.Data.Action = Action.JumpToNextSlide;
-            trigger2.Data.ActionSubType = ActionSubType.Continue;
+            trigger2.Data.Action = Action.jumpToSlide;
+            trigger2.Data.ActionSubType = ActionSubType.JumpToNext;
             if (trigger1 == null)
             {
                 trigger1 = trigger2;
@@ -1080,10 +1080,10 @@ public sealed class ActionShapeHelper
         bool isSingleClick = IsSingleClick(action);
         bool isDoubleClick = IsDoubleClick(action);
         bool isRightClick = IsRightClick(action);
-        var submission = InteractionSubmissionType.SingleClick;
-        // Right-click is checked first. Any other single click stays SingleClick.
-        if (isSingleClick && isRightClick) submission = InteractionSubmissionType.RightClick;
-        else if (isDoubleClick) submission = InteractionSubmissionType.DoubleClick;
+        var submission = InteractionSubmissionType.OnClick;
+        // Right-click is checked first. Any other single click stays OnClick.
+        if (isSingleClick && isRightClick) submission = InteractionSubmissionType.OnRightClick;
+        else if (isDoubleClick) submission = InteractionSubmissionType.OnDoubleClick;
         interaction.SubmissionType = submission;
         if (trainingSettings.MaxAttempts == 0)
         {
@@ -1166,8 +1166,8 @@ public sealed class ActionShapeHelper
         if (trainingSettings.CreateResultSlide)
         {
             var resultInteraction = ShapeFactory.Create<ResultsInteraction>(scene.Slides.New());
-            resultInteraction.CreateResultSlideShapes(ResultSlideType.Single);
-            resultInteraction.Source = ResultsInteractionSource.CaptureTutorial;
+            resultInteraction.CreateResultSlideShapes(ResultSlideType.Graded);
+            resultInteraction.Source = ResultsInteractionSource.ScreenRecording;
             resultInteraction.ReportResultSlideInsertion();
         }
     }

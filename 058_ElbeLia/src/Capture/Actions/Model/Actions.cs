@@ -28,6 +28,14 @@ namespace ElbeLia.Capture.Actions.Model
         }
 
         /// <summary>
+        /// Orders the actions by the index they were created with (ActionBase's comparison).
+        /// </summary>
+        public void Sort()
+        {
+            Sort(System.Collections.Generic.Comparer<IAction>.Default.Compare);
+        }
+
+        /// <summary>
         /// Returns null for the last item. An item that is not in the list gives index -1, so this
         /// returns the first item.
         /// </summary>

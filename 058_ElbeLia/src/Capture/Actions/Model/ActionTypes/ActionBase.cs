@@ -27,7 +27,7 @@ using Zaldaren.Timeline;
 namespace ElbeLia.Capture.Actions.Model.ActionTypes
 {
     [Serializable]
-    public abstract class ActionBase : HistoryCollectionItem, IRecordingAction, IAction
+    public abstract class ActionBase : HistoryCollectionItem, IRecordingAction, IAction, IComparable
     {
         #region Variables
 
@@ -343,7 +343,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
                  backgroundColor.ToRgbXAttribute("backClr"),
                  controlLocation.CreateXElement("ctrlLoc"),
                  cursorPosition.CreateXElement("curPos"),
-                 controlFont?.CreateXElement(writer, "font"),
+                 (controlFont as IXElementCreator)?.CreateXElement(writer, "font"),
                  tooltips?.ToList().CreateXElement<ITooltipAction>("toolTipLst", item => item.CreateXElement(writer)),
                  recordingRectangle.CreateXElement("recRect")
             );

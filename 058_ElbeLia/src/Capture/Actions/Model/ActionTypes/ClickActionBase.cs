@@ -188,7 +188,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
                 using (var screenBitmap = new ScreenshotInfo(editor, trainingSettings, BackgroundImageFrame, StartFrame))
                 {
                     slide = new ActionSlide(recording, this, scene.Slides,
-                        screenBitmap.BackgroundImage,
+                        (System.Drawing.Bitmap)screenBitmap.BackgroundImage,
                         screenBitmap.BackgroundImageFrame);
                 }
 
@@ -214,7 +214,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
                 {
                     slide = new VideoSlide(Recording,
                        scene.Slides,
-                        screenBitmap.BackgroundImage,
+                        (System.Drawing.Bitmap)screenBitmap.BackgroundImage,
                         screenBitmap.BackgroundImageFrame,
                         startFrame,
                         endFrame,

@@ -75,7 +75,7 @@ public sealed class TooltipAction : WindowAction, ITooltipAction
     private TooltipAction(SerializationInfo info, StreamingContext context) : base(info, context)
     {
         // This key must match the one written in GetObjectData.
-        controlLocationAtMouse = (Rectangle)Runtime.Serialization.Serialization.GetValue(
+        controlLocationAtMouse = (Rectangle)Zaldaren.Runtime.Serialization.Serialization.GetValue(
             info, "controlLocationAtMouse", typeof(Rectangle));
     }
 
