@@ -36,7 +36,7 @@ namespace ElbeLia
         private readonly Dictionary<RecordingMode, ITrainingSettings> trainingSettings = new Dictionary<RecordingMode, ITrainingSettings>();
         private IQuizManager quizManager;
         private IRecordings recordings = new Recordings();
-        private CursorContext cursorContext = new CursorContext();
+        private CursorContext cursorContext;
         private IScenes readScenes;
         [NonSerialized]
         private RecordingEditor recordingEditor;
@@ -101,10 +101,10 @@ namespace ElbeLia
         }
 
         /// <summary>The mouse cursors that the story's recordings show.</summary>
-        public CursorContext CursorContext => cursorContext;
+        public CursorContext CursorContext => cursorContext ??= new CursorContext(this);
 
         /// <summary>Makes the story's cursor context where it has none, before a recording's slides are made.</summary>
-        public void EnsureCursorContext() => cursorContext ??= new CursorContext();
+        public void EnsureCursorContext() => cursorContext ??= new CursorContext(this);
 
         /// <summary>The name of a slide in the program's words, one and many (a quiz says "question").</summary>
         protected virtual string MonikerSingular => global::Zaldaren.Resources.Properties.Resources.Slide;

@@ -1,7 +1,7 @@
 namespace Zaldaren.Drawing.Imaging
 {
     /// <summary>
-    /// Not a Flags enum. Values run from 0 (None) to 51 (RemoveTransform) and don't combine.
+    /// Not a Flags enum. Values run from 0 (None) to 52 (MouseEdge, the start point of a mouse cursor's path) and don't combine.
     /// Reordering renumbers every later member.
     /// </summary>
     public enum DragEdge
@@ -56,6 +56,7 @@ namespace Zaldaren.Drawing.Imaging
         MirrorLeftRight,
         RotateLeft,
         RotateRight,
-        RemoveTransform
+        RemoveTransform,
+        MouseEdge
     }
 }

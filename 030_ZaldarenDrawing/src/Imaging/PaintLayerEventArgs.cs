@@ -151,6 +151,11 @@ public class PaintLayerEventArgs : EventArgs, IDisposable
 
     public bool ShouldOverrideAlpha => Alpha < 1f;
 
+    /// <summary>
+    /// The scale a layer draws its images at, 1 for their own size.
+    /// </summary>
+    public float Scale { get; set; } = 1f;
+
     public PointF Offset { get; set; }
 
     /// <summary>

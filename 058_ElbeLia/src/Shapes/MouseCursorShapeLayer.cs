@@ -87,9 +87,9 @@ public sealed class MouseCursorShapeLayer : exShapeLayerBase
         get
         {
             var handles = base.SizeHandles;
-            // Only the All and Corners handle sets pass through; any other mix is reported as
+            // Only the full resize and the corner handle sets pass through; any other mix is reported as
             // None.
-            if (handles != Zaldaren.Drawing.Imaging.Handles.All && handles != Zaldaren.Drawing.Imaging.Handles.Corners)
+            if (handles != Zaldaren.Drawing.Imaging.Handles.Resize && handles != Zaldaren.Drawing.Imaging.Handles.Corners)
                 handles = Zaldaren.Drawing.Imaging.Handles.None;
 
             return handles;
@@ -100,17 +100,12 @@ public sealed class MouseCursorShapeLayer : exShapeLayerBase
         }
     }
 
-    public IMouseCursorShape Shape
+    public new IMouseCursorShape Shape
     {
         get
         {
             return base.Shape as IMouseCursorShape;
         }
-        set
-        {
-            base.Shape = value;
-        }
-
     }
 
     private bool IsDraggingStartLocation
@@ -531,7 +526,7 @@ public sealed class MouseCursorShapeLayer : exShapeLayerBase
     protected override void SetSelectedCore(LayerSelectionEventArgs e)
     {
         base.SetSelectedCore(e);
-        Shape.MakeDirty(true, DirtyReason.Selection);
+        Shape.MakeDirty(true, DirtyReason.EditingContextChange);
 
         // The ribbon command for the enter-from option depends on selection, so it is refreshed on
         // every selection change.
