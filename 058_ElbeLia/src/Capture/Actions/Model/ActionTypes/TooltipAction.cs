@@ -2,6 +2,7 @@ using MessagePack;
 using Zaldaren;
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Capture.Recording;
@@ -65,9 +66,10 @@ public sealed class TooltipAction : WindowAction, ITooltipAction
 
     public override void ReadXElement(XElement xelement, IXContext context)
     {
-        // Base fields are read first, then this class's child element.
+        // Base fields are read first, then this class's child element: the last "ctrlLoc", since
+        // ActionBase writes its own control location under the same name before it.
         base.ReadXElement(xelement, context);
-        controlLocationAtMouse = xelement.Element((XName)"ctrlLoc").ToRectangle();
+        controlLocationAtMouse = xelement.Elements((XName)"ctrlLoc").Last().ToRectangle();
     }
 
     #region Serialization
