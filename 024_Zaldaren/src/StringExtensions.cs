@@ -15,6 +15,31 @@ public static class StringExtensions
         string.Join(separator, value.Split(new[] { separator }, StringSplitOptions.None)
             .Select(part => part.Length == 0 ? part : char.ToUpperInvariant(part[0]) + part.Substring(1)));
 
+    /// <summary>
+    /// Each part between any of <paramref name="separators"/> with its first letter in upper case.
+    /// </summary>
+    public static string ToTitleCase(this string value, string[] separators)
+    {
+        var builder = new System.Text.StringBuilder(value.Length);
+        var startOfPart = true;
+        for (var i = 0; i < value.Length; i++)
+        {
+            var separator = separators.FirstOrDefault(s => s.Length > 0 && string.CompareOrdinal(value, i, s, 0, s.Length) == 0);
+            if (separator is not null)
+            {
+                builder.Append(separator);
+                i += separator.Length - 1;
+                startOfPart = true;
+                continue;
+            }
+
+            builder.Append(startOfPart ? char.ToUpperInvariant(value[i]) : value[i]);
+            startOfPart = false;
+        }
+
+        return builder.ToString();
+    }
+
     public static bool EndsWithIgnoreCase(this string value, string suffix) => value.EndsWith(suffix, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>

@@ -5,5 +5,5 @@ namespace ElbeLia.AI.Audio;
 /// </summary>
 internal interface IAiAudioPlayer
 {
-    void Stop(ViewModel.PlayableAudio playableAudio);
+    void Stop(ElbeLia.Ai.Audio.ViewModel.PlayableAudio playableAudio);
 }

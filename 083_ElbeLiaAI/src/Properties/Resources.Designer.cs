@@ -450,6 +450,66 @@ namespace ElbeLia.AI.Properties {
             }
         }
         
+        internal static string AiVoiceFilterAll {
+            get {
+                return ResourceManager.GetString("AiVoiceFilterAll", resourceCulture);
+            }
+        }
+        
+        internal static string AiVoiceNoticePeriodOver {
+            get {
+                return ResourceManager.GetString("AiVoiceNoticePeriodOver", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelElevenV4Display {
+            get {
+                return ResourceManager.GetString("AiTtsModelElevenV4Display", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelElevenV4Description {
+            get {
+                return ResourceManager.GetString("AiTtsModelElevenV4Description", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelElevenV3Display {
+            get {
+                return ResourceManager.GetString("AiTtsModelElevenV3Display", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelElevenV3Description {
+            get {
+                return ResourceManager.GetString("AiTtsModelElevenV3Description", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelMultilingualV2Display {
+            get {
+                return ResourceManager.GetString("AiTtsModelMultilingualV2Display", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelMultilingualV2Description {
+            get {
+                return ResourceManager.GetString("AiTtsModelMultilingualV2Description", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelFlashV25Display {
+            get {
+                return ResourceManager.GetString("AiTtsModelFlashV25Display", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsModelFlashV25Description {
+            get {
+                return ResourceManager.GetString("AiTtsModelFlashV25Description", resourceCulture);
+            }
+        }
+        
         internal static string AiVoiceNoExpiration {
             get {
                 return ResourceManager.GetString("AiVoiceNoExpiration", resourceCulture);

@@ -10,7 +10,7 @@ namespace ElbeLia.Ai.Audio;
 /// One shared player for all generated clips, so starting or loading a clip always unloads the one
 /// before it.
 /// </summary>
-internal class AiAudioPlayer
+internal class AiAudioPlayer : ElbeLia.AI.Audio.IAiAudioPlayer
 {
     private const double Interval = 100;
 
@@ -152,5 +152,16 @@ internal class AiAudioPlayer
     public void Stop()
     {
         Unload();
+    }
+
+    /// <summary>
+    /// Stops only when the given clip is the one loaded.
+    /// </summary>
+    public void Stop(PlayableAudio playableAudio)
+    {
+        if (ReferenceEquals(audio, playableAudio))
+        {
+            Unload();
+        }
     }
 }

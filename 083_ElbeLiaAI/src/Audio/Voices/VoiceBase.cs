@@ -168,6 +168,21 @@ internal abstract class VoiceBase : DownloadableAudio
     /// </summary>
     public string KeyWords { get; protected set; }
 
+    /// <summary>
+    /// A blank term matches every voice; otherwise the name or the keywords must contain it.
+    /// </summary>
+    public bool IsSearchMatch(string searchTerm)
+    {
+        if (string.IsNullOrWhiteSpace(searchTerm))
+        {
+            return true;
+        }
+
+        var term = searchTerm.Trim();
+        return (Name?.IndexOf(term, StringComparison.CurrentCultureIgnoreCase) ?? -1) >= 0
+               || (KeyWords?.IndexOf(term, StringComparison.CurrentCultureIgnoreCase) ?? -1) >= 0;
+    }
+
     private bool _isInProject;
 
     /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using Zaldaren;
 using ElbeLia.AI.Properties;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Translation;
@@ -109,9 +110,9 @@ namespace ElbeLia.AI.Audio.Voices
         {
             return category switch
             {
-                Category.Generated => IconType.MagicWand,
-                Category.Professional => IconType.Verified,
-                Category.HighQuality => IconType.Verified,
+                Category.Generated => IconType.AiSparkle,
+                Category.Professional => IconType.BadgeCheck,
+                Category.HighQuality => IconType.BadgeCheck,
                 _ => null,
             };
         }
@@ -170,7 +171,7 @@ namespace ElbeLia.AI.Audio.Voices
             var resourceName = ParseAge(age) switch
             {
                 SharedVoiceAge.Young => "AiVoiceAgeYoung",
-                SharedVoiceAge.Middle_Aged => "AiVoiceAgeMiddleAged",
+                SharedVoiceAge.MiddleAged => "AiVoiceAgeMiddleAged",
                 SharedVoiceAge.Old => "AiVoiceAgeOld",
                 _ => "AiVoiceAgeOther",
             };
@@ -189,7 +190,7 @@ namespace ElbeLia.AI.Audio.Voices
                 case "middle aged":
                 case "middle-aged":
                 case "middle_aged":
-                    return SharedVoiceAge.Middle_Aged;
+                    return SharedVoiceAge.MiddleAged;
                 case "old":
                     return SharedVoiceAge.Old;
                 default:
@@ -204,18 +205,18 @@ namespace ElbeLia.AI.Audio.Voices
                 case "conversational":
                     return SharedVoiceUseCase.Conversational;
                 case "characters_animation":
-                    return SharedVoiceUseCase.Characters_Animation;
+                    return SharedVoiceUseCase.CharactersAnimation;
                 case "social_media":
                 case "social media":
-                    return SharedVoiceUseCase.Social_Media;
+                    return SharedVoiceUseCase.SocialMedia;
                 case "narrative_story":
-                    return SharedVoiceUseCase.Narrative_Story;
+                    return SharedVoiceUseCase.NarrativeStory;
                 case "entertainment_tv":
-                    return SharedVoiceUseCase.Entertainment_TV;
+                    return SharedVoiceUseCase.EntertainmentTv;
                 case "advertisement":
                     return SharedVoiceUseCase.Advertisement;
                 case "informative_educational":
-                    return SharedVoiceUseCase.Informative_Educational;
+                    return SharedVoiceUseCase.InformativeEducational;
                 default:
                     return null;
             }

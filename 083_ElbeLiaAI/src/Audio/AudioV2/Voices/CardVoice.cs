@@ -5,6 +5,7 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Wpf;
 using System;
 using System.Collections.Generic;
+using ICommand = System.Windows.Input.ICommand;
 namespace ElbeLia.AI.Audio.AudioV2.Voices;
 
 /// <summary>

@@ -73,7 +73,7 @@ internal sealed class CommunityVoice : CardVoice
         PostLabels = SharedVoiceLabels.Build(libraryVoice);
         // Community text arrives untranslated, so any non-English UI shows the partly-unlocalized
         // warning.
-        ShowUnlocalizedWarning = !CultureSetting.IsEnglish;
+        ShowUnlocalizedWarning = !Zaldaren.Instances.CultureSetting.IsEnglish;
         WarningText = string.Empty;
         WarningTooltip = string.Empty;
     }
