@@ -1,4 +1,3 @@
-using ElbeLia.AI.Chat.Tools.Args;
 using System.Linq;
 using System;
 using Zaldaren.Design;

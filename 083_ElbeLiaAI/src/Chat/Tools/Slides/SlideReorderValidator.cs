@@ -1,4 +1,3 @@
-using ElbeLia.AI.Chat.Tools.Args;
 using System.Globalization;
 using ElbeLia.AI.Chat.Tools.Slides.Args;
 using System.Collections.Generic;
