@@ -3,6 +3,7 @@ using System.Linq;
 using Autofac;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools;
+using ElbeLia.AI.Chat.Tools.Slides;
 using ElbeLia.AI.Chat.Tools.Utilities;
 using Microsoft.VisualStudio.Threading;
 using Xunit;
@@ -82,10 +83,79 @@ namespace Zaldaren.Tests.AI
             }
         }
 
-        private static ChatToolCall Call(string arguments) => new ChatToolCall
+        // The assistant's slide tool renames the slide its jq query picks from the story's slides, and
+        // deletes one only once the user has confirmed it.
+        [Fact]
+        public void ACallOfTheUpdateSlidesToolRenamesTheSlideAndDeletesOnlyWhenConfirmed()
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            var context = new StoryContext();
+            using (var scope = fixture.Container.BeginLifetimeScope(b =>
+            {
+                CreateStoryTests.RegisterProgramModules(b, fixture);
+                b.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
+                b.RegisterType<ElbeLia.Localization.TranslationActivity>().As<ElbeLia.Localization.ITranslationActivity>().SingleInstance();
+                b.RegisterType<ElbeLia.Localization.TranslationProgressTracker>().As<ElbeLia.Localization.ITranslationProgressTracker>().SingleInstance();
+                b.RegisterType<ElbeLia.Localization.RunningTranslationUndoGate>().As<Zaldaren.Design.Localization.ITranslationUndoGate>().SingleInstance();
+                b.RegisterInstance(new JoinableTaskContext().Factory).As<JoinableTaskFactory>();
+                b.RegisterInstance(context).As<IStorylineContext>();
+                b.RegisterType<ElbeLia.AI.Utils.TokenReplacer>().AsSelf();
+                b.RegisterType<SchemaGenerator>().AsImplementedInterfaces();
+                b.RegisterType<ToolHelper>().AsSelf();
+                // As 083's module registers them.
+                b.RegisterType<ProjectModelHelper>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Slides.SlideOperationsHelper>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.JQ.JqEngine>().AsSelf().SingleInstance();
+                b.RegisterType<UpdateSlidesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidesTool));
+            }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    var file = new ElbeLia.StoryFile();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(Array.Empty<object>());
+                    command.Execute(Array.Empty<object>());
+                    var slides = file.Story.Scenes.SelectMany(s => s.Slides).OrderBy(s => s.Index).ToList();
+                    Assert.Equal(2, slides.Count);
+                    var slide = slides[0];
+                    context.Project = file.Story;
+                    context.CurrentSlide = slide;
+                    var helper = scope.Resolve<ToolHelper>();
+                    var jtf = scope.Resolve<JoinableTaskFactory>();
+
+                    var rename = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool),
+                        "{\"JqQuery\":\"[{id: .slides[0].id, name: \\\"Welcome\\\"}]\",\"SyncTitlesWithNames\":false}")));
+                    Assert.True(rename.IsSuccessful, rename.ToolResponse?.ToString());
+                    Assert.Equal("Welcome", slide.Name);
+
+                    const string delete = "{\"JqQuery\":\"[{id: .slides[0].id, deleted: true}]\"";
+                    var unconfirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + "}")));
+                    Assert.False(unconfirmed.IsSuccessful);
+                    Assert.Equal(2, file.Story.Scenes.SelectMany(s => s.Slides).Count());
+
+                    var confirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + ",\"ConfirmDeletion\":true}")));
+                    Assert.True(confirmed.IsSuccessful, confirmed.ToolResponse?.ToString());
+                    Assert.Same(slides[1], Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides)));
+                    file.Close();
+                }
+                finally
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        private static ChatToolCall Call(string arguments) => Call(nameof(UndoRedoTool), arguments);
+
+        private static ChatToolCall Call(string tool, string arguments) => new ChatToolCall
         {
             Id = "call-1",
-            Function = new ChatToolCallFunction { Name = nameof(UndoRedoTool), Arguments = arguments },
+            Function = new ChatToolCallFunction { Name = tool, Arguments = arguments },
         };
 
         /// <summary>The program's context of the open story, as the assistant's tools read it.</summary>
