@@ -19,9 +19,9 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         private readonly IStreamContainerFactory streamContainerFactory;
         private readonly IFileSystem fileSystem;
         
-        private const string TemplatePassword = "TEMPLATE_PASSWORD_PLACEHOLDER";
-        private const string FourThreePackageFileName = "four_three";
-        private const string SixteenNinePackageFileName = "sixteen_nine";
+        internal const string TemplatePassword = "TEMPLATE_PASSWORD_PLACEHOLDER";
+        internal const string FourThreePackageFileName = "four_three";
+        internal const string SixteenNinePackageFileName = "sixteen_nine";
 
         public TemplateFileFactory(ITemplateLibrary templateLibrary, IPackageAssetFactory<ITemplateMeta> packageAssetFactory, IPersistence persistence, IStreamContainerFactory streamContainerFactory, IFileSystem fileSystem)
         {

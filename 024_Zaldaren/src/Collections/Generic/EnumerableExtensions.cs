@@ -18,6 +18,11 @@ public static class EnumerableExtensions
     }
 
     /// <summary>
+    /// True when both sequences hold the same distinct items, in any order.
+    /// </summary>
+    public static bool Equivalent<T>(this IEnumerable<T> first, IEnumerable<T> second) => new HashSet<T>(first).SetEquals(second);
+
+    /// <summary>
     /// The sequence itself, or an empty one when it is null, so a foreach needs no null check.
     /// </summary>
     public static IEnumerable<T> EmptyIfNull<T>(this IEnumerable<T> source) => source ?? Array.Empty<T>();

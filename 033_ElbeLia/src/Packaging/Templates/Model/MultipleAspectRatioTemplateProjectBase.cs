@@ -22,8 +22,8 @@ namespace ElbeLia.Packaging.Templates.Model
         {
             // The previous rules are kept so Dispose can restore them. CreateProjectFile in
             // OpenStoryFileFromPath uses the rules set here.
-            originalProjectRules = Design.ProjectFile.ProjectRules;
-            Design.ProjectFile.ProjectRules = projectRules;
+            originalProjectRules = Zaldaren.Design.ProjectFile.ProjectRules;
+            Zaldaren.Design.ProjectFile.ProjectRules = projectRules;
 
             // Only the 4:3 file becomes ProjectFile.Current. A file that fails to load is stored
             // as null and only reported when its slides are requested.
@@ -53,9 +53,9 @@ namespace ElbeLia.Packaging.Templates.Model
                 sixteenNineStoryFile.Dispose();
             }
 
-            Design.ProjectFile.ProjectRules = originalProjectRules;
-            Design.ProjectFile.Current = null;
-            Design.ProjectFile.TimelineService.ResumeUpdate(false);
+            Zaldaren.Design.ProjectFile.ProjectRules = originalProjectRules;
+            Zaldaren.Design.ProjectFile.Current = null;
+            Zaldaren.Design.ProjectFile.TimelineService.ResumeUpdate(false);
         }
 
         public IList<ITemplateSlide> GetFourThreeSlides()
@@ -84,22 +84,22 @@ namespace ElbeLia.Packaging.Templates.Model
         /// </summary>
         public IEnumerable<string> GetFourThreeFontFaces()
         {
-            return new FontSources.StoryFontSource(fourThreeStoryFile.Story).GetFontFaces();
+            return new FontSources.StoryFontSource(fourThreeStoryFile.Story, fourThreeStoryFile.UndoManager).GetFontFaces();
         }
 
         public IEnumerable<string> GetSixteenNineFontFaces()
         {
-            return new FontSources.StoryFontSource(sixteenNineStoryFile.Story).GetFontFaces();
+            return new FontSources.StoryFontSource(sixteenNineStoryFile.Story, sixteenNineStoryFile.UndoManager).GetFontFaces();
         }
 
         public IEnumerable<string> GetFourThreeFeatureManifest()
         {
-            return Design.MissingFeaturesHelper.GetFeatureManifest(fourThreeStoryFile.Package);
+            return Zaldaren.Design.MissingFeaturesHelper.GetFeatureManifest(fourThreeStoryFile.Package);
         }
 
         public IEnumerable<string> GetSixteenNineFeatureManifest()
         {
-            return Design.MissingFeaturesHelper.GetFeatureManifest(sixteenNineStoryFile.Package);
+            return Zaldaren.Design.MissingFeaturesHelper.GetFeatureManifest(sixteenNineStoryFile.Package);
         }
 
         /// <summary>
@@ -118,11 +118,11 @@ namespace ElbeLia.Packaging.Templates.Model
 
         private static StoryFile OpenStoryFileFromPath(string storyFilePath, bool makeCurrentProjectFile)
         {
-            var storyFile = (StoryFile)Design.ProjectFile.ProjectRules.CreateProjectFile();
+            var storyFile = (StoryFile)Zaldaren.Design.ProjectFile.ProjectRules.CreateProjectFile();
 
             if (makeCurrentProjectFile)
             {
-                Design.ProjectFile.Current = storyFile;
+                Zaldaren.Design.ProjectFile.Current = storyFile;
             }
 
             // Events and undo are suspended before loading, so opening the file does not record
@@ -130,9 +130,9 @@ namespace ElbeLia.Packaging.Templates.Model
             storyFile.SuspendEvents();
             storyFile.UndoManager.DisableUndoRegistration();
             // This is suspended once per opened file, but Dispose resumes it only once.
-            Design.ProjectFile.TimelineService.SuspendUpdate();
+            Zaldaren.Design.ProjectFile.TimelineService.SuspendUpdate();
 
-            if (storyFile.LoadFromFile(storyFilePath, true, false) != OpenResult.Successful)
+            if (storyFile.LoadFromFile(storyFilePath, true, false) != Zaldaren.Design.OpenResult.Success)
             {
                 return null;
             }
@@ -144,8 +144,8 @@ namespace ElbeLia.Packaging.Templates.Model
         {
             // Scene slides and question bank slides are gathered in story order and passed
             // separately, so the two aspect ratios can be matched slide by slide.
-            var scenesAndSlides = storyFile.Story.Scenes.SelectMany(scene => scene.Slides.OfType<Design.ISlide>());
-            var questionBanksAndSlides = storyFile.Story.QuizManager.QuestionBanks.SelectMany(scene => scene.Slides.OfType<Design.ISlide>());
+            var scenesAndSlides = storyFile.Story.Scenes.SelectMany(scene => scene.Slides.OfType<Zaldaren.Design.ISlide>());
+            var questionBanksAndSlides = storyFile.Story.QuizManager.QuestionBanks.SelectMany(scene => scene.Slides.OfType<Zaldaren.Design.ISlide>());
             return new TemplateSlides(scenesAndSlides, questionBanksAndSlides, new TemplateSlideFactory()).ToList();
         }
     }
