@@ -19,8 +19,8 @@ public class Factory : IFactory
 
     public virtual Import.Common.IImporter Create(IImportTransaction importTransaction, ITemplateImportContext templateImportContext)
     {
-        // Logical zoom is kept so imported template slides keep their zoom settings.
-        var importOperations = new Import.Common.ImportOperations(importTransaction, templateImportContext.File.Path, keepLogicalZoom: true);
+        // Template slides reuse the story's existing variables, as team slides do.
+        var importOperations = new Import.Common.ImportOperations(importTransaction, templateImportContext.File.Path, createNewVariables: false);
         // Each call builds a new importer around its own transaction and context.
         return new TemplateImporter(importOperations, templateImportContext, this.slideMetaUsages, this.templateMetaUsages);
     }

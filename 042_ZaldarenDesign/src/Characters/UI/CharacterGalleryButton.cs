@@ -160,7 +160,7 @@ namespace Zaldaren.Design.Characters.UI
         {
             // Keeps the aspect ratio of whichever image is current, the placeholder or the
             // thumbnail.
-            Rectangle displayBounds = ContentBounds.ShrinkRectangleToFit(new Rectangle(Point.Empty, Image.Size));
+            Rectangle displayBounds = DrawingHelper.ShrinkRectangleToFit(ContentBounds, new Rectangle(Point.Empty, Image.Size));
             renderingContext.Renderer.DrawImage(renderingContext, displayBounds, Image, drawState);
         }
 
@@ -189,7 +189,7 @@ namespace Zaldaren.Design.Characters.UI
         private async Task RenderImageAsync()
         {
             // ConfigureAwait(true) returns to the UI thread, so Image is assigned there.
-            Image = await (this.imageTask = Task.Run(() =>
+            Image = await (this.imageTask = Task.Run<Image>(() =>
                 {
                     // The cache holds the full render. Each button shrinks its own copy to its
                     // content size.

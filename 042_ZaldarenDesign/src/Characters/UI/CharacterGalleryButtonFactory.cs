@@ -42,7 +42,7 @@ namespace Zaldaren.Design.Characters.UI
             IIllustratedCharacterConfiguration configuration,
             int contentDimension)
         {
-            return new IllustratedCharacterExpressionGalleryButton(notifier, configuration, Factory.CharacterFactory, this.cacheFactory, this.cacheKeyCalculator, contentDimension);
+            return new IllustratedCharacterExpressionGalleryButton(notifier, configuration, Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory, this.cacheFactory, this.cacheKeyCalculator, contentDimension);
         }
 
         public ICharacterGalleryButton CreateIllustratedCharacterPoseButton(
@@ -50,7 +50,7 @@ namespace Zaldaren.Design.Characters.UI
             IIllustratedCharacterConfiguration configuration,
             int contentDimension)
         {
-            return new IllustratedCharacterPoseGalleryButton(notifier, configuration, Factory.CharacterFactory, this.cacheFactory, cacheKeyCalculator, contentDimension);
+            return new IllustratedCharacterPoseGalleryButton(notifier, configuration, Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory, this.cacheFactory, cacheKeyCalculator, contentDimension);
         }
 
         public ICharacterGalleryButton CreateIllustratedCharacterPerspectiveButton(
@@ -62,7 +62,7 @@ namespace Zaldaren.Design.Characters.UI
             return new IllustratedCharacterPerspectiveGalleryButton(
                 notifier,
                 configuration,
-                Factory.CharacterFactory,
+                Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory,
                 this.cacheFactory,
                 this.cacheKeyCalculator,
                 contentDimension,

@@ -200,7 +200,7 @@ namespace Zaldaren.Design.Characters.UI
         public void NotifySelected(ICharacterConfiguration selectedCharacterConfiguration)
         {
             // Throws if the configuration is not of type T.
-            OnSelected(Zaldaren.ThreeSixty.Model.EventArgs.Create<T>((T)selectedCharacterConfiguration));
+            OnSelected(new EventArgs<T>((T)selectedCharacterConfiguration));
         }
 
         private void OnSelected(EventArgs<T> eventArgs)

@@ -2,7 +2,7 @@ using System.Drawing;
 
 namespace Zaldaren.Design.Characters.UI;
 using ContentLibrary.ViewModel;
-using Drawing;
+using Zaldaren.Drawing;
 using ThreeSixty.Model;
 using Windows.Forms.Ribbon;
 

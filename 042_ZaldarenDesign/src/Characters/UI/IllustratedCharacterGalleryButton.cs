@@ -12,9 +12,9 @@ internal abstract class IllustratedCharacterGalleryButton : CharacterGalleryButt
     /// Head crop by default; the pose button overrides this and the cache item type to show the
     /// body.
     /// </summary>
-    protected virtual CropType CropType => CropType.Head;
+    protected virtual CropType CropType => CropType.Headshot;
 
-    protected virtual CacheItemType CacheItemType => CacheItemType.Head;
+    protected virtual CacheItemType CacheItemType => CacheItemType.HeadBitmap372;
 
     /// <summary>
     /// The key includes crop and cache item type, so head and body previews of one configuration

@@ -2,6 +2,7 @@ using Zaldaren.ThreeSixty.Model;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 
 namespace Zaldaren.Design.Characters.UI;
 using ContentLibrary.ViewModel.Characters;
@@ -11,41 +12,30 @@ using Windows.Forms.Ribbon;
 internal sealed class IllustratedCharacterPerspectivesGalleryProvider(Func<IIllustratedCharacterConfiguration> getCurrentConfigurationFunc, Func<IImageContainer> unavailableImageFunc, ICharacterFactory characterFactory, ICharacterGalleryButtonFactory buttonFactory, ICharacterConfigurationFactory configurationFactory, IRibbonPopupGalleryWrapper galleryWrapper, Size galleryViewportSize, int buttonContentSize) : CharacterGalleryProvider<IIllustratedCharacterConfiguration>(getCurrentConfigurationFunc, unavailableImageFunc, characterFactory, buttonFactory, configurationFactory, galleryWrapper, galleryViewportSize, buttonContentSize)
 {
     /// <summary>
-    /// Rebuilt when the character changes or the pose moves into or out of Fallen, since that
-    /// decides which perspective buttons are enabled.
+    /// Rebuilt when the character changes or the pose changes the perspectives it is drawn in,
+    /// since that decides which perspective buttons are enabled.
     /// </summary>
     protected override bool IsObsolete
     {
         get
         {
-            // Other pose changes keep the gallery because the previews use no pose.
+            // Other pose changes keep the gallery because the previews use the neutral pose.
             return base.IsObsolete ||
                    !getCurrentConfigurationFunc().CharacterId.Equals(characterConfiguration.CharacterId, StringComparison.OrdinalIgnoreCase) ||
-                   (getCurrentConfigurationFunc().Pose == IllustratedCharacterPose.Fallen && characterConfiguration.Pose != IllustratedCharacterPose.Fallen) ||
-                   (getCurrentConfigurationFunc().Pose != IllustratedCharacterPose.Fallen && characterConfiguration.Pose == IllustratedCharacterPose.Fallen);
+                   Perspectives.Any(perspective => getCurrentConfigurationFunc().Pose.SupportsRendered(perspective) != characterConfiguration.Pose.SupportsRendered(perspective));
         }
     }
 
+    private static readonly IllustratedCharacterPerspective[] Perspectives =
+        [IllustratedCharacterPerspective.Front, IllustratedCharacterPerspective.Right, IllustratedCharacterPerspective.Left];
+
     /// <summary>
-    /// Always three buttons, front, right and back, with no expression or pose, so they differ only
-    /// in viewing angle.
+    /// Always three buttons, front, right and left, with the neutral expression and pose, so they
+    /// differ only in viewing angle; a button is enabled when the current pose is drawn that way.
     /// </summary>
-    protected override IEnumerable<ICharacterGalleryButton> CreateButtons() 
-    {
-        return
-        [
-            buttonFactory.CreateIllustratedCharacterPerspectiveButton(this,
-                configurationFactory.CreateIllustrated(characterConfiguration.CharacterId,
-                    IllustratedCharacterExpression.None, IllustratedCharacterPose.None, IllustratedCharacterPerspective.FrontFacing),
-                ButtonContentSize, true),
-            buttonFactory.CreateIllustratedCharacterPerspectiveButton(this,
-                configurationFactory.CreateIllustrated(characterConfiguration.CharacterId,
-                    IllustratedCharacterExpression.None, IllustratedCharacterPose.None, IllustratedCharacterPerspective.RightFacing),
-                ButtonContentSize, getCurrentConfigurationFunc().Pose != IllustratedCharacterPose.Fallen),
-            buttonFactory.CreateIllustratedCharacterPerspectiveButton(this,
-                configurationFactory.CreateIllustrated(characterConfiguration.CharacterId,
-                    IllustratedCharacterExpression.None, IllustratedCharacterPose.None, IllustratedCharacterPerspective.BackFacing),
-                ButtonContentSize, true)
-        ];
-    }
+    protected override IEnumerable<ICharacterGalleryButton> CreateButtons() =>
+        Perspectives.Select(perspective => buttonFactory.CreateIllustratedCharacterPerspectiveButton(this,
+            configurationFactory.CreateIllustrated(characterConfiguration.CharacterId,
+                IllustratedCharacterExpression.Neutral, IllustratedCharacterPose.Neutral, perspective),
+            ButtonContentSize, getCurrentConfigurationFunc().Pose.SupportsRendered(perspective)));
 }

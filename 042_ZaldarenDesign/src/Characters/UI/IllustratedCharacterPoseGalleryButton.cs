@@ -15,7 +15,7 @@ internal sealed class IllustratedCharacterPoseGalleryButton : IllustratedCharact
     /// </summary>
     protected override CropType CropType => CropType.Full;
 
-    protected override CacheItemType CacheItemType => CacheItemType.Pose;
+    protected override CacheItemType CacheItemType => CacheItemType.FullBitmap512;
 
     /// <summary>
     /// The caption is the pose name for a body crop.

@@ -28,7 +28,7 @@ internal sealed class RibbonPopupGalleryWrapper(RibbonPopupGallery gallery) : Di
 
     public void SetViewportSize(Size viewportSize) => gallery.ViewportSize = viewportSize;
 
-    public void AddItem(ICharacterGalleryButton button) => gallery.Items.Add(button);
+    public void AddItem(ICharacterGalleryButton button) => gallery.Items.Add((RibbonGalleryButton)button);
 
     public void ClearItems() => gallery.Items.Clear();
 }

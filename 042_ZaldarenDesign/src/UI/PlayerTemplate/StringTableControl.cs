@@ -171,7 +171,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
             // lableLabels
             // 
             resources.ApplyResources(lableLabels, "lableLabels");
-            lableLabels.LabelType = MetroLabelType.PageHeaderText;
+            lableLabels.LabelType = MetroLabelType.Header;
             lableLabels.Name = "lableLabels";
             // 
             // imageButtonLoad
@@ -194,7 +194,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
             gridList.CausesValidation = false;
             gridList.CheckCheckBoxOnClick = false;
             gridList.Columns = null;
-            gridList.DisplayCountMode = GridListDisplayCount.Group;
+            gridList.DisplayCountMode = GridListDisplayCount.Unlimited;
             gridList.EditableGroupHeaders = true;
             gridList.FixedRowCount = 0;
             gridList.Group = null;
@@ -350,7 +350,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
             }
 
             var languages = ProjectFile.Current.Project.Languages;
-            string tableName = PlayerData.LocalizedTextLabelTables.Get(languages, languages.DisplayLanguage);
+            string tableName = PlayerData.LocalizedTextLabelTables.Get(languages, languages.DisplayLanguage, null);
             return tableName == null ? null : StringTables.FindTableByName(tableName);
         }
 
@@ -579,7 +579,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
                         // The fallback for variant languages moves from the Built-in header to the
                         // en-US master table. If there is no such table, the header itself stays
                         // the fallback.
-                        if (stringTable.LanguageCode == ZaldarenCultureCodeInfo.GetCode(ZaldarenCultureCode.en_US))
+                        if (stringTable.LanguageCode == ZaldarenCultureCodeInfo.GetCode(ZaldarenCultureCode.English))
                         {
                             builtInIndex = itemIndex;
                         }
@@ -647,23 +647,23 @@ namespace Zaldaren.Design.UI.PlayerTemplate
         private void InitGridList()
         {
             GridListColumn col1 = new GridListColumn(Zaldaren.Design.Properties.Resources.ButtonsSlashMessages, "dataIDName",
-                                                     GridListItemDisplayType.Text, 50, GridListColumnWidthType.Star);
+                                                     GridListItemDisplayType.Text, 50, GridListColumnWidthType.Stretch);
             // The value column is a rich-text editor only where edits can be stored. Otherwise it
             // is shown as plain text.
             GridListItemDisplayType dataIDValueDisplayType = ProjectFile.Current.Project.Languages
                                                                         .IsDisplayingPrimaryLanguage() ||
                                                              IsLocalizingTextLabels
-                                                                 ? GridListItemDisplayType.DescriptionRTF
+                                                                 ? GridListItemDisplayType.EditableRichtext
                                                                  : GridListItemDisplayType.Text;
-            // Both columns are 50 star units, so they split the width evenly.
+            // Both columns stretch from 50, so they split the width evenly.
             GridListColumn col2 = new GridListColumn(Zaldaren.Design.Properties.Resources.CustomText, "dataIDValue",
-                                                     dataIDValueDisplayType, 50, GridListColumnWidthType.Star);
+                                                     dataIDValueDisplayType, 50, GridListColumnWidthType.Stretch);
             gridList.Appearance.ItemFont = Fonts.CreateDefaultFont(gridList.Appearance.ItemFont.Name, 8, FontStyle.Regular);
 
             // Overrides the designer's row height and numbering so each label gets a tall,
             // numbered row.
             gridList.RowHeight = 60;
-            gridList.NumberingStyle = GridListNumberingStyle.Item;
+            gridList.NumberingStyle = GridListNumberingStyle.Numeric;
             gridList.Columns = new GridListColumn[] { col1, col2 };
             gridList.TextHostProvider = this;
             gridList.TextBox = new SimpleGridListTextBox(this);
@@ -674,7 +674,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
         {
             using (OpenFileDialog dialog = new OpenFileDialog())
             {
-                string ext = StringTables.DefaultExt;
+                string ext = PlayerStringTables.DefaultExt;
                 string folder = StringTables.GetNewTextLabelFolder();
 
                 dialog.DefaultExt = ext;
@@ -763,7 +763,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
         {
             using (SaveFileDialog dialog = new SaveFileDialog())
             {
-                string ext = StringTables.DefaultExt;
+                string ext = PlayerStringTables.DefaultExt;
                 dialog.DefaultExt = ext;
                 dialog.Title = Zaldaren.Design.Properties.Resources.SaveLabelsFile;
                 dialog.Filter = string.Format(Zaldaren.Design.Properties.Resources.TextLabelsFilterXX, ext);
@@ -1155,7 +1155,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
 
             GridListItemLinkType IGridListItem.Link
             {
-                get { return GridListItemLinkType.None; }
+                get { return GridListItemLinkType.none; }
                 set { throw new NotSupportedException(); }
             }
 
@@ -1197,9 +1197,9 @@ namespace Zaldaren.Design.UI.PlayerTemplate
 
             void IGridListItem.OnItemEvent(GridListItemValue val, GridListItemEvent eventType, params object[] values)
             {
-                // Focus loss is where an edit is stored. It goes through the control so the
+                // A changed value is where an edit is stored. It goes through the control so the
                 // current language mode decides where the value is written.
-                if (eventType == GridListItemEvent.KillFocus)
+                if (eventType == GridListItemEvent.ValueChanged)
                 {
                     PlayerString = stringTableControl.UpdateStringValue(owningPlayerStringTable, (PlayerString)PlayerString, val.Value.ToString());
                 }
