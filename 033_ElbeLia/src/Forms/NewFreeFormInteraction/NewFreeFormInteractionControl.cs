@@ -52,9 +52,9 @@ namespace ElbeLia.Forms.NewFreeFormInteraction
         {
             var item = GetSelectedItem();
 
-            // Falls back to Multiplechoice when nothing is selected; item tags must hold
+            // Falls back to MultiChoice when nothing is selected; item tags must hold
             // InsertSlideLayout values.
-            return item == null ? InsertSlideLayout.Multiplechoice : (InsertSlideLayout)item.Tag;
+            return item == null ? InsertSlideLayout.MultiChoice : (InsertSlideLayout)item.Tag;
         }
 
         protected override void Dispose(bool disposing)

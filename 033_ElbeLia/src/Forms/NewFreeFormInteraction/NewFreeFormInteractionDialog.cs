@@ -22,34 +22,34 @@ namespace ElbeLia.Forms.NewFreeFormInteraction
                 // still switched afterwards.
                 switch (dialog.control.GetSelectedLayout())
                 {
-                    case InsertSlideLayout.FreeFormDragDropInteraction:
+                    case InsertSlideLayout.FreeFormDragDrop:
                         Command.GetCommand("InsertFreeFormDragDropInteraction").Execute();
                         break;
 
-                    case InsertSlideLayout.FreeFormPickOneInteraction:
+                    case InsertSlideLayout.FreeFormPickOne:
                         Command.GetCommand("InsertFreeFormPickOneInteraction").Execute();
                         break;
 
-                    case InsertSlideLayout.FreeFormPickManyInteraction:
+                    case InsertSlideLayout.FreeFormPickMany:
                         Command.GetCommand("InsertFreeFormPickManyInteraction").Execute();
                         break;
 
-                    case InsertSlideLayout.FreeFormTextEntryInteraction:
+                    case InsertSlideLayout.FreeFormTextEntry:
                         Command.GetCommand("InsertFreeFormTextEntryInteraction").Execute();
                         break;
 
-                    case InsertSlideLayout.FreeFormHotspotInteraction:
+                    case InsertSlideLayout.FreeFormHotspot:
                         Command.GetCommand("InsertFreeFormHotspotInteraction").Execute();
                         break;
 
-                    case InsertSlideLayout.FreeFormShortcutKeysInteraction:
+                    case InsertSlideLayout.FreeFormShortcutKeys:
                         Command.GetCommand("InsertFreeFormShortcutKeysInteraction").Execute();
                         break;
                 }
 
                 // Switch to new interaction ribbon
-                Windows.Forms.Forms.MainFormBase.CurrentView = 22;
-                ((Windows.Forms.Ribbon.RibbonForm)Windows.Forms.Forms.MainFormBase.Current).Ribbon.SelectTab(Command.GetCommand("RibbonTabQuestion"));
+                Zaldaren.Windows.Forms.Forms.MainFormBase.CurrentView = 22;
+                ((Zaldaren.Windows.Forms.Ribbon.RibbonForm)Zaldaren.Windows.Forms.Forms.MainFormBase.Current).Ribbon.SelectTab(Command.GetCommand("RibbonTabQuestion"));
             }
         }
 

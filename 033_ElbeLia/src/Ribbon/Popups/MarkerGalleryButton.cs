@@ -112,8 +112,7 @@ namespace ElbeLia.Ribbon.Popups
                 shape.AddEllipse(bounds);
                 var shapeStyle = GetShapeAppearance(ChangeType);
                 DrawingTheme drawingTheme = ProjectProvider.DrawingTheme;
-                shapeStyle.Paint(new Zaldaren.Drawing.Imaging.PaintLayerEventArgs(drawingTheme), context.Graphics, bounds, shape, 0f, AppearanceDrawState.Default |
-                                                                 AppearanceDrawState.FillStateFlat);
+                shapeStyle.Paint(new Zaldaren.Drawing.Imaging.PaintLayerEventArgs(drawingTheme), context.Graphics, bounds, shape, 0f, AppearanceDrawState.All);
                 // The foreground colour is taken from the appearance only while a slide is open.
                 if(ProjectProvider.CurrentSlideBase != null)
                     color = shapeStyle.GetForeColorValue(drawingTheme);
@@ -121,15 +120,6 @@ namespace ElbeLia.Ribbon.Popups
 
             // The icon is drawn 2 pixels inside the circle, giving a 24x24 area.
             bounds.Inflate(-2, -2);
-
-            var pictogram = PictogramAttribute.GetPictogram(Pictogram);
-
-            // Character pictograms are drawn at 24x24 and ignore any image.
-            if (pictogram != null && pictogram.Group == PictogramGroup.CharacterPictogram)
-            {
-                Pictograms.DrawPictogram(context.Graphics, bounds, Pictogram, color);
-                return;
-            }
 
             if (image != null)
             {
@@ -139,7 +129,7 @@ namespace ElbeLia.Ribbon.Popups
                 return;
             }
 
-            // Without a character pictogram or an image, the base button drawing is used.
+            // Without an image, the base button drawing is used.
             base.DrawContent(context, state);
         }
     }

@@ -52,9 +52,9 @@ public sealed class MarkerLabelFillRibbonPopup : ShapeFillRibbonPopup
 
     protected override bool IsGradientSupported(GradientType gradientType)
     {
-        // Only linear and centered gradients are accepted; every other gradient type is reported
-        // as unsupported.
-        return (gradientType == GradientType.Linear || gradientType == GradientType.Centered);
+        // Only linear and radial (centred) gradients are accepted; every other gradient type is
+        // reported as unsupported.
+        return (gradientType == GradientType.Linear || gradientType == GradientType.Radial);
     }
 
     public MarkerLabelFillRibbonPopup(string context) : base(context, true, false)

@@ -52,10 +52,10 @@ public sealed class MarkerSoundRibbonPopup : RibbonPopup
       volumeMenu.Items.Add(item);
     }
 
-    AddVolumeLevel(SoundVolume.VeryLow);
     AddVolumeLevel(SoundVolume.Low);
+    AddVolumeLevel(SoundVolume.Medium);
     AddVolumeLevel(SoundVolume.High);
-    AddVolumeLevel(SoundVolume.VeryHigh);
+    AddVolumeLevel(SoundVolume.Mute);
 
     volumeMenuItem.Items.Add(volumeMenu);
     return volumeMenuItem;
