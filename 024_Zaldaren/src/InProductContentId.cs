@@ -72,6 +72,8 @@ namespace Zaldaren
         LandaraOffline,
         LandaraWhatsNew,
         Languages_ParticipateInUserResearch,
+        Languages_QuickStartGuide,
+        Languages_ShareFeedback,
         LayoutIssues,
         LocalizationResearchProgramSignUp,
         LocalizationUsageBlockPaidAdminBuyNovaCreditsUrl,

@@ -32,6 +32,11 @@ public sealed class BulkTranslationResult
     public string TranslationRequestId { get; set; }
 
     /// <summary>
+    /// The glossary the service used for this target; null when none was used.
+    /// </summary>
+    public string GlossaryId { get; set; }
+
+    /// <summary>
     /// The service's progress status for this target, such as "complete" or "error".
     /// </summary>
     public string ProgressStatus { get; set; }

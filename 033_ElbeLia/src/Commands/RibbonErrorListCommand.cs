@@ -8,6 +8,7 @@ using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
 using System;
 using Zaldaren.Model;
+using static Zaldaren.Globalization.Translation.Messages;
 
 namespace ElbeLia.Commands
 {
@@ -21,7 +22,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonErrorListCommand()
 		{
-			Shortcut = Shortcut.None;
+			Shortcut = System.Windows.Forms.Shortcut.None;
 			Image = StockResources.GetSharedImage(StockImages.MultiLanguage32x32);
 			Events |= ProjectEvent.CurrentProjectChanged;
 			// Closes the window when the project is switched, so it never lists another project's

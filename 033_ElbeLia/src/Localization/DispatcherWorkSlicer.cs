@@ -21,7 +21,7 @@ namespace ElbeLia.Localization;
 /// Thread safety: instances are not thread safe.
 /// </para>
 /// </summary>
-internal sealed class DispatcherWorkSlicer : IWorkSlicer
+internal sealed class DispatcherWorkSlicer : IWorkSlicer, IDisposable
 {
     /// <summary>
     /// Uses a 30 ms budget per slice.

@@ -21,11 +21,13 @@ using static Zaldaren.Instances;
 using Zaldaren.Threading;
 using Zaldaren.Toast;
 using Zaldaren.Translation;
+using Zaldaren;
 using Autofac;
 using Microsoft.Extensions.Logging;
 using Microsoft.VisualStudio.Threading;
 using Newtonsoft.Json;
 using ThreeSixtyModel = Zaldaren.ThreeSixty.Model;
+using MediaTranslationResult = Zaldaren.ThreeSixty.Model.MediaTranslationResult;
 using StorylineStrings = ElbeLia.Properties.Resources;
 
 namespace ElbeLia.Localization
@@ -130,7 +132,7 @@ namespace ElbeLia.Localization
             using (new BatchOperation("AiTranslation", ProjectProvider.Current))
             {
                 var translationUnits = translationItemProcessor
-                                       .ProcessItems(TranslationTarget.CurrentSlide, translationUnitProvider, settings.Targets.Select(target => target.Language))
+                                       .ProcessItems(TranslationTarget.Ai, translationUnitProvider, settings.Targets.Select(target => target.Language))
                                        .ToList();
 
                 List<ITranslationMediaUnit>? translationMediaUnits = null;
@@ -140,7 +142,7 @@ namespace ElbeLia.Localization
 
                 if (settings.IncludeMedia)
                 {
-                    translationMediaUnits = translationItemProcessor.ProcessMedia(TranslationTarget.CurrentSlide, translationUnitProvider,
+                    translationMediaUnits = translationItemProcessor.ProcessMedia(TranslationTarget.Ai, translationUnitProvider,
                         settings.Targets.Select(target => target.Language)).ToList();
 
                     if (translationMediaUnits.Any())
@@ -149,7 +151,7 @@ namespace ElbeLia.Localization
                         mediaTargets = settings.Targets.Where(t => supportedLanguages.Contains(t.Language)).Select(t => (t.Language, t.Formality)).ToList();
                         // Media units are gathered again for just the dubbing-supported targets,
                         // so no unit is requested for a language that cannot be dubbed.
-                        translationMediaUnits = translationItemProcessor.ProcessMedia(TranslationTarget.CurrentSlide,
+                        translationMediaUnits = translationItemProcessor.ProcessMedia(TranslationTarget.Ai,
                                 translationUnitProvider, mediaTargets.Select(target => target.Language)).ToList();
                     }
 
@@ -172,7 +174,9 @@ namespace ElbeLia.Localization
                     // backfill upload can run with the new source content id.
                     var textResult = await TranslateWithBackfillRecoveryAsync(translationContext,
                         attemptTranslationContext => new CourseTranslator(attemptTranslationContext, translator, productInfo)
-                            .TranslateAsync(translationUnits, settings.Targets.Select(t => (t.Language, t.Formality)), settings.GlossaryMeta?.GroupId, token),
+                            .TranslateAsync(project.LocalizationProjectId, settings.Source, settings.Targets.Select(t => (t.Language, t.Formality)),
+                                settings.GlossaryMeta?.GroupId, translationUnits, settings.UpdateOnly, translationUnitProvider.DoNotTranslate,
+                                progressData, progress, token),
                         progressData,
                         progress,
                         token).ConfigureAwait(false);
@@ -261,7 +265,7 @@ namespace ElbeLia.Localization
                                     // and 1 all non-translatable give 1 failed.
                                     var failedCount = totalLanguageCount - appliedLanguageCount - skippedLanguageCount;
 
-                                    if (task.IsCompletedSuccessfully)
+                                    if (task.Status == TaskStatus.RanToCompletion)
                                     {
                                         // An empty result from a successful task means no media
                                         // was translated, so a cancellation warning is shown
@@ -372,6 +376,43 @@ namespace ElbeLia.Localization
             }, token).ConfigureAwait(true);
         }
 
+        /// <summary>
+        /// One gather of the course in slices: the caption files are staged, the text units are read and
+        /// written into the text job, and the media units and their request are collected.
+        /// </summary>
+        private async Task<PreparedCourseTranslation> GatherInSlicesAsync(TranslationContext translationContext,
+            IReadOnlyList<ILanguage> targetLanguages,
+            CancellationToken token)
+        {
+            using var workSlicer = new DispatcherWorkSlicer(() => Disposable.Empty);
+
+            await StageCaptionFilesAsync(workSlicer, token).ConfigureAwait(true);
+
+            var translationUnits = await GetTranslationUnitsInSlicesAsync(targetLanguages, workSlicer, token).ConfigureAwait(true);
+
+            PreparedTextTranslation? preparedText = null;
+            if (translationUnits.Count > 0)
+            {
+                preparedText = await new CourseTranslator(translationContext, translator, productInfo)
+                    .PrepareTextTranslationInSlicesAsync(translationUnits, translationUnitProvider.DoNotTranslate, workSlicer, token, targetLanguages)
+                    .ConfigureAwait(true);
+            }
+
+            var mediaUnits = settings.IncludeMedia
+                ? translationItemProcessor.ProcessMedia(TranslationTarget.Ai, translationUnitProvider, targetLanguages).ToList()
+                : new List<ITranslationMediaUnit>();
+
+            try
+            {
+                return await CreatePreparedTranslationInSlicesAsync(translationContext, preparedText, mediaUnits, workSlicer, token).ConfigureAwait(true);
+            }
+            catch
+            {
+                preparedText?.Dispose();
+                throw;
+            }
+        }
+
         private static async Task<T> RetryWhileCourseChangesAsync<T>(Func<Task<T>> readCourseInSlicesAsync,
             CancellationToken token)
         {
@@ -467,7 +508,7 @@ namespace ElbeLia.Localization
 
             // Recovery is attempted only for an update-only run that was denied because it can't
             // be backfilled; any other result is returned as it is.
-            if (!settings.UpdateOnly || outcome.Error != TranslationRequestError.IntegrityRiskCantBackfill)
+            if (!settings.UpdateOnly || outcome.Error != TranslationRequestError.BackfillSourceContentRequired)
             {
                 return outcome;
             }
@@ -797,15 +838,15 @@ namespace ElbeLia.Localization
             IProgress<ThreadedWaitDialogProgressData>? progress,
             CancellationToken token)
         {
-            // The update-only setting chooses only the analytics source; captions are always
-            // generated with updateOnly set to false.
+            // The update-only setting chooses only the analytics source; the generation reports
+            // through the given progress, not through a toast.
             var aiCaptionGenerationSource = settings.UpdateOnly
-                ? AiCaptionGenerationSource.ArchiveImportUpdated
-                : AiCaptionGenerationSource.OverlayTranslation;
+                ? AiCaptionGenerationSource.UpdateTranslation
+                : AiCaptionGenerationSource.CourseTranslation;
 
             return aiCaptionGeneratorManager.BulkGenerateAiCaptionsAsync(uncaptionedAssets,
-                updateOnly: false,
-                source: aiCaptionGenerationSource,
+                showToaster: false,
+                generationSource: aiCaptionGenerationSource,
                 StorylineStrings.TranslatingCourse,
                 progress,
                 progressData,
@@ -827,7 +868,7 @@ namespace ElbeLia.Localization
                 project.LocalizationProjectId = Guid.NewGuid().ToString();
 
                 // Make sure that we enable HTML5 if the project is translated - that's the only rendering engine we support
-                if (project.RenderingEngineType != RenderingEngineType.Html)
+                if (project.RenderingEngineType != RenderingEngineType.DomOnly)
                 {
                     // The rendering engine change edits the open course, so it runs while editing
                     // is blocked.
@@ -836,7 +877,7 @@ namespace ElbeLia.Localization
                         await joinableTaskFactory.SwitchToMainThreadAsync();
 
                         using var workSlicer = new DispatcherWorkSlicer(() => Disposable.Empty);
-                        await project.ChangeRenderingEngineTypeInSlicesAsync(RenderingEngineType.Html, workSlicer).ConfigureAwait(true);
+                        await project.ChangeRenderingEngineTypeInSlicesAsync(RenderingEngineType.DomOnly, workSlicer).ConfigureAwait(true);
                     }, token).ConfigureAwait(true);
                 }
             }
@@ -856,12 +897,12 @@ namespace ElbeLia.Localization
                 project.LocalizationProjectId = Guid.NewGuid().ToString();
 
                 // Make sure that we enable HTML5 if the project is translated - that's the only rendering engine we support
-                if (project.RenderingEngineType != RenderingEngineType.Html)
+                if (project.RenderingEngineType != RenderingEngineType.DomOnly)
                 {
                     // The rendering engine is set on the main thread, after which the work moves
                     // back to the thread pool.
                     await joinableTaskFactory.SwitchToMainThreadAsync();
-                    project.RenderingEngineType = RenderingEngineType.Html;
+                    project.RenderingEngineType = RenderingEngineType.DomOnly;
                     await TaskScheduler.Default;
                 }
             }
@@ -1012,7 +1053,7 @@ namespace ElbeLia.Localization
             var languages = targetLanguages.ToList();
             var translationUnits = new List<ITranslationTextUnit>();
 
-            foreach (var translationItem in translationUnitProvider.GetTranslationTextItemsForTarget(TranslationTarget.CurrentSlide))
+            foreach (var translationItem in translationUnitProvider.GetTranslationTextItemsForTarget(TranslationTarget.Ai))
             {
                 if (translationItemProcessor.ShouldProcessItem(translationItem, languages))
                 {
@@ -1103,7 +1144,7 @@ namespace ElbeLia.Localization
         {
             var denial = await FetchTextAsync(preparedTranslation.TranslationContext).ConfigureAwait(false);
 
-            if (!settings.UpdateOnly || denial != TranslationRequestError.IntegrityRiskCantBackfill)
+            if (!settings.UpdateOnly || denial != TranslationRequestError.BackfillSourceContentRequired)
             {
                 return denial;
             }
@@ -1152,7 +1193,7 @@ namespace ElbeLia.Localization
             // in the loop is the one that stays.
             project.IsTranslated = true;
             project.TranslationTargetLanguageCode = languageCode;
-            project.TranslationMethod = TranslationMethod.HTML;
+            project.TranslationMethod = TranslationMethod.AITranslateCourse;
             project.TranslationVersion = "HTML";
             project.SetTranslationMemoryReportId(languageCode, translationMemoryReportId, append);
         }

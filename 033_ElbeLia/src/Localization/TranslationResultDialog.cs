@@ -46,7 +46,7 @@ namespace ElbeLia.Localization
 				// disposed.
 				if (dialog.ShowDialog(parent) == System.Windows.Forms.DialogResult.Yes)
 				{
-					Command.GetCommand<RibbonLanguageSwitcherCommand>().Execute();
+					Command.GetCommand<RibbonManageLanguagesCommand>().Execute();
 				}
 				else if (dialog.DialogResult == System.Windows.Forms.DialogResult.No)
 				{

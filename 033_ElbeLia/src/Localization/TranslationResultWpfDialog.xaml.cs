@@ -16,6 +16,11 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Threading;
+using System.Media;
+using StorylineStrings = ElbeLia.Properties.Resources;
+using Colors = Zaldaren.Wpf.Colors;
+using ButtonSkin = Zaldaren.Wpf.View.AttachedProperties.ButtonSkin;
+using Command = Zaldaren.Design.Commands.Command;
 
 namespace ElbeLia.Localization;
 
@@ -103,7 +108,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
             case TranslationResultsDialogResult.ShowLanguages:
                 // This has to be done after dialog close since the Design's state needs to be updated before
                 // changing the language. That way the localized content is cached before the event is fired.
-                Command.GetCommand<RibbonLanguageSwitcherCommand>().Execute();
+                Command.GetCommand<RibbonManageLanguagesCommand>().Execute();
                 break;
             case TranslationResultsDialogResult.ShowIssues:
                 Command.GetCommand<RibbonErrorListCommand>().Execute(true);
@@ -118,25 +123,25 @@ public partial class TranslationResultWpfDialog : DialogWindow
         if (textFailCount > 0 && updateCount == 0 && isOutcomeKnown)
         {
             // All attempted translations failed and nothing was actually translated.
-            SummaryLabel.Content = Resources.TranslationResultUpdateFailureSummary;
+            SummaryLabel.Content = StorylineStrings.TranslationResultUpdateFailureSummary;
             SummaryLabel.Foreground = Colors.WarningText;
             DetailLabel.Text = AppendCreditsNote(
-                Resources.TranslationResultUpdateFailureDetail,
-                Resources.TranslationResultNoCreditsUsed);
+                StorylineStrings.TranslationResultUpdateFailureDetail,
+                StorylineStrings.TranslationResultNoCreditsUsed);
         }
         else if (textFailCount > 0)
         {
-            SummaryLabel.Content = Resources.TranslationResultPartSuccessSummary;
+            SummaryLabel.Content = StorylineStrings.TranslationResultPartSuccessSummary;
             SummaryLabel.Foreground = Colors.WarningText;
         }
         else if (updateCount == 0)
         {
-            SummaryLabel.Content = Resources.TranslationResultNoChangesSummary;
+            SummaryLabel.Content = StorylineStrings.TranslationResultNoChangesSummary;
             SummaryLabel.Foreground = Colors.WarningText;
         }
         else
         {
-            SummaryLabel.Content = Resources.TranslationResultSuccessSummary;
+            SummaryLabel.Content = StorylineStrings.TranslationResultSuccessSummary;
             DetailLabel.Text = BuildUpdateDetailText();
         }
     }
@@ -150,7 +155,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
         // The primary language is shown in its neutral form, so regional variants print the base
         // language name.
         return string.Format(
-            updateCount == 1 ? Resources.WpfTranslationResultSingularUpdateDetail : Resources.WpfTranslationResultPluralUpdateDetail,
+            updateCount == 1 ? StorylineStrings.WpfTranslationResultSingularUpdateDetail : StorylineStrings.WpfTranslationResultPluralUpdateDetail,
             ProjectProvider.Current.Languages.PrimaryLanguage.GetNeutralLanguage().DisplayNativeName,
             updateCount);
     }
@@ -158,7 +163,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
     string BuildSuccessDetailText()
     {
         return string.Format(
-            textSuccessCount == 1 ? Resources.WpfTranslationResultSingularSuccessDetail : Resources.WpfTranslationResultPluralSuccessDetail,
+            textSuccessCount == 1 ? StorylineStrings.WpfTranslationResultSingularSuccessDetail : StorylineStrings.WpfTranslationResultPluralSuccessDetail,
             ProjectProvider.Current.Title,
             textSuccessCount);
     }
@@ -166,8 +171,8 @@ public partial class TranslationResultWpfDialog : DialogWindow
     string BuildInsufficientCreditsDetailText()
     {
         string text = string.Format(insufficientCreditsCount == 1
-            ? Resources.TranslationResultInsufficientCreditsSingular
-            : Resources.TranslationResultInsufficientCreditsPlural, insufficientCreditsCount);
+            ? StorylineStrings.TranslationResultInsufficientCreditsSingular
+            : StorylineStrings.TranslationResultInsufficientCreditsPlural, insufficientCreditsCount);
 
         // Credit failures are part of textFailCount; only the remainder is listed, e.g. 5 failed
         // with 2 for credits shows 3 other failures.
@@ -175,7 +180,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
 
         if (otherFailures > 0)
         {
-            text += Environment.NewLine + string.Format(Resources.TranslationResultFailureCount, otherFailures);
+            text += Environment.NewLine + string.Format(StorylineStrings.TranslationResultFailureCount, otherFailures);
         }
 
         return text;
@@ -183,7 +188,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
 
     void UpdateTextForSuccess()
     {
-        SummaryLabel.Content = Resources.TranslationResultSuccessSummary;
+        SummaryLabel.Content = StorylineStrings.TranslationResultSuccessSummary;
         DetailLabel.Text = BuildSuccessDetailText();
     }
 
@@ -194,17 +199,17 @@ public partial class TranslationResultWpfDialog : DialogWindow
         // Retries reach here only with no hard failures, so a nonzero retry count means the
         // failures are retryable and reads as partial.
         SummaryLabel.Content = textRetryCount > 0
-            ? Resources.TranslationResultPartSuccessSummary
-            : Resources.TranslationResultFailureSummary;
+            ? StorylineStrings.TranslationResultPartSuccessSummary
+            : StorylineStrings.TranslationResultFailureSummary;
         SummaryLabel.Foreground = Colors.WarningText;
 
-        string failureDetails = string.Format(Resources.TranslationResultFailureDetail, title);
-        DetailLabel.Text = AppendCreditsNote(failureDetails, Resources.TranslationResultNoCreditsUsed);
+        string failureDetails = string.Format(StorylineStrings.TranslationResultFailureDetail, title);
+        DetailLabel.Text = AppendCreditsNote(failureDetails, StorylineStrings.TranslationResultNoCreditsUsed);
     }
 
     void UpdateTextForInsufficientCredits()
     {
-        SummaryLabel.Content = Resources.TranslationResultInsufficientCreditsSummary;
+        SummaryLabel.Content = StorylineStrings.TranslationResultInsufficientCreditsSummary;
         SummaryLabel.Foreground = Colors.WarningText;
         // Order is top-up hint, then what did complete, then the failure counts, each ending with
         // a newline except the last.
@@ -223,19 +228,19 @@ public partial class TranslationResultWpfDialog : DialogWindow
         return textSuccessCount > 0 ? BuildSuccessDetailText() + Environment.NewLine : string.Empty;
     }
 
-    static string BuildTopUpLine() => Resources.TranslationResultInsufficientCreditsTopUp + Environment.NewLine;
+    static string BuildTopUpLine() => StorylineStrings.TranslationResultInsufficientCreditsTopUp + Environment.NewLine;
 
     void UpdateTextForPartialSuccess()
     {
-        SummaryLabel.Content = Resources.TranslationResultPartSuccessSummary;
+        SummaryLabel.Content = StorylineStrings.TranslationResultPartSuccessSummary;
         SummaryLabel.Foreground = Colors.WarningText;
         string partialDetails = BuildSuccessDetailText() + " " + BuildFailureCountText();
-        DetailLabel.Text = AppendCreditsNote(partialDetails, Resources.TranslationResultCreditsUsedOnlyForCompleted);
+        DetailLabel.Text = AppendCreditsNote(partialDetails, StorylineStrings.TranslationResultCreditsUsedOnlyForCompleted);
     }
 
     string BuildFailureCountText()
     {
-        return string.Format(textFailCount == 1 ? Resources.TranslationResultFailureCountSingular : Resources.TranslationResultFailureCountPlural, textFailCount);
+        return string.Format(textFailCount == 1 ? StorylineStrings.TranslationResultFailureCountSingular : StorylineStrings.TranslationResultFailureCountPlural, textFailCount);
     }
 
     string AppendCreditsNote(string detailText, string creditsNote)
@@ -292,7 +297,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
 
         if (Features.LocalizationVideoTranslation.IsAvailable() && mediaRunningInBackground)
         {
-            MediaTranslatingLabel.Text = Resources.TranslatingMediaProcessingInBackground;
+            MediaTranslatingLabel.Text = StorylineStrings.TranslatingMediaProcessingInBackground;
             MediaTranslatingLabel.Visibility = Visibility.Visible;
         }
 
@@ -310,7 +315,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
             {
                 // Swallow cancellation exception when user closes dialog while we're searching for issues
             }
-        }).Forget();
+        }).Task.Forget();
     }
 
     void UpdateUseAGlossaryTip()
@@ -320,7 +325,7 @@ public partial class TranslationResultWpfDialog : DialogWindow
         UseAGlossaryTip.Visibility = shouldShow ? Visibility.Visible : Visibility.Collapsed;
         if (Features.LocalizationPlg.IsAvailable())
         {
-            UploadGlossaryLabel.Text = Resources.PlgNoGlossariesMessage;
+            UploadGlossaryLabel.Text = StorylineStrings.PlgNoGlossariesMessage;
         }
     }
 
@@ -335,11 +340,11 @@ public partial class TranslationResultWpfDialog : DialogWindow
         string glossaryDetails;
         if (glossaryCount == 1)
         {
-            glossaryDetails = string.Format(Resources.MultipleGlossaryResultDetailsSingular, glossaryName);
+            glossaryDetails = string.Format(StorylineStrings.MultipleGlossaryResultDetailsSingular, glossaryName);
         }
         else
         {
-            glossaryDetails = string.Format(Resources.MultipleGlossaryResultDetailsPlural, glossaryName, glossaryCount);
+            glossaryDetails = string.Format(StorylineStrings.MultipleGlossaryResultDetailsPlural, glossaryName, glossaryCount);
         }
 
         GlossaryDetails.Text = glossaryDetails;
@@ -350,9 +355,9 @@ public partial class TranslationResultWpfDialog : DialogWindow
     {
         string label = issueCount switch
         {
-             -1 => Resources.WpfLayoutIssuesSearching,
-            1 => string.Format(Resources.WpfLayoutIssuesDetectedSingular, issueCount),
-            _ => string.Format(Resources.WpfLayoutIssuesDetectedPlural, issueCount)
+             -1 => StorylineStrings.WpfLayoutIssuesSearching,
+            1 => string.Format(StorylineStrings.WpfLayoutIssuesDetectedSingular, issueCount),
+            _ => string.Format(StorylineStrings.WpfLayoutIssuesDetectedPlural, issueCount)
         };
 
         IssuesLabel.Text = label;

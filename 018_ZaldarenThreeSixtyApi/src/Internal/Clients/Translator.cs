@@ -84,6 +84,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
                     TranslationRequestId = request.TranslationRequestId,
                     ProgressStatus = progress.Status,
                     Expired = request.Expired,
+                    GlossaryId = progress.GlossaryId,
                 });
             }
 

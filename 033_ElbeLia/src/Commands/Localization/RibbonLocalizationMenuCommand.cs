@@ -20,6 +20,8 @@ using Autofac;
 using Microsoft.VisualStudio.Threading;
 using System.Reactive.Linq;
 using System.Runtime.InteropServices;
+using ElbeLia.Localization;
+using static Zaldaren.Globalization.Translation.Messages;
 
 namespace ElbeLia.Commands.Localization
 {
@@ -39,7 +41,7 @@ namespace ElbeLia.Commands.Localization
             BuildXliffWordSubMenu();
             languageValidationMenuItem = new() { GroupName = TranslateGroupName };
             actionsMenu.Items.Add(languageValidationMenuItem);
-            actionsMenu.Items.Add(new RibbonLocalizationMenuItem(this.GetCommand<RibbonErrorListCommand>(),
+            actionsMenu.Items.Add(new RibbonLocalizationMenuItem(GetCommand<RibbonErrorListCommand>(),
                                     TranslateGroupName));
 
             localizationStripLayout.Items.Add(actionsMenu);
@@ -64,7 +66,7 @@ namespace ElbeLia.Commands.Localization
         private bool isInitialized;
 
         private readonly RibbonStripLayout localizationStripLayout = new()
-        { LayoutDirection = Ribbon.LayoutDirection.RightToLeft };
+        { LayoutDirection = Zaldaren.Ribbon.LayoutDirection.RightToLeft };
         private readonly Zaldaren.Ribbon.Items.Menuing.Menu actionsMenu = new() { DrawMargin = false };
         private readonly RibbonLocalizationHelpMenu helpMenu = new() { DrawMargin = false };
         private readonly RibbonMenuSeparator helpMenuSeparator = new(47, 1);
@@ -74,7 +76,7 @@ namespace ElbeLia.Commands.Localization
 
         protected override void OnUpdate()
         {
-            var visible = Configuration.FeatureExtensions.IsAvailable(Features.Localization);
+            var visible = Zaldaren.Configuration.FeatureExtensions.IsAvailable(Features.Localization);
             Visible = visible;
             Enabled = visible;
 
@@ -87,7 +89,7 @@ namespace ElbeLia.Commands.Localization
             if (MainForm?.Ribbon?.ApplicationMenu?.Items is null) return;
 
 
-            var languagesMenuModel = Configuration.ContainerFactoryBase
+            var languagesMenuModel = Zaldaren.Configuration.ContainerFactoryBase
                 .Container.Resolve<LanguagesMenuModel>();
 
 
@@ -104,7 +106,7 @@ namespace ElbeLia.Commands.Localization
             {
 
                 localizationMainMenuItem.Items.Add(localizationStripLayout);
-                var joinableTaskFactory = Configuration.ContainerFactoryBase
+                var joinableTaskFactory = Zaldaren.Configuration.ContainerFactoryBase
                     .Container.Resolve<JoinableTaskFactory>();
                 // Every time the menu opens, pending changes are requested and updates are
                 // checked, so the menu reflects the current state rather than a cached one.
@@ -159,7 +161,7 @@ namespace ElbeLia.Commands.Localization
                 var novaCreditState = await updateTranslationsCommand.GetNovaCreditStateAsync().ConfigureAwait(false);
                 await joinableTaskFactory.SwitchToMainThreadAsync();
                 updateTranslationMenuItem.ShowNovaCreditState(novaCreditState);
-            }).Forget();
+            }).Task.Forget();
         }
 
         /// <summary>Executes the command.</summary>
@@ -180,7 +182,7 @@ namespace ElbeLia.Commands.Localization
 
         private void BuildXliffWordSubMenu()
         {
-            var menuItem = new RibbonLocalizationMenuItem(this.GetCommand<TranslationXliffWordCommand>(), TranslateGroupName);
+            var menuItem = new RibbonLocalizationMenuItem(GetCommand<TranslationXliffWordCommand>(), TranslateGroupName);
             var menu = new RibbonMenu();
             menu.Items.Add(new RibbonMenuItem(GetCommand<RibbonExportToXliffTranslationMenuCommand>()));
             menu.Items.Add(new RibbonMenuItem(GetCommand<RibbonExportToWordTranslationMenuCommand>()));
@@ -213,8 +215,8 @@ namespace ElbeLia.Commands.Localization
 
             translationDetailsLabel.Padding = translationDetailsLabel.Padding with { Left = padding };
             Items.Add(new StripLayout(
-                translationsLanguagesLabel,
-                translationDetailsLabel)
+                new Zaldaren.Ribbon.Items.WidgetBase[] { translationsLanguagesLabel, translationDetailsLabel },
+                Zaldaren.Ribbon.LayoutDirection.Horizontal)
             { ItemJustification = ItemJustification.EqualSpaces });
 
             Items.Add(translationLanguagesMenu);
@@ -302,8 +304,8 @@ namespace ElbeLia.Commands.Localization
             }
             // The full text is used only if the glossary source language matches a project
             // language and at least one translation is covered by the glossary.
-            var hasSourceLanguageInProject = TranslationHelpers.BestLanguageNameMatch(glossaryMeta.SourceLanguageTag,
-                languages.Select(lang => lang.Language.Name)) is not null;
+            var hasSourceLanguageInProject = languages.Select(lang => lang.Language.Name)
+                .Any(name => LanguageCodeComparer.Equals(glossaryMeta.SourceLanguageTag, name, matchNeutralLanguage: true));
 
             var glossaryTargetLanguages = languages.Where(lang =>
                 (!lang.IsSource && glossaryMeta.TargetLanguageTags.Contains(lang.Language.Name,
@@ -327,18 +329,18 @@ namespace ElbeLia.Commands.Localization
         private readonly Zaldaren.Ribbon.Items.Menuing.Menu reviewCompleteLanguagesMenu = new() { DrawMargin = false };
         private readonly RibbonMenuSeparator projectLanguagesSeparator = new(47, 1);
         private readonly Zaldaren.Ribbon.Items.Label sourceLanguageLabel = new()
-        { Text = BoldRibbonText(Wpf.Properties.Resources.SourceLanguage), Padding = new WidgetEdges(7, 5, 0, 5) };
+        { Text = BoldRibbonText(Zaldaren.Wpf.Properties.Resources.SourceLanguage), Padding = new WidgetEdges(7, 5, 0, 5) };
         private readonly Zaldaren.Ribbon.Items.Label translationsLanguagesLabel = new()
-        { Text = BoldRibbonText(Wpf.Properties.Resources.Translations), Padding = new WidgetEdges(7, 5, 0, 5) };
+        { Text = BoldRibbonText(Zaldaren.Wpf.Properties.Resources.Translations), Padding = new WidgetEdges(7, 5, 0, 5) };
         private readonly Zaldaren.Ribbon.Items.Label translationDetailsLabel = new()
         {
-            Text = Wpf.Properties.Resources.Details,
+            Text = Zaldaren.Wpf.Properties.Resources.Details,
             Padding = new WidgetEdges(160, 5, 0, 5),
             Visible = false
         };
-        private readonly Zaldaren.Ribbon.Items.Label publishedToReviewLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.PublishedToReview), Padding = new WidgetEdges(7, 5, 0, 5) };
-        private readonly Zaldaren.Ribbon.Items.Label inReviewLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.InReview), Padding = new WidgetEdges(7, 5, 0, 5) };
-        private readonly Zaldaren.Ribbon.Items.Label completedLabel = new() { Text = BoldRibbonText(Wpf.Properties.Resources.ReviewComplete), Padding = new WidgetEdges(7, 5, 0, 5) };
+        private readonly Zaldaren.Ribbon.Items.Label publishedToReviewLabel = new() { Text = BoldRibbonText(Zaldaren.Wpf.Properties.Resources.PublishedToReview), Padding = new WidgetEdges(7, 5, 0, 5) };
+        private readonly Zaldaren.Ribbon.Items.Label inReviewLabel = new() { Text = BoldRibbonText(Zaldaren.Wpf.Properties.Resources.InReview), Padding = new WidgetEdges(7, 5, 0, 5) };
+        private readonly Zaldaren.Ribbon.Items.Label completedLabel = new() { Text = BoldRibbonText(Zaldaren.Wpf.Properties.Resources.ReviewComplete), Padding = new WidgetEdges(7, 5, 0, 5) };
 
         /// <summary>
         /// Text wrapped in '#' characters is used by these labels as the bold marker.
