@@ -89,10 +89,12 @@ namespace ElbeLia
 
         private static ICursorImageInfo CreateThemedCursor(System.Windows.Forms.Cursor cursor, Guid id)
         {
-            var image = new Bitmap(cursor.Size.Width, cursor.Size.Height);
+            // Drawn at the system's cursor size.
+            var size = System.Windows.Forms.SystemInformation.CursorSize;
+            var image = new Bitmap(size.Width, size.Height);
             using (var graphics = Graphics.FromImage(image))
             {
-                cursor.Draw(graphics, new Rectangle(Point.Empty, cursor.Size));
+                cursor.Draw(graphics, new Rectangle(Point.Empty, size));
             }
             return new CursorImageInfo(image, cursor.HotSpot, id);
         }
