@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace ElbeLia.AI.Audio.Voices;
+
+/// <summary>
+/// The voices of the user's voice list, loaded once from AI Connect.
+/// </summary>
+internal interface IAiVoicesProvider
+{
+    event EventHandler VoicesLoaded;
+
+    IReadOnlyList<MyVoice> Voices { get; }
+
+    Task EnsureVoicesLoadedAsync(CancellationToken cancellationToken);
+
+    /// <summary>
+    /// The voice with that id, else the default voice, else null.
+    /// </summary>
+    MyVoice GetVoiceOrDefaultById(string voiceId);
+}
