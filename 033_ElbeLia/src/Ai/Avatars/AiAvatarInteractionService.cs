@@ -54,7 +54,7 @@ sealed class AiAvatarInteractionService : Zaldaren.Design.Shapes.AiAvatars.IAiAv
             // Thumbs-up submits straight away with no reason, details or consent; only thumbs-down
             // opens the reason panel.
             ThumbsFeedbackFlow.HandlePositive(
-                () => Submit(avatarShape, FeedbackRating.ThumbsUp, null, null, false),
+                () => Submit(avatarShape, FeedbackRating.ExplicitPositive, null, null, false),
                 toasterService,
                 Properties.Resources.AiAvatarFeedbackThankYou);
             return;
@@ -62,8 +62,8 @@ sealed class AiAvatarInteractionService : Zaldaren.Design.Shapes.AiAvatars.IAiAv
 
         FeedbackConfig config = CreateFeedbackConfig();
         ThumbsFeedbackFlow.HandleNegative(
-            onShowPanel: cb => AiAvatarFeedbackDialogController.Show(config, anchorScreenPoint, avatarShape, cb),
-            submit: result => Submit(avatarShape, FeedbackRating.ThumbsDown, result.SelectedReason, result.AdditionalDetails, result.HasContactConsent),
+            showDialog: cb => AiAvatarFeedbackDialogController.Show(config, anchorScreenPoint, avatarShape, cb),
+            onSubmit: result => Submit(avatarShape, FeedbackRating.ExplicitNegative, result.SelectedReason, result.AdditionalDetails, result.HasContactConsent),
             toasterService,
             Properties.Resources.AiAvatarFeedbackThankYou);
     }
@@ -161,7 +161,7 @@ sealed class AiAvatarInteractionService : Zaldaren.Design.Shapes.AiAvatars.IAiAv
             // dirtied and the shape redrawn.
             if (targetAsset is not null)
             {
-                targetAsset.GenerationData = targetAsset.GenerationData.WithFeedbackGiven(false);
+                targetAsset.GenerationData = AiAvatarGenerationData.WithFeedbackGiven(targetAsset.GenerationData, false);
             }
 
             avatarVideo.Project?.MakeDirty();

@@ -12,7 +12,7 @@ using Zaldaren.Undo;
 
 namespace ElbeLia.Ai.Avatars;
 
-// AI avatar resume coordinator: subscribes to project and shape messages (ProjectReadyForInteraction,
+// AI avatar resume coordinator: subscribes to project and shape messages (ProjectReadyForBackgroundProcessing,
 // ShapeAdded) to resume in-progress avatars, and to undo/redo to reconcile selected attempts.
 // Consumes the generator manager lazily.
 sealed class AiAvatarResumeCoordinator : IDisposable
@@ -35,7 +35,7 @@ sealed class AiAvatarResumeCoordinator : IDisposable
 
         // Each handler runs on the given scheduler rather than on the thread that published the
         // message.
-        readyForInteractionSubscription = messageDispatcher.GetObservable<ProjectReadyForInteraction>()
+        readyForInteractionSubscription = messageDispatcher.GetObservable<ProjectReadyForBackgroundProcessing>()
             .ObserveOn(scheduler)
             .Subscribe(_ => generatorManager.Value.ResumeAllInProgressAvatars());
         shapeAddedSubscription = messageDispatcher.GetObservable<ShapeAdded>()

@@ -33,7 +33,7 @@ internal static class AiAvatarFailureHelper
         switch (downloadResult)
         {
             case DownloadVideoResult.Success:
-                return (BackgroundJobStatus.Completed, AiAvatarFailureKind.None);
+                return (BackgroundJobStatus.Complete, AiAvatarFailureKind.None);
             case DownloadVideoResult.Cancelled:
                 return (BackgroundJobStatus.Cancelled, AiAvatarFailureKind.None);
             case DownloadVideoResult.VideoProcessingFailed:
@@ -61,7 +61,7 @@ internal static class AiAvatarFailureHelper
             // Unrecognized or null codes fall back to ServiceUnavailable, so every preview error
             // gets some user-facing message.
             default:
-                return AiAvatarFailureKind.ServiceUnavailable;
+                return AiAvatarFailureKind.Unexpected;
         }
     }
 
@@ -137,8 +137,8 @@ internal static class AiAvatarFailureHelper
                 return ElbeLia.Properties.Resources.AiAvatarFailureAudioTooLong;
             case AiAvatarFailureKind.ValidationError:
                 return ElbeLia.Properties.Resources.AiAvatarFailureValidationError;
-            case AiAvatarFailureKind.ConnectivityOrFirewall:
-                return Design.Properties.Resources.AiAvatarFailureConnectivity;
+            case AiAvatarFailureKind.Connectivity:
+                return Zaldaren.Design.Properties.Resources.AiAvatarFailureConnectivity;
             case AiAvatarFailureKind.UrlExpired:
                 return ElbeLia.Properties.Resources.AiAvatarFailureUrlExpired;
             case AiAvatarFailureKind.DownloadFailed:
@@ -146,7 +146,7 @@ internal static class AiAvatarFailureHelper
             case AiAvatarFailureKind.VideoProcessingFailed:
                 return ElbeLia.Properties.Resources.AiAvatarVideoProcessingFailed;
             case AiAvatarFailureKind.InactiveSubscription:
-                return Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription;
+                return Zaldaren.Design.Properties.Resources.AiAvatarInactiveSubscriptionOverlayDescription;
             default:
                 return ElbeLia.Properties.Resources.AiAvatarFailureUnknown;
         }
@@ -163,13 +163,13 @@ internal static class AiAvatarFailureHelper
         {
             var status = await connection.CheckAiConnectStatusAsync().ConfigureAwait(false);
             return status == ConnectionStatus.Disconnected
-                ? AiAvatarFailureKind.ConnectivityOrFirewall
-                : AiAvatarFailureKind.ServiceUnavailable;
+                ? AiAvatarFailureKind.Connectivity
+                : AiAvatarFailureKind.Unexpected;
         }
         catch (Exception ex)
         {
             logger.Warning(ex, "Unable to resolve AI Avatar connectivity status");
-            return AiAvatarFailureKind.ServiceUnavailable;
+            return AiAvatarFailureKind.Unexpected;
         }
     }
 }
@@ -203,7 +203,7 @@ internal sealed class AiAvatarFeedbackDialogController
         // replaces it.
         current?.dialog.Cancel();
 
-        var mainForm = Windows.Forms.Forms.MainFormBase.Current;
+        var mainForm = Zaldaren.Windows.Forms.Forms.MainFormBase.Current;
         var ownerHwnd = mainForm?.Handle ?? IntPtr.Zero;
         var dialog = Zaldaren.Wpf.Feedback.FeedbackDialog.ShowAtPoint(config, anchorScreenPoint, ownerHwnd, onClosed);
         var controller = new AiAvatarFeedbackDialogController(anchorShape, dialog);
@@ -225,7 +225,7 @@ internal sealed class AiAvatarFeedbackDialogController
     {
         // The stage and layers are stored so that unsubscribing targets the same instances even if
         // the slide view changes while the dialog is open.
-        subscribedStage = Design.Commands.BaseCommand.SlideView?.Stage;
+        subscribedStage = Zaldaren.Design.Commands.BaseCommand.SlideView?.Stage;
         subscribedLayers = subscribedStage?.Layers;
 
         if (subscribedStage is not null)
@@ -238,13 +238,12 @@ internal sealed class AiAvatarFeedbackDialogController
             subscribedStage.Changed += OnStageChanged;
         }
 
-        Design.ProjectFile.ShapeMoving += OnShapeMove;
-        Design.ProjectFile.ShapeMoved += OnShapeMove;
+        Zaldaren.Design.ProjectFile.ShapeMoving += OnShapeMove;
+        Zaldaren.Design.ProjectFile.ShapeMoved += OnShapeMove;
 
         if (subscribedLayers is not null)
         {
             subscribedLayers.SelectionChanged += OnSelectionChanged;
-            subscribedLayers.SelectionCleared += OnSelectionChanged;
         }
     }
 
@@ -294,9 +293,8 @@ internal sealed class AiAvatarFeedbackDialogController
 
     private void OnSelectionChanged(object sender, Zaldaren.Drawing.Imaging.LayerSelectionEventArgs e)
     {
-        // Both a changed and a cleared selection close the dialog when the anchor shape is no
-        // longer selected.
-        if (anchorShape is Design.Shape shape && !shape.Selected)
+        // A selection change closes the dialog when the anchor shape is no longer selected.
+        if (anchorShape is Zaldaren.Design.Shape shape && !shape.Selected)
         {
             dialog.Cancel();
         }
@@ -324,17 +322,16 @@ internal sealed class AiAvatarFeedbackDialogController
             subscribedStage.Changed -= OnStageChanged;
         }
 
-        Design.ProjectFile.ShapeMoving -= OnShapeMove;
-        Design.ProjectFile.ShapeMoved -= OnShapeMove;
+        Zaldaren.Design.ProjectFile.ShapeMoving -= OnShapeMove;
+        Zaldaren.Design.ProjectFile.ShapeMoved -= OnShapeMove;
 
         if (subscribedLayers is not null)
         {
             subscribedLayers.SelectionChanged -= OnSelectionChanged;
-            subscribedLayers.SelectionCleared -= OnSelectionChanged;
         }
 
         // Return focus to the main form so keyboard shortcuts work immediately
-        Windows.Forms.Forms.MainFormBase.Current?.Select();
+        Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Select();
     }
 
     // --- Helpers ---
@@ -345,7 +342,7 @@ internal sealed class AiAvatarFeedbackDialogController
 
         // A move of any ancestor group also moves the anchor, so the parent chain is walked and
         // each level is compared by reference against the moved shapes.
-        for (var current = (Design.IShape)anchorShape; current is not null; current = current.Parent)
+        for (var current = (Zaldaren.Design.IShape)anchorShape; current is not null; current = current.Parent)
         {
             if (e.Shapes.Any(moved => ReferenceEquals(moved, current)))
             {
