@@ -3,6 +3,7 @@ using System.Linq;
 using Autofac;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools;
+using ElbeLia.AI.Chat.Tools.Scenes;
 using ElbeLia.AI.Chat.Tools.Slides;
 using ElbeLia.AI.Chat.Tools.Utilities;
 using Microsoft.VisualStudio.Threading;
@@ -88,6 +89,47 @@ namespace Zaldaren.Tests.AI
         [Fact]
         public void ACallOfTheUpdateSlidesToolRenamesTheSlideAndDeletesOnlyWhenConfirmed()
         {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var slide = slides[0];
+                var rename = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool),
+                    "{\"JqQuery\":\"[{id: .slides[0].id, name: \\\"Welcome\\\"}]\",\"SyncTitlesWithNames\":false}")));
+                Assert.True(rename.IsSuccessful, rename.ToolResponse?.ToString());
+                Assert.Equal("Welcome", slide.Name);
+
+                const string delete = "{\"JqQuery\":\"[{id: .slides[0].id, deleted: true}]\"";
+                var unconfirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + "}")));
+                Assert.False(unconfirmed.IsSuccessful);
+                Assert.Equal(2, file.Story.Scenes.SelectMany(s => s.Slides).Count());
+
+                var confirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + ",\"ConfirmDeletion\":true}")));
+                Assert.True(confirmed.IsSuccessful, confirmed.ToolResponse?.ToString());
+                Assert.Same(slides[1], Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides)));
+            });
+        }
+
+        // The assistant's scene tool adds the scene its jq query asks for after the story's scenes.
+        [Fact]
+        public void ACallOfTheUpdateScenesToolAddsANamedSceneAtTheEnd()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var result = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateScenesTool),
+                    "{\"JqQuery\":\"[{name: \\\"Chapter 2\\\", index: ((.scenes | length) + 1)}]\"}")));
+                Assert.True(result.IsSuccessful, result.ToolResponse?.ToString());
+                var scenes = file.Story.Scenes.OrderBy(s => s.Index).ToList();
+                Assert.Equal(2, scenes.Count);
+                Assert.Equal("Chapter 2", scenes[1].Name);
+                Assert.Same(slides[0].Scene, scenes[0]);
+            });
+        }
+
+        /// <summary>
+        /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
+        /// registered as 083's module registers them.
+        /// </summary>
+        private void InNewStory(Action<ToolHelper, JoinableTaskFactory, ElbeLia.StoryFile, System.Collections.Generic.List<ISlide>> test)
+        {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
             var context = new StoryContext();
@@ -103,11 +145,12 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<ElbeLia.AI.Utils.TokenReplacer>().AsSelf();
                 b.RegisterType<SchemaGenerator>().AsImplementedInterfaces();
                 b.RegisterType<ToolHelper>().AsSelf();
-                // As 083's module registers them.
                 b.RegisterType<ProjectModelHelper>().AsSelf().SingleInstance();
-                b.RegisterType<ElbeLia.AI.Chat.Tools.Slides.SlideOperationsHelper>().AsSelf().SingleInstance();
+                b.RegisterType<SceneOperationsHelper>().AsSelf().SingleInstance();
+                b.RegisterType<SlideOperationsHelper>().AsSelf().SingleInstance();
                 b.RegisterType<ElbeLia.AI.Chat.Tools.JQ.JqEngine>().AsSelf().SingleInstance();
                 b.RegisterType<UpdateSlidesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidesTool));
+                b.RegisterType<UpdateScenesTool>().As<ITool>().Named<ITool>(nameof(UpdateScenesTool));
             }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
@@ -122,25 +165,9 @@ namespace Zaldaren.Tests.AI
                     command.Execute(Array.Empty<object>());
                     var slides = file.Story.Scenes.SelectMany(s => s.Slides).OrderBy(s => s.Index).ToList();
                     Assert.Equal(2, slides.Count);
-                    var slide = slides[0];
                     context.Project = file.Story;
-                    context.CurrentSlide = slide;
-                    var helper = scope.Resolve<ToolHelper>();
-                    var jtf = scope.Resolve<JoinableTaskFactory>();
-
-                    var rename = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool),
-                        "{\"JqQuery\":\"[{id: .slides[0].id, name: \\\"Welcome\\\"}]\",\"SyncTitlesWithNames\":false}")));
-                    Assert.True(rename.IsSuccessful, rename.ToolResponse?.ToString());
-                    Assert.Equal("Welcome", slide.Name);
-
-                    const string delete = "{\"JqQuery\":\"[{id: .slides[0].id, deleted: true}]\"";
-                    var unconfirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + "}")));
-                    Assert.False(unconfirmed.IsSuccessful);
-                    Assert.Equal(2, file.Story.Scenes.SelectMany(s => s.Slides).Count());
-
-                    var confirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + ",\"ConfirmDeletion\":true}")));
-                    Assert.True(confirmed.IsSuccessful, confirmed.ToolResponse?.ToString());
-                    Assert.Same(slides[1], Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides)));
+                    context.CurrentSlide = slides[0];
+                    test(scope.Resolve<ToolHelper>(), scope.Resolve<JoinableTaskFactory>(), file, slides);
                     file.Close();
                 }
                 finally
