@@ -1,3 +1,4 @@
+using IResultsInteraction = Zaldaren.Design.Shapes.IResultsInteraction;
 using Zaldaren.Design.Shapes;
 using System;
 using System.Collections.Generic;
@@ -374,7 +375,7 @@ internal sealed partial class SlidePropertiesHelper
     }
 
     /// <summary>
-    /// Only quizzes in normal results mode count; the first such quiz holding this question decides
+    /// Only quizzes whose results are their questions count; the first such quiz holding this question decides
     /// the reported results slide.
     /// </summary>
     private static IStorylineSlideBase GetResultSlideFromSlide(IStorylineSlideBase slide, IProject project)
@@ -384,7 +385,7 @@ internal sealed partial class SlidePropertiesHelper
 
         foreach (IQuiz quiz in story.QuizManager.GetQuizzes())
         {
-            if (quiz.ResultsMode != QuizResultsMode.Normal)
+            if (quiz.ResultsMode != QuizResultsMode.Questions)
                 continue;
 
             foreach (Guid questionId in quiz.GetQuestionIDs())
@@ -421,7 +422,48 @@ internal sealed partial class SlidePropertiesHelper
     #region Snapshot and outcomes
 
     /// <summary>
-    /// Adds navigation for any state other than Off, then removes the button or gesture parts that
+    /// Brings the slide's Previous, Next and Submit triggers in line with the buttons and swipes now set, for
+    /// each direction that changed since <paramref name="before"/>.
+    /// </summary>
+    private static void SyncNavigationTriggers(IStorylineSlideBase slide, SlideSnapshot before)
+    {
+        Zaldaren.Design.Triggers.INavigationTriggers triggers = slide.CreateNavigationTriggersInstance();
+
+        if (slide.HasPreviousButton != before.PreviousButton || slide.HasPreviousGesture != before.PreviousSwipe)
+        {
+            ApplyDirection(
+                NavigationStateFor(slide.HasPreviousButton, slide.HasPreviousGesture),
+                slide.HasPreviousButton,
+                slide.HasPreviousGesture,
+                state => triggers.AddPreviousNavigation(state, true),
+                triggers.RemovePreviousButton,
+                triggers.RemovePreviousGesture);
+        }
+
+        if (slide.HasNextButton != before.NextButton || slide.HasNextGesture != before.NextSwipe)
+        {
+            ApplyDirection(
+                NavigationStateFor(slide.HasNextButton, slide.HasNextGesture),
+                slide.HasNextButton,
+                slide.HasNextGesture,
+                state => triggers.AddNextNavigation(state, true),
+                triggers.RemoveNextButton,
+                triggers.RemoveNextGesture);
+        }
+
+        if (slide.HasInteraction && slide.HasSubmitButton != before.SubmitButton)
+        {
+            if (slide.HasSubmitButton)
+                triggers.AddSubmitButton();
+            else
+                triggers.RemoveSubmitButton();
+        }
+
+        triggers.RemoveUnusedNavigationTriggers();
+    }
+
+    /// <summary>
+    /// Adds navigation for any state other than None, then removes the button or gesture parts that
     /// are no longer wanted.
     /// </summary>
     private static void ApplyDirection(
@@ -432,7 +474,7 @@ internal sealed partial class SlidePropertiesHelper
         Action removeButton,
         Action removeGesture)
     {
-        if (state != NavigationState.Off)
+        if (state != NavigationState.None)
             addNavigation(state);
 
         if (!hasButton)
@@ -443,11 +485,11 @@ internal sealed partial class SlidePropertiesHelper
     }
 
     /// <summary>
-    /// Combines flags: button and gesture both on gives Button | Gesture; neither gives Off.
+    /// Combines flags: button and gesture both on gives Button | Gesture; neither gives None.
     /// </summary>
     private static NavigationState NavigationStateFor(bool hasButton, bool hasGesture)
     {
-        NavigationState state = NavigationState.Off;
+        NavigationState state = NavigationState.None;
         if (hasButton)
             state |= NavigationState.Button;
         if (hasGesture)
