@@ -36,21 +36,21 @@ internal sealed class UpdateSlidePropertiesTool
     /// from the root. Scene .index is zero-based, so sl_scene_by_position subtracts 1.
     /// </summary>
     private const string JqQueryHeader =
-        "def sl_scene_by_position($input; $p):\r\n  $input.scenes | map(select(.index == ($p - 1)))[0];\r\n\r\n" +
-        "def sl_scene_by_index($input; $i):\r\n  $input.scenes | map(select(.index == $i))[0];\r\n\r\n" +
-        "def sl_scene_by_id($input; $id):\r\n  $input.scenes | map(select(.id == $id))[0];\r\n\r\n" +
-        "def sl_scenes_by_ids($input; $ids):\r\n  $input.scenes | map(select(.id as $sid | ($ids | index($sid)) != null)) | sort_by(.index);\r\n\r\n" +
-        "def sl_all_scenes($input):\r\n  $input.scenes | sort_by(.index);\r\n\r\n" +
-        "def sl_slide_by_label($input; $sceneNumber; $slideNumber):\r\n  $input.slides | map(select(.sceneNumber == $sceneNumber and .slideNumber == $slideNumber))[0];\r\n\r\n" +
-        "def sl_slide_by_id($input; $id):\r\n  $input.slides | map(select(.id == $id))[0];\r\n\r\n" +
-        "def sl_slides_by_ids($input; $ids):\r\n  $input.slides | map(select(.id as $sid | ($ids | index($sid)) != null)) | sort_by(.sceneNumber, .slideNumber);\r\n\r\n" +
-        "def sl_slides_in_scene_by_number($input; $sceneNumber):\r\n  $input.slides | map(select(.sceneNumber == $sceneNumber)) | sort_by(.slideNumber);\r\n\r\n" +
-        "def sl_slides_in_scene_by_id($input; $sceneId):\r\n  $input.slides | map(select(.sceneId == $sceneId)) | sort_by(.slideNumber);\r\n\r\n" +
-        "def sl_slide_range($input; $fromScene; $fromSlide; $toScene; $toSlide):\r\n  $input.slides\r\n  | map(select(\r\n" +
-        "      ((.sceneNumber > $fromScene) or (.sceneNumber == $fromScene and .slideNumber >= $fromSlide))\r\n" +
-        "      and ((.sceneNumber < $toScene) or (.sceneNumber == $toScene and .slideNumber <= $toSlide))\r\n" +
-        "    ))\r\n  | sort_by(.sceneNumber, .slideNumber);\r\n\r\n" +
-        "def sl_without_ids($ids):\r\n  map(select(.id as $sid | ($ids | index($sid)) == null));\n" +
+        "def sl_scene_by_position($input; $p):\n  $input.scenes | map(select(.index == ($p - 1)))[0];\n\n" +
+        "def sl_scene_by_index($input; $i):\n  $input.scenes | map(select(.index == $i))[0];\n\n" +
+        "def sl_scene_by_id($input; $id):\n  $input.scenes | map(select(.id == $id))[0];\n\n" +
+        "def sl_scenes_by_ids($input; $ids):\n  $input.scenes | map(select(.id as $sid | ($ids | index($sid)) != null)) | sort_by(.index);\n\n" +
+        "def sl_all_scenes($input):\n  $input.scenes | sort_by(.index);\n\n" +
+        "def sl_slide_by_label($input; $sceneNumber; $slideNumber):\n  $input.slides | map(select(.sceneNumber == $sceneNumber and .slideNumber == $slideNumber))[0];\n\n" +
+        "def sl_slide_by_id($input; $id):\n  $input.slides | map(select(.id == $id))[0];\n\n" +
+        "def sl_slides_by_ids($input; $ids):\n  $input.slides | map(select(.id as $sid | ($ids | index($sid)) != null)) | sort_by(.sceneNumber, .slideNumber);\n\n" +
+        "def sl_slides_in_scene_by_number($input; $sceneNumber):\n  $input.slides | map(select(.sceneNumber == $sceneNumber)) | sort_by(.slideNumber);\n\n" +
+        "def sl_slides_in_scene_by_id($input; $sceneId):\n  $input.slides | map(select(.sceneId == $sceneId)) | sort_by(.slideNumber);\n\n" +
+        "def sl_slide_range($input; $fromScene; $fromSlide; $toScene; $toSlide):\n  $input.slides\n  | map(select(\n" +
+        "      ((.sceneNumber > $fromScene) or (.sceneNumber == $fromScene and .slideNumber >= $fromSlide))\n" +
+        "      and ((.sceneNumber < $toScene) or (.sceneNumber == $toScene and .slideNumber <= $toSlide))\n" +
+        "    ))\n  | sort_by(.sceneNumber, .slideNumber);\n\n" +
+        "def sl_without_ids($ids):\n  map(select(.id as $sid | ($ids | index($sid)) == null));\n" +
         ". as $input | $input |\n";
 
     private readonly IStorylineContext storylineContext;
