@@ -325,7 +325,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             // _labelResources
             // 
             resources.ApplyResources(this._labelResources, "_labelResources");
-            this._labelResources.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Heading;
+            this._labelResources.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
             this._labelResources.Name = "_labelResources";
             // 
             // PlayerResourcesTab
