@@ -3,6 +3,8 @@ using System.Linq;
 using Autofac;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools;
+using ElbeLia.AI.Chat.Tools.Scenes;
+using ElbeLia.AI.Chat.Tools.Slides;
 using ElbeLia.AI.Chat.Tools.Utilities;
 using Microsoft.VisualStudio.Threading;
 using Xunit;
@@ -82,10 +84,105 @@ namespace Zaldaren.Tests.AI
             }
         }
 
-        private static ChatToolCall Call(string arguments) => new ChatToolCall
+        // The assistant's slide tool renames the slide its jq query picks from the story's slides, and
+        // deletes one only once the user has confirmed it.
+        [Fact]
+        public void ACallOfTheUpdateSlidesToolRenamesTheSlideAndDeletesOnlyWhenConfirmed()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var slide = slides[0];
+                var rename = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool),
+                    "{\"JqQuery\":\"[{id: .slides[0].id, name: \\\"Welcome\\\"}]\",\"SyncTitlesWithNames\":false}")));
+                Assert.True(rename.IsSuccessful, rename.ToolResponse?.ToString());
+                Assert.Equal("Welcome", slide.Name);
+
+                const string delete = "{\"JqQuery\":\"[{id: .slides[0].id, deleted: true}]\"";
+                var unconfirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + "}")));
+                Assert.False(unconfirmed.IsSuccessful);
+                Assert.Equal(2, file.Story.Scenes.SelectMany(s => s.Slides).Count());
+
+                var confirmed = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidesTool), delete + ",\"ConfirmDeletion\":true}")));
+                Assert.True(confirmed.IsSuccessful, confirmed.ToolResponse?.ToString());
+                Assert.Same(slides[1], Assert.Single(file.Story.Scenes.SelectMany(s => s.Slides)));
+            });
+        }
+
+        // The assistant's scene tool adds the scene its jq query asks for after the story's scenes.
+        [Fact]
+        public void ACallOfTheUpdateScenesToolAddsANamedSceneAtTheEnd()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var result = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateScenesTool),
+                    "{\"JqQuery\":\"[{name: \\\"Chapter 2\\\", index: ((.scenes | length) + 1)}]\"}")));
+                Assert.True(result.IsSuccessful, result.ToolResponse?.ToString());
+                var scenes = file.Story.Scenes.OrderBy(s => s.Index).ToList();
+                Assert.Equal(2, scenes.Count);
+                Assert.Equal("Chapter 2", scenes[1].Name);
+                Assert.Same(slides[0].Scene, scenes[0]);
+            });
+        }
+
+        /// <summary>
+        /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
+        /// registered as 083's module registers them.
+        /// </summary>
+        private void InNewStory(Action<ToolHelper, JoinableTaskFactory, ElbeLia.StoryFile, System.Collections.Generic.List<ISlide>> test)
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            var context = new StoryContext();
+            using (var scope = fixture.Container.BeginLifetimeScope(b =>
+            {
+                CreateStoryTests.RegisterProgramModules(b, fixture);
+                b.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
+                b.RegisterType<ElbeLia.Localization.TranslationActivity>().As<ElbeLia.Localization.ITranslationActivity>().SingleInstance();
+                b.RegisterType<ElbeLia.Localization.TranslationProgressTracker>().As<ElbeLia.Localization.ITranslationProgressTracker>().SingleInstance();
+                b.RegisterType<ElbeLia.Localization.RunningTranslationUndoGate>().As<Zaldaren.Design.Localization.ITranslationUndoGate>().SingleInstance();
+                b.RegisterInstance(new JoinableTaskContext().Factory).As<JoinableTaskFactory>();
+                b.RegisterInstance(context).As<IStorylineContext>();
+                b.RegisterType<ElbeLia.AI.Utils.TokenReplacer>().AsSelf();
+                b.RegisterType<SchemaGenerator>().AsImplementedInterfaces();
+                b.RegisterType<ToolHelper>().AsSelf();
+                b.RegisterType<ProjectModelHelper>().AsSelf().SingleInstance();
+                b.RegisterType<SceneOperationsHelper>().AsSelf().SingleInstance();
+                b.RegisterType<SlideOperationsHelper>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.JQ.JqEngine>().AsSelf().SingleInstance();
+                b.RegisterType<UpdateSlidesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidesTool));
+                b.RegisterType<UpdateScenesTool>().As<ITool>().Named<ITool>(nameof(UpdateScenesTool));
+            }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    var file = new ElbeLia.StoryFile();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(Array.Empty<object>());
+                    command.Execute(Array.Empty<object>());
+                    var slides = file.Story.Scenes.SelectMany(s => s.Slides).OrderBy(s => s.Index).ToList();
+                    Assert.Equal(2, slides.Count);
+                    context.Project = file.Story;
+                    context.CurrentSlide = slides[0];
+                    test(scope.Resolve<ToolHelper>(), scope.Resolve<JoinableTaskFactory>(), file, slides);
+                    file.Close();
+                }
+                finally
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        private static ChatToolCall Call(string arguments) => Call(nameof(UndoRedoTool), arguments);
+
+        private static ChatToolCall Call(string tool, string arguments) => new ChatToolCall
         {
             Id = "call-1",
-            Function = new ChatToolCallFunction { Name = nameof(UndoRedoTool), Arguments = arguments },
+            Function = new ChatToolCallFunction { Name = tool, Arguments = arguments },
         };
 
         /// <summary>The program's context of the open story, as the assistant's tools read it.</summary>
