@@ -39,6 +39,8 @@ using System.Collections;
 
 using Zaldaren.Design.Properties;
 
+using Zaldaren.Design.Internal;
+
 namespace Zaldaren.Design
 {
     [Serializable]
@@ -455,7 +457,7 @@ namespace Zaldaren.Design
             if (target == TranslationTarget.Proofing && this.UseCount == 0)
                 return Array.Empty<ITranslationTextUnit>();
 
-            var shapeItems = ((ITranslationItemsProvider)Shapes).GetTranslationTextItemsForTarget(target, language);
+            var shapeItems = Shapes.OfType<ITranslationItemsProvider>().GetNestedTranslationUnits(target, language);
 
             IEnumerable<ITranslationTextUnit> subslideItems = !HasSubSlides
                 ? Array.Empty<ITranslationTextUnit>()
