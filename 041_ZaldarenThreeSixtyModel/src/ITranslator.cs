@@ -14,6 +14,11 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Task<MediaVideoSupportedLanguages> GetVideoLanguagePairsAsync(CancellationToken cancellationToken = default);
 
+        /// <summary>
+        /// Uploads a content file (a course's source text) and gives the id the service keeps it under.
+        /// </summary>
+        Task<string> UploadContentFileAsync(string filePath, CancellationToken cancellationToken);
+
         Task<Result<List<BulkTranslationResult>, TranslationRequestError>> TryTranslateDocumentInBulkAsync(BulkTranslationParameters parameters, CancellationToken cancellationToken);
 
         Task<List<MediaTranslationResult>> TranslateMediaInBulkAsync(BulkMediaTranslationParameters parameters, ThreadedWaitDialogProgressData progressData, System.IProgress<ThreadedWaitDialogProgressData> progress, CancellationToken cancellationToken);

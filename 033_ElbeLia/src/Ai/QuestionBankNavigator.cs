@@ -24,7 +24,7 @@ namespace ElbeLia.Ai
             if (retArgs.EditQuestionSlide is not null)
             {
                 // If the edited slide is not an ISlidePage, the cast passes null to ShowSlidePage.
-                mainForm.Value.ShowSlidePage(retArgs.EditQuestionSlide as Design.ISlidePage);
+                mainForm.Value.ShowSlidePage(retArgs.EditQuestionSlide as Zaldaren.Design.ISlidePage);
                 return true;
             }
             return false;

@@ -7,7 +7,9 @@ using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
 using System;
+using System.Windows.Forms;
 using Zaldaren.Model;
+using static Zaldaren.Globalization.Translation.Messages;
 
 namespace ElbeLia.Commands
 {

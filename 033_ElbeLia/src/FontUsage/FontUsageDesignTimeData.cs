@@ -59,7 +59,7 @@ internal static class FontUsageDesignTimeData
         };
 
         var feedbackSlideGroup = new FontUsageSlideGroup("Correct Feedback", shapeUsages);
-        var feedbackSceneGroup = new FontUsageSceneGroup(Design.Properties.Resources.FeedbackMaster, [feedbackSlideGroup]);
+        var feedbackSceneGroup = new FontUsageSceneGroup(Zaldaren.Design.Properties.Resources.FeedbackMaster, [feedbackSlideGroup]);
         var scene1SlideGroup = new FontUsageSlideGroup(
             "Slide 1",
             [new FontUsage("Arial", FontUsageLocationTypes.Shape, Properties.Resources.FontUsageSourceShapeText)]);
@@ -73,7 +73,7 @@ internal static class FontUsageDesignTimeData
     {
         // Theme fonts use a body or heading name built by ThemeFontNames, so the sample groups
         // display like real theme entries.
-        var fontName = Windows.Forms.ThemeFontNames.CreateBodyFontName("Arial");
+        var fontName = Zaldaren.Windows.Forms.ThemeFontNames.CreateBodyFontName("Arial");
         var bodySlideGroup = new FontUsageSlideGroup(
             Properties.Resources.FontUsageSourceThemeBody,
             new[]
@@ -104,7 +104,7 @@ internal static class FontUsageDesignTimeData
 
     private static FontUsageFontGroup CreateOpenSansHeadingGroup()
     {
-        var fontName = Windows.Forms.ThemeFontNames.CreateHeadingFontName("Open Sans");
+        var fontName = Zaldaren.Windows.Forms.ThemeFontNames.CreateHeadingFontName("Open Sans");
         var headingSlideGroup = new FontUsageSlideGroup(
             Properties.Resources.FontUsageSourceThemeHeading,
             new[]

@@ -6,6 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using Zaldaren.Wpf.View;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 

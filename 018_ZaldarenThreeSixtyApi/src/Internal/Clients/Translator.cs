@@ -36,14 +36,19 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
         public async Task<MediaVideoSupportedLanguages> GetVideoLanguagePairsAsync(CancellationToken cancellationToken = default) =>
             JsonConvert.DeserializeObject<MediaVideoSupportedLanguages>(await GetRawAsync(apiUris.MediaTranslationLanguagePairs, cancellationToken).ConfigureAwait(false));
 
+        public async Task<string> UploadContentFileAsync(string filePath, CancellationToken cancellationToken)
+        {
+            var upload = await client.PostAsync<JToken>(apiUris.TranslateContentFile, new ByteArrayContent(File.ReadAllBytes(filePath)), cancellationToken).ConfigureAwait(false);
+            return (string)JObject.Parse(upload.RawJson)["contentFileId"];
+        }
+
         public async Task<Result<List<BulkTranslationResult>, TranslationRequestError>> TryTranslateDocumentInBulkAsync(BulkTranslationParameters parameters, CancellationToken cancellationToken)
         {
             string contentFileId;
             TranslationRequest request;
             try
             {
-                var upload = await client.PostAsync<JToken>(apiUris.TranslateContentFile, new ByteArrayContent(File.ReadAllBytes(parameters.InputFileName)), cancellationToken).ConfigureAwait(false);
-                contentFileId = (string)JObject.Parse(upload.RawJson)["contentFileId"];
+                contentFileId = await UploadContentFileAsync(parameters.InputFileName, cancellationToken).ConfigureAwait(false);
 
                 var body = JsonConvert.SerializeObject(new
                 {
