@@ -23,7 +23,7 @@ namespace ElbeLia.Commands
 
 		internal RibbonErrorListCommand()
 		{
-			Shortcut = Shortcut.None;
+			Shortcut = System.Windows.Forms.Shortcut.None;
 			Image = StockResources.GetSharedImage(StockImages.MultiLanguage32x32);
 			Events |= ProjectEvent.CurrentProjectChanged;
 			// Closes the window when the project is switched, so it never lists another project's
