@@ -7,6 +7,7 @@ using Zaldaren.Resources;
 using ElbeLia.Properties;
 using Zaldaren.Windows.Forms;
 using System;
+using System.Windows.Forms;
 using Zaldaren.Model;
 using static Zaldaren.Globalization.Translation.Messages;
 
