@@ -21,6 +21,8 @@ namespace ElbeLia
 
         private readonly List<ICursorImageInfo> cursors = new List<ICursorImageInfo>();
         private readonly IStory story;
+        private int version;
+        private bool dirty;
         [NonSerialized]
         private List<ICursorImageInfo> themedCursors;
 
@@ -36,6 +38,36 @@ namespace ElbeLia
         /// <summary>The cursors of the story.</summary>
         public IList<ICursorImageInfo> Cursors => cursors;
 
+        /// <summary>Counts the changes of the story's cursors, so a cursor gallery knows when to fill again.</summary>
+        public int Version => version;
+
+        /// <summary>Whether the story's cursors changed since the last ClearDirty.</summary>
+        public bool IsDirty => dirty;
+
+        public void ClearDirty() => dirty = false;
+
+        /// <summary>The cursors that the user added to the story.</summary>
+        public List<ICursorImageInfo> GetProjectCursors() =>
+            cursors.Where(cursor => cursor is IProjectCursorImageInfo { AddedByUser: true }).ToList();
+
+        /// <summary>Adds the cursor of a cursor file (.cur, .ani) to the story's cursors, as the user's.</summary>
+        public ICursorImageInfo CreateCursor(string fileName)
+        {
+            using (var cursor = new System.Windows.Forms.Cursor(fileName))
+            {
+                var projectCursor = new ProjectCursorImageInfo(CreateCursorImageInfo(cursor, Guid.NewGuid()), true);
+                Add(projectCursor);
+                return projectCursor;
+            }
+        }
+
+        private void Add(ICursorImageInfo cursor)
+        {
+            cursors.Add(cursor);
+            version++;
+            dirty = true;
+        }
+
         /// <summary>The cursor with the given id among the story's, its recordings' and the theme's; null when none has it.</summary>
         public ICursorImageInfo GetCursor(Guid id) =>
             cursors.FirstOrDefault(cursor => cursor.Id == id)
@@ -50,9 +82,9 @@ namespace ElbeLia
         {
             return themedCursors ??= new List<ICursorImageInfo>
             {
-                CreateThemedCursor(System.Windows.Forms.Cursors.Arrow, ArrowCursorId),
-                CreateThemedCursor(System.Windows.Forms.Cursors.Hand, HandCursorId),
-                CreateThemedCursor(System.Windows.Forms.Cursors.IBeam, IBeamCursorId),
+                CreateCursorImageInfo(System.Windows.Forms.Cursors.Arrow, ArrowCursorId),
+                CreateCursorImageInfo(System.Windows.Forms.Cursors.Hand, HandCursorId),
+                CreateCursorImageInfo(System.Windows.Forms.Cursors.IBeam, IBeamCursorId),
             };
         }
 
@@ -78,7 +110,7 @@ namespace ElbeLia
                 var cursor = GetCursor(id);
                 if (cursor != null)
                 {
-                    cursors.Add(new ProjectCursorImageInfo(cursor));
+                    Add(new ProjectCursorImageInfo(cursor));
                 }
             }
         }
@@ -87,7 +119,7 @@ namespace ElbeLia
             story?.Recordings.OfType<IRecording>().SelectMany(recording => recording.Cursors.AsReadOnly())
             ?? Enumerable.Empty<ICursorImageInfo>();
 
-        private static ICursorImageInfo CreateThemedCursor(System.Windows.Forms.Cursor cursor, Guid id)
+        private static ICursorImageInfo CreateCursorImageInfo(System.Windows.Forms.Cursor cursor, Guid id)
         {
             // Drawn at the system's cursor size.
             var size = System.Windows.Forms.SystemInformation.CursorSize;

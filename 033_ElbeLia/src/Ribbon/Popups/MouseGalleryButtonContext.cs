@@ -91,8 +91,8 @@ namespace ElbeLia.Ribbon.Popups
                     // and a partial list in place until the version or project changes.
                     itemsCreated = true;
                     gallery.ClearItems();
-                    // Preview loads leave out the section headings.
-                    bool showSubCategories = reason != GalleryLoadReason.Preview;
+                    // The ribbon's own gallery strip leaves out the section headings.
+                    bool showSubCategories = reason != GalleryLoadReason.Gallery;
 
                     // Add project cursors
                     List<ICursorImageInfo> cursors = StoryFile.CurrentProject.CursorContext.GetProjectCursors();
