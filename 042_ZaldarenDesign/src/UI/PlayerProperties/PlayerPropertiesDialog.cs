@@ -29,6 +29,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 : new PlayerColorAndEffectsTab(factory);
             AddTab(PlayerTabType.ColorsAndEffects, colors, Zaldaren.Design.Properties.Resources.PlayerColorAndEffectsTabColorText);
             AddTab(PlayerTabType.Glossary, new PlayerGlossaryTab(factory), Zaldaren.Design.Properties.Resources.Tabglossary);
+            AddTab(PlayerTabType.TextLabels, new LayoutEditorTextLabels(factory), Zaldaren.Resources.Properties.Resources.TextLabels);
             AddTab(PlayerTabType.Other, new PlayerMiscTab(factory), Zaldaren.Resources.Properties.Resources.Other);
 
             var selected = tabs.FindIndex(t => t.Type == tabType);
