@@ -119,9 +119,9 @@ namespace ElbeLia.Commands
 
 				if (slideb != null)
 				{
-					// Every trigger on the slide with the enter-percent action is removed, not
+					// Every trigger on the slide with the submit-interaction action is removed, not
 					// only those tied to this interaction.
-					foreach (var trigger in slideb.Triggers.FindTriggersByActionType(Zaldaren.Design.Triggers.Action.EnterPercent))
+					foreach (var trigger in slideb.Triggers.FindTriggersByActionType(Zaldaren.Design.Triggers.Action.submitInteraction))
 					{
 						slideb.Triggers.Remove(trigger);
 					}
@@ -159,18 +159,18 @@ namespace ElbeLia.Commands
 				// The shape leaves the slide's collection before it is deleted; the slide is read
 				// through it again below, so it must still answer after deletion.
 				ib.Slide.Shapes.Remove(ib);
-				ib.Delete(DeleteReason.CommandDelete);
+				ib.Delete(DeleteReason.UserRequested);
 
 
 				var mp = ib.Slide as ISlide;
 
 				if (mp != null)
 				{
-					// Navigation is rebuilt with next and previous disabled triggers and the
-					// slide's buttons and gestures turned back on, with the submit button off.
+					// Navigation is rebuilt with next and previous triggers and the slide's
+					// buttons and gestures turned back on, with the submit button off.
 					var dnav = mp.CreateNavigationTriggersInstance();
-					dnav.AddNextNavigation(NavigationState.Disabled, true);
-					dnav.AddPreviousNavigation(NavigationState.Disabled, true);
+					dnav.AddNextNavigation(NavigationState.Button | NavigationState.Gesture, true);
+					dnav.AddPreviousNavigation(NavigationState.Button | NavigationState.Gesture, true);
 
 					if (mp.HasSlideNavigationData)
 					{
