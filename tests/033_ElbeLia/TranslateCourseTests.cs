@@ -150,6 +150,9 @@ namespace Zaldaren.Tests.AuthoringStart
             public Task<MediaVideoSupportedLanguages> GetVideoLanguagePairsAsync(CancellationToken cancellationToken = default) =>
                 Task.FromResult<MediaVideoSupportedLanguages>(null);
 
+            public Task<string> UploadContentFileAsync(string filePath, CancellationToken cancellationToken) =>
+                throw new NotSupportedException();
+
             public Task<Result<List<BulkTranslationResult>, TranslationRequestError>> TryTranslateDocumentInBulkAsync(BulkTranslationParameters parameters, CancellationToken cancellationToken)
             {
                 Requests.Add(parameters);
