@@ -6,6 +6,7 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Interop;
 using Zaldaren.Design.ErrorList.ViewModel;
+using Newtonsoft.Json;
 
 /// <summary>
 /// The error list's window: the issues of an <see cref="ErrorListViewModel"/> listed in a modeless
@@ -18,6 +19,13 @@ public sealed class ErrorListViewWindow : Zaldaren.Wpf.View.DialogWindow
     public ErrorListViewWindow()
     {
         viewModel = new ErrorListViewModel(Dispatcher);
+        // The filters are kept in the workspace between sessions; null when nothing was saved.
+        var state = JsonConvert.DeserializeObject<ErrorListViewModelState>(Workspace.ErrorListState);
+        if (state != null)
+        {
+            viewModel.LoadState(state);
+        }
+
         DataContext = viewModel;
         Width = 640;
         Height = 420;
@@ -28,7 +36,13 @@ public sealed class ErrorListViewWindow : Zaldaren.Wpf.View.DialogWindow
         issues.MouseDoubleClick += (_, _) => viewModel.ShowIssueCommand.Execute(null);
         Content = issues;
 
-        Closed += (_, _) => viewModel.Dispose();
+        // Closing first asks about chosen but unapplied actions; Cancel keeps the window open.
+        Closing += (_, e) => e.Cancel = !viewModel.CanClose();
+        Closed += (_, _) =>
+        {
+            Workspace.ErrorListState = JsonConvert.SerializeObject(viewModel.SaveState());
+            viewModel.Dispose();
+        };
     }
 
     /// <summary>
