@@ -124,6 +124,33 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's slide properties tool turns off the Next button of the slide its jq query picks.
+        [Fact]
+        public void ACallOfTheUpdateSlidePropertiesToolTurnsOffTheNextButton()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var slide = (ElbeLia.Slides.IStorylineSlideBase)slides[0];
+                Assert.True(slide.HasNextButton);
+                // As 033's module sets it: the edit batch pauses the open story's timeline.
+                ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
+                IToolResult result;
+                try
+                {
+                    result = jtf.Run(() => helper.CallToolAsync(Call(nameof(UpdateSlidePropertiesTool),
+                        "{\"JqQuery\":\"[{id: .slides[0].id}]\",\"Properties\":{\"NextButton\":false}}")));
+                }
+                finally
+                {
+                    ProjectFile.TimelineService = null;
+                }
+
+                Assert.True(result.IsSuccessful, result.ToolResponse?.ToString());
+                Assert.False(slide.HasNextButton);
+                Assert.True(((ElbeLia.Slides.IStorylineSlideBase)slides[1]).HasNextButton);
+            });
+        }
+
         /// <summary>
         /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
         /// registered as 083's module registers them.
@@ -148,8 +175,10 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<ProjectModelHelper>().AsSelf().SingleInstance();
                 b.RegisterType<SceneOperationsHelper>().AsSelf().SingleInstance();
                 b.RegisterType<SlideOperationsHelper>().AsSelf().SingleInstance();
+                b.RegisterType<SlidePropertiesHelper>().AsSelf().SingleInstance();
                 b.RegisterType<ElbeLia.AI.Chat.Tools.JQ.JqEngine>().AsSelf().SingleInstance();
                 b.RegisterType<UpdateSlidesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidesTool));
+                b.RegisterType<UpdateSlidePropertiesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidePropertiesTool));
                 b.RegisterType<UpdateScenesTool>().As<ITool>().Named<ITool>(nameof(UpdateScenesTool));
             }))
             {
