@@ -16,22 +16,7 @@ namespace Zaldaren.Design.Commands
 			Visible = false;
 		}
 
-        public override string Text
-        {
-            get
-            {
-                // In overlay view the label shows the current slide's name; in all other cases it
-                // shows the stock slide label.
-                if (View == Timeline.TimelineView.Overlay)
-                {
-                    if (ProjectProvider.CurrentSlide is not null)
-                    {
-                        return ProjectProvider.CurrentSlide.Name;
-                    }
-                }
-                return Zaldaren.Resources.Properties.Resources.Slide;
-            }
-        }
+        public override string Text => Zaldaren.Resources.Properties.Resources.Slide;
 
         public override string ToolTipTitle => string.Empty;
 
@@ -41,9 +26,8 @@ namespace Zaldaren.Design.Commands
 
 		protected override void OnUpdate()
 		{
-            // Shown only when a project is open, the view is slide or overlay, and a slide is
-            // current.
-            Enabled = (HasProject && (View == Timeline.TimelineView.Slide || View == Timeline.TimelineView.Overlay) && ProjectProvider.CurrentSlide is not null);
+            // Shown only when a project is open, the view is the slide view, and a slide is current.
+            Enabled = (HasProject && View == Zaldaren.Design.UI.ViewType.Slide && ProjectProvider.CurrentSlide is not null);
 			Visible = Enabled;
 
 			Refresh();
