@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
 using System.Threading.Tasks;
@@ -7,12 +10,35 @@ using Zaldaren.Capture.Model;
 
 namespace Zaldaren.Tests.CaptureAdapterApp
 {
-    public class ProgramTests
+    public class ProgramTests : IDisposable
     {
+        private readonly List<Process> started = new List<Process>();
+
+        // An adapter that has not exited when its test ends (a failed wait) is not left running.
+        public void Dispose()
+        {
+            foreach (var process in started)
+            {
+                if (!process.HasExited)
+                {
+                    process.Kill();
+                }
+
+                process.Dispose();
+            }
+        }
+
+        private Process Start(string arguments)
+        {
+            var process = CaptureAdapter.Start(arguments);
+            started.Add(process);
+            return process;
+        }
+
         [Fact]
         public void WithoutArgumentsExitsWithInvalidArguments()
         {
-            using var process = CaptureAdapter.Start(string.Empty);
+            var process = Start(string.Empty);
 
             Assert.True(process.WaitForExit(30000));
             Assert.Equal(1, process.ExitCode);
@@ -21,7 +47,7 @@ namespace Zaldaren.Tests.CaptureAdapterApp
         [Fact]
         public void WithoutClientExitsWithClientMissing()
         {
-            using var process = CaptureAdapter.Start("--Type=SoundRecorderQuery --InstanceName=" + Connection.NewInstanceName(ConnectionType.SoundRecorderQuery));
+            var process = Start("--Type=SoundRecorderQuery --InstanceName=" + Connection.NewInstanceName(ConnectionType.SoundRecorderQuery));
 
             Assert.True(process.WaitForExit(30000));
             Assert.Equal(2, process.ExitCode);
@@ -31,7 +57,7 @@ namespace Zaldaren.Tests.CaptureAdapterApp
         public async Task ExitsWithClientDisconnectedWhenTheClientGoes()
         {
             var name = Connection.NewInstanceName(ConnectionType.SoundRecorder);
-            using var process = CaptureAdapter.Start("--Type=SoundRecorder --InstanceName=" + name + " --ChannelId=test");
+            var process = Start("--Type=SoundRecorder --InstanceName=" + name + " --ChannelId=test");
             using (var pipe = new NamedPipeClientStream(".", name, PipeDirection.InOut, PipeOptions.Asynchronous))
             {
                 pipe.Connect(5000);
