@@ -319,6 +319,12 @@ namespace Zaldaren.Drawing
             }
         }
 
+        /// <summary>
+        /// <see cref="ToImage"/> on a thread-pool thread.
+        /// </summary>
+        public static System.Threading.Tasks.Task<Image> ExtractImageAsync(byte[] imageBytes) =>
+            System.Threading.Tasks.Task.Run(() => imageBytes.ToImage());
+
         public static Bitmap? Resize(this Image image, int width, int height, InterpolationMode interpolationMode = InterpolationMode.HighQualityBicubic)
         {
             var pixelformat = image.PixelFormat == PixelFormat.Format8bppIndexed || image.PixelFormat == PixelFormat.Format4bppIndexed || image.PixelFormat == PixelFormat.Format1bppIndexed || image.PixelFormat == (PixelFormat)8207

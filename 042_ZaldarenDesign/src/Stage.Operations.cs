@@ -40,6 +40,46 @@ public partial class Stage
     public bool IsAdding => addCallback != null;
 
     /// <summary>
+    /// How the shape being inserted is drawn (meaningful in <see cref="StageMode.Drawing"/>).
+    /// </summary>
+    public StageDrawStyle DrawStyle => addDrawStyle;
+
+    private Zaldaren.Design.UI.Ribbon.Popups.Context.MotionPathContextPopup motionPathContextPopup;
+    private Zaldaren.Design.UI.Ribbon.Popups.Context.ShapeMoveContextPopup moveContextPopup;
+
+    /// <summary>The context menu of selected motion paths.</summary>
+    public Zaldaren.Design.UI.Ribbon.Popups.Context.MotionPathContextPopup MotionPathContextPopup => motionPathContextPopup ??= new Zaldaren.Design.UI.Ribbon.Popups.Context.MotionPathContextPopup(this);
+
+    /// <summary>The context menu shown while a layer is dragged.</summary>
+    public Zaldaren.Design.UI.Ribbon.Popups.Context.ShapeMoveContextPopup MoveContextPopup => moveContextPopup ??= new Zaldaren.Design.UI.Ribbon.Popups.Context.ShapeMoveContextPopup(this);
+
+    /// <summary>
+    /// A copy of the points drawn so far (slide coordinates); empty before the first press.
+    /// </summary>
+    public PointF[] GetDrawingPointsSnapshot() => addPoints?.ToArray() ?? new PointF[0];
+
+    /// <summary>
+    /// A left click at the client point while a shape is drawn in segments: each click sets a
+    /// point, a double click ends the path. False when no segment drawing is under way.
+    /// </summary>
+    public bool SimulateDrawingMouseClick(int x, int y, int clickCount)
+    {
+        if (addCallback == null || addDrawStyle != StageDrawStyle.Segments)
+        {
+            return false;
+        }
+
+        var e = new MouseEventArgs(MouseButtons.Left, clickCount, x, y, 0);
+        if (addPoints == null)
+        {
+            OnMouseDown(e);
+        }
+
+        OnMouseUp(e);
+        return true;
+    }
+
+    /// <summary>
     /// Aligns the selected shapes on one side or centre, or distributes them with equal space
     /// between them, against the slide (<see cref="AlignMode.Slide"/>, or a single shape) or the
     /// selection's bounds. The moves join the undo group that is open.

@@ -93,6 +93,48 @@ public class MetroMessageBox : MetroDialog
         _ => new[] { DialogResult.OK },
     };
 
+    /// <summary>The message box an automation client answers: the last one open and shown.</summary>
+    public static bool TryGetForegroundMetroMessageBox(out MetroMessageBox box)
+    {
+        box = Application.OpenForms.OfType<MetroMessageBox>().LastOrDefault(b => b.Visible);
+        return box != null;
+    }
+
+    public static bool TryGetForegroundAutomationInfo(out MetroMessageBoxAutomationInfo info)
+    {
+        info = null;
+        if (!TryGetForegroundMetroMessageBox(out MetroMessageBox box))
+            return false;
+
+        info = new MetroMessageBoxAutomationInfo
+        {
+            Title = box.Text,
+            Message = box.MessageText,
+            MessageBoxButtonsKind = box.Buttons.ToString(),
+            MessageBoxIconKind = box.MessageBoxIcon.ToString(),
+            Buttons = box.resultButtons.Select(b => new MetroMessageBoxAutomationButton { DialogResultName = b.DialogResult.ToString(), Text = b.Text }).ToList(),
+            CheckBoxVisible = box.ShowCheckBox,
+            CheckBoxText = box.CheckBoxText,
+            CheckBoxChecked = box.Checked,
+        };
+        return true;
+    }
+
+    /// <summary>Closes the open message box as its button with <paramref name="result"/> would.</summary>
+    public static bool PerformDialogResultOnOpenMessageBox(DialogResult result) =>
+        TryGetForegroundMetroMessageBox(out MetroMessageBox box) && box.PerformDialogResult(result);
+
+    /// <summary>Clicks the button with <paramref name="result"/>; false when the box has no such button.</summary>
+    public bool PerformDialogResult(DialogResult result)
+    {
+        MetroButton button = resultButtons.FirstOrDefault(b => b.DialogResult == result);
+        if (button == null)
+            return false;
+
+        button.PerformClick();
+        return true;
+    }
+
     protected override void OnLoad(EventArgs e)
     {
         CreateButtons();

@@ -30,6 +30,8 @@ namespace Zaldaren.Windows.Forms.Publishing
         private bool isValid = true;
         private bool publishing;
         private int tabHeight = 60;
+        private readonly PublishAutomationState automation = new PublishAutomationState();
+        private bool successDialogOpen;
 
         public Publish(IPublishTargets publishTargets)
             : this(publishTargets, null, null, null)
@@ -178,7 +180,15 @@ namespace Zaldaren.Windows.Forms.Publishing
             if (args.Success)
             {
                 var text = string.IsNullOrEmpty(args.SuccessDescription) ? args.OutputFolder : args.SuccessDescription;
-                MessageBox.Show(this, text ?? string.Empty, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                successDialogOpen = true;
+                try
+                {
+                    MessageBox.Show(this, text ?? string.Empty, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
+                finally
+                {
+                    successDialogOpen = false;
+                }
             }
             else if (args.FailureException != null)
             {
@@ -215,8 +225,15 @@ namespace Zaldaren.Windows.Forms.Publishing
         /// </summary>
         private void PublishSelectedTarget()
         {
-            if (selectedTab == null || !selectedTab.NotifyValidating())
+            if (selectedTab == null)
                 return;
+
+            automation.Validate();
+            if (!selectedTab.NotifyValidating())
+            {
+                automation.Fail();
+                return;
+            }
 
             var target = selectedTab.Target;
             var ui = target.UI;
@@ -230,6 +247,7 @@ namespace Zaldaren.Windows.Forms.Publishing
                 args.Actions.Add(action);
 
             Publishing = true;
+            automation.Begin();
             try
             {
                 target.Publish(playerWriterFactory, args, (sender, e) => PublishCompleted(e));
@@ -250,6 +268,7 @@ namespace Zaldaren.Windows.Forms.Publishing
             }
 
             Publishing = false;
+            automation.Complete(args);
             if (args.Success)
             {
                 publishTargets.SaveState();
@@ -274,9 +293,67 @@ namespace Zaldaren.Windows.Forms.Publishing
         private void CloseOrCancel()
         {
             if (publishing)
+            {
+                automation.Cancel();
                 selectedTab?.Target.Cancel();
+            }
             else
                 DialogResult = DialogResult.Cancel;
+        }
+
+        /// <summary>The publish dialog that is open, for an automation client.</summary>
+        public static bool TryGetActiveInstance(out Publish publish)
+        {
+            publish = Application.OpenForms.OfType<Publish>().LastOrDefault(form => !form.IsDisposed);
+            return publish != null;
+        }
+
+        /// <summary>"ready", "queued", "validating", "publishing", or how the last publish ended.</summary>
+        public string AutomationPhase => automation.Phase;
+
+        public string AutomationOutputDirectory => automation.OutputDirectory;
+
+        public IReadOnlyList<string> AutomationOutputFiles => automation.OutputFiles;
+
+        public bool AutomationIsPublishButtonEnabled => buttonPublish.Enabled;
+
+        /// <summary>True while the box that reports a successful publish is shown.</summary>
+        public bool IsPublishSuccessDialogOpen => successDialogOpen;
+
+        public IReadOnlyList<string> GetTargetInvariantNames() => tabs.Select(tab => tab.Target.InvariantLanguageName).ToList();
+
+        public string GetActiveTargetInvariantName() => selectedTab?.Target.InvariantLanguageName ?? string.Empty;
+
+        /// <summary>Selects the target's tab; false while a publish runs or when no target has that name.</summary>
+        public bool TrySelectTargetByInvariantName(string invariantTargetName)
+        {
+            if (publishing)
+                return false;
+
+            var tab = tabs.FirstOrDefault(t => string.Equals(t.Target.InvariantLanguageName, invariantTargetName, StringComparison.OrdinalIgnoreCase));
+            if (tab == null)
+                return false;
+
+            SelectedTab = tab;
+            return true;
+        }
+
+        public void AutomationQueuePublish() => automation.Queue();
+
+        public void AutomationPerformPublishClick() => buttonPublish.PerformClick();
+
+        public void AutomationRecordPublishFailure() => automation.Fail();
+
+        public void AutomationPerformCancelClick() => buttonClose.PerformClick();
+
+        /// <summary>Closes the success box as its OK button would; false when it is not shown.</summary>
+        public bool AutomationDismissSuccess()
+        {
+            if (!successDialogOpen)
+                return false;
+
+            SendKeys.SendWait("{ENTER}");
+            return true;
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)

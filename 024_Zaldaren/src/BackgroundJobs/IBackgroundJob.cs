@@ -39,6 +39,6 @@ namespace Zaldaren.BackgroundJobs
         /// one.
         /// </summary>
         void Update(BackgroundJobStatus status, string statusMessage, Func<Task> asyncFunc, string actionText, string toolTip = null);
-        void Update(string display, BackgroundJobStatus status, string statusMessage, Action<IBackgroundJob> action, string actionText, string toolTip);
+        void Update(string display, BackgroundJobStatus status, string statusMessage, Action<IBackgroundJob> action, string actionText, string toolTip = null);
     }
 }

@@ -27,6 +27,14 @@ namespace Zaldaren.Wpf.View
             return ShowDialog();
         }
 
+        /// <summary>Shows the window modelessly, centred over a native (Windows Forms) window.</summary>
+        public void ShowCentered(IntPtr parentWindow)
+        {
+            new WindowInteropHelper(this).Owner = parentWindow;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            Show();
+        }
+
         public bool? ShowCenteredDialog(System.Windows.Window parentWindow)
         {
             Owner = parentWindow;

@@ -22,6 +22,8 @@ using ElbeLia.AI.Audio.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Translation;
 using TranslationStatus = Zaldaren.Translation.TranslationStatus;
+using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
+using IAsset = Zaldaren.Design.IAsset;
 
 namespace ElbeLia.Localization;
 

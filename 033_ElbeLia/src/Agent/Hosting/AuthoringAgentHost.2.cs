@@ -141,7 +141,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
 
         // Operations that need a project fail early with "no_project" unless CanRunWithoutProject
         // lets them through, such as the ones that open or create a project.
-        if (!Command.HasProject && !CanRunWithoutProject(operationId))
+        if (!BaseCommand.HasProject && !CanRunWithoutProject(operationId))
         {
             return Task.FromResult(AgentFailure("no_project"));
         }
@@ -287,7 +287,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             return AgentFailure("project_loading");
         }
 
-        if (!Command.HasProject)
+        if (!BaseCommand.HasProject)
         {
             return AgentFailure("no_project");
         }
@@ -305,7 +305,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
 
         // An aborted New leaves the current project's identity unchanged.
         var before = ProjectFile.Current?.Guid;
-        Command.GetCommand<NewCommand>().Execute();
+        Command.GetCommand<ElbeLia.Commands.NewCommand>().Execute();
 
         var after = ProjectFile.Current;
         // If no project is current after New, the command did not create one.

@@ -50,7 +50,7 @@ namespace ElbeLia.Agent.Hosting
                 }
             }
 
-            var allCommands = Instances.UICommands.ToArray();
+            var allCommands = Zaldaren.Windows.Forms.Instances.UICommands.ToArray();
             var scored = new List<CommandSearchMatchDto>();
             foreach (var cmd in allCommands)
             {
@@ -151,7 +151,7 @@ namespace ElbeLia.Agent.Hosting
             ICommand? command;
             try
             {
-                command = Instances.UICommands.GetCommand(registrationName);
+                command = Zaldaren.Windows.Forms.Instances.UICommands.GetCommand(registrationName);
             }
             catch (ArgumentOutOfRangeException)
             {
@@ -364,11 +364,11 @@ namespace ElbeLia.Agent.Hosting
                 }
 
                 stageInserting = stage.IsInserting;
-                stageAddingShape = stage.Layers?.IsAddingNewShape ?? false;
+                stageAddingShape = stage.IsAdding;
 
                 // Drawing points are copied only while a draw style is active; otherwise the list
                 // stays empty.
-                if (stage.Mode == StageMode.Drawing && stage.DrawStyle != StageDrawStyle.None)
+                if (stage.Mode == StageMode.Drawing)
                 {
                     var pts = stage.GetDrawingPointsSnapshot();
                     var list = new List<StageDrawingPointDto>(pts.Length);
@@ -421,7 +421,7 @@ namespace ElbeLia.Agent.Hosting
                 IsProjectLoading = ProjectFileBase<IProject>.Loading,
                 IsCommandRunning = CommandBase.IsCommandRunning,
                 IsCommandUpdating = CommandBase.IsCommandUpdating,
-                PendingCommandEvents = Instances.UICommands.PendingEvents,
+                PendingCommandEvents = Zaldaren.Windows.Forms.Instances.UICommands.PendingEvents,
                 MissingFontsModal = BuildMissingFontsSnapshot(),
                 ProjectOpen = GetProjectOpenStatus(),
                 ContractVersion = AuthoringAgentContractVersion.Current,
@@ -460,7 +460,7 @@ namespace ElbeLia.Agent.Hosting
                 return 0;
             }
 
-            return timeManager.GetSelectedChildrenAsITime(filter: true)?.Count ?? 0;
+            return timeManager.GetSelectedChildrenAsITime(true)?.Count ?? 0;
         }
 
         /// <summary>
@@ -471,7 +471,7 @@ namespace ElbeLia.Agent.Hosting
         {
             try
             {
-                var cmd = Instances.UICommands.GetCommand(commandName);
+                var cmd = Zaldaren.Windows.Forms.Instances.UICommands.GetCommand(commandName);
                 if (cmd.Enabled)
                 {
                     cmd.Execute();
@@ -718,16 +718,9 @@ namespace ElbeLia.Agent.Hosting
                 return AgentFailure("animation_unknown");
             }
 
-            // Mixed describes a selection with differing animations, so it cannot be applied as a
-            // single entrance effect.
-            if (animation == ShapeAnimation.Mixed)
-            {
-                return AgentFailure("animation_invalid_for_entrance");
-            }
-
             // Pending slide edits are committed first, so the current slide and its selection
             // reflect the latest changes before they are read.
-            BaseCommand.SlideView?.Commit(preCommit: true, autoSelectLastSlideControlGroup: true);
+            BaseCommand.SlideView?.Commit(true, true);
 
             var slideBase = this.projectProvider.CurrentSlideBase;
             if (slideBase is null)
@@ -780,18 +773,18 @@ namespace ElbeLia.Agent.Hosting
             {
                 // The undo group makes all the shape changes one undo step. The batch passes
                 // createUndoCommand: false so it does not record a second undo entry.
-                using (CommandBase.UndoManager.BeginUndoGrouping(Resources.AnimationScheme, null))
-                using (new BatchOperation("AiAnimationUpdate", slideBase.Project, createUndoCommand: false, "SetShapeEntranceAnimation"))
+                using (CommandBase.UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.AnimationScheme, null))
+                using (new BatchOperation("AiAnimationUpdate", slideBase.Project, suspendHistory: false, "SetShapeEntranceAnimation"))
                 {
                     foreach (var shape in selected)
                     {
-                        shape.Animations.Entrance = AnimationCreator.CreateAnimation(animation, isNew: false);
+                        shape.Animations.Entrance = AnimationCreator.CreateAnimation(animation);
                     }
                 }
 
                 // The timeline and animation listeners are refreshed only after both scopes close,
                 // so they see the finished batch.
-                BaseCommand.SlideView?.Timeline?.Invalidate(recreate: true);
+                BaseCommand.SlideView?.Timeline?.Invalidate(true);
                 Command.NotifyShapeAnimationChanged();
                 return new AgentOperationResult { Succeeded = true };
             }

@@ -124,7 +124,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             outlineThemeColor = parsed;
         }
 
-        BaseCommand.SlideView?.Commit(refresh: true, force: true);
+        BaseCommand.SlideView?.Commit(true, true);
         if (this.projectProvider.CurrentSlideBase is null)
         {
             return AgentFailure("no_active_slide");
@@ -144,7 +144,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
                 return AgentFailure(targetFailure!);
             }
 
-            if (!TryResolveRequiredShapeState(resolvedShape, payload, mustExist: false, out IShapeState stateInfo, out string? stateFailure))
+            if (!TryResolveRequiredShapeState(resolvedShape, payload, false, out IShapeState stateInfo, out string? stateFailure))
             {
                 return AgentFailure(stateFailure!);
             }
@@ -176,7 +176,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
 
         try
         {
-            using (IUndoGroup _ = FormatterContext.BeginUndoGrouping(Resources.FormatShape))
+            using (IUndoGroup _ = FormatterContext.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.FormatShape))
             {
                 foreach (IShape shape in shapesToFormat)
                 {
@@ -184,7 +184,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
                     _.Add(appearance);
                     if (outlineThemeColor is not null)
                     {
-                        appearance.LineType = LineType.SolidLine;
+                        appearance.LineType = LineType.Solid;
                         appearance.SolidLine.Color = outlineThemeColor.Value;
                     }
 
@@ -359,7 +359,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             return AgentFailure("format_shape_dialog_not_open");
         }
 
-        BaseCommand.SlideView?.Commit(refresh: true, force: true);
+        BaseCommand.SlideView?.Commit(true, true);
         if (this.projectProvider.CurrentSlideBase is null)
         {
             return AgentFailure("no_active_slide");
@@ -440,11 +440,11 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
         {
             if (hex.Length == 3)
             {
-                byte r = byte.Parse(string.Concat(hex.AsSpan(0, 1), hex.AsSpan(0, 1)), System.Globalization.NumberStyles.HexNumber,
+                byte r = byte.Parse(new string(hex[0], 2), System.Globalization.NumberStyles.HexNumber,
                     System.Globalization.CultureInfo.InvariantCulture);
-                byte g = byte.Parse(string.Concat(hex.AsSpan(1, 1), hex.AsSpan(1, 1)), System.Globalization.NumberStyles.HexNumber,
+                byte g = byte.Parse(new string(hex[1], 2), System.Globalization.NumberStyles.HexNumber,
                     System.Globalization.CultureInfo.InvariantCulture);
-                byte b = byte.Parse(string.Concat(hex.AsSpan(2, 1), hex.AsSpan(2, 1)), System.Globalization.NumberStyles.HexNumber,
+                byte b = byte.Parse(new string(hex[2], 2), System.Globalization.NumberStyles.HexNumber,
                     System.Globalization.CultureInfo.InvariantCulture);
                 color = System.Drawing.Color.FromArgb(255, r, g, b);
                 return true;

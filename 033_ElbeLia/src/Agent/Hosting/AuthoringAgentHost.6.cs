@@ -247,14 +247,14 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             return AgentFailure( "no_stage" );
          }
 
-         if( stage.Mode != StageMode.Draw )
+         if( stage.Mode != StageMode.Drawing )
          {
             return AgentFailure( "not_drawing" );
          }
 
          // The last step is cancelled only for area-drop drawing; polyline drawing keeps the
          // points already placed.
-         stage.CancelAdd( stage.DrawStyle == StageDrawStyle.Area );
+         stage.CancelAdd( stage.DrawStyle == StageDrawStyle.Drop );
          return new AgentOperationResult
          {
             Succeeded = true
@@ -284,7 +284,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             return AgentFailure( "no_stage" );
          }
 
-         if( stage.Mode != StageMode.Draw )
+         if( stage.Mode != StageMode.Drawing )
          {
             return AgentFailure( "not_drawing" );
          }
@@ -319,7 +319,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             return AgentFailure( "no_stage" );
          }
 
-         if( stage.Mode != StageMode.Draw )
+         if( stage.Mode != StageMode.Drawing )
          {
             return AgentFailure( "not_drawing" );
          }
@@ -435,7 +435,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
          // Sleep(0) only yields the time slice, so the loop spins on DoEvents without a fixed
          // delay.
          System.Threading.Thread.Sleep( 0 );
-         if( stage.Mode == StageMode.Draw && stage.DrawStyle == StageDrawStyle.Area )
+         if( stage.Mode == StageMode.Drawing && stage.DrawStyle == StageDrawStyle.Drop )
          {
             return true;
          }
@@ -443,7 +443,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
 
       // Rechecked after the loop because the mode may switch during the last DoEvents, just before
       // the marker is seen.
-      if( stage.Mode == StageMode.Draw && stage.DrawStyle == StageDrawStyle.Area )
+      if( stage.Mode == StageMode.Drawing && stage.DrawStyle == StageDrawStyle.Drop )
       {
          return true;
       }
@@ -466,7 +466,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
       }
 
       // Ready means polyline-style drawing, i.e. draw mode with any style other than area drop.
-      bool Ready() => stage.Mode == StageMode.Draw && stage.DrawStyle != StageDrawStyle.Area;
+      bool Ready() => stage.Mode == StageMode.Drawing && stage.DrawStyle != StageDrawStyle.Drop;
 
       if( Ready() )
       {
@@ -666,7 +666,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
 
             // A pending area drop is cancelled first so that the polyline tool starts from a clean
             // stage mode.
-            if( stage.Mode == StageMode.Draw && stage.DrawStyle == StageDrawStyle.Area )
+            if( stage.Mode == StageMode.Drawing && stage.DrawStyle == StageDrawStyle.Drop )
             {
                stage.CancelAdd( cancelLastStep: true );
             }
@@ -693,7 +693,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
                textRibbon.CloseAllPopups();
             }
 
-            if( stage.Mode == StageMode.Draw && stage.DrawStyle == StageDrawStyle.Area )
+            if( stage.Mode == StageMode.Drawing && stage.DrawStyle == StageDrawStyle.Drop )
             {
                stage.CancelAdd( cancelLastStep: true );
             }
@@ -702,7 +702,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
             // class's handlers. Mode is checked immediately after, with no pumping, so the mode
             // change is expected to be synchronous.
             stage.StartAdd( AgentTextBoxStageAdd, AgentTextBoxStageCancel, true );
-            if( stage.Mode != StageMode.Draw || stage.DrawStyle != StageDrawStyle.Area )
+            if( stage.Mode != StageMode.Drawing || stage.DrawStyle != StageDrawStyle.Drop )
             {
                return AgentFailure( "insert_not_started" );
             }
@@ -974,7 +974,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
    {
       var snap = new PreviewSnapshotDto
       {
-         AuthoringViewIsPreview = BaseCommand.View == ViewMode.Preview
+         AuthoringViewIsPreview = BaseCommand.View == Views.Preview
       };
       var pv = BaseCommand.PreviewView;
       if( pv != null )
@@ -1012,19 +1012,19 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
   /// </summary>
   private static void EnsureSlideEditingViewForStorylinePreviewSlide()
   {
-     if( BaseCommand.View == ViewMode.SlideMaster )
+     if( BaseCommand.View == Views.Master )
      {
         return;
      }
 
-     if( BaseCommand.View == ViewMode.Preview )
+     if( BaseCommand.View == Views.Preview )
      {
         TryInvokeUiCommandIfEnabled( "RibbonClosePreview" );
      }
 
      // Checked again because closing the preview may return to slide master view, which must not
      // be switched away from.
-     if( BaseCommand.View == ViewMode.SlideMaster )
+     if( BaseCommand.View == Views.Master )
      {
         return;
      }

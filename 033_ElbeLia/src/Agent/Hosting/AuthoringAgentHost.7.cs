@@ -16,13 +16,15 @@ using Microsoft.Extensions.Logging;
 
 namespace ElbeLia.Agent.Hosting
 {
+    using Publish = Zaldaren.Windows.Forms.Publishing.Publish;
+
     public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
     {
         private static AgentOperationResult InvokePreviewRegistration(string registrationName)
         {
             // Pending slide edits are committed first so the preview shows the current slide
             // content.
-            BaseCommand.SlideView?.Commit(update: true, propagate: true);
+            BaseCommand.SlideView?.Commit(true, true);
 
             var project = ProjectFile.Current;
             if (project is null)
@@ -332,7 +334,7 @@ namespace ElbeLia.Agent.Hosting
                 return AgentFailure("no_main_form");
             }
 
-            var cmd = Command.GetCommand<PublishCommand>();
+            var cmd = Command.GetCommand<ElbeLia.Commands.PublishCommand>();
             if (cmd?.Enabled != true)
             {
                 return AgentFailure("publish_unavailable");
@@ -659,7 +661,7 @@ namespace ElbeLia.Agent.Hosting
                 // The formatter is pointed at this one shape so format tools act on it while the
                 // state is edited.
                 FormatterContext.Shapes = new List<IShape>(1) { shape };
-                shape.EditingContextState = shapeState;
+                shape.EditingContextState = shapeState as IShapeStateInfo;
                 ProjectProvider.CurrentShapeContainer = shapeState;
             }
         }

@@ -30,11 +30,13 @@ using Rectangle = System.Drawing.Rectangle;
 
 namespace ElbeLia.Agent.Hosting
 {
+    using Publish = Zaldaren.Windows.Forms.Publishing.Publish;
+
     public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
     {
         private const int ContextMenuSnapshotMaxRows = 400;
 
-        private static readonly ILogger Logger = Runtime.Logging.ZaldarenSerilog.ForSource("AuthoringAgent");
+        private static readonly ILogger Logger = Zaldaren.Diagnostics.Loggers.AuthoringAgent;
         private static readonly MethodInfo StageOnMouseDown;
         private static readonly MethodInfo StageOnMouseUp;
 
@@ -47,7 +49,7 @@ namespace ElbeLia.Agent.Hosting
         private readonly ISlideLayersClipboard slideLayersClipboard;
         private readonly Lazy<ElbeLia.Triggers.Internal.ViewModel.Automation.ITriggerAutomationService> triggerAutomationService;
         private const string TransitionGalleryId = "transition";
-        private static readonly IReadOnlyList<SlideTransition> SupportedSlideTransitions = SlideTransition.AllTransitions;
+        private static readonly IReadOnlyList<SlideTransition> SupportedSlideTransitions = (SlideTransition[])Enum.GetValues(typeof(SlideTransition));
 
         private static readonly IReadOnlyList<Direction> SupportedTransitionDirections = new[]
         {
@@ -834,7 +836,7 @@ namespace ElbeLia.Agent.Hosting
 
                 // The continue keeps a MenuItem's children from being collected a second time if
                 // it also matches the ParentWidgetBase check below.
-                if (w is MenuItem { Items: { Count: > 0 } } menu)
+                if (w is Zaldaren.Ribbon.Items.Menuing.MenuItem { Items: { Count: > 0 } } menu)
                 {
                     CollectContextMenuSnapshotRows(menu.Items, sink, path, depth + 1, maxRows);
                     continue;
@@ -914,7 +916,7 @@ namespace ElbeLia.Agent.Hosting
                     return w as RibbonMenuItem;
                 }
 
-                if (w is MenuItem { Items: { Count: > 0 } } sub)
+                if (w is Zaldaren.Ribbon.Items.Menuing.MenuItem { Items: { Count: > 0 } } sub)
                 {
                     var found = TryFindRibbonMenuItemByPathSegments(sub.Items, segments, segmentIndex + 1);
                     if (found != null)

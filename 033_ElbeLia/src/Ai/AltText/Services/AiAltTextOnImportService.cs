@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Reactive.Linq;
 
+using static Zaldaren.JoinableTaskExtensions;
 using Zaldaren.ApplicationDispatcher;
 using Zaldaren.BackgroundJobs;
 using Zaldaren.Configuration.Subscriptions;
@@ -21,6 +22,7 @@ using Zaldaren.ThreeSixty.Model;
 using Microsoft.VisualStudio.Threading;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace ElbeLia.Ai.AltText.Services;
@@ -239,7 +241,7 @@ public class AiAltTextOnImportService : IDisposable
 
         jobData.BackgroundJob.Update(
             message.CurrentItem,
-            BackgroundJobStatus.InProgress,
+            BackgroundJobStatus.Busy,
             string.Format(Properties.Resources.AltTextGenerationBackgroundJobProgress, progressPercentage),
             _ =>
             {
@@ -438,7 +440,7 @@ public class AiAltTextOnImportService : IDisposable
         // Status is set to Canceled first, so PerformJobCleanup sees it is not InProgress and does
         // not overwrite it with Complete.
         jobData.BackgroundJob.Update(
-            BackgroundJobStatus.Canceled,
+            BackgroundJobStatus.Cancelled,
             Properties.Resources.Canceled
         );
 
@@ -472,7 +474,7 @@ public class AiAltTextOnImportService : IDisposable
     {
         // TryRemove makes cleanup run at most once per job even if Cancel's removal races with it.
         if (activeJobs.TryRemove(jobId, out var finishedJobData) &&
-            finishedJobData.BackgroundJob.Status == BackgroundJobStatus.InProgress)
+            finishedJobData.BackgroundJob.Status == BackgroundJobStatus.Busy)
         {
             finishedJobData.BackgroundJob.Update(
                 Properties.Resources.AltTextGenerationBackgroundJobLabel,
