@@ -84,6 +84,31 @@ namespace Zaldaren.Tests.WindowsForms
             Assert.Equal("Save the changes?", text);
         }
 
+        /// <summary>
+        /// The agent host's answer to a prompt (authoring.answerUnsavedChangesPrompt): the open box is
+        /// found and described, a result it has no button for is refused, and the asked one closes it.
+        /// </summary>
+        [Fact]
+        public void AnAutomationClientReadsAndAnswersTheOpenBox()
+        {
+            MetroMessageBoxAutomationInfo info = null;
+            bool refused = false, answered = false;
+            DialogResult result = WithMessageBox(
+                () => MessageBoxEx.Show("Save the changes?", "Quit", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, null),
+                _ =>
+                {
+                    MetroMessageBox.TryGetForegroundAutomationInfo(out info);
+                    refused = !MetroMessageBox.PerformDialogResultOnOpenMessageBox(DialogResult.Retry);
+                    answered = MetroMessageBox.PerformDialogResultOnOpenMessageBox(DialogResult.No);
+                });
+
+            Assert.Equal(DialogResult.No, result);
+            Assert.True(refused);
+            Assert.True(answered);
+            Assert.Equal("Save the changes?", info.Message);
+            Assert.Equal(new[] { "Yes", "No", "Cancel" }, info.Buttons.Select(button => button.DialogResultName));
+        }
+
         [Fact]
         public void TheCancelButtonCancelsAndTheCheckBoxIsWrittenBack()
         {

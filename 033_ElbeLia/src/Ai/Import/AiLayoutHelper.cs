@@ -128,7 +128,7 @@ internal static class AiLayoutHelper
             // Bullet shape
             var bullet = ShapeFactory.Create<Placeholder>((Placeholder shape) =>
             {
-                shape.Initialize(layout, PlaceholderType.ContentText);
+                shape.Initialize(layout, PlaceholderType.Content);
             });
 
             bullet.Autofit = Autofit.Resize;
@@ -140,7 +140,7 @@ internal static class AiLayoutHelper
             bullet.TypeName = string.Format(Resources.AiSummaryLayoutBulletPlaceholderFormatString, bulletPointIndex);
             bullet.TextMarginLeft = 0;
             bullet.TextMarginRight = 0;
-            bullet.Renderer = ShapeRendererCreator.Create(ShapeRendererCreator.TypeFromShapeRendererType(ShapeRendererType.Ellipse), [bullet]);
+            bullet.Renderer = ShapeRendererCreator.Create(ShapeRendererCreator.TypeFromShapeRendererType(ShapeRendererType.Oval), [bullet]);
             bullet.Appearance.QuickStyle = quickStyles[QuickStyles.RectFlatAccent1];
             bullet.DefaultHorizontalAlign = HorizontalAlign.Center;
             bullet.Location = new RectangleF(contentRect.Left, currentY, 40, 40);
@@ -158,11 +158,11 @@ internal static class AiLayoutHelper
             // AppendText shape
             var appendText = ShapeFactory.Create<Placeholder>((Placeholder shape) =>
             {
-                shape.Initialize(layout, PlaceholderType.BodyText);
+                shape.Initialize(layout, PlaceholderType.Body);
             });
 
             appendText.DefaultForeColor = titleThemeColor;
-            appendText.Autofit = Autofit.AutofitText;
+            appendText.Autofit = Autofit.Shrink;
             // The text placeholder starts 50 px right of the 40 px bullet, leaving a 10 px gap.
             appendText.Location = new RectangleF(contentRect.Left + 50, currentY, contentRect.Width - 50, 60);
             appendText.SendToBack();
@@ -184,7 +184,7 @@ internal static class AiLayoutHelper
             shape.Initialize(layout, PlaceholderType.Subtitle);
         });
 
-        subTitle.Autofit = Autofit.AutofitText;
+        subTitle.Autofit = Autofit.Shrink;
         subTitle.TypeName = typeName;
         subTitle.DefaultHorizontalAlign = HorizontalAlign.Left;
         subTitle.SetDefaultFontSize(12);
@@ -203,7 +203,7 @@ internal static class AiLayoutHelper
             shape.Initialize(layout, PlaceholderType.Title);
         });
 
-        title.Autofit = Autofit.AutofitText;
+        title.Autofit = Autofit.Shrink;
         title.TypeName = Resources.AiSummaryLayoutTitlePlaceholder;
         title.DefaultHorizontalAlign = horizontalAlign;
         title.DefaultFontStyle = FontStyle.Bold;
@@ -257,7 +257,7 @@ internal static class AiLayoutHelper
 
     /// <summary>
     /// The first title color found wins: the master's title, then each layout's title. Otherwise
-    /// Text1 at 100000 is used.
+    /// Dark1 (the text colour) at 100000 is used.
     /// </summary>
     private static ThemeColor GetTitleThemeColor(IMasterSlide masterSlide)
     {
@@ -276,6 +276,6 @@ internal static class AiLayoutHelper
             }
         }
 
-        return ThemeColor.FromTheme(ThemeColorType.Text1, 100000);
+        return ThemeColor.FromTheme(ThemeColorType.Dark1, 100000);
     }
 }
