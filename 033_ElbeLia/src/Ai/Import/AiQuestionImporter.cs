@@ -74,7 +74,7 @@ abstract class AiQuestionImporter : AiImporterBase
     private ISlide EditSlide(ISlide slide, AiConnectQuestionsResponseOutputData questionData)
     {
         // set this as the selected slide
-        slide.SetSelectedTimeManager(slide as ITimeManager);
+        slide.SetSelectedTimeManager(slide as ITimeManager, TimeManagerChangeReason.Selected);
 
         var existingInteraction = slide.Shapes.OfType<InteractionBase>().FirstOrDefault();
         if (existingInteraction is null)
@@ -161,7 +161,7 @@ abstract class AiQuestionImporter : AiImporterBase
         AddFeedback(interaction, questionData);
         PopulateInteraction(interaction, questionData);
 
-        var storylineContext = Autofac.ResolutionExtensions.Resolve<IStorylineContext>(Configuration.ContainerFactoryBase.Container);
+        var storylineContext = Autofac.ResolutionExtensions.Resolve<IStorylineContext>(Zaldaren.Configuration.ContainerFactoryBase.Container);
         storylineContext.RefreshFormView();
 
         return slide;

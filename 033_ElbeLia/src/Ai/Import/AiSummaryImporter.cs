@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using Zaldaren;
 using Zaldaren.Collections.Generic;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
@@ -189,7 +190,7 @@ internal sealed class
             using var editor = new TextEditor();
             editor.LoadRtfOrState(shape.Text);
             editor.Control.SelectAll();
-            editor.Control.Document.Selection.Paragraph.ListType = ListType.Numbered;
+            editor.Control.Document.Selection.Paragraph.ListType = ListType.ListNumberedAsArabic;
             shape.Text = editor.Control.Document.State;
         }
 
