@@ -1,3 +1,4 @@
+using System;
 using ElbeLia.Ai;
 using ElbeLia.Ai.Audio;
 namespace ElbeLia.AI;

@@ -215,7 +215,7 @@ namespace Zaldaren.Tests.AI
         };
 
         /// <summary>The program's context of the open story, as the assistant's tools read it.</summary>
-        private sealed class StoryContext : IStorylineContext
+        internal sealed class StoryContext : IStorylineContext
         {
             public IProject Project { get; set; }
             public IProjectFile ActiveProjectFile => ProjectFile.Current;

@@ -16,6 +16,7 @@ using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools.DocumentationAndHelp;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using ElbeLia.AI.Properties;
+using Zaldaren.ThreeSixty.Model;
 using Zaldaren.ThreeSixty.Model.AI;
 using Zaldaren.Undo;
 using Microsoft.VisualStudio.Threading;
@@ -170,7 +171,7 @@ internal sealed partial class ChatManager : IChatManager
         ChatToolCall currentToolCall,
         IReadOnlyList<ChatToolCall> toolCalls)
     {
-        AddMessagesForToolError(sessionVersion, currentToolCall, toolCalls);
+        AddMessagesForToolError(sessionVersion, currentToolCall, toolCalls, currentCallChangedProject: false);
     }
 
     private async Task<CompleteChatResult> FinishChatTurnAsync(
@@ -663,10 +664,10 @@ internal sealed partial class ChatManager : IChatManager
             SetCurrentAgent(sessionVersion, selectedAgent);
             // Mode Guide gets its routed hint whenever fast triage picks it.
             ArmModeGuideRoutedHint();
-            // SameAgent means triage confirmed the previous agent. Callers use it to tell a loop
+            // Same means triage confirmed the previous agent. Callers use it to tell a loop
             // from a real switch.
             outcome = string.Equals(selectedAgent.Name, previousAgentName, StringComparison.OrdinalIgnoreCase)
-                ? FastTriageRoutingOutcome.SameAgent
+                ? FastTriageRoutingOutcome.Same
                 : FastTriageRoutingOutcome.Switch;
 
             chatControlViewModel.HandleDebugMessage(new DebugItem(
@@ -687,7 +688,7 @@ internal sealed partial class ChatManager : IChatManager
         }
 
         chatControlViewModel.HandleDebugMessage(new DebugItem(
-            DebugItemType.FastTriage,
+            DebugItemType.TriageResult,
             $"Fast triage routing outcome {outcome.ToString().ToLowerInvariant()}; previous={previousAgentName}; response={selectedAgentName}; selected={selectedAgent?.Name ?? previousAgentName}"));
 
         return outcome;

@@ -304,7 +304,7 @@ internal sealed partial class ChatManager : IChatManager
 	{
 		// A ToolCalls finish reason is treated as unexpected here, so callers must only pass
 		// finish reasons from responses where tool calls are not expected.
-		if (finishReason is ChatFinishReason.Unexpected or ChatFinishReason.ContentFilter
+		if (finishReason is ChatFinishReason.None or ChatFinishReason.ContentFilter
 			or ChatFinishReason.ToolCalls)
 			throw new UnexpectedFinishException(finishReason);
 	}
@@ -378,8 +378,9 @@ internal sealed partial class ChatManager : IChatManager
 
 		ReadProjectStateBeforeToolCall();
 
+		// Pointing out a control changes nothing in the project.
 		AddToolResultMessage(sessionVersion, toolCallId,
-			toolResult?.ToolResponse.SerializeToJson());
+			toolResult?.ToolResponse.SerializeToJson(), changedProject: false);
 		chatControlViewModel.HandleDebugMessage(new DebugItem(DebugItemType.ToolCallResponse,
 			$"Response to {toolCallId}\n{toolResult?.ToolResponse.SerializeToJson()}"));
 
@@ -440,7 +441,7 @@ internal sealed partial class ChatManager : IChatManager
 		if (!allMessages.Exists(m =>
 				m.ToolCallId == currentToolCall.Id && m.Role == ChatMessageRole.Tool))
 		{
-			var currentErrorToolResult = ToolResults.ToolResult.Failure(
+			var currentErrorToolResult = Tools.ToolResults.ToolResult.Failure(
 				"A problem occurred while attempting to make the tool call. " +
 				"Retrying should initiate the operation again.");
 
@@ -454,7 +455,7 @@ internal sealed partial class ChatManager : IChatManager
 		// returns -1 and all calls are marked.
 		for (var i = toolCalls.IndexOf(currentToolCall) + 1; i < toolCalls.Count; i++)
 		{
-			var skippedErrorToolResult = ToolResults.ToolResult.Failure(
+			var skippedErrorToolResult = Tools.ToolResults.ToolResult.Failure(
 				"This tool was not executed due to an error in one of the previous tools. " +
 				"Retrying should initiate the operation again.");
 
@@ -478,6 +479,25 @@ internal sealed partial class ChatManager : IChatManager
 			ChatMessage.CreateSystemMessage("Respond in " + System.Globalization.CultureInfo.CurrentCulture.EnglishName),
 			ChatMessage.CreateSystemMessage(agency.InitialMessagePrompt)
 		];
+	}
+
+	/// <summary>
+	/// The agents that only the experimental agency has: enabled agents of the current agency whose name
+	/// no other agency holds. None unless the experimental agency is in use.
+	/// </summary>
+	private List<Agent> GetExperimentalOnlyAgents()
+	{
+		if (!UseExperimentalAgency || AgencyManager.CurrentAgency is not { } current)
+		{
+			return [];
+		}
+
+		var otherNames = new HashSet<string>(
+			AgencyManager.Agencies.Where(agency => !ReferenceEquals(agency, current))
+				.SelectMany(agency => agency.Agents ?? [])
+				.Select(agent => agent.Name),
+			StringComparer.OrdinalIgnoreCase);
+		return (current.Agents ?? []).Where(agent => agent.IsEnabled && !otherNames.Contains(agent.Name)).ToList();
 	}
 
 	private List<ChatMessage> GetExperimentalMessagePrompts()

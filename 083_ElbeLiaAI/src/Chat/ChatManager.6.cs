@@ -162,8 +162,8 @@ namespace ElbeLia.AI.Chat
 
                 callCount++;
                 var (messages, chatCompletionOptions) = await BuildChatRequestAsync(CurrentAgent, chatControlViewModel,
-                    applyRetriageHint: !retriageWithheldForTurn,
-                    agentCallCount: callCount).ConfigureAwait(false);
+                    allowRetriage: !retriageWithheldForTurn,
+                    callCount: callCount).ConfigureAwait(false);
                 // The probe reads the full completion at once, so streaming is turned off whatever
                 // the agent options say.
                 chatCompletionOptions.Stream = false;
@@ -271,7 +271,7 @@ namespace ElbeLia.AI.Chat
                         executedNonRetriageToolCall = true;
 
                         var testTool = GetAgentTool(testToolCall.ToolName);
-                        if (testTool?.Tool is { ResponseType: not ToolResponseType.None })
+                        if (testTool?.Tool is { ResponseType: not ElbeLia.AI.Analytics.ResponseType.Conversation })
                             turnHasVisibleToolResult = true;
                         // A tool that sends its return value back means the agent has to see the
                         // result, so the turn continues instead of finishing.
@@ -466,8 +466,9 @@ namespace ElbeLia.AI.Chat
                 if (!blankTurnRecoveryAttempted)
                 {
                     blankTurnRecoveryAttempted = true;
-                    // Recovery always uses TeacherLedQuestionAgent, whatever agent stopped blank.
-                    SetCurrentAgentByType(typeof(TeacherLedQuestionAgent));
+                    // As in a live turn, the agent that stopped blank is told that its turn produced
+                    // nothing and runs once more.
+                    retriageSameAgentHint = TurnProducedNoOutputHintMessage;
                     skipTriage = true;
                     callCount = 0;
                     toolCallLog.Add($"Blank turn; recovery turn in '{CurrentAgent?.Name}'.");
@@ -505,6 +506,32 @@ namespace ElbeLia.AI.Chat
                     FailureMessage = message,
                 };
             }
+        }
+
+        /// <summary>
+        /// A failure of the service or the network rather than of the code: the probe reports it as a failed
+        /// outcome.
+        /// </summary>
+        private static bool IsInfrastructureError(Exception exception) =>
+            exception is System.Net.Http.HttpRequestException or System.Net.WebException or TimeoutException or IOException
+                || exception is ElbeLia.AI.Chat.Errors.UnexpectedFinishException
+                || (exception is OperationCanceledException && exception.InnerException is TimeoutException);
+
+        /// <summary>
+        /// The reason of the last handoff for the probe's log, as " (reason: ...)", or nothing.
+        /// </summary>
+        private string FormatHandoffReasonForLog() =>
+            string.IsNullOrWhiteSpace(lastRetriageHandoff?.Reason) ? string.Empty : $" (reason: {lastRetriageHandoff.Reason})";
+
+        /// <summary>
+        /// The probe runs no tool: a call gets the canned result of its tool (or a plain success) as its answer.
+        /// </summary>
+        private void AddStubbedToolResultMessage(int sessionVersion, string toolCallId, string toolName, string arguments)
+        {
+            var response = toolName != null && ProbeToolResultStubsByToolName.Value.TryGetValue(toolName, out var stub)
+                ? stub
+                : Utils.JsonHelper.SerializeToJson(new { success = true });
+            AddToolResultMessage(sessionVersion, toolCallId, response, changedProject: false);
         }
     }
 }

@@ -164,4 +164,15 @@ internal class AiAudioPlayer : ElbeLia.AI.Audio.IAiAudioPlayer
             Unload();
         }
     }
+
+    /// <summary>
+    /// Stops only when the clip loaded is of the given kind.
+    /// </summary>
+    public void StopIfCurrentIs<T>() where T : PlayableAudio
+    {
+        if (audio is T)
+        {
+            Unload();
+        }
+    }
 }

@@ -176,6 +176,32 @@ internal sealed class Agency
         return new AgentDescriptionsCatalog(currentModeId, TriageModesHelper.Localize(currentModeId), GetAgentDescriptions(), normal, otherModes);
     }
 
+    /// <summary>
+    /// The Modes system message: the current chat mode and every mode with agents, each with the capability
+    /// lines of its agents when includeAgents is set.
+    /// </summary>
+    public string CreateTriageModeContext(bool includeAgents)
+    {
+        var catalog = GetAgentDescriptionsCatalog();
+        var builder = new StringBuilder();
+        builder.Append("Modes (current: ").Append(catalog.CurrentMode).Append(", modeId ").Append(catalog.CurrentModeId).Append("):");
+        foreach (var mode in new[] { catalog.NormalMode }.Concat(catalog.OtherModes))
+        {
+            builder.AppendLine().Append("- ").Append(mode.Mode).Append(" (modeId ").Append(mode.ModeId).Append(')');
+            if (!includeAgents)
+            {
+                continue;
+            }
+
+            foreach (var agent in mode.Agents)
+            {
+                builder.AppendLine().Append("  - ").Append(agent.Name).Append(": ").Append(agent.Description);
+            }
+        }
+
+        return builder.ToString();
+    }
+
     public override string ToString() => Name;
 
     private static List<AgentDescription> DescribeAgents(IEnumerable<Agent> agents) =>

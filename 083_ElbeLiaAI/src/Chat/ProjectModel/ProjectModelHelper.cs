@@ -380,6 +380,12 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
     public IScene? GetSceneFromId(string? id) =>
         string.IsNullOrEmpty(id) ? null : Project?.GetAllScenes().FirstOrDefault(scene => CommonUtils.GetUniqueKey(scene.Guid) == id);
 
+    /// <summary>
+    /// The question bank of the open story whose id is the given one (null when none has it).
+    /// </summary>
+    public IScene? GetQuestionBankFromId(string? id) =>
+        string.IsNullOrEmpty(id) ? null : (Project as ElbeLia.IStory)?.QuizManager?.QuestionBanks?.FirstOrDefault(bank => CommonUtils.GetUniqueKey(bank.Guid) == id);
+
     public IShape? GetShapeFromId(string? id)
     {
         if (string.IsNullOrEmpty(id))

@@ -1,5 +1,6 @@
 using Environment = System.Environment;
 using System;
+using Zaldaren;
 using Zaldaren.Configuration;
 using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Commands;

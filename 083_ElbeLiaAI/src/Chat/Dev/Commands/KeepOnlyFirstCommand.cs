@@ -1,3 +1,4 @@
+using System.Linq;
 using ElbeLia.AI.Chat.UI.ViewModel;
 using Zaldaren.ThreeSixty.Model.AI;
 

@@ -1,5 +1,5 @@
 using Popup = Zaldaren.Ribbon.Items.Menuing.Popup;
-using RibbonForm = Zaldaren.Ribbon.Controls.RibbonForm;
+using RibbonForm = Zaldaren.Windows.Forms.Ribbon.RibbonForm;
 using RibbonTab = Zaldaren.Ribbon.Controls.RibbonTab;
 using System.Linq;
 using System;

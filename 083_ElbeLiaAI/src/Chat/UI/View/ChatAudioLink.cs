@@ -140,7 +140,7 @@ internal sealed class ChatAudioLink : Hyperlink
 
         // Only non-URLs are looked up as voice names; a voice without a valid URL leaves the
         // reference unchanged.
-        var voice = Configuration.ContainerFactoryBase.Container.Resolve<VoiceResolver>().FindKnownVoice(reference);
+        var voice = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<VoiceResolver>().FindKnownVoice(reference);
         var url = voice?.Url;
         return UrlHelper.IsValidUrl(url) ? url : null;
     }
@@ -171,8 +171,8 @@ internal sealed class ChatAudioLink : Hyperlink
             return ChatLinkPlayableAudio.FromUrl(reference);
         }
 
-        if (Configuration.ContainerFactoryBase.Container.Resolve<Tools.AiAudio.AudioIterationService>().TryGetAudioFilePath(reference, out var filePath)
-            || Configuration.ContainerFactoryBase.Container.Resolve<Tools.AiAudioV2.Services.AudioIterationService>().TryGetAudioFilePath(reference, out filePath))
+        if (Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<Tools.AiAudio.AudioIterationService>().TryGetAudioFilePath(reference, out var filePath)
+            || Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<Tools.AiAudioV2.Services.AudioIterationService>().TryGetAudioFilePath(reference, out filePath))
         {
             return ChatLinkPlayableAudio.FromLocalFile(filePath);
         }

@@ -1,3 +1,4 @@
+using Zaldaren;
 using ComboBox = System.Windows.Controls.ComboBox;
 using System.Windows;
 using System.Windows.Controls;
@@ -235,7 +236,7 @@ internal partial class ChatControl : UserControl, IChatControl
 
         // An offset of exactly 20 is never saved, and in the AiChatDev feature no offset is saved
         // at all.
-        if (!Features.AiChatDev.IsAvailable() && Utility.FloatingPointHelper.NotEqual(scrollViewer.VerticalOffset, 20, 0.00001))
+        if (!Features.AiChatDev.IsAvailable() && Zaldaren.Utility.FloatingPointHelper.NotEqual(scrollViewer.VerticalOffset, 20, 0.00001))
         {
             savedScrollPosition = scrollViewer.VerticalOffset;
         }

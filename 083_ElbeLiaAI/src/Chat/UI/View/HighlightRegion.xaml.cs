@@ -121,7 +121,7 @@ public partial class HighlightRegion : UserControl
     /// </summary>
     /// <remarks>Call this method to visually remove any active highlight effect. This method does not throw
     /// if no highlight is currently applied.</remarks>
-    private void RemoveHighlightInternal()
+    private void RemoveHighlightInternal(Action? onRemoved)
     {
         // Fire-and-forget on the UI thread, like the move; callers cannot wait for the fade-out to
         // finish.
@@ -139,6 +139,7 @@ public partial class HighlightRegion : UserControl
                 Highlight.Opacity = 0;
                 Mask.Opacity = 0;
                 Mask.Background = null;
+                onRemoved?.Invoke();
             };
 
             // Begin animation
@@ -172,9 +173,15 @@ public partial class HighlightRegion : UserControl
     /// Removes the currently applied highlight.
     /// </summary>
     /// <remarks>Call this method to clear any highlight effect that may have been previously applied. If
-    /// no highlight is active, the method has no effect.</remarks>
-    public static void RemoveHighlight()
+    /// no highlight is active, the method has no effect. onRemoved runs when the fade-out has ended.</remarks>
+    public static void RemoveHighlight(Action? onRemoved = null)
     {
-        instance?.RemoveHighlightInternal();
+        if (instance == null)
+        {
+            onRemoved?.Invoke();
+            return;
+        }
+
+        instance.RemoveHighlightInternal(onRemoved);
     }
 }

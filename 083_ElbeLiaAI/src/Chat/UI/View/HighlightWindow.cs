@@ -18,7 +18,7 @@ internal sealed class HighlightWindow : AnchoredWindow
 
     public void ShowHighlightAnchored() => ShowAnchored();
 
-    public void RemoveHighlight() => HighlightRegion.RemoveHighlight();
+    public void RemoveHighlight(Action? onRemoved = null) => HighlightRegion.RemoveHighlight(onRemoved);
 
     public void MoveHighlight(int x, int y, int height, int width, double duration, Action? nextAction) =>
         HighlightRegion.MoveHighlight(x, y, height, width, duration, nextAction);

@@ -140,13 +140,13 @@ internal sealed class NavigateMarkdownLinkCommandHandler : IMarkdownLinkTargetCo
 
         if (target is IShape shape)
         {
-            projectNavigator.ShowShape(shape, bringIntoView: true);
+            projectNavigator.ShowShape(shape);
             return true;
         }
 
         if (target is ISlideBase slide)
         {
-            projectNavigator.ShowSlide(slide, bringIntoView: true, keepTranscriptsTabIfOpen: false);
+            projectNavigator.ShowSlide(slide);
             return true;
         }
 
@@ -167,7 +167,7 @@ internal sealed class NavigateMarkdownLinkCommandHandler : IMarkdownLinkTargetCo
         }
 
         // The slide is not brought into view, because the notes tab is the intended focus here.
-        projectNavigator.ShowSlide(slide, bringIntoView: false, keepTranscriptsTabIfOpen: false);
+        projectNavigator.ShowSlide(slide);
         storylineContext.SlideView?.SelectNotesTab();
         return true;
     }
@@ -192,7 +192,7 @@ internal sealed class NavigateMarkdownLinkCommandHandler : IMarkdownLinkTargetCo
 
             if (invoker is null || !invoker.Focus())
             {
-                chatMessageService.Value.FocusTextBox(bringIntoView: false);
+                chatMessageService.Value.FocusTextBox(false);
             }
         }).Forget();
     }

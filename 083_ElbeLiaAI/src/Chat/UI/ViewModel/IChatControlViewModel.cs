@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Dev;
 using ElbeLia.AI.Chat.Tools;
 using Zaldaren.ThreeSixty.Model.AI;
@@ -93,4 +94,57 @@ internal interface IChatControlViewModel
     /// Attaches a pasted or dropped image to the next prompt; the file path is null for an image from the clipboard.
     /// </summary>
     void AddAttachment(System.Drawing.Image image, string? filePath);
+
+    /// <summary>
+    /// Raised when the chat should show its last message (at once, or scrolled there smoothly).
+    /// </summary>
+    event EventHandler NotifyScrollToBottom;
+
+    event EventHandler NotifySmoothScrollToBottom;
+
+    /// <summary>
+    /// Raised when a turn has ended.
+    /// </summary>
+    event EventHandler ChatCompleted;
+
+    event EventHandler<TextBoxFocusRequestedArgs> TextBoxFocusRequested;
+
+    event EventHandler LanguageSwitchFocusRequested;
+
+    /// <summary>
+    /// Raised when the agency list or the current agency changed, so the panel's agency box shows it.
+    /// </summary>
+    event EventHandler AgencyComboBoxRefreshRequested;
+
+    /// <summary>
+    /// Tells whether the panel is shown; set by the panel.
+    /// </summary>
+    Func<bool> ChatControlVisible { get; set; }
+
+    Agency CurrentAgency { get; set; }
+
+    /// <summary>
+    /// Whether the chat is scrolled to its end; set by the panel.
+    /// </summary>
+    bool IsViewAtBottom { get; set; }
+
+    /// <summary>
+    /// Loads the agencies the first time the panel is shown.
+    /// </summary>
+    Task InitializeAgenciesAsync();
+
+    /// <summary>
+    /// Starts the welcome message when the chat shows nothing yet.
+    /// </summary>
+    void EnsureInitialMessage();
+
+    /// <summary>
+    /// Puts the prompt sent before into the prompt box; false when there is none.
+    /// </summary>
+    bool ToPreviousPrompt(string currentText);
+
+    /// <summary>
+    /// Puts the prompt sent after the one shown into the prompt box; false when the box already shows the newest.
+    /// </summary>
+    bool ToNextPrompt();
 }

@@ -81,28 +81,26 @@ internal sealed class ExamplePromptsStaticViewModel : NotifyPropertyChangedSourc
             // IsInitialMessage is read when the command runs, so display text, hidden prompt and
             // analytics id all follow the current state.
             await chatMessageService.SendChatMessageAsync(
-                displayMessage: this.IsInitialMessage
+                displayPrompt: this.IsInitialMessage
                     ? Properties.Resources.ExamplePromptsSomeIdeasDisplayPrompt
                     : Properties.Resources.ExamplePromptsMoreIdeasDisplayPrompt,
-                hiddenMessage: this.IsInitialMessage
+                chatPrompt: this.IsInitialMessage
                     ? Properties.Resources.ExamplePromptsSomeIdeasHiddenPrompt
                     : Properties.Resources.ExamplePromptsMoreIdeasHiddenPrompt,
-                agent: KnownAgent.FallbackAndHelp,
-                characterFilePaths: null,
-                isDescriptionInMessage: false,
-                modifyForAnalytics: GetGiveMeIdeasAnalytics()
+                knownAgent: KnownAgent.FallbackAndHelp,
+                imageAttachments: null,
+                customPromptAnalytics: GetGiveMeIdeasAnalytics()
             ).ConfigureAwait(false);
         });
         
         this.WhatsNewCommand = new Zaldaren.Wpf.AsyncCommand(async() =>
         {
             await chatMessageService.SendChatMessageAsync(
-                displayMessage: Properties.Resources.ExamplePromptsWhatsNewDisplayPrompt,
-                hiddenMessage: Properties.Resources.ExamplePromptsWhatsNewHiddenPrompt,
-                agent: KnownAgent.FallbackAndHelp,
-                characterFilePaths: null,
-                isDescriptionInMessage: false,
-                modifyForAnalytics: GetWhatsNewAnalytics()
+                displayPrompt: Properties.Resources.ExamplePromptsWhatsNewDisplayPrompt,
+                chatPrompt: Properties.Resources.ExamplePromptsWhatsNewHiddenPrompt,
+                knownAgent: KnownAgent.FallbackAndHelp,
+                imageAttachments: null,
+                customPromptAnalytics: GetWhatsNewAnalytics()
             ).ConfigureAwait(false);
         });
     }

@@ -24,7 +24,7 @@ namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks
 
             chatMessageService.UserChatSubmitted += ChatMessageService_UserChatSubmitted;
 
-            var projectTree = new Collections.ObjectModel.ObservableCollection<ProjectTreeNode>();
+            var projectTree = new System.Collections.ObjectModel.ObservableCollection<ProjectTreeNode>();
 
             // With no open project the tree stays empty, so SubmitEnabled is false and AllSelected
             // is true.
@@ -83,9 +83,9 @@ namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks
             });
         }
 
-        private Collections.ObjectModel.ObservableCollection<ProjectTreeNode> projectTree;
+        private System.Collections.ObjectModel.ObservableCollection<ProjectTreeNode> projectTree;
 
-        public Collections.ObjectModel.ObservableCollection<ProjectTreeNode> ProjectTree
+        public System.Collections.ObjectModel.ObservableCollection<ProjectTreeNode> ProjectTree
         {
             get => projectTree;
             set => SetField(ref projectTree, value);

@@ -1,3 +1,4 @@
+using Zaldaren;
 using NavigateCommand = ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.NavigateCommand;
 using ElbeLia.AI.Chat.Tools.ContentGenerators.Args;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;

@@ -13,9 +13,15 @@ namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 /// </summary>
 internal sealed class ToolViewModelFactory(ILifetimeScope lifetimeScope)
 {
+    /// <summary>
+    /// Whether a view model is registered for the result's type.
+    /// </summary>
+    public bool CanCreate(IToolResult toolResult) =>
+        toolResult != null && lifetimeScope.IsRegisteredWithKey<IToolViewModel>(KeyOf(toolResult));
+
     public IToolViewModel? FromToolResult(IToolResult toolResult, IUndoGroup? undoGroup)
     {
-        var key = toolResult is IToolGroupedResult ? typeof(IToolGroupedResult) : toolResult.GetType();
+        var key = KeyOf(toolResult);
         if (!lifetimeScope.IsRegisteredWithKey<IToolViewModel>(key))
         {
             return null;
@@ -25,4 +31,7 @@ internal sealed class ToolViewModelFactory(ILifetimeScope lifetimeScope)
             new ResolvedParameter((parameter, _) => parameter.ParameterType.IsInstanceOfType(toolResult), (_, _) => toolResult),
             new ResolvedParameter((parameter, _) => parameter.ParameterType == typeof(IUndoGroup), (_, _) => undoGroup));
     }
+
+    private static System.Type KeyOf(IToolResult toolResult) =>
+        toolResult is IToolGroupedResult ? typeof(IToolGroupedResult) : toolResult.GetType();
 }
