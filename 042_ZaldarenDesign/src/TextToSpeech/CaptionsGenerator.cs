@@ -55,7 +55,7 @@ internal class CaptionsGenerator
     }
 
     /// <summary>Adds up the MPEG audio layer III frames of the file.</summary>
-    private static double Mp3DurationSeconds(byte[] bytes)
+    internal static double Mp3DurationSeconds(byte[] bytes)
     {
         int at = 0;
         if (bytes.Length >= 10 && bytes[0] == 'I' && bytes[1] == 'D' && bytes[2] == '3')

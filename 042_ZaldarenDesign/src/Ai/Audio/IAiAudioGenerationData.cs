@@ -4,6 +4,6 @@ namespace Zaldaren.Design.Ai.Audio;
 /// How an AI audio asset was generated (speech or a sound effect); its asset keeps it as its
 /// generation data.
 /// </summary>
-public interface IAiAudioGenerationData : IGenerationData
+public interface IAiAudioGenerationData : Zaldaren.Design.Ai.IAiGenerationData
 {
 }

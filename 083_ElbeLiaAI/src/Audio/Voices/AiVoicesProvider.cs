@@ -20,9 +20,9 @@ internal sealed class AiVoicesProvider(IAiConnect aiConnect) : IAiVoicesProvider
     /// <summary>
     /// The account voices, then the legacy voices not among them.
     /// </summary>
-    public async Task EnsureVoicesLoadedAsync(CancellationToken cancellationToken)
+    public async Task EnsureVoicesLoadedAsync(CancellationToken cancellationToken, bool force = false)
     {
-        if (isLoaded)
+        if (isLoaded && !force)
         {
             return;
         }

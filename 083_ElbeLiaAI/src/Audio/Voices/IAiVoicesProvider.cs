@@ -14,7 +14,10 @@ internal interface IAiVoicesProvider
 
     IReadOnlyList<MyVoice> Voices { get; }
 
-    Task EnsureVoicesLoadedAsync(CancellationToken cancellationToken);
+    /// <summary>
+    /// Passing force as true loads the voices again, e.g. after one was added.
+    /// </summary>
+    Task EnsureVoicesLoadedAsync(CancellationToken cancellationToken, bool force = false);
 
     /// <summary>
     /// The voice with that id, else the default voice, else null.

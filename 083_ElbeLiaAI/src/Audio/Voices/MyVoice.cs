@@ -33,6 +33,7 @@ internal class MyVoice : VoiceBase
         UseCase = VoiceHelper.GetUseCase(GetLabel(voice, "use_case"));
         Descriptive = VoiceHelper.GetDescriptive(GetLabel(voice, "descriptive"));
         NoticePeriod = voice.Sharing?.NoticePeriod;
+        PublicVoiceId = voice.Sharing?.OriginalVoiceId;
         KeyWords = string.Join(" | ", VoiceHelper.GetKeyWords(this));
     }
 
@@ -43,6 +44,11 @@ internal class MyVoice : VoiceBase
     public bool IsPastNoticePeriod { get; protected set; }
 
     public string Source { get; protected set; }
+
+    /// <summary>
+    /// The id of the public library voice this voice was added from, if any.
+    /// </summary>
+    public string PublicVoiceId { get; protected set; }
 
     public string WarningText { get; protected set; }
 

@@ -43,8 +43,8 @@ internal sealed class GenerateAudioSfxTool(
         await aiAudioManager.LaunchDialogAsync(
             IntPtr.Zero,
             new AiAudioDialogLaunchOptions(
-                AiAudioServiceType.GenerateAudio,
-                AiAudioDialogLaunchMode.Insert,
+                AiAudioServiceType.SoundEffects,
+                AiAudioDialogLaunchMode.New,
                 args.Prompt,
                 null,
                 true,

@@ -48,7 +48,7 @@ internal sealed class GenerateAudioTtsTool(
             IntPtr.Zero,
             new AiAudioDialogLaunchOptions(
                 AiAudioServiceType.TextToSpeech,
-                AiAudioDialogLaunchMode.Insert,
+                AiAudioDialogLaunchMode.New,
                 text,
                 true,
                 true,

@@ -96,7 +96,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
             return errorResult;
         }
 
-        var applyResult = await aiAudioManager.TryApplyAsync(result!, replaceExistingTarget: false).ConfigureAwait(false);
+        var applyResult = await aiAudioManager.TryApplyAsync(result!).ConfigureAwait(false);
 
         if (!applyResult.Succeeded)
         {
@@ -113,7 +113,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
 
         // Only shape targets get the timing caveat; marker replacements get the short message.
         var messageToModel = isReplace
-            ? result!.Target.Type == AiAudioResultTargetType.Shape
+            ? result!.Target.Type == AiAudioResultTargetType.Sound
                 ? "The audio on the specified target has been replaced with the generated audio. " +
                   "If the slide has animations or timeline cue points timed to the previous audio, they may no longer line up. " +
                   "This is only a precaution; the slide may have neither. " +
@@ -124,7 +124,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
                 : "The audio on the specified marker has been replaced with the generated audio."
             : "The audio has been inserted.";
 
-        return ToolResult.Success(new InsertGeneratedAudioToolResult(messageToModel, applyResult.ShapeId, applyResult.AssetId, isReplace), userMessageOverride: null);
+        return ToolResult.Success(new InsertGeneratedAudioToolResult(messageToModel, applyResult.ShapeId, applyResult.AssetId, isReplace), message: null);
     }
 
     private (AiAudioResult? Result, bool IsReplace, IToolResult? ErrorResult) ResolveAiAudioResult(
@@ -132,7 +132,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
         AudioIterationData iterationData)
     {
         var kind = iterationData.AudioType == AiAudioGenerationType.Sfx
-            ? AiSoundType.SoundEffect
+            ? AiSoundType.SoundEffects
             : AiSoundType.TextToSpeech;
         var displayName = ResolveAssetDisplayName(iterationData);
         var shapeNameOverride = string.IsNullOrWhiteSpace(args.ShapeName)
@@ -159,8 +159,8 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
             // empty marker counts as a new insert.
             var hasAudio = ProjectAudioShapeEnumerator.HasPlayableAudio(shape!);
             var resultType = hasAudio
-                ? AiAudioResultType.AudioFromProject
-                : AiAudioResultType.NewAudioInProject;
+                ? AiAudioResultType.ReplaceExisting
+                : AiAudioResultType.InsertNew;
             return (
                 new AiAudioResult(
                     resultType,
@@ -172,8 +172,8 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
                     iterationData.CaptionsFilePath,
                     default,
                     iterationData.WordTimings,
-                    suggestAudioRefOnInsert: false,
-                    target.Type == AiAudioResultTargetType.Shape ? shapeNameOverride : null),
+                    false,
+                    target.Type == AiAudioResultTargetType.Sound ? shapeNameOverride : null),
                 hasAudio,
                 null);
         }
@@ -206,7 +206,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
 
         return (
             new AiAudioResult(
-                AiAudioResultType.NewAudioInProject,
+                AiAudioResultType.InsertNew,
                 iterationData.AudioFilePath,
                 displayName,
                 kind,
@@ -215,7 +215,7 @@ internal sealed class InsertGeneratedAudioTool : AsyncToolBase<InsertGeneratedAu
                 iterationData.CaptionsFilePath,
                 default,
                 iterationData.WordTimings,
-                suggestAudioRefOnInsert: false,
+                false,
                 shapeNameOverride),
             false,
             null);

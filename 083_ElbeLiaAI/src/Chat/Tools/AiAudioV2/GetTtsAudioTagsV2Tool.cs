@@ -18,7 +18,7 @@ namespace ElbeLia.AI.Chat.Tools.AiAudioV2
         /// The model follows this text as-is. The model ids named here must stay in line with
         /// SupportsAudioTags in GetTtsModelsV2Tool, or the two tools will contradict each other.
         /// </summary>
-        private const string Guidance = """
+        internal const string Guidance = """
             Audio tags are performance cues wrapped in square brackets inside the TTS script.
             They work only with eleven_v3 and eleven_v4 (SupportsAudioTags is true in GetTtsModelsV2Tool), and the same
             rules apply to both. Other models (eleven_multilingual_v2, eleven_flash_v2_5) do not interpret them.

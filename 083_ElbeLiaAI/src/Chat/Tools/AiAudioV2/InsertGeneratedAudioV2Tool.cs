@@ -25,7 +25,6 @@ using ElbeLia.AI.Audio;
 using ElbeLia.Properties.CaptureResources;
 using Zaldaren.Undo;
 using AiAudioResult = Zaldaren.Design.Ai.Audio.AiAudioResult;
-using AiAudioMarkerTiming = Zaldaren.Design.Ai.Audio.AiAudioMarkerTiming;
 using AiAudioResultTarget = Zaldaren.Design.Ai.Audio.AiAudioResultTarget;
 using AiAudioSfxGenerationData = Zaldaren.Design.Ai.Audio.AiAudioSfxGenerationData;
 using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
@@ -63,7 +62,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
 
     public override ResponseType ResponseType => ResponseType.Generation;
 
-    public string UndoActionName => CaptureResources.Resources.InsertAiAudioTransactionName;
+    public string UndoActionName => ElbeLia.Properties.CaptureResources.Resources.InsertAiAudioTransactionName;
 
     public InsertGeneratedAudioV2Tool(
         AudioIterationService audioIterationService,
@@ -102,7 +101,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
             return ToolResult.Failure("These AI Audio tools need the new AI Audio voices, which aren't turned on. Tell the user AI Audio isn't available in this chat right now.");
         }
 
-        ReportChatActivity(Resources.AiChatActivityInsertingAudio);
+        ReportChatActivity(ElbeLia.AI.Properties.Resources.AiChatActivityInsertingAudio);
 
         // Null arguments are treated as empty arguments. With no target or slide given, the audio
         // is inserted on the current slide.
@@ -135,7 +134,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
         // createUndo is false because this tool implements ISupportUndo and is given an undo
         // group, so the apply call adds no undo entry of its own. ConfigureAwait(false) means the
         // code after this point may run off the main thread.
-        var applyResult = await aiAudioManager.TryApplyAsync(result!, createUndo: false).ConfigureAwait(false);
+        var applyResult = await aiAudioManager.TryApplyAsync(result!).ConfigureAwait(false);
         if (!applyResult.Succeeded)
         {
             return ToolResult.Failure(isReplace
@@ -155,7 +154,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
         return ToolResult.Success(new InsertGeneratedAudioV2ToolResponse(
             !isReplace
                 ? "The audio has been inserted."
-                : result!.Target.Type == AiAudioResultTargetType.Shape
+                : result!.Target.Type == AiAudioResultTargetType.Sound
                     ? "The audio on the specified target has been replaced with the generated audio. If the slide has animations or timeline cue points timed to the previous audio, they may no longer line up. This is only a precaution; the slide may have neither. In one short, low-key sentence, let the user know to check their timing if they had anything synced to the old audio, without implying they must act. Offer to re-align built-in animation timings if needed; if they want that help, switch to the Built In Animator agent. You cannot move cue points, so do not offer to; any cue point changes are theirs to make on the timeline. Do not mention agent names to the user."
                     : "The audio on the specified marker has been replaced with the generated audio.",
             applyResult.ShapeId,
@@ -173,9 +172,9 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
         AudioIterationData iterationData)
     {
         // Any audio type other than Sfx is placed as a voice-over.
-        var soundType = iterationData.AudioType == AiAudioGenerationType.Sfx
-            ? AiSoundType.SoundEffect
-            : AiSoundType.VoiceOver;
+        var soundType = iterationData.AudioType == AiAudio.Args.AiAudioGenerationType.Sfx
+            ? AiSoundType.SoundEffects
+            : AiSoundType.TextToSpeech;
         var assetName = ResolveAssetDisplayName(iterationData);
         var targetShapeName = string.IsNullOrWhiteSpace(args.ShapeName)
             ? null
@@ -198,7 +197,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
             // an Insert, and the caller reports it as a new insert rather than a replacement.
             var isReplace = ProjectAudioShapeEnumerator.HasPlayableAudio(shape);
             var targetResult = new AiAudioResult(
-                isReplace ? AiAudioResultType.Update : AiAudioResultType.Insert,
+                isReplace ? AiAudioResultType.ReplaceExisting : AiAudioResultType.InsertNew,
                 iterationData.AudioFilePath,
                 assetName,
                 soundType,
@@ -208,7 +207,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
                 Guid.Empty,
                 iterationData.WordTimings,
                 false,
-                target.Type == AiAudioResultTargetType.Shape ? targetShapeName : null);
+                target.Type == AiAudioResultTargetType.Sound ? targetShapeName : null);
 
             return (targetResult, isReplace, null);
         }
@@ -236,7 +235,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
         }
 
         var result = new AiAudioResult(
-            AiAudioResultType.Insert,
+            AiAudioResultType.InsertNew,
             iterationData.AudioFilePath,
             assetName,
             soundType,
@@ -306,7 +305,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
     private void TrackInsertedAnalytics(AudioIterationData iterationData, bool replaceExisting)
     {
         // Every type other than Tts is reported under the sound-effect task type.
-        var interactionSetTaskType = iterationData.AudioType == AiAudioGenerationType.Tts
+        var interactionSetTaskType = iterationData.AudioType == AiAudio.Args.AiAudioGenerationType.Tts
             ? TtsInteractionSetTaskType
             : SfxInteractionSetTaskType;
 
@@ -338,7 +337,7 @@ internal sealed class InsertGeneratedAudioV2Tool : AsyncToolBase<InsertGenerated
         // only after every other check passes. A cloned, expired or already-favorite voice
         // therefore never uses up its one offer in the conversation.
         if (voice is null
-            || voice.Type == VoiceType.Cloned
+            || voice.Type == AccountVoiceType.None
             || voice.IsFavorite
             || VoiceExpiration.IsExpiredAt(voice, this.timeProvider.GetUtcNow())
             || !this.favoriteOfferTracker.TryMarkOffered(voice.Id))

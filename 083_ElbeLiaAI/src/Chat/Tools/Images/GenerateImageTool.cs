@@ -9,6 +9,7 @@ using ElbeLia.AI.Chat.Tools.ToolResults;
 using ElbeLia.AI.Utils;
 using Zaldaren.ThreeSixty.Model;
 using System;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -100,8 +101,8 @@ internal sealed class GenerateImageTool(
             // An empty or null custom style selects the default narration style; any text selects
             // the custom style.
             var style = EnumExtensions.GetIdAttribute(string.IsNullOrEmpty(args.CustomStyle)
-                ? AiImageStyle.NaturalNarration
-                : AiImageStyle.CustomStyle);
+                ? AiImageStyle.DefaultStyle
+                : AiImageStyle.CustomImageStyle);
 
             var data = new AiImageGenerationData(
                 originalDescription,

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Text.Json.Serialization;
-using AiAudioGenerationType = ElbeLia.AI.Audio.AiAudioGenerationType;
 
 namespace ElbeLia.AI.Chat.Tools.AiAudioV2.Args;
 
