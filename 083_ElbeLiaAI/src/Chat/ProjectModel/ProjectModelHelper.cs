@@ -44,6 +44,71 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
         nullableType.GetValueOrDefault();
 
     /// <summary>
+    /// Applies a model's entrance or exit animation values to the animation: the duration and every
+    /// option the animation's type has (the write side of <see cref="AnimationModel"/>). Values the
+    /// model leaves out, and options the type lacks, are left alone.
+    /// </summary>
+    public static void SetEntranceOrExitAnimationProperties(Zaldaren.Design.Animations.IShapeAnimation? animation, AnimationModel? model)
+    {
+        if (animation is null || model is null)
+        {
+            return;
+        }
+
+        if (model.DurationMs is double duration)
+        {
+            animation.Duration = TimeSpan.FromMilliseconds(duration);
+        }
+
+        if (model.Direction is AnimationDirection direction && animation is Zaldaren.Design.Animations.IShapeDirectionAnimation directional)
+        {
+            directional.Direction = direction.ToDirection();
+        }
+
+        if (model.FloatDirection is { } floatDirection && animation is Zaldaren.Design.Animations.IShapeFloatAnimation floating)
+        {
+            floating.FloatDirection = floatDirection;
+        }
+
+        if (model.ZoomVanishingPoint is { } vanishingPoint && animation is Zaldaren.Design.Animations.IShapeZoomAnimation zoom)
+        {
+            zoom.VanishingPoint = vanishingPoint;
+        }
+
+        if (animation is Zaldaren.Design.Animations.IShapeSpinAnimation spin)
+        {
+            SetProperty(model.SpinDirection, v => spin.SpinDirection = v.GetValueOrDefault());
+            SetProperty(model.SpinAmount, v => spin.SpinAmount = v.GetValueOrDefault());
+        }
+
+        if (model.SplitDirection is { } splitDirection && animation is Zaldaren.Design.Animations.IShapeSplitAnimation split)
+        {
+            split.SplitDirection = splitDirection;
+        }
+
+        if (model.WipeDirection is { } wipeDirection && animation is Zaldaren.Design.Animations.IShapeWipeAnimation wipe)
+        {
+            wipe.WipeDirection = wipeDirection;
+        }
+
+        if (animation is Zaldaren.Design.Animations.IShapeMaskAnimation mask)
+        {
+            SetProperty(model.ShapeMaskDirection, v => mask.MaskDirection = v.GetValueOrDefault());
+            SetProperty(model.ShapeMask, v => mask.Mask = v.GetValueOrDefault());
+        }
+
+        if (model.WheelSpokeCount is { } spokeCount && animation is Zaldaren.Design.Animations.IShapeWheelAnimation wheel)
+        {
+            wheel.SpokeCount = spokeCount;
+        }
+
+        if (model.RandomBarsDirection is { } randomBarsDirection && animation is Zaldaren.Design.Animations.IShapeRandomBarsAnimation randomBars)
+        {
+            randomBars.RandomBarsDirection = randomBarsDirection;
+        }
+    }
+
+    /// <summary>
     /// The theme color a model color names: its theme color type when it has one, else its hex color.
     /// </summary>
     public ThemeColor? GetThemeColor(ThemeColorModel? model)
@@ -379,6 +444,30 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
 
     public IScene? GetSceneFromId(string? id) =>
         string.IsNullOrEmpty(id) ? null : Project?.GetAllScenes().FirstOrDefault(scene => CommonUtils.GetUniqueKey(scene.Guid) == id);
+
+    /// <summary>
+    /// The scene, slide, layer or shape each key names, by key; a key that names nothing is left out.
+    /// </summary>
+    public IReadOnlyDictionary<string, ProjectItemInfo> GetProjectItemInfo(IEnumerable<string?>? uniqueKeys)
+    {
+        var items = new Dictionary<string, ProjectItemInfo>();
+        foreach (var key in (uniqueKeys ?? []).Where(key => !string.IsNullOrWhiteSpace(key)).Distinct())
+        {
+            ProjectItemInfo? item = GetSlideBaseFromId(key) is { } slideBase
+                ? new ProjectItemInfo(key!, slideBase.Guid, slideBase.DisplayName)
+                : GetSceneFromId(key) is { } scene
+                    ? new ProjectItemInfo(key!, scene.Guid, scene.DisplayName)
+                    : GetShapeFromId(key) is { } shape
+                        ? new ProjectItemInfo(key!, shape.Guid, shape.DisplayName)
+                        : null;
+            if (item is not null)
+            {
+                items[key!] = item;
+            }
+        }
+
+        return items;
+    }
 
     public IShape? GetShapeFromId(string? id)
     {

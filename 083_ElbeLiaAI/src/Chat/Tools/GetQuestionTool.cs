@@ -42,7 +42,7 @@ internal sealed class GetQuestionTool : SyncToolBase<GetQuizToolArgs>
         // Repeated question ids and repeated shape ids are removed. Ids with no question and
         // shapes that cannot be found are dropped. A question without source shapes gets an empty
         // reference list.
-        var questionResponses = args.QuestionSlideIds.Distinct().Select(questionService.GetQuestion).Where(question => question is not null).Select(question => new QuestionChatResponse(question, question.SourceShapeIds?.Distinct().Select(projectModelHelper.GetShapeFromId).Where(shape => shape is not null).Select(shape => new ChatReference
+        var questionResponses = args.QuestionSlideIds.Distinct().Select(questionService.GetQuestion).Where(question => question is not null).Select(question => new QuestionChatResponse(question, question.SourceIds?.Distinct().Select(projectModelHelper.GetShapeFromId).Where(shape => shape is not null).Select(shape => new ChatReference
         {
             UniqueKey = ((Zaldaren.Collections.ICollectionItem)shape).UniqueKey,
             Name = shape.Slide?.DisplayName,

@@ -50,9 +50,10 @@ sealed class CreateOrUpdateEntranceAnimationTool(
                 
 				if (shape.SupportsEntranceAnimation is false)
 				{
-					return ToolResult.Failure(
-						"Shape with id '{0}' does not support {1} animations."
-							.Format(animationArgs.ShapeId, "entrance"));
+					return ToolResult.Failure(string.Format(
+						System.Globalization.CultureInfo.InvariantCulture,
+						"Shape with id '{0}' does not support {1} animations.",
+						animationArgs.ShapeId, "entrance"));
 				}
 
 				slideId = shape.Slide.UniqueKey;
@@ -88,7 +89,7 @@ sealed class CreateOrUpdateEntranceAnimationTool(
 					shape.Animations.Entrance = AnimationCreator.CreateAnimation(v.Type);
 					// ByParagraph has no effect when the type is None.
 					if (args.Animation.ByParagraph.HasValue && v.Type != ShapeAnimation.None)
-						shape.Animations.EntranceLevel = args.Animation.ByParagraph.GetValueOrDefault() ? AnimateByLevel.Paragraph : AnimateByLevel.Shape;
+						shape.Animations.EntranceLevel = args.Animation.ByParagraph.GetValueOrDefault() ? Zaldaren.Enums.AnimateByLevel.AnimateTextByFirstLevel : Zaldaren.Enums.AnimateByLevel.AnimateLevelNone;
 
 					// A wrong line count marks the result as failed, but the animation change
 					// already made stays applied.
@@ -110,7 +111,7 @@ sealed class CreateOrUpdateEntranceAnimationTool(
 						s.AlwaysShow = false;
 						s.StartTime = (int)GetNullableValue(v);
 					},
-					hasData: () => !s.HasChildren);
+					canSet: () => !s.HasChildren);
 				}
 
 			}
@@ -121,7 +122,7 @@ sealed class CreateOrUpdateEntranceAnimationTool(
 					shape.AlwaysShow = false;
 					shape.StartTime = (int)GetNullableValue(v);
 				},
-				hasData: () => !shape.HasChildren);
+				canSet: () => !shape.HasChildren);
 			}
 
 			// Rebuilt after all edits so the generation data matches the final entrance animation.
@@ -150,7 +151,7 @@ sealed class CreateOrUpdateEntranceAnimationTool(
                 args.ActionTitle,
                 args.ActionDescription,
                 ResponseType,
-                failureMessage: "The animation type '{0}' is not supported for entrance animations on shape with id '{1}'.".Format(args.Animation?.Type, args.ShapeId));
+                errorMessage: string.Format(System.Globalization.CultureInfo.InvariantCulture, "The animation type '{0}' is not supported for entrance animations on shape with id '{1}'.", args.Animation?.Type, args.ShapeId));
 		}
 		finally
         {
@@ -180,10 +181,10 @@ sealed class CreateOrUpdateEntranceAnimationTool(
                 shape.Animations.Entrance = AnimationCreator.CreateAnimation(ShapeAnimation.Fade);
             }
 
-			shape.Animations.EntranceLevel = AnimateByLevel.Paragraph;
+			shape.Animations.EntranceLevel = Zaldaren.Enums.AnimateByLevel.AnimateTextByFirstLevel;
 		}
 
-		IReadOnlyList<IParagraphShape> paragraphs = textBox.Paragraphs.AsReadOnly();
+		System.Collections.Generic.IReadOnlyList<IParagraphShape> paragraphs = textBox.Paragraphs.AsReadOnly();
 		if (paragraphs.Count == 0)
 		{
 			// Paragraphs may not be built yet, so they are built once before counting.

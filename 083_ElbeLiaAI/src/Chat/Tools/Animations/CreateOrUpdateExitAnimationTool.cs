@@ -120,8 +120,8 @@ internal sealed class CreateOrUpdateExitAnimationTool(
                         if (args.Animation.ByParagraph.HasValue && v.Type != ShapeAnimation.None)
                         {
                             shape.Animations.ExitLevel = args.Animation.ByParagraph.GetValueOrDefault()
-                                ? Enums.AnimateByLevel.Level1And2
-                                : Enums.AnimateByLevel.Shape;
+                                ? Enums.AnimateByLevel.AnimateTextBySecondLevel
+                                : Enums.AnimateByLevel.AnimateLevelNone;
                         }
 
                         SetParagraphEndTimes(shape, args.LinesOfTextEndTimesMilliseconds);
@@ -136,7 +136,7 @@ internal sealed class CreateOrUpdateExitAnimationTool(
             // and nested groups inside are not walked.
             if (shape is IGroup group)
             {
-                foreach (var item in group.GetAllChildren(includeNested: false))
+                foreach (var item in group.GetAllChildren(includeChildGroups: false))
                 {
                     AdjustEndTime(item);
                 }
@@ -149,14 +149,14 @@ internal sealed class CreateOrUpdateExitAnimationTool(
             if (args.Animation != null && shape.Animations.Exit != null)
             {
                 shape.Animations.Exit.AnimationGenerationData =
-                    new Design.Ai.AiAnimationGenerationData(shape.Animations.Exit);
+                    new global::Zaldaren.Design.Ai.AiAnimationGenerationData(shape.Animations.Exit);
             }
 
             return new AnimationToolResult(
                 isSuccess: true,
                 shapeId: args.ShapeId, 
-                actionTitle: args.ActionTitle, 
-                actionDescription: args.ActionDescription, 
+                title: args.ActionTitle, 
+                description: args.ActionDescription, 
                 responseType: ResponseType);
         }
         catch (NotImplementedException)
@@ -164,10 +164,10 @@ internal sealed class CreateOrUpdateExitAnimationTool(
             return new AnimationToolResult(
                 isSuccess: false,
                 shapeId: args.ShapeId, 
-                actionTitle: args.ActionTitle, 
-                actionDescription: args.ActionDescription, 
+                title: args.ActionTitle, 
+                description: args.ActionDescription, 
                 responseType: ResponseType, 
-                failureReason: $"The animation type '{args.Animation?.Type}' is not supported for exit animations on shape with id '{args.ShapeId}'.");
+                errorMessage: $"The animation type '{args.Animation?.Type}' is not supported for exit animations on shape with id '{args.ShapeId}'.");
         }
         finally
         {
@@ -205,7 +205,7 @@ internal sealed class CreateOrUpdateExitAnimationTool(
         // applies to a shape with no paragraphs.
         if (paragraphEndTimes.Length > 0)
         {
-            shape.Animations.EntranceLevel = Enums.AnimateByLevel.Level1And2;
+            shape.Animations.EntranceLevel = Enums.AnimateByLevel.AnimateTextBySecondLevel;
         }
 
         var paragraphs = textBox.Paragraphs.AsReadOnly();

@@ -1,5 +1,4 @@
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.GenerateQuestion;
-using ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks.GenerateQuestion;
 
 using System.ComponentModel;
 using System.Text.Json.Serialization;

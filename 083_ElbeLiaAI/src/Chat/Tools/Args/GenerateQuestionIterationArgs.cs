@@ -1,7 +1,6 @@
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.GenerateQuestion;
 using System;
 
-using ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks.GenerateQuestion;
 
 using System.ComponentModel;
 using System.Text.Json.Serialization;

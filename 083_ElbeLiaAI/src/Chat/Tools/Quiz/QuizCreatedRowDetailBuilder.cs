@@ -46,7 +46,7 @@ internal static class QuizCreatedRowDetailBuilder
         {
             lines.WriteLine(string.Format(
                 CultureInfo.CurrentCulture,
-                Storyline.AI.Properties.Resources.QuizCreatedRowQuestionTypeFormat,
+                ElbeLia.AI.Properties.Resources.QuizCreatedRowQuestionTypeFormat,
                 questionTypeDisplayName));
         }
 
@@ -80,7 +80,7 @@ internal static class QuizCreatedRowDetailBuilder
             // The blank line sets the sources apart from the type line; if no type line was
             // written, TrimEnd cannot remove this leading break.
             lines.WriteLine();
-            lines.Write(Storyline.AI.Properties.Resources.QuizCreatedRowSourcesLabel);
+            lines.Write(ElbeLia.AI.Properties.Resources.QuizCreatedRowSourcesLabel);
             lines.Write(" ");
             lines.Write(string.Join(", ", slides.Select(slide =>
             {

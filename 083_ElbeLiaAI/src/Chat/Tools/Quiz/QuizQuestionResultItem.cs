@@ -47,6 +47,24 @@ namespace ElbeLia.AI.Chat.Tools.Quiz
                     : GroupedResultDisplayStatus.Failure;
         }
 
+        /// <summary>
+        /// The row of one edited question, as the edit quiz result builds it: a skipped
+        /// (conflicting) edit shows as a warning, with its deferred request as a button.
+        /// </summary>
+        public QuizQuestionResultItem(
+            bool isSuccess,
+            string questionSlideName,
+            string details,
+            System.Guid? questionSlideGuid = null,
+            string failureMessage = null,
+            string conflictReason = null,
+            bool conflictWasSkipped = false,
+            EditRequest deferredRequest = null,
+            Func<EditRequest, string> registerDeferredEdit = null)
+            : this(isSuccess, questionSlideName, details, questionSlideGuid, failureMessage, conflictWasSkipped, deferredRequest, registerDeferredEdit)
+        {
+        }
+
         public override global::NotifyPropertyChangedSource CreateRowViewModel(ResultGroupRowContext context)
         {
             // Build navigate markdown link from the target shape ID

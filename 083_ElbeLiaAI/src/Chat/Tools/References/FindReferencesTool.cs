@@ -209,7 +209,7 @@ internal sealed class FindReferencesTool(
 
             try
             {
-                return CultureInfo.GetCultureInfo(name.Trim(), throwException: true);
+                return CultureInfo.GetCultureInfo(name.Trim());
             }
             catch (CultureNotFoundException)
             {
@@ -376,7 +376,7 @@ internal sealed class FindReferencesTool(
             Message = message
         };
 
-        var listResult = new ProjectReferenceListResultItem(message, limited, isGroupedByIndex: true);
+        var listResult = new ProjectReferenceListResultItem(message, limited);
 
         return new FindReferencesToolGroupedResult(response, listResult);
     }
@@ -411,7 +411,7 @@ internal sealed class FindReferencesTool(
                 Location = first.Location!,
                 NavigationKind = first.Location!.SlideId == Guid.Empty
                     ? ProjectReferenceNavigationTargetKind.Scene
-                    : ProjectReferenceNavigationTargetKind.Slide,
+                    : ProjectReferenceNavigationTargetKind.SlideBase,
                 NavigationTargetId = first.Location.SlideId == Guid.Empty
                     ? first.Location.SceneId
                     : (first.Location.IsOnLayer ? first.Location.LayerId : first.Location.SlideId)

@@ -218,7 +218,7 @@ internal static class ProjectReferenceSearchCollector
             }
 
             string title = stateShape.DisplayName;
-            FindReferencesField nameField = isButton ? FindReferencesField.Buttons : FindReferencesField.Shapes;
+            FindReferencesField nameField = isButton ? FindReferencesField.Buttons : FindReferencesField.ObjectNames;
             FindReferencesField textField = isButton ? FindReferencesField.Buttons : FindReferencesField.Text;
 
             if (fields.Contains(nameField))
@@ -329,7 +329,7 @@ internal static class ProjectReferenceSearchCollector
                 continue;
             }
 
-            string triggerTitle = TriggerDisplayTextFormatter.GetShortTitle(trigger, friendlySlideDefaultName: false, includeElementSuffix: true);
+            string triggerTitle = TriggerDisplayTextFormatter.GetShortTitle(trigger, includeLayerName: true);
             // Triggers with no short title are left out, since a reference without a title cannot
             // be shown.
             if (string.IsNullOrEmpty(triggerTitle))
@@ -346,7 +346,7 @@ internal static class ProjectReferenceSearchCollector
                 {
                     ShortTitle = triggerTitle,
                     LayerScopedShortTitle = trigger.ITrigger is ISubSlide
-                        ? TriggerDisplayTextFormatter.GetShortTitle(trigger, friendlySlideDefaultName: false, includeElementSuffix: false)
+                        ? TriggerDisplayTextFormatter.GetShortTitle(trigger, includeLayerName: false)
                         : null,
                     EntryKind = ProjectReferenceEntryKind.Trigger,
                     Location = location,

@@ -239,7 +239,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
     /// <summary>
     /// ListUsages changes nothing, so SupportsUndo and the result's final flag are both false.
     /// </summary>
-    private static ProjectVariablesToolGroupedResult ToListUsagesToolResult(
+    private static Results.ProjectVariablesToolGroupedResult ToListUsagesToolResult(
         string variableName,
         string message,
         IReadOnlyList<ProjectReference> descriptions,
@@ -253,10 +253,10 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
                 Usages = usageRows,
                 Count = usageRows.Count
             },
-            new LlmContent<IToolGroupedResultItem>(
+            new IToolGroupedResultItem[] {
                 descriptions.Count > 0
                     ? new ProjectReferenceListResultItem( message, descriptions, false )
-                    : new ProjectVariablesGroupedResultItem( message, message, ResponseType.Generation ) ),
+                    : new Results.ProjectVariablesGroupedResultItem( message, message, ResponseType.Generation ) },
             false );
 
     /// <summary>
@@ -357,11 +357,11 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
     }
 
     /// <summary>
-    /// Without includeAll only user variables (VariableType.Variable) pass; unusedOnly then keeps
+    /// Without includeAll only user variables (VariableType.User) pass; unusedOnly then keeps
     /// rows whose UseCount is 0 within that scope.
     /// </summary>
     internal static bool MatchesListFilter( VariableType variableType, int useCount, bool includeAll, bool unusedOnly ) {
-        if( !includeAll && variableType != VariableType.Variable )
+        if( !includeAll && variableType != VariableType.User )
             return false;
 
         return !unusedOnly || useCount == 0;
@@ -383,7 +383,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
     /// list was called with IncludeAllVariables.
     /// </summary>
     internal static bool IsDeletableUnusedUserVariable( VariableType variableType, bool canDelete, int useCount ) =>
-        variableType == VariableType.Variable && canDelete && useCount == 0;
+        variableType == VariableType.User && canDelete && useCount == 0;
 
     private static ProjectVariablesVariableRow ToResponseRow( VariableListRow r ) =>
         new() {
@@ -415,7 +415,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
             CanDelete = v.CanDelete
         };
 
-    private static ProjectVariablesToolGroupedResult ToCreateToolResult( CreateMutationResult mutation ) {
+    private static Results.ProjectVariablesToolGroupedResult ToCreateToolResult( CreateMutationResult mutation ) {
         // Callers reach this only after FailureMessage is null, and Ok always sets Variable, so
         // the forced Value read holds.
         VariableMutationSnapshot snapshot = mutation.Variable!.Value;
@@ -433,7 +433,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
             } );
     }
 
-    private static ProjectVariablesToolGroupedResult ToUpdateToolResult( UpdateMutationResult mutation ) {
+    private static Results.ProjectVariablesToolGroupedResult ToUpdateToolResult( UpdateMutationResult mutation ) {
         VariableMutationSnapshot snapshot = mutation.Variable!.Value;
 
         return WrapGroupedMutation(
@@ -449,7 +449,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
             } );
     }
 
-    private static ProjectVariablesToolGroupedResult ToDeleteToolResult( DeleteMutationResult mutation ) {
+    private static Results.ProjectVariablesToolGroupedResult ToDeleteToolResult( DeleteMutationResult mutation ) {
         ProjectVariablesToolResponse response;
 
         // A bulk delete fills DeletedNames; a single delete leaves it null and falls through to
@@ -486,14 +486,14 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
     /// Mutating actions are wrapped with true as the final flag, matching SupportsUndo in the
     /// response.
     /// </summary>
-    private static ProjectVariablesToolGroupedResult WrapGroupedMutation( ProjectVariablesToolResponse response ) {
-        ProjectVariablesGroupedResultItem item = ProjectVariablesGroupedResultItem.FromResponse(
+    private static Results.ProjectVariablesToolGroupedResult WrapGroupedMutation( ProjectVariablesToolResponse response ) {
+        Results.ProjectVariablesGroupedResultItem item = Results.ProjectVariablesGroupedResultItem.FromResponse(
             response,
             Analytics.ResponseType.Generation );
 
-        return new ProjectVariablesToolGroupedResult(
+        return new Results.ProjectVariablesToolGroupedResult(
             response,
-            new LlmContent<IToolGroupedResultItem>( item ),
+            new IToolGroupedResultItem[] { item },
             true );
     }
 
@@ -521,7 +521,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
         undoGroup?.Add( newVar );
         variables.Add( newVar );
 
-        ProjectProvider.Current.MakeDirty( asynchronous: false );
+        ProjectProvider.Current.MakeDirty( false );
         variables.RefreshRefList();
 
         RefreshTextboxesAfterVariableMutation();
@@ -642,7 +642,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
         if( !notifyIntent )
             variables.NotifyVariableChanged( variable );
 
-        ProjectProvider.Current.MakeDirty( asynchronous: false );
+        ProjectProvider.Current.MakeDirty( false );
         variables.RefreshRefList();
         RefreshTextboxesAfterVariableMutation();
 
@@ -768,7 +768,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
 
         // Non-user variables accept only Value and IsRandom false, so any rename, type change,
         // IsRandom true or bounds change is rejected here.
-        if( variable.VariableType != VariableType.Variable && (hasNewName || hasDataType || args.IsRandom == true || hasRandomBounds) )
+        if( variable.VariableType != VariableType.User && (hasNewName || hasDataType || args.IsRandom == true || hasRandomBounds) )
             return VariableUpdateValidation.Fail(
                 "Built-in and system variables cannot be renamed here and do not support changing DataType or random bounds; send Value only (or IsRandom:false when turning random off)." );
 
@@ -848,7 +848,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
         undoGroup?.Add( variable );
         variables.Remove( variable );
 
-        ProjectProvider.Current.MakeDirty( asynchronous: false );
+        ProjectProvider.Current.MakeDirty( false );
         variables.RefreshRefList();
 
         RefreshTextboxesAfterVariableMutation();
@@ -885,7 +885,7 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
             deletedNames.Add( variable.Name );
         }
 
-        ProjectProvider.Current.MakeDirty( asynchronous: false );
+        ProjectProvider.Current.MakeDirty( false );
         variables.RefreshRefList();
 
         RefreshTextboxesAfterVariableMutation();

@@ -60,13 +60,13 @@ internal static class VariableReferenceNavigator
         switch (trigger.ITrigger)
         {
             case ISlide slide:
-                projectNavigator.ShowSlide(slide, autoOpenPopup: true, editor: false);
+                projectNavigator.ShowSlide(slide, true, false);
                 break;
             case ISubSlide subSlide:
-                projectNavigator.ShowSlide(subSlide, autoOpenPopup: true, editor: false);
+                projectNavigator.ShowSlide(subSlide, true, false);
                 break;
             case IShape shape:
-                projectNavigator.ShowShape(shape, autoOpenPopup: true);
+                projectNavigator.ShowShape(shape, true);
                 break;
         }
     }

@@ -26,7 +26,17 @@ public record Distribution(
     [Description("Amount in percent(0-100%), numeric (5), or * which will assign all questions left")]
     string Amount,
     [Description("Special instructions for this question type.\r\nExamples:\r\n    Modifiers for questions, make this question Easy/Difficult, have 3 options, make the feedback long and descriptive")]
-    string? Notes = null);
+    string? Notes = null)
+{
+    /// <summary>
+    /// Tells this entry apart from the others of one request, so generated questions can be
+    /// grouped by the entry they were asked for. Set here, not by the model.
+    /// </summary>
+    [System.Text.Json.Serialization.JsonIgnore]
+    [YamlDotNet.Serialization.YamlIgnore]
+    [ElbeLia.AI.Chat.ProjectModel.SchemaIgnore]
+    public System.Guid Id { get; init; } = System.Guid.NewGuid();
+}
 
 /// <summary>
 /// Holds only the questions that were saved to the project, plus one user-facing message for each

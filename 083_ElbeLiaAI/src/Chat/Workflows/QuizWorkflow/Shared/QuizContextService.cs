@@ -4,6 +4,7 @@ using ElbeLia.AI.Chat.Agents;
 using ElbeLia.AI.Chat.Context;
 using ElbeLia.AI.Chat.Context.Args;
 using ElbeLia.AI.Chat.ProjectModel;
+using ShapeModel = ElbeLia.AI.Chat.ProjectModel.ShapeModel;
 using System.Linq;
 using YamlDotNet.Serialization;
 using YamlDotNet.Serialization.NamingConventions;

@@ -1,4 +1,5 @@
 using Zaldaren;
+using Zaldaren.Runtime.Serialization;
 using System.Linq;
 #nullable enable
 using ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.Models;
@@ -115,13 +116,13 @@ internal sealed class QuizMapper
         return question switch
         {
             TrueFalseQuestion => InteractionType.TrueFalse,
-            MultipleChoiceQuestion => InteractionType.MultipleChoice,
-            MultipleResponseQuestion => InteractionType.MultipleResponse,
-            MatchingQuestion { Drop_down: false } => InteractionType.Matching,
+            MultipleChoiceQuestion => InteractionType.MultiChoice,
+            MultipleResponseQuestion => InteractionType.MultiResponse,
+            MatchingQuestion { Drop_down: false } => InteractionType.MatchingDragDrop,
             MatchingQuestion { Drop_down: true } => InteractionType.MatchingDropDown,
-            SequenceQuestion { Drop_down: false } => InteractionType.Sequencing,
-            SequenceQuestion { Drop_down: true } => InteractionType.SequencingDropDown,
-            FillInTheBlankQuestion => InteractionType.FillTheBlank,
+            SequenceQuestion { Drop_down: false } => InteractionType.SequenceDragDrop,
+            SequenceQuestion { Drop_down: true } => InteractionType.SequenceDropDown,
+            FillInTheBlankQuestion => InteractionType.FillInTheBlank,
             WordBankQuestion => InteractionType.WordBank,
             NumericQuestion => InteractionType.Numeric,
             _ => null
@@ -194,7 +195,7 @@ internal sealed class QuizMapper
             source is SequenceQuestion && targetType is QuestionRequestTypes.Sequence_drag_drop or QuestionRequestTypes.Sequence_drop_down)
         {
             // Works on a copy with nested members, so the Drop_down change never touches source.
-            var cloned = source.CloneMember(CopyOptions.CopyNested | CopyOptions.CopyProperties)!;
+            var cloned = source.CloneMember(CopyOptions.DeepCopy)!;
             ApplyQuestionRequestType(cloned, targetType);
             return cloned;
         }
