@@ -305,7 +305,7 @@ internal sealed class EditQuizToolGroupedResult : QuizToolGroupedResultBase
         var sanitized = VariableMarkdownSanitizer.SanitizeForMarkdownInline(questionText);
         // A zero-width space before every tilde stops text tildes from pairing with the wrapping
         // ~~ markers and ending the strikethrough early.
-        var escaped = sanitized.Replace("~", "\u200B~", StringComparison.Ordinal);
+        var escaped = sanitized.Replace("~", "\u200B~");
         return "~~" + escaped + "~~";
     }
 }
