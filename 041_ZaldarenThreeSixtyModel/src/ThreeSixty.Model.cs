@@ -670,6 +670,11 @@ namespace Zaldaren.ThreeSixty.Model
 
         [FileNameComponents("wheelchair")]
         [ResourceKey("PoseWheelchair")]
-        Wheelchair
+        Wheelchair,
+        /// <summary>
+        /// A pose the character packaging tool knows from artists' deliveries. It carries no
+        /// perspective, crop, stance or file name, so this version neither parses nor lists it.
+        /// </summary>
+        KneelCross
     }
 }

@@ -13,7 +13,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
     /// </summary>
     internal sealed class IllustratedCharacter : Character, IIllustratedCharacter
     {
-        private const string IllustratedPassword = "ILLUSTRATED_PACKAGE_PASSWORD_PLACEHOLDER";
+        internal const string IllustratedPassword = "ILLUSTRATED_PACKAGE_PASSWORD_PLACEHOLDER";
         private readonly Lazy<IEnumerable<IIllustratedCharacterPart>> parts;
         private readonly Lazy<IEnumerable<IIllustratedCharacterHead>> heads;
         private readonly Lazy<IEnumerable<IIllustratedCharacterBody>> bodies;

@@ -8,13 +8,13 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         public IllustratedCharacterPose Pose { get; set; }
 
         /// <summary>
-        /// Flipping is allowed once and only from the Mirror perspective; the copy gets a new id
+        /// Flipping is allowed once and only from the Left perspective, as for heads; the copy gets a new id
         /// but shares the same file path.
         /// </summary>
         public override IIllustratedCharacterPart Flip()
         {
             if (Flipped) throw new InvalidOperationException();
-            if (Perspective != IllustratedCharacterPerspective.Mirror) throw new InvalidOperationException();
+            if (Perspective != IllustratedCharacterPerspective.Left) throw new InvalidOperationException();
             return new IllustratedCharacterBody { Type = IllustratedCharacterPartType.Body, Id = Guid.NewGuid().ToString("N"), Path = Path, Pose = Pose, Perspective = Perspective.Flip(), Flipped = true };
         }
     }

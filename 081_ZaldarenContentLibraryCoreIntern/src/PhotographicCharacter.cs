@@ -12,7 +12,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
     /// </summary>
     internal sealed class PhotographicCharacter : Character, IPhotographicCharacter
     {
-        private const string PhotographicPassword = "PHOTOGRAPHIC_PACKAGE_PASSWORD_PLACEHOLDER";
+        internal const string PhotographicPassword = "PHOTOGRAPHIC_PACKAGE_PASSWORD_PLACEHOLDER";
         private readonly Lazy<IEnumerable<IPhotographicCharacterPose>> poses;
         private readonly Lazy<ICryptor> cryptor;
         private readonly Lazy<ICryptor> imageCryptor;

@@ -79,7 +79,7 @@ public sealed class RibbonPictureFromFileOrScreenshotCommand : PictureFromFileCo
                 // after use ?. instead.
                 group.Add(ProjectProvider.CurrentSlideBase.Shapes);
                 // The import is tracked inside the undo group, before the shape is created.
-                ImageImportAnalytics.TrackImport(Model.ImageImportSource.ScreenCaptureTool, e.Screenshot);
+                ImageImportAnalytics.TrackImport(Zaldaren.Model.ImageImportSource.ScreenCaptureTool, e.Screenshot);
                 shape = ShapeFactory.CreateShape<IPictureShape>(shape =>
                 {
                     shape.Initialize(ProjectProvider.CurrentSlideBase, e.Screenshot, null);
@@ -117,7 +117,7 @@ public sealed class RibbonPictureFromFileOrScreenshotCommand : PictureFromFileCo
         CollectionsMarshal.SetCount(assets, 1);
         CollectionsMarshal.AsSpan(assets)[0] = asset;
 
-        Messages.Dispatch(new Design.AssetMessages.AssetsRequiringAltTextAdded(
+        Messages.Dispatch(new Zaldaren.Design.AssetMessages.AssetsRequiringAltTextAdded(
             assets,
             nameof(RibbonPictureFromFileOrScreenshotCommand),
             true));

@@ -1,3 +1,4 @@
+using Zaldaren;
 using Zaldaren.Doubles;
 using Zaldaren.Drawing;
 using Zaldaren.IO;
@@ -30,10 +31,10 @@ internal sealed class Module : global::Autofac.Module
 
         // Hands out the file name parser of the shared illustrated factory instead of building a
         // new one, so every consumer sees that same parser.
-        builder.Register(_ => ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser)
+        builder.Register(_ => Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser)
             .AsImplementedInterfaces();
 
-        builder.Register(_ => Zaldaren.Instances.Environment)
+        builder.Register(_ => new EnvironmentWrapper())
             .AsImplementedInterfaces();
 
         // Stateless helpers are registered as single instances; the view model, dialog and

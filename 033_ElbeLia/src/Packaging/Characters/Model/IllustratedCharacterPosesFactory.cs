@@ -19,8 +19,8 @@ namespace ElbeLia.Packaging.Characters.Model
 
         /// <summary>
         /// Creates all thumbnail poses that should be generated during packaging.
-        /// All fullcrop, facecrop, and headcrop poses with the Neutral expression and FrontFacing perspective, 
-        /// as well as the Talking/Victory pose (hero).
+        /// All fullcrop, facecrop, and headcrop poses with the Neutral expression and Front perspective, 
+        /// as well as the Talking pose facing left (hero).
         /// </summary>
         /// <returns>A collection of Tuples of Expression, Pose, and Perspective.</returns>
         public IEnumerable<Tuple<IllustratedCharacterExpression, IllustratedCharacterPose, IllustratedCharacterPerspective>> CreatePackageThumbnailPoses()
@@ -28,7 +28,7 @@ namespace ElbeLia.Packaging.Characters.Model
             List<IllustratedCharacterExpression> expressions = new List<IllustratedCharacterExpression> {Expression};
 
             // Every pose value is taken, so a new pose added to the enum joins the thumbnails
-            // automatically if it supports rendering in FrontFacing.
+            // automatically if it supports rendering in Front.
             List<IllustratedCharacterPose> poses = Enum.GetValues(typeof (IllustratedCharacterPose)).Cast<IllustratedCharacterPose>().ToList();
 
             List<IllustratedCharacterPerspective> perspectives = new List<IllustratedCharacterPerspective>
@@ -37,15 +37,15 @@ namespace ElbeLia.Packaging.Characters.Model
             };
 
             // The cross product is filtered by SupportsRendered on both expression and pose; a
-            // pose that only supports native output in FrontFacing is dropped here.
+            // pose that only supports native output in Front is dropped here.
             var posesList = expressions.SelectMany(expression => poses, (expression, pose) => new {expression, pose}).SelectMany(pair => perspectives, (pair, perspective) => new {pair, perspective}).Where(item => item.pair.expression.SupportsRendered(item.perspective) && item.pair.pose.SupportsRendered(item.perspective)).Select(item => Tuple.Create(item.pair.expression, item.pair.pose, item.perspective)).ToList();
 
-            // Added after the filter, so this LeftFacing hero pose is always included even though
-            // the filtered list only holds FrontFacing entries.
+            // Added after the filter, so this left-facing hero pose is always included even though
+            // the filtered list only holds Front entries.
             posesList.Add( Tuple.Create(
                 IllustratedCharacterExpression.Neutral,
-                IllustratedCharacterPose.Talking_Victory,
-                IllustratedCharacterPerspective.LeftFacing));
+                IllustratedCharacterPose.Talking,
+                IllustratedCharacterPerspective.Left));
 
             return posesList;
         }

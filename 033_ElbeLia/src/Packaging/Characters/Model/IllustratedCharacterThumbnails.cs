@@ -60,15 +60,15 @@ namespace ElbeLia.Packaging.Characters.Model
         /// <param name="destinationStreamContainer">The stream container to save to.</param>
         public void Save(IWriteableStreamContainer destinationStreamContainer)
         {
-            // Hero first, then full, face and head crops; each progress event follows one saved
+            // Hero first, then full, torso and headshot crops; each progress event follows one saved
             // entry in this order.
-            RenderAndSave(destinationStreamContainer, HeroFileName, heroExpression, heroPose, heroPerspective, CropType.FullBody, HeroDimension);
+            RenderAndSave(destinationStreamContainer, HeroFileName, heroExpression, heroPose, heroPerspective, CropType.Full, HeroDimension);
 
-            RenderAndSaveCropThumbnail(destinationStreamContainer, DefaultExpression, DefaultCropPose, DefaultPerspective, CropType.FullBody);
-            RenderAndSaveCropThumbnail(destinationStreamContainer, DefaultExpression, IllustratedCharacterPose.Facecrop_Talking_Agreement, DefaultPerspective, CropType.FaceCrop);
-            // The pose passed here is not used, because RenderAndSave sends head crops to
+            RenderAndSaveCropThumbnail(destinationStreamContainer, DefaultExpression, DefaultCropPose, DefaultPerspective, CropType.Full);
+            RenderAndSaveCropThumbnail(destinationStreamContainer, DefaultExpression, IllustratedCharacterPose.Talking, DefaultPerspective, CropType.Torso);
+            // The pose passed here is not used, because RenderAndSave sends headshot crops to
             // RenderHeadBitmap, which takes no pose.
-            RenderAndSaveCropThumbnail(destinationStreamContainer, DefaultExpression, DefaultCropPose, DefaultPerspective, CropType.HeadCrop);
+            RenderAndSaveCropThumbnail(destinationStreamContainer, DefaultExpression, DefaultCropPose, DefaultPerspective, CropType.Headshot);
         }
 
         private void RenderAndSaveCropThumbnail(IWriteableStreamContainer destinationContainer, IllustratedCharacterExpression expression, IllustratedCharacterPose pose, IllustratedCharacterPerspective perspective, CropType cropType)
@@ -78,9 +78,9 @@ namespace ElbeLia.Packaging.Characters.Model
 
         private void RenderAndSave(IWriteableStreamContainer destinationContainer, string entryName, IllustratedCharacterExpression expression, IllustratedCharacterPose pose, IllustratedCharacterPerspective perspective, CropType cropType, int maxDimension)
         {
-            // Head crops take a separate render path without pose or crop type; every other crop
+            // Headshot crops take a separate render path without pose or crop type; every other crop
             // type goes through RenderBitmap.
-            using (Stream stream = cropType == CropType.HeadCrop
+            using (Stream stream = cropType == CropType.Headshot
                                        ? illustratedCharacterRenderer.RenderHeadBitmap(characterId, expression, perspective, maxDimension)
                                        : illustratedCharacterRenderer.RenderBitmap(characterId, expression, pose, perspective, cropType, maxDimension))
             {

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.IO;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using Zaldaren.Doubles.IO;
@@ -41,8 +43,8 @@ internal sealed class PhotographicCharacterThumbnails : ICharacterThumbnails
     {
         // The workspace and hero images both come from the full pose file; only the torso and
         // headshot images come from their own crop files.
-        SaveThumbnail(posePath, destinationStreamContainer, CropType.Workspace.GetFileName(),
-            CropType.Workspace.GetMaxThumbnailDimension());
+        SaveThumbnail(posePath, destinationStreamContainer, CropType.Full.GetFileName(),
+            CropType.Full.GetMaxThumbnailDimension());
         SaveThumbnail(posePath, destinationStreamContainer, HeroFileName, HeroMaxDimension);
         SaveThumbnail(rawPhotographicPoses.GetTorsoFilePath(posePath), destinationStreamContainer, CropType.Torso.GetFileName(),
             CropType.Torso.GetMaxThumbnailDimension());

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Zaldaren.Doubles.IO;
 using Zaldaren.ThreeSixty.Model;
@@ -7,7 +8,7 @@ namespace ElbeLia.Packaging.Characters.Model;
 
 /// <summary>
 /// Indexes the .svg head and body files of one directory by full path, adding a mirrored part where
-/// a right-facing file has no native left-facing version.
+/// a left-facing file has no native right-facing version.
 /// </summary>
 internal sealed class RawIllustratedCharacterParts : IRawIllustratedCharacterParts
 {
@@ -89,7 +90,7 @@ internal sealed class RawIllustratedCharacterParts : IRawIllustratedCharacterPar
         // The part is parsed from the file name without its extension, not from the file contents.
         IIllustratedCharacterHead nativeHead = CreateNativeHead(Path.GetFileNameWithoutExtension(filePath));
         createdHeads.Add(nativeHead);
-        // A flip is added only for a front-right head whose expression has no native front-left
+        // A flip is added only for a left head whose expression has no native right
         // version.
         if (NeedToCreateFlippedHead(nativeHead))
         {
@@ -122,16 +123,16 @@ internal sealed class RawIllustratedCharacterParts : IRawIllustratedCharacterPar
     {
         var body = illustratedCharacterFileNameParser.ParseBody(fileName);
         IIllustratedCharacterBody toCreate = illustratedCharacterPartFactory.Create(body.Item1, body.Item2);
-        // KneelCross bodies always swap perspective: any perspective other than FrontLeft becomes
-        // FrontLeft, and FrontLeft becomes FrontRight.
+        // KneelCross bodies always swap perspective: any perspective other than Right becomes
+        // Right, and Right becomes Left.
         if (toCreate.Pose == IllustratedCharacterPose.KneelCross)
         {
-            if (toCreate.Perspective != IllustratedCharacterPerspective.FrontLeft)
+            if (toCreate.Perspective != IllustratedCharacterPerspective.Right)
             {
-                return illustratedCharacterPartFactory.Create(toCreate.Pose, IllustratedCharacterPerspective.FrontLeft);
+                return illustratedCharacterPartFactory.Create(toCreate.Pose, IllustratedCharacterPerspective.Right);
             }
 
-            return illustratedCharacterPartFactory.Create(toCreate.Pose, IllustratedCharacterPerspective.FrontRight);
+            return illustratedCharacterPartFactory.Create(toCreate.Pose, IllustratedCharacterPerspective.Left);
         }
 
         return toCreate;
@@ -139,14 +140,14 @@ internal sealed class RawIllustratedCharacterParts : IRawIllustratedCharacterPar
 
     private static bool NeedToCreateFlippedHead(IIllustratedCharacterHead head)
     {
-        return head.Perspective == IllustratedCharacterPerspective.FrontRight &&
-               !head.Expression.SupportsNative(IllustratedCharacterPerspective.FrontLeft);
+        return head.Perspective == IllustratedCharacterPerspective.Left &&
+               !head.Expression.SupportsNative(IllustratedCharacterPerspective.Right);
     }
 
     private static bool NeedToCreatedFlippedBody(IIllustratedCharacterBody body)
     {
         // Same rule as for heads, applied to the pose rather than the expression.
-        return body.Perspective == IllustratedCharacterPerspective.FrontRight &&
-               !body.Pose.SupportsNative(IllustratedCharacterPerspective.FrontLeft);
+        return body.Perspective == IllustratedCharacterPerspective.Left &&
+               !body.Pose.SupportsNative(IllustratedCharacterPerspective.Right);
     }
 }

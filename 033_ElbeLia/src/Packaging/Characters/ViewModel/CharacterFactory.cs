@@ -1,3 +1,4 @@
+using System;
 using static Zaldaren.ThreeSixty.Facade.Factory;
 
 namespace ElbeLia.Packaging.Characters.ViewModel;

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Media;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Zaldaren;
 using Zaldaren.ContentLibrary.Core;
 using Zaldaren.ContentLibrary.View;
 using Zaldaren.Diagnostics;
@@ -322,15 +323,15 @@ namespace ElbeLia.Packaging.Characters.ViewModel
             StatusText = string.Empty;
 
             RawIllustratedCharacterPartsFactory rawIllustratedCharacterPartsFactory = new RawIllustratedCharacterPartsFactory();
-            IRawIllustratedCharacterParts rawParts = rawIllustratedCharacterPartsFactory.Create(fileSystem, ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser, new IllustratedCharacterPartFactory(), Directories.Input);
+            IRawIllustratedCharacterParts rawParts = rawIllustratedCharacterPartsFactory.Create(fileSystem, Zaldaren.ThreeSixty.Facade.Factory.CharacterFactory.IllustratedCharacterFactory.FileNameParser, new IllustratedCharacterPartFactory(), Directories.Input);
             CharacterFactory characterFactory = new CharacterFactory(packagingFactory.CreateCharacterFactory(), new RawIllustratedCharacterPartFactory(rawParts));
             // Only the first meta of the library is used. First() throws if the library has none.
             ICharacterMeta meta = characterFactory.Library.Metas.First();
             IllustratedCharacter character = new IllustratedCharacter(new RawIllustratedCharacterPartFactory(rawParts));
             ZipStreamContainerFactory zipStreamContainerFactory = new ZipStreamContainerFactory();
 
-            // Thumbnails for an illustrated pack always use the front pose with no expression.
-            selectedConfiguration = CharacterConfigurationFactory.CreateIllustrated(meta.Id, IllustratedCharacterExpression.None, IllustratedCharacterPose.Front);
+            // Thumbnails for an illustrated pack always use the neutral front-facing pose and expression.
+            selectedConfiguration = characterFactory.CharacterConfigurationFactory.CreateIllustrated(meta.Id, IllustratedCharacterExpression.Neutral, IllustratedCharacterPose.Neutral, IllustratedCharacterPerspective.Front);
             IllustratedCharacterPackager packager = new IllustratedCharacterPackager(progressObserver, fileSystem, fileSystemCleaner, zipStreamContainerFactory, rawParts, new IllustratedCharacterPartSerializer(),
                 new IllustratedCharacterPoses(new IllustratedCharacterPosesFactory(), characterFactory.IllustratedCharacterRenderer, zipStreamContainerFactory, fileSystem, character.Id), 
                 new IllustratedCharacterThumbnails(characterFactory.IllustratedCharacterRenderer, selectedConfiguration as IIllustratedCharacterConfiguration, character.Id), new CryptorFactory());
@@ -385,13 +386,13 @@ namespace ElbeLia.Packaging.Characters.ViewModel
             CharacterFactory characterFactory = new CharacterFactory(packagingFactory.CreateCharacterFactory(), rawPoses);
             IPhotographicCharacterMeta meta = (IPhotographicCharacterMeta) characterFactory.Library.Metas.First();
             // Falls back to the first meta and its first pose when there is no earlier selection.
-            ICharacterConfiguration configuration = defaultConfiguration ?? CharacterConfigurationFactory.CreatePhotographic(meta.Id, meta.Poses.First().Id);
+            ICharacterConfiguration configuration = defaultConfiguration ?? characterFactory.CharacterConfigurationFactory.CreatePhotographic(meta.Id, meta.Poses.First().Id);
             return SelectThumbnailConfiguration(configuration, characterFactory);
         }
 
         private ICharacterConfiguration SelectThumbnailConfiguration(ICharacterConfiguration defaultConfiguration, ICharacterFactory characterFactory)
         {
-            return ContentLibrary.View.Factory.View.EditSingleCharacter(owner, CropType.None, defaultConfiguration, ConnectionStatus.Offline, characterFactory);
+            return ((ISingleCharacterView)Zaldaren.ContentLibrary.View.Factory.View).EditSingleCharacter(owner, CropType.Unknown, defaultConfiguration, ConnectionStatus.Offline, characterFactory);
         }
 
         private Task DecryptAsync()
