@@ -38,10 +38,12 @@ internal sealed class PhotographicCharacterPoseSerializer : IPhotographicCharact
         using (var writer = XmlWriter.Create(writeStream))
         {
             Serializer.Serialize(writer, characterPoses);
-            // The copy happens inside the using block, before the writer is disposed, so only what
-            // the writer has already flushed to writeStream reaches the result.
+            // The copy happens inside the using block, before the writer is disposed, so the writer
+            // is flushed first; the copy is rewound for the caller to read.
+            writer.Flush();
             writeStream.Seek(0, SeekOrigin.Begin);
             writeStream.CopyTo(readStream);
+            readStream.Seek(0, SeekOrigin.Begin);
             // The returned stream is the caller's to dispose; writeStream is never disposed here.
             return readStream;
         }
