@@ -12,7 +12,8 @@ namespace Zaldaren.Design;
 /// the theme library as <see cref="ThemesProvider.Current"/>,
 /// the undo manager of the current project for what records undoable changes, the registry of the
 /// program's commands, the translation export's outline levels and ids, the missing fonts dialog,
-/// the captions bulk export and the Reach 360 publishing services.
+/// the captions bulk export, the preview view with its responsive preview and the Reach 360
+/// publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -33,6 +34,19 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportTargetProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportTargetProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportFileNameProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportFileNameProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsBulkExportService>().As<ClosedCaptions.Export.IClosedCaptionsBulkExportService>().SingleInstance();
+
+        // The preview: the main window's preview view, the responsive preview it drives (also the
+        // preview commands' Instances.ResponsivePreview) and a browser control for each preview run.
+        builder.RegisterType<UI.PreviewView>().As<UI.IPreviewView>().SingleInstance();
+        builder.RegisterType<UI.ResponsivePreviewControl>();
+        builder.Register(context =>
+            {
+                var scope = context.Resolve<IComponentContext>();
+                return new PreviewModel.ResponsivePreview((host, device) => scope.Resolve<PreviewModel.IPreviewFrame>(TypedParameter.From(host), TypedParameter.From(device)));
+            })
+            .As<PreviewModel.IResponsivePreview>()
+            .SingleInstance()
+            .OnActivated(e => Instances.ResponsivePreview = e.Instance);
 
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }

@@ -22,6 +22,9 @@ using ElbeLia.AI.Audio.ViewModel;
 using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Translation;
 using TranslationStatus = Zaldaren.Translation.TranslationStatus;
+using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
+using IAsset = Zaldaren.Design.IAsset;
+using TtsModel = ElbeLia.Ai.Audio.ViewModel.TtsModel;
 
 namespace ElbeLia.Localization;
 
@@ -194,7 +197,7 @@ public sealed class AiTextToSpeechGenerationDataTranslatableString : GenerationD
     /// </summary>
     private string GetAnalyticsContext()
     {
-        return target == TranslationTarget.ReviewRevision ? "HumanTranslationReview" : "AiTranslation";
+        return target == TranslationTarget.Review ? "HumanTranslationReview" : "AiTranslation";
     }
 
     private void TrackGenerationRequest(AiAudioTtsGenerationData ttsGenerationData, MyVoice voice)

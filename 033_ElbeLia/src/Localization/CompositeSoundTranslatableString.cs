@@ -5,6 +5,7 @@ using Zaldaren.Design.Localization;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Globalization;
 using Zaldaren.Translation;
+using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
 
 namespace ElbeLia.Localization;
 

@@ -55,9 +55,9 @@ public sealed class PreviewView : UserControl, IPreviewView
 
 	public bool IsPreviewingThreeSixtyDegreeImage => ContentProvider is IThreeSixtyDegreeImageShape;
 
-	public bool AreDefaultCommandsAvailable => BaseCommand.HasProject && BaseCommand.View == ProjectView.Preview && !BaseCommand.IsThreeSixtyDegreeMediaEditorOpen;
+	public bool AreDefaultCommandsAvailable => BaseCommand.HasProject && BaseCommand.View == ViewType.Preview && !BaseCommand.IsThreeSixtyDegreeMediaEditorOpen;
 
-	public bool AreInteractionCommandsAvailable => BaseCommand.HasProject && BaseCommand.View == ProjectView.Preview && BaseCommand.IsThreeSixtyDegreeMediaEditorOpen;
+	public bool AreInteractionCommandsAvailable => BaseCommand.HasProject && BaseCommand.View == ViewType.Preview && BaseCommand.IsThreeSixtyDegreeMediaEditorOpen;
 
 	public ISlide CurrentSlide
 	{
@@ -104,7 +104,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 			// Questions banks need to be explicitly rebuilt
 			if (targetSlide.IsQuestionBankSlide)
 			{
-				RestartPreviewWithContent(targetSlide.Scene, PreviewSceneCompleted);
+				RestartPreviewWithContent(targetSlide.Scene as IPlayerContentProvider, PreviewSceneCompleted);
 			}
 
 			RestartPreviewWithContent(targetSlide as IPlayerContentProvider, PreviewSlideCompleted);
@@ -223,7 +223,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 		//
 		metroLabel1.AutoEllipsis = true;
 		resources.ApplyResources(metroLabel1, "metroLabel1");
-		metroLabel1.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Body;
+		metroLabel1.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Normal;
 		metroLabel1.Name = "metroLabel1";
 		//
 		// buttonCancel
@@ -259,7 +259,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 	public void ShowProgress()
 	{
 		base.Show();
-		ShowProgress(this, new Zaldaren.ComponentModel.ProgressEventArgs(null, Zaldaren.ComponentModel.ProgressOperation.Started, 0, string.Empty, 100));
+		ShowProgress(this, new Zaldaren.ComponentModel.ProgressEventArgs(null, Zaldaren.ComponentModel.ProgressOperation.Show, Zaldaren.ComponentModel.ProgressSpecified.None, string.Empty, 100, 0));
 		Ready = false;
 	}
 
@@ -275,7 +275,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 
 		Opened?.Invoke(this, EventArgs.Empty);
 
-		if (e.Operation == Zaldaren.ComponentModel.ProgressOperation.Started)
+		if (e.Operation == Zaldaren.ComponentModel.ProgressOperation.Show)
 		{
 			labelProgress.Text = Zaldaren.Design.Properties.Resources.GeneratingPreviewEscToCancel;
 			ubounds = 100;
@@ -382,7 +382,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 			ProjectProvider.CurrentSlide = slide;
 			MainForm mainForm = (MainForm)MainForm.Current;
 			mainForm.ShowSlidePage(slide as ISlidePage);
-			mainForm.View = ProjectView.Edit;
+			mainForm.View = ViewType.Slide;
 		}
 	}
 
@@ -421,7 +421,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 		{
 			Stop();
 
-			RestartPreviewWithContent(scene, PreviewSceneCompleted);
+			RestartPreviewWithContent(scene as IPlayerContentProvider, PreviewSceneCompleted);
 		}
 	}
 
@@ -435,7 +435,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 	private void ReplaySlideInternal()
 	{
 		// Question banks are reset to the current slide path reported by the player.
-		if ((this.ContentProvider.PublishType & PublishType.QuestionBank) > 0)
+		if ((this.ContentProvider.PublishType & PlayerWriterType.SelectedSlidesQuestionBank) > 0)
 		{
 			var absoluteId = this.GetCurrentSlideId();
 			this.ResetPlayerTo(absoluteId);
@@ -449,7 +449,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 			return;
 		}
 
-		this.ResetPlayerTo(slide.GetAbsoluteKey());
+		this.ResetPlayerTo(slide.GetAbsoluteKey(null));
 	}
 
 	public void ResetInteraction()
@@ -542,7 +542,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 		// ContentProvider is now.
 		IScene scene = (sender as PublishBackgroundWorker).ContentProvider as IScene;
 
-		Play(scene);
+		Play(scene as IPlayerContentProvider);
 	}
 
 	private void ResetPlayerTo(string path)
@@ -634,7 +634,7 @@ public sealed class PreviewView : UserControl, IPreviewView
 
 		// When cancelling the preview, we potentially might be trying to display a preview, and close it before
 		// we display the preview, we need to determine what should happen here when the view is closed.
-		if (BaseCommand.View != ProjectView.Preview)
+		if (BaseCommand.View != ViewType.Preview)
 		{
 			return;
 		}
