@@ -63,7 +63,7 @@ public sealed class RibbonBrowseForCursorsCommand : BaseCommand
         try
         {
             cursorsPath =
-                Environment.GetKnownFolderPath(Environment.KnownFolder.Windows) + "\\" + Resources.CursorsFolder;
+                Environment.GetFolderPath(Environment.SpecialFolder.Windows) + "\\" + Resources.CursorsFolder;
         }
         catch
         {
