@@ -6,6 +6,7 @@ using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationDa
 using Zaldaren.Design.Shapes;
 using Zaldaren.Globalization;
 using Zaldaren.Translation;
+using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
 
 namespace ElbeLia.Localization;
 
