@@ -33,6 +33,23 @@ namespace CefSharp
         public string Url { get; }
     }
 
+    /// <summary>A message posted by the page's script (CefSharp.PostMessage).</summary>
+    public class JavascriptMessageReceivedEventArgs : EventArgs
+    {
+        public JavascriptMessageReceivedEventArgs(IBrowser browser, IFrame frame, object message)
+        {
+            Browser = browser;
+            Frame = frame;
+            Message = message;
+        }
+
+        public IBrowser Browser { get; }
+
+        public IFrame Frame { get; }
+
+        public object Message { get; }
+    }
+
     public class LoadErrorEventArgs : EventArgs
     {
         public LoadErrorEventArgs(IBrowser browser, IFrame frame, CefErrorCode errorCode, string errorText, string failedUrl)

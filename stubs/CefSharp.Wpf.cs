@@ -72,6 +72,9 @@ namespace CefSharp.Wpf
         /// <summary>Raised when a load fails; nothing is fetched, so nothing fails.</summary>
         public event EventHandler<LoadErrorEventArgs> LoadError;
 
+        /// <summary>Messages the page's script posts; no script runs, so none comes.</summary>
+        public event EventHandler<JavascriptMessageReceivedEventArgs> JavascriptMessageReceived;
+
         /// <summary>Messages of the page's console; an empty page writes none.</summary>
         public event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
 
@@ -101,6 +104,7 @@ namespace CefSharp.Wpf
         {
             IsDisposed = true;
             ConsoleMessage = null;
+            JavascriptMessageReceived = null;
             FrameLoadEnd = null;
             LoadError = null;
             LoadingStateChanged = null;

@@ -130,6 +130,20 @@ namespace CefSharp
     public interface IRequest
     {
         string Url { get; }
+
+        /// <summary>How the navigation was started (a clicked link, an address typed or set ...).</summary>
+        TransitionType TransitionType { get; }
+    }
+
+    /// <summary>The ways a navigation starts.</summary>
+    public enum TransitionType : uint
+    {
+        LinkClicked = 0,
+        Explicit = 1,
+        AutoSubframe = 3,
+        ManualSubframe = 4,
+        FormSubmit = 7,
+        Reload = 8
     }
 
     public interface IPopupFeatures
@@ -548,6 +562,15 @@ namespace CefSharp
 
         public static void ExecuteScriptAsync(this IWebBrowser browser, string script)
         {
+        }
+
+        /// <summary>Loads the HTML as a data address (base64 when asked to encode it).</summary>
+        public static void LoadHtml(this IWebBrowser browser, string html, bool encode = false)
+        {
+            var data = encode
+                ? "base64," + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(html ?? string.Empty))
+                : "," + Uri.EscapeDataString(html ?? string.Empty);
+            browser.Load("data:text/html;charset=utf-8" + (encode ? ";" : string.Empty) + data);
         }
 
         public static void ExecuteScriptAsync(this IWebBrowser browser, string methodName, params object[] args)

@@ -11,7 +11,9 @@ public static partial class FileHelper
     /// </summary>
     public static string GetValidFileName(string path)
     {
-        string root = Path.GetPathRoot(path) ?? string.Empty;
+        // An empty text or one with characters no path may hold has no root (Path.GetPathRoot
+        // throws on it).
+        string root = path.Length == 0 || path.IndexOfAny(Path.GetInvalidPathChars()) >= 0 ? string.Empty : Path.GetPathRoot(path) ?? string.Empty;
         string[] names = path.Substring(root.Length).Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
         return root + string.Join(Path.DirectorySeparatorChar.ToString(), names.Select(name => MakeLegalFileName(name)));
     }

@@ -27,6 +27,16 @@ namespace Zaldaren.Wpf.View
             return ShowDialog();
         }
 
+        /// <summary>
+        /// Shows the window modelessly, owned by and centred on the native window.
+        /// </summary>
+        public void ShowCentered(IntPtr parentWindow)
+        {
+            new WindowInteropHelper(this).Owner = parentWindow;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+            Show();
+        }
+
         public bool? ShowCenteredDialog(System.Windows.Window parentWindow)
         {
             Owner = parentWindow;

@@ -19,45 +19,45 @@ namespace ElbeLia.Ai
             }
             switch (item.PromptKey)
             {
-                case AiConnectPromptKeys.BoldKeyTermsKey:
+                case AiConnectPromptKeys.BoldKeyTerms:
                     return Resources.AiWriterBoldKeyTerms;
-                case AiConnectPromptKeys.ChangeAudienceKey:
+                case AiConnectPromptKeys.ChangeAudience:
                     return Resources.AiWriterChangeAudience;
-                case AiConnectPromptKeys.ChangeToneKey:
+                case AiConnectPromptKeys.ChangeTone:
                     // The tone name is placed into the format string; a missing tone key inserts
                     // an empty string.
                     return string.Format(Resources.AiWriterChangeToneToX, GetToneString(item.ToneKey));
-                case AiConnectPromptKeys.ContinueKey:
+                case AiConnectPromptKeys.Continue:
                     return Resources.AiWriterContinue;
-                case AiConnectPromptKeys.CreateBulletedListKey:
+                case AiConnectPromptKeys.CreateBulletedList:
                     return Resources.AiWriterBulletedList;
-                case AiConnectPromptKeys.CreateAnalogyKey:
+                case AiConnectPromptKeys.CreateAnalogy:
                     return Resources.AiWriterCreateAnalogy;
-                case AiConnectPromptKeys.CreateHaikuKey:
+                case AiConnectPromptKeys.CreateHaiku:
                     return Resources.AiWriterWriteHaiku;
-                case AiConnectPromptKeys.CreateImagePromptKey:
+                case AiConnectPromptKeys.CreateImagePrompt:
                     return Resources.AiWriterCreateImagePrompt;
-                case AiConnectPromptKeys.CreateKeyTakeawaysKey:
+                case AiConnectPromptKeys.CreateKeyTakeaways:
                     return Resources.AiWriterCreateKeyTakeaways;
-                case AiConnectPromptKeys.CreateScenarioKey:
+                case AiConnectPromptKeys.CreateScenario:
                     return Resources.AiWriterCreateScenario;
-                case AiConnectPromptKeys.ExplainThisKey:
+                case AiConnectPromptKeys.Explain:
                     return Resources.AiWriterExplainThis;
-                case AiConnectPromptKeys.FindSynonymsKey:
+                case AiConnectPromptKeys.FindSynonyms:
                     return Resources.AiWriterFindSynonyms;
-                case AiConnectPromptKeys.ImproveWritingKey:
+                case AiConnectPromptKeys.Improve:
                     return Resources.AiWriterImproveWriting;
-                case AiConnectPromptKeys.MakeLongerKey:
+                case AiConnectPromptKeys.Lengthen:
                     return Resources.AiWriterMakeLonger;
-                case AiConnectPromptKeys.SpellingAndGrammarKey:
+                case AiConnectPromptKeys.Proofread:
                     return Resources.AiWriterFixSpellingGrammar;
-                case AiConnectPromptKeys.MakeShorterKey:
+                case AiConnectPromptKeys.Shorten:
                     return Resources.AiWriterMakeShorter;
-                case AiConnectPromptKeys.SimplifyKey:
+                case AiConnectPromptKeys.Simplify:
                     return Resources.AiWriterSimplify;
-                case AiConnectPromptKeys.SuggestImprovementsKey:
+                case AiConnectPromptKeys.SuggestImprovements:
                     return Resources.AiWriterSuggestImprovements;
-                case AiConnectPromptKeys.CustomPromptKey:
+                case AiConnectPromptKeys.Custom:
                     // Custom prompts show the user's own prompt text instead of a resource string.
                     return item.PromptText;
                 default:
@@ -72,11 +72,11 @@ namespace ElbeLia.Ai
         private static string GetToneString(AiConnectToneKeys? toneKey) =>
             toneKey switch
             {
-                AiConnectToneKeys.CasualKey => Resources.AiWriterCasual,
-                AiConnectToneKeys.ConfidentKey => Resources.AiWriterConfident,
-                AiConnectToneKeys.FriendlyKey => Resources.AiWriterFriendly,
-                AiConnectToneKeys.ProfessionalKey => Resources.AiWriterProfessional,
-                AiConnectToneKeys.StraightforwardKey => Resources.AiWriterStraightforward,
+                AiConnectToneKeys.Casual => Resources.AiWriterCasual,
+                AiConnectToneKeys.Confident => Resources.AiWriterConfident,
+                AiConnectToneKeys.Friendly => Resources.AiWriterFriendly,
+                AiConnectToneKeys.Professional => Resources.AiWriterProfessional,
+                AiConnectToneKeys.Straightforward => Resources.AiWriterStraightforward,
                 null => string.Empty,
                 _ => throw new ArgumentOutOfRangeException(nameof(toneKey), toneKey, null),
             };

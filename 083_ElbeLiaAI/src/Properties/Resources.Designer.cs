@@ -1236,6 +1236,54 @@ namespace ElbeLia.AI.Properties {
             }
         }
         
+        internal static string GenerateImageToolReplaceImageButtonText {
+            get {
+                return ResourceManager.GetString("GenerateImageToolReplaceImageButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string GenerateImageToolInsertButtonText {
+            get {
+                return ResourceManager.GetString("GenerateImageToolInsertButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string GenerateImageToolReplaceImageButtonToolTip {
+            get {
+                return ResourceManager.GetString("GenerateImageToolReplaceImageButtonToolTip", resourceCulture);
+            }
+        }
+        
+        internal static string GenerateImageToolInsertButtonToolTip {
+            get {
+                return ResourceManager.GetString("GenerateImageToolInsertButtonToolTip", resourceCulture);
+            }
+        }
+        
+        internal static string GenerateImageDialogAddToMediaLibrary {
+            get {
+                return ResourceManager.GetString("GenerateImageDialogAddToMediaLibrary", resourceCulture);
+            }
+        }
+        
+        internal static string GenerateImageDialogAddedToMediaLibrary {
+            get {
+                return ResourceManager.GetString("GenerateImageDialogAddedToMediaLibrary", resourceCulture);
+            }
+        }
+        
+        internal static string EditImageReplaceSplitMenuOpenButtonToolTip {
+            get {
+                return ResourceManager.GetString("EditImageReplaceSplitMenuOpenButtonToolTip", resourceCulture);
+            }
+        }
+        
+        internal static string AiImageAddedToMediaLibraryToolTip {
+            get {
+                return ResourceManager.GetString("AiImageAddedToMediaLibraryToolTip", resourceCulture);
+            }
+        }
+        
         internal static string GenerateImageToolDetailsHeader {
             get {
                 return ResourceManager.GetString("GenerateImageToolDetailsHeader", resourceCulture);

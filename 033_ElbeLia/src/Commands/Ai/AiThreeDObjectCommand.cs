@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
+using ElbeLia.Ai.ThreeDObjects.View;
 
 namespace ElbeLia.Commands.Ai;
 

@@ -71,8 +71,8 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
   }
 
   /// <summary>
-  /// Picks existing images only (canGenerate is false). Returns an empty sequence when the
-  /// subscription gate fails or nothing is chosen.
+  /// Lets the user generate and pick images for the caller, without inserting them. Returns an
+  /// empty sequence when the subscription gate fails or nothing is chosen.
   /// </summary>
   public async Task<IEnumerable<ImageResult>> GetImagesAsync(bool multiSelect)
   {
@@ -85,7 +85,7 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
 
     // ConfigureAwait(false) means the code after this may run off the UI thread; nothing here
     // touches UI afterwards.
-    var results = await AiImageDialog.ShowDialogAsync(BaseCommand.MainForm.Handle, canGenerate: false,
+    var results = await AiImageDialog.ShowDialogAsync(BaseCommand.MainForm.Handle, isReplace: false,
                                                       multiSelect: multiSelect)
                                      .ConfigureAwait(false);
 
@@ -137,7 +137,7 @@ internal class InsertAiImageCommand : AsyncBaseCommand, IAiImageProvider
       throw new ArgumentNullException(nameof(session));
     }
 
-    var results = await AiImageDialog.ShowDialogAsync(BaseCommand.MainForm.Handle, canGenerate: false,
+    var results = await AiImageDialog.ShowDialogAsync(BaseCommand.MainForm.Handle, isReplace: false,
                                                       multiSelect: allowMultiSelect, session.GenerationData,
                                                       session.TriggeredFrom, generateOnLaunch: true, session)
                                      .ConfigureAwait(false);

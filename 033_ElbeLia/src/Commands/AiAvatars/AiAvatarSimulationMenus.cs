@@ -74,8 +74,8 @@ namespace ElbeLia.Commands.AiAvatars
                     .ToArray());
 
         /// <summary>
-        /// Each failure entry simulates an insert that ends in the given failure kind. The last
-        /// entry simulates resuming a generation that has no id.
+        /// Each failure entry simulates an English insert that ends in the given failure kind. The
+        /// last entry simulates resuming a generation that has no id.
         /// </summary>
         private static RibbonMenuItem CreateFailuresSubmenu()
             => CreateSubmenu(
@@ -103,10 +103,11 @@ namespace ElbeLia.Commands.AiAvatars
                     Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.VideoProcessingFailed),
                 CreateFailureItem(
                     "Inactive AI Subscription",
-                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.InactiveAiSubscription),
+                    Zaldaren.Design.Shapes.AiAvatars.AiAvatarFailureKind.InactiveSubscription),
                 new RibbonMenuItem(new RibbonSimulateAiAvatarCommand(
                     "Resume: no generation id",
-                    AvatarSimulationAction.UnresumableResume)));
+                    AvatarSimulationAction.UnresumableResume,
+                    AvatarSimulationLanguage.English)));
 
         private static RibbonMenuItem CreateFailureItem(
             string text,
@@ -115,7 +116,8 @@ namespace ElbeLia.Commands.AiAvatars
             return new RibbonMenuItem(new RibbonSimulateAiAvatarCommand(
                 text,
                 AvatarSimulationAction.Insert,
-                failureKind: failureKind));
+                AvatarSimulationLanguage.English,
+                forcedFailure: failureKind));
         }
 
         private static RibbonMenuItem CreateWatermarkRemovalSubmenu()

@@ -10,6 +10,7 @@ using ElbeLia.Ai.Avatars;
 using ElbeLia.Forms;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
+using Autofac;
 
 namespace ElbeLia.Commands.AiAvatars;
 
@@ -56,7 +57,7 @@ sealed class RibbonSimulateAiAvatarCommand : BaseCommand
             return;
 
         // Resolved lazily on first use and then reused for every later run of this command.
-        simulator ??= Container.Container.Resolve<AiAvatarDebugSimulator>();
+        simulator ??= ContainerFactoryBase.Container.Resolve<AiAvatarDebugSimulator>();
 
         // An unresumable resume only needs the transcript and filename slug, so it skips
         // CreateConfig and the selected shapes.

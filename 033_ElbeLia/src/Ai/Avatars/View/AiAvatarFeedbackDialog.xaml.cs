@@ -136,7 +136,6 @@ namespace ElbeLia.Ai.Avatars.View
             if (layers is not null)
             {
                 layers.SelectionChanged += OnSelectionChanged;
-                layers.SelectionCleared += OnSelectionChanged;
             }
 
             // Captures the same stage, form and layers that were subscribed, so unsubscribing
@@ -255,7 +254,6 @@ namespace ElbeLia.Ai.Avatars.View
             if (layers is not null)
             {
                 layers.SelectionChanged -= OnSelectionChanged;
-                layers.SelectionCleared -= OnSelectionChanged;
             }
 
             // Returns focus to the main form after the dialog goes away.
@@ -296,7 +294,7 @@ namespace ElbeLia.Ai.Avatars.View
         {
             // Prefer the feedback pill's screen position, falling back to the
             // dialog's current bottom-right corner.
-            anchorScreenPoint = AiAvatarVideo.TryGetFeedbackPillScreenAnchor(anchorShape as AiAvatarVideo)
+            anchorScreenPoint = AiAvatarFeedbackPillRenderer.TryGetFeedbackPillScreenAnchor(anchorShape as AiAvatarVideo)
                 ?? new Point((int)(Left + ActualWidth), (int)(Top + ActualHeight));
             UpdatePosition(anchorScreenPoint);
         }

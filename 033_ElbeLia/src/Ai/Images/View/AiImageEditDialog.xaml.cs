@@ -189,8 +189,7 @@ internal sealed partial class AiImageEditDialog : DialogWindow
             // The prompt that produced the result only with the developer tools
             Details = viewModel.ShowsDeveloperTools ? result.SentPrompt : null,
             MinWidth = MinWidth,
-            MinHeight = MinHeight,
-            RememberBounds = false
+            MinHeight = MinHeight
         };
 
         // The comparison opens at this window's bounds. It records its own bounds as it closes, so
@@ -467,7 +466,7 @@ internal sealed partial class AiImageEditDialog : DialogWindow
         var handle = new WindowInteropHelper(this).Handle;
         // Repeated calls with the same state do nothing. Before the native window exists the
         // handle is 0, and the call is ignored.
-        if (isHidden == hidden || handle == 0)
+        if (isHidden == hidden || handle == IntPtr.Zero)
         {
             return;
         }
@@ -486,8 +485,8 @@ internal sealed partial class AiImageEditDialog : DialogWindow
         var choice = messageBoxService.Show("AiImageEditDialog.ConfirmDiscard", new DialogOwner(this),
             StorylineResources.AiImageEditDiscardMessage, StorylineResources.AiImageEditDialogTitle, MessageBoxButtons.YesNo,
             MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2,
-            StorylineResources.AiImageEditDiscard, StorylineResources.AiImageEditKeepEditing);
-        return choice == DialogResult.Yes;
+            new[] { StorylineResources.AiImageEditDiscard, StorylineResources.AiImageEditKeepEditing });
+        return choice == System.Windows.Forms.DialogResult.Yes;
     }
 
     private sealed class DialogOwner : IWin32Window

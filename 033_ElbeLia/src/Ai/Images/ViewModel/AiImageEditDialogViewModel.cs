@@ -21,6 +21,7 @@ namespace ElbeLia.Ai.Images.ViewModel
     using ElbeLia.AI.Utils;
     using Zaldaren.ThreeSixty.Model;
     using Zaldaren.Wpf;
+    using Zaldaren;
 
     using Microsoft.VisualStudio.Threading;
 
@@ -65,10 +66,10 @@ namespace ElbeLia.Ai.Images.ViewModel
 
         private static readonly HashSet<AiImageErrorType> RefusalErrors =
         [
-            AiImageErrorType.NotGenerated,
-            AiImageErrorType.NotGeneratedOtherInappropriateContent,
-            AiImageErrorType.NotGeneratedPublicFigures,
-            AiImageErrorType.NotGeneratedViolentContent
+            AiImageErrorType.NaughtyPrompt,
+            AiImageErrorType.NaughtyStyle,
+            AiImageErrorType.ImageModeration,
+            AiImageErrorType.LegalReasons
         ];
 
         private AiImageEditVersionViewModel currentVersion;
@@ -676,7 +677,10 @@ namespace ElbeLia.Ai.Images.ViewModel
                 AddToMediaLibraryCommand,
                 ElbeLia.AI.Properties.Resources.GenerateImageDialogAddToMediaLibrary);
 
-            ReplaceButton = new ToolButtonViewModel(ReplaceCommand)
+            ReplaceButton = new ToolButtonViewModel(
+                ReplaceCommand,
+                ElbeLia.AI.Properties.Resources.GenerateImageToolReplaceImageButtonText,
+                ElbeLia.AI.Properties.Resources.GenerateImageToolReplaceImageButtonToolTip)
             {
                 DropDownPartToolTip = ElbeLia.AI.Properties.Resources.EditImageReplaceSplitMenuOpenButtonToolTip,
                 DropDownMenuItems =
@@ -1605,7 +1609,7 @@ namespace ElbeLia.Ai.Images.ViewModel
                 return ElbeLia.Properties.Resources.AiImageEditFailedRefused;
             }
 
-            if (errors.Contains(AiImageErrorType.TooManyRequests)
+            if (errors.Contains(AiImageErrorType.RateLimited)
                 || exception is HttpClientException { IsRateLimited: true } or HttpClientException { IsServerError: true })
             {
                 return ElbeLia.Properties.Resources.AiImageEditFailedBusy;

@@ -10,6 +10,9 @@ using static Zaldaren.Text.TextConversion.HtmlToDocumentState.BlockStyleExtracto
 using HtmlAgilityPack;
 using Zaldaren.Text.Xml;
 using System.Collections.Generic;
+using System.Linq;
+using BlockStyle = Zaldaren.Text.BlockStyle;
+using ListStyle = Zaldaren.Text.ListStyle;
 
 namespace ElbeLia.Ai.Writer.TextConversion
 {
@@ -29,7 +32,7 @@ namespace ElbeLia.Ai.Writer.TextConversion
             // IndentLevel may be null, and null + 1 stays null, so the result is null → 0, 0 → 1,
             // 1 → 2.
             var indentLevel = parentStyle.IndentLevel + 1 ?? 0;
-            var type = node.Name == "ul" ? ListType.Bullet : ListType.NumberedAsArabic;
+            var type = node.Name == "ul" ? ListType.Bullet : ListType.ListNumberedAsArabic;
 
             // Any type attribute, even on ul, gives a numbered type, and unknown values give
             // Arabic numbering.
@@ -37,12 +40,12 @@ namespace ElbeLia.Ai.Writer.TextConversion
             {
                 type = node.Attributes["type"].Value switch
                 {
-                    "1" => ListType.NumberedAsArabic,
-                    "a" => ListType.NumberedAsLowerCaseLetters,
-                    "A" => ListType.NumberedAsUpperCaseLetters,
-                    "i" => ListType.NumberedAsLowerCaseRoman,
-                    "I" => ListType.NumberedAsUpperCaseRoman,
-                    _ => ListType.NumberedAsArabic
+                    "1" => ListType.ListNumberedAsArabic,
+                    "a" => ListType.ListNumberAsLCLetter,
+                    "A" => ListType.ListNumberAsUCLetter,
+                    "i" => ListType.ListNumberAsLCRoman,
+                    "I" => ListType.ListNumberAsUCRoman,
+                    _ => ListType.ListNumberedAsArabic
                 };
             }
 
@@ -60,11 +63,11 @@ namespace ElbeLia.Ai.Writer.TextConversion
             // numbering.
             var baseListStyle = type switch
                                 {
-                                    ListType.NumberedAsArabic => ListStyles.NumberedAsArabic,
-                                    ListType.NumberedAsLowerCaseLetters => ListStyles.NumberedAsArabic,
-                                    ListType.NumberedAsUpperCaseLetters => ListStyles.NumberedAsArabic,
-                                    ListType.NumberedAsLowerCaseRoman => ListStyles.NumberedAsArabic,
-                                    ListType.NumberedAsUpperCaseRoman => ListStyles.NumberedAsArabic,
+                                    ListType.ListNumberedAsArabic => ListStyles.NumberedAsArabic,
+                                    ListType.ListNumberAsLCLetter => ListStyles.NumberedAsArabic,
+                                    ListType.ListNumberAsUCLetter => ListStyles.NumberedAsArabic,
+                                    ListType.ListNumberAsLCRoman => ListStyles.NumberedAsArabic,
+                                    ListType.ListNumberAsUCRoman => ListStyles.NumberedAsArabic,
                                     _ => ListStyles.Bullet
                                 };
 
@@ -158,12 +161,12 @@ namespace ElbeLia.Ai.Writer.TextConversion
         {
             return style.AttributeValue switch
             {
-                "decimal" => ListType.NumberedAsArabic,
-                "lower-alpha" => ListType.NumberedAsLowerCaseLetters,
-                "upper-alpha" => ListType.NumberedAsUpperCaseLetters,
-                "lower-roman" => ListType.NumberedAsLowerCaseRoman,
-                "upper-roman" => ListType.NumberedAsUpperCaseRoman,
-                _ => ListType.NumberedAsArabic,
+                "decimal" => ListType.ListNumberedAsArabic,
+                "lower-alpha" => ListType.ListNumberAsLCLetter,
+                "upper-alpha" => ListType.ListNumberAsUCLetter,
+                "lower-roman" => ListType.ListNumberAsLCRoman,
+                "upper-roman" => ListType.ListNumberAsUCRoman,
+                _ => ListType.ListNumberedAsArabic,
             };
         }
 
@@ -203,10 +206,10 @@ namespace ElbeLia.Ai.Writer.TextConversion
 
         private static readonly IDictionary<string, TextStyleLevel> StyleRefMap = new Dictionary<string, TextStyleLevel>
         {
-            { "h1", TextStyleLevel.Heading1 },
-            { "h2", TextStyleLevel.Heading2 },
-            { "h3", TextStyleLevel.Heading3 },
-            { "h4", TextStyleLevel.Heading4 }
+            { "h1", TextStyleLevel.H1 },
+            { "h2", TextStyleLevel.H2 },
+            { "h3", TextStyleLevel.H3 },
+            { "h4", TextStyleLevel.H4 }
         };
 
         /// <summary>
@@ -216,7 +219,7 @@ namespace ElbeLia.Ai.Writer.TextConversion
         {
             if (!StyleRefMap.TryGetValue(elementName, out var textStyleLevel))
             {
-                return new BlockStyle(parentStyle, new TextStyleRef(TextStyleLevel.Normal.ToString()));
+                return new BlockStyle(parentStyle, new TextStyleRef(TextStyleLevel.P.ToString()));
             }
 
             return new BlockStyle(parentStyle, new TextStyleRef(textStyleLevel.ToString()));

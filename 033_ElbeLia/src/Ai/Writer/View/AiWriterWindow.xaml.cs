@@ -18,6 +18,7 @@ using WpfPoint = System.Windows.Point;
 using Microsoft.Extensions.Logging;
 using Zaldaren.Design.Ai;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren;
 
 namespace ElbeLia.Ai.Writer.View;
 
@@ -44,7 +45,7 @@ internal partial class AiWriterWindow
     public static async Task ShowWindowAsync(IntPtr parentWindowHandle, TextPane textPane, System.Drawing.Point topCenterPoint, string initialPrompt = null)
     {
         // If internet connection was not able to be established, then silently fail
-        if (await ContainerFactoryBase.Container.Resolve<IAiConnectionHelper>().EnsureInternetConnectionAsync(showConnectionFailedMessageIfOffline: false).ConfigureAwait(true) == false)
+        if (await ContainerFactoryBase.Container.Resolve<IAiConnectionHelper>().EnsureInternetConnectionAsync(showMessageBox: false).ConfigureAwait(true) == false)
         {
             return;
         }
@@ -87,9 +88,9 @@ internal partial class AiWriterWindow
                 SetMenuHeight(viewModel);
             }
         };
-        // Only Apply and Submit count as accepting the result; any other session key closes the
-        // dialog with a false result.
-        viewModel.CloseRequested += (_, sessionKey) => { DialogResult = sessionKey is AiConnectWriterSessionKeys.Apply or AiConnectWriterSessionKeys.Submit; Close(); };
+        // Only Replace and Append (Insert Below) count as accepting the result; any other session
+        // key closes the dialog with a false result.
+        viewModel.CloseRequested += (_, sessionKey) => { DialogResult = sessionKey is AiConnectWriterSessionKeys.Replace or AiConnectWriterSessionKeys.Append; Close(); };
         viewModel.PromptFocusRequested += (_, _) =>
         {
             PromptTextBox.Focus();

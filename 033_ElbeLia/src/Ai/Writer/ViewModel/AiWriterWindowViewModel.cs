@@ -99,7 +99,12 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
 
     private readonly IList<GeneratedContentItem> contentList = new List<GeneratedContentItem>();
 
-    public AiWriterImages Images { get; } = new AiWriterImages();
+    private AiWriterImages images;
+
+    /// <summary>
+    /// The window's icons, loaded when the view first asks for them.
+    /// </summary>
+    public AiWriterImages Images => images ??= new AiWriterImages();
 
     public string PromptText
     {
@@ -395,10 +400,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         PreviousContentCommand = new Command(PreviousContent);
         NextContentCommand = new Command(NextContent);
         StopGeneratingCommand = new Command(StopGenerating);
-        RequestCloseCommand = new Command(delegate
-        {
-            RequestClose(AiConnectWriterSessionKeys.DiscardInsert);
-        });
+        RequestCloseCommand = new Command(() => RequestClose(AiConnectWriterSessionKeys.Discard));
         ChangeAudienceCommand = new Command(ChangeAudience);
         ChangeToneCustomCommand = new Command(ChangeToneCustom);
         WriteTopicCommand = new Command(WriteTopic);
@@ -430,11 +432,11 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
     /// </summary>
     public async Task HandleDialogLoadedAsync()
     {
-        await WriterSessionAsync(AiConnectWriterSessionKeys.DialogLoadedNoSelection).ConfigureAwait(continueOnCapturedContext: true);
+        await WriterSessionAsync(AiConnectWriterSessionKeys.NewSession).ConfigureAwait(continueOnCapturedContext: true);
         TrackAnalytics("AI Task Launched", new Dictionary<string, object>());
         if (!string.IsNullOrWhiteSpace(initialPrompt))
         {
-            SubmitCommand.Execute(AiConnectPromptKeys.CustomPrompt);
+            SubmitCommand.Execute(AiConnectPromptKeys.Custom);
         }
     }
 
@@ -467,7 +469,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
     {
         WriterSessionAsync(sessionKey).Forget("NotifyClosing");
         AiConnectWriterSessionKeys closingKey = sessionKey;
-        if (closingKey != AiConnectWriterSessionKeys.PromptInserted && closingKey != AiConnectWriterSessionKeys.PromptReplaced)
+        if (closingKey != AiConnectWriterSessionKeys.Append && closingKey != AiConnectWriterSessionKeys.Replace)
         {
             TrackAnalytics("AI Task Closed", GetBasicPromptAnalyticData());
         }
@@ -504,7 +506,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         textEditor.Control.Document.Selection.State = state;
         if (!atLineStart)
         {
-            textEditor.Control.Select(0);
+            textEditor.Control.Select(0, 0);
             textEditor.Control.Document.Selection.Paragraph.ListType = ListType.None;
         }
         IDocument sourceDocument = Serializer.LoadDocument(textEditor.Control.Document.State);
@@ -533,15 +535,15 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
     /// </summary>
     private async Task SubmitCoreAsync(AiConnectPromptKeys promptKey, AiConnectToneKeys? toneKey = null, string prompt = "", int retryAttempt = 0)
     {
-        if (promptKey == AiConnectPromptKeys.CustomPrompt && string.IsNullOrWhiteSpace(prompt))
+        if (promptKey == AiConnectPromptKeys.Custom && string.IsNullOrWhiteSpace(prompt))
         {
             return;
         }
         MenuVisible = false;
-        // For ContinueWriting the builder is seeded with the current text, so streamed chunks
+        // For Continue the builder is seeded with the current text, so streamed chunks
         // extend it instead of replacing it. The final result is likewise prefixed with sourceText
         // below.
-        bool isContinuing = promptKey == AiConnectPromptKeys.ContinueWriting;
+        bool isContinuing = promptKey == AiConnectPromptKeys.Continue;
         // Captured before the new page is added. After that, CurrentContent points to the empty
         // placeholder page.
         string sourceText = CurrentContent;
@@ -559,9 +561,9 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         await Task.Delay(100).ConfigureAwait(continueOnCapturedContext: true);
         ShowError = false;
         IsGenerating = true;
-        // Any close during or after generation reports DiscardInsert unless Replace or Insert
+        // Any close during or after generation reports Discard unless Replace or Insert
         // Below later sets another key through RequestClose.
-        sessionKey = AiConnectWriterSessionKeys.DiscardInsert;
+        sessionKey = AiConnectWriterSessionKeys.Discard;
         cancellationTokenSource = new CancellationTokenSource();
         try
         {
@@ -605,7 +607,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
     private async Task<string> PostToConnectApiAsync(string sourceText, AiConnectPromptKeys promptKey, AiConnectToneKeys? toneKey, string prompt, AiConnectWriterData writerData)
     {
         ConfiguredTaskAwaitable<string> request;
-        if (promptKey == AiConnectPromptKeys.CustomPrompt)
+        if (promptKey == AiConnectPromptKeys.Custom)
         {
             request = aiConnectApi.PostWriterPromptCustomAsync(sourceText, writerData, prompt, 50, 100, this, cancellationTokenSource.Token).ConfigureAwait(continueOnCapturedContext: true);
             return await request;
@@ -685,7 +687,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
             }
             textPane.Document.Selection.Paragraph.ListType = ListType.None;
             textPane.Document.Selection.Font.Reset();
-            textPane.Editor.Insert(content, InsertionStyleInheritance.KeepLeft);
+            textPane.Editor.Insert(content, InsertionStyleInheritance.FromPrevious);
             // Deletes the original text. The separating newline goes with it unless a leading list
             // needs it to start its own paragraph after mid-line text.
             if (replace)
@@ -704,7 +706,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         // regardless of Replace or Insert Below.
         string insertAction = (InitialContentEmpty ? "insert" : (replace ? "replace" : "insert_below"));
         TrackAnalytics("AI Content Inserted", GetBasicPromptAnalyticData().SetItem("insert_action", insertAction).SetItem("insert_type", "manual"));
-        RequestClose(replace ? AiConnectWriterSessionKeys.PromptReplaced : AiConnectWriterSessionKeys.PromptInserted);
+        RequestClose(replace ? AiConnectWriterSessionKeys.Replace : AiConnectWriterSessionKeys.Append);
     }
 
     private (string StateText, bool HasLeadingList, bool HasTrailingList) GetCurrentContentData(ITextFont baseFont = null)
@@ -722,7 +724,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         IBlockGenerator blockGenerator = NewlineAdjustingBlockGenerator.BuildWithNewlineBlockTermination(new AiWriterBlockGenerator());
         Zaldaren.Text.Xml.BlockStyle baseBlockStyle = GetBaseBlockStyle(baseFont);
         IEnumerable<IBlock> generatedBlocks = blockGenerator.CreateBlocks(HtmlHelper.GetHtmlDocument(html).DocumentNode, baseBlockStyle);
-        Document document = new Document(new Content
+        Zaldaren.Text.Xml.Document document = new Zaldaren.Text.Xml.Document(new Content
         {
             blocks = generatedBlocks.Select((IBlock b) => new Block(b)).ToArray()
         });
@@ -731,10 +733,10 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
         textEditor.Control.Document.State = documentState;
         textEditor.Control.SelectAll();
         string selectionState = textEditor.Control.Document.Selection.State;
-        textEditor.Control.Select(0);
+        textEditor.Control.Select(0, 0);
         bool hasLeadingList = textEditor.Control.Document.Selection.Paragraph.ListType != ListType.None;
         // Selects at the last character so the paragraph tested is the final one.
-        textEditor.Control.Select(textEditor.Control.Document.GetTextLength() - 1);
+        textEditor.Control.Select(textEditor.Control.Document.GetTextLength() - 1, 0);
         bool hasTrailingList = textEditor.Control.Document.Selection.Paragraph.ListType != ListType.None;
         return (StateText: selectionState, HasLeadingList: hasLeadingList, HasTrailingList: hasTrailingList);
     }
