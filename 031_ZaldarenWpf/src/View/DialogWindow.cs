@@ -27,9 +27,7 @@ namespace Zaldaren.Wpf.View
             return ShowDialog();
         }
 
-        /// <summary>
-        /// Shows the window modelessly, owned by and centred on the native window.
-        /// </summary>
+        /// <summary>Shows the window modelessly, centred over a native (Windows Forms) window.</summary>
         public void ShowCentered(IntPtr parentWindow)
         {
             new WindowInteropHelper(this).Owner = parentWindow;
