@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
 using ElbeLia.Properties;
-using ElbeLia.Ai.ThreeDObjects.View;
 
 namespace ElbeLia.Commands.Ai;
 
