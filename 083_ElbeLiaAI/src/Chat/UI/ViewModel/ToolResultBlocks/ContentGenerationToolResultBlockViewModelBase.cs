@@ -125,7 +125,7 @@ namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks
                 // property.
                 Message = !result.Success ? 
                     (Message = string.IsNullOrEmpty(result.FailureMessage) ? Resources.ContentGenerationFailed : result.FailureMessage) : 
-                    string.Format(GeneratedContentMessageFormatString, $"[{result.AddedAs}](command:{nameof(Navigate)}?{result.SlideGuid})");
+                    string.Format(GeneratedContentMessageFormatString, $"[{result.AddedAs}](command:{nameof(Navigate)}?{projectModelHelper.GetSlideBaseFromId(result.SlideUniqueKey)?.Guid})");
 
                 // Runs only after a result was produced; the catch path leaves the agent
                 // unchanged.

@@ -4,6 +4,7 @@ using Zaldaren.Collections.ObjectModel;
 using ElbeLia.AI.Chat.ContentGeneration;
 using ElbeLia.AI.Properties;
 using Zaldaren.ThreeSixty.Model;
+using static Zaldaren.Wpf.ColorExtensions;
 using static Zaldaren.Wpf.Icons.IconType;
 
 namespace ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks.GenerateQuestion;
