@@ -302,10 +302,9 @@ internal sealed partial class ChatManager : IChatManager
 
 	private static void CheckForUnexpectedFinishReason(ChatFinishReason finishReason)
 	{
-		// A ToolCalls finish reason is treated as unexpected here, so callers must only pass
-		// finish reasons from responses where tool calls are not expected.
-		if (finishReason is ChatFinishReason.None or ChatFinishReason.ContentFilter
-			or ChatFinishReason.ToolCalls)
+		// A reply without a finish reason or one the content filter stopped ends the turn; a
+		// ToolCalls finish goes on to run the calls.
+		if (finishReason is ChatFinishReason.None or ChatFinishReason.ContentFilter)
 			throw new UnexpectedFinishException(finishReason);
 	}
 

@@ -531,6 +531,7 @@ internal sealed class ChatControlViewModel : NotifyPropertyChangedSource, IChatC
         }
         catch (Exception exception)
         {
+            HandleDebugMessage(new DebugItem(DebugItemType.Error, exception.ToString()));
             Bubbles.Add(new ErrorBubbleViewModel { Message = ToErrorMessage(exception) });
         }
         finally
