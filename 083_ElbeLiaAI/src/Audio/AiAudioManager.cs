@@ -1,3 +1,4 @@
+using Autofac;
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -76,7 +77,15 @@ internal sealed class AiAudioManager(Lazy<IAiAudioDialogLauncher> dialogLauncher
                 shape = target.Sound;
                 break;
             case AiAudioResultTargetType.Slide:
-                shape = Command.GetCommand<RibbonSoundFromFileCommand>().AddCompositeSoundToSlide(asset, target.Slide);
+                // A new sound, made as the sound command makes one, keeps the asset's generation data.
+                var sound = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<ICompositeSound>();
+                ShapeFactory.Initialize(sound, s => s.Initialize(target.Slide, asset, result.GenerationData));
+                shape = Command.GetCommand<RibbonSoundFromFileCommand>().AddSoundToSlide(sound, asset, target.Slide);
+                if (!string.IsNullOrEmpty(result.ShapeName))
+                {
+                    shape.Name = result.ShapeName;
+                }
+
                 break;
             case AiAudioResultTargetType.Marker:
                 target.Marker.MediaAsset = asset;
