@@ -99,7 +99,7 @@ namespace ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels
 
             // ConfigureAwait(true) keeps the rest on the UI thread, since it sets bound
             // properties.
-            var images = await aiImageProvider.GenerateImagesFromSessionAsync(session, showAiImageEditor: false).ConfigureAwait(true);
+            var images = await aiImageProvider.GenerateImagesFromSessionAsync(session).ConfigureAwait(true);
             foreach (var result in images ?? Array.Empty<ImageResult>())
             {
                 // The dialog's results are only needed for their side effects here, so their
