@@ -81,6 +81,22 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // A voice that isn't among My Voices is refused before anything is asked of the service, with
+        // the id named so the model can pick another.
+        [Fact]
+        public void AVoiceoverInAVoiceNotInMyVoicesIsRefusedWithoutAGeneration()
+        {
+            InNewStory((helper, jtf, file, slide, service) =>
+            {
+                var result = jtf.Run(() => helper.CallToolAsync(Call(nameof(GenerateAiAudioTool),
+                    "{\"AudioType\":\"Tts\",\"Text\":\"Hello\",\"VoiceId\":\"voice-nobody\"}")));
+
+                Assert.False(result.IsSuccessful);
+                Assert.Contains("voice-nobody", (string)result.ToolResponse);
+                Assert.Empty(service.SpokenTexts);
+            });
+        }
+
         // The audio shapes tool lists a sound of the slide with its asset and the kind of its audio.
         [Fact]
         public void TheAudioShapesToolListsAnAiVoiceoverOfTheSlide()
