@@ -5,8 +5,10 @@ namespace ElbeLia;
 /// <summary>
 /// The story model's registrations (033's container registers this module): the save filter that
 /// the story's scene lists and slides ask the container for whenever a story is saved, and the
-/// cursors a table's layer shows over its selection edges; and the result slide's properties view
-/// (a new dialog each time a result slide is inserted or its properties are opened).
+/// cursors a table's layer shows over its selection edges; the result slide's properties view
+/// (a new dialog each time a result slide is inserted or its properties are opened); and the
+/// values of the story's built-in reference variables (slide numbers, titles, progress), which a
+/// variable asks for when it checks whether it may be edited.
 /// </summary>
 public sealed class StoryModule : Autofac.Module
 {
@@ -17,5 +19,6 @@ public sealed class StoryModule : Autofac.Module
         builder.RegisterType<SaveFilter>().As<ISaveFilter>().SingleInstance();
         builder.RegisterType<ElbeLia.Shapes.Controls.Tables.TableCursors>().AsSelf().SingleInstance();
         builder.RegisterType<ElbeLia.UI.Quiz.ResultSlide.ResultPropertiesDialog>().As<ElbeLia.UI.Quiz.ResultSlide.IResultSlidePropertiesView>();
+        builder.RegisterType<VariableProviderService>().As<Zaldaren.Design.Triggers.IVariableProviderService>().SingleInstance();
     }
 }

@@ -4,7 +4,9 @@ using Autofac;
 using ElbeLia.AI.Chat.ProjectModel;
 using ElbeLia.AI.Chat.Tools;
 using ElbeLia.AI.Chat.Tools.Scenes;
+using ElbeLia.AI.Chat.Tools.AiAudio;
 using ElbeLia.AI.Chat.Tools.Slides;
+using ElbeLia.AI.Chat.Tools.Variables;
 using ElbeLia.AI.Chat.Tools.Utilities;
 using Microsoft.VisualStudio.Threading;
 using Xunit;
@@ -151,6 +153,71 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's slide text tool reads the notes of the current slide (text boxes' text needs WPF's text
+        // services, which Mono lacks).
+        [Fact]
+        public void ACallOfTheGetSlideTextToolReadsTheTextOfTheCurrentSlide()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                slides[0].Note = "Plants need light";
+                slides[1].Note = "Animals need food";
+
+                var result = jtf.Run(() => helper.CallToolAsync(Call(nameof(GetSlideTextTool), "{}")));
+                Assert.True(result.IsSuccessful, result.ToolResponse?.ToString());
+                var json = ElbeLia.AI.Utils.JsonHelper.SerializeToJson(result.ToolResponse);
+                Assert.Contains("Plants need light", json);
+                Assert.Contains(slides[0].UniqueKey, json);
+                Assert.DoesNotContain("Animals need food", json);
+            });
+        }
+
+        // The assistant's variables tool lists where a variable is used: here the trigger of the slide that adjusts it.
+        [Fact]
+        public void ACallOfTheVariablesToolListsTheTriggerThatUsesTheVariable()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var create = jtf.Run(() => helper.CallToolAsync(Call(nameof(ProjectVariablesTool),
+                    "{\"Action\":\"Create\",\"Name\":\"Score\",\"DataType\":\"Number\",\"Value\":\"0\"}")));
+                Assert.True(create.IsSuccessful, create.ToolResponse?.ToString());
+                var variable = file.Story.Variables.AsReadOnly().Single(v => v.Name == "Score");
+                var trigger = new Zaldaren.Design.Triggers.Trigger();
+                slides[1].Triggers.Add(trigger);
+                trigger.Data.Action = Zaldaren.Design.Triggers.Action.adjustVar;
+                trigger.Data.VariableGuid = variable.Guid;
+
+                var usages = jtf.Run(() => helper.CallToolAsync(Call(nameof(ProjectVariablesTool),
+                    "{\"Action\":\"ListUsages\",\"VariableId\":\"" + variable.Guid.ToString("D") + "\"}")));
+                Assert.True(usages.IsSuccessful, usages.ToolResponse?.ToString());
+                var response = Assert.IsType<ElbeLia.AI.Chat.Tools.Variables.ProjectVariablesToolResponse>(usages.ToolResponse);
+                Assert.Equal(slides[1].Guid.ToString("D"), Assert.Single(response.Usages).SlideId);
+            });
+        }
+
+        // The assistant's quiz tool checks where the questions go before it writes any: a slide layer is refused
+        // with the id of its slide, and a plan-mode call over a slide is accepted and adds nothing. (Building the
+        // question slide itself sets text, which needs WPF's text services that Mono lacks.)
+        [Fact]
+        public void ACallOfTheCreateQuizToolRefusesALayerAsThePlaceForTheQuestions()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var layer = slides[0].TimeManagerController.NewTimeManager();
+                string Args(string targetId, bool planMode) =>
+                    "{\"SourceSlideIDs\":[\"" + slides[0].UniqueKey + "\"],\"Distribution\":[{\"Type\":\"Multiple_choice\",\"Amount\":\"1\"}]," +
+                    "\"Destination\":{\"Delivery\":\"QuestionSlides\",\"TargetId\":\"" + targetId + "\"},\"TotalQuestions\":1,\"PlanMode\":" + (planMode ? "true" : "false") + "}";
+
+                var onLayer = jtf.Run(() => helper.CallToolAsync(Call(nameof(ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool), Args(((ISlideBase)layer).UniqueKey, false))));
+                Assert.False(onLayer.IsSuccessful);
+                Assert.Contains("'" + slides[0].UniqueKey + "'", (string)onLayer.ToolResponse);
+
+                var plan = jtf.Run(() => helper.CallToolAsync(Call(nameof(ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool), Args(slides[0].UniqueKey, true))));
+                Assert.True(plan.IsSuccessful, plan.ToolResponse?.ToString());
+                Assert.Equal(2, file.Story.Scenes.SelectMany(s => s.Slides).Count());
+            });
+        }
+
         /// <summary>
         /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
         /// registered as 083's module registers them.
@@ -180,6 +247,21 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<UpdateSlidesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidesTool));
                 b.RegisterType<UpdateSlidePropertiesTool>().As<ITool>().Named<ITool>(nameof(UpdateSlidePropertiesTool));
                 b.RegisterType<UpdateScenesTool>().As<ITool>().Named<ITool>(nameof(UpdateScenesTool));
+                // As 033's container registers them: the text engine that text boxes lay out with, the story's services.
+                b.RegisterModule<Zaldaren.Text.Forms.Module>();
+                b.RegisterModule<ElbeLia.StoryModule>();
+                b.RegisterType<TextEditorHelper>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.ChatAnalyticsReporter>().AsImplementedInterfaces().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Utils.PreviewHelper>().AsSelf().SingleInstance();
+                b.RegisterType<GetSlideTextTool>().As<ITool>().Named<ITool>(nameof(GetSlideTextTool));
+                                b.RegisterType<ProjectVariablesTool>().As<ITool>().Named<ITool>(nameof(ProjectVariablesTool));
+                b.RegisterType<ElbeLia.AI.Chat.Context.ContextProvider>().AsImplementedInterfaces().SingleInstance();
+                b.RegisterType<NoSelection>().AsImplementedInterfaces();
+                b.RegisterType<QuestionService>().As<IQuestionService>();
+                b.RegisterType<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.QuizContextService>().AsSelf();
+                b.RegisterType<WrittenQuestion>().As<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.IQuizQuestionGenerator>();
+                b.RegisterType<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.CreateQuizWorkflow>().AsSelf();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool));
             }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
@@ -196,11 +278,17 @@ namespace Zaldaren.Tests.AI
                     Assert.Equal(2, slides.Count);
                     context.Project = file.Story;
                     context.CurrentSlide = slides[0];
+                    // As 033's module and the editor set them: an edit batch (a new shape, a tool's changes) pauses the
+                    // open story's timeline, and a shape's new timing goes through the slide's timeline.
+                    ProjectFile.TimelineService ??= new Zaldaren.Timeline.Model.TimelineService();
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new ElbeLia.CommandLineTimelineServiceProvider();
                     test(scope.Resolve<ToolHelper>(), scope.Resolve<JoinableTaskFactory>(), file, slides);
                     file.Close();
                 }
                 finally
                 {
+                    ProjectFile.TimelineService = null;
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = null;
                     ContainerFactoryBase.UpdateContainerForTests(saved);
                 }
             }
@@ -213,6 +301,50 @@ namespace Zaldaren.Tests.AI
             Id = "call-1",
             Function = new ChatToolCallFunction { Name = tool, Arguments = arguments },
         };
+
+        /// <summary>The main window's selection of scenes and slides (none), which the assistant's context reads.</summary>
+        private sealed class NoSelection : ISelectedSlidesProvider, ISelectedScenesProvider
+        {
+            public IObservable<System.Reactive.Unit> WhenSelectionChanged => System.Reactive.Linq.Observable.Never<System.Reactive.Unit>();
+            public System.Collections.Generic.IEnumerable<ISlide> SelectedSlides => Array.Empty<ISlide>();
+            public System.Collections.Generic.IEnumerable<IScene> SelectedScenes => Array.Empty<IScene>();
+        }
+
+        /// <summary>
+        /// The quiz's question writer (a language model in the program): the multiple-choice question it wrote from
+        /// the one source slide for the one distribution entry.
+        /// </summary>
+        private sealed class WrittenQuestion : ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.IQuizQuestionGenerator
+        {
+            public System.Threading.Tasks.Task<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.QuizGenerationResult> GenerateAsync(
+                ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.QuizContext sourceContent,
+                System.Collections.Generic.IReadOnlyCollection<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Distribution> distributions,
+                int totalQuestions,
+                string specialInstructions,
+                System.Collections.Generic.IReadOnlyCollection<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions.BaseQuestion> previousQuestions,
+                IProgress<ElbeLia.AI.Chat.ChatActivity> activityReporter,
+                System.Threading.CancellationToken cancellationToken)
+            {
+                var question = new ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions.MultipleChoiceQuestion
+                {
+                    QuestionText = "What do plants make from light?",
+                    QuestionTopic = new[] { "photosynthesis" },
+                    SourceIds = new[] { Assert.Single(sourceContent.Slides).Id },
+                    TypedOptions = new System.Collections.Generic.List<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Options.Choice>
+                    {
+                        new() { Text = "Sugar", Correct = true },
+                        new() { Text = "Salt" },
+                        new() { Text = "Sand" },
+                    },
+                };
+                return System.Threading.Tasks.Task.FromResult(new ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.QuizGenerationResult(
+                    null,
+                    new System.Collections.Generic.Dictionary<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Distribution, ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions.BaseQuestion[]>
+                    {
+                        [Assert.Single(distributions)] = new ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.Questions.BaseQuestion[] { question },
+                    }));
+            }
+        }
 
         /// <summary>The program's context of the open story, as the assistant's tools read it.</summary>
         internal sealed class StoryContext : IStorylineContext
