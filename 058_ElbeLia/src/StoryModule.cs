@@ -6,8 +6,10 @@ namespace ElbeLia;
 /// The story model's registrations (033's container registers this module): the save filter that
 /// the story's scene lists and slides ask the container for whenever a story is saved, and the
 /// cursors a table's layer shows over its selection edges; the result slide's properties view
-/// (a new dialog each time a result slide is inserted or its properties are opened); and the sound
-/// shape the sound commands put on a slide (a new one each time).
+/// (a new dialog each time a result slide is inserted or its properties are opened); the sound
+/// shape the sound commands put on a slide (a new one each time); and the values of the story's
+/// built-in reference variables (slide numbers, titles, progress), which a variable asks for when
+/// it checks whether it may be edited.
 /// </summary>
 public sealed class StoryModule : Autofac.Module
 {
@@ -19,5 +21,6 @@ public sealed class StoryModule : Autofac.Module
         builder.RegisterType<ElbeLia.Shapes.Controls.Tables.TableCursors>().AsSelf().SingleInstance();
         builder.RegisterType<ElbeLia.UI.Quiz.ResultSlide.ResultPropertiesDialog>().As<ElbeLia.UI.Quiz.ResultSlide.IResultSlidePropertiesView>();
         builder.RegisterType<ElbeLia.Shapes.CompositeSound>().As<Zaldaren.Design.Shapes.ICompositeSound>();
+        builder.RegisterType<VariableProviderService>().As<Zaldaren.Design.Triggers.IVariableProviderService>().SingleInstance();
     }
 }
