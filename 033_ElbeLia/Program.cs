@@ -1,8 +1,10 @@
 using System;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Autofac;
 using Zaldaren;
+using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
 using Zaldaren.ErrorReporting;
 using Zaldaren.Windows.Forms;
@@ -67,34 +69,45 @@ namespace ElbeLia
                     // window has shown; a follow-up runs after that, on the window's thread.
                     var linkAction = container.Resolve<IStorylineLinkDispatcher>().Dispatch(StorylineMonikerRequest.Parse(args));
 
-                    using (var mainForm = container.Resolve<exMainForm>())
-                    {
-                        if (linkAction is not null)
-                        {
-                            var followUp = linkAction is IStorylineLinkFollowUpAction followUpAction
-                                ? new StorylineLinkFollowUpScheduler(followUpAction, action => mainForm.BeginInvoke(action))
-                                : null;
-                            mainForm.Shown += (_, _) =>
-                            {
-                                if (followUp is not null)
-                                {
-                                    followUp.Run();
-                                    followUp.OnShown();
-                                }
-                                else
-                                {
-                                    linkAction.Run();
-                                }
-                            };
-                        }
-
-                        container.Resolve<ISplash>().Hide();
-                        Application.Run(mainForm);
-                    }
+                    RunMainWindow(container, linkAction);
                 }
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// Shows the main window until it closes, running the storyline: link action once it has
+        /// shown. Kept out of Main: the window's type holds WPF controls, which a runtime without
+        /// WPF cannot load, and Main gets that far before it needs them.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void RunMainWindow(ILifetimeScope container, IStorylineLinkAction? linkAction)
+        {
+            using (var mainForm = container.Resolve<exMainForm>())
+            {
+                if (linkAction is not null)
+                {
+                    var followUp = linkAction is IStorylineLinkFollowUpAction followUpAction
+                        ? new StorylineLinkFollowUpScheduler(followUpAction, action => mainForm.BeginInvoke(action))
+                        : null;
+                    mainForm.Shown += (_, _) =>
+                    {
+                        if (followUp is not null)
+                        {
+                            followUp.Run();
+                            followUp.OnShown();
+                        }
+                        else
+                        {
+                            linkAction.Run();
+                        }
+                    };
+                }
+
+                container.Resolve<ISplash>().Hide();
+                Application.Run(mainForm);
+            }
         }
     }
 }

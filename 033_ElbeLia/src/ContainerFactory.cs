@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace ElbeLia;
 
-public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDirectory, Type mainFormType) : Zaldaren.ProductContainerFactory(Zaldaren.Model.Product.Landara, logsDirectory)
+public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDirectory, Type mainFormType) : Zaldaren.ProductContainerFactory(Zaldaren.Model.Product.Storyline, logsDirectory)
 {
     /// <summary>
     /// Holds at most one pending extra registration. Setting it again before the container is built
