@@ -166,7 +166,7 @@ public static partial class TriggerPublish
         }
         else
         {
-            TriggerConditionsPublish.Publish(service, actions, elseActions, bwObject, bwEvent, trigger, context);
+            TriggerConditionsPublish.Publish(service, actions, elseActions ?? new List<bwAction>(), bwObject, bwEvent, trigger, context);
         }
     }
 

@@ -77,7 +77,7 @@ public static partial class TriggerPublish
     /// </summary>
     public static void PublishConditions(List<bwAction> actions, IPlayerService service, bwObject bwObject, IActionList bwEvent, ITriggerBase trigger, object context)
     {
-        TriggerConditionsPublish.Publish(service, actions, null, bwObject, bwEvent, trigger, context);
+        TriggerConditionsPublish.Publish(service, actions, new List<bwAction>(), bwObject, bwEvent, trigger, context);
     }
 
     /// <summary>

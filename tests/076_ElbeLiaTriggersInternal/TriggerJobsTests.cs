@@ -1,0 +1,341 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using Autofac;
+using ElbeLia;
+using ElbeLia.Triggers.Internal.ViewModel;
+using Xunit;
+using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Bridgewater.Player.Actions.Timeline;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Enums;
+using Zaldaren.Tests.AuthoringStart;
+using Zaldaren.Tests.Foundation;
+using Action = Zaldaren.Design.Triggers.Action;
+using ISlide = Zaldaren.Design.ISlide;
+using ITrigger = ElbeLia.Triggers.Internal.ViewModel.ITrigger;
+
+namespace Zaldaren.Tests.Triggers
+{
+    /// <summary>
+    /// The triggers part as the authoring program joins it: its module registered over the
+    /// program's modules, a new story with a slide, pictures on it, and triggers made, listed,
+    /// pasted and published through the module's classes.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class TriggerJobsTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public TriggerJobsTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // The wizard's create (TriggerWizardView.CreateNew without its window): a new trigger
+        // wrapped for the selected picture, set up by the initializer, its action chosen inside
+        // the change scope; closing the scope runs the change rules. (The wizard's lines can't be
+        // built here: their items hold WPF's Visibility, which Mono lacks.)
+        [Fact]
+        public void ATriggerMadeAsTheWizardMakesItIsCommittedToTheSelectedObject()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var picture = AddPicture(slide, "Logo");
+                var trigger = CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+
+                Assert.Same(trigger.LegacyTrigger, Assert.Single(picture.Triggers));
+                Assert.Equal("OnClick", trigger.LegacyTrigger.Data.OnStringEvent);
+                Assert.Equal(Action.exitProject, trigger.LegacyTrigger.Data.Action);
+                Assert.Equal(picture.Guid, trigger.SourceObjectGuid);
+            });
+        }
+
+        // The side panel's view model over the current slide: one group per object, in it one
+        // group per event, in that the triggers with their actions.
+        [Fact]
+        public void TheSidePanelListsTriggersGroupedByObjectEventAndAction()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var list = scope.Resolve<TriggersListViewModel>();
+                var logo = AddPicture(slide, "Logo");
+                var photo = AddPicture(slide, "Photo");
+                CreateAsWizard(scope, logo, wrapper => wrapper.Action = Action.exitProject);
+                CreateAsWizard(scope, photo, wrapper => wrapper.Action = Action.exitProject);
+                CreateAsWizard(scope, photo, wrapper => wrapper.Action = Action.restartProject);
+                CreateAsWizard(scope, photo, wrapper =>
+                {
+                    wrapper.Action = Action.CloseWindow;
+                    wrapper.OnStringEvent = "OnDoubleClick";
+                });
+
+                var listed = list.TriggerGroupManager.Groups.Select(group =>
+                        string.Join(",", group.Titles) + ": " + string.Join(" | ", group.Groups.Select(events =>
+                            string.Join(", ", events.Items.Select(item => item.Trigger.OnStringEvent + " " + item.Trigger.Action)))))
+                    .ToArray();
+                Assert.Equal(
+                    new[]
+                    {
+                        "Logo: OnClick exitProject",
+                        "Photo: OnClick exitProject, OnClick restartProject | OnDoubleClick CloseWindow",
+                    },
+                    listed);
+            });
+        }
+
+        // A renamed picture: the panel lists its trigger again, under the new name.
+        [Fact]
+        public void ARenamedObjectKeepsItsTriggerUnderItsNewName()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var list = scope.Resolve<TriggersListViewModel>();
+                var picture = AddPicture(slide, "Logo");
+                var trigger = CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+
+                picture.TypeName = "Badge";
+
+                var group = Assert.Single(list.TriggerGroupManager.Groups);
+                Assert.Equal(new[] { "Badge" }, group.Titles);
+                Assert.Equal(trigger.Guid, Assert.Single(Assert.Single(group.Groups).Items).Trigger.Guid);
+                Assert.Same(trigger.LegacyTrigger, Assert.Single(picture.Triggers));
+            });
+        }
+
+        // The change rules: a trigger whose source becomes another object moves to that object's
+        // triggers when the change closes; a cancelled change (the wizard's Cancel) moves nothing.
+        [Fact]
+        public void ATriggerMovesToItsNewSourceObjectUnlessTheChangeIsCancelled()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var logo = AddPicture(slide, "Logo");
+                var photo = AddPicture(slide, "Photo");
+                var trigger = CreateAsWizard(scope, logo, wrapper => wrapper.Action = Action.exitProject);
+                var rules = scope.Resolve<ITriggerChangedRulesService>();
+
+                using (var change = rules.BeginChange(trigger))
+                {
+                    trigger.SourceObjectGuid = photo.Guid;
+                    change.Canceled = true;
+                }
+
+                Assert.Same(trigger.LegacyTrigger, Assert.Single(logo.Triggers));
+
+                using (rules.BeginChange(trigger))
+                {
+                    // A nested change joins the open one: the rules run once, when the outer closes.
+                    using (rules.BeginChange(trigger))
+                    {
+                        trigger.SourceObjectGuid = photo.Guid;
+                    }
+
+                    Assert.Same(trigger.LegacyTrigger, Assert.Single(logo.Triggers));
+                }
+
+                Assert.Empty(logo.Triggers);
+                Assert.Same(trigger.LegacyTrigger, Assert.Single(photo.Triggers));
+            });
+        }
+
+        // A seek-timeline trigger of a slide, published: the module's seek publisher turns it into
+        // a seek to 2.5 s on the slide's timeline followed by a play, under the trigger's conditions.
+        [Fact]
+        public void ASeekTriggerIsPublishedIntoThePlayersActionList()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = AddSeekTrigger(slide, data => data.SeekTimelineData.TimeSeconds = 2.5);
+                var actions = new bwActionList();
+
+                TriggerPublish.PublishActions(actions, null, null, trigger, null, null, false, false, null, null);
+
+                var published = Flatten(actions).ToList();
+                var seek = Assert.Single(published.OfType<bwActSeekTimeline>());
+                Assert.Equal(2500, seek.Position);
+                Assert.False(seek.UseRelativeTime);
+                Assert.IsType<bwActPlayTimeline>(published[published.IndexOf(seek) + 1]);
+            });
+        }
+
+        // A seek whose time the wizard left unassigned, or whose target is no slide of the
+        // trigger's, publishes nothing.
+        [Fact]
+        public void ASeekWithoutTimeOrTargetPublishesNothing()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var unassigned = AddSeekTrigger(slide, data => data.SeekTimelineData.TimeSeconds = -2147483646d);
+                var noTarget = AddSeekTrigger(slide, data => data.SeekTimelineData.Target = Guid.NewGuid());
+                var actions = new bwActionList();
+
+                TriggerPublish.PublishActions(actions, null, null, unassigned, null, null, false, false, null, null);
+                TriggerPublish.PublishActions(actions, null, null, noTarget, null, null, false, false, null, null);
+
+                Assert.Empty(Flatten(actions).OfType<bwActSeekTimeline>());
+            });
+        }
+
+        private static ITriggerBase AddSeekTrigger(ISlide slide, Action<ITriggerData> configure)
+        {
+            var trigger = TriggerBaseCreator.Create(data =>
+            {
+                data.OnStringEvent = "OnStart";
+                data.Action = Action.SeekTimeline;
+                data.SeekTimelineData.Target = slide.Guid;
+                data.SeekTimelineData.ModifyPlaybackState = true;
+                data.SeekTimelineData.PlaybackState = Zaldaren.Enums.SeekPlaybackState.Play;
+                configure(data);
+            });
+            slide.Triggers.Add(trigger);
+            return trigger;
+        }
+
+        private static IEnumerable<bwAction> Flatten(bwActionList list)
+        {
+            foreach (var action in list.Actions)
+            {
+                yield return action;
+                if (action is bwActIfThen ifThen)
+                {
+                    foreach (var inner in Flatten(ifThen.ThenActions))
+                    {
+                        yield return inner;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// As the wizard's create does for the selected shape, less its window: the panel held
+        /// still, the new trigger wrapped for the shape and initialized, its values set inside a
+        /// change scope.
+        /// </summary>
+        private static ITrigger CreateAsWizard(ILifetimeScope scope, Picture provider, Action<ITrigger> configure)
+        {
+            provider.SelectOnly(ShapeSelectionReason.Added);
+            ITrigger wrapper;
+            using (scope.Resolve<ITriggerGroupManager>().BeginUpdate(() => false))
+            {
+                wrapper = scope.Resolve<ITriggerWrapperFactory>().Create(TriggerBaseCreator.Create(), _ => null, null, provider);
+                scope.Resolve<ITriggerInitializer>().Initialize(wrapper);
+                using (scope.Resolve<ITriggerChangedRulesService>().BeginChange(wrapper))
+                {
+                    configure(wrapper);
+                }
+            }
+
+            return wrapper;
+        }
+
+        private static Picture AddPicture(ISlide slide, string name)
+        {
+            using (var image = new Bitmap(40, 30))
+            {
+                var picture = ShapeFactory.Create<Picture>(shape => shape.Initialize(slide, image));
+                // As the rename command names a shape.
+                picture.TypeName = name;
+                return picture;
+            }
+        }
+
+        private static ISlide AddSlide(StoryFile file)
+        {
+            var before = file.Story.Scenes.SelectMany(scene => scene.Slides).ToList();
+            var command = new ElbeLia.Commands.NewSlideCommand();
+            command.Update();
+            command.Execute(Array.Empty<object>());
+            return file.Story.Scenes.SelectMany(scene => scene.Slides).Except(before).Single();
+        }
+
+        private void WithStory(Action<ILifetimeScope, StoryFile, ISlide> test)
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var scope = fixture.Container.BeginLifetimeScope(builder =>
+                   {
+                       CreateStoryTests.RegisterProgramModules(builder, fixture);
+                       // As the program's module (033) and 020's module register them.
+                       builder.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
+                       builder.RegisterType<Zaldaren.Windows.Forms.WaitCursorWrapper>().SingleInstance().AsImplementedInterfaces();
+                       // Nothing in the program provides the workspace's file settings yet.
+                       builder.RegisterInstance(new Workspace()).As<Zaldaren.Model.IWorkspace>();
+                       RegisterTriggersModule(builder);
+                   }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var savedFactory = Zaldaren.Design.Instances.ClassFactory;
+                var savedTimelineFactory = Zaldaren.Timeline.Model.Instances.ClassFactory;
+                try
+                {
+                    // As the program's module sets the story's class factory, and the program the
+                    // editor's slide timeline.
+                    var factory = new exClassFactory();
+                    Zaldaren.Design.Instances.ClassFactory = factory;
+                    Zaldaren.Timeline.Model.Instances.ClassFactory = factory;
+                    ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new CommandLineTimelineServiceProvider();
+                    var file = new StoryFile();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var slide = AddSlide(file);
+                    ProjectProvider.CurrentSlide = slide;
+                    test(scope, file, slide);
+                    file.Close();
+                }
+                finally
+                {
+                    // The panel's manager listens to the program's messages for as long as the
+                    // program runs; this scope's ends here.
+                    ((TriggerGroupManager)scope.Resolve<ITriggerGroupManager>()).Dispose();
+                    Zaldaren.Design.Instances.ClassFactory = savedFactory;
+                    Zaldaren.Timeline.Model.Instances.ClassFactory = savedTimelineFactory;
+                    ProjectFile.TimelineService = null;
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = null;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The module's registrations, each as its Load makes it, but for those whose type Mono
+        /// can't load (the automation service keeps the WPF wizard window in a field).
+        /// </summary>
+        private static void RegisterTriggersModule(ContainerBuilder builder)
+        {
+            var registrations = new ContainerBuilder();
+            typeof(ElbeLia.Triggers.Module).GetMethod("Load", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(new ElbeLia.Triggers.Module(), new object[] { registrations });
+            var callbacks = (IEnumerable<Autofac.Builder.DeferredCallback>)typeof(ContainerBuilder)
+                .GetField("_configurationCallbacks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(registrations);
+            foreach (var callback in callbacks.ToList())
+            {
+                var register = callback.Callback;
+                builder.RegisterCallback(registry =>
+                {
+                    try
+                    {
+                        register(registry);
+                    }
+                    catch (TypeLoadException)
+                    {
+                    }
+                });
+            }
+        }
+
+        private sealed class Workspace : Zaldaren.Model.IWorkspace
+        {
+            private readonly Dictionary<string, string> settings = new Dictionary<string, string>();
+
+            public string GetFileSetting(string name, string defaultValue) => settings.TryGetValue(name, out var value) ? value : defaultValue;
+
+            public void SetFileSetting(string name, string value) => settings[name] = value;
+        }
+    }
+}
