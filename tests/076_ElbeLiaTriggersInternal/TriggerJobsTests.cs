@@ -107,6 +107,38 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // The panel is held still while an update is open (the wizard holds it while it is
+        // shown): it is rebuilt when the last update closes, unless every holder cancels (the
+        // wizard's Cancel).
+        [Fact]
+        public void ThePanelIsRebuiltWhenItsUpdatesCloseUnlessEveryHolderCancels()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var manager = scope.Resolve<TriggersListViewModel>().TriggerGroupManager;
+                var picture = AddPicture(slide, "Logo");
+
+                using (manager.BeginUpdate(() => true))
+                {
+                    picture.Triggers.Add(TriggerBaseCreator.Create(data =>
+                    {
+                        data.OnStringEvent = "OnClick";
+                        data.Action = Action.exitProject;
+                    }));
+                }
+
+                Assert.Empty(manager.Groups);
+
+                using (manager.BeginUpdate(() => true))
+                using (manager.BeginUpdate())
+                {
+                    Assert.Empty(manager.Groups);
+                }
+
+                Assert.Equal(new[] { "Logo" }, Assert.Single(manager.Groups).Titles);
+            });
+        }
+
         // The change rules: a trigger whose source becomes another object moves to that object's
         // triggers when the change closes; a cancelled change (the wizard's Cancel) moves nothing.
         [Fact]
@@ -160,6 +192,30 @@ namespace Zaldaren.Tests.Triggers
                 Assert.Equal(2500, seek.Position);
                 Assert.False(seek.UseRelativeTime);
                 Assert.IsType<bwActPlayTimeline>(published[published.IndexOf(seek) + 1]);
+            });
+        }
+
+        // A seek by a relative time, then a pause: the offset in milliseconds, marked relative.
+        [Fact]
+        public void ARelativeSeekIsPublishedAsARelativeSeekAndAPause()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = AddSeekTrigger(slide, data =>
+                {
+                    data.SeekTimelineData.UseRelativeTime = true;
+                    data.SeekTimelineData.RelativeTime = -1.25;
+                    data.SeekTimelineData.PlaybackState = Zaldaren.Enums.SeekPlaybackState.Pause;
+                });
+                var actions = new bwActionList();
+
+                TriggerPublish.PublishActions(actions, null, null, trigger, null, null, false, false, null, null);
+
+                var published = Flatten(actions).ToList();
+                var seek = Assert.Single(published.OfType<bwActSeekTimeline>());
+                Assert.Equal(-1250, seek.Position);
+                Assert.True(seek.UseRelativeTime);
+                Assert.IsType<bwActPauseAnimations>(published[published.IndexOf(seek) + 1]);
             });
         }
 
