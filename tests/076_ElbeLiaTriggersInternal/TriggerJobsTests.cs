@@ -175,6 +175,26 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // An event of the slide's own (a variable changes): the state clean-up rules make the
+        // slide its source before the edit-completed rules move the trigger to its owner.
+        [Fact]
+        public void ATriggerWhoseEventBelongsToTheSlideMovesToTheSlide()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var picture = AddPicture(slide, "Logo");
+                var trigger = CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+
+                using (scope.Resolve<ITriggerChangedRulesService>().BeginChange(trigger))
+                {
+                    trigger.OnStringEvent = "OnVariableValueChange";
+                }
+
+                Assert.Empty(picture.Triggers);
+                Assert.Same(trigger.LegacyTrigger, Assert.Single(slide.Triggers));
+            });
+        }
+
         // A seek-timeline trigger of a slide, published: the module's seek publisher turns it into
         // a seek to 2.5 s on the slide's timeline followed by a play, under the trigger's conditions.
         [Fact]
