@@ -12,7 +12,6 @@ using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
-using Zaldaren.Enums;
 using Zaldaren.Tests.AuthoringStart;
 using Zaldaren.Tests.Foundation;
 using Action = Zaldaren.Design.Triggers.Action;
@@ -24,7 +23,7 @@ namespace Zaldaren.Tests.Triggers
     /// <summary>
     /// The triggers part as the authoring program joins it: its module registered over the
     /// program's modules, a new story with a slide, pictures on it, and triggers made, listed,
-    /// pasted and published through the module's classes.
+    /// moved by the change rules and published through the module's classes.
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public sealed class TriggerJobsTests
