@@ -27,8 +27,8 @@ public sealed class ContainerFactory(Zaldaren.Diagnostics.ILogsDirectory logsDir
     protected override void StartUpComponentsInitialized(ILifetimeScope container)
     {
         base.StartUpComponentsInitialized(container);
-        // With no main form type, no splash is shown.
-        if (mainFormType != null)
+        // With no main form type, or when the program was started with /nosplash, no splash is shown.
+        if (mainFormType != null && !new Zaldaren.Internal.CommandLineParser(container.Resolve<IBuildConfiguration>()).NoSplash)
         {
             ContainerFactoryBase.Container.Resolve<ISplash>().Show(Zaldaren.Windows.Forms.Properties.Resources.InitializingComponentsDotDotDot);
         }
