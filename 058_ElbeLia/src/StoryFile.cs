@@ -237,7 +237,7 @@ namespace ElbeLia
             {
                 return StoryPackage.OpenReadOnly(fileName);
             }
-            catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is UnauthorizedAccessException)
+            catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is FileFormatException || ex is UnauthorizedAccessException)
             {
                 return null;
             }
