@@ -26,7 +26,7 @@ namespace ElbeLia
         internal static int Main(string[] args)
         {
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
-            InterimErrorReporter.AttachHandlers(Serilog.Log.Logger, out var unhandledExceptionHandler, out var threadExceptionHandler);
+            InterimErrorReporter.AttachHandlers(Loggers.ErrorReporting, out var unhandledExceptionHandler, out var threadExceptionHandler);
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             AssemblyEx.SetEntryAssembly(Assembly.GetExecutingAssembly());

@@ -24,6 +24,19 @@ public static class ControlsExtensions
         }
     }
 
+    /// <summary>Runs the action on the control's thread, waiting for it; at once when already there.</summary>
+    public static void InvokeIfRequired(this Control control, System.Action action)
+    {
+        if (control.InvokeRequired)
+        {
+            control.Invoke(action);
+        }
+        else
+        {
+            action();
+        }
+    }
+
     public static nint SuspendPainting(this Control control)
     {
         // Takes the handle, so the control's handle is created if it does not exist yet.

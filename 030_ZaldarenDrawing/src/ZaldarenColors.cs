@@ -33,6 +33,9 @@ public static class ZaldarenColors
 
     public static Color StatusBarText => SystemColors.ControlText;
 
+    /// <summary>The text colour of a warning (as the WPF views' warning text).</summary>
+    public static Color WarningText => Color.FromArgb(0xB4, 0x3C, 0x3C);
+
     /// <summary>The colour of a hyperlink.</summary>
     public static Color LinkColor => SystemColors.HotTrack;
 

@@ -7,6 +7,7 @@ namespace Zaldaren.ThreeSixty.Model
     {
         Paragraph,
         List,
-        CustomText
+        CustomText,
+        ReferencePages
     }
 }

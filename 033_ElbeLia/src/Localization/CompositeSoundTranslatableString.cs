@@ -2,7 +2,6 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Localization;
-using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
 using Zaldaren.Design.Shapes;
 using Zaldaren.Globalization;
 using Zaldaren.Translation;

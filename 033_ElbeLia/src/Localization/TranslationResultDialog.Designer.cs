@@ -55,7 +55,7 @@ namespace ElbeLia.Localization
 			// 
 			// summaryLabel
 			// 
-			this.summaryLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Title;
+			this.summaryLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLabelType.Header;
 			resources.ApplyResources(this.summaryLabel, "summaryLabel");
 			this.summaryLabel.Name = "summaryLabel";
 			// 
@@ -63,7 +63,7 @@ namespace ElbeLia.Localization
 			// 
 			resources.ApplyResources(this.detailLabel, "detailLabel");
 			this.detailLabel.Name = "detailLabel";
-			this.detailLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Action;
+			this.detailLabel.LabelType = Zaldaren.Windows.Forms.Metro.MetroLinkLabelType.Normal;
 			// 
 			// TranslationResultDialog
 			// 

@@ -1,4 +1,5 @@
 using System;
+using System.Media;
 using System.Threading.Tasks;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands;
@@ -129,7 +130,7 @@ namespace ElbeLia.Localization
 					Dock = System.Windows.Forms.DockStyle.Top,
 					TextAlign = System.Drawing.ContentAlignment.MiddleCenter,
 					Parent = this.panelActions,
-					LabelType = MetroLinkLabelType.Action
+					LabelType = MetroLinkLabelType.Normal
 				};
 			issuesLabel.LinkClicked += this.IssuesLabel_LinkClicked;
 			// -1 shows the searching text until the count task completes.

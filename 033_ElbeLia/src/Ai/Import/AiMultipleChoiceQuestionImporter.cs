@@ -8,11 +8,11 @@ namespace ElbeLia.Ai.Import;
 internal sealed class AiMultipleChoiceQuestionImporter(AiImportContext context, ISlide? editedSlide) : AiQuestionImporter(context, editedSlide)
 {
     /// <summary>
-    /// Multiple choice uses the Correct feedback type as its default.
+    /// Multiple choice uses feedback by choice as its default.
     /// </summary>
     protected override InteractionFeedbackType DefaultFeedbackType
     {
-        get { return InteractionFeedbackType.Correct; }
+        get { return InteractionFeedbackType.ByChoice; }
     }
 
     protected override IInteractionBaseShape CreateInteraction(ISlide slide)

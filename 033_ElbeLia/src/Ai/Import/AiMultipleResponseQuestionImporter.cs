@@ -8,11 +8,11 @@ namespace ElbeLia.Ai.Import;
 internal sealed class AiMultipleResponseQuestionImporter(AiImportContext context, ISlide? editedSlide) : AiQuestionImporter(context, editedSlide)
 {
     /// <summary>
-    /// Multiple response uses the Incorrect feedback type as its default, unlike multiple choice.
+    /// Multiple response uses feedback by choice as its default, the only kind it supports.
     /// </summary>
     protected override InteractionFeedbackType DefaultFeedbackType
     {
-        get { return InteractionFeedbackType.Incorrect; }
+        get { return InteractionFeedbackType.ByChoice; }
     }
 
     protected override IInteractionBaseShape CreateInteraction(ISlide slide)

@@ -40,7 +40,7 @@ abstract class AiQuestionImporter : AiImporterBase
             var slide = CreateSlide();
             var interaction = CreateInteraction(slide);
             // The layout is applied before feedback and choices are added to the new interaction.
-            interaction.ApplyLayout(PlaceholderType.TitleContent);
+            interaction.ApplyLayout(PlaceholderType.Content);
 
             AddFeedback(interaction, questionData);
             PopulateInteraction(interaction, questionData);
@@ -95,7 +95,7 @@ abstract class AiQuestionImporter : AiImporterBase
         // when the feedback type and the existing feedback type stay the same, we therefore keep the try again
         // subslide that we preserved before. That is the logic that the InteractionBase does but if we
         // remove the interaction we get a problem, so this first part here is a copy of the main logic
-        var sameFeedbackType = existingInteraction.FeedbackType == InteractionFeedbackType.Slides && GetFeedbackType(questionData) == InteractionFeedbackType.Slides;
+        var sameFeedbackType = existingInteraction.FeedbackType == InteractionFeedbackType.ByInteraction && GetFeedbackType(questionData) == InteractionFeedbackType.ByInteraction;
         if (!sameFeedbackType)
         {
             var slideLayersToRemove = slide.SubSlides
@@ -113,7 +113,7 @@ abstract class AiQuestionImporter : AiImporterBase
         var triggers = slide.GetAllTriggers()
             .Where(trigger =>
             {
-                return trigger.Data.Action == Action.EnableContinueButton;
+                return trigger.Data.Action == Action.submitInteraction;
             })
             .ToList();
 
@@ -134,7 +134,7 @@ abstract class AiQuestionImporter : AiImporterBase
         // remove any not in new interaction
         foreach (var trigger in slide.GetAllTriggers().Where(trigger =>
                  {
-                     return trigger.Data.Action == Action.EnableContinueButton;
+                     return trigger.Data.Action == Action.submitInteraction;
                  }).ToList())
         {
             // Triggers added by the new interaction are dropped. Earlier ones are pointed at the
@@ -179,12 +179,12 @@ abstract class AiQuestionImporter : AiImporterBase
     {
         interaction.FeedbackType = GetFeedbackType(questionData);
 
-        if (interaction.FeedbackType != InteractionFeedbackType.Slides)
+        if (interaction.FeedbackType != InteractionFeedbackType.ByInteraction)
         {
             return;
         }
 
-        // Correct and incorrect feedback text goes onto layers only in Slides mode. Empty text
+        // Correct and incorrect feedback text goes onto layers only with feedback by question. Empty text
         // leaves the layer's default text unchanged.
         interaction.CreateInteractionSubSlides();
         if (!string.IsNullOrEmpty(questionData.FeedbackCorrect))
@@ -228,8 +228,8 @@ abstract class AiQuestionImporter : AiImporterBase
 
     private void AddChoiceFeedbackText(IInteractionBaseShape interaction, IShape shape, string explanation)
     {
-        // In Slides mode feedback is per question, so no per-choice feedback layer is made.
-        if (interaction.FeedbackType == InteractionFeedbackType.Slides)
+        // With feedback by question, so no per-choice feedback layer is made.
+        if (interaction.FeedbackType == InteractionFeedbackType.ByInteraction)
         {
             return;
         }

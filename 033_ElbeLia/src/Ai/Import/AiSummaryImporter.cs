@@ -33,23 +33,23 @@ internal sealed class
         // Convert to List to avoid multiple enumeration
         List<AiConnectSummaryResponseOutput> summaries = summaryResult.ToList();
 
-        var titleItem = summaries.FirstOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.Title);
+        var titleItem = summaries.FirstOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.CustomText);
         var title = titleItem?.Content?.FirstOrDefault();
 
-        var prologueContent = summaries.FirstOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.Prologue)?.Content;
-        // Prologue and conclusion both come from Prologue entries: the first one feeds the title
-        // slide and the last one the conclusion. With a single Prologue entry the same text is
+        var prologueContent = summaries.FirstOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.Paragraph)?.Content;
+        // Prologue and conclusion both come from Paragraph entries: the first one feeds the title
+        // slide and the last one the conclusion. With a single Paragraph entry the same text is
         // used for both.
-        var conclusionContent = summaries.LastOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.Prologue)?.Content;
+        var conclusionContent = summaries.LastOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.Paragraph)?.Content;
 
-        // Same pattern for Title entries: the first gives the slide title, the last gives the
+        // Same pattern for CustomText entries: the first gives the slide title, the last gives the
         // course-complete title. With one entry both slides show the same text.
-        var courseCompleteItem = summaries.LastOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.Title);
+        var courseCompleteItem = summaries.LastOrDefault(s => s.Type == AiConnectSummaryResponseOutputType.CustomText);
         var courseCompleteTitle = courseCompleteItem?.Content?.FirstOrDefault();
 
         var masterSlide = GetMasterSlide();
 
-        foreach (var res in summaries.Where(s => s.Type == AiConnectSummaryResponseOutputType.Content))
+        foreach (var res in summaries.Where(s => s.Type == AiConnectSummaryResponseOutputType.List))
         {
             var contentList = res.Content.ToList();
             // slideIndex starts at 1 for each content entry and is passed by ref as the bullet
@@ -76,7 +76,7 @@ internal sealed class
                 else
                     slide.Name = Resources.AiSummaryTitle;
 
-                // Without a layout, or with no BodyContent placeholders, items go into one
+                // Without a layout, or with no Body placeholders, items go into one
                 // numbered text box of at most 8 per slide.
                 if (layout == null || GetTextPlaceholderCount(layout) == 0)
                     AddContent(slide, res.Type, ref contentList, ref currentY);
@@ -103,7 +103,7 @@ internal sealed class
                 slides.Add(conclusionSlide);
             }
 
-            // The course-complete slide is added once per Content entry, not once per import.
+            // The course-complete slide is added once per List entry, not once per import.
             if (Context.StorylineState.View == "Project")
             {
                 // Last slide
@@ -132,7 +132,7 @@ internal sealed class
         // The fallback of 5 for a null layout is never reached from Import, which checks for null
         // before calling.
         if (layout != null)
-            return layout.Shapes.OfType<IPlaceholder>().Count(p => p.PlaceholderType == PlaceholderType.BodyContent);
+            return layout.Shapes.OfType<IPlaceholder>().Count(p => p.PlaceholderType == PlaceholderType.Body);
 
         return 5;
     }
@@ -185,7 +185,7 @@ internal sealed class
         var shape = CreateTextBox(slide, PlaceholderType.Picture, currentY, null);
         shape.Text = itemsForThisSlide.JoinNonEmptyWithNewLine();
 
-        if (contentType == AiConnectSummaryResponseOutputType.Content)
+        if (contentType == AiConnectSummaryResponseOutputType.List)
         {
             using var editor = new TextEditor();
             editor.LoadRtfOrState(shape.Text);
@@ -202,10 +202,10 @@ internal sealed class
         var shapes = slide.Shapes.ToList();
         // Shapes are ordered by Bottom so that LastOrDefault picks the lowest matching shape.
         shapes.Sort((s1, s2) => s1.Bottom.CompareTo(s2.Bottom));
-        var lastShape = shapes.Where(shape => !(shape is IPlaceholder)).LastOrDefault(p => p.PlaceholderType == PlaceholderType.BodyContent);
+        var lastShape = shapes.Where(shape => !(shape is IPlaceholder)).LastOrDefault(p => p.PlaceholderType == PlaceholderType.Body);
         var summaryPlaceholder = shapes.OfType<IPlaceholder>().LastOrDefault(p => p.PlaceholderType == PlaceholderType.Subtitle);
 
-        // The conclusion goes 10 below the lowest non-placeholder BodyContent shape, otherwise at
+        // The conclusion goes 10 below the lowest non-placeholder Body shape, otherwise at
         // the first placeholder's top, otherwise at mid-slide.
         float yPosition = lastShape != null ?
             lastShape.Bottom + 10 :
@@ -215,7 +215,7 @@ internal sealed class
         if (yPosition + 60 > slide.Size.Height - 10)
             return null; // If it doesn't fit, return null so the calling code knows no conclusion was added
 
-        var conclusionTextBox = CreateTextBox(slide, PlaceholderType.UnknownType, currentY, summaryPlaceholder != null ? summaryPlaceholder : null);
+        var conclusionTextBox = CreateTextBox(slide, PlaceholderType.Undefined, currentY, summaryPlaceholder != null ? summaryPlaceholder : null);
         if (summaryPlaceholder != null)
         {
             conclusionTextBox.Top = yPosition;
@@ -251,7 +251,7 @@ internal sealed class
 
     private static bool TextPlaceholdersAreHorizontal(ISlide slide)
     {
-        var textPlaceholders = slide.Shapes.OfType<IPlaceholder>().Where(p => p.PlaceholderType == PlaceholderType.BodyContent).ToList();
+        var textPlaceholders = slide.Shapes.OfType<IPlaceholder>().Where(p => p.PlaceholderType == PlaceholderType.Body).ToList();
         // Placeholders count as horizontal when one lies wholly to the right of another.
         // Side-by-side placeholders keep their layout positions and skip the overflow check and
         // final re-spacing.
@@ -271,9 +271,9 @@ internal sealed class
         while (contentList.Count > processedCount)
         {
             // GetUnusedPlaceholder only returns placeholders whose Owner is set, and CreateTextBox
-            // clears Owner, so each pass claims the next free BodyContent placeholder; the loop
+            // clears Owner, so each pass claims the next free Body placeholder; the loop
             // stops once the layout has none left, and the remaining items go to later slides.
-            var textPh = GetUnusedPlaceholder(slide, PlaceholderType.BodyContent);
+            var textPh = GetUnusedPlaceholder(slide, PlaceholderType.Body);
 
             if (textPh == null)
                 break;
@@ -329,7 +329,7 @@ internal sealed class
     private static (IShape bullet, ITextBox textPh) AddBulletItem(ISlide slide, IPlaceholder textPh, string text, int bulletIndex,
         float currentY)
     {
-        var textBox = CreateTextBox(slide, PlaceholderType.BodyContent, currentY, textPh);
+        var textBox = CreateTextBox(slide, PlaceholderType.Body, currentY, textPh);
         textBox.SendToBack();
         textBox.Text = GetContentDocument(text);
 

@@ -56,7 +56,7 @@ internal sealed class AiTextSummaryImporter(AiImportContext context) : AiImporte
     private ITextBox CreateTextBox(ISlide slide)
     {
         ITextBox textBox = ShapeFactory.CreateShape<ITextBox>(slide);
-        textBox.PlaceholderType = Enums.PlaceholderType.PlainText;
+        textBox.PlaceholderType = Zaldaren.Enums.PlaceholderType.NotAPlaceholder;
         textBox.WrapText = true;
         RectangleF bounds = new(slide.Location, slide.Size);
         // Shrinks the box by 20 on every side, so a 720 by 540 slide at (0,0) gives a box at

@@ -84,7 +84,7 @@ namespace ElbeLia.Ai.Import.Json
                 Content = new[] { "Conclusion (custom text)" },
             });
 
-            return AiHostApi.SerializeToJson(response.ToArray(), true);
+            return ElbeLia.AI.Utils.JsonHelper.SerializeToJson(response.ToArray());
 
         }
 
@@ -98,7 +98,7 @@ namespace ElbeLia.Ai.Import.Json
 
             // Wrapped in a one-element array, so the JSON root is an array holding one object with
             // a Data list, unlike the summary, whose root is the section array.
-            return AiHostApi.SerializeToJson(new[] { response }, true);
+            return ElbeLia.AI.Utils.JsonHelper.SerializeToJson(new[] { response });
         }
 
         private static AiQuestionData CreateQuestion(int index)
