@@ -94,6 +94,7 @@ public class Module : global::Autofac.Module
         base.Load(builder);
 
         builder.RegisterType<AiAudioManager>().AsImplementedInterfaces().SingleInstance();
+        builder.RegisterType<AiAudioDialogLauncher>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<AiAudioAnalyticsReporter>().AsImplementedInterfaces();
         builder.RegisterType<AiVoicesProvider>().AsImplementedInterfaces().SingleInstance();
         builder.RegisterType<AiVoicesManager>().AsImplementedInterfaces().SingleInstance();

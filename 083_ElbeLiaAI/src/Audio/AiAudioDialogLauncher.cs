@@ -12,6 +12,7 @@ using ElbeLia.AI.Audio.ViewModel;
 using ElbeLia.AI.Audio.Voices;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.VisualStudio.Threading;
+using AiAudioResult = ElbeLia.Ai.Audio.AiAudioResult;
 
 namespace ElbeLia.AI.Audio;
 

@@ -2993,5 +2993,95 @@ namespace ElbeLia.AI.Properties {
             }
         }
         
+        internal static string AiAudioSoundEffectsHeader {
+            get {
+                return ResourceManager.GetString("AiAudioSoundEffectsHeader", resourceCulture);
+            }
+        }
+        
+        internal static string AiSfxPlaceholderText {
+            get {
+                return ResourceManager.GetString("AiSfxPlaceholderText", resourceCulture);
+            }
+        }
+        
+        internal static string AiSfxGenerateButtonText {
+            get {
+                return ResourceManager.GetString("AiSfxGenerateButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string AiSfxGeneratingButtonText {
+            get {
+                return ResourceManager.GetString("AiSfxGeneratingButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string AiVoiceNotFoundNoName {
+            get {
+                return ResourceManager.GetString("AiVoiceNotFoundNoName", resourceCulture);
+            }
+        }
+        
+        internal static string AiVoiceNotFoundWithName {
+            get {
+                return ResourceManager.GetString("AiVoiceNotFoundWithName", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsPlaceholderText {
+            get {
+                return ResourceManager.GetString("AiTtsPlaceholderText", resourceCulture);
+            }
+        }
+        
+        internal static string AiTtsGenerateButtonText {
+            get {
+                return ResourceManager.GetString("AiTtsGenerateButtonText", resourceCulture);
+            }
+        }
+        
+        internal static string AiVoiceViewInProject {
+            get {
+                return ResourceManager.GetString("AiVoiceViewInProject", resourceCulture);
+            }
+        }
+        
+        internal static string AiSoundEffectDisplayFormat {
+            get {
+                return ResourceManager.GetString("AiSoundEffectDisplayFormat", resourceCulture);
+            }
+        }
+        
+        internal static string AiSfxSettingsDuration {
+            get {
+                return ResourceManager.GetString("AiSfxSettingsDuration", resourceCulture);
+            }
+        }
+        
+        internal static string AiSfxSettingsDurationAutomatic {
+            get {
+                return ResourceManager.GetString("AiSfxSettingsDurationAutomatic", resourceCulture);
+            }
+        }
+        
+        internal static string AiSfxSettingsPromptInfluence {
+            get {
+                return ResourceManager.GetString("AiSfxSettingsPromptInfluence", resourceCulture);
+            }
+        }
+        
+        internal static string AiAudioDialogTitle {
+            get {
+                return ResourceManager.GetString("AiAudioDialogTitle", resourceCulture);
+            }
+        }
+        
+        internal static string AiAudioDialogCancelButtonText {
+            get {
+                return ResourceManager.GetString("AiAudioDialogCancelButtonText", resourceCulture);
+            }
+        }
+        
     }
 }

@@ -9,7 +9,7 @@ namespace ElbeLia.AI.Audio.View {
 
         internal global::System.Windows.Controls.ComboBox VoicesComboBox;
         internal global::System.Windows.Controls.Primitives.Popup PART_Popup;
-        internal global::ElbeLia.AI.View.AiSearchBox AiSearchBox;
+        internal global::ElbeLia.Ai.Audio.View.AiSearchBox AiSearchBox;
         internal global::System.Windows.Controls.ScrollViewer ItemsViewer;
         internal global::ElbeLia.AI.View.AiMagicTextBox MagicTextBox;
         internal global::System.Windows.Controls.Primitives.ToggleButton AdvancedSettingsToggle;
@@ -27,7 +27,7 @@ namespace ElbeLia.AI.Audio.View {
             System.Windows.Application.LoadComponent(this, resourceLocater);
             this.VoicesComboBox = (global::System.Windows.Controls.ComboBox)this.FindName("VoicesComboBox");
             this.PART_Popup = (global::System.Windows.Controls.Primitives.Popup)this.FindName("PART_Popup");
-            this.AiSearchBox = (global::ElbeLia.AI.View.AiSearchBox)this.FindName("AiSearchBox");
+            this.AiSearchBox = (global::ElbeLia.Ai.Audio.View.AiSearchBox)this.FindName("AiSearchBox");
             this.ItemsViewer = (global::System.Windows.Controls.ScrollViewer)this.FindName("ItemsViewer");
             this.MagicTextBox = (global::ElbeLia.AI.View.AiMagicTextBox)this.FindName("MagicTextBox");
             this.AdvancedSettingsToggle = (global::System.Windows.Controls.Primitives.ToggleButton)this.FindName("AdvancedSettingsToggle");

@@ -1,5 +1,6 @@
 using Hyperlink = System.Windows.Documents.Hyperlink;
 using ElbeLia.Ai.Audio.ViewModel;
+using Zaldaren;
 using Zaldaren.Design;
 using Zaldaren.Design.TextToSpeech.View;
 using System;
@@ -43,7 +44,7 @@ namespace ElbeLia.AI.Audio.View
         {
             // The popup's Tag is bound to the search box, so focus can go to it when the list
             // opens.
-            if (sender is Popup popup && popup.Tag is AiSearchBox searchBox)
+            if (sender is Popup popup && popup.Tag is global::ElbeLia.Ai.Audio.View.AiSearchBox searchBox)
             {
                 searchBox.FocusTextBoxAsync().Forget();
             }
@@ -53,7 +54,7 @@ namespace ElbeLia.AI.Audio.View
         {
             // The search box and scroll viewer live inside the template, so they are looked up by
             // name on each key press.
-            AiSearchBox searchBox = VoicesComboBox.Template.FindName("AiSearchBox", VoicesComboBox) as AiSearchBox;
+            global::ElbeLia.Ai.Audio.View.AiSearchBox searchBox = VoicesComboBox.Template.FindName("AiSearchBox", VoicesComboBox) as global::ElbeLia.Ai.Audio.View.AiSearchBox;
             ScrollViewer v = VoicesComboBox.Template.FindName("ItemsViewer", VoicesComboBox) as ScrollViewer;
 
             // Space reaches the search box only while it has focus; otherwise it opens the list or

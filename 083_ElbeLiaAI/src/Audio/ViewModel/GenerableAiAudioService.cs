@@ -23,6 +23,7 @@ using System.Threading.Tasks;
 using System.Windows.Data;
 using System.Windows.Input;
 using ElbeLia.AI.Properties;
+using Instances = Zaldaren.Instances;
 
 namespace ElbeLia.AI.Audio.ViewModel;
 
@@ -230,14 +231,14 @@ internal abstract class GenerableAiAudioService : AiAudioService
         // Only speech and sound-effect services can insert; any other service type throws here.
         var soundType = ServiceType switch
         {
-            AiAudioServiceType.AiSpeech => AiSoundType.Speech,
-            AiAudioServiceType.AiSfx => AiSoundType.SoundEffect,
+            AiAudioServiceType.TextToSpeech => AiSoundType.TextToSpeech,
+            AiAudioServiceType.SoundEffects => AiSoundType.SoundEffects,
             _ => throw new InvalidOperationException()
         };
 
         // Guid.Empty is passed as the identifier, so the result is not linked to an existing asset
         // id.
-        var result = new AiAudioResult(SelectedAudio.File, SelectedAudio.AssetDisplayName, soundType, SelectedAudio.GenerationData,
+        var result = new ElbeLia.Ai.Audio.AiAudioResult(SelectedAudio.File, SelectedAudio.AssetDisplayName, soundType, SelectedAudio.GenerationData as IAiGenerationData,
                                        SelectedAudio.CaptionsFile, Guid.Empty, SelectedAudio.WordTimings);
 
         parent.HandleInsert(result);
@@ -266,8 +267,8 @@ internal abstract class GenerableAiAudioService : AiAudioService
     {
         if (sessionId == Guid.Empty) { return; }
 
-        // Analytics are only for AiSpeech and AiSfx
-        if (ServiceType == AiAudioServiceType.Custom) { return; }
+        // Analytics are only for text to speech and sound effects
+        if (ServiceType is not (AiAudioServiceType.TextToSpeech or AiAudioServiceType.SoundEffects)) { return; }
 
         var properties = GetCommonAnalyticsProperties();
         Instances.Analytics.Track("ai-audio-generation-abandon", properties);

@@ -26,6 +26,11 @@ internal abstract class GenerableAudio : PlayableAudio
         this.aiConnect = aiConnect;
     }
 
+    /// <summary>
+    /// Raised when the clip was saved to the media library.
+    /// </summary>
+    public event EventHandler OnAddToMediaLibrary;
+
     public int GenerateAttempt { get; protected set; }
 
     public IGenerationData GenerationData { get; protected set; }
@@ -75,6 +80,23 @@ internal abstract class GenerableAudio : PlayableAudio
     protected abstract Task DoGenerateAsync(CancellationToken cancellationToken);
 
     public abstract void FillSelectionProperties(Dictionary<string, object> properties);
+
+    /// <summary>
+    /// Adds this clip's own properties to the media-library-saved event.
+    /// </summary>
+    protected virtual void FillAddToMediaLibraryProperties(Dictionary<string, object> properties)
+    {
+    }
+
+    /// <summary>
+    /// Selects the clip (it loads) without starting to play it.
+    /// </summary>
+    public void SelectWithoutPlaying()
+    {
+        skipPlayOnSelection = true;
+        IsSelected = true;
+        skipPlayOnSelection = false;
+    }
 
     public virtual void FillContentPreviewedProperties(IDictionary<string, object> properties)
     {

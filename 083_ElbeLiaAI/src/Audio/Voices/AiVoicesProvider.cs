@@ -8,10 +8,11 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.AI.Audio.Voices;
 
-internal sealed class AiVoicesProvider(IAiConnect aiConnect) : IAiVoicesProvider
+internal sealed class AiVoicesProvider(IAiConnect aiConnect) : NotifyPropertyChangedSource, IAiVoicesProvider
 {
     private List<MyVoice> voices = [];
     private bool isLoaded;
+    private MyVoice selectedVoice;
 
     public event EventHandler VoicesLoaded;
 
@@ -33,10 +34,38 @@ internal sealed class AiVoicesProvider(IAiConnect aiConnect) : IAiVoicesProvider
         loaded.AddRange((legacy ?? []).Where(v => v?.Id is not null && loaded.All(l => l.Id != v.Id)).Select(v => new MyVoice(v)));
         voices = loaded;
         isLoaded = true;
+        // The picked voice stays picked across a reload.
+        if (selectedVoice is not null)
+        {
+            SelectedVoice = voices.FirstOrDefault(v => v.Id == selectedVoice.Id);
+        }
+
         VoicesLoaded?.Invoke(this, EventArgs.Empty);
     }
 
     public MyVoice GetVoiceOrDefaultById(string voiceId) =>
         voices.FirstOrDefault(v => v.Id == voiceId)
         ?? voices.FirstOrDefault(v => v.Id == AiAudioTtsGenerationData.DefaultVoiceId);
+
+    public MyVoice SelectedVoice
+    {
+        get => selectedVoice;
+        set => SetField(ref selectedVoice, value);
+    }
+
+    public bool TrySelectVoice(string voiceId) => TrySelect(voices.FirstOrDefault(v => v.Id == voiceId));
+
+    public bool TrySelectVoiceByPublicId(string publicOwnerId) =>
+        TrySelect(string.IsNullOrEmpty(publicOwnerId) ? null : voices.FirstOrDefault(v => v.PublicOwnerId == publicOwnerId));
+
+    private bool TrySelect(MyVoice voice)
+    {
+        if (voice is null)
+        {
+            return false;
+        }
+
+        SelectedVoice = voice;
+        return true;
+    }
 }

@@ -34,6 +34,7 @@ internal class MyVoice : VoiceBase
         Descriptive = VoiceHelper.GetDescriptive(GetLabel(voice, "descriptive"));
         NoticePeriod = voice.Sharing?.NoticePeriod;
         PublicVoiceId = voice.Sharing?.OriginalVoiceId;
+        PublicOwnerId = voice.Sharing?.PublicOwnerId;
         KeyWords = string.Join(" | ", VoiceHelper.GetKeyWords(this));
     }
 
@@ -49,6 +50,16 @@ internal class MyVoice : VoiceBase
     /// The id of the public library voice this voice was added from, if any.
     /// </summary>
     public string PublicVoiceId { get; protected set; }
+
+    /// <summary>
+    /// The owner of that public library voice, if any.
+    /// </summary>
+    public string PublicOwnerId { get; protected set; }
+
+    /// <summary>
+    /// The name of that public library voice (this voice's name), if any.
+    /// </summary>
+    public string PublicVoiceName => PublicVoiceId is null ? null : Name;
 
     public string WarningText { get; protected set; }
 

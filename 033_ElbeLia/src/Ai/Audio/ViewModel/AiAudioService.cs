@@ -5,7 +5,8 @@ using Zaldaren.ThreeSixty.Model;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
-using Autofac;
+using ElbeLia.AI.Audio.Analytics;
+using ElbeLia.AI.Audio.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
@@ -22,22 +23,19 @@ internal abstract class AiAudioService : NotifyPropertyChangedSource
     protected AiAudioDialogViewModel parent;
     
     private bool isSelected;
-    protected readonly AiAudioAnalyticsReporter analyticsReporter;
+    protected readonly IAiAudioAnalyticsReporter analyticsReporter;
     private readonly AiAnalyticsHelper aiAnalyticsHelper;
 
     /// <summary>
     /// We store the ID of the current generation session.
     /// </summary>
     protected Guid sessionId = Guid.Empty;
-    protected AiAudioService(AiAudioDialogViewModel parent, AiAudioAnalyticsReporter analyticsReporter)
+    protected AiAudioService(AiAudioDialogViewModel parent, IAiAudioAnalyticsReporter analyticsReporter, AiAnalyticsHelper aiAnalyticsHelper)
     {
         this.parent = parent;
         SelectedCommand = new Command(_ => parent.SelectService(ServiceType));
         this.analyticsReporter = analyticsReporter;
-
-        // Resolved from the global container rather than injected, so the container must be built
-        // before any service is constructed.
-        aiAnalyticsHelper = Configuration.ContainerFactoryBase.Container.Resolve<AiAnalyticsHelper>();
+        this.aiAnalyticsHelper = aiAnalyticsHelper;
     }
 
     public abstract AiAudioServiceType ServiceType { get; }

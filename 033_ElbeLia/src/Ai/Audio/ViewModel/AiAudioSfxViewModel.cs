@@ -1,3 +1,4 @@
+using InProductContentId = Zaldaren.InProductContentId;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Ai;
 using Zaldaren.Design.Ai.Audio;
@@ -8,6 +9,11 @@ using ElbeLia.AI.Utils;
 using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
+using ElbeLia.AI.Audio.Analytics;
+using ElbeLia.AI.Audio.ViewModel;
+using IAiConnect = Zaldaren.ThreeSixty.Model.IAiConnect;
+using AiAudioSfxGenerationData = Zaldaren.Design.Ai.Audio.AiAudioSfxGenerationData;
+using Microsoft.VisualStudio.Threading;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -39,7 +45,7 @@ internal class AiAudioSfxViewModel : GenerableAiAudioService
     private readonly List<AiAudioGenerationGroup> generationGroups = new();
 
     public AiAudioSfxViewModel(AiAudioDialogViewModel parent, IAiGenerationData generationData, 
-        bool createAssetOnly, bool generateOnLaunch, AiAudioAnalyticsReporter analyticsReporter) : base(parent, createAssetOnly, analyticsReporter)
+        IAiConnect aiConnect, bool generateOnLaunch, IAiAudioAnalyticsReporter analyticsReporter, AiAnalyticsHelper analyticsHelper) : base(parent, aiConnect, analyticsReporter, analyticsHelper)
     {
         // Audios are grouped by their Group; groups are sorted newest request first, and items
         // within a group by Number ascending.
@@ -65,11 +71,11 @@ internal class AiAudioSfxViewModel : GenerableAiAudioService
         }
     }
 
-    public override AiAudioServiceType ServiceType => AiAudioServiceType.SoundEffect;
+    public override AiAudioServiceType ServiceType => AiAudioServiceType.SoundEffects;
 
     public override string Header => Resources.AiAudioSoundEffectsHeader;
 
-    public override IconType Icon => IconType.Music;
+    public override IconType Icon => IconType.TextToSoundEffects;
 
     public override bool IsTab => true;
 
@@ -80,6 +86,8 @@ internal class AiAudioSfxViewModel : GenerableAiAudioService
     public override string BackButtonText => string.Empty;
 
     public override bool ShowAddedVoices => false;
+
+    public override InProductContentId InProductContentId => InProductContentId.AiAssistant;
 
     public override string PlaceholderText => Resources.AiSfxPlaceholderText;
 
@@ -185,7 +193,7 @@ internal class AiAudioSfxViewModel : GenerableAiAudioService
         var soundEffects = new List<AiSoundEffect>();
         for (var i = 0; i < AttemptsAllowed; i++)
         {
-            var sfx = new AiSoundEffect(this, generateAttempt, attempt: i + 1, generationGroup, generationData);
+            var sfx = new AiSoundEffect(this, generateAttempt, i + 1, generationGroup, generationData, aiConnect);
 
             // Each variation reports saving to the media library on its own.
             sfx.OnAddToMediaLibrary += (_, _) =>

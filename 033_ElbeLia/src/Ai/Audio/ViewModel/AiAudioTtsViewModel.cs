@@ -1,3 +1,5 @@
+using InProductContentId = Zaldaren.InProductContentId;
+using IInProductContent = Zaldaren.IInProductContent;
 using Zaldaren.Analytics;
 using Zaldaren.Collections.ObjectModel;
 using Zaldaren.Configuration;
@@ -16,6 +18,12 @@ using Zaldaren.Utility;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.Icons;
 using Autofac;
+using ElbeLia.AI.Audio.Analytics;
+using ElbeLia.AI.Audio.Models;
+using ElbeLia.AI.Audio.ViewModel;
+using ElbeLia.AI.Audio.Voices;
+using IAiConnect = Zaldaren.ThreeSixty.Model.IAiConnect;
+using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
 using Microsoft.VisualStudio.Threading;
 using Serilog;
 using System;
@@ -72,14 +80,15 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
     public int MaxTextLength => IsV3Model ? NewModelMaxLength : 5000;
 
     public AiAudioTtsViewModel(AiAudioDialogViewModel parent,
-        AiAudioVoicesProvider voicesProvider,
+        IAiVoicesProvider voicesProvider,
         IAiGenerationData generationData,
         string prefillText,
-        bool createAssetOnly,
+        IAiConnect aiConnect,
         bool generateOnLaunch,
-        AiAudioAnalyticsReporter analyticsReporter,
+        IAiAudioAnalyticsReporter analyticsReporter,
+        AiAnalyticsHelper analyticsHelper,
         ITtsModels ttsModels,
-        JoinableTaskFactory jtf) : base(parent, createAssetOnly, analyticsReporter)
+        JoinableTaskFactory jtf) : base(parent, aiConnect, analyticsReporter, analyticsHelper)
     {
         var inProductContent = ContainerFactoryBase.Container.Resolve<IInProductContent>();
         this.ttsModels = ttsModels;
@@ -176,7 +185,7 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
     private void CheckIfDisplayLanguageIsSupported() => jtf.RunAsync(async () =>
     {
         var language = ProjectProvider.Current.Languages.DisplayLanguage;
-        var supportedModels = await ttsModels.GetModelsForLanguageAsync(language);
+        var supportedModels = await ttsModels.GetModelsForLanguageAsync(language, CancellationToken.None);
         // An empty result marks the whole display language as unsupported. That disables
         // generation and advanced settings and shows the banner.
         if (!supportedModels.Any())
@@ -195,7 +204,7 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
             }
             NotifyPropertiesChanged(nameof(Models));
         }
-    }).Forget();
+    }).Task.Forget();
 
     private void Prefill(IAiGenerationData generationData, string prefillText)
     {
@@ -293,7 +302,7 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
         // affect this request.
         VoiceNotFoundWarning = null;
         var generationData = new AiAudioTtsGenerationData(text, GenerateClosedCaptions, stability, speed, similarityBoost, style, speakerBoost, SelectedVoice.Voice.Id, SelectedModel.Id, SelectedVoice.Voice.PublicVoiceId, SelectedVoice.Voice.PublicOwnerId, SelectedVoice.Voice.PublicVoiceName, sourceChecksum, localizedText);
-        var textToSpeech = new AiTextToSpeech(this, generateAttempt, SelectedVoice.Voice, SelectedModel, generationData);
+        var textToSpeech = new AiTextToSpeech(this, generateAttempt, SelectedVoice.Voice, SelectedModel, generationData, aiConnect);
         // The new entry goes at index 0. StoppedGenerating removes index 0, relying on this
         // ordering.
         GeneratedAudios.Insert(0, textToSpeech);
@@ -400,7 +409,7 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
 
     public override string Header => Resources.AiAudioTextToSpeechHeader;
 
-    public override IconType Icon => IconType.Type;
+    public override IconType Icon => IconType.TextToSpeech;
 
     public override bool IsTab => true;
 
@@ -411,6 +420,8 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
     public override string BackButtonText => string.Empty;
 
     public override bool ShowAddedVoices => false;
+
+    public override InProductContentId InProductContentId => InProductContentId.TextToSpeech;
 
     public override string PlaceholderText => Resources.AiTtsPlaceholderText;
 
@@ -607,7 +618,7 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
         $"{InProductContentId.AddFromSlideNotes}",
         "command:AddFromSlideNotesCommand");
 
-    public AiAudioVoicesProvider VoicesProvider { get; }
+    public IAiVoicesProvider VoicesProvider { get; }
 
     public List<MyVoiceBaseComboBoxItem> Items
     {

@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai.Audio;
 using ElbeLia.AI.Utils;
+using ElbeLia.AI.Audio.ViewModel;
+using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.Ai.Audio.ViewModel;
 
@@ -31,9 +33,9 @@ internal class AiSoundEffect : GenerableAudio
         int generateAttempt,
         int number,
         AiAudioGenerationGroup group,
-        AiAudioSfxGenerationData sfxGenerationData)
+        AiAudioSfxGenerationData sfxGenerationData,
+        IAiConnect aiConnect) : base(aiConnect)
     {
-        this.service = service;
         GenerateAttempt = generateAttempt;
         Number = number;
         Group = group;
@@ -81,7 +83,7 @@ internal class AiSoundEffect : GenerableAudio
     protected override async Task DoGenerateAsync(CancellationToken cancellationToken)
     {
         // When AutoDuration is false we send the duration, otherwise we don't (i.e AUTO)
-        File = await api.PostSoundEffectAsync(sfxGenerationData.Prompt, sfxGenerationData.AutoDuration ? null : sfxGenerationData.Duration,
+        File = await aiConnect.PostSoundEffectAsync(sfxGenerationData.Prompt, sfxGenerationData.AutoDuration ? null : sfxGenerationData.Duration,
             sfxGenerationData.PromptInfluence, ProjectFile.Current.Guid.ToString(), cancellationToken);
     }
 }

@@ -7,9 +7,12 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.WordTimings;
 using Zaldaren.IO;
-using Properties = ElbeLia.AI.Properties;
+using ElbeLia.AI.Audio.ViewModel;
+using Zaldaren.ThreeSixty.Model;
 
 namespace ElbeLia.Ai.Audio.ViewModel;
+
+using Properties = ElbeLia.AI.Properties;
 
 /// <summary>
 /// Text-to-speech preview built from one set of generation data; voice and model are kept for the
@@ -22,7 +25,7 @@ internal class AiTextToSpeech : GenerableAudio
 
     public override string AssetDisplayName => Display;
 
-    public Voices.MyVoice Voice { get; }
+    public ElbeLia.AI.Audio.Voices.MyVoice Voice { get; }
 
     public TtsModel Model { get; }
 
@@ -30,11 +33,11 @@ internal class AiTextToSpeech : GenerableAudio
 
     public AiTextToSpeech(GenerableAiAudioService service,
                           int                     generateAttempt,
-                          Voices.MyVoice          voice,
+                          ElbeLia.AI.Audio.Voices.MyVoice voice,
                           TtsModel                model,
-                          AiAudioTtsGenerationData ttsGenerationData)
+                          AiAudioTtsGenerationData ttsGenerationData,
+                          IAiConnect              aiConnect) : base(aiConnect)
     {
-        this.service           = service;
         GenerateAttempt        = generateAttempt;
         Voice                  = voice;
         Model                  = model;
@@ -90,7 +93,7 @@ internal class AiTextToSpeech : GenerableAudio
     /// </summary>
     protected override async Task DoGenerateAsync(CancellationToken cancellationToken)
     {
-        var response = await api.PostTextToSpeechAsync(
+        var response = await aiConnect.PostTextToSpeechAsync(
             ttsGenerationData.Text,
             ttsGenerationData.VoiceId,
             ttsGenerationData.ModelId,

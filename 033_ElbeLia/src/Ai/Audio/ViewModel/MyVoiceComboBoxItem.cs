@@ -1,4 +1,4 @@
-using ElbeLia.Ai.Audio.Voices;
+using MyVoice = ElbeLia.AI.Audio.Voices.MyVoice;
 
 namespace ElbeLia.Ai.Audio.ViewModel;
 
