@@ -11,6 +11,26 @@ public static class ColorConverter
     /// <summary>
     /// The colour's red, green and blue as six hex digits, "RRGGBB" (no prefix, alpha dropped).
     /// </summary>
+    /// <summary>
+    /// The colour in CIE L*a*b* (sRGB, D65 white), for colour differences as the eye sees them.
+    /// </summary>
+    public static LAB ColorToLab(System.Drawing.Color color)
+    {
+        static double Linear(byte channel)
+        {
+            var c = channel / 255.0;
+            return c <= 0.04045 ? c / 12.92 : Math.Pow((c + 0.055) / 1.055, 2.4);
+        }
+
+        static double F(double t) => t > 216.0 / 24389.0 ? Math.Pow(t, 1.0 / 3.0) : (24389.0 / 27.0 * t + 16.0) / 116.0;
+
+        double r = Linear(color.R), g = Linear(color.G), b = Linear(color.B);
+        var x = F((0.4124 * r + 0.3576 * g + 0.1805 * b) / 0.95047);
+        var y = F(0.2126 * r + 0.7152 * g + 0.0722 * b);
+        var z = F((0.0193 * r + 0.1192 * g + 0.9505 * b) / 1.08883);
+        return new LAB(116.0 * y - 16.0, 500.0 * (x - y), 200.0 * (y - z));
+    }
+
     public static string ColorToHex(System.Drawing.Color color) => $"{color.R:X2}{color.G:X2}{color.B:X2}";
 
     public static void RGB2HSL(ColorRGB rgb, out double h, out double s, out double l)

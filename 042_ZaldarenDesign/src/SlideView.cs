@@ -222,6 +222,13 @@ public partial class SlideView : UserControl
         }
     }
 
+    /// <summary>
+    /// Keeps the in-place editor open while the focus moves to another window (such as the AI
+    /// writer) until the returned scope is disposed. The editor here ends only through Commit, not
+    /// on a change of focus, so the scope has nothing to hold off.
+    /// </summary>
+    public IDisposable SuppressInplaceEditorLostFocusCommit() => System.Reactive.Disposables.Disposable.Empty;
+
     /// <summary>Stops the slide's timeline playback and closes the preview laid over the stage.</summary>
     public virtual void CancelPreview()
     {

@@ -14,6 +14,12 @@ namespace Zaldaren.Design.Properties {
             }
         }
 
+        public static string AiTranscriptionBackgroundJobTimeoutMessage {
+            get {
+                return ResourceManager.GetString("AiTranscriptionBackgroundJobTimeoutMessage", resourceCulture);
+            }
+        }
+
         public static string AiTranscriptionBackgroundJobCompleteActionText {
             get {
                 return ResourceManager.GetString("AiTranscriptionBackgroundJobCompleteActionText", resourceCulture);

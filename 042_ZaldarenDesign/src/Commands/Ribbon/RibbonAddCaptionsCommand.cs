@@ -61,4 +61,32 @@ public abstract class RibbonAddCaptionsCommand<T> : RibbonClosedCaptionsCommandB
 
         return result;
     }
+
+    /// <summary>
+    /// Opens the captions editor on the media (as ViewClosedCaptions) and applies what it returns:
+    /// saved captions become the media's captions asset, cleared captions remove it.
+    /// </summary>
+    public static ClosedCaptionsEditorReturnCode LaunchCaptionsEditor(IClosedCaptionedMedia<T> media, MediaType mediaType)
+    {
+        var result = ViewClosedCaptions(media, mediaType, Path.GetFileName, out var captions);
+        if (result == ClosedCaptionsEditorReturnCode.Saved)
+        {
+            media.ClosedCaptionsAsset = captions.FirstOrDefault().CaptionsAsset;
+        }
+        else if (result == ClosedCaptionsEditorReturnCode.Cleared)
+        {
+            media.ClosedCaptionsAsset = null;
+        }
+
+        return result;
+    }
+
+    /// <summary>
+    /// Removes the media's captions asset and lets the commands see the change.
+    /// </summary>
+    public static void ClearClosedCaptionsFromMedia(IClosedCaptionedMedia<T> media)
+    {
+        media.ClosedCaptionsAsset = null;
+        Zaldaren.Design.Commands.Command.NotifyShapeSelectionChanged();
+    }
 }

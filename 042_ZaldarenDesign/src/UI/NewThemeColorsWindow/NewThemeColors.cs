@@ -80,11 +80,7 @@ public sealed class NewThemeColors : Form
 			newColors.Name = window.nameBox.Text.Trim();
 		}
 
-		newColors.Filename = Path.Combine(ThemesProvider.Current.UserThemeColorsPath, string.Concat(newColors.Name.Split(Path.GetInvalidFileNameChars())) + ".xml");
-		newColors.SaveToFile(newColors.Filename);
-		ThemesProvider.Current.AddCustomColors(newColors);
-		ThemesProvider.Current.SortCustomColors();
-		newColors.SendAnalyticsEvent(IThemeColors.Actions.Created);
+		new NewThemeColorsViewModel(newColors).SaveTheme();
 		return newColors;
 	}
 
@@ -103,13 +99,8 @@ public sealed class NewThemeColors : Form
 
 		copy.Name = window.nameBox.Text.Trim();
 		theme.Apply(copy);
-		if (!string.IsNullOrEmpty(theme.Filename))
-		{
-			theme.SaveToFile(theme.Filename);
-		}
-
+		new NewThemeColorsViewModel(theme, isEdit: true).SaveTheme();
 		theme.NotifyChanged();
-		theme.SendAnalyticsEvent(IThemeColors.Actions.Edited);
 		return true;
 	}
 

@@ -48,6 +48,85 @@ internal class ProjectModelHelper(IStorylineContext storylineContext)
     /// option the animation's type has (the write side of <see cref="AnimationModel"/>). Values the
     /// model leaves out, and options the type lacks, are left alone.
     /// </summary>
+    /// <summary>
+    /// Applies emphasis animation models to the shape: a model whose id names one of the shape's
+    /// emphasis animations updates it (a new type replaces it under the same guid, so its triggers
+    /// still find it), any other model updates the shape's animation of that type or adds one.
+    /// Values the model leaves out are left alone.
+    /// </summary>
+    public static void SetEmphasisAnimationProperties(IShape shape, EmphasisAnimationModel[] models)
+    {
+        foreach (EmphasisAnimationModel model in models)
+        {
+            var animations = shape.Animations.EmphasisAnimations;
+            var animation = model.Id is null ? null : animations.FirstOrDefault(a => CommonUtils.GetUniqueKey(a.Guid) == model.Id);
+            if (animation is not null && animation.EmphasisType != model.EmphasisType)
+            {
+                var replacement = Zaldaren.Design.Animations.Emphasis.EmphasisAnimationFactory.CreateEmphasisAnimation(model.EmphasisType);
+                replacement.Guid = animation.Guid;
+                animations.Remove(animation);
+                animations.Add(replacement);
+                animation = replacement;
+            }
+
+            animation ??= animations.FirstOrDefault(a => a.EmphasisType == model.EmphasisType);
+            if (animation is null)
+            {
+                animation = Zaldaren.Design.Animations.Emphasis.EmphasisAnimationFactory.CreateEmphasisAnimation(model.EmphasisType);
+                animations.Add(animation);
+            }
+
+            SetProperty(model.DurationMs, v => animation.Duration = TimeSpan.FromMilliseconds(v.GetValueOrDefault()));
+            SetProperty(model.Easing, v => animation.Easing = v.GetValueOrDefault());
+            SetProperty(model.EmphasisAmount, v => animation.EmphasisAmount = v.GetValueOrDefault());
+            if (animation is Zaldaren.Design.Animations.IDirectionalEmphasisAnimation directional)
+            {
+                SetProperty(model.Direction, v => directional.Direction = v.GetValueOrDefault());
+            }
+        }
+    }
+
+    /// <summary>
+    /// Removes the emphasis animation and every Emphasize trigger of the slide that plays it, as the
+    /// ribbon's remove does.
+    /// </summary>
+    public static void RemoveEmphasisAnimation(IShape shape, Zaldaren.Design.Animations.IShapeEmphasisAnimation animation) =>
+        Zaldaren.Design.UI.Ribbon.AnimationContext.RemoveEmphasisAnimation(shape, animation, removeAllTriggers: true);
+
+    /// <summary>
+    /// Writes the model's colours (HTML colours, as ThemeColorsModel reads them) and name into the
+    /// theme colours; slots the model leaves out keep their colour.
+    /// </summary>
+    public void PopulateThemeColors(ThemeColorsModel model, ThemeColors themeColors)
+    {
+        static void Set(string? html, Action<System.Drawing.Color> setter)
+        {
+            if (!string.IsNullOrWhiteSpace(html))
+            {
+                setter(System.Drawing.ColorTranslator.FromHtml(html!.Trim()));
+            }
+        }
+
+        SetProperty(model.Name, v => themeColors.Name = v, () => !string.IsNullOrWhiteSpace(model.Name));
+        Set(model.Dark1, c => themeColors.Dark1 = c);
+        Set(model.Light1, c => themeColors.Light1 = c);
+        Set(model.Dark2, c => themeColors.Dark2 = c);
+        Set(model.Light2, c => themeColors.Light2 = c);
+        Set(model.Accent1, c => themeColors.Accent1 = c);
+        Set(model.Accent2, c => themeColors.Accent2 = c);
+        Set(model.Accent3, c => themeColors.Accent3 = c);
+        Set(model.Accent4, c => themeColors.Accent4 = c);
+        Set(model.Accent5, c => themeColors.Accent5 = c);
+        Set(model.Accent6, c => themeColors.Accent6 = c);
+        Set(model.Hyperlink, c => themeColors.Hyperlink = c);
+        Set(model.FollowedHyperlink, c => themeColors.FollowedHyperlink = c);
+        Set(model.Control, c => themeColors.Control1 = c);
+        Set(model.Custom1, c => themeColors.Custom1 = c);
+        Set(model.Custom2, c => themeColors.Custom2 = c);
+        Set(model.Correct, c => themeColors.Correct = c);
+        Set(model.Incorrect, c => themeColors.Incorrect = c);
+    }
+
     public static void SetEntranceOrExitAnimationProperties(Zaldaren.Design.Animations.IShapeAnimation? animation, AnimationModel? model)
     {
         if (animation is null || model is null)

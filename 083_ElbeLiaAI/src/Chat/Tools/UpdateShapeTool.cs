@@ -2,7 +2,6 @@ using ElbeLia.AI.Chat.Tools.Shapes;
 using ElbeLia.AI.Chat.Tools.Shapes.Results;
 using Zaldaren;
 using TriggerModel = ElbeLia.AI.Chat.ProjectModel.Triggers.TriggerModel;
-using Design = Zaldaren.Design;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -46,6 +45,7 @@ using ShapeFactory = Zaldaren.Design.ShapeFactory;
 
 #nullable enable
 namespace ElbeLia.AI.Chat.Tools;
+using Design = Zaldaren.Design;
 
 /// <summary>
 /// AI tool that updates existing shapes or creates new ones using a jq query.
@@ -466,7 +466,7 @@ def sl_set_transparency($shape; $pct; $mode):
             try
             {
                 using var batch = new BatchOperation("DeleteShape", primarySlideBase.Project,
-                    forceProjectSave: true, "ApplyUpdatesAndReturnResultAsync");
+                    caller: "ApplyUpdatesAndReturnResultAsync");
                 using (primarySlideBase.BeginUpdate())
                 {
                     // Deletes in reverse list order.
@@ -474,7 +474,7 @@ def sl_set_transparency($shape; $pct; $mode):
                     {
                         IShape shape = delShapes[i];
                         string key = shape.UniqueKey;
-                        shape.Delete(DeleteReason.Deleted);
+                        shape.Delete(DeleteReason.UserRequested);
                         results.Add(new ShapeToolResult(true, key, title, description, ResponseType.Update));
                     }
                 }
@@ -490,7 +490,7 @@ def sl_set_transparency($shape; $pct; $mode):
         bool isSlideUpdated = false;
 
         using (var batch = new BatchOperation("UpdateShapeTool", primarySlideBase.Project,
-                   forceProjectSave: true, "ApplyUpdatesAndReturnResultAsync"))
+                   caller: "ApplyUpdatesAndReturnResultAsync"))
         {
             foreach (var (shape, update) in updatesToApply)
             {
@@ -916,7 +916,7 @@ def sl_set_transparency($shape; $pct; $mode):
 
         if (target.SupportsEffect(VisualEffect.Shadow))
         {
-            History.History.Assign(sourceAppearance.Shadow, targetAppearance.Shadow);
+            Zaldaren.History.History.Assign(sourceAppearance.Shadow, targetAppearance.Shadow);
         }
 
         if (target.SupportsEffect(VisualEffect.Reflection))
@@ -931,7 +931,7 @@ def sl_set_transparency($shape; $pct; $mode):
             targetAppearance.GlowSpread = sourceAppearance.GlowSpread;
         }
 
-        if (target.SupportsEffect(VisualEffect.SoftEdge))
+        if (target.SupportsEffect(VisualEffect.SoftEdges))
         {
             targetAppearance.SoftEdgeType = sourceAppearance.SoftEdgeType;
             targetAppearance.SoftEdgeSpread = sourceAppearance.SoftEdgeSpread;
@@ -1110,7 +1110,7 @@ def sl_set_transparency($shape; $pct; $mode):
             {
                 if (shape is Design.Shapes.Simple.Buttons.IButtonShape button)
                 {
-                    button.Style = ButtonStyle.Rounded;
+                    button.Style = ButtonStyle.Default;
                     button.SetDefaultShapeAppearance();
                 }
             };
@@ -1263,7 +1263,7 @@ def sl_set_transparency($shape; $pct; $mode):
                 else
                 {
                     ((Zaldaren.Drawing.Imaging.Layer)shape.Layer).SaveLocation();
-                    shape.OnMoved(MoveReason.Normal);
+                    shape.OnMoved(MoveReason.Unknown);
                 }
             }
         }
@@ -1387,7 +1387,7 @@ def sl_set_transparency($shape; $pct; $mode):
         if (shapeChanged)
         {
             ((Zaldaren.Drawing.Imaging.Layer)shape.Layer).SaveLocation(oldRect, oldRotation);
-            shape.OnMoved(MoveReason.Normal);
+            shape.OnMoved(MoveReason.Unknown);
         }
 
         shape.MakeDirty(true);

@@ -10,6 +10,9 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Design.UI;
 using Zaldaren.Undo;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Newtonsoft.Json;
 using System.ComponentModel;
 using System;
 using ElbeLia.AI.Chat.Tools.Animations.Args;
@@ -55,8 +58,8 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
 				if (shape.SupportsEmphasisAnimation is false)
 				{
 					return ToolResult.Failure(
-						"Shape with id '{0}' does not support {1} animations."
-							.Format(animationArgs.ShapeId, "emphasis"));
+						string.Format(CultureInfo.InvariantCulture, "Shape with id '{0}' does not support {1} animations.",
+							animationArgs.ShapeId, "emphasis"));
 				}
 
 				slideId = shape.Slide.UniqueKey;
@@ -106,8 +109,8 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
                 // stays empty when no matching animation exists.
                 trigger = ProjectModelHelper.CreateTrigger(null);
                 trigger.ITrigger = (ITrigger)shape;
-                trigger.Data.Action = Action.MediaPlayAnimation;
-                trigger.Data.EmphasisAnimationData ??= new EmphasisAnimationData
+                trigger.Data.Action = Action.Emphasize;
+                trigger.Data.EmphasisAnimationData ??= new Zaldaren.Design.Triggers.EmphasisAnimationData
                 {
                     ShapeGuid = shape.Guid,
                     EmphasisAnimationGuid = emphasisAnimation?.Guid ?? Guid.Empty
@@ -131,7 +134,7 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
             // Without trigger args, the linked trigger's data is still written back onto the
             // changed animation.
             ITriggerBase? trigger = shape.Triggers.FirstOrDefault(
-                t => t.Data.Action is Action.MediaPlayAnimation &&
+                t => t.Data.Action is Action.Emphasize &&
                 t.Data.EmphasisAnimationData?.EmphasisAnimationGuid == emphasisAnimation.Guid);
 
 				if (trigger is not null)
@@ -146,7 +149,7 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
 			args.ActionTitle,
 			args.ActionDescription,
 			ResponseType,
-			failureMessage: null);
+			errorMessage: null);
 	}
 
 	/// <summary>
@@ -192,7 +195,7 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
 			if (emphasisAnimation is not null)
 			{
 				return shape.Triggers.FirstOrDefault(
-					t => t.Data.Action is Action.MediaPlayAnimation &&
+					t => t.Data.Action is Action.Emphasize &&
 					t.Data.EmphasisAnimationData?.EmphasisAnimationGuid == emphasisAnimation.Guid);
 			}
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.UI;
 using ElbeLia.AI.Chat.ProjectModel;

@@ -60,7 +60,7 @@ internal sealed class DeleteCaptionsTool(
                 // null-forgiving operators hold.
                 IMediaAsset videoAsset = (IMediaAsset)video.CaptionableMediaAsset!.Asset!;
                 // Deletion is refused while AI generation is running on this asset.
-                if (aiCaptionGeneratorManager.GetStatus(videoAsset) == AiCaptionGenerationStatus.InProgress)
+                if (aiCaptionGeneratorManager.GetStatus(videoAsset) == AiCaptionGenerationStatus.Generating)
                 {
                     return ToolResult.Failure("Closed captions cannot be deleted while AI caption generation is in progress on that media; ask the user to wait or cancel generation first.");
                 }
@@ -78,7 +78,7 @@ internal sealed class DeleteCaptionsTool(
                 }
 
                 IMediaAsset audioAsset = (IMediaAsset)audio.CaptionableMediaAsset!.Asset!;
-                if (aiCaptionGeneratorManager.GetStatus(audioAsset) == AiCaptionGenerationStatus.InProgress)
+                if (aiCaptionGeneratorManager.GetStatus(audioAsset) == AiCaptionGenerationStatus.Generating)
                 {
                     return ToolResult.Failure("Closed captions cannot be deleted while AI caption generation is in progress on that media; ask the user to wait or cancel generation first.");
                 }

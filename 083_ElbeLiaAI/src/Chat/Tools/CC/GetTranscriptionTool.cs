@@ -108,11 +108,9 @@ internal partial class GetTranscriptionTool(
 
         var shapesOnSlide = currentSlide.Shapes.ToList();
 
-        // Shapes with AiSoundType.PerSlide are left out; every other sound shape on the slide is
-        // kept.
+        // Every sound shape on the slide is kept.
         var audiolessMedia =
             from s in shapesOnSlide.OfType<ISound>()
-            where s is not IAiSound { SoundType: Enums.AiSoundType.PerSlide }
             select (IShape)s;
 
         var videoMedia =
@@ -150,7 +148,7 @@ internal partial class GetTranscriptionTool(
 
                 var transcriptionStatus = await WaitForWordTimingsAsync(shapesNeedingAwsTranscription, transcriptionRequests, cancellationToken).ConfigureAwait(false);
 
-                if (transcriptionStatus == AiCaptionGenerationStatus.Canceled)
+                if (transcriptionStatus == AiCaptionGenerationStatus.Cancelled)
                 {
                     ReportChatActivity(Zaldaren.Design.Properties.Resources.AiTranscriptionBackgroundJobCancelledMessage);
 
@@ -214,7 +212,7 @@ internal partial class GetTranscriptionTool(
         // side panel.
         void OpenConversation(Zaldaren.BackgroundJobs.IBackgroundJob _)
         {
-            ProjectNavigator.ShowSlide(targetSlide, tabularView: true);
+            ProjectNavigator.ShowSlide(targetSlide);
             storylineContext.KnownCommands.SidePanelAiChat.Execute();
         }
 
@@ -231,7 +229,7 @@ internal partial class GetTranscriptionTool(
 
             // A job already running for this asset is not started again; its progress is read from
             // the manager instead of from a callback.
-            if (existingStatus == AiCaptionGenerationStatus.InProgress)
+            if (existingStatus == AiCaptionGenerationStatus.Generating)
             {
                 transcriptionRequests.Add(new TranscriptionRequest(mediaAsset, isObservingManagerStatus: true));
 
@@ -259,7 +257,7 @@ internal partial class GetTranscriptionTool(
             // A Success already recorded while the manager still reports InProgress means the
             // callback result cannot be taken as final, so polling switches to the manager's
             // status.
-            if (transcriptionRequest.Status == AiCaptionGenerationStatus.Success && aiCaptionGeneratorManager.GetStatus(mediaAsset) == AiCaptionGenerationStatus.InProgress)
+            if (transcriptionRequest.Status == AiCaptionGenerationStatus.Success && aiCaptionGeneratorManager.GetStatus(mediaAsset) == AiCaptionGenerationStatus.Generating)
             {
                 transcriptionRequest.ObserveManagerStatus();
             }
@@ -284,6 +282,20 @@ internal partial class GetTranscriptionTool(
     internal static bool HasUsableWordTimings(IReadOnlyList<IShape> mediaShapes) =>
         mediaShapes.Any(shape =>
             shape.Asset is IMediaAsset { WordTimings.Length: > 0 } ma && !WordTimingQuality.HasDegenerateTimestamps(ma.WordTimings));
+
+    /// <summary>
+    /// The reply when the slide's audio could not be transcribed: it names the media that failed
+    /// and keeps the model from waiting for a transcription that is no longer running.
+    /// </summary>
+    private static string GetTranscriptionFailureMessage(IReadOnlyList<IShape> failedShapes) =>
+        string.Format(
+            System.Globalization.CultureInfo.InvariantCulture,
+            """
+            Pre-processing the slide audio failed for {0}, so word-level timing is unavailable for sync.
+            Tell the user sync cannot continue without that step and they can try again.
+            Do not tell them transcription is still running or ask them to wait and ask again later.
+            """,
+            string.Join(", ", failedShapes.Select(shape => shape.DisplayName)));
 
     private static List<IShape> GetShapesWithDegenerateWordTimings(IReadOnlyList<IShape> mediaShapes) =>
         mediaShapes.Where(shape => shape.Asset is IMediaAsset { WordTimings.Length: > 0 } mediaAsset
@@ -354,7 +366,7 @@ internal partial class GetTranscriptionTool(
 
         // Reaching the timeout returns InProgress, which the caller handles as a non-success
         // result.
-        return AiCaptionGenerationStatus.InProgress;
+        return AiCaptionGenerationStatus.Generating;
     }
 
     internal static AiCaptionGenerationStatus? GetTerminalTranscriptionStatus(IEnumerable<TranscriptionRequest> transcriptionRequests, Func<IMediaAsset, AiCaptionGenerationStatus> getManagerStatus)
@@ -372,7 +384,7 @@ internal partial class GetTranscriptionTool(
             {
                 var managerStatus = getManagerStatus(transcriptionRequest.Asset);
 
-                if (managerStatus == AiCaptionGenerationStatus.InProgress)
+                if (managerStatus == AiCaptionGenerationStatus.Generating)
                 {
                     allTrackedHandlesComplete = false;
 
@@ -386,11 +398,11 @@ internal partial class GetTranscriptionTool(
             {
                 allTrackedHandlesComplete = false;
             }
-            else if (status == AiCaptionGenerationStatus.InProgress)
+            else if (status == AiCaptionGenerationStatus.Generating)
             {
                 allTrackedHandlesComplete = false;
             }
-            else if (status == AiCaptionGenerationStatus.Canceled)
+            else if (status == AiCaptionGenerationStatus.Cancelled)
             {
                 // One canceled request cancels the whole wait, whatever the other requests report.
                 return status;
@@ -409,6 +421,6 @@ internal partial class GetTranscriptionTool(
 
         // Once every request is finished, one success is enough to report Success; an empty
         // request list also reaches this point and yields Failure.
-        return sawSuccess ? AiCaptionGenerationStatus.Success : AiCaptionGenerationStatus.Failure;
+        return sawSuccess ? AiCaptionGenerationStatus.Success : AiCaptionGenerationStatus.Error;
     }
 }

@@ -11,6 +11,9 @@ using System.ComponentModel;
 using ElbeLia.AI.Chat.Tools.CC.Args;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Globalization;
+using MediaType = Zaldaren.ClosedCaptions.MediaType;
+using ToolResult = ElbeLia.AI.Chat.Tools.ToolResults.ToolResult;
 
 namespace ElbeLia.AI.Chat.Tools.CC;
 
@@ -55,7 +58,7 @@ sealed class OpenClosedCaptionsEditorTool(
         }
 
         return ToolResult.Failure(
-            "The shape with id {0} does not contain a captionable media asset.".Format(args.ShapeId));
+            string.Format(CultureInfo.InvariantCulture, "The shape with id {0} does not contain a captionable media asset.", args.ShapeId));
     }
 
     /// <summary>

@@ -128,7 +128,7 @@ namespace ElbeLia.AI.Chat.Tools.Documentation
                 // streaming.
                 var accumulated = new StringBuilder();
                 await foreach (var chunk in chatClient
-                                   .CompleteStreamingAsync(messages, chatOptions, cancellationToken)
+                                   .CompleteStreamingAsync(messages, chatOptions, cancellationToken: cancellationToken)
                                    .ConfigureAwait(false))
                 {
                     if (string.IsNullOrEmpty(chunk.Content))

@@ -1,3 +1,4 @@
+using Zaldaren;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using Zaldaren.Capture.Resources;
 using System.Collections.Generic;
 using Zaldaren.Enums;
 using ElbeLia.AI.Chat.Tools.QuestionSettings.Args;
@@ -8,6 +7,8 @@ using ElbeLia.Shapes;
 using ElbeLia.Shapes.Interactions;
 
 namespace ElbeLia.AI.Chat.Tools.QuestionSettings;
+using Resources = ElbeLia.AI.Properties.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 
 internal static class QuestionSettingsRules {
     /// <summary>
@@ -49,12 +50,6 @@ internal static class QuestionSettingsRules {
             return false;
         }
 
-        // Star rating also requires a free-form question that is actually in free-form mode,
-        // whatever the supported flags say.
-        if (value == InteractionScoreType.StarRating) {
-            return interaction is IFreeFormInteractionBaseShape freeForm && freeForm.IsFreeForm;
-        }
-
         // Surveys that are not free-form questions accept no score type at all.
         if (interaction.IsSurvey && interaction is not IFreeFormInteractionBaseShape) {
             return false;
@@ -74,7 +69,7 @@ internal static class QuestionSettingsRules {
 
         // Outside survey state, more than one try is allowed only when some feedback is shown.
         // OnlyTry is always accepted, even with feedback None.
-        return attempts == InteractionAttempts.OnlyTry || feedbackType != InteractionFeedbackType.None;
+        return attempts == InteractionAttempts.One || feedbackType != InteractionFeedbackType.None;
     }
 
     public static bool SupportsSubmissionType(IInteractionBaseShape interaction, InteractionSubmissionType value) {
@@ -128,7 +123,7 @@ internal static class QuestionSettingsRules {
 
         // This is the only attempts check that applies outside survey state; it mirrors
         // SupportsAttempts and uses the effective feedback type.
-        if (args.Attempts.HasValue && !IsSurveyState(interaction, scoreAfter) && args.Attempts.Value != InteractionAttempts.OnlyTry && feedbackAfter == InteractionFeedbackType.None) {
+        if (args.Attempts.HasValue && !IsSurveyState(interaction, scoreAfter) && args.Attempts.Value != InteractionAttempts.One && feedbackAfter == InteractionFeedbackType.None) {
             incompatibilities.Add(new QuestionSettingsIncompatibility(QuestionSettingsIncompatibilityKind.Attempts,
                 string.Format(Resources.QuestionSettingsIncompatibilityAttemptsFeedbackNoneFormat, CaptureResources.Resources.Attempts)));
         }
@@ -160,14 +155,12 @@ internal static class QuestionSettingsRules {
     }
 
     /// <summary>
-    /// A question is in survey state when its subtype is Likert or Rating, or when the given score
-    /// type is StarRating. The same question can therefore move in or out of survey state depending
-    /// on the score passed in.
+    /// A question is in survey state when its subtype is Survey.
     /// </summary>
     private static bool IsSurveyState(IInteractionBaseShape interaction, InteractionScoreType scoreType) {
         InteractionSubType subType = InteractionTypeDataValues.GetInteractionSubType(interaction.InteractionType);
 
-        return subType == InteractionSubType.Likert || subType == InteractionSubType.Rating || scoreType == InteractionScoreType.StarRating;
+        return subType == InteractionSubType.Survey;
     }
 
     private static bool ShouldApplyAttempts(IInteractionBaseShape interaction, QuestionSettingsToolArgs args, InteractionScoreType scoreState, InteractionFeedbackType feedbackState) {

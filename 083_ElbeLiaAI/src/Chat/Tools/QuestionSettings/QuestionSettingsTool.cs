@@ -122,7 +122,7 @@ internal sealed class QuestionSettingsTool(
         ref string? firstSlideId,
         ref int skippedQuizResultSlides)
     {
-        if (projectModelHelper.GetSlideBaseFromId(slideId, throwErrorIfNull: false) is not IStorylineSlideBase slideBase)
+        if (projectModelHelper.GetSlideBaseFromId(slideId) is not IStorylineSlideBase slideBase)
         {
             results.Add(ErrorResult(slideId, SlideNotFoundOrNotQuestionMessage, args));
             return;
@@ -357,12 +357,12 @@ internal sealed class QuestionSettingsTool(
 
         if (args.Shuffle.HasValue && !HasIncompatibility(QuestionSettingsIncompatibilityKind.Shuffle))
         {
-            lines.Add($"{CaptureResources.Shuffle}: {(args.Shuffle.Value ? Design.Properties.Resources.Answers : Zaldaren.Resources.Properties.Resources.None)}");
+            lines.Add($"{CaptureResources.Shuffle}: {(args.Shuffle.Value ? Zaldaren.Design.Properties.Resources.Answers : Zaldaren.Resources.Properties.Resources.None)}");
         }
 
         if (args.Require.HasValue && !HasIncompatibility(QuestionSettingsIncompatibilityKind.Require))
         {
-            lines.Add($"{CaptureResources.RequireColon} {(args.Require.Value ? Design.Properties.Resources.UserMustAnswer : Design.Properties.Resources.UserMaySkip)}");
+            lines.Add($"{CaptureResources.RequireColon} {(args.Require.Value ? Zaldaren.Design.Properties.Resources.UserMustAnswer : Zaldaren.Design.Properties.Resources.UserMaySkip)}");
         }
 
         if (args.ScoreType.HasValue && !HasIncompatibility(QuestionSettingsIncompatibilityKind.Score))

@@ -1,4 +1,3 @@
-using Zaldaren.Capture.Resources;
 using Zaldaren.Design;
 using ElbeLia.AI.Analytics;
 using ElbeLia.AI.Chat.ProjectModel;
@@ -12,6 +11,9 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
+
+using Resources = ElbeLia.AI.Properties.Resources;
+using CaptureResources = ElbeLia.Properties.CaptureResources;
 
 namespace ElbeLia.AI.Chat.Tools.Quizzes
 {

@@ -1,4 +1,4 @@
-using GenerateTextTarget = ElbeLia.AI.Chat.Tools.Shapes.Args.GenerateTextTarget;
+using GenerateTextTarget = ElbeLia.AI.Chat.Tools.Args.GenerateTextTarget;
 using ElbeLia.AI.Chat.Tools.Args;
 using Resources = ElbeLia.AI.Properties.Resources;
 using System;
@@ -238,7 +238,7 @@ namespace ElbeLia.AI.Chat.Tools.Shapes
             slide.Shapes.Layers.ClearSelection(SelectionReason.ClearAll);
 
             // If the caller gives no bounds, a full-width strip at the top of the slide is used.
-            var bounds = args.Bounds.ToRectangleF() ?? GetDefaultBounds(slide);
+            var bounds = ElbeLia.AI.Chat.Tools.Args.BoundsArgs.ToRectangleF(args.Bounds) ?? GetDefaultBounds(slide);
             return LaunchWriterAndReturnSuccess(() =>
                 storylineContext.KnownCommands.InsertAiWriter.ExecuteAsync(args.UserIntent, bounds, undoGroup));
         }
@@ -295,7 +295,7 @@ namespace ElbeLia.AI.Chat.Tools.Shapes
         {
             message = string.Empty;
 
-            if (storylineContext.View != View.SlideView && storylineContext.View != View.MasterView)
+            if (storylineContext.View != Views.Slide && storylineContext.View != Views.Master)
             {
                 message = "This tool can only be used in Slide or Master view.";
                 return false;

@@ -1,10 +1,10 @@
-using Design = Zaldaren.Design;
 using Enums = Zaldaren.Enums;
 using System.Collections.Generic;
 using Zaldaren.Design.Shapes;
 using ElbeLia.AI.Chat.ProjectModel;
 
 namespace ElbeLia.AI.Chat.Tools.Shapes;
+using Design = Zaldaren.Design;
 
 internal static class PictureModelUpdateApplicator
 {
@@ -21,43 +21,43 @@ internal static class PictureModelUpdateApplicator
             return;
         }
 
-        // BrightnessLevel only applies when Brightness is Manual.
-        if (model.Brightness != Enums.PictureBrightness.Manual)
+        // BrightnessLevel only applies when Brightness is Custom.
+        if (model.Brightness != Enums.PictureBrightness.Custom)
         {
             // Only a preset brightness is written here; the manual level is left alone.
-            ProjectModelHelper.SetProperty(model.Brightness, v => pictureShape.Brightness = v.GetNullableValue());
+            ProjectModelHelper.SetProperty(model.Brightness, v => pictureShape.Brightness = v.GetValueOrDefault());
         }
         else
         {
-            ProjectModelHelper.SetProperty(model.BrightnessLevel, v => pictureShape.BrightnessLevel = v.GetNullableValue());
+            ProjectModelHelper.SetProperty(model.BrightnessLevel, v => pictureShape.BrightnessLevel = v.GetValueOrDefault());
         }
 
-        // ContrastLevel only applies when Contrast is Manual.
-        if (model.Contrast != Enums.PictureContrast.Manual)
+        // ContrastLevel only applies when Contrast is Custom.
+        if (model.Contrast != Enums.PictureContrast.Custom)
         {
-            ProjectModelHelper.SetProperty(model.Contrast, v => pictureShape.Contrast = v.GetNullableValue());
+            ProjectModelHelper.SetProperty(model.Contrast, v => pictureShape.Contrast = v.GetValueOrDefault());
         }
         else
         {
-            ProjectModelHelper.SetProperty(model.ContrastLevel, v => pictureShape.ContrastLevel = v.GetNullableValue());
+            ProjectModelHelper.SetProperty(model.ContrastLevel, v => pictureShape.ContrastLevel = v.GetValueOrDefault());
         }
 
         // Recolor and blend colors pass through GetThemeColor, so requested theme colors become
         // the picture's colors before they are assigned.
-        ProjectModelHelper.SetProperty(model.Recolor, v => pictureShape.Recolor = v.GetNullableValue());
+        ProjectModelHelper.SetProperty(model.Recolor, v => pictureShape.Recolor = v.GetValueOrDefault());
         ProjectModelHelper.SetProperty(
             projectModelHelper.GetThemeColor(model.RecolorVariation),
-            v => pictureShape.RecolorVariation = v.GetNullableValue());
-        ProjectModelHelper.SetProperty(model.BlendMode, v => pictureShape.BlendMode = v.GetNullableValue());
+            v => pictureShape.RecolorVariation = v.GetValueOrDefault());
+        ProjectModelHelper.SetProperty(model.BlendMode, v => pictureShape.BlendMode = v.GetValueOrDefault());
         ProjectModelHelper.SetProperty(
             projectModelHelper.GetThemeColor(model.BlendColor),
-            v => pictureShape.BlendColor = v.GetNullableValue());
+            v => pictureShape.BlendColor = v.GetValueOrDefault());
 
         // Opacity exists only on pictures that also implement IPictureFormat; other pictures
         // ignore the requested value.
         if (pictureShape is Design.IPictureFormat pictureFormat)
         {
-            ProjectModelHelper.SetProperty(model.Opacity, v => pictureFormat.Opacity = v.GetNullableValue());
+            ProjectModelHelper.SetProperty(model.Opacity, v => pictureFormat.Opacity = v.GetValueOrDefault());
         }
 
         ProjectModelHelper.SetProperty(model.PictureShape, v =>
@@ -95,7 +95,7 @@ internal static class PictureModelUpdateApplicator
         // Zoom runs after any reset, so a reset does not wipe the requested zoom.
         if (model.ZoomPicture.HasValue)
         {
-            pictureShape.Zoom = model.ZoomPicture.GetNullableValue();
+            pictureShape.Zoom = model.ZoomPicture.GetValueOrDefault();
         }
 
         // Individual crop edges take precedence over the Crop toggle.
@@ -104,14 +104,14 @@ internal static class PictureModelUpdateApplicator
             // Each edge helper reads the current CropRectangle and Location, so edges applied
             // earlier in this block feed into later ones. The Crop toggle is ignored whenever any
             // edge is given.
-            ProjectModelHelper.SetProperty(model.CropLeft, v => CropLeft(pictureShape, v.GetNullableValue()));
-            ProjectModelHelper.SetProperty(model.CropRight, v => CropRight(pictureShape, v.GetNullableValue()));
-            ProjectModelHelper.SetProperty(model.CropTop, v => CropTop(pictureShape, v.GetNullableValue()));
-            ProjectModelHelper.SetProperty(model.CropBottom, v => CropBottom(pictureShape, v.GetNullableValue()));
+            ProjectModelHelper.SetProperty(model.CropLeft, v => CropLeft(pictureShape, v.GetValueOrDefault()));
+            ProjectModelHelper.SetProperty(model.CropRight, v => CropRight(pictureShape, v.GetValueOrDefault()));
+            ProjectModelHelper.SetProperty(model.CropTop, v => CropTop(pictureShape, v.GetValueOrDefault()));
+            ProjectModelHelper.SetProperty(model.CropBottom, v => CropBottom(pictureShape, v.GetValueOrDefault()));
         }
         else if (model.Crop.HasValue)
         {
-            pictureShape.Cropping = model.Crop.GetNullableValue();
+            pictureShape.Cropping = model.Crop.GetValueOrDefault();
         }
     }
 
@@ -236,7 +236,7 @@ internal static class PictureModelUpdateApplicator
             return null;
         }
 
-        if (rendererType == Design.ShapeRendererType.RegularPolygonShape)
+        if (rendererType == Design.ShapeRendererType.Polygon)
         {
             // 5 is used only if a shape is mapped to RegularPolygonShape but has no PolygonSides
             // entry. Keep the two tables in step when adding a polygon.
@@ -244,7 +244,7 @@ internal static class PictureModelUpdateApplicator
             return Design.Shapes.ShapeRendererCreator.CreatePolygonShapeRendererForPictureShape(shape, sideCount);
         }
 
-        if (rendererType == Design.ShapeRendererType.StarShape)
+        if (rendererType == Design.ShapeRendererType.Star)
         {
             // 4 is used only if a shape is mapped to StarShape but has no StarPoints entry. Keep
             // the two tables in step when adding a star.
@@ -260,74 +260,74 @@ internal static class PictureModelUpdateApplicator
     private static readonly IReadOnlyDictionary<KnownPictureShape, Zaldaren.Design.ShapeRendererType> PictureShapeRendererTypes =
         new Dictionary<KnownPictureShape, Design.ShapeRendererType>
         {
-            [KnownPictureShape.RoundedRectangle] = Design.ShapeRendererType.RoundedRectangleShape,
-            [KnownPictureShape.SnipSingleCornerRectangle] = Design.ShapeRendererType.SnipOneCornerRectangleShape,
-            [KnownPictureShape.SnipSameSideCornerRectangle] = Design.ShapeRendererType.SnipTwoCornerRectangleShape,
-            [KnownPictureShape.SnipDiagonalCornerRectangle] = Design.ShapeRendererType.SnipDiagonalCornerRectangleShape,
-            [KnownPictureShape.SnipAndRoundSingleCornerRectangle] = Design.ShapeRendererType.SnipAndRoundSingleCornerRectangleShape,
-            [KnownPictureShape.RoundSingleCornerRectangle] = Design.ShapeRendererType.RoundSingleCornerRectangleShape,
-            [KnownPictureShape.RoundSameSideCornerRectangle] = Design.ShapeRendererType.RoundSameSideCornerRectangleShape,
-            [KnownPictureShape.RoundDiagonalCornerRectangle] = Design.ShapeRendererType.RoundDiagonalCornerRectangle,
-            [KnownPictureShape.Oval] = Design.ShapeRendererType.OvalShape,
-            [KnownPictureShape.Triangle] = Design.ShapeRendererType.TriangleShape,
+            [KnownPictureShape.RoundedRectangle] = Design.ShapeRendererType.RoundedRectangle,
+            [KnownPictureShape.SnipSingleCornerRectangle] = Design.ShapeRendererType.SnipSingleCorner,
+            [KnownPictureShape.SnipSameSideCornerRectangle] = Design.ShapeRendererType.SnipSameSideCorner,
+            [KnownPictureShape.SnipDiagonalCornerRectangle] = Design.ShapeRendererType.SnipDiagonalCorner,
+            [KnownPictureShape.SnipAndRoundSingleCornerRectangle] = Design.ShapeRendererType.SnipAndRoundSingleCorner,
+            [KnownPictureShape.RoundSingleCornerRectangle] = Design.ShapeRendererType.RoundSingleCorner,
+            [KnownPictureShape.RoundSameSideCornerRectangle] = Design.ShapeRendererType.RoundSameSideCorner,
+            [KnownPictureShape.RoundDiagonalCornerRectangle] = Design.ShapeRendererType.RoundDiagonalCorner,
+            [KnownPictureShape.Oval] = Design.ShapeRendererType.Oval,
+            [KnownPictureShape.Triangle] = Design.ShapeRendererType.Triangle,
             [KnownPictureShape.RightTriangle] = Design.ShapeRendererType.RightTriangle,
             [KnownPictureShape.Parallelogram] = Design.ShapeRendererType.Parallelogram,
             [KnownPictureShape.Trapezoid] = Design.ShapeRendererType.Trapezoid,
             [KnownPictureShape.Diamond] = Design.ShapeRendererType.Diamond,
-            [KnownPictureShape.Pentagon] = Design.ShapeRendererType.RegularPolygonShape,
-            [KnownPictureShape.Hexagon] = Design.ShapeRendererType.RegularPolygonShape,
-            [KnownPictureShape.Heptagon] = Design.ShapeRendererType.RegularPolygonShape,
-            [KnownPictureShape.Octagon] = Design.ShapeRendererType.RegularPolygonShape,
-            [KnownPictureShape.Decagon] = Design.ShapeRendererType.RegularPolygonShape,
-            [KnownPictureShape.Dodecagon] = Design.ShapeRendererType.RegularPolygonShape,
-            [KnownPictureShape.Pie] = Design.ShapeRendererType.PieShape,
-            [KnownPictureShape.Chord] = Design.ShapeRendererType.ChordShape,
-            [KnownPictureShape.Frame] = Design.ShapeRendererType.FrameShape,
-            [KnownPictureShape.HalfFrame] = Design.ShapeRendererType.HalfFrameShape,
-            [KnownPictureShape.LShape] = Design.ShapeRendererType.LShape,
-            [KnownPictureShape.DiagonalStripe] = Design.ShapeRendererType.DiagonalStripeShape,
-            [KnownPictureShape.Cross] = Design.ShapeRendererType.CrossShape,
-            [KnownPictureShape.Plaque] = Design.ShapeRendererType.PlaqueShape,
-            [KnownPictureShape.Can] = Design.ShapeRendererType.CanShape,
-            [KnownPictureShape.Cube] = Design.ShapeRendererType.CubeShape,
-            [KnownPictureShape.Bevel] = Design.ShapeRendererType.BevelShape,
-            [KnownPictureShape.Donut] = Design.ShapeRendererType.DonutShape,
-            [KnownPictureShape.NoSymbol] = Design.ShapeRendererType.NoSymbolShape,
-            [KnownPictureShape.BlockArc] = Design.ShapeRendererType.BlockArcShape,
-            [KnownPictureShape.FoldedCorner] = Design.ShapeRendererType.FoldedCornerShape,
+            [KnownPictureShape.Pentagon] = Design.ShapeRendererType.Polygon,
+            [KnownPictureShape.Hexagon] = Design.ShapeRendererType.Polygon,
+            [KnownPictureShape.Heptagon] = Design.ShapeRendererType.Polygon,
+            [KnownPictureShape.Octagon] = Design.ShapeRendererType.Polygon,
+            [KnownPictureShape.Decagon] = Design.ShapeRendererType.Polygon,
+            [KnownPictureShape.Dodecagon] = Design.ShapeRendererType.Polygon,
+            [KnownPictureShape.Pie] = Design.ShapeRendererType.Pie,
+            [KnownPictureShape.Chord] = Design.ShapeRendererType.Chord,
+            [KnownPictureShape.Frame] = Design.ShapeRendererType.Frame,
+            [KnownPictureShape.HalfFrame] = Design.ShapeRendererType.HalfFrame,
+            [KnownPictureShape.LShape] = Design.ShapeRendererType.L,
+            [KnownPictureShape.DiagonalStripe] = Design.ShapeRendererType.DiagonalStripe,
+            [KnownPictureShape.Cross] = Design.ShapeRendererType.Cross,
+            [KnownPictureShape.Plaque] = Design.ShapeRendererType.Plaque,
+            [KnownPictureShape.Can] = Design.ShapeRendererType.Can,
+            [KnownPictureShape.Cube] = Design.ShapeRendererType.Cube,
+            [KnownPictureShape.Bevel] = Design.ShapeRendererType.Bevel,
+            [KnownPictureShape.Donut] = Design.ShapeRendererType.Donut,
+            [KnownPictureShape.NoSymbol] = Design.ShapeRendererType.NoSymbol,
+            [KnownPictureShape.BlockArc] = Design.ShapeRendererType.BlockArc,
+            [KnownPictureShape.FoldedCorner] = Design.ShapeRendererType.FoldedCorner,
             [KnownPictureShape.SmileyFace] = Design.ShapeRendererType.SmileyFace,
-            [KnownPictureShape.LightningBolt] = Design.ShapeRendererType.LightningBoltShape,
-            [KnownPictureShape.Moon] = Design.ShapeRendererType.MoonShape,
-            [KnownPictureShape.Arc] = Design.ShapeRendererType.ArcShape,
-            [KnownPictureShape.CheckMarkShape] = Design.ShapeRendererType.CheckMarkShape,
-            [KnownPictureShape.RightArrow] = Design.ShapeRendererType.RightArrowShape,
-            [KnownPictureShape.LeftArrow] = Design.ShapeRendererType.LeftArrowShape,
-            [KnownPictureShape.UpArrow] = Design.ShapeRendererType.UpArrowShape,
-            [KnownPictureShape.DownArrow] = Design.ShapeRendererType.DownArrowShape,
-            [KnownPictureShape.LeftRightArrow] = Design.ShapeRendererType.LeftRightArrowShape,
-            [KnownPictureShape.UpDownArrow] = Design.ShapeRendererType.UpDownArrowShape,
-            [KnownPictureShape.StripedRightArrow] = Design.ShapeRendererType.StripedRightArrowShape,
-            [KnownPictureShape.NotchedRightArrow] = Design.ShapeRendererType.NotchedRightArrowShape,
+            [KnownPictureShape.LightningBolt] = Design.ShapeRendererType.LightningBolt,
+            [KnownPictureShape.Moon] = Design.ShapeRendererType.Moon,
+            [KnownPictureShape.Arc] = Design.ShapeRendererType.Arc,
+            [KnownPictureShape.CheckMarkShape] = Design.ShapeRendererType.CheckMark,
+            [KnownPictureShape.RightArrow] = Design.ShapeRendererType.RightArrow,
+            [KnownPictureShape.LeftArrow] = Design.ShapeRendererType.LeftArrow,
+            [KnownPictureShape.UpArrow] = Design.ShapeRendererType.UpArrow,
+            [KnownPictureShape.DownArrow] = Design.ShapeRendererType.DownArrow,
+            [KnownPictureShape.LeftRightArrow] = Design.ShapeRendererType.LeftRightArrow,
+            [KnownPictureShape.UpDownArrow] = Design.ShapeRendererType.UpDownArrow,
+            [KnownPictureShape.StripedRightArrow] = Design.ShapeRendererType.StripedRightArrow,
+            [KnownPictureShape.NotchedRightArrow] = Design.ShapeRendererType.NotchedRightArrow,
             [KnownPictureShape.PentagonArrow] = Design.ShapeRendererType.PentagonArrow,
             [KnownPictureShape.Chevron] = Design.ShapeRendererType.Chevron,
-            [KnownPictureShape.Plus] = Design.ShapeRendererType.PlusShape,
+            [KnownPictureShape.Plus] = Design.ShapeRendererType.Plus,
             [KnownPictureShape.Minus] = Design.ShapeRendererType.Minus,
             [KnownPictureShape.Multiply] = Design.ShapeRendererType.Multiply,
             [KnownPictureShape.Division] = Design.ShapeRendererType.Division,
-            [KnownPictureShape.Equal] = Design.ShapeRendererType.EqualShape,
+            [KnownPictureShape.Equal] = Design.ShapeRendererType.Equal,
             [KnownPictureShape.NotEqual] = Design.ShapeRendererType.NotEqual,
             [KnownPictureShape.Explosion1] = Design.ShapeRendererType.Explosion1,
             [KnownPictureShape.Explosion2] = Design.ShapeRendererType.Explosion2,
-            [KnownPictureShape.FourPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.FivePointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.SixPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.SevenPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.EightPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.TenPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.TwelvePointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.SixteenPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.TwentyFourPointStar] = Design.ShapeRendererType.StarShape,
-            [KnownPictureShape.ThirtyTwoPointStar] = Design.ShapeRendererType.StarShape,
+            [KnownPictureShape.FourPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.FivePointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.SixPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.SevenPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.EightPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.TenPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.TwelvePointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.SixteenPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.TwentyFourPointStar] = Design.ShapeRendererType.Star,
+            [KnownPictureShape.ThirtyTwoPointStar] = Design.ShapeRendererType.Star,
             [KnownPictureShape.LegacyRectangularCallout] = Design.ShapeRendererType.LegacyRectangularCallout,
             [KnownPictureShape.LegacyRoundedRectangularCallout] = Design.ShapeRendererType.LegacyRoundedRectangularCallout,
             [KnownPictureShape.LegacyOvalCallout] = Design.ShapeRendererType.LegacyOvalCallout,

@@ -369,7 +369,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
                 {
                     timeControllerRoot.SetSelectedTimeManager(
                         savedTimeManager,
-                        TimeManagerChangeReason.StorylineSlideLoaded);
+                        TimeManagerChangeReason.None);
                     timeline.TimeManagerController = savedTimeController;
                 }
             }
@@ -408,12 +408,12 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
         private static SlideLayerModificationResultItem SkippedShapeRow(string shapeId, string detail)
         {
             return new SlideLayerModificationResultItem(
-                applied: false,
+                isSuccess: false,
                 shapeId: shapeId,
                 title: Properties.Resources.SlideLayerResultItemSkippedShape,
                 description: detail,
                 responseType: ResponseType.Update,
-                resultDescription: detail);
+                errorMessage: detail);
         }
 
         private enum ShapeLayerTransferDisposition
@@ -519,12 +519,12 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
             var description = FormatMovedShapeDescription(culture, sourceSlide, targetSlideBase, rootSlide);
             transferredShapeDisplayNames.Add(shapeToTransfer.DisplayName);
             modificationItems.Add(new SlideLayerModificationResultItem(
-                applied: true,
+                isSuccess: true,
                 shapeId: resultShapeId ?? shapeToTransfer.UniqueKey,
                 title: title,
                 description: description,
                 responseType: ResponseType.Update,
-                resultDescription: null));
+                errorMessage: null));
         }
 
         private static void EnsureTargetLayerTimelineAligned(
@@ -543,7 +543,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
             // is needed.
             timeControllerRoot.SetSelectedTimeManager(
                 targetAsTimeManager,
-                TimeManagerChangeReason.Undo);
+                TimeManagerChangeReason.None);
             layerAlignmentActive = true;
         }
 
@@ -870,7 +870,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
 
         private static bool IsGroupFullySpelledOut(IGroup group, HashSet<string> requestedIds)
         {
-            var members = group.GetAllChildren(includeSelf: false);
+            var members = group.GetAllChildren();
             // An empty group never counts as spelled out, because All would otherwise be vacuously
             // true.
             if (members.Count == 0)
@@ -900,7 +900,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
 
             // Layer ids are resolved against the root slide's SubSlides below, not by a direct
             // search of slide layers.
-            var slideBase = projectModelHelper.GetSlideBaseFromId(layerId, searchSlideLayers: false);
+            var slideBase = projectModelHelper.GetSlideBaseFromId(layerId);
             if (slideBase is null)
             {
                 error = string.Format(CultureInfo.InvariantCulture, "{0} '{1}' was not found.", idParameterName, layerId);
@@ -999,7 +999,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
 
             if (shape is IGroup group)
             {
-                foreach (var child in group.GetAllChildren(includeSelf: true))
+                foreach (var child in group.GetAllChildren(includeChildGroups: true))
                 {
                     track((IHistoryData)child);
                 }
@@ -1035,7 +1035,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
             dataObject.SetData(ShapeClipboardData.XmlDataFormat.Name, false, xml);
             // The data object is built in memory and handed straight to the collection, without
             // going through the system clipboard.
-            targetCollection.PasteFromDataObject(dataObject, PointF.Empty, PasteFormatting.UseCurrentFormatting, specialOptions: null);
+            targetCollection.PasteFromDataObject(dataObject, PointF.Empty, PasteFormatting.UseCurrentFormatting, pasteSpecialOptions: null);
             var pasted = targetCollection.Where(shape => !existingKeys.Contains(shape.UniqueKey)).ToList();
 
             return new ShapeLayerPasteResult(roots, pasted);
@@ -1053,7 +1053,7 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
             {
                 using (sourceSlide.BeginUpdate())
                 {
-                    shape.Delete(DeleteReason.Undo);
+                    shape.Delete(DeleteReason.Cut);
                 }
             }
             finally

@@ -72,11 +72,10 @@ internal sealed class FetchThemeColorsTool : SyncToolBase<FetchThemeColorsToolAr
             return true;
         }
 
-        // Unlike the summary, Transparent is not skipped here, so its color can also produce a
-        // match.
+        // Unlike the summary, slots without a colour are not skipped here.
         foreach (ThemeColorType themeColorType in Enum.GetValues(typeof(ThemeColorType)))
         {
-            Color checkColor = t.GetColor(themeColorType);
+            Color checkColor = t.GetColor(themeColorType, ThemeColorScheme.Default);
             LAB checkLabColor = ColorConverter.ColorToLab(checkColor);
             // A theme matches when any one of its colors lies within a LAB difference of 40 of any
             // target color.
@@ -97,12 +96,13 @@ internal sealed class FetchThemeColorsTool : SyncToolBase<FetchThemeColorsToolAr
         List<LAB> labs = new List<LAB>();
         foreach (ThemeColorType colorType in Enum.GetValues(typeof(ThemeColorType)))
         {
-            if (colorType == ThemeColorType.Transparent)
+            // Slots that hold no colour (none, custom, link) are skipped.
+            Color color = fullTheme.GetColor(colorType, ThemeColorScheme.Default);
+            if (color.IsEmpty)
             {
                 continue;
             }
 
-            Color color = fullTheme.GetColor(colorType);
             LAB lab = ColorConverter.ColorToLab(color);
             colorToLabMapping[lab] = color;
             labs.Add(lab);
@@ -151,7 +151,7 @@ internal sealed class FetchThemeColorsTool : SyncToolBase<FetchThemeColorsToolAr
 
         string[] selectedColorsHex = selectedColors
                                      .Select(lab => colorToLabMapping[lab])
-                                     .Select(rgb => rgb.GetColorString(ColorFormat.OnlySpecifyOpacityForTransparent)).ToArray();
+                                     .Select(rgb => rgb.GetColorString(ColorFormat.Hex)).ToArray();
 
         return new ThemeColorSummaryModel
         {

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI.Ribbon;
@@ -23,7 +24,7 @@ internal sealed class SelectThemeColorsTool : SyncToolBase<SelectThemeColorsTool
             return ToolResult.Failure("The requested theme colors were not found in the set of existing theme colors.");
         }
 
-        ((IThemeColorsSelector)Commands.Command.GetCommand<RibbonThemeColorsCommand>()).SelectThemeColors(theme, args.ApplyTo);
+        ((IThemeColorsSelector)Zaldaren.Design.Commands.Command.GetCommand<RibbonThemeColorsCommand>()).SelectThemeColors(theme, args.ApplyTo);
 
         return ToolResult.Success("Success");
     }

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System;
+using System.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.UI;
@@ -37,10 +38,10 @@ internal sealed class UpdateThemeColorsTool(ProjectModelHelper projectModelHelpe
         ThemeColors themeColors = new();
         projectModelHelper.PopulateThemeColors(args.ThemeColors, themeColors);
 
-        new NewThemeColorsWindow.NewThemeColorsViewModel(themeColors).SaveTheme();
+        new Zaldaren.Design.UI.NewThemeColorsWindow.NewThemeColorsViewModel(themeColors).SaveTheme();
 
         RibbonNewThemeColorsCommand.SetNewThemeColors(themeColors);
-        Commands.Command.GetCommand<RibbonThemeColorsCommand>().Update();
+        Zaldaren.Design.Commands.Command.GetCommand<RibbonThemeColorsCommand>().Update();
 
         // Copies the file name and name back into the model, so the result reports the values the
         // save gave the theme.
@@ -63,7 +64,7 @@ internal sealed class UpdateThemeColorsTool(ProjectModelHelper projectModelHelpe
         undoGroup.Add(themeColors);
         projectModelHelper.PopulateThemeColors(args.ThemeColors, themeColors);
 
-        new NewThemeColorsWindow.NewThemeColorsViewModel(themeColors, isEdit: true).SaveTheme();
+        new Zaldaren.Design.UI.NewThemeColorsWindow.NewThemeColorsViewModel(themeColors, isEdit: true).SaveTheme();
         themeColors.NotifyChanged();
 
         // Rebuilt from the saved theme so the result shows what was stored, not the raw request.

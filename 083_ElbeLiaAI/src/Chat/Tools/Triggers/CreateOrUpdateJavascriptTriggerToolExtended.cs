@@ -3,6 +3,7 @@ using Resources = ElbeLia.AI.Properties.Resources;
 using Wpf = Zaldaren.Wpf;
 using System.ComponentModel;
 using System.Globalization;
+using System.Linq;
 using System.Reactive.Linq;
 using Zaldaren.Design;
 using Zaldaren.Design.Ai;

@@ -20,13 +20,18 @@ namespace ElbeLia.AI.Chat.Tools.Writer {
       this.writerDocumentConverter = writerDocumentConverter;
     }
 
-    public ResolvedWriterTextChange ResolveChange(ISlideBase slideBase, WriterTextChangeModel change, IReadOnlyList<Context.TextContext> activeContexts, bool allowSelectedShapeFallback, bool validateTargetOnly = false) {
+    /// <summary>
+    /// With emptyFirstIsCreate (proposing), a change that names no target while no single text box
+    /// is selected becomes a create; without allowTextOutsideSelection, a change outside the active
+    /// text selection is refused.
+    /// </summary>
+    public ResolvedWriterTextChange ResolveChange(ISlideBase slideBase, WriterTextChangeModel change, IReadOnlyList<Context.TextContext> activeContexts, bool emptyFirstIsCreate, bool validateTargetOnly = false, bool allowTextOutsideSelection = true) {
       // Any null block or null span rejects the whole change before the target is looked at.
       if (change.Document?.Blocks == null || change.Document.Blocks.Any(block => block == null || block.Spans?.Any(span => span == null) == true)) {
         return ResolvedWriterTextChange.Rejected(change, WriterTextRejectionReason.MissingContent, "A complete rich-text document is required to apply this change.");
       }
 
-      if (change.Operation == WriterTextChangeOperation.Create) {
+      if (change.Operation == WriterTextOperation.Create) {
         return ResolveCreation(slideBase, change, validateTargetOnly);
       }
 
@@ -54,8 +59,11 @@ namespace ElbeLia.AI.Chat.Tools.Writer {
 
       // Falls back to the selection only when no shape id was given at all. A given but unknown id
       // is rejected as ineligible instead.
-      if (textBox == null && String.IsNullOrEmpty(shapeId) && allowSelectedShapeFallback) {
+      if (textBox == null && String.IsNullOrEmpty(shapeId)) {
         textBox = GetSingleSelectedTextBox(slideBase);
+        if (textBox == null && emptyFirstIsCreate) {
+          return ResolveCreation(slideBase, change, validateTargetOnly);
+        }
       }
 
       if (textBox == null) {
@@ -66,6 +74,10 @@ namespace ElbeLia.AI.Chat.Tools.Writer {
 
       if (!TextEligibility.IsEligible(textBox, slideBase) || textBox is not Zaldaren.Model.Text.ITextBaseFormat) {
         return ResolvedWriterTextChange.Rejected(change, WriterTextRejectionReason.IneligibleTarget, "Select one editable text shape and try again.");
+      }
+
+      if (!allowTextOutsideSelection && context == null && activeContexts.Count > 0) {
+        return ResolvedWriterTextChange.Rejected(change, WriterTextRejectionReason.AmbiguousTarget, "Each text change needs one clearly identified target.");
       }
 
       if (context != null && !TextEligibility.IsContextCurrent(storylineContext, context, textBox)) {

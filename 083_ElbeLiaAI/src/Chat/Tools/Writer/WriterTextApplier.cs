@@ -183,7 +183,7 @@ internal sealed class WriterTextApplier (WriterDocumentConverter writerDocumentC
 			return;
 
 		textPane.Select (0, 0);
-		_ = textPane.Editor.Insert (Serializer.LoadContent (contentState), InsertionStyleInheritance.Active);
+		textPane.Editor.Insert (Serializer.LoadContent (contentState), InsertionStyleInheritance.Preserve);
 	}
 
 	/// <summary>

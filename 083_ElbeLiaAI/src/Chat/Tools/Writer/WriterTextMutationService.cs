@@ -114,9 +114,7 @@ sealed class WriterTextMutationService
     /// </summary>
     public void CommitPendingEdits()
     {
-        // withDirty: true also marks the slide as modified, so the committed edit is not lost as a
-        // clean state.
-        storylineContext.SlideView?.Commit(withDirty: true);
+        storylineContext.SlideView?.Commit();
     }
 
     public WriterTextMutationResult ApplyProposal(

@@ -76,7 +76,7 @@ sealed class WriterTextProposalToolResult : ToolResult
         {
             Blocks = document.Blocks
                 .Where(block => block is not null)
-                .SelectMany(block => WriterBlockNormalizer.SplitListItems(block!, previewOnly: true))
+                .SelectMany(block => WriterBlockNormalizer.SplitListItems(block!))
                 .ToArray(),
             Layout = document.Layout
         };

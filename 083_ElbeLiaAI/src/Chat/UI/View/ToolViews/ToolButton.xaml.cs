@@ -6,6 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels;
 using Autofac;
+using Zaldaren;
 using Microsoft.VisualStudio.Threading;
 
 namespace ElbeLia.AI.Chat.UI.View.ToolViews
@@ -30,7 +31,7 @@ namespace ElbeLia.AI.Chat.UI.View.ToolViews
         /// before any ToolButton is created.
         /// </summary>
         private readonly JoinableTaskFactory jtf =
-            Configuration.ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
+            Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
 
         private SplitHoverSegment hoverSegment = SplitHoverSegment.None;
         /// <summary>

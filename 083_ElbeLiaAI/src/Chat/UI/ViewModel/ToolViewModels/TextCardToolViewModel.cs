@@ -152,7 +152,7 @@ internal sealed class TextCardToolViewModel : ToolViewModelBase, IShowsMessageAf
         // Any of these document events can move or alter the target, so replace availability is
         // recomputed; throttling collapses a burst of events into one refresh 100 ms after the
         // last.
-        targetChangedSubscription = ApplicationDispatcher.Messages.Observe( typeof( SlideChanged ), typeof( AfterUndo ), typeof( AfterRedo ), typeof( AfterCloseUndoGroup ), typeof( Removed ), typeof( ViewChanged ) )
+        targetChangedSubscription = Zaldaren.ApplicationDispatcher.Messages.Observe( typeof( SlideChanged ), typeof( AfterUndo ), typeof( AfterRedo ), typeof( AfterCloseUndoGroup ), typeof( Removed ), typeof( ViewChanged ) )
             .Throttle( ReplaceAvailabilityRefreshDelay )
             .ObserveOnCurrentScheduler()
             .Subscribe( _ => UpdateReplaceAvailability(), exception => errorReporter.SendSilentlyAsync( exception ).Forget() );
@@ -216,15 +216,13 @@ internal sealed class TextCardToolViewModel : ToolViewModelBase, IShowsMessageAf
         }
         switch (mutationResult.RejectionReason)
         {
-            case WriterTextRejectionReason.TargetNotFound:
+            case WriterTextRejectionReason.WrongSlide:
             case WriterTextRejectionReason.UnsupportedView:
                 ErrorMessage = mutationResult.RejectionReason == WriterTextRejectionReason.UnsupportedView ? Resources.WriterTextCardUnsupportedViewError : Resources.WriterTextCardWrongSlideError;
                 break;
-            case WriterTextRejectionReason.SpanNoLongerApplicable:
-            case WriterTextRejectionReason.TargetTextChanged:
-            case WriterTextRejectionReason.TextMutationFailed:
-                // For Replace these reasons mean the original text moved or changed since the
-                // proposal was made.
+            case WriterTextRejectionReason.StaleContext:
+                // For Replace this means the original text moved or changed since the proposal
+                // was made.
                 ErrorMessage = action == WriterTextProposalAction.Replace ? Resources.WriterTextCardTargetChangedError : Resources.WriterTextCardApplyFailedError;
                 break;
             default:

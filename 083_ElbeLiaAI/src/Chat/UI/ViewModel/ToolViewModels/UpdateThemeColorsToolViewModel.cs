@@ -1,5 +1,6 @@
 using Undo = Zaldaren.Undo;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Windows.Input;
 using Zaldaren.Design;
@@ -52,7 +53,7 @@ internal sealed class UpdateThemeColorsToolViewModel : ToolViewModelBase
         }
 
         // Subscribe to theme changes.
-        this.themesChangedSubscription = ApplicationDispatcher.Messages
+        this.themesChangedSubscription = Zaldaren.ApplicationDispatcher.Messages
             .Observe(typeof(ThemesMessages.ThemeColorsChanged), typeof(ThemesMessages.CustomThemesChanged))
             .Throttle(TimeSpan.FromMilliseconds(100))
             .ObserveOnCurrentScheduler()
