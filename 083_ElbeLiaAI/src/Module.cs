@@ -106,6 +106,13 @@ public class Module : global::Autofac.Module
         // TimeProvider is registered as the system instance so that consumers depend on the
         // abstraction; a test container can register a fake TimeProvider in its place.
         builder.RegisterInstance(TimeProvider.System).As<TimeProvider>();
+        // The scheduler ObserveOnCurrentScheduler hands the assistant's message subscriptions to: that
+        // of the resolving thread's synchronization context (the UI thread's, where the tools and
+        // cards subscribe), else the current thread.
+        builder.Register(_ => System.Threading.SynchronizationContext.Current is { } context
+                ? new System.Reactive.Concurrency.SynchronizationContextScheduler(context)
+                : (System.Reactive.Concurrency.IScheduler)System.Reactive.Concurrency.Scheduler.CurrentThread)
+            .As<System.Reactive.Concurrency.IScheduler>();
         builder.RegisterType<TtsModels>().AsImplementedInterfaces().SingleInstance();
         // The deferred tool call registry is a singleton so that a call deferred during one turn
         // can still be found when the markdown command handler for it runs later.
