@@ -33,9 +33,9 @@ namespace Zaldaren.Windows.Forms.Commands
         /// </summary>
         public void LoadFromAssembly(Assembly assembly)
         {
-            foreach (Type type in assembly.GetTypes())
+            foreach (Type type in GetLoadableTypes(assembly))
             {
-                if (type.IsAbstract || type.ContainsGenericParameters || !typeof(CommandBase).IsAssignableFrom(type))
+                if (!IsCommandClass(type))
                     continue;
 
                 ConstructorInfo constructor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
@@ -49,6 +49,35 @@ namespace Zaldaren.Windows.Forms.Commands
                 if (!commandsByName.TryGetValue(name, out ICommand holder) || !holder.GetType().IsSubclassOf(type))
                     commandsByName[name] = command;
                 commandsByType[type] = command;
+            }
+        }
+
+        /// <summary>
+        /// The assembly's types; where some of them can't be loaded (the library's WPF views where
+        /// WPF is missing), the others.
+        /// </summary>
+        private static IEnumerable<Type> GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException exception)
+            {
+                return exception.Types.Where(type => type != null);
+            }
+        }
+
+        /// <summary>A concrete command class; not one whose bases or interfaces can't be loaded.</summary>
+        private static bool IsCommandClass(Type type)
+        {
+            try
+            {
+                return !type.IsAbstract && !type.ContainsGenericParameters && typeof(CommandBase).IsAssignableFrom(type);
+            }
+            catch (Exception exception) when (exception is TypeLoadException || exception is System.IO.IOException)
+            {
+                return false;
             }
         }
 

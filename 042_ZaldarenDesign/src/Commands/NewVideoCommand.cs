@@ -32,16 +32,9 @@ namespace Zaldaren.Design.Commands
             {
                 using (UndoManager.BeginUndoGrouping(Resources.Properties.Resources.InsertVideo))
                 {
-                    // With ModelChangeVideos on, the shape is a SwfShape; with it off, it is a
-                    // SWF.
-                    if (Features.ModelChangeVideos.IsAvailable())
-                    {
-                        ShapeFactory.Create<SwfShape>(shape => shape.Initialize(ProjectProvider.CurrentSlide, filename));
-                    }
-                    else
-                    {
-                        ShapeFactory.Create<SWF>(shape => shape.Initialize(ProjectProvider.CurrentSlide, filename));
-                    }
+                    // The model-backed video shape (SwfShape) belongs to the DataModel generation,
+                    // which this version leaves out: the shape is a SWF.
+                    ShapeFactory.Create<SWF>(shape => shape.Initialize(ProjectProvider.CurrentSlide, filename));
                 }
             }
         }

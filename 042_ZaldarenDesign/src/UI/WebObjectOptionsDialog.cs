@@ -71,9 +71,9 @@ public sealed class WebObjectOptionsDialog : BaseDialogForm, IWebObjectView
 
     public VideoDisplayMode VideoDisplayMode
     {
-        // Any selection other than Video, including no selection, maps to Slides.
-        get => comboBoxDisplayIn.SelectedEnum is WebObjectDisplayMode.Video ? VideoDisplayMode.Video : VideoDisplayMode.Slides;
-        set => comboBoxDisplayIn.SelectedEnum = value == VideoDisplayMode.Video ? WebObjectDisplayMode.Video : WebObjectDisplayMode.Slide;
+        // Any selection other than a new browser window, including no selection, maps to in-slide.
+        get => comboBoxDisplayIn.SelectedEnum is WebObjectDisplayMode.InNewBrowserWindow ? VideoDisplayMode.InNewBrowserWindow : VideoDisplayMode.InSlide;
+        set => comboBoxDisplayIn.SelectedEnum = value == VideoDisplayMode.InNewBrowserWindow ? WebObjectDisplayMode.InNewBrowserWindow : WebObjectDisplayMode.InSlide;
     }
 
     public PlayMovie LoadMode
@@ -195,7 +195,7 @@ public sealed class WebObjectOptionsDialog : BaseDialogForm, IWebObjectView
     /// </summary>
     public void UpdateControls()
     {
-        var isWeb = comboBoxDisplayIn.SelectedEnum is WebObjectDisplayMode.Video;
+        var isWeb = comboBoxDisplayIn.SelectedEnum is WebObjectDisplayMode.InNewBrowserWindow;
 
         labelBrowserControls.Visible = isWeb;
         comboBoxBrowserControls.Visible = isWeb;

@@ -175,9 +175,9 @@ namespace Zaldaren.Design.UI
                 // calc the preferred size (mostly for engagelite)
                 preferredSize = Size.Empty;
                 // preferredSize stays Size.Empty unless one of two cases applies. A custom window
-                // size chosen with custom display mode is used as is; otherwise an address ending
+                // size chosen for a new browser window is used as is; otherwise an address ending
                 // in the engage start page gets the fixed 740 x 570.
-                if (this.WebObject.VideoDisplayMode == VideoDisplayMode.Custom && this.WebObject.BrowserWindowSize == BrowserWindowSize.Custom)
+                if (this.WebObject.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow && this.WebObject.BrowserWindowSize == BrowserWindowSize.Custom)
                 {
                     preferredSize = this.WebObject.CustomWindowSize;
                 }
@@ -275,7 +275,7 @@ namespace Zaldaren.Design.UI
             {
                 this.View.BeginWait();
                 // Any display mode other than None is tested as a video display window.
-                var test = new UrlTest(url, this.View.VideoDisplayMode == VideoDisplayMode.None ? BrowserWindowType.Normal : BrowserWindowType.VideoDisplay);
+                var test = new UrlTest(url, this.View.VideoDisplayMode == VideoDisplayMode.InSlide ? BrowserWindowType.Current : BrowserWindowType.New);
                 // The wait state ends in this completion handler, not when the click handler
                 // returns. The link opens only when the test reports no frame error, using the
                 // address in its checked form.
@@ -474,10 +474,10 @@ namespace Zaldaren.Design.UI
         /// <returns></returns>
         public bool ValidateSize()
         {
-            // Limits apply only when both display mode and window size are Custom: width 10 to
+            // Limits apply only to a new browser window of a custom size: width 10 to
             // 3840, height 10 to 2400, inclusive. Width is checked first. The offending box is
             // selected and focused, so only one warning shows at a time.
-            if (this.View.VideoDisplayMode == VideoDisplayMode.Custom &&
+            if (this.View.VideoDisplayMode == VideoDisplayMode.InNewBrowserWindow &&
                 this.View.BrowserWindowSize == BrowserWindowSize.Custom)
             {
                 if (this.View.CustomWindowSize.Width < 10 ||

@@ -71,7 +71,7 @@ public sealed class RibbonExportVideoCaptionsCommand : BaseCommand, IRibbonPopup
 
     protected override void OnUpdate()
     {
-        var singleExport = Command.GetCommand<RibbonAccessibilityExportCurrentVideoCaptionsCommand>();
+        var singleExport = Command.GetCommand<RibbonAccessibilityExportVideoCaptionsCommand>();
         var bulkExport = Command.GetCommand<RibbonBulkExportAllCaptionsCommand>();
 
         // Both commands are updated first so that their states are current before they are read.
