@@ -47,6 +47,25 @@ namespace ElbeLia
         {
         }
 
+        /// <summary>
+        /// A copy of the LMS tracking data kept in the publish settings ("lms" node), or new data for
+        /// this story when the settings hold none; editing it leaves the settings as they are.
+        /// </summary>
+        public ILmsData CreateLmsDataSnapshot()
+        {
+            var lms = string.IsNullOrEmpty(PublishSettings) ? null : XDocument.Parse(PublishSettings).Root?.Element("lms");
+            return (lms == null ? null : LmsLrsData.FromXml(this, lms.ToString())) ?? new LmsLrsData(this);
+        }
+
+        /// <summary>Puts the LMS tracking data in place of the "lms" node of the publish settings.</summary>
+        public void InjectLmsDataIntoPublishSettingsString(ILmsData lmsData)
+        {
+            var settings = string.IsNullOrEmpty(PublishSettings) ? new XDocument(new XElement("state")) : XDocument.Parse(PublishSettings);
+            settings.Root.Element("lms")?.Remove();
+            settings.Root.Add(XDocument.Parse(lmsData.ToXml()).Root);
+            PublishSettings = settings.ToString();
+        }
+
         public Story(XElement xelement, IXContext context) : base(StoryFile.Reading, (Guid?)xelement.Attribute("id"))
         {
             var sceneList = xelement.Element("sceneLst");

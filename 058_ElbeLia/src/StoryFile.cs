@@ -107,6 +107,22 @@ namespace ElbeLia
             }
         }
 
+        /// <summary>
+        /// Copies the templates installed with the program (its Templates folder) into the template
+        /// folder, each one that is missing there or older.
+        /// </summary>
+        public static void CopyInstalledTemplatesIfNeeded()
+        {
+            var installed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
+            if (Directory.Exists(installed))
+            {
+                foreach (var template in Directory.GetFiles(installed))
+                {
+                    CopyTemplateIfNewer(template);
+                }
+            }
+        }
+
         public override ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker => null;
 
         public override bool Save() => SaveToFile(FileName);

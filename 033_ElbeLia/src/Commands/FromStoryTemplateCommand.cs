@@ -44,10 +44,10 @@ public class FromStoryTemplateCommand : BaseCommand
 		}
 		using (Zaldaren.Instances.EventSources.ProjectOps.Activities.NewProject())
 		{
-			OpenResult openResult = Command.Open(openFileDialog.FileName, loadExisting: true, addToRecentList: false);
+			OpenResult openResult = Command.Open(openFileDialog.FileName, loadExisting: true);
 			bool opened = Command.CheckOpenResult(openResult, openFileDialog.FileName);
 			// After a failed open in view 1, the current project is closed rather than left open.
-			if (openResult == OpenResult.Failed && ProjectFile.Current != null && ((MainFormBase)BaseCommand.MainForm).View == 1)
+			if (openResult == OpenResult.Fail && ProjectFile.Current != null && ((MainFormBase)BaseCommand.MainForm).View == 1)
 			{
 				ProjectFile.Current.Close();
 			}

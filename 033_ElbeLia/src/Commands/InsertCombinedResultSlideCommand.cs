@@ -22,7 +22,7 @@ public class InsertCombinedResultSlideCommand : InsertResultSlideCommand
 		IQuiz quiz = resultsInteraction.GetQuiz();
 		// The quiz settings are applied before the shapes are created; the passing score is zero
 		// while passing is required.
-		quiz.ResultsMode = QuizResultsMode.StoryLearningPath;
+		quiz.ResultsMode = QuizResultsMode.ResultsSlides;
 		quiz.MustPass = true;
 		quiz.PassingScore = 0;
 		resultsInteraction.CreateResultSlideShapes(ResultType);

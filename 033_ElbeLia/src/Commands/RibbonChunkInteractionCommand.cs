@@ -21,7 +21,7 @@ namespace ElbeLia.Commands
         protected override void OnUpdate()
         {
             base.OnUpdate();
-            Visible = View == ProjectView.Feedback;
+            Visible = View == Zaldaren.Design.UI.ViewType.Feedback;
         }
     }
 }

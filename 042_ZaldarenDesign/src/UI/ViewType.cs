@@ -89,4 +89,6 @@ public static class ViewType
     public const int Engage = 68;
     public const int Social = 69;
     public const int FormatterPreview = 70;
+    // The feedback view of that version's question slides.
+    public const int Feedback = 71;
 }

@@ -35,22 +35,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
         [Resource(typeof(ElbeLia.Properties.Resources), nameof(ElbeLia.Properties.Resources.RetryButtonToolTip))]
         public override string ToolTipTitle => ElbeLia.Properties.Resources.RetryButtonToolTip;
 
-        /// <summary>
-        /// Enabled when no results interaction or quiz is found. It is disabled only when the
-        /// quiz's results mode is NoResults.
-        /// </summary>
-        protected override void OnUpdate()
-        {
-            base.OnUpdate();
-
-            var interactionShape = RibbonTabQuestionCommand.GetInteraction() as IResultsInteractionShape;
-
-            var quiz = interactionShape?.GetQuiz();
-
-            Enabled = quiz is not { ResultsMode: QuizResultsMode.NoResults };
-        }
-
-        protected override ResultButtons ResultType => ResultButtons.RetryButton;
+        protected override ResultButtons ResultType => ResultButtons.RetryQuiz;
 
         protected override void OnAddShape(StageOperationEventArgs e)
         {

@@ -33,23 +33,8 @@ namespace ElbeLia.Commands.Slides.ResultSlides
         public override string ToolTipTitle => ElbeLia.Properties.Resources.ReviewButtonToolTip;
 
         /// <summary>
-        /// Enabled unless the selected quiz has results mode NoResults. With no quiz it stays
-        /// enabled.
-        /// </summary>
-        protected override void OnUpdate()
-        {
-            base.OnUpdate();
-
-            var interactionShape = RibbonTabQuestionCommand.GetInteraction() as IResultsInteractionShape;
-
-            var quiz = interactionShape?.GetQuiz();
-
-            Enabled = quiz is not { ResultsMode: QuizResultsMode.NoResults };
-        }
-
-        /// <summary>
-        /// Review-result slides get the review-result button. Every other case, including no
-        /// selection, gets review-feedback.
+        /// Survey result slides get the review-survey button. Every other case, including no
+        /// selection, gets review-quiz.
         /// </summary>
         protected override ResultButtons ResultType
         {
@@ -58,12 +43,12 @@ namespace ElbeLia.Commands.Slides.ResultSlides
                 var interactionShape = RibbonTabQuestionCommand.GetInteraction() as IResultsInteractionShape;
 
                 if (interactionShape != null &&
-                    interactionShape.ResultSlideType == ResultSlideType.ReviewResult)
+                    interactionShape.ResultSlideType == ResultSlideType.Survey)
                 {
-                    return ResultButtons.ReviewResultButton;
+                    return ResultButtons.ReviewSurvey;
                 }
 
-                return ResultButtons.ReviewFeedbackButton;
+                return ResultButtons.ReviewQuiz;
             }
         }
 

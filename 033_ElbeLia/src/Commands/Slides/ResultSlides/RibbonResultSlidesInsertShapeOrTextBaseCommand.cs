@@ -7,6 +7,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Triggers;
 using ElbeLia.Commands.TabCommands;
 using Zaldaren.Text;
+using Zaldaren.Model.Text;
 
 namespace ElbeLia.Commands.Slides.ResultSlides;
 
@@ -61,7 +62,7 @@ internal abstract class RibbonResultSlidesInsertShapeOrTextBaseCommand :
 
                     // First() throws if the formatting string has no replacement range, so each
                     // formatting string must contain one.
-                    var replacementRange = formattingString.GetReplacementRanges(
+                    var replacementRange = BoxedSpansHelper.GetReplacementRanges(formattingString,
                             s => VariableContentTranslation.GetReplacement(s,
                                 SlideView.Slide))
                         .First();
@@ -74,7 +75,7 @@ internal abstract class RibbonResultSlidesInsertShapeOrTextBaseCommand :
                         formattingString[replacementRange.Range.End..];
 
                     // Moves the caret to the end of the inserted text.
-                    editor.Control.Select(startIndex + selection.Length);
+                    editor.Control.Select(startIndex + selection.Length, 0);
 
                     // Boxes only the variable part. Example: with the caret at 10, a range
                     // beginning at 7 and a 5-character value, characters 17 to 22 are boxed.

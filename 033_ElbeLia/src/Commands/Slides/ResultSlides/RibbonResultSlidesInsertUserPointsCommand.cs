@@ -58,7 +58,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
         protected override string GetVariableFormattingString()
         {
-            return CaptureResources.Resources.ResultSlidePointsScoreWithLabel;
+            return ElbeLia.Properties.CaptureResources.Resources.ResultSlidePointsScoreWithLabel;
         }
     }
 }

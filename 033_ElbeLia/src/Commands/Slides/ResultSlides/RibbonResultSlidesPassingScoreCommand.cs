@@ -96,7 +96,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
             IQuiz quiz = RibbonTabResultCommand.GetQuiz();
 
-            Enabled = HasProject && ( quiz?.ResultsMode == Zaldaren.Enums.QuizResultsMode.PassFail || quiz?.MustPass == true );
+            Enabled = HasProject && ( quiz?.ResultsMode == Zaldaren.Enums.QuizResultsMode.Questions || quiz?.MustPass == true );
 
             if ( quiz != null )
             {
@@ -113,7 +113,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
                 IQuiz quiz = RibbonTabResultCommand.GetQuiz();
 
                 // An unchanged value records no undo step.
-                if ( quiz != null && !quiz.PassingScore.Equal( Spinner.Value ) )
+                if ( quiz != null && quiz.PassingScore != Spinner.Value )
                 {
                     using ( IUndoGroup undo = UndoManager.BeginUndoGrouping( Resources.PassingScore ) )
                     {
