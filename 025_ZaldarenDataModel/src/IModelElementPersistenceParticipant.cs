@@ -12,8 +12,8 @@ namespace Zaldaren.DataModel
         bool CanPersistAttribute(ModelElement model, ModelAttribute attribute);
         bool CanPersistChildModel(ModelElement model, ModelElement childModel, IModelWriterParticipant writerParticipant);
 
-        void Prepare(ModelElement model, IModelWriter writer);
-        void AddContent(ModelElement model, XElement element, IModelWriter writer);
+        void Prepare(ModelElement model, Zaldaren.Package.IModelWriter writer);
+        void AddContent(ModelElement model, XElement element, Zaldaren.Package.IModelWriter writer);
 
         /// <summary>
         /// Records the features this model's content needs in the manifest.

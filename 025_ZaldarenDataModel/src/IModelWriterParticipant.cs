@@ -8,7 +8,7 @@ namespace Zaldaren.DataModel
     /// </summary>
     public interface IModelWriterParticipant
     {
-        IModelWriter Writer { get; }
+        Zaldaren.Package.IModelWriter Writer { get; }
 
         ISet<string> ManifestFeatureNames { get; }
 

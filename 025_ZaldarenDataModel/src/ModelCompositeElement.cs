@@ -50,7 +50,7 @@ namespace Zaldaren.DataModel
         /// constructor made. A child of a known type reads its XML with the same context; a child
         /// of no known type keeps its XML as it is.
         /// </summary>
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             LoadAttributes(element);
             ClearChildren();
@@ -74,7 +74,7 @@ namespace Zaldaren.DataModel
         /// <summary>
         /// Whether a child is written; subclasses leave out empty or default children.
         /// </summary>
-        protected virtual bool CanAddChildContent(ModelElement childElement, IModelWriter writer) => true;
+        protected virtual bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer) => true;
 
         /// <summary>
         /// Writes the children in order. Unknown children are written only when there is no writer

@@ -51,7 +51,7 @@ namespace Zaldaren.DataModel
 
         public abstract bool HasChildren { get; }
 
-        protected internal abstract void ReadXElement(XElement element, IModelWriterContext context = null);
+        protected internal abstract void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null);
 
         public abstract void RemoveAllChildren();
 
@@ -111,7 +111,7 @@ namespace Zaldaren.DataModel
         /// strings by the writer, and those results are added to the returned set, so the set holds
         /// both kinds.
         /// </summary>
-        private ISet<string> AddMediaReferences(IModelWriter writer)
+        private ISet<string> AddMediaReferences(Zaldaren.Package.IModelWriter writer)
         {
             var strings = new HashSet<string>();
             AddMediaReferences(strings);
@@ -171,7 +171,7 @@ namespace Zaldaren.DataModel
         /// When this is set, it replaces all normal serialization. CreateXElement returns what the
         /// function builds and skips the participant checks and reference collection.
         /// </summary>
-        public (object key, Func<IModelWriter, XElement> action)? GetXElementFunc { get; set; }
+        public (object key, Func<Zaldaren.Package.IModelWriter, XElement> action)? GetXElementFunc { get; set; }
 
         public virtual ISet<string> GetAllManifestFeatureNames()
         {
@@ -200,13 +200,13 @@ namespace Zaldaren.DataModel
             return set;
         }
 
-        public virtual XElement CreateXElement(IModelWriter writer = null)
+        public virtual XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             if (this.GetXElementFunc != null)
             {
                 // With no writer given, a writer is resolved from the Autofac container so the
                 // function always gets a non-null writer.
-                return this.GetXElementFunc.Value.action(writer ?? ContainerFactoryBase.Container.Resolve<IModelWriter>());
+                return this.GetXElementFunc.Value.action(writer ?? ContainerFactoryBase.Container.Resolve<Zaldaren.Package.IModelWriter>());
             }
 
             // A participant that refuses to persist makes the node disappear. The caller gets null
@@ -244,7 +244,7 @@ namespace Zaldaren.DataModel
             return element;
         }
 
-        protected void Load(XElement element, IModelWriterContext context = null)
+        protected void Load(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             // InnerElement is cleared before ReadXElement runs. Otherwise the Attributes and
             // ExtendedAttributes getters that ReadXElement uses would call MakeSureParsed again
@@ -344,9 +344,9 @@ namespace Zaldaren.DataModel
         /// Checks if a attribute should be added to the output, but does not check for specific circumstances,
         /// such as the output being file or not; whether the content is unknown; or whether is has content.
         /// </summary>
-        internal virtual bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer) => true;
+        internal virtual bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer) => true;
 
-        internal virtual void AddAttributesTo(XElement element, IModelWriter writer)
+        internal virtual void AddAttributesTo(XElement element, Zaldaren.Package.IModelWriter writer)
         {
             if (this.Parsed)
             {

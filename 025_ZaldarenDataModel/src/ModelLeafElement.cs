@@ -20,7 +20,7 @@ namespace Zaldaren.DataModel
         /// </summary>
         private ModelElement ShadowElement { get; set; }
 
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             this.LoadAttributes(element);
 

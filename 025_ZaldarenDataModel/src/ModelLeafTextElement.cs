@@ -21,7 +21,7 @@ namespace Zaldaren.DataModel
             this.Text = string.Empty;
         }
 
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context)
         {
             this.LoadAttributes(element);
             // element.Value joins the text of all descendants, so any child markup is flattened

@@ -81,7 +81,7 @@ namespace Zaldaren.DataModel
             this.text = null;
         }
 
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             base.ReadXElement(element, context);
 

@@ -6,7 +6,7 @@ namespace Zaldaren.DataModel
         /// True when the writer writes a file (its context carries the File state); false for no
         /// writer, no context, the clipboard or a theme.
         /// </summary>
-        public static bool IsWritingToFile(this IModelWriter writer) =>
-            writer?.Context != null && (writer.Context.State & ModelWriterContextState.File) == ModelWriterContextState.File;
+        public static bool IsWritingToFile(this Zaldaren.Package.IModelWriter writer) =>
+            writer?.Context != null && (writer.Context.State & Zaldaren.Package.ModelWriterContextState.File) == Zaldaren.Package.ModelWriterContextState.File;
     }
 }

@@ -4,12 +4,12 @@ namespace Zaldaren.DataModel
 {
     internal sealed class ModelWriterParticipant : IModelWriterParticipant
     {
-        public ModelWriterParticipant(IModelWriter writer = null)
+        public ModelWriterParticipant(Zaldaren.Package.IModelWriter writer = null)
         {
             this.Writer = writer;
         }
 
-        public IModelWriter Writer { get; }
+        public Zaldaren.Package.IModelWriter Writer { get; }
 
         private readonly ISet<string> manifestFeatureNamesSet = new HashSet<string>();
         public ISet<string> ManifestFeatureNames => manifestFeatureNamesSet;

@@ -102,7 +102,7 @@ public abstract class ModelDisposableItem<TModel> : UndoableDisposableObject, IM
         // element is built.
         Write(writer);
 
-        var element = Model.CreateXElement((IModelWriter)writer);
+        var element = Model.CreateXElement((Zaldaren.Package.IModelWriter)writer);
 
         if (name != null)
         {

@@ -74,7 +74,7 @@ public abstract class ModelItem<TModel> : UndoableObject, IModelItem, IModelElem
 
     public XElement CreateElement(IXWriter writer)
     {
-        return Model.CreateXElement((IModelWriter)writer);
+        return Model.CreateXElement((Zaldaren.Package.IModelWriter)writer);
     }
 
     protected virtual TModel ModelForContext(StreamingContext context)

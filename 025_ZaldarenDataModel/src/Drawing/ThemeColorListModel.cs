@@ -136,7 +136,7 @@ public class ThemeColorListModel : ModelCompositeElement
     /// Correct and Incorrect are always written, whatever the base rule would decide, so feedback
     /// colors reach the file even when they hold their defaults.
     /// </summary>
-    protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+    protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
     {
         return childElement switch
         {

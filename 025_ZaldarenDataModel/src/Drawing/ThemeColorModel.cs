@@ -78,7 +78,7 @@ public class ThemeColorModel : ModelListElement
     /// reader then reads them as direct children of this element. ToList snapshots them so the loop
     /// can remove nodes while iterating.
     /// </summary>
-    protected internal override void ReadXElement(XElement element, IModelWriterContext? context = null)
+    protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext? context = null)
     {
         var srgbColorElement = element.Element(XName.Get("srgbClr"));
 
@@ -105,7 +105,7 @@ public class ThemeColorModel : ModelListElement
         base.ReadXElement(element, context);
     }
 
-    protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+    protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
     {
         // An empty sRGB color is left out of the output instead of being written.
         if (childElement is SrgbColorModel colorModel) return !colorModel.Color.Value.IsEmpty;

@@ -33,7 +33,7 @@ namespace Zaldaren.DataModel.Timeline
         /// An extended time list with no entries is skipped when writing; other children follow the
         /// base rule.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             var extendedTimeList = childElement as ExtendedTimeListModel;
             if (extendedTimeList != null)

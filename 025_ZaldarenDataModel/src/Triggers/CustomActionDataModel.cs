@@ -45,7 +45,7 @@ namespace Zaldaren.DataModel.Triggers
         /// With a writer, an empty payload yields null so no element is written; without a writer
         /// an element is always built, even when empty.
         /// </summary>
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             return this.IsEmpty && writer != null ?
                 (XElement)null : base.CreateXElement(writer);

@@ -644,7 +644,7 @@ namespace Zaldaren.DataModel.Triggers
 
         /// <summary>Converts this object to an XML element.</summary>
         /// <returns>created element</returns>
-        public override System.Xml.Linq.XElement CreateXElement(IModelWriter writer = null)
+        public override System.Xml.Linq.XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // When the grandparent is a collection item (the owner of the trigger list), its Guid
             // is stamped into CopiedGuid before writing. This way the saved trigger always names

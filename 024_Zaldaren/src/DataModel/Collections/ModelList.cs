@@ -388,7 +388,7 @@ namespace Zaldaren.DataModel.Collections
         /// </summary>
         public override XElement CreateXElement(IXWriter writer, XName name)
         {
-            return Model.CreateXElement((IModelWriter)writer);
+            return Model.CreateXElement((Zaldaren.Package.IModelWriter)writer);
         }
 
         protected XElement LegacyCreateXElement(IXWriter writer, XName name)

@@ -346,7 +346,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 		/// Leaves attributes out while they hold their default values; FillType and LineType never
 		/// go into a file and are kept only for other writers.
 		/// </summary>
-		internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+		internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
 		{
 			switch (attr.Property.PropertyName)
 			{
@@ -363,7 +363,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 		}
 
 		/// <exclude />
-		protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+		protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
 		{
 			var isFileWriter = writer.IsWritingToFile();
 			var fillType = FillType.Value;
@@ -417,7 +417,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 		}
 
 		/// <inheritdoc />
-		public override XElement CreateXElement(IModelWriter writer = null)
+		public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
 		{
 			switch (FillType.Value)
 			{
@@ -495,7 +495,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 		}
 
 		/// <inheritdoc />
-		protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+		protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
 		{
 			FillType GetFillTypeFromModel()
 			{

@@ -68,7 +68,7 @@ namespace Zaldaren.DataModel.Design.Appearance
         /// <param name="attr">The attribute.</param>
         /// <param name="writer">The writer.</param>
         /// <returns><see langword="true"/> if the specified attribute can be added; otherwise, <see langword="false"/>.</returns>
-        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             // Each case matches the property's own name, so renaming a property through nameof
             // keeps the switch in step; a returned false leaves that attribute out of the XML.
@@ -112,7 +112,7 @@ namespace Zaldaren.DataModel.Design.Appearance
         /// <param name="childElement">The child element.</param>
         /// <param name="writer">The writer.</param>
         /// <returns><c>true</c> if the specified child element can be added; otherwise, <c>false</c>.</returns>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             if (childElement is ThemeColorModel model)
             {
@@ -123,7 +123,7 @@ namespace Zaldaren.DataModel.Design.Appearance
             return base.CanAddChildContent(childElement, writer);
         }
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             var element = base.CreateXElement(writer);
 

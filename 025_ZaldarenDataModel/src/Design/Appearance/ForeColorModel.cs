@@ -11,7 +11,7 @@ namespace Zaldaren.DataModel.Design.Appearance
     {
         #region Methods
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // An empty color returns null so the parent writes no "foreClr" element at all.
             if(!this.IsEmpty)

@@ -43,7 +43,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 
         #region Methods
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Type alone decides whether the glow is written: at GlowType.Default the whole
             // element, spread and color included, is dropped even if those were changed.

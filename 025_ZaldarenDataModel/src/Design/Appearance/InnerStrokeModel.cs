@@ -42,7 +42,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 
         #region Methods
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Indeterminate means the stroke was never set, so no element is written.
             if (this.Value == BoolState.Indeterminate)

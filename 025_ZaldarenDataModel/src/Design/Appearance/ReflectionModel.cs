@@ -23,7 +23,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 
         #region Methods
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Default marks no reflection; returning null drops the element so the parent writes
             // nothing for it.

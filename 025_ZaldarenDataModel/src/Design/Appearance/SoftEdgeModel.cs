@@ -29,7 +29,7 @@ namespace Zaldaren.DataModel.Design.Appearance
 
         #region Methods
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Type alone decides the output: at SoftEdgeType.Default the element is dropped even
             // when Spread holds a non-zero value.

@@ -62,7 +62,7 @@ namespace Zaldaren.DataModel.Design.Scenes
         /// When writing to a file only the slide id list is emitted, because slides are written as
         /// separate parts; in any other write only the slides are emitted inline.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             if (childElement is SlideIdListModel)
             {
@@ -77,7 +77,7 @@ namespace Zaldaren.DataModel.Design.Scenes
             return base.CanAddChildContent(childElement, writer);
         }
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Writing slides as parts returns the id list that must be stored in the scene, so
             // this must run before the base builds the element.
@@ -88,7 +88,7 @@ namespace Zaldaren.DataModel.Design.Scenes
             return base.CreateXElement(writer);
         }
 
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             base.ReadXElement(element, context);
 
@@ -114,7 +114,7 @@ namespace Zaldaren.DataModel.Design.Scenes
         /// <summary>
         /// Loads an existing scene element, using the context to resolve slide parts.
         /// </summary>
-        protected SceneModel(XElement element, IModelWriterContext context = null)
+        protected SceneModel(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             Load(element, context);
         }

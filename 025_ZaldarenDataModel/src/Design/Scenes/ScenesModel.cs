@@ -17,7 +17,7 @@ namespace Zaldaren.DataModel.Design.Scenes
         {
         }
 
-        protected ScenesModel(XElement element, IModelWriterContext context = null)
+        protected ScenesModel(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             Load(element, context);
         }

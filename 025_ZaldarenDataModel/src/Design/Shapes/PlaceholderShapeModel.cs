@@ -21,7 +21,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         /// Margins are never written for a placeholder, even when present; other children follow
         /// the base rules.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             if (childElement as TextBoxMarginsModel != null)
             {

@@ -183,7 +183,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         /// Leaves out attributes that still hold their "unset" value, so saved files only carry
         /// values that differ from the default. Null and empty strings count as unset.
         /// </summary>
-        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             switch (attr.Property.PropertyName)
             {
@@ -214,7 +214,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         /// Leaves out child elements that carry nothing. A placeholder is kept if any of its guid,
         /// type or subtype is set.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             switch (childElement)
             {
@@ -271,7 +271,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         /// The triggers are given this shape's guid before the element is built, so the written
         /// triggers carry it. If there are no triggers, nothing is set.
         /// </summary>
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             FindElementOfType<TriggersModel>()?.SetCopiedGuid(Guid);
             return base.CreateXElement(writer);

@@ -23,7 +23,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         /// <summary>
         /// Type is written only when it is not None, and SubType only when it is non-empty.
         /// </summary>
-        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             switch (attr.Property.PropertyName)
             {

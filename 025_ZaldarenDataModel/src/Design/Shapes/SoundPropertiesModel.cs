@@ -55,7 +55,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         public SoundPropertiesOriginalFileNameModel OriginalFileName { get { return FindElement<SoundPropertiesOriginalFileNameModel>(); } set { SetElement(value); } }
 
         internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr,
-            IModelWriter writer)
+            Zaldaren.Package.IModelWriter writer)
         {
             switch ( attr.Property.PropertyName )
             {

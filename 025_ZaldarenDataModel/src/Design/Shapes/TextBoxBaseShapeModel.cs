@@ -100,7 +100,7 @@ namespace Zaldaren.DataModel.Design.Shapes
         /// Filters attributes during writing. Only MarginCalculationType gets a special rule, and
         /// all others go through the base check.
         /// </summary>
-        internal override bool CanAddAttribute(DataModel.Package.ElementPropertyCollection<SimpleTypes.SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(DataModel.Package.ElementPropertyCollection<SimpleTypes.SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             if (attr.Property.PropertyName == "MarginCalculationType")
             {

@@ -142,7 +142,7 @@ namespace Zaldaren.DataModel.Design.Slides
         #region Implementation
 
         internal override bool CanAddAttribute(
-            ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+            ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             bool result;
             // The check matches the property by its name as a string, so renaming
@@ -154,7 +154,7 @@ namespace Zaldaren.DataModel.Design.Slides
             return result;
         }
 
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             bool result;
             if (childElement is PropertyBagModel propertyBagModel)
@@ -173,7 +173,7 @@ namespace Zaldaren.DataModel.Design.Slides
                 modelWriterParticipant.AddManifestFeature("FeedbackMasterProperties");
         }
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Writing always marks the slide upgraded, and this change stays on the model itself
             // after the write.

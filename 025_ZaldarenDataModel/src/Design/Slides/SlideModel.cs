@@ -88,9 +88,9 @@ namespace Zaldaren.DataModel.Design.Slides
         }
         private string partId;
 
-        protected virtual IModelWriter CreateSlidePartWriter(IModelWriter writer) => writer.AddNewSlidePart(PartId);
+        protected virtual Zaldaren.Package.IModelWriter CreateSlidePartWriter(Zaldaren.Package.IModelWriter writer) => writer.AddNewSlidePart(PartId);
 
-        public void WritePart(IModelWriter writer)
+        public void WritePart(Zaldaren.Package.IModelWriter writer)
         {
             // A part that already exists under this id is left unwritten. This keeps a slide from
             // being written twice to the same package.
@@ -103,7 +103,7 @@ namespace Zaldaren.DataModel.Design.Slides
         /// An empty layer list is not written at all. The thumbnail is written only when writing to
         /// a file.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer) =>
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer) =>
                     childElement switch
                     {
                         SlideLayersModel x => x.HasChildren,

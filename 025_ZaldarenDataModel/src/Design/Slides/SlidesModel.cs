@@ -12,14 +12,14 @@ namespace Zaldaren.DataModel.Design.Slides
         /// appending to it. When context is null, every part is null and the collection ends up
         /// empty.
         /// </summary>
-        internal void LoadParts(SlideIdListModel slideIdListModel, IModelWriterContext context = null)
+        internal void LoadParts(SlideIdListModel slideIdListModel, Zaldaren.Package.IModelWriterContext context = null)
         {
             RemoveAllChildren();
 
             var slideIds = slideIdListModel.ChildElements.OfType<SlideIdModel>().ToList();
 
             var slideModels = new ConcurrentDictionary<SlideIdModel, ModelElement>();
-            var slideParts = new ConcurrentDictionary<SlideIdModel, Package.IPart>();
+            var slideParts = new ConcurrentDictionary<SlideIdModel, Zaldaren.Package.IPart>();
             // Parts are looked up sequentially before the parallel step.
             slideIds.ForEach(slideId => slideParts[slideId] = context?.GetPartById(slideId));
 
@@ -53,7 +53,7 @@ namespace Zaldaren.DataModel.Design.Slides
             });
         }
 
-        internal SlideIdListModel WriteParts(IModelWriter writer)
+        internal SlideIdListModel WriteParts(Zaldaren.Package.IModelWriter writer)
         {
             var slideIdListModel = new SlideIdListModel();
 

@@ -23,7 +23,7 @@ namespace Zaldaren.DataModel.Design.Slides
         /// </summary>
         public string ThumbnailTargetName => "R" + Guid.Value.UniqueKey() + ".jpg";
 
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             base.ReadXElement(element, context);
             // Without a context or a matching part, Thumbnail stays null.
@@ -32,14 +32,14 @@ namespace Zaldaren.DataModel.Design.Slides
                 Thumbnail = mediaDataPart.GetImage();
         }
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Image data is written only for file output and only when an image exists.
             if (Thumbnail != null && writer != null && writer.IsWritingToFile())
             {
                 if (!writer.Context.MediaDataPartExists(ThumbnailTargetName))
                 {
-                    using (var stream = writer.AddMediaDataPart(MediaDataPartType.Jpeg, ThumbnailTargetName).Write())
+                    using (var stream = writer.AddMediaDataPart(Zaldaren.Package.MediaDataPartType.Jpeg, ThumbnailTargetName).Write())
                     {
                         // An image with transparency is saved as PNG even though the part is typed
                         // Jpeg. Other images are saved as JPEG at quality 75.

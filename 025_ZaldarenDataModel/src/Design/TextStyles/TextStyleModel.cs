@@ -42,7 +42,7 @@ namespace Zaldaren.DataModel.Design.TextStyles
 
         #region Implementation 
 
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             bool result;
             // Unmodified hyperlink styles are left out of the output entirely, so a file only

@@ -74,7 +74,7 @@ public abstract class BaseLayoutModel : SlideModel
     /// <summary>
     /// Thumbnails are never written for layouts.
     /// </summary>
-    protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer) => childElement switch
+    protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer) => childElement switch
     {
         SlideThumbnailModel => false,
         _ => base.CanAddChildContent(childElement, writer)

@@ -18,7 +18,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// <summary>
         /// Each layout gets its own slide layout part, keyed by its PartId.
         /// </summary>
-        protected override IModelWriter CreateSlidePartWriter(IModelWriter writer)
+        protected override Zaldaren.Package.IModelWriter CreateSlidePartWriter(Zaldaren.Package.IModelWriter writer)
         {
             return writer.AddNewSlideLayoutPart(PartId);
         }

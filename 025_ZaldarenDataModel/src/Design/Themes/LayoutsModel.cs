@@ -16,7 +16,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// <summary>
         /// Rebuilds the children from the id list, so calling it again replaces the earlier result.
         /// </summary>
-        internal void LoadParts(LayoutIdListModel layoutIdListModel, IModelWriterContext context = null)
+        internal void LoadParts(LayoutIdListModel layoutIdListModel, Zaldaren.Package.IModelWriterContext context = null)
         {
             // Clear
             RemoveAllChildren();
@@ -63,7 +63,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// The id list always lists every layout, but the parts themselves are written only for
         /// file output.
         /// </summary>
-        internal LayoutIdListModel WriteParts(IModelWriter writer)
+        internal LayoutIdListModel WriteParts(Zaldaren.Package.IModelWriter writer)
         {
             LayoutIdListModel layoutIdListModel = new LayoutIdListModel();
 
@@ -86,7 +86,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// <summary>
         /// Loads straight away from the id list and the part context.
         /// </summary>
-        public LayoutsModel(LayoutIdListModel layoutIdListModel, IModelWriterContext context)
+        public LayoutsModel(LayoutIdListModel layoutIdListModel, Zaldaren.Package.IModelWriterContext context)
         {
             LoadParts(layoutIdListModel, context);
         }

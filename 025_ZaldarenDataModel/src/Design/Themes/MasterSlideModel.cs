@@ -70,7 +70,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// On file the master stores only the layout id list and writes layouts as separate parts;
         /// otherwise the layouts are kept inline and the id list is left out.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             return childElement switch
             {
@@ -80,7 +80,7 @@ namespace Zaldaren.DataModel.Design.Themes
             };
         }
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
 
             // The id list must be rebuilt before the base writes children, or it would hold stale
@@ -96,7 +96,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// <summary>
         /// Each master gets its own slide master part, keyed by its PartId.
         /// </summary>
-        protected override IModelWriter CreateSlidePartWriter(IModelWriter writer)
+        protected override Zaldaren.Package.IModelWriter CreateSlidePartWriter(Zaldaren.Package.IModelWriter writer)
         {
             return writer.AddNewSlideMasterPart(PartId);
         }

@@ -17,7 +17,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// <summary>
         /// Rebuilds the children from the id list, so calling it again replaces the earlier result.
         /// </summary>
-        internal void LoadParts(MasterIdListModel slideIdListModel, IModelWriterContext context = null)
+        internal void LoadParts(MasterIdListModel slideIdListModel, Zaldaren.Package.IModelWriterContext context = null)
         {
             // Clear
             RemoveAllChildren();
@@ -65,7 +65,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// The id list always lists every master, but the parts themselves are written only for
         /// file output.
         /// </summary>
-        internal MasterIdListModel WriteParts(IModelWriter writer)
+        internal MasterIdListModel WriteParts(Zaldaren.Package.IModelWriter writer)
         {
             MasterIdListModel masterIdListModel = new MasterIdListModel();
 
@@ -87,7 +87,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// <summary>
         /// Loads straight away from the id list and the part context.
         /// </summary>
-        public MasterSlidesModel(MasterIdListModel masterIdListModel, IModelWriterContext context)
+        public MasterSlidesModel(MasterIdListModel masterIdListModel, Zaldaren.Package.IModelWriterContext context)
         {
             LoadParts(masterIdListModel, context);
         }

@@ -92,7 +92,7 @@ namespace Zaldaren.DataModel.Design.Themes
 
         }
 
-        public ThemeModel(XElement element, IModelWriterContext context)
+        public ThemeModel(XElement element, Zaldaren.Package.IModelWriterContext context)
         {
             Load(element, context);
         }
@@ -104,7 +104,7 @@ namespace Zaldaren.DataModel.Design.Themes
         /// On file the theme stores only the master id list and fixed-name media parts; in memory
         /// it keeps the masters and thumbnail images inline.
         /// </summary>
-        protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+        protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
         {
             bool writingToFile = writer.IsWritingToFile();
 
@@ -118,7 +118,7 @@ namespace Zaldaren.DataModel.Design.Themes
             };
         }
 
-        public override XElement CreateXElement(IModelWriter writer = null)
+        public override XElement CreateXElement(Zaldaren.Package.IModelWriter writer = null)
         {
             // Stamps the running application's assembly name on every write.
             this.ApplicationName = AssemblyEx.GetEntryAssembly().FullName;
@@ -136,7 +136,7 @@ namespace Zaldaren.DataModel.Design.Themes
 
 
 
-        protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+        protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             // Thumbnails are loaded after the base read, because they depend on the embed
             // references it reads.

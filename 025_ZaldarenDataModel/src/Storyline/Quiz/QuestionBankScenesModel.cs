@@ -22,7 +22,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// <summary>
         /// Loads from an existing element; context may be null.
         /// </summary>
-        public QuestionBankScenesModel(XElement element, IModelWriterContext context = null) 
+        public QuestionBankScenesModel(XElement element, Zaldaren.Package.IModelWriterContext context = null) 
             : base(element, context)
         {
         }

@@ -16,7 +16,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// <summary>
         /// Loads from an existing element; context may be null.
         /// </summary>
-        public QuestionDrawSceneModel(XElement element, IModelWriterContext context = null) 
+        public QuestionDrawSceneModel(XElement element, Zaldaren.Package.IModelWriterContext context = null) 
             : base(element, context)
         {
         }

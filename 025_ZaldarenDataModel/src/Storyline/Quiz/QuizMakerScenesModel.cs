@@ -20,7 +20,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// <summary>
         /// Loads from an existing element; context may be null.
         /// </summary>
-        public QuizMakerScenesModel(XElement element, IModelWriterContext context = null) 
+        public QuizMakerScenesModel(XElement element, Zaldaren.Package.IModelWriterContext context = null) 
             : base(element, context)
         {
         }

@@ -98,7 +98,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// Calls Load directly rather than a base constructor taking the element, unlike the scene
         /// list models.
         /// </summary>
-        public QuizManagerModel(XElement element, IModelWriterContext context = null)
+        public QuizManagerModel(XElement element, Zaldaren.Package.IModelWriterContext context = null)
         {
             Load(element, context);
         }

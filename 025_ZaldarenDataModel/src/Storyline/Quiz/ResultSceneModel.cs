@@ -15,7 +15,7 @@ namespace Zaldaren.DataModel.Storyline.Quiz
         /// <summary>
         /// Loads from an existing element; context may be null.
         /// </summary>
-        public ResultSceneModel(XElement element, IModelWriterContext context = null)
+        public ResultSceneModel(XElement element, Zaldaren.Package.IModelWriterContext context = null)
             : base(element, context)
         {
         }

@@ -24,7 +24,7 @@ public abstract class RecordingBaseModel : CollectionItemModel
     /// A thumbnail is kept in memory and when copying, but left out when writing to a file;
     /// ReadXElement rebuilds it from the media part.
     /// </summary>
-    protected override bool CanAddChildContent(ModelElement childElement, IModelWriter writer)
+    protected override bool CanAddChildContent(ModelElement childElement, Zaldaren.Package.IModelWriter writer)
     {
         // Every other child type follows the base rule.
         if (childElement is RecordingBaseThumbnailModel)
@@ -159,7 +159,7 @@ public abstract class RecordingBaseModel : CollectionItemModel
     /// The base read must run first so EmbedRef and RecordingGuid are set before the thumbnail part
     /// is looked up by name.
     /// </summary>
-    protected internal override void ReadXElement(XElement element, IModelWriterContext context = null)
+    protected internal override void ReadXElement(XElement element, Zaldaren.Package.IModelWriterContext context = null)
     {
         base.ReadXElement(element, context);
         // Only a recording with a non-empty embed reference loads a thumbnail; without a context

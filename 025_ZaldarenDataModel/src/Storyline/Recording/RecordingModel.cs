@@ -80,7 +80,7 @@ public sealed class RecordingModel : RecordingBaseModel
     /// <summary>
     /// Loads with a writer context so the base ReadXElement can find the thumbnail media part.
     /// </summary>
-    public RecordingModel(XElement element, IModelWriterContext context)
+    public RecordingModel(XElement element, Zaldaren.Package.IModelWriterContext context)
     {
         Load(element, context);
     }

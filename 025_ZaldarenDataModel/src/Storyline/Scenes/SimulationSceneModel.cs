@@ -35,7 +35,7 @@ namespace Zaldaren.DataModel.Storyline.Scenes
         /// <summary>
         /// Builds the scene from saved XML; the context may be null.
         /// </summary>
-        public SimulationSceneModel(XElement element, IModelWriterContext context = null)
+        public SimulationSceneModel(XElement element, Zaldaren.Package.IModelWriterContext context = null)
             : base(element, context)
         {
         }

@@ -19,7 +19,7 @@ namespace Zaldaren.DataModel.Storyline.Scenes
         /// <summary>
         /// Reads scenes from an existing sceneLst element; context is optional.
         /// </summary>
-        public SimulationScenesModel(XElement element, IModelWriterContext context = null)
+        public SimulationScenesModel(XElement element, Zaldaren.Package.IModelWriterContext context = null)
             : base(element, context)
         {
         }

@@ -21,7 +21,7 @@ namespace Zaldaren.DataModel.Storyline.Scenes
         /// Loads from an existing element; a null context falls through to the base loader
         /// unchanged.
         /// </summary>
-        public StorylineScenesModel(XElement element, IModelWriterContext context = null) 
+        public StorylineScenesModel(XElement element, Zaldaren.Package.IModelWriterContext context = null) 
             : base(element, context)
         {
         }

@@ -41,7 +41,7 @@ namespace Zaldaren.DataModel.Design.Appearance.Gradient
     /// Reading the base first lets the absence check below override whatever default the property
     /// would otherwise keep.
     /// </summary>
-    protected internal override void ReadXElement(System.Xml.Linq.XElement element, IModelWriterContext context = null)
+    protected internal override void ReadXElement(System.Xml.Linq.XElement element, Zaldaren.Package.IModelWriterContext context = null)
     {
       base.ReadXElement(element, context);
 

@@ -41,7 +41,7 @@ namespace Zaldaren.DataModel.Design.Appearance.PictureFill
         /// <param name="attr">The attribute.</param>
         /// <param name="writer">The writer.</param>
         /// <returns><see langword="true"/> if the specified attribute can be added; otherwise, <see langword="false"/>.</returns>
-        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             // Returning false leaves the attribute out, so the XML carries only settings that
             // differ from their defaults.

@@ -171,7 +171,7 @@ namespace Zaldaren.DataModel.Design.Appearance.PictureFill
         /// <param name="attr">The attribute.</param>
         /// <param name="writer">The writer.</param>
         /// <returns><see langword="true"/> if the specified attribute can be added; otherwise, <see langword="false"/>.</returns>
-        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             // Each attribute is written only when it differs from its default in Defaults.
             switch (attr.Property.PropertyName)

@@ -41,7 +41,7 @@ namespace Zaldaren.DataModel.Design.Appearance.PictureFill
         /// <param name="attr">The attribute.</param>
         /// <param name="writer">The writer.</param>
         /// <returns><see langword="true"/> if the specified attribute can be added; otherwise, <see langword="false"/>.</returns>
-        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+        internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
         {
             // The case label is the literal "Value", not nameof, so renaming the property would
             // let its default slip into the XML unnoticed.

@@ -35,7 +35,7 @@ namespace Zaldaren.DataModel.Design.Appearance.PictureFill
     /// Returns false for any property still at its sentinel, so unset tile values are never
     /// written; unknown properties fall through to the base rule.
     /// </summary>
-    internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, IModelWriter writer)
+    internal override bool CanAddAttribute(ElementPropertyCollection<SimpleType>.PropertyEntry attr, Zaldaren.Package.IModelWriter writer)
     {
       switch (attr.Property.PropertyName)
       {
