@@ -106,6 +106,35 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // Copy as the panel's copy makes the data (the trigger prepared, written as XML), and the
+        // module's paste handler pasting it onto another slide with nothing selected: the slide
+        // gets a clone of its own.
+        [Fact]
+        public void ATriggerCopiedAndPastedOntoAnotherSlideIsClonedOntoIt()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var picture = AddPicture(slide, "Logo");
+                var trigger = CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+                trigger.LegacyTrigger.PrepareForCopy();
+                System.Windows.Forms.IDataObject data;
+                using (var copied = new TriggerClipboardData(new List<ITriggerBase> { trigger.LegacyTrigger }))
+                {
+                    data = copied.GetDataObject();
+                }
+
+                var other = AddSlide(file);
+                ProjectProvider.CurrentSlide = other;
+                Assert.True(scope.ResolveNamed<IPasteHandler>("Trigger").Paste(data, other, false));
+
+                var pasted = Assert.Single(other.Triggers);
+                Assert.Equal(Action.exitProject, pasted.Data.Action);
+                Assert.Equal("OnClick", pasted.Data.OnStringEvent);
+                Assert.NotEqual(trigger.Guid, pasted.Guid);
+                Assert.Same(trigger.LegacyTrigger, Assert.Single(picture.Triggers));
+            });
+        }
+
         // The panel is held still while an update is open (the wizard holds it while it is
         // shown): it is rebuilt when the last update closes, unless every holder cancels (the
         // wizard's Cancel).

@@ -107,6 +107,12 @@ namespace Zaldaren.Design.Triggers
             return element;
         }
 
+        public override void ReadXElement(XElement element, IXContext context)
+        {
+            // Each child of the triggers element is one trigger, as CreateXElement writes them.
+            Triggers = element.Element(SerializationConstants.Triggers)?.Elements().Select(context.CreateTrigger).ToList() ?? new List<ITriggerBase>();
+        }
+
         public static bool SingleTriggerPresent(IDataObject dataObject = null)
         {
             // With no data object passed, the current clipboard contents are checked.
