@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Castle.DynamicProxy;
+using ElbeLia.Capture.Actions.Controller;
+using ElbeLia.Capture.Actions.Model;
+using ElbeLia.Capture.Actions.Model.ActionTypes;
+using ElbeLia.Capture.Recording;
+using Xunit;
+using Zaldaren.Capture.InputEvents.Model;
+using Zaldaren.Capture.InputEvents.Model.RawInputEvents;
+using Zaldaren.Capture.Recording;
+using Zaldaren.Design.Document;
+using Zaldaren.Enums;
+using Zaldaren.Runtime.Serialization;
+
+namespace Zaldaren.Tests.Authoring
+{
+    public sealed class RecordingStepActionsTests
+    {
+        private static readonly Rectangle RecordingArea = new Rectangle(0, 0, 800, 600);
+
+        // A recording's events as the recorder turns its mouse and keyboard notifications into
+        // them, kept in the recording as a story saves it and read back, are parsed as the recording
+        // makes its step slides (InputParser over the movie's markers): a click, the typed text
+        // and a drag, in that order.
+        [Fact]
+        public void ARecordingsEventsAreParsedIntoClickTypingAndDragSteps()
+        {
+            var inputs = new Inputs();
+            var index = 0;
+            void Record(RawInputEventBase raw) => inputs.AddInput(raw.CreateInputEvent(inputs));
+            Record(new MouseRawInputEvent(++index, (nint)0x201, new Point(100, 100), 10, Size.Empty, RecordingArea));
+            Record(new MouseRawInputEvent(++index, (nint)0x202, new Point(100, 100), 12, Size.Empty, RecordingArea));
+            foreach (var key in new[] { Keys.H, Keys.I })
+            {
+                Record(new KeyboardRawInputEvent(++index, 30 + index, true, new KeyStroke(key, false, false, false), 0, RecordingArea));
+                Record(new KeyboardRawInputEvent(++index, 30 + index, false, new KeyStroke(key, false, false, false), 0, RecordingArea));
+            }
+            Record(new MouseRawInputEvent(++index, (nint)0x201, new Point(200, 200), 60, Size.Empty, RecordingArea));
+            Record(new MouseRawInputEvent(++index, (nint)0x202, new Point(400, 300), 70, new Size(200, 100), RecordingArea));
+
+            using (var context = new EmptyStreamingContext())
+            {
+                var recording = new OldRecording(Recording(inputs, endFrame: 1000), context);
+                var parser = new InputParser(recording, Editor());
+                parser.Parse(recording.InputEvents.Inputs, (nint)1, (nint)2, recording.BackgroundColorLookup);
+
+                var actions = parser.Actions.AsReadOnly();
+                Assert.Collection(actions,
+                    click => Assert.Equal(ActionType.LeftClick, Assert.IsType<SingleClickAction>(click).ActionType),
+                    typing => Assert.Equal("hi", Assert.IsType<KeyboardTypingAction>(typing).EndText),
+                    drag => Assert.Equal(ActionType.LeftDrag, Assert.IsType<MouseDragAction>(drag).ActionType));
+                Assert.Equal(new Point(100, 100), actions[0].CursorPosition);
+                Assert.Equal(new Point(200, 200), actions[2].CursorPosition);
+            }
+        }
+
+        // A recording as a story keeps it: its movie's frames, its area and its events.
+        private static XElement Recording(Inputs inputs, int endFrame) => new XElement(OldRecording.LocalName,
+            new XAttribute("g", Guid.NewGuid()),
+            new XAttribute("recG", Guid.NewGuid()),
+            new XAttribute("assetGuid", Guid.NewGuid()),
+            new XElement("eventData", inputs.CreateXElement("inputs")),
+            RecordingArea.CreateXElement("recRect"),
+            new XAttribute("startFrame", 0),
+            new XAttribute("endFrame", endFrame),
+            new XElement("audioLst"),
+            new XElement("bgLst"),
+            new XAttribute("name", "Recording"),
+            new XAttribute("appName", "App"),
+            new XElement("movie", new XAttribute("w", 800), new XAttribute("h", 600), new XAttribute("frames", endFrame + 1), new XAttribute("fps", 10)));
+
+        // The movie's editor (the FlashBack engine): a marker's frame, at ten frames a second.
+        private static IFlashbackEditor Editor() => new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IFlashbackEditor>(new Movie());
+
+        private sealed class Movie : IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                switch (invocation.Method.Name)
+                {
+                    case nameof(IFlashbackEditor.FrameFromMarker):
+                        invocation.ReturnValue = invocation.Arguments[0];
+                        break;
+                    case "get_" + nameof(IFlashbackEditor.FramesPerSecond):
+                        invocation.ReturnValue = 10;
+                        break;
+                    default:
+                        throw new NotSupportedException(invocation.Method.Name);
+                }
+            }
+        }
+    }
+}
