@@ -68,6 +68,12 @@ namespace Zaldaren.Tests.AuthoringStart
                     Rules.UserInterfaceRules = savedUserInterfaceRules;
                     ProjectFile.ProjectRules = savedProjectRules;
                     QuizImport.QuizImportRules = savedQuizImportRules;
+                    // The facade is set once per process; its connection ends with this service,
+                    // so later tests find it unset again.
+                    foreach (var property in typeof(Factory).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+                    {
+                        property.SetValue(null, property.PropertyType.IsValueType ? System.Activator.CreateInstance(property.PropertyType) : null);
+                    }
                 }
             }
         }
