@@ -25,6 +25,7 @@ using TranslationStatus = Zaldaren.Translation.TranslationStatus;
 using AiAudioTtsGenerationData = Zaldaren.Design.Ai.Audio.AiAudioTtsGenerationData;
 using IAsset = Zaldaren.Design.IAsset;
 using TtsModel = ElbeLia.Ai.Audio.ViewModel.TtsModel;
+using AiTextToSpeech = ElbeLia.Ai.Audio.ViewModel.AiTextToSpeech;
 
 namespace ElbeLia.Localization;
 
@@ -176,7 +177,7 @@ public sealed class AiTextToSpeechGenerationDataTranslatableString : GenerationD
                         }
 
                         SetTargetGenerationDataForCulture(args.Language, textToSpeech.File,
-                            textToSpeech.CaptionsFile, ttsGenerationData, textToSpeech.WordTimings, AudioImportSource.AI);
+                            textToSpeech.CaptionsFile, ttsGenerationData, textToSpeech.WordTimings, AudioImportSource.Ai);
 
                         TrackGenerationFinish();
                         // clear failed bit
