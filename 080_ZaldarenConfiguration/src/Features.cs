@@ -767,6 +767,18 @@ namespace Zaldaren.Configuration
                                                                                                         description: "Show Error Page in Comments Side Panel"));
 
         /// <summary>
+        /// Off by default: the AI side panel loads the address set in the settings (or its test page) instead of its own.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> AiSidePanelDebugUrl        = new Feature(new FeatureFlag("AiSidePanelDebugUrl", defaultValue: false,
+                                                                                                        description: "Load the AI side panel from a debug address"));
+
+        /// <summary>
+        /// Off by default: the project export for the AI side panel also shows what it exported.
+        /// </summary>
+        public static   readonly IFeature<Static, Static> AiSidePanelDebugData       = new Feature(new FeatureFlag("AiSidePanelDebugData", defaultValue: false,
+                                                                                                        description: "Show the data exported to the AI side panel"));
+
+        /// <summary>
         /// The trailing true is a Feature constructor argument here, not a FeatureFlag one.
         /// </summary>
         public static   readonly IFeature<Static, Static> CssColorVariables         = new Feature(new FeatureFlag("CssColorVariables", defaultValue: false,

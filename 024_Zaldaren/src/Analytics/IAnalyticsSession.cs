@@ -10,6 +10,8 @@ namespace Zaldaren.Analytics
         void IncrementErrorDialogCount();
         void IncrementCommentsBrowserPageLoadFailedCount();
         void IncrementCommentsBrowserPageLoadCount();
+        void IncrementAiBrowserPageLoadFailedCount();
+        void IncrementAiBrowserPageLoadCount();
         void IncrementLayoutIssueFinderLoadCount();
         void IncrementLayoutIssueFinderWithActionsLoadCount();
         /// <summary>

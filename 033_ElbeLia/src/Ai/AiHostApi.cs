@@ -31,6 +31,9 @@ using static Zaldaren.Design.Commands.Command;
 using static Zaldaren.Design.Properties.Resources;
 using static Zaldaren.Diagnostics.Loggers;
 using Resources = ElbeLia.Properties.Resources;
+using SceneMetadata = ElbeLia.Ai.Metadata.SceneMetadata;
+using ApplicationDispatcher = Zaldaren.ApplicationDispatcher;
+using CommonUtils = Zaldaren.CommonUtils;
 using System;
 using System.Threading.Tasks;
 
@@ -111,7 +114,7 @@ internal sealed class AiHostApi : BrowserControlHostApiBase
 
         // This subscription is needed to detect state changes when the view changes
         // ProjectFile.ActiveSlideChanged AND ProjectFile.ViewChanged may fire before the IDE has updated its internal state, which caused the latency in the original implementation
-        onViewOrSelectionViewChangedSubscription = ApplicationDispatcher.Messages.Observe<MainFormBase.Messages.ViewChanged>(false)
+        onViewOrSelectionViewChangedSubscription = ApplicationDispatcher.Messages.Observe<MainFormBase.Messages.ViewChanged>()
             .Select(_ => Unit.Default)
             .Merge(selectedScenesProvider.WhenSelectionChanged)
             .Merge(selectedSlidesProvider.WhenSelectionChanged)

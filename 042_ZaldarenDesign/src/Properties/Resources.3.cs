@@ -1720,5 +1720,11 @@ namespace Zaldaren.Design.Properties {
                 return ResourceManager.GetString("NewTextStyleName", resourceCulture);
             }
         }
+
+        public static string LoadingAiFormat {
+            get {
+                return ResourceManager.GetString("LoadingAiFormat", resourceCulture);
+            }
+        }
     }
 }

@@ -67,7 +67,7 @@ internal sealed class SlideMetadata
         {
             // The image is encoded as a data URI, so the JSON carries the pixels inline and needs
             // no file access.
-            Thumbnail = HttpUtility.GetImageDataUri(thumb.Image, thumb.Image.FindEncoder(), AssetType.Standard.ToHumanReadableString());
+            Thumbnail = HttpUtility.GetImageDataUri(thumb.Image, thumb.Image.FindEncoder(), AssetType.Png.ToHumanReadableString());
         }
     }
 }

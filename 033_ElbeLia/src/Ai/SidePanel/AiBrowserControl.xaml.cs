@@ -93,13 +93,13 @@ internal partial class AiBrowserControl : BrowserControlBase, IDisposable
     private void RefreshBrowserClick(object sender, RoutedEventArgs e)
     {
         // Refresh opens the dev tools and reloads the page before the JS app is loaded again.
-        ShowDevTools(CefBrowser, refreshPage: true);
+        ShowDevTools(CefBrowser);
         HostApi.LoadJsApp();
     }
 
     private void CefBrowser_OnMouseDoubleClick(object sender, MouseButtonEventArgs e)
     {
         base.OnMouseDoubleClick(e);
-        ShowDevTools(CefBrowser, refreshPage: true);
+        ShowDevTools(CefBrowser);
     }
 }

@@ -3,7 +3,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Ai.Audio;
 using Zaldaren.Design.Commands;
 using Zaldaren.Design.Shapes;
-using ElbeLia.Ai.Audio.View;
+using AiAudioDialog = ElbeLia.AI.Audio.View.AiAudioDialog;
 using ElbeLia.Engagement;
 using ElbeLia.Properties;
 using ElbeLia.Shared;

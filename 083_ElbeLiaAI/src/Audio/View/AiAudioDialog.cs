@@ -1,9 +1,17 @@
+using System;
+using System.Threading.Tasks;
 using System.Windows;
+using Autofac;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.Ai.Audio;
+using Zaldaren.Model;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Zaldaren.Wpf.View;
 using ElbeLia.AI.Audio.ViewModel;
+using AiAudioResult = ElbeLia.Ai.Audio.AiAudioResult;
 using AiAudioSfxControl = ElbeLia.Ai.Audio.View.AiAudioSfxControl;
 using AiAudioSfxViewModel = ElbeLia.Ai.Audio.ViewModel.AiAudioSfxViewModel;
 using AiAudioTtsViewModel = ElbeLia.Ai.Audio.ViewModel.AiAudioTtsViewModel;
@@ -46,6 +54,35 @@ internal sealed class AiAudioDialog : DialogWindow
         Content = root;
 
         viewModel.InsertRequested += (_, _) => RequestClose(true);
+    }
+
+    /// <summary>
+    /// Opens the dialog on <paramref name="service"/> and puts the audio it returns into the
+    /// current project as an asset (not on a slide): the result names that asset; empty when
+    /// nothing was inserted.
+    /// </summary>
+    public static async Task<IAiAudioResult> ShowDialogAsync(IntPtr owner, AiAudioServiceType service, string scriptText)
+    {
+        var result = await ContainerFactoryBase.Container.Resolve<IAiAudioDialogLauncher>()
+            .LaunchAsync(owner, new AiAudioDialogLaunchOptions(service, AiAudioDialogLaunchMode.New, scriptText))
+            .ConfigureAwait(true);
+        var project = ProjectFile.Current?.Project;
+        if (result is null || result.IsEmpty || project is null)
+        {
+            return AiAudioResult.Empty;
+        }
+
+        var asset = project.Assets.CreateAudioAsset(result.FileName, null, AudioImportSource.Ai, mutableAudioAsset =>
+        {
+            mutableAudioAsset.DisplayName = result.DisplayName;
+            mutableAudioAsset.GenerationData = result.GenerationData;
+            mutableAudioAsset.WordTimings = result.WordTimings;
+        });
+
+        return asset is null
+            ? AiAudioResult.Empty
+            : new AiAudioResult(result.FileName, result.DisplayName, result.SoundType, result.GenerationData, result.CaptionsFileName,
+                asset.Guid, result.WordTimings);
     }
 
     private static DataTemplate Template<TViewModel, TControl>() =>

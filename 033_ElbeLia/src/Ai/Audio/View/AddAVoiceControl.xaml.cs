@@ -1,6 +1,8 @@
 using System.Windows;
 using Zaldaren.Wpf;
 using Zaldaren.Wpf.View;
+using AiAudioDialog = ElbeLia.AI.Audio.View.AiAudioDialog;
+using AiAudioDialogViewModel = ElbeLia.AI.Audio.ViewModel.AiAudioDialogViewModel;
 
 namespace ElbeLia.Ai.Audio.View;
 
@@ -17,7 +19,7 @@ public partial class AddAVoiceControl : AnimatedUserControl
     /// </summary>
     private void BackToVoicesClick(object sender, RoutedEventArgs e)
     {
-        if ((VisualTreeHelperUtilities.FindVisualParent<AiAudioDialog>((this)) as FrameworkElement)?.DataContext is ViewModel.AiAudioDialogViewModel vm)
+        if ((VisualTreeHelperUtilities.FindVisualParent<AiAudioDialog>((this)) as FrameworkElement)?.DataContext is AiAudioDialogViewModel vm)
         {
             // Switching the dialog's selected service back to Voices.
             vm.SelectService(AiAudioServiceType.Voices);
