@@ -107,6 +107,22 @@ namespace ElbeLia
             }
         }
 
+        /// <summary>
+        /// Copies the templates installed with the program (its Templates folder) into the template
+        /// folder, each one that is missing there or older.
+        /// </summary>
+        public static void CopyInstalledTemplatesIfNeeded()
+        {
+            var installed = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates");
+            if (Directory.Exists(installed))
+            {
+                foreach (var template in Directory.GetFiles(installed))
+                {
+                    CopyTemplateIfNewer(template);
+                }
+            }
+        }
+
         public override ILayoutIssuesAnalyticsTracker LayoutIssuesAnalyticsTracker => null;
 
         public override bool Save() => SaveToFile(FileName);
@@ -237,7 +253,7 @@ namespace ElbeLia
             {
                 return StoryPackage.OpenReadOnly(fileName);
             }
-            catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is UnauthorizedAccessException)
+            catch (Exception ex) when (ex is IOException || ex is InvalidDataException || ex is FileFormatException || ex is UnauthorizedAccessException)
             {
                 return null;
             }
