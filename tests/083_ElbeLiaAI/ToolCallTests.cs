@@ -218,6 +218,33 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's JavaScript trigger tool puts an execute-JavaScript trigger on the slide, fired when its
+        // timeline starts, and answers with its id; a second call with that id rewrites the same trigger.
+        [Fact]
+        public void ACallOfTheJavaScriptTriggerToolCreatesATriggerThatALaterCallUpdates()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                string Args(string id, string script) =>
+                    "{" + (id == null ? "" : "\"Id\":\"" + id + "\",") + "\"SlideId\":\"" + slides[0].UniqueKey +
+                    "\",\"Message\":\"Done\",\"JavaScript\":\"" + script + "\",\"TriggerName\":\"Greet\"}";
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool);
+
+                var created = jtf.Run(() => helper.CallToolAsync(Call(tool, Args(null, "alert('hi');"))));
+                Assert.True(created.IsSuccessful, created.ToolResponse?.ToString());
+                var trigger = Assert.Single(slides[0].Triggers);
+                Assert.Equal(Zaldaren.Design.Triggers.Action.executeJavaScript, trigger.Data.Action);
+                Assert.Equal("OnStart", trigger.Data.OnStringEvent);
+                Assert.Equal("alert('hi');", trigger.Data.JavaScript);
+                Assert.Contains(trigger.UniqueKey, System.Text.Json.JsonSerializer.Serialize(created.ToolResponse));
+
+                var updated = jtf.Run(() => helper.CallToolAsync(Call(tool, Args(trigger.UniqueKey, "alert('bye');"))));
+                Assert.True(updated.IsSuccessful, updated.ToolResponse?.ToString());
+                Assert.Same(trigger, Assert.Single(slides[0].Triggers));
+                Assert.Equal("alert('bye');", trigger.Data.JavaScript);
+            });
+        }
+
         /// <summary>
         /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
         /// registered as 083's module registers them.
@@ -262,6 +289,19 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<WrittenQuestion>().As<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.IQuizQuestionGenerator>();
                 b.RegisterType<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.CreateQuizWorkflow>().AsSelf();
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool));
+                // The JavaScript trigger tool and its card, as 083's module registers them. The triggers panel and its
+                // wizard are WPF (Mono can't load them): the program's operations without a panel, and no wizard.
+                b.RegisterType<ElbeLia.Triggers.Internal.DummyTriggerOperations>().As<Zaldaren.Design.Triggers.ITriggerOperations>();
+                b.RegisterInstance(new Castle.DynamicProxy.ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Design.Triggers.ITriggerWizardLauncher>())
+                    .As<Zaldaren.Design.Triggers.ITriggerWizardLauncher>();
+                // As 083's module registers it (the test thread has no synchronization context: the current thread).
+                b.Register(_ => (System.Reactive.Concurrency.IScheduler)System.Reactive.Concurrency.Scheduler.CurrentThread).As<System.Reactive.Concurrency.IScheduler>();
+                b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.ToolViewModelFactory>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavaScriptTriggerToolViewModelService>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavascriptTriggerActiveBlockCoordinator>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.JavaScriptTriggerToolViewModel>()
+                    .Keyed<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.IToolViewModel>(typeof(ElbeLia.AI.Chat.Tools.Triggers.Results.JavaScriptTriggerToolResult));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool));
             }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
