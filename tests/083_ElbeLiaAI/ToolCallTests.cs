@@ -218,8 +218,9 @@ namespace Zaldaren.Tests.AI
             });
         }
 
-        // The assistant's JavaScript trigger tool puts an execute-JavaScript trigger on the slide, fired when its
-        // timeline starts, and answers with its id; a second call with that id rewrites the same trigger.
+        // The assistant's JavaScript trigger tool puts an execute-JavaScript trigger on the slide, fired at the event
+        // the call names (here when the slide's timeline ends), and answers with its id; a second call with that id
+        // rewrites the same trigger.
         [Fact]
         public void ACallOfTheJavaScriptTriggerToolCreatesATriggerThatALaterCallUpdates()
         {
@@ -227,14 +228,14 @@ namespace Zaldaren.Tests.AI
             {
                 string Args(string id, string script) =>
                     "{" + (id == null ? "" : "\"Id\":\"" + id + "\",") + "\"SlideId\":\"" + slides[0].UniqueKey +
-                    "\",\"Message\":\"Done\",\"JavaScript\":\"" + script + "\",\"TriggerName\":\"Greet\"}";
-                const string tool = nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool);
+                    "\",\"Event\":\"OnEnd\",\"Message\":\"Done\",\"JavaScript\":\"" + script + "\",\"TriggerName\":\"Greet\"}";
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended);
 
                 var created = jtf.Run(() => helper.CallToolAsync(Call(tool, Args(null, "alert('hi');"))));
                 Assert.True(created.IsSuccessful, created.ToolResponse?.ToString());
                 var trigger = Assert.Single(slides[0].Triggers);
                 Assert.Equal(Zaldaren.Design.Triggers.Action.executeJavaScript, trigger.Data.Action);
-                Assert.Equal("OnStart", trigger.Data.OnStringEvent);
+                Assert.Equal("OnEnd", trigger.Data.OnStringEvent);
                 Assert.Equal("alert('hi');", trigger.Data.JavaScript);
                 Assert.Contains(trigger.UniqueKey, System.Text.Json.JsonSerializer.Serialize(created.ToolResponse));
 
@@ -301,7 +302,7 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavascriptTriggerActiveBlockCoordinator>().AsSelf().SingleInstance();
                 b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.JavaScriptTriggerToolViewModel>()
                     .Keyed<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.IToolViewModel>(typeof(ElbeLia.AI.Chat.Tools.Triggers.Results.JavaScriptTriggerToolResult));
-                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerTool));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended));
             }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
