@@ -246,6 +246,32 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's slide layer tool adds a named layer with the properties the call sets, refuses a second
+        // layer of that name, and moves a layer to the bottom of the stack.
+        [Fact]
+        public void ACallOfTheSlideLayersToolAddsANamedLayerAndReordersTheStack()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool);
+                string Add(string name) => "{\"SlideId\":\"" + slides[0].UniqueKey + "\",\"Operation\":\"Add\",\"NewName\":\"" + name +
+                                           "\",\"LayerSettings\":{\"HideOtherSlideLayers\":true}}";
+
+                Assert.True(jtf.Run(() => helper.CallToolAsync(Call(tool, Add("Popup")))).IsSuccessful);
+                var popup = Assert.Single(slides[0].SubSlides);
+                Assert.Equal("Popup", popup.DisplayName);
+                Assert.True(popup.StopOtherSubSlides);
+                Assert.False(jtf.Run(() => helper.CallToolAsync(Call(tool, Add("popup")))).IsSuccessful);
+
+                Assert.True(jtf.Run(() => helper.CallToolAsync(Call(tool, Add("Hint")))).IsSuccessful);
+                var hint = slides[0].SubSlides.Single(layer => layer.DisplayName == "Hint");
+                var moved = jtf.Run(() => helper.CallToolAsync(Call(tool, "{\"SlideId\":\"" + slides[0].UniqueKey +
+                    "\",\"Operation\":\"Reorder\",\"LayerId\":\"" + hint.UniqueKey + "\",\"ReorderStep\":\"Bottom\"}")));
+                Assert.True(moved.IsSuccessful, moved.ToolResponse?.ToString());
+                Assert.Equal(new[] { "Hint", "Popup" }, slides[0].SubSlides.OrderBy(layer => layer.Index).Select(layer => layer.DisplayName));
+            });
+        }
+
         /// <summary>
         /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
         /// registered as 083's module registers them.
@@ -302,6 +328,7 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavascriptTriggerActiveBlockCoordinator>().AsSelf().SingleInstance();
                 b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.JavaScriptTriggerToolViewModel>()
                     .Keyed<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.IToolViewModel>(typeof(ElbeLia.AI.Chat.Tools.Triggers.Results.JavaScriptTriggerToolResult));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool));
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended));
             }))
             {
