@@ -272,6 +272,39 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's motion path tool gives a shape a line motion path played by a Move trigger when the
+        // timeline starts (no trigger in the call), and its delete removes the path with that trigger.
+        [Fact]
+        public void ACallOfTheMotionPathToolAddsAPathWithItsTriggerAndDeletesBoth()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                Zaldaren.Design.Shapes.Picture picture;
+                using (var image = new System.Drawing.Bitmap(40, 30))
+                {
+                    picture = ShapeFactory.Create<Zaldaren.Design.Shapes.Picture>(shape => shape.Initialize(slides[0], image));
+                }
+
+                slides[0].Shapes.Add(picture);
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.Animations.CreateOrUpdateMotionPathTool);
+                var added = jtf.Run(() => helper.CallToolAsync(Call(tool, "{\"ActionTitle\":\"Motion path added\",\"ActionDescription\":\"Line\"," +
+                    "\"TargetShapeId\":\"" + picture.UniqueKey + "\",\"MotionPathType\":\"Line\",\"MotionPathDirection\":\"Right\",\"EasingSpeed\":\"Medium\"}")));
+                Assert.True(added.IsSuccessful, added.ToolResponse?.ToString());
+                var path = Assert.IsAssignableFrom<Zaldaren.Design.Shapes.MotionPaths.ILineMotionPath>(Assert.Single(picture.Animations.MotionPaths));
+                Assert.Equal(Zaldaren.Enums.MotionPathDirection.Right, path.Direction);
+                var trigger = Assert.Single(picture.Triggers);
+                Assert.Equal(Zaldaren.Design.Triggers.Action.Move, trigger.Data.Action);
+                Assert.Equal("OnStart", trigger.Data.OnStringEvent);
+                Assert.Equal(path.Guid, trigger.Data.MotionPathGuid);
+
+                var deleted = jtf.Run(() => helper.CallToolAsync(Call(tool, "{\"ActionTitle\":\"Motion path removed\",\"ActionDescription\":\"\"," +
+                    "\"TargetShapeId\":\"" + picture.UniqueKey + "\",\"MotionPathShapeId\":\"" + path.UniqueKey + "\",\"Delete\":true}")));
+                Assert.True(deleted.IsSuccessful, deleted.ToolResponse?.ToString());
+                Assert.Empty(picture.Animations.MotionPaths);
+                Assert.Empty(picture.Triggers);
+            });
+        }
+
         /// <summary>
         /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
         /// registered as 083's module registers them.
@@ -328,6 +361,7 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavascriptTriggerActiveBlockCoordinator>().AsSelf().SingleInstance();
                 b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.JavaScriptTriggerToolViewModel>()
                     .Keyed<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.IToolViewModel>(typeof(ElbeLia.AI.Chat.Tools.Triggers.Results.JavaScriptTriggerToolResult));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Animations.CreateOrUpdateMotionPathTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Animations.CreateOrUpdateMotionPathTool));
                 b.RegisterType<ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool));
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended));
             }))

@@ -23,8 +23,9 @@ namespace ElbeLia.AI.Chat.Tools.Animations;
 
 /// <summary>
 /// Creates, changes or deletes a motion path animation of a shape, as the ribbon's motion paths do:
-/// the path is one of the shape's motion paths and a Move trigger plays it (by default when the
-/// timeline starts). A path of another type replaces the old one, and its triggers follow it.
+/// the path is a shape of the slide that points back to the animated shape, and a Move trigger
+/// plays it (by default when the timeline starts). A path of another type replaces the old one, and
+/// its triggers follow it.
 /// </summary>
 [Description("Creates, updates or deletes a motion path animation on a shape and the trigger that plays it. Report everything in the args for this tool and DO NOT add any assistant message.")]
 sealed class CreateOrUpdateMotionPathTool(
@@ -57,7 +58,9 @@ sealed class CreateOrUpdateMotionPathTool(
                 return ToolResult.Failure(Format("Shape '{0}' has no motion path with id '{1}'.", args.TargetShapeId, args.MotionPathShapeId));
             }
 
+            // The path is a shape of the slide: the slide's shapes join the undo step with the animated shape.
             undoGroup.Add(shape);
+            undoGroup.Add(shape.Slide.Shapes);
             using (BeginAnimationBatch())
             {
                 foreach (var trigger in TriggersOf(shape, motionPath).ToList())
@@ -65,7 +68,7 @@ sealed class CreateOrUpdateMotionPathTool(
                     trigger.Owner?.Remove(trigger);
                 }
 
-                shape.Animations.MotionPaths.Remove(motionPath);
+                motionPath.Delete(DeleteReason.UserRequested);
             }
 
             return Success(shape.Slide.UniqueKey, [Result(args, true)]);
@@ -92,6 +95,7 @@ sealed class CreateOrUpdateMotionPathTool(
         }
 
         undoGroup.Add(shape);
+        undoGroup.Add(shape.Slide.Shapes);
         using (BeginAnimationBatch())
         {
             if (motionPath is null || KindOf(motionPath) != type)
@@ -99,7 +103,6 @@ sealed class CreateOrUpdateMotionPathTool(
                 var replaced = motionPath;
                 // A new path gets the default timeline-start trigger unless the call brings its own.
                 motionPath = Create(type, shape, addDefaultTrigger: replaced is null && args.Trigger is null);
-                shape.Animations.MotionPaths.Add(motionPath);
                 if (replaced is not null)
                 {
                     foreach (var trigger in TriggersOf(shape, replaced).ToList())
@@ -107,7 +110,7 @@ sealed class CreateOrUpdateMotionPathTool(
                         trigger.Data.MotionPathGuid = motionPath.Guid;
                     }
 
-                    shape.Animations.MotionPaths.Remove(replaced);
+                    replaced.Delete(DeleteReason.UserRequested);
                 }
             }
 
