@@ -218,6 +218,93 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's JavaScript trigger tool puts an execute-JavaScript trigger on the slide, fired at the event
+        // the call names (here when the slide's timeline ends), and answers with its id; a second call with that id
+        // rewrites the same trigger.
+        [Fact]
+        public void ACallOfTheJavaScriptTriggerToolCreatesATriggerThatALaterCallUpdates()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                string Args(string id, string script) =>
+                    "{" + (id == null ? "" : "\"Id\":\"" + id + "\",") + "\"SlideId\":\"" + slides[0].UniqueKey +
+                    "\",\"Event\":\"OnEnd\",\"Message\":\"Done\",\"JavaScript\":\"" + script + "\",\"TriggerName\":\"Greet\"}";
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended);
+
+                var created = jtf.Run(() => helper.CallToolAsync(Call(tool, Args(null, "alert('hi');"))));
+                Assert.True(created.IsSuccessful, created.ToolResponse?.ToString());
+                var trigger = Assert.Single(slides[0].Triggers);
+                Assert.Equal(Zaldaren.Design.Triggers.Action.executeJavaScript, trigger.Data.Action);
+                Assert.Equal("OnEnd", trigger.Data.OnStringEvent);
+                Assert.Equal("alert('hi');", trigger.Data.JavaScript);
+                Assert.Contains(trigger.UniqueKey, System.Text.Json.JsonSerializer.Serialize(created.ToolResponse));
+
+                var updated = jtf.Run(() => helper.CallToolAsync(Call(tool, Args(trigger.UniqueKey, "alert('bye');"))));
+                Assert.True(updated.IsSuccessful, updated.ToolResponse?.ToString());
+                Assert.Same(trigger, Assert.Single(slides[0].Triggers));
+                Assert.Equal("alert('bye');", trigger.Data.JavaScript);
+            });
+        }
+
+        // The assistant's slide layer tool adds a named layer with the properties the call sets, refuses a second
+        // layer of that name, and moves a layer to the bottom of the stack.
+        [Fact]
+        public void ACallOfTheSlideLayersToolAddsANamedLayerAndReordersTheStack()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool);
+                string Add(string name) => "{\"SlideId\":\"" + slides[0].UniqueKey + "\",\"Operation\":\"Add\",\"NewName\":\"" + name +
+                                           "\",\"LayerSettings\":{\"HideOtherSlideLayers\":true}}";
+
+                Assert.True(jtf.Run(() => helper.CallToolAsync(Call(tool, Add("Popup")))).IsSuccessful);
+                var popup = Assert.Single(slides[0].SubSlides);
+                Assert.Equal("Popup", popup.DisplayName);
+                Assert.True(popup.StopOtherSubSlides);
+                Assert.False(jtf.Run(() => helper.CallToolAsync(Call(tool, Add("popup")))).IsSuccessful);
+
+                Assert.True(jtf.Run(() => helper.CallToolAsync(Call(tool, Add("Hint")))).IsSuccessful);
+                var hint = slides[0].SubSlides.Single(layer => layer.DisplayName == "Hint");
+                var moved = jtf.Run(() => helper.CallToolAsync(Call(tool, "{\"SlideId\":\"" + slides[0].UniqueKey +
+                    "\",\"Operation\":\"Reorder\",\"LayerId\":\"" + hint.UniqueKey + "\",\"ReorderStep\":\"Bottom\"}")));
+                Assert.True(moved.IsSuccessful, moved.ToolResponse?.ToString());
+                Assert.Equal(new[] { "Hint", "Popup" }, slides[0].SubSlides.OrderBy(layer => layer.Index).Select(layer => layer.DisplayName));
+            });
+        }
+
+        // The assistant's motion path tool gives a shape a line motion path played by a Move trigger when the
+        // timeline starts (no trigger in the call), and its delete removes the path with that trigger.
+        [Fact]
+        public void ACallOfTheMotionPathToolAddsAPathWithItsTriggerAndDeletesBoth()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                Zaldaren.Design.Shapes.Picture picture;
+                using (var image = new System.Drawing.Bitmap(40, 30))
+                {
+                    picture = ShapeFactory.Create<Zaldaren.Design.Shapes.Picture>(shape => shape.Initialize(slides[0], image));
+                }
+
+                slides[0].Shapes.Add(picture);
+                const string tool = nameof(ElbeLia.AI.Chat.Tools.Animations.CreateOrUpdateMotionPathTool);
+                var added = jtf.Run(() => helper.CallToolAsync(Call(tool, "{\"ActionTitle\":\"Motion path added\",\"ActionDescription\":\"Line\"," +
+                    "\"TargetShapeId\":\"" + picture.UniqueKey + "\",\"MotionPathType\":\"Line\",\"MotionPathDirection\":\"Right\",\"EasingSpeed\":\"Medium\"}")));
+                Assert.True(added.IsSuccessful, added.ToolResponse?.ToString());
+                var path = Assert.IsAssignableFrom<Zaldaren.Design.Shapes.MotionPaths.ILineMotionPath>(Assert.Single(picture.Animations.MotionPaths));
+                Assert.Equal(Zaldaren.Enums.MotionPathDirection.Right, path.Direction);
+                var trigger = Assert.Single(picture.Triggers);
+                Assert.Equal(Zaldaren.Design.Triggers.Action.Move, trigger.Data.Action);
+                Assert.Equal("OnStart", trigger.Data.OnStringEvent);
+                Assert.Equal(path.Guid, trigger.Data.MotionPathGuid);
+
+                var deleted = jtf.Run(() => helper.CallToolAsync(Call(tool, "{\"ActionTitle\":\"Motion path removed\",\"ActionDescription\":\"\"," +
+                    "\"TargetShapeId\":\"" + picture.UniqueKey + "\",\"MotionPathShapeId\":\"" + path.UniqueKey + "\",\"Delete\":true}")));
+                Assert.True(deleted.IsSuccessful, deleted.ToolResponse?.ToString());
+                Assert.Empty(picture.Animations.MotionPaths);
+                Assert.Empty(picture.Triggers);
+            });
+        }
+
         /// <summary>
         /// Runs <paramref name="test"/> over a new story of two slides, with the slide and scene tools
         /// registered as 083's module registers them.
@@ -262,6 +349,21 @@ namespace Zaldaren.Tests.AI
                 b.RegisterType<WrittenQuestion>().As<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Shared.IQuizQuestionGenerator>();
                 b.RegisterType<ElbeLia.AI.Chat.Workflows.QuizWorkflow.Create.CreateQuizWorkflow>().AsSelf();
                 b.RegisterType<ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Quizzes.CreateQuizTool));
+                // The JavaScript trigger tool and its card, as 083's module registers them. The triggers panel and its
+                // wizard are WPF (Mono can't load them): the program's operations without a panel, and no wizard.
+                b.RegisterType<ElbeLia.Triggers.Internal.DummyTriggerOperations>().As<Zaldaren.Design.Triggers.ITriggerOperations>();
+                b.RegisterInstance(new Castle.DynamicProxy.ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Design.Triggers.ITriggerWizardLauncher>())
+                    .As<Zaldaren.Design.Triggers.ITriggerWizardLauncher>();
+                // As 083's module registers it (the test thread has no synchronization context: the current thread).
+                b.Register(_ => (System.Reactive.Concurrency.IScheduler)System.Reactive.Concurrency.Scheduler.CurrentThread).As<System.Reactive.Concurrency.IScheduler>();
+                b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.ToolViewModelFactory>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavaScriptTriggerToolViewModelService>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.JavascriptTriggerActiveBlockCoordinator>().AsSelf().SingleInstance();
+                b.RegisterType<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.JavaScriptTriggerToolViewModel>()
+                    .Keyed<ElbeLia.AI.Chat.UI.ViewModel.ToolViewModels.IToolViewModel>(typeof(ElbeLia.AI.Chat.Tools.Triggers.Results.JavaScriptTriggerToolResult));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Animations.CreateOrUpdateMotionPathTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Animations.CreateOrUpdateMotionPathTool));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.SlideLayers.ManageSlideLayersTool));
+                b.RegisterType<ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended>().As<ITool>().Named<ITool>(nameof(ElbeLia.AI.Chat.Tools.Triggers.CreateOrUpdateJavascriptTriggerToolExtended));
             }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
