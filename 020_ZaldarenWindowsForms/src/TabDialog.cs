@@ -261,7 +261,12 @@ namespace Zaldaren.Windows.Forms
                 return;
             }
 
-            tabs.SaveState();
+            // OK keeps the pages' state (the Options dialog's settings); Cancel and Close leave it.
+            if (DialogResult == DialogResult.OK)
+            {
+                tabs.SaveState();
+            }
+
             base.OnFormClosing(e);
         }
 

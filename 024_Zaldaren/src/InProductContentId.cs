@@ -66,6 +66,7 @@ namespace Zaldaren
         IX_FlashTriggerInterface,
         ImportMultiOrder,
         InProductLearningLocalizationDemo,
+        InsertAssetWebPage,
         InstallationUnknownError,
         InstallationUnknownServiceError,
         InstructionalDesignVersions,

@@ -45,6 +45,10 @@ namespace Zaldaren.IO
                 return false;
             }
         }
+        /// <summary>True for a non-blank path that holds none of the characters paths may not hold.</summary>
+        public static bool IsLegalName(string path) =>
+            !string.IsNullOrWhiteSpace(path) && path.IndexOfAny(Path.GetInvalidPathChars()) < 0;
+
         /// <summary>The temporary folder's path, created when missing.</summary>
         public static string GetOrCreateTempPath() => GetTempPath();
 

@@ -21,7 +21,7 @@ public enum WebObjectViewControl
 /// <summary>
 /// A Form interface that has all the capabilities that our dialog view needs
 /// </summary>
-public interface IWebObjectView : IWebObjectData
+public interface IWebObjectView : IWebObjectData, IWin32Window, IDisposable
 {
     // Events triggered by GUI activities
     event EventHandler BrowseForAddressClicked;

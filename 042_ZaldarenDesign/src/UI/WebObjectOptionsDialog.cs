@@ -18,7 +18,7 @@ public sealed class WebObjectOptionsDialog : BaseDialogForm, IWebObjectView
 {
     private bool showStartTime;
 
-    protected override InProductContentId? InProductContentId => ProductLibrary.InsertAsset.WebPage;
+    protected override InProductContentId? InProductContentId => Zaldaren.InProductContentId.InsertAssetWebPage;
 
     public WebObjectOptionsDialog()
     {
@@ -78,7 +78,7 @@ public sealed class WebObjectOptionsDialog : BaseDialogForm, IWebObjectView
 
     public PlayMovie LoadMode
     {
-        get => checkBoxLoadAutomatically.Checked ? PlayMovie.Automatically : PlayMovie.NotAutomatically;
+        get => checkBoxLoadAutomatically.Checked ? PlayMovie.Automatically : PlayMovie.WhenClicked;
         set => checkBoxLoadAutomatically.Checked = value == PlayMovie.Automatically;
     }
 
@@ -475,7 +475,7 @@ public sealed class WebObjectOptionsDialog : BaseDialogForm, IWebObjectView
         // buttonTest
         //
         resources.ApplyResources(this.buttonTest, "buttonTest");
-        this.buttonTest.LabelType = MetroLinkLabelType.Default;
+        this.buttonTest.LabelType = MetroLinkLabelType.Normal;
         this.buttonTest.Name = "buttonTest";
         this.buttonTest.TabStop = true;
         this.buttonTest.Click += this.buttonTest_Click;

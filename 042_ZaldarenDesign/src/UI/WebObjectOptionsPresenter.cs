@@ -204,7 +204,7 @@ namespace Zaldaren.Design.UI
             this.View.VideoDisplayModeChanged += this.View_VideoDisplayModeChanged;
             this.View.WindowSizeChanged += this.View_WindowSizeChanged;
             this.View.OKClicked += this.View_OKClicked;
-            this.View.CancelClicked += this.View_CancelClicked;
+            this.View.CancelClicked += View_CancelClicked;
         }
 
         /// <summary>

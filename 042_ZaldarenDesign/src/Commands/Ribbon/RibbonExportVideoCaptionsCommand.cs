@@ -45,7 +45,7 @@ public sealed class RibbonExportVideoCaptionsCommand : BaseCommand, IRibbonPopup
                  ProjectEvent.CurrentLanguageChanged;
 
         // Also refreshes when captions change, since those changes raise no project event.
-        closedCaptionsChangedSubscription = ApplicationDispatcher.Messages.ObserveOnCurrent<AssetMessages.ClosedCaptionsChanged>(true).Subscribe(_ => Update());
+        closedCaptionsChangedSubscription = ApplicationDispatcher.Messages.ObserveOnCurrent<AssetMessages.ClosedCaptionsChanged>().Subscribe(_ => Update());
     }
 
     private readonly IDisposable closedCaptionsChangedSubscription;

@@ -149,11 +149,11 @@ public class TranslationItemCommand : BaseCommand
                 { "cta_text", DiscoverButtonText },
                 { "cta_button", "discover" },
                 { "cta_button_is_primary", !calloutPanel!.IsDownloadButtonPrimary },
-                { "cta_destination", Instances.InProductContent?.GetUrl(InProductContentId.InProductLearningLocalizationDemo, queryParams) }
+                { "cta_destination", Zaldaren.Instances.InProductContent?.GetUrl(InProductContentId.InProductLearningLocalizationDemo, queryParams) }
             });
         }
 
-        Instances.InProductContent?.OpenHelpLink(InProductContentId.InProductLearningLocalizationDemo, queryParams);
+        Zaldaren.Instances.InProductContent?.OpenHelpLink(InProductContentId.InProductLearningLocalizationDemo, queryParams);
     }
 
     private void OnDownloadExampleClicked(object sender, EventArgs e)
@@ -237,8 +237,8 @@ public class TranslationItemCommand : BaseCommand
         Design.Properties.Resources.LocalizationDemoOpening,
         Design.Properties.Resources.LocalizationDemoOpening);
 
-        // The returned task is discarded on purpose; the window is shown without waiting.
-        _ = ContainerFactoryBase.Container!.Resolve<IEngagementWindowLauncher>().ShowWindow(EngagementAction.ThreeSixty_PublishLocalizationSwitcher.ToNotSent());
+        // The engagement window of the downloaded demo project.
+        ContainerFactoryBase.Container!.Resolve<IEngagementWindowLauncher>().ShowWindow(new[] { EngagementAction.LocalizationDemoDownloaded });
     }
 
     private static async Task DownloadDemoFileAsync(IProgress<ThreadedWaitDialogProgressData> progress, CancellationToken cancellationToken, LocalizationDemoDownloadResultHolder resultHolder)
