@@ -359,6 +359,8 @@ public sealed class PlayerWriter : IPlayerWriter, IPlayerContentConsumer
 
         var publisher = new PlayerContentPublisher(this);
         publisher.InitializeCreateContent(this, contentProvider);
+        // The slides' prompts open in the content's windows (the message window), so those come first.
+        publisher.CreateContentWindows(contentProvider);
         if (publisher.CreateContentScenes(settings, contentProvider) || Cancelled)
         {
             return false;
@@ -371,7 +373,6 @@ public sealed class PlayerWriter : IPlayerWriter, IPlayerContentConsumer
         publisher.CreateContentThumbnails(contentProvider);
         publisher.CreateContentVariables(contentProvider);
         publisher.CreatePlayerVariables(contentProvider);
-        publisher.CreateContentWindows(contentProvider);
         publisher.CreateContentLocalization(contentProvider);
         publisher.CreateBackgroundAudio(contentProvider);
         if (Previewing)
