@@ -38,6 +38,7 @@ namespace Zaldaren.Design
             get => Current == null ? null : currentScene;
             set
             {
+                if (Current != null) Current.Scene = value;
                 if (ReferenceEquals(currentScene, value)) return;
                 currentScene = value;
                 ProjectFile.NotifyCurrentSceneChanged();

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Castle.DynamicProxy;
 using ElbeLia.Capture.Actions.Controller;
+using ElbeLia.Capture.Actions.Interfaces;
 using ElbeLia.Capture.Actions.Model;
 using ElbeLia.Capture.Actions.Model.ActionTypes;
 using ElbeLia.Capture.Recording;
@@ -29,32 +31,72 @@ namespace Zaldaren.Tests.Authoring
         [Fact]
         public void ARecordingsEventsAreParsedIntoClickTypingAndDragSteps()
         {
-            var inputs = new Inputs();
-            var index = 0;
-            void Record(RawInputEventBase raw) => inputs.AddInput(raw.CreateInputEvent(inputs));
-            Record(new MouseRawInputEvent(++index, (nint)0x201, new Point(100, 100), 10, Size.Empty, RecordingArea));
-            Record(new MouseRawInputEvent(++index, (nint)0x202, new Point(100, 100), 12, Size.Empty, RecordingArea));
-            foreach (var key in new[] { Keys.H, Keys.I })
-            {
-                Record(new KeyboardRawInputEvent(++index, 30 + index, true, new KeyStroke(key, false, false, false), 0, RecordingArea));
-                Record(new KeyboardRawInputEvent(++index, 30 + index, false, new KeyStroke(key, false, false, false), 0, RecordingArea));
-            }
-            Record(new MouseRawInputEvent(++index, (nint)0x201, new Point(200, 200), 60, Size.Empty, RecordingArea));
-            Record(new MouseRawInputEvent(++index, (nint)0x202, new Point(400, 300), 70, new Size(200, 100), RecordingArea));
+            var events = new EventsRecorder();
+            events.Click(new Point(100, 100));
+            events.Type(Keys.H, Keys.I);
+            events.Record(new MouseRawInputEvent(events.Next, (nint)0x201, new Point(200, 200), 60, Size.Empty, RecordingArea));
+            events.Record(new MouseRawInputEvent(events.Next, (nint)0x202, new Point(400, 300), 70, new Size(200, 100), RecordingArea));
 
+            var actions = Parse(events);
+
+            Assert.Collection(actions,
+                click => Assert.Equal(ActionType.LeftClick, Assert.IsType<SingleClickAction>(click).ActionType),
+                typing => Assert.Equal("hi", Assert.IsType<KeyboardTypingAction>(typing).EndText),
+                drag => Assert.Equal(ActionType.LeftDrag, Assert.IsType<MouseDragAction>(drag).ActionType));
+            Assert.Equal(new Point(100, 100), actions[0].CursorPosition);
+            Assert.Equal(new Point(200, 200), actions[2].CursorPosition);
+        }
+
+        // A recording stopped right after typing: the typed text is still its last step.
+        [Fact]
+        public void TypingThatEndsTheRecordingIsItsLastStep()
+        {
+            var events = new EventsRecorder();
+            events.Click(new Point(100, 100));
+            events.Type(Keys.O, Keys.K);
+
+            var actions = Parse(events);
+
+            Assert.Equal(2, actions.Count);
+            Assert.Equal("ok", Assert.IsType<KeyboardTypingAction>(actions[1]).EndText);
+        }
+
+        private static IReadOnlyList<IAction> Parse(EventsRecorder events)
+        {
             using (var context = new EmptyStreamingContext())
             {
-                var recording = new OldRecording(Recording(inputs, endFrame: 1000), context);
+                var recording = new OldRecording(Recording(events.Inputs, endFrame: 1000), context);
                 var parser = new InputParser(recording, Editor());
                 parser.Parse(recording.InputEvents.Inputs, (nint)1, (nint)2, recording.BackgroundColorLookup);
+                return parser.Actions.AsReadOnly();
+            }
+        }
 
-                var actions = parser.Actions.AsReadOnly();
-                Assert.Collection(actions,
-                    click => Assert.Equal(ActionType.LeftClick, Assert.IsType<SingleClickAction>(click).ActionType),
-                    typing => Assert.Equal("hi", Assert.IsType<KeyboardTypingAction>(typing).EndText),
-                    drag => Assert.Equal(ActionType.LeftDrag, Assert.IsType<MouseDragAction>(drag).ActionType));
-                Assert.Equal(new Point(100, 100), actions[0].CursorPosition);
-                Assert.Equal(new Point(200, 200), actions[2].CursorPosition);
+        /// <summary>Events as the recorder makes them from the mouse and keyboard notifications.</summary>
+        private sealed class EventsRecorder
+        {
+            private int index;
+            private int marker = 10;
+
+            public Inputs Inputs { get; } = new Inputs();
+
+            public int Next => ++index;
+
+            public void Record(RawInputEventBase raw) => Inputs.AddInput(raw.CreateInputEvent(Inputs));
+
+            public void Click(Point point)
+            {
+                Record(new MouseRawInputEvent(Next, (nint)0x201, point, marker += 2, Size.Empty, RecordingArea));
+                Record(new MouseRawInputEvent(Next, (nint)0x202, point, marker += 2, Size.Empty, RecordingArea));
+            }
+
+            public void Type(params Keys[] keys)
+            {
+                foreach (var key in keys)
+                {
+                    Record(new KeyboardRawInputEvent(Next, marker += 2, true, new KeyStroke(key, false, false, false), 0, RecordingArea));
+                    Record(new KeyboardRawInputEvent(Next, marker += 2, false, new KeyStroke(key, false, false, false), 0, RecordingArea));
+                }
             }
         }
 

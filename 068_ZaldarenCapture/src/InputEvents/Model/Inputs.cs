@@ -66,7 +66,7 @@ public sealed class Inputs : IInputs
     {
         lock (sync)
         {
-            return items[0];
+            return items.Count == 0 ? null : items[0];
         }
     }
 
