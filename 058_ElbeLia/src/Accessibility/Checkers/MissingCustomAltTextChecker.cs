@@ -62,7 +62,7 @@ internal sealed class MissingCustomAltTextChecker : IAccessibilityChecker
         bool defaultNameUsed  = accessibleName == null
                                 || accessibleName == shape.Asset?.DisplayName
                                 || accessibleName == shape.Name;
-        bool altTextDefaultUsed = shape.AltText == null
+        bool altTextDefaultUsed = string.IsNullOrEmpty(shape.AltText)
                                    || shape.AltText == shape.Asset?.DisplayName
                                    || shape.AltText == shape.Name;
 
