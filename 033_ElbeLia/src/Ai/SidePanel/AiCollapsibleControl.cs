@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Zaldaren.Drawing;
 using Zaldaren.Windows.Forms;
@@ -68,6 +69,27 @@ namespace ElbeLia.Ai.SidePanel
             host = new AiSidePanelHost(control, canFloat, dockHeight);
             return host;
         }
+
+        /// <summary>
+        /// Dialog mode: shows the panel in a dialog over <paramref name="parentWindow"/> until it
+        /// closes, then puts it back in its host.
+        /// </summary>
+        internal async Task ShowDialogModeAsync(string title, AiHostApi api, Form parentWindow)
+        {
+            if (host?.Control is not { } control)
+            {
+                return;
+            }
+
+            await AiPanelDialog.ShowDialogModeAsync(control, title, api, parentWindow).ConfigureAwait(true);
+            if (control.Parent is null)
+            {
+                host.Controls.Add(control);
+                control.Dock = DockStyle.Fill;
+            }
+        }
+
+        internal void CloseDialogMode() => AiPanelDialog.CloseDialogMode();
 
         private void ChatControl_ChatCompleted(object sender, EventArgs e)
         {
