@@ -28,6 +28,9 @@ public sealed class Module : Autofac.Module
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
+        // The Options dialog's general tab reads these two settings.
+        builder.RegisterType<GpuAccelerationSetting>().AsSelf().SingleInstance();
+        builder.RegisterType<CefAccessibilitySetting>().As<ICefAccessibilitySetting>().SingleInstance();
         builder.RegisterType<AccessibilityChecker.PotentialIssuesProvider>().As<AccessibilityChecker.IGetPotentialIssues>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
         builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();

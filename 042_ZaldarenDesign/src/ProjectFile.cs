@@ -61,6 +61,8 @@ namespace Zaldaren.Design
             {
                 if (ReferenceEquals(current, value)) return;
                 current = value;
+                // The commands group their changes in the current project's undo manager.
+                Zaldaren.Windows.Forms.CommandBase.UndoManager = value?.UndoManager;
                 CurrentProjectChanged?.Invoke(null, EventArgs.Empty);
             }
         }
