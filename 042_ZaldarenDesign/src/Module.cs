@@ -28,6 +28,11 @@ public sealed class Module : Autofac.Module
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
+        // The start page's content (its constructor resolves it) and what that content takes.
+        builder.RegisterType<SubscriptionStartPageContent>().As<Zaldaren.Windows.Forms.IStartPageContent>().SingleInstance();
+        builder.RegisterType<SystemNetworkInterface>().As<INetworkInterface>().SingleInstance();
+        builder.RegisterType<Zaldaren.Windows.Forms.UnZipToTemporaryDirectoryOperation>().As<Zaldaren.Windows.Forms.IUnzipOperation>().SingleInstance();
+        builder.RegisterType<Zaldaren.Doubles.IO.PathWrapper>().As<Zaldaren.Doubles.IO.IPath>().SingleInstance();
         builder.RegisterType<AccessibilityChecker.PotentialIssuesProvider>().As<AccessibilityChecker.IGetPotentialIssues>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
         builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();

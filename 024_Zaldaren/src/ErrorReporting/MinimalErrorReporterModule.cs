@@ -22,7 +22,8 @@ namespace Zaldaren.ErrorReporting
                     context.Resolve<ILogger>(),
                     isDev))
                 .As<IErrorReporter>()
-                .SingleInstance();
+                .SingleInstance()
+                .OnActivated(args => Instances.ErrorReporter = args.Instance);
 
             builder.RegisterType<PrivacySetting>()
                 .As<IPrivacySetting>()

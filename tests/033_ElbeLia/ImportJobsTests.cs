@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using ElbeLia.Import.Engage;
+using ElbeLia.Import.QuestionFile;
+using Xunit;
+using Zaldaren.EngageImport;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Threading;
+
+namespace Zaldaren.Tests.Import
+{
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class ImportJobsTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public ImportJobsTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // An Engage course imported through the 035 helper program as the importer starts it: with no
+        // Engage here the helper ends NotInstalled, and the importer reports that result as such.
+        [Fact]
+        public void AnEngageImportWithoutEngageIsReportedAsNotInstalled()
+        {
+            var folder = Path.Combine(fixture.LogsDirectory, "engage " + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            var course = Path.Combine(folder, "course.intr");
+            File.WriteAllText(course, "<interaction />");
+            var importer = new EngageImporter();
+
+            var viewData = importer.FetchSlideSelectionInfo(course, new Progress());
+
+            Assert.Equal(EngageImportResult.NotInstalled, viewData.Status);
+            var description = importer.ProcessFetchCompleteErrorStatus(course, viewData.Status);
+            Assert.Equal(ElbeLia.Properties.Resources.EngageImport_ErrorEngageNotInstalled, description.Title);
+            Assert.Equal(ElbeLia.Properties.Resources.EngageImport_ErrorEngageNotInstalledMessage, description.ErrorMessage);
+        }
+
+        // A text question file: its well formed question is offered, and a question with a second
+        // answer marked correct is reported with its line, as the import asks the user to go on.
+        [Fact]
+        public void ATextQuestionFilesMalformedLineIsReportedAndItsGoodQuestionOffered()
+        {
+            var path = Path.Combine(fixture.LogsDirectory, "questions " + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(path, new[]
+            {
+                "MC", "10", "What is 2 + 2?", "*4", "5", "",
+                "MC", "10", "Which is a colour?", "*Red", "*Blue",
+            });
+            var importer = new QuestionFileImporter();
+            object errorState = null;
+            var allowContinue = false;
+            importer.ContinuationError += (_, e) =>
+            {
+                errorState = e.ErrorState;
+                allowContinue = e.AllowContinue;
+                e.Cancel = true;
+            };
+
+            var viewData = (QuestionFileImportViewData)importer.FetchSlideSelectionInfo(path, new Progress());
+
+            Assert.True(allowContinue);
+            var question = Assert.Single(viewData.Questions);
+            Assert.Equal(10, question.Score);
+            var description = importer.ProcessContinuationError(errorState, allowContinue);
+            Assert.Equal(ElbeLia.Properties.Resources.QuestionFormatIssue, description.Title);
+            var error = string.Format(ElbeLia.Properties.Resources.QuestionsCannotHaveMoreThanOneCorrectAnswer, ElbeLia.Properties.Resources.MultipleChoice);
+            Assert.Contains(string.Format(ElbeLia.Properties.Resources.LineXError, 11, error), description.ErrorMessage);
+        }
+
+        internal sealed class Progress : IProgress
+        {
+            public bool Cancelled => false;
+
+            public void UpdateProgress(int progressPercentage)
+            {
+            }
+
+            public void SetStatusMessage(string statusMessage)
+            {
+            }
+
+            public void SetProgressType(ProgressType progressType)
+            {
+            }
+        }
+    }
+}
