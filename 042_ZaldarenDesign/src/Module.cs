@@ -31,6 +31,11 @@ public sealed class Module : Autofac.Module
         // The Options dialog's general tab reads these two settings.
         builder.RegisterType<GpuAccelerationSetting>().AsSelf().SingleInstance();
         builder.RegisterType<CefAccessibilitySetting>().As<ICefAccessibilitySetting>().SingleInstance();
+        // The start page's content (its constructor resolves it) and what that content takes.
+        builder.RegisterType<SubscriptionStartPageContent>().As<Zaldaren.Windows.Forms.IStartPageContent>().SingleInstance();
+        builder.RegisterType<SystemNetworkInterface>().As<INetworkInterface>().SingleInstance();
+        builder.RegisterType<Zaldaren.Windows.Forms.UnZipToTemporaryDirectoryOperation>().As<Zaldaren.Windows.Forms.IUnzipOperation>().SingleInstance();
+        builder.RegisterType<Zaldaren.Doubles.IO.PathWrapper>().As<Zaldaren.Doubles.IO.IPath>().SingleInstance();
         builder.RegisterType<AccessibilityChecker.PotentialIssuesProvider>().As<AccessibilityChecker.IGetPotentialIssues>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
         builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();
