@@ -172,7 +172,7 @@ public sealed class ShapeClipboardData : ClipboardDataBase, IShapeClipboardData
             var textStyles = new XElement(SerializationConstants.TextStyles);
             foreach (var textStyle in this.TextStyles)
             {
-                textStyles.Add(textStyle.CreateXElement(writer, name));
+                textStyles.Add(textStyle.CreateXElement(writer, name ?? "textStyle"));
             }
             e.Add(textStyles);
         }

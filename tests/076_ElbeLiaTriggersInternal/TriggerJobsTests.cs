@@ -106,6 +106,32 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // The side panel renders a trigger's action from its tagged sentence: the action's words,
+        // then the target it names (the slide it jumps to).
+        [Fact]
+        public void TheSidePanelRendersATriggersActionAndItsTarget()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var list = scope.Resolve<TriggersListViewModel>();
+                var picture = AddPicture(slide, "Logo");
+                var other = AddSlide(file);
+                ProjectProvider.CurrentSlide = slide;
+                CreateAsWizard(scope, picture, wrapper =>
+                {
+                    wrapper.Action = Action.jumpToSlide;
+                    wrapper.JumpToSlideGuid = other.Guid;
+                });
+
+                var item = Assert.Single(Assert.Single(Assert.Single(list.TriggerGroupManager.Groups).Groups).Items);
+                var blocks = item.Action.SelectMany(line => line.Blocks).ToList();
+                Assert.Equal(3, blocks.Count);
+                Assert.Equal("Jump to slide", blocks[0].DisplayText);
+                Assert.Equal(" ", blocks[1].DisplayText);
+                Assert.False(string.IsNullOrWhiteSpace(blocks[2].DisplayText));
+            });
+        }
+
         // Copy as the panel's copy makes the data (the trigger prepared, written as XML), and the
         // module's paste handler pasting it onto another slide with nothing selected: the slide
         // gets a clone of its own.

@@ -236,7 +236,7 @@ namespace Zaldaren.Collections
         public virtual XElement CreateXElement(IXWriter writer, XName name)
         {
             var element = CreateXElement(writer);
-            if (name != null)
+            if (element != null && name != null)
             {
                 element.Name = name;
             }

@@ -46,7 +46,9 @@ public sealed class EmptyStreamingContext : IXContext
 
     public IPart GetPartById(string partId) => null;
 
-    public bool MediaDataPartExists(string targetName) => false;
+    // Media stay in the project and are written by reference (EmptyWriter adds no media part), so
+    // every media part counts as present and the writers that check first write none.
+    public bool MediaDataPartExists(string targetName) => true;
 
     public bool ContainsWrittenFeature(string manifestFeatureName) => false;
 
