@@ -98,6 +98,32 @@ namespace Zaldaren.Design
         }
 
         /// <summary>
+        /// The shape's own part of an undo snapshot (the keys its older binary form used): what
+        /// Restore compares and notifies about, location, rotation, name and alt text.
+        /// </summary>
+        public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("location", _location);
+            info.AddValue("rotation", _rotation);
+            info.AddValue("name", name);
+            info.AddValue("customName", customName);
+            info.AddValue("alttext", alttext);
+        }
+
+        protected override bool SetObjectData(System.Runtime.Serialization.SerializationEntry entry, System.Runtime.Serialization.IFormatterConverter c, System.Runtime.Serialization.StreamingContext context)
+        {
+            if (base.SetObjectData(entry, c, context))
+                return true;
+
+            return Zaldaren.Runtime.Serialization.Serialization.GetRectangleF(entry, c, "location", ref _location)
+                || Zaldaren.Runtime.Serialization.Serialization.GetSingle(entry, c, "rotation", ref _rotation)
+                || Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "name", ref name)
+                || Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "customName", ref customName)
+                || Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "alttext", ref alttext);
+        }
+
+        /// <summary>
         /// Undo/redo entry point. A snapshot of location, rotation, display name and alt text is
         /// taken before base.Restore overwrites the fields. Each snapshot is compared afterwards,
         /// so only the notifications for what actually changed are raised. A disposed shape is only

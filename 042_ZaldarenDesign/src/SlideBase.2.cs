@@ -468,6 +468,63 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
         }
     }
 
+    /// <summary>
+    /// A snapshot of the slide holds its shape list as a child state, so a change recorded on the
+    /// slide (a delete, a layout's placeholders) puts the shapes back on undo.
+    /// </summary>
+    public override IHistoryState Save()
+    {
+        var state = base.Save();
+        if (shapes is IHistoryData shapeList)
+        {
+            state.ChildStates.Add(shapeList.Save());
+        }
+
+        return state;
+    }
+
+    /// <summary>
+    /// The slide's own part of an undo snapshot: what its setters record history for (the layout,
+    /// by its guid, the colours, the transition and its duration, the name).
+    /// </summary>
+    public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+    {
+        base.GetObjectData(info, context);
+        info.AddValue("layoutguid", layoutguid);
+        info.AddValue("colors", colors);
+        info.AddValue("transition", transition);
+        info.AddValue("transitionDuration", transitionDuration);
+        info.AddValue("name", name);
+    }
+
+    protected override bool SetObjectData(System.Runtime.Serialization.SerializationEntry entry, System.Runtime.Serialization.IFormatterConverter c, System.Runtime.Serialization.StreamingContext context)
+    {
+        if (base.SetObjectData(entry, c, context))
+            return true;
+
+        var guid = layoutguid;
+        if (Serialization.GetGuid(entry, c, "layoutguid", ref guid))
+        {
+            LayoutGuid = guid;
+            return true;
+        }
+
+        switch (entry.Name)
+        {
+            case "colors":
+                colors = entry.Value as IThemeColors;
+                return true;
+            case "transition":
+                transition = entry.Value as Design.Transitions.ITransition;
+                return true;
+            case "transitionDuration":
+                transitionDuration = entry.Value as TimeSpan?;
+                return true;
+        }
+
+        return Serialization.GetString(entry, c, "name", ref name);
+    }
+
     public TabOrderShapeSlideContext TabOrderForShapes
     {
         // The context is created once on first access and built over AdditionalProperties.

@@ -31,7 +31,7 @@ namespace Zaldaren.Tests.Design
         [Fact]
         public void TheTabOrderOfASlideRunsTopToBottomThenLeftToRight()
         {
-            WithStory((file, slide) =>
+            WithStory(fixture, (file, slide) =>
             {
                 var right = AddPicture(slide, new RectangleF(300, 20, 50, 50));
                 var below = AddPicture(slide, new RectangleF(10, 200, 50, 50));
@@ -43,7 +43,7 @@ namespace Zaldaren.Tests.Design
             });
         }
 
-        private static Picture AddPicture(ISlideBase slide, RectangleF location)
+        internal static Picture AddPicture(ISlideBase slide, RectangleF location)
         {
             using (var image = new Bitmap(40, 30))
             {
@@ -53,7 +53,7 @@ namespace Zaldaren.Tests.Design
             }
         }
 
-        private static ISlide AddSlide(StoryFile file)
+        internal static ISlide AddSlide(StoryFile file)
         {
             var before = file.Story.Scenes.SelectMany(scene => scene.Slides).ToList();
             var command = new ElbeLia.Commands.NewSlideCommand();
@@ -62,7 +62,8 @@ namespace Zaldaren.Tests.Design
             return file.Story.Scenes.SelectMany(scene => scene.Slides).Except(before).Single();
         }
 
-        private void WithStory(Action<StoryFile, ISlide> test)
+        // A new story with one slide, made as the program makes it, current while the test runs.
+        internal static void WithStory(ProductContainerFixture fixture, Action<StoryFile, ISlide> test)
         {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
