@@ -29,6 +29,39 @@ namespace Zaldaren.Design
             this.CreateMissingParts();
         }
 
+        /// <summary>
+        /// The shape's own element content, in the names of the stored shape (name, rotation and
+        /// asset attributes, the location element): what a copy carries to the clipboard.
+        /// </summary>
+        public override XElement CreateXElement(IXWriter writer)
+        {
+            var xelement = base.CreateXElement(writer);
+            xelement.Add(
+                string.IsNullOrEmpty(name) ? null : new XAttribute("name", name),
+                new XAttribute("rot", _rotation.ToString(System.Globalization.CultureInfo.InvariantCulture)),
+                AssetGuid == System.Guid.Empty ? null : new XAttribute("assetG", AssetGuid),
+                _location.CreateXElement("loc"));
+            return xelement;
+        }
+
+        public override void ReadXElement(XElement xelement, IXContext context)
+        {
+            base.ReadXElement(xelement, context);
+            name = (string)xelement.Attribute("name") ?? name;
+            _rotation = (float?)xelement.Attribute("rot") ?? _rotation;
+            var asset = (System.Guid?)xelement.Attribute("assetG");
+            if (asset != null)
+            {
+                AssetGuid = asset.Value;
+            }
+
+            var location = xelement.Element("loc");
+            if (location != null)
+            {
+                _location = location.ToRectangleF();
+            }
+        }
+
         /// <summary>The shape and then each shape it sits in, up to the outermost; empty for null.</summary>
         private static System.Collections.Generic.IEnumerable<IShape> SelfAndAncestors(IShape shape)
         {

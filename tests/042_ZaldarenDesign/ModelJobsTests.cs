@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using Autofac;
 using ElbeLia;
 using Xunit;
 using Zaldaren.Design;
@@ -77,6 +78,35 @@ namespace Zaldaren.Tests.Design
                 file.Story.Redo();
                 Assert.Empty(slide.Shapes);
             });
+        }
+
+        // Copy and paste of the slide's shape collection, as the edit commands run them: the
+        // clipboard data is written as XML with the shape and its picture asset, and read back
+        // onto another slide. (ShapeClipboardData had no reader, shapes wrote no place or name,
+        // and contexts read from XML had no item.) The trigger panel's manager, which the program
+        // registers for the paste's trigger update, is a WPF view model: the plain one stands in.
+        [Fact]
+        public void AShapeCopiedAndPastedOntoAnotherSlideKeepsItsPlaceNameAndPicture()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(30, 40, 50, 60));
+                picture.SelectOnly(ShapeSelectionReason.Added);
+                var data = new System.Windows.Forms.DataObject();
+                slide.Shapes.Copy(data);
+
+                var second = StoryModelTests.AddSlide(file);
+                ProjectProvider.CurrentSlide = second;
+                second.Shapes.PasteFromDataObject(data);
+
+                var pasted = Assert.IsType<Picture>(Assert.Single(second.Shapes));
+                Assert.NotSame(picture, pasted);
+                Assert.Equal(new RectangleF(30, 40, 50, 60), pasted.Location);
+                Assert.Equal(picture.Name, pasted.Name);
+                Assert.Equal(picture.AssetGuid, pasted.AssetGuid);
+                Assert.Same(second, pasted.Slide);
+                Assert.Same(picture, Assert.Single(slide.Shapes));
+            }, builder => builder.RegisterType<ElbeLia.Triggers.Internal.DummyTriggerOperations>().As<Zaldaren.Design.Triggers.ITriggerOperations>());
         }
 
         // The new slide command of the ribbon, given a layout picked from a master (here one the

@@ -63,7 +63,7 @@ namespace Zaldaren.Tests.Design
         }
 
         // A new story with one slide, made as the program makes it, current while the test runs.
-        internal static void WithStory(ProductContainerFixture fixture, Action<StoryFile, ISlide> test)
+        internal static void WithStory(ProductContainerFixture fixture, Action<StoryFile, ISlide> test, Action<ContainerBuilder> register = null)
         {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
@@ -74,6 +74,7 @@ namespace Zaldaren.Tests.Design
                        builder.RegisterType<Zaldaren.Windows.Forms.WaitCursorWrapper>().SingleInstance().AsImplementedInterfaces();
                        // The program's text engine, which shapes holding text measure with.
                        builder.RegisterModule<Zaldaren.Text.Forms.Module>();
+                       register?.Invoke(builder);
                    }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
