@@ -42,6 +42,7 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportTargetProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportTargetProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportFileNameProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportFileNameProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsBulkExportService>().As<ClosedCaptions.Export.IClosedCaptionsBulkExportService>().SingleInstance();
+        builder.RegisterType<Ai.AiConnectionHelper>().As<Ai.IAiConnectionHelper>().SingleInstance();
 
         // The preview: the main window's preview view, the responsive preview it drives (also the
         // preview commands' Instances.ResponsivePreview) and a browser control for each preview run.
