@@ -107,8 +107,18 @@ public partial class Stage : LayeredImage, IImageContext
         }
     }
 
+    /// <summary>
+    /// The shapes selected on the stage become the ones the ribbon's commands format, and the
+    /// slide announces the change (ProjectFile.ShapeSelected).
+    /// </summary>
     protected override void OnSelectionChanged(LayerSelectionEventArgs e)
     {
+        if (Slide is ISlideBase slideBase)
+        {
+            UI.Ribbon.FormatterContext.Shapes = slideBase.SelectedShapes;
+            slideBase.NotifySelectionChanged(e);
+        }
+
         Invalidate();
         SelectionChanged?.Invoke(this, e);
     }

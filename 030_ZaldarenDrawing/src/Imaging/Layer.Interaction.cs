@@ -97,6 +97,23 @@ namespace Zaldaren.Drawing.Imaging
         /// </summary>
         public DragEdge DragEdge { get; set; }
 
+        /// <summary>
+        /// Whether the drag under way copies the layer instead of moving it (Ctrl held, or the
+        /// stage's move menu: Copy Here).
+        /// </summary>
+        public bool IsCopyOperation { get; set; }
+
+        /// <summary>
+        /// Ends the drag under way where the layer stands now (the stage's move menu: Move Here,
+        /// Copy Here).
+        /// </summary>
+        public virtual void DropHere()
+        {
+            if (Layers != null)
+                Layers.IsDragging = false;
+            DragEdge = DragEdge.None;
+        }
+
         public virtual bool CanSelect => true;
 
         /// <summary>

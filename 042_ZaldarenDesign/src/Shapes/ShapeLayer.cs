@@ -97,11 +97,6 @@ public class ShapeLayer : Layer, IShapeLayer
     protected bool WasSelected { get; private set; }
 
     /// <summary>
-    /// Whether the last press on the layer began a copy (Ctrl held), not a move.
-    /// </summary>
-    protected bool IsCopyOperation { get; private set; }
-
-    /// <summary>
     /// Where the layer is drawn, with a positive width and height.
     /// </summary>
     protected RectangleF GetDrawBounds() => DrawLocation.NormalizeRectangle();
@@ -959,6 +954,31 @@ public class ShapeLayer : Layer, IShapeLayer
     }
 
     private Point dragStart;
+
+    /// <summary>
+    /// Ends the drag where the layer stands now: a move gives the shape the new place; a copy puts
+    /// copies of the selected shapes there and the shape back where the drag began.
+    /// </summary>
+    public override void DropHere()
+    {
+        base.DropHere();
+        IsDragging = false;
+        if (IsCopyOperation && Shape?.Slide?.Shapes is { } shapes)
+        {
+            var offset = new PointF(Location.X - OldLocation.X, Location.Y - OldLocation.Y);
+            Location = OldLocation;
+            var data = new DataObject();
+            shapes.Copy(data);
+            shapes.PasteFromDataObject(data, offset);
+        }
+        else
+        {
+            NotifyMoved(MoveReason.Mouse, null);
+        }
+
+        New = false;
+        Invalidate();
+    }
 
     protected override void OnMouseUp(MouseEventArgs e)
     {
