@@ -21,6 +21,11 @@ public static class ClassFactoryContextExtensions
             ? streamingContext.CreateVariable(xelement)
             : Instances.ClassFactory?.CreateVariable(xelement, context);
 
+    public static IShape CreateShape(this IXContext context, XElement xelement) =>
+        context is IXStreamingContext streamingContext
+            ? streamingContext.CreateShape(xelement)
+            : Instances.ClassFactory?.CreateShape(xelement, context);
+
     public static ISlide CreateSlide(this IXContext context, XElement xelement) =>
         context is IXStreamingContext streamingContext
             ? streamingContext.CreateSlide(xelement)

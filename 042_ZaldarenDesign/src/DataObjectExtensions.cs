@@ -44,7 +44,8 @@ public static class DataObjectExtensions
             // The image is loaded back from the file after the file drop entry is set; a failure
             // here leaves the file drop in place but no bitmap.
             using var image = Image.FromFile(tempFile);
-            using var bmp = new Bitmap(image.Width, image.Height);
+            // The data object keeps the bitmap (the clipboard reads it later), so it is not disposed here.
+            var bmp = new Bitmap(image.Width, image.Height);
             using (var graphics = Graphics.FromImage(bmp))
             {
                 // Painting white first fills any transparent pixels of the PNG, so targets that

@@ -142,6 +142,25 @@ public sealed class ShapeClipboardData : ClipboardDataBase, IShapeClipboardData
             : null;
     }
 
+    /// <summary>
+    /// Reads back what <see cref="CreateXElement"/> writes: the flags, the shapes, the text styles
+    /// and the text base formats keyed by their source shape.
+    /// </summary>
+    public override void ReadXElement(XElement element, IXContext context)
+    {
+        base.ReadXElement(element, context);
+        ThemeColorsHash = (int?)element.Attribute(SerializationConstants.ThemeColorsHash) ?? 0;
+        IsPasting = (bool?)element.Attribute(SerializationConstants.IsPasting) ?? false;
+        IsCutting = (bool?)element.Attribute(SerializationConstants.IsCutting) ?? false;
+        IsDuplicateTimeManagerOperation = (bool?)element.Attribute(SerializationConstants.IsDuplicateTimeManagerOperation) ?? false;
+        SourceRootSlideGuid = (Guid?)element.Attribute(SerializationConstants.SourceRootSlideGuid) ?? Guid.Empty;
+        Shapes = element.Element(SerializationConstants.Shapes)?.Elements().Select(shape => context.CreateShape(shape)).ToList() ?? new List<IShape>();
+        TextStyles = element.Element(SerializationConstants.TextStyles)?.Elements().Select(context.Create<ITextStyle>).ToList() ?? new List<ITextStyle>();
+        textBaseFormats = element.Element(SerializationConstants.TextBaseFormats)?.Elements().ToDictionary(
+            format => (Guid)format.Attribute(SerializationConstants.TextBaseFormatGuid),
+            format => (ITextBaseFormat)new ClipboardTextBaseFormat(format, context)) ?? new Dictionary<Guid, ITextBaseFormat>();
+    }
+
     public override XElement CreateXElement(IXWriter writer, XName name = null)
     {
         var e = base.CreateXElement(writer, name);
@@ -165,8 +184,6 @@ public sealed class ShapeClipboardData : ClipboardDataBase, IShapeClipboardData
             e.Add(shapes);
         }
 
-        // TextStyles and textBaseFormats are set only by the project constructor; an instance
-        // built from xml reaches these lines with them unset.
         if (this.TextStyles.Any())
         {
             var textStyles = new XElement(SerializationConstants.TextStyles);

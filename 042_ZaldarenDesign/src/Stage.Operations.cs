@@ -195,7 +195,10 @@ public partial class Stage
                 }
                 else
                 {
+                    // The layer moves first; its shape takes the place when the move is told.
+                    shape.Layer.NotifyMoving(MoveReason.PropertyEdit, null);
                     shape.LocationToAlign = targets[i];
+                    shape.Layer.NotifyMoved(MoveReason.PropertyEdit, null);
                 }
             }
         }

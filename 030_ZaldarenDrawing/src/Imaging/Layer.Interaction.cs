@@ -110,7 +110,11 @@ namespace Zaldaren.Drawing.Imaging
         public virtual void DropHere()
         {
             if (Layers != null)
+            {
                 Layers.IsDragging = false;
+                Layers.FocusedLayer = null;
+            }
+
             DragEdge = DragEdge.None;
         }
 
