@@ -21,6 +21,7 @@ namespace Zaldaren.Tests.Foundation
         public ProductContainerFixture()
         {
             AssemblyEx.SetEntryAssembly(typeof(ProductContainerFixture).Assembly);
+            CopyProgramData();
             using (var flags = Registry.CurrentUser.CreateSubKey(@"Software\Zaldaren\Common\STABLE\Settings\FeatureFlags"))
             {
                 flags.SetValue(LocalFlagName, bool.TrueString);
@@ -32,6 +33,30 @@ namespace Zaldaren.Tests.Foundation
             // The story rules that the program's host sets at start (Host.Load): a story's players
             // factory and quiz manager read them.
             Zaldaren.Design.ProjectFile.ProjectRules = new ElbeLia.StorylineProjectRules();
+        }
+
+        /// <summary>
+        /// xunit runs a shadow copy of the tests: the program's data that stands beside them (the
+        /// built-in players and the player frame) is copied beside the copy, where the program looks.
+        /// </summary>
+        private static void CopyProgramData()
+        {
+            var assembly = typeof(ProductContainerFixture).Assembly;
+            var built = Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath);
+            var running = Path.GetDirectoryName(assembly.Location);
+            foreach (var folder in new[] { "Players", "Frames" })
+            {
+                var source = Path.Combine(built, folder);
+                var target = Path.Combine(running, folder);
+                if (Directory.Exists(source) && !Directory.Exists(target))
+                {
+                    Directory.CreateDirectory(target);
+                    foreach (var file in Directory.GetFiles(source))
+                    {
+                        File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+                    }
+                }
+            }
         }
 
         public ILifetimeScope Container { get; }

@@ -41,9 +41,9 @@ namespace Zaldaren.Tests.Design
                     ProjectFile.Current = file;
                     Assert.True(file.Create(null));
 
-                    // The installed player frame and built-in players are not shipped here: a frame in its
-                    // plainest form (two string tables) is put where the program looks for frames, and a
-                    // player with every setting at its default is loaded as the player dialog loads one.
+                    // The shipped frame holds one English table: a frame with two string tables is put in
+                    // its place for the test, and a player with every setting at its default is loaded as
+                    // the player dialog loads one.
                     Directory.CreateDirectory(source);
                     File.WriteAllText(Path.Combine(source, "frame_def.xml"),
                         "<customframe version=\"3\"><string_langs><lang code=\"en-GB\" file=\"en-GB.xml\" /><lang code=\"fr-FR\" file=\"fr-FR.xml\" /></string_langs>" +
@@ -58,6 +58,10 @@ namespace Zaldaren.Tests.Design
                         "<control_options><optiongroups /></control_options></player>");
                     Directory.CreateDirectory(PlayerFrameFactory.BuiltInPath);
                     frameFile = Path.Combine(PlayerFrameFactory.BuiltInPath, "StoryFrame.frame");
+                    if (File.Exists(frameFile))
+                    {
+                        File.Move(frameFile, frameFile + ".shipped");
+                    }
                     System.IO.Compression.ZipFile.CreateFromDirectory(source, frameFile);
                     PlayerFrameFactory.Unload();
 
@@ -76,6 +80,10 @@ namespace Zaldaren.Tests.Design
                     {
                         PlayerFrameFactory.Unload();
                         File.Delete(frameFile);
+                        if (File.Exists(frameFile + ".shipped"))
+                        {
+                            File.Move(frameFile + ".shipped", frameFile);
+                        }
                     }
                     if (Directory.Exists(source))
                     {

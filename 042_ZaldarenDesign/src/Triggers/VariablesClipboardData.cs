@@ -48,6 +48,12 @@ namespace Zaldaren.Design.Triggers
             return element;
         }
 
+        public override void ReadXElement(XElement element, IXContext context)
+        {
+            // Each child of the variables element is one variable, as CreateXElement writes them.
+            Variables = element.Element(SerializationConstants.Variables)?.Elements().Select(context.CreateVariable).ToList() ?? new List<IVariable>();
+        }
+
         public static readonly DataFormats.Format XmlDataFormat = ClipboardEx.GetVersionSpecificDataFormat(typeof(VariablesClipboardData), "xml");
 
         private static class SerializationConstants

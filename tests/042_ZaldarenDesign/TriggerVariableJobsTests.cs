@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Autofac;
+using ElbeLia;
+using Xunit;
+using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Bridgewater.Player.Actions.Object;
+using Zaldaren.Bridgewater.Player.Conditions;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.Document;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Enums;
+using Zaldaren.Tests.AuthoringStart;
+using Zaldaren.Tests.Foundation;
+using Action = Zaldaren.Design.Triggers.Action;
+using ISlide = Zaldaren.Design.ISlide;
+
+namespace Zaldaren.Tests.Design
+{
+    /// <summary>
+    /// A story's variables and a trigger that tests and changes one, as the variables dialog and
+    /// the trigger wizard make them, saved and published into the player's actions.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class TriggerVariableJobsTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public TriggerVariableJobsTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // A number variable (the variables dialog's New) and a slide trigger adding 5 to it while it
+        // is under 10: the trigger saved and read back, published as an
+        // if-then on the player's variable around the variable's change.
+        [Fact]
+        public void ATriggerWithAConditionOnAVariableIsSavedAndPublishedIntoThePlayersActions()
+        {
+            WithStory((file, slide) =>
+            {
+                var score = new Variable("Score", VariableDataType.Number, "0");
+                file.Story.Variables.Add(score);
+                var trigger = TriggerBaseCreator.Create(data =>
+                {
+                    data.OnStringEvent = "OnStart";
+                    data.Action = Action.adjustVar;
+                    data.VariableGuid = score.Guid;
+                    data.VariableOperator = Operators.Addition;
+                    data.VariableValue1 = "5";
+                });
+                slide.Triggers.Add(trigger);
+                trigger.Conditions.AddCondition(condition =>
+                {
+                    condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
+                    condition.VariableGuid = score.Guid;
+                    condition._Operator = Operators.LessThan;
+                    condition.FloatValue1 = 10;
+                });
+
+                // The story's save stops at its theme's colours under Mono (WPF colours): the
+                // slide's trigger is written as the story writes it and read back as it reads it.
+                XElement saved;
+                using (var writer = new EmptyWriter())
+                {
+                    saved = trigger.CreateXElement(writer);
+                }
+
+                slide.Triggers.Remove(trigger);
+                using (var context = new EmptyStreamingContext())
+                {
+                    slide.Triggers.Add(context.CreateTrigger(saved));
+                }
+
+                var loaded = Assert.Single(slide.Triggers);
+                Assert.NotSame(trigger, loaded);
+                var actions = new bwActionList();
+                TriggerPublish.PublishActions(actions, null, null, loaded, null, null, false, false, null, null);
+
+                var ifThen = Assert.IsType<bwActIfThen>(Assert.Single(actions.Actions));
+                var compare = Assert.IsType<bwCompare>(Assert.Single(((bwAnd)Assert.Single(((bwAnd)ifThen.Condition.Statement).Statements)).Statements));
+                Assert.Equal(eCompareOp.lt, compare.Operator);
+                Assert.Equal("_player.Score", compare.ValueA);
+                Assert.Equal("10.00", compare.ValueB);
+                var adjust = Assert.IsType<bwActAdjustVar>(Assert.Single(ifThen.ThenActions.Actions));
+                Assert.Equal("_player.Score", adjust.VarName);
+                Assert.Equal(eVarOperator.add, adjust.Operator);
+                Assert.Equal("5", adjust.ValueRef.Value);
+            });
+        }
+
+        // The variables dialog's Copy (Variable.CopyList's clipboard data) read back as its Paste
+        // reads it: the copied variables come back with their names, types and values.
+        [Fact]
+        public void CopiedVariablesArePastedBack()
+        {
+            WithStory((file, slide) =>
+            {
+                var copied = new List<IVariable> { new Variable("Name", VariableDataType.String, "Ann"), new Variable("Done", VariableDataType.Boolean, "true") };
+                var dataObject = new System.Windows.Forms.DataObject();
+                using (var data = new VariablesClipboardData(copied))
+                {
+                    dataObject.SetData(VariablesClipboardData.XmlDataFormat.Name, false, data.GenerateXmlData());
+                }
+
+                using (var pasted = dataObject.TryGetVariablesClipboardData())
+                {
+                    Assert.Equal(new[] { "Name String Ann", "Done Boolean true" },
+                        ((VariablesClipboardData)pasted).Variables.Select(v => v.Name + " " + v.VariableDataType + " " + v.Value).ToArray());
+                }
+            });
+        }
+
+        private void WithStory(Action<StoryFile, ISlide> test)
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var scope = fixture.Container.BeginLifetimeScope(b => CreateStoryTests.RegisterProgramModules(b, fixture)))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var savedFactory = Zaldaren.Design.Instances.ClassFactory;
+                var file = new StoryFile();
+                try
+                {
+                    // As the program's module sets the story's class factory.
+                    Zaldaren.Design.Instances.ClassFactory = new exClassFactory();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(Array.Empty<object>());
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                    ProjectProvider.CurrentSlide = slide;
+                    test(file, slide);
+                }
+                finally
+                {
+                    file.Close();
+                    Zaldaren.Design.Instances.ClassFactory = savedFactory;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+    }
+}
