@@ -40,12 +40,12 @@ public class StartPageLinkLabelPanel : Control
         this.owner = owner;
         Action = action;
         AutoSize = true;
-        BackColor = Color.Transparent;
         ForeColor = MetroTheme.ColorTable.StartPageLinkTextNormalColor;
         Cursor = Cursors.Hand;
         TabStop = true;
         SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw
             | ControlStyles.SupportsTransparentBackColor | ControlStyles.Selectable | ControlStyles.StandardClick, true);
+        BackColor = Color.Transparent;
     }
 
     /// <summary>What the link does when it is activated; null for a link that does nothing.</summary>

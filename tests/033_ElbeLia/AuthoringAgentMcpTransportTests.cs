@@ -20,7 +20,7 @@ namespace Zaldaren.Tests.AuthoringStart
         private const string Endpoint = "http://127.0.0.1:39600/mcp";
 
         [Fact]
-        public async Task AToolCallOverLocalHttpIsAnsweredByTheToolFromTheHost()
+        public async Task AToolCallAndTheToolListOverLocalHttpAreAnsweredFromTheHostsTools()
         {
             var host = new SnapshotHost();
             using (var transport = new HttpMcpAuthoringAgentTransport(
@@ -36,6 +36,11 @@ namespace Zaldaren.Tests.AuthoringStart
                 Assert.Contains("\"id\":7", body);
                 Assert.Contains("no_project_open", body);
                 Assert.Equal(1, host.Calls);
+
+                // The tool list names the tool with its definition.
+                var list = await PostWhenListeningAsync("{\"jsonrpc\":\"2.0\",\"id\":8,\"method\":\"tools/list\"}");
+                Assert.Contains("\"id\":8", list);
+                Assert.Contains("\"name\":\"storyline_get_editor_snapshot\"", list);
             }
         }
 
