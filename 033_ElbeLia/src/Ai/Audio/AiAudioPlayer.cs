@@ -175,4 +175,15 @@ internal class AiAudioPlayer : ElbeLia.AI.Audio.IAiAudioPlayer
             Unload();
         }
     }
+
+    /// <summary>
+    /// Stops unless the clip loaded is of the given kind.
+    /// </summary>
+    public void StopIfCurrentIsNot<T>() where T : PlayableAudio
+    {
+        if (audio is not T)
+        {
+            Unload();
+        }
+    }
 }

@@ -27,6 +27,14 @@ internal abstract class DownloadableAudio : PlayableAudio
         }
     }
 
+    /// <summary>
+    /// Stops this audio when it is the one playing.
+    /// </summary>
+    public void CancelPendingPlay()
+    {
+        AiAudioPlayer.Instance.Stop(this);
+    }
+
     private async Task DownloadAsync()
     {
         IsPreparing = true;

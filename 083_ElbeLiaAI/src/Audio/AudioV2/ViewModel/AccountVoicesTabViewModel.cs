@@ -138,9 +138,9 @@ namespace ElbeLia.AI.Audio.AudioV2.ViewModel
         internal static AccountVoiceFilter<AccountVoiceFilterOption<SharedVoiceAge>> CreateAgeFilter()
             => CreateFixedFilter(Resources.AiVoiceAgeLabel, "Age", voice => voice.Age, voice => voice.AgeValue,
                 SharedVoiceQueryValues.GetQueryValue, false, null,
-                (Resources.AiVoiceAgeFilterYoungAdult, SharedVoiceAge.YoungAdult),
-                (Resources.AiVoiceAgeFilterAdult, SharedVoiceAge.Adult),
-                (Resources.AiVoiceAgeFilterOlderAdult, SharedVoiceAge.OldAdult));
+                (Resources.AiVoiceAgeFilterYoungAdult, SharedVoiceAge.Young),
+                (Resources.AiVoiceAgeFilterAdult, SharedVoiceAge.MiddleAged),
+                (Resources.AiVoiceAgeFilterOlderAdult, SharedVoiceAge.Old));
 
         /// <summary>
         /// Only the use-case options are sorted by display text; gender and age keep the order
@@ -149,13 +149,13 @@ namespace ElbeLia.AI.Audio.AudioV2.ViewModel
         internal static AccountVoiceFilter<AccountVoiceFilterOption<SharedVoiceUseCase>> CreateUseCaseFilter(Func<VoiceBase, bool>? matchesAnyOption = null)
             => CreateFixedFilter(Resources.AiVoiceUseCaseFilterLabel, "UseCase", voice => voice.UseCase, voice => voice.UseCaseValue,
                 SharedVoiceQueryValues.GetQueryValue, true, matchesAnyOption,
-                (Resources.AiVoiceUseCaseNarrativeStory, SharedVoiceUseCase.NarrativeAndStory),
-                (Resources.AiVoiceUseCaseConversational, SharedVoiceUseCase.ConversationalAgent),
-                (Resources.AiVoiceUseCaseCharactersAnimation, SharedVoiceUseCase.CharactersAndAnimation),
+                (Resources.AiVoiceUseCaseNarrativeStory, SharedVoiceUseCase.NarrativeStory),
+                (Resources.AiVoiceUseCaseConversational, SharedVoiceUseCase.Conversational),
+                (Resources.AiVoiceUseCaseCharactersAnimation, SharedVoiceUseCase.CharactersAnimation),
                 (Resources.AiVoiceUseCaseSocialMedia, SharedVoiceUseCase.SocialMedia),
-                (Resources.AiVoiceUseCaseEntertainmentTv, SharedVoiceUseCase.EntertainmentAndTv),
+                (Resources.AiVoiceUseCaseEntertainmentTv, SharedVoiceUseCase.EntertainmentTv),
                 (Resources.AiVoiceUseCaseAdvertisement, SharedVoiceUseCase.Advertisement),
-                (Resources.AiVoiceUseCaseInformativeEducational, SharedVoiceUseCase.Informative));
+                (Resources.AiVoiceUseCaseInformativeEducational, SharedVoiceUseCase.InformativeEducational));
 
         internal static AccountVoiceFilter<AccountVoiceFilterOption<SharedVoiceNoticePeriod>> CreateNoticePeriodFilter()
         {

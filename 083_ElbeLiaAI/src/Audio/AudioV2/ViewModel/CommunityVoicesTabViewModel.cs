@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Zaldaren;
 using Zaldaren.Collections.ObjectModel;
 using ElbeLia.AI.Audio.AudioV2.Voices;
+using ElbeLia.AI.Chat.UI.View;
 using ElbeLia.AI.Audio.ViewModel;
 using ElbeLia.AI.Audio.Voices;
 using ElbeLia.AI.Properties;
@@ -37,7 +38,7 @@ internal sealed class CommunityVoicesTabViewModel : VoiceTabViewModel, IDisposab
             Reset();
         }
     }
-    private SharedVoiceSort selectedSort = SharedVoiceSort.MostUsed;
+    private SharedVoiceSort selectedSort = SharedVoiceSort.ClonedByCount;
     private bool hasMore = true;
     private bool isLoading;
     private bool hasFetchError;
@@ -100,9 +101,9 @@ internal sealed class CommunityVoicesTabViewModel : VoiceTabViewModel, IDisposab
         SortOptions =
         [
             new(Resources.AiVoiceSortTrending, SharedVoiceSort.Trending),
-            new(Resources.AiVoiceSortLatest, SharedVoiceSort.Latest),
-            new(Resources.AiVoiceSortMostUsed, SharedVoiceSort.MostUsed),
-            new(Resources.AiVoiceSortMostCharactersGenerated, SharedVoiceSort.MostCharactersGenerated),
+            new(Resources.AiVoiceSortLatest, SharedVoiceSort.CreatedDate),
+            new(Resources.AiVoiceSortMostUsed, SharedVoiceSort.ClonedByCount),
+            new(Resources.AiVoiceSortMostCharactersGenerated, SharedVoiceSort.UsageCharactersCountOneYear),
         ];
         genderFilter = CreateFilter<SharedVoiceGender>(
             Resources.AiVoiceGenderLabel,
@@ -119,9 +120,9 @@ internal sealed class CommunityVoicesTabViewModel : VoiceTabViewModel, IDisposab
             voice => voice.Age,
             SharedVoiceQueryValues.GetQueryValue,
             false,
-            (Resources.AiVoiceAgeFilterYoungAdult, SharedVoiceAge.YoungAdult),
-            (Resources.AiVoiceAgeFilterAdult, SharedVoiceAge.Adult),
-            (Resources.AiVoiceAgeFilterOlderAdult, SharedVoiceAge.OlderAdult));
+            (Resources.AiVoiceAgeFilterYoungAdult, SharedVoiceAge.Young),
+            (Resources.AiVoiceAgeFilterAdult, SharedVoiceAge.MiddleAged),
+            (Resources.AiVoiceAgeFilterOlderAdult, SharedVoiceAge.Old));
         useCaseFilter = CreateFilter<SharedVoiceUseCase>(
             Resources.AiVoiceUseCaseFilterLabel,
             "use_cases",
@@ -325,7 +326,7 @@ internal sealed class CommunityVoicesTabViewModel : VoiceTabViewModel, IDisposab
                 HasFetchError = true;
             }
 
-            Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+            Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
         }
         finally
         {
@@ -353,7 +354,7 @@ internal sealed class CommunityVoicesTabViewModel : VoiceTabViewModel, IDisposab
         Search = SearchTerm,
         Page = page,
         Sort = SelectedSort,
-        Category = SharedVoiceCategory.Community,
+        Category = SharedVoiceCategory.All,
         Gender = GetSelectedApiValue(genderFilter, SharedVoiceGender.All),
         Age = GetSelectedApiValue(ageFilter, SharedVoiceAge.All),
         UseCase = GetSelectedApiValue(useCaseFilter, SharedVoiceUseCase.All),

@@ -97,14 +97,14 @@ internal abstract class VoiceTabViewModel : NotifyPropertyChangedSource
     protected static (string, SharedVoiceNoticePeriod)[] NoticePeriodFilterOptions =>
     [
         (string.Format(Properties.Resources.AiVoiceNoticePeriodXDaysDisplay,
-            SharedVoiceQueryValues.GetMinimumDays(SharedVoiceNoticePeriod.NoticePeriodXDays)),
-            SharedVoiceNoticePeriod.NoticePeriodXDays),
+            SharedVoiceQueryValues.GetMinimumDays(SharedVoiceNoticePeriod.ThirtyDays)),
+            SharedVoiceNoticePeriod.ThirtyDays),
         (string.Format(Properties.Resources.AiVoiceNoticePeriodXDaysDisplay,
-            SharedVoiceQueryValues.GetMinimumDays(SharedVoiceNoticePeriod.NoticePeriodXDays2)),
-            SharedVoiceNoticePeriod.NoticePeriodXDays2),
-        (Properties.Resources.AiVoiceNoticePeriodOneYearDisplay, SharedVoiceNoticePeriod.NoticePeriodOneYear),
-        (Properties.Resources.AiVoiceNoticePeriodTwoYearsDisplay, SharedVoiceNoticePeriod.NoticePeriodTwoYears),
-        (Properties.Resources.AiVoiceNoExpiration, SharedVoiceNoticePeriod.NoExpiration)
+            SharedVoiceQueryValues.GetMinimumDays(SharedVoiceNoticePeriod.NinetyDays)),
+            SharedVoiceNoticePeriod.NinetyDays),
+        (Properties.Resources.AiVoiceNoticePeriodOneYearDisplay, SharedVoiceNoticePeriod.OneYear),
+        (Properties.Resources.AiVoiceNoticePeriodTwoYearsDisplay, SharedVoiceNoticePeriod.TwoYears),
+        (Properties.Resources.AiVoiceNoExpiration, SharedVoiceNoticePeriod.Infinity)
     ];
 
     protected VoiceTabViewModel(VoicesViewModel parent)

@@ -1,3 +1,4 @@
+using AiAudioServiceType = ElbeLia.Ai.Audio.AiAudioServiceType;
 using ElbeLia.Ai;
 using ElbeLia.Ai.AiAnalytics;
 using ElbeLia.Ai.Audio.ViewModel;
@@ -39,13 +40,17 @@ internal class VoicesViewModel : AiAudioService
 
     public override string Header => Properties.Resources.AiAudioVoices;
 
-    public override IconType Icon => IconType.AiGenerationVoice;
+    public override IconType Icon => IconType.Voices;
 
     public override bool IsTab => false;
 
     public override AiAudioServiceType? BackToServiceType => AiAudioServiceType.TextToSpeech;
 
     public override string BackButtonText => string.Empty;
+
+    public override bool HideFooter => false;
+
+    public override bool ShowAddedVoices => true;
 
     private VoiceTab currentTab;
     public VoiceTab CurrentTab
@@ -92,7 +97,7 @@ internal class VoicesViewModel : AiAudioService
         HasSourceContent = false
     };
 
-    public override InProductContentId InProductContentId => InProductContentId.VoicesHelp;
+    public InProductContentId InProductContentId => InProductContentId.VoicesHelp;
 
     private static readonly TimeSpan RefreshTimeout = TimeSpan.FromSeconds(15);
 
@@ -134,14 +139,14 @@ internal class VoicesViewModel : AiAudioService
     /// <summary>
     /// Unhooks from the manager so a long-lived manager doesn't keep this view model alive.
     /// </summary>
-    public override void Dispose()
+    public void Dispose()
     {
         voicesManager.VoicesLoaded -= OnVoicesLoaded;
         voicesManager.FavoritesChanged -= OnFavoritesChanged;
         CommunityTab.Dispose();
     }
 
-    internal override void UseVoice(VoiceBase voice)
+    internal void UseVoice(VoiceBase voice)
     {
         CurrentTabViewModel.OnVoiceUsed(voice);
     }
@@ -231,7 +236,7 @@ internal class VoicesViewModel : AiAudioService
             // s timeout.
             var minimumDelay = Task.Delay(MinRefreshDuration);
             using var timeoutCts = new CancellationTokenSource(RefreshTimeout);
-            var refreshTask = voicesManager.EnsureVoicesLoadedAsync(timeoutCts.Token, forceRefresh: true);
+            var refreshTask = voicesManager.EnsureVoicesLoadedAsync(timeoutCts.Token, force: true);
             await Task.WhenAll(minimumDelay, refreshTask).ConfigureAwait(true);
         }
         catch (OperationCanceledException)

@@ -1,4 +1,3 @@
-using ElbeLia.Ai.Audio;
 using ElbeLia.Ai.Audio.ViewModel;
 
 namespace ElbeLia.AI.Chat.UI.View;
@@ -16,12 +15,4 @@ internal sealed class ChatLinkPlayableAudio : DownloadableAudio
     public static ChatLinkPlayableAudio FromUrl(string url) => new() { Url = url };
 
     public static ChatLinkPlayableAudio FromLocalFile(string filePath) => new() { Url = filePath, File = filePath };
-
-    /// <summary>
-    /// Stops this link's audio when it is the one playing.
-    /// </summary>
-    public void CancelPendingPlay()
-    {
-        AiAudioPlayer.Instance.Stop(this);
-    }
 }
