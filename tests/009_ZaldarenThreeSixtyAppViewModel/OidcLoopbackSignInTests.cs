@@ -94,7 +94,47 @@ namespace Zaldaren.Tests.ThreeSixtyApp
             }
         }
 
+        // The app's sign-in as its SSO command ends it: the browser sign-in's tokens handed to the
+        // application state, which signs in through 007's client to the desktop service (its own
+        // process, pointed at the stand-in); the stand-in's account has no subscription, so the
+        // session that reaches the state's listeners is signed out and the state shows the sign-in
+        // page after loading. (The command itself takes the app's window, a WPF view model.)
+        [Fact]
+        public async Task TheTokensOfABrowserSignInReachTheDesktopServiceAndTheAppStateShowsItsSession()
+        {
+            using (var service = DesktopService.DesktopServiceProcess.LocalChannel(standIn.BaseAddress))
+            using (var client = await service.BeginClientScopeAsync(products.Container))
+            {
+                var factory = client.Resolve<ThreeSixty.Model.IFactory>();
+                Assert.Equal(ThreeSixty.Model.ConnectionResult.Success, factory.Connect());
+                var login = await CreateLogin(new SignInPage(standIn.SignInUser("learner@example.com"), state => state)).BeginLoginAsync(CancellationToken.None);
+                var applicationState = new ApplicationState(factory.SignIn, null, null, products.Container.Resolve<ILogger>());
+                var pages = new List<Page>();
+                applicationState.PageChanged += (_, args) => pages.Add(args.Value);
+                var listener = new SessionListener();
+                applicationState.Initialize(new[] { listener }, Array.Empty<ThreeSixty.Common.Startup.ILoadingTask>());
+
+                await applicationState.SignInAsync(login.AccessToken, login.IdentityToken, login.RefreshToken);
+
+                Assert.Equal(ThreeSixty.Model.SignInResult.SignedOutInvalidSubscription, listener.Session.SignInResult);
+                // (Compared by name: under Mono an enum array passes for an int array and xunit compares it so.)
+                Assert.Equal("Loading SignIn", string.Join(" ", pages));
+            }
+        }
+
         public void Dispose() => standIn.Dispose();
+
+        /// <summary>Keeps the session the application state hands its listeners.</summary>
+        private sealed class SessionListener : ISessionListener
+        {
+            public ThreeSixty.Model.ISession Session { get; private set; }
+
+            public Task UpdateAsync(ThreeSixty.Model.ISession newSession)
+            {
+                Session = newSession;
+                return Task.CompletedTask;
+            }
+        }
 
         private OidcLogin CreateLogin(IUrlHandler browser)
         {
