@@ -298,6 +298,23 @@ namespace Zaldaren.Drawing
         }
 
         /// <summary>
+        /// Whether the image, encoded as <see cref="ToByteArray"/> does, takes no more than the
+        /// given number of megabytes.
+        /// </summary>
+        public static bool IsImageSizeValid(this Image image, int maxSizeInMb, ImageFormat? format = null)
+        {
+            return image.ToByteArray(format).LongLength <= maxSizeInMb * 1024L * 1024L;
+        }
+
+        /// <summary>
+        /// The image encoded as <see cref="ToByteArray"/> does, as Base64 text.
+        /// </summary>
+        public static string ToByteString(this Image image, ImageFormat? format = null)
+        {
+            return Convert.ToBase64String(image.ToByteArray(format));
+        }
+
+        /// <summary>
         /// Create an image from an array of bytes.
         /// </summary>
         public static Image ToImage(this byte[] imageBytes)

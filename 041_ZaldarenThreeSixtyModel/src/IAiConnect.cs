@@ -34,6 +34,12 @@ namespace Zaldaren.ThreeSixty.Model
         Task<AiConnectImageStatus> GetImageStatusAsync(CancellationToken cancellationToken);
 
         /// <summary>
+        /// A 3D object made from the encoded images (Base64); the outputs are the addresses of the
+        /// made models.
+        /// </summary>
+        Task<AiConnect3DObjectResponse> Get3DObjectFromImageAsync(string[] images, CancellationToken cancellationToken);
+
+        /// <summary>
         /// Streamed text goes to responseProgress as it arrives. The returned task completes with
         /// the final string.
         /// </summary>

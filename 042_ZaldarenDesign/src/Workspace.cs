@@ -622,6 +622,16 @@ namespace Zaldaren.Design
                 () => SetSetting("showaialttextuploadimageinbulkonlaunchprompt", value));
         }
 
+        /// <summary>
+        /// Whether the AI 3D generation asks before uploading the user's pictures (the user's
+        /// "don't ask again" clears it).
+        /// </summary>
+        public static bool ShowAiImageTo3DUploadImagePrompt
+        {
+            get => GetSetting("showaiimageto3duploadimageprompt", true);
+            set => SetSetting("showaiimageto3duploadimageprompt", value);
+        }
+
         public static bool KickoffBulkAiAltTextFlowOnLaunch
         {
             get => AiSettings?.KickoffBulkAiAltTextFlowOnLaunch ?? GetSetting("kickoffbulkaialttextflowonlaunch", true);
@@ -742,6 +752,7 @@ namespace Zaldaren.Design
             ConfirmRecordingDelete = true;
             // The AI prompts and launch flows are re-enabled along with the delete confirmations.
             ShowAiAltTextUploadImageInBulkOnLaunchPrompt = true;
+            ShowAiImageTo3DUploadImagePrompt = true;
             KickoffBulkAiAltTextFlowOnLaunch = true;
             ShowAiAutoGenSettingsDialog = true;
             ShowNewAiAutoGenSettingsDialog = true;

@@ -1,9 +1,9 @@
 // Stand-in for the 360 cloud the desktop service talks to: the web API gateway (review items, stock
-// media, products, subscriptions, cloud projects), its OpenID Connect sign-in server and the Yurl upload service,
+// media, products, subscriptions, cloud projects, AI Connect's 3D objects), its OpenID Connect sign-in server and the Yurl upload service,
 // none of which can be had here. One small HTTP service on 127.0.0.1 and a free port; the clients
 // reach it through their own URL settings (the API URI override file). It answers from the state it
 // keeps: uploads are stored and served back, review items are made from stored uploads and listed
-// in their manifest, stock media searches the stored media, the product manifest lists the products
+// in their manifest, stock media searches the stored media, a 3D object is made of the picture sent, the product manifest lists the products
 // put on it, and only the tokens it issued (and has not expired) are accepted. The subscription
 // service never reports a subscription.
 using System;
@@ -214,6 +214,12 @@ namespace Zaldaren.Stubs.ThreeSixty
             if (user == null)
             {
                 return Result.FromJson(401, new Dictionary<string, object> { ["error"] = "invalid_token" });
+            }
+
+            var threeDObjects = RouteAiConnect3DObjects(request, path, body);
+            if (threeDObjects != null)
+            {
+                return threeDObjects;
             }
 
             if (method == "GET" && path.EndsWith("/yurl", StringComparison.Ordinal))

@@ -44,4 +44,28 @@ public partial class Resources
             return ResourceManager.GetString("AiDialogModeAddQuestionTitle", resourceCulture);
         }
     }
+
+    public static string Ai3DGenerationImportImagesMax
+    {
+        get
+        {
+            return ResourceManager.GetString("Ai3DGenerationImportImagesMax", resourceCulture);
+        }
+    }
+
+    public static string Ai3DGenerationInvalidFileType
+    {
+        get
+        {
+            return ResourceManager.GetString("Ai3DGenerationInvalidFileType", resourceCulture);
+        }
+    }
+
+    public static string Ai3DGenUploadImageMessage
+    {
+        get
+        {
+            return ResourceManager.GetString("Ai3DGenUploadImageMessage", resourceCulture);
+        }
+    }
 }

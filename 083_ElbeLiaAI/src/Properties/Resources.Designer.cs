@@ -1242,6 +1242,12 @@ namespace ElbeLia.AI.Properties {
             }
         }
         
+        internal static string AiImageGenerateError {
+            get {
+                return ResourceManager.GetString("AiImageGenerateError", resourceCulture);
+            }
+        }
+        
         internal static string GenerateImageToolInsertButtonText {
             get {
                 return ResourceManager.GetString("GenerateImageToolInsertButtonText", resourceCulture);

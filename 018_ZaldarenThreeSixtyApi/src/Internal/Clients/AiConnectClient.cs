@@ -56,6 +56,9 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
         public Task<AiConnectImageModels> GetImageModelsAsync(CancellationToken cancellationToken) =>
             GetAsync<AiConnectImageModels>(apiUris.AiConnectImageModels, null, cancellationToken);
 
+        public Task<AiConnect3DObjectResponse> Get3DObjectFromImageAsync(string[] images, CancellationToken cancellationToken) =>
+            PostAsync<AiConnect3DObjectResponse>(apiUris.AiConnectImages.Append("3d-objects"), new { images }, cancellationToken);
+
         public Task<AiConnectImageCaption> PostImageCaptionAsync(string imageUrlOrEncoded, AiConnectImageCaptionMode mode, CancellationToken cancellationToken) =>
             PostAsync<AiConnectImageCaption>(apiUris.AiConnectImageCaption, new { image = imageUrlOrEncoded, mode = mode.GetApiString() }, cancellationToken);
 

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using Zaldaren.Configuration;
 using Zaldaren.Design.Commands;
+using ElbeLia.Ai.ThreeDObjects.View;
 using ElbeLia.Properties;
 
 namespace ElbeLia.Commands.Ai;

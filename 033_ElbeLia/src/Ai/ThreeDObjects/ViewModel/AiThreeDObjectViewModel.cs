@@ -22,6 +22,7 @@ using Zaldaren.Design.ThreeDMedia;
 using Zaldaren.Diagnostics;
 using Zaldaren.Drawing;
 using Zaldaren.Enums;
+using Zaldaren.IO;
 using ElbeLia.AI.Utils;
 using ElbeLia.Ai.Images.ViewModel;
 using ElbeLia.Ai.Images;
@@ -407,8 +408,8 @@ internal class AiThreeDObjectViewModel : NotifyPropertyChangedSource, IDisposabl
 		{
 			Title = DesignResources.InsertPictureTransactionName,
 			MultiSelect = true,
-			Mode = MediaBrowseMode.Image
-		}.Browse(out var fileNames))
+			Mode = MediaBrowseMode.Raster
+		}.Browse(out string[] fileNames))
 		{
 			List<FileInfo> list = fileNames?.Select((string fileName) => new FileInfo(fileName))?.ToList();
 			// Browsed files go through the same count and type checks as dropped files.
@@ -671,7 +672,7 @@ internal class AiThreeDObjectViewModel : NotifyPropertyChangedSource, IDisposabl
 		return ProjectProvider.Current.Assets.CreateThreeDObjectAsset(assetName, buffer, delegate(IMutableAsset mutableAsset)
 		{
 			string text = AssetNameCalculator.CalculateDisplayName(LabelHelper.MakeDisplayName(assetName));
-			mutableAsset.DisplayName = Path.ChangeExtension(text, Common.DescriptionOfEnum(AssetType.X3dModel));
+			mutableAsset.DisplayName = Path.ChangeExtension(text, Common.DescriptionOfEnum(AssetType.Glb));
 			mutableAsset.DateImported = DateTime.Now;
 			mutableAsset.IsHiddenIfNotUsed = true;
 			mutableAsset.IsDeleted = false;
