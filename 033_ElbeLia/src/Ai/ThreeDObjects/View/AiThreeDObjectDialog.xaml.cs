@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using System.Windows.Interop;
 using Autofac;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
@@ -40,8 +39,7 @@ internal partial class AiThreeDObjectDialog : Zaldaren.Wpf.View.DialogWindow
     {
         using var viewModel = new AiThreeDObjectViewModel();
         var dialog = new AiThreeDObjectDialog(viewModel);
-        new WindowInteropHelper(dialog).Owner = owner;
-        dialog.ShowDialog();
+        dialog.ShowCenteredDialog(owner);
         return Task.CompletedTask;
     }
 
