@@ -436,7 +436,7 @@ namespace Zaldaren.Tests.Triggers
         /// The module's registrations, each as its Load makes it, but for those whose type Mono
         /// can't load (the automation service keeps the WPF wizard window in a field).
         /// </summary>
-        private static void RegisterTriggersModule(ContainerBuilder builder)
+        internal static void RegisterTriggersModule(ContainerBuilder builder)
         {
             var registrations = new ContainerBuilder();
             typeof(ElbeLia.Triggers.Module).GetMethod("Load", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
@@ -459,7 +459,7 @@ namespace Zaldaren.Tests.Triggers
             }
         }
 
-        private sealed class Workspace : Zaldaren.Model.IWorkspace
+        internal sealed class Workspace : Zaldaren.Model.IWorkspace
         {
             private readonly Dictionary<string, string> settings = new Dictionary<string, string>();
 

@@ -1,0 +1,190 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Autofac;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Tests.AuthoringStart;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms.Commands;
+
+namespace Zaldaren.Tests.Design
+{
+    /// <summary>
+    /// Ribbon commands found by class in the program's command set and run on the current story's
+    /// slide shown on a stage: the stage's selection is what they act on; each is one undo step.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class CommandTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public CommandTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // The rectangle button of the ribbon's shape gallery, in a project whose default shape style
+        // carries its own colours (no theme quick style): the stage takes the drawn points, the command
+        // makes the shape, which takes the drawn bounds and is selected; one undo removes it.
+        [Fact]
+        public void ARectangleDrawnAfterItsCommandIsAddedSelectedAndUndoneInOneStep()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                file.Story.SetDefaultShapeAppearance("DrawingShape", new Zaldaren.Design.Appearance());
+                var command = Command.GetCommand<NewRectangleCommand>();
+                command.Update();
+                Assert.True(command.Enabled);
+                command.Execute(Array.Empty<object>());
+                Application.DoEvents();
+                Assert.True(window.Stage.IsAdding);
+
+                var shape = window.Stage.CompleteAdd(new[] { new PointF(10, 20), new PointF(110, 70) });
+                Assert.Same(shape, Assert.IsType<Zaldaren.Design.Shapes.Simple.Rectangles.RectangleShape>(Assert.Single(slide.Shapes)));
+                Assert.Equal(new RectangleF(10, 20, 100, 50), shape.Location);
+                Assert.True(shape.Selected);
+                Assert.False(window.Stage.IsAdding);
+                file.Story.Undo();
+                Assert.Empty(slide.Shapes);
+            });
+        }
+
+        internal static Picture AddPicture(ISlideBase slide, RectangleF location)
+        {
+            using (var image = new Bitmap(40, 30))
+            {
+                var picture = ShapeFactory.Create<Picture>(shape => shape.Initialize(slide, image));
+                picture.Location = location;
+                return picture;
+            }
+        }
+
+        // A new story with one slide, shown on the stage of a main window (on the program's UI
+        // thread), with the program's command set.
+        internal static void InStory(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides = 1)
+        {
+            Exception failure = null;
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                try
+                {
+                    InStoryOnUiThread(fixture, action, slides);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            }, null);
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
+        private static void InStoryOnUiThread(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides)
+        {
+            var saved = ContainerFactoryBase.Container;
+            var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+            var savedView = Command.View;
+            var savedFactory = Zaldaren.Design.Instances.ClassFactory;
+            var savedTimelineFactory = Zaldaren.Timeline.Model.Instances.ClassFactory;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var scope = fixture.Container.BeginLifetimeScope(b =>
+            {
+                CreateStoryTests.RegisterProgramModules(b, fixture);
+                b.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
+                b.RegisterType<Zaldaren.Windows.Forms.WaitCursorWrapper>().SingleInstance().AsImplementedInterfaces();
+                b.RegisterModule<Zaldaren.Text.Forms.Module>();
+                b.RegisterType<Zaldaren.Windows.Forms.MessageBoxExService>().As<Zaldaren.Windows.Forms.IMessageBoxExService>();
+                // The trigger operations a paste brackets its shapes with (076's module).
+                Zaldaren.Tests.Triggers.TriggerJobsTests.RegisterTriggersModule(b);
+                b.RegisterInstance(new Zaldaren.Tests.Triggers.TriggerJobsTests.Workspace()).As<Zaldaren.Model.IWorkspace>();
+                // As 020's module registers it (the module as a whole needs WPF).
+                b.RegisterType<Zaldaren.Doubles.Windows.Forms.ApplicationWrapper>().SingleInstance().AsImplementedInterfaces();
+            }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    // The program's command set finds a command by its class (the whole set, as the host
+                    // loads it, needs the program's every module to load).
+                    Zaldaren.Windows.Forms.Instances.UICommands = new Castle.DynamicProxy.ProxyGenerator()
+                        .CreateInterfaceProxyWithoutTarget<IUICommands>(new CommandsByClass());
+                    // As the program's module sets the story's class factory, and the program the editor's slide timeline.
+                    var factory = new ElbeLia.exClassFactory();
+                    Zaldaren.Design.Instances.ClassFactory = factory;
+                    Zaldaren.Timeline.Model.Instances.ClassFactory = factory;
+                    ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new ElbeLia.CommandLineTimelineServiceProvider();
+                    var file = new ElbeLia.StoryFile();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    var newSlide = new ElbeLia.Commands.NewSlideCommand();
+                    for (var i = 0; i < slides; i++)
+                    {
+                        newSlide.Update();
+                        newSlide.Execute(Array.Empty<object>());
+                    }
+
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).First();
+                    ProjectProvider.CurrentSlide = slide;
+                    using (var window = new TestMainForm(slide))
+                    {
+                        Command.View = Views.Slide;
+                        TestMainForm.DialogFailure = null;
+                        action(file, window);
+                        if (TestMainForm.DialogFailure != null)
+                        {
+                            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(TestMainForm.DialogFailure).Throw();
+                        }
+                    }
+                    file.Close();
+                }
+                finally
+                {
+                    // The trigger panel's manager listens to the program's messages; this scope's ends here.
+                    ((ElbeLia.Triggers.Internal.ViewModel.TriggerGroupManager)scope.Resolve<ElbeLia.Triggers.Internal.ViewModel.ITriggerGroupManager>()).Dispose();
+                    FormatterContext.Clear();
+                    Zaldaren.Design.Instances.ClassFactory = savedFactory;
+                    Zaldaren.Timeline.Model.Instances.ClassFactory = savedTimelineFactory;
+                    ProjectFile.TimelineService = null;
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = null;
+                    Command.View = savedView;
+                    Zaldaren.Windows.Forms.Instances.UICommands = savedCommands;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        /// <summary>The command set's GetCommand&lt;T&gt;: one command of each class, made when first asked for.</summary>
+        private sealed class CommandsByClass : Castle.DynamicProxy.IInterceptor
+        {
+            private readonly System.Collections.Generic.Dictionary<Type, object> commands = new System.Collections.Generic.Dictionary<Type, object>();
+
+            public void Intercept(Castle.DynamicProxy.IInvocation invocation)
+            {
+                if (invocation.Method.Name == nameof(IUICommands.GetCommand) && invocation.Method.IsGenericMethod)
+                {
+                    var type = invocation.Method.GetGenericArguments()[0];
+                    if (!commands.TryGetValue(type, out var command))
+                    {
+                        commands[type] = command = Activator.CreateInstance(type, true);
+                    }
+
+                    invocation.ReturnValue = command;
+                }
+                else if (invocation.Method.ReturnType.IsValueType && invocation.Method.ReturnType != typeof(void))
+                {
+                    invocation.ReturnValue = Activator.CreateInstance(invocation.Method.ReturnType);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Zaldaren.Design;
+using Zaldaren.Design.Controls;
+using Zaldaren.Design.UI;
+using Zaldaren.Model.Licensing;
+using Zaldaren.Undo;
+using Zaldaren.Windows.Forms;
+
+namespace Zaldaren.Tests.Design
+{
+    /// <summary>
+    /// The main window as the design part's commands and dialogs reach it (<see cref="Zaldaren.Design.Commands.Command.MainForm"/>,
+    /// <see cref="Zaldaren.Windows.Forms.Forms.MainFormBase.Current"/>): a window that is never shown, whose slide
+    /// editor is a bare <see cref="Zaldaren.Design.Stage"/> over the current slide. What the tests don't reach throws.
+    /// </summary>
+    internal sealed class TestMainForm : MainForm
+    {
+        private readonly Stage stage = new Stage();
+
+        public TestMainForm(IShapeContainer slide)
+        {
+            stage.Slide = slide;
+            panelProject.Controls.Add(stage);
+            _ = Handle;
+            _ = stage.Handle;
+        }
+
+        public override Stage Stage => stage;
+
+        /// <summary>What failed in a <see cref="WhenOpen"/> action.</summary>
+        public static Exception DialogFailure { get; set; }
+
+        /// <summary>
+        /// Acts, once, on the dialog of the given kind as soon as it is open (a modal dialog the code
+        /// under test shows and waits for).
+        /// </summary>
+        public static void WhenOpen<TForm>(Action<TForm> action) where TForm : Form
+        {
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Dispose();
+                    try
+                    {
+                        action(form);
+                    }
+                    catch (Exception failure)
+                    {
+                        // Thrown again by the test once the dialog has closed.
+                        DialogFailure = failure;
+                        form.DialogResult = DialogResult.Abort;
+                    }
+                }
+            };
+            timer.Start();
+        }
+
+        public override ILicensee Licensee => throw new NotSupportedException();
+        public override bool Loading => false;
+        public override Zaldaren.Model.ILoadable Loadable => throw new NotSupportedException();
+        public override IZoomControl ProjectView { get => null; set { } }
+        public override SlideView SlideView => null;
+        public override IPreviewView PreviewView => null;
+        public override CustomTabControl TabControl { get => null; set { } }
+        protected override bool CheckLicensing() => false;
+        protected override void SaveProject() => throw new NotSupportedException();
+        public override bool NewInstance() => throw new NotSupportedException();
+        public override bool NewProject() => throw new NotSupportedException();
+        public override bool NewProject(Size size) => throw new NotSupportedException();
+        public override bool NewProject(string templateFileName) => throw new NotSupportedException();
+        public override void OnTemplateOpened() => throw new NotSupportedException();
+        public override void GoBack() => throw new NotSupportedException();
+        public override void ShowStartPage() => throw new NotSupportedException();
+        public override void HideStartPage() => throw new NotSupportedException();
+        public override void HidePreview() => throw new NotSupportedException();
+        public override void ShowSafe() => throw new NotSupportedException();
+        public override void HideSafe() => throw new NotSupportedException();
+        public override bool CanCloseTabs(bool selected) => throw new NotSupportedException();
+        public override void CloseOtherPages(bool selected) => throw new NotSupportedException();
+        public override void LoadTabs(ProjectFile projectFile) => throw new NotSupportedException();
+        public override void SaveTabs(ProjectFile projectFile) => throw new NotSupportedException();
+        public override void SelectAll() => throw new NotSupportedException();
+        public override bool ExecuteSignedOutAction() => throw new NotSupportedException();
+        public override IWin32Window GetParentWindow() => this;
+        public override void RegisterProduct() => throw new NotSupportedException();
+        public override Zaldaren.Windows.Forms.ICommand GetSelectedRibbonTabCommand() => null;
+        public override CustomTabPage GetSlidePage(ISlidePage slide) => null;
+        public override void ShowSlidePage(ISlidePage slide) => throw new NotSupportedException();
+        public override bool SelectSlidePage(ISlidePage slide) => false;
+        public override void CloseSlidePage(ISlidePage slide) => throw new NotSupportedException();
+        public override void CloseSlidePage(bool selected) => throw new NotSupportedException();
+        public override void CloseSlidePages() => throw new NotSupportedException();
+        public override void ShowPreview() => throw new NotSupportedException();
+        protected override string GetCaption() => string.Empty;
+        public override OpenResult OpenProject(string fileName, bool forceUpgrade = false) => throw new NotSupportedException();
+        protected internal override void RestoreUndoGroupContext(IUndoGroupContext context)
+        {
+        }
+    }
+}
