@@ -508,6 +508,9 @@ public abstract class TimeCollectionItem : TimeManagerCollectionItem, ITimeColle
         // A missing tmCtxLst leaves the collection null, and the next access builds a fresh one.
         // The hidden map is reset so entries from earlier state do not survive a reload.
         this.timelayercontextcollection = xelement.Element( "tmCtxLst" ) != null ? new TimeLayerContextCollection( xelement.Element( "tmCtxLst" ), context ) : null;
+        // As the copy constructor does: the collection read carries no owner.
+        if ( this.timelayercontextcollection != null )
+            this.timelayercontextcollection.Time = this;
         this.hiddenDuringExtendedTime = new Dictionary<Guid, bool>();
         XElement extTimes = xelement.Element( "extTmLst" );
         if ( extTimes != null )
