@@ -29,6 +29,47 @@ namespace Zaldaren.Tests.Design
             this.fixture = fixture;
         }
 
+        // Align left (to the selected objects) moves the selected shapes, bring to front reorders the
+        // slide's shapes, group puts them into one group, which undo takes off the slide.
+        [Fact]
+        public void AlignBringToFrontAndGroupFoundByClassChangeTheSlide()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var first = AddPicture(slide, new RectangleF(100, 50, 80, 40));
+                var second = AddPicture(slide, new RectangleF(200, 150, 80, 40));
+
+                first.SelectOnly(ShapeSelectionReason.Added);
+                second.Select(ShapeSelectionReason.Added);
+                Assert.Equal(new IShape[] { first, second }, FormatterContext.Shapes);
+                Command.GetCommand<AlignSelectedObjectsCommand>().Execute(Array.Empty<object>());
+                var align = Command.GetCommand<AlignLeftCommand>();
+                align.Update();
+                Assert.True(align.Enabled);
+                align.Execute(Array.Empty<object>());
+                Assert.Equal(100, second.Location.Left);
+
+                first.SelectOnly(ShapeSelectionReason.Added);
+                var front = Command.GetCommand<BringToFrontCommand>();
+                front.Update();
+                Assert.True(front.Enabled);
+                front.Execute(Array.Empty<object>());
+                Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
+
+                second.Select(ShapeSelectionReason.Added);
+                var group = Command.GetCommand<GroupCommand>();
+                group.Update();
+                Assert.True(group.Enabled);
+                group.Execute(Array.Empty<object>());
+                var made = Assert.Single(slide.Shapes.OfType<IGroup>());
+                Assert.Equal(new[] { first, second }.OrderBy(shape => shape.Guid), made.Children.OfType<IShape>().OrderBy(shape => shape.Guid));
+                Assert.All(new[] { first, second }, shape => Assert.Same(made, shape.Parent));
+                file.Story.Undo();
+                Assert.Empty(slide.Shapes.OfType<IGroup>());
+            });
+        }
+
         // The rectangle button of the ribbon's shape gallery, in a project whose default shape style
         // carries its own colours (no theme quick style): the stage takes the drawn points, the command
         // makes the shape, which takes the drawn bounds and is selected; one undo removes it.
@@ -106,6 +147,9 @@ namespace Zaldaren.Tests.Design
                 // The trigger operations a paste brackets its shapes with (076's module).
                 Zaldaren.Tests.Triggers.TriggerJobsTests.RegisterTriggersModule(b);
                 b.RegisterInstance(new Zaldaren.Tests.Triggers.TriggerJobsTests.Workspace()).As<Zaldaren.Model.IWorkspace>();
+                // The Options dialog's translation settings (019's module) and 033's engagement window launcher.
+                b.RegisterModule<Zaldaren.Globalization.Module>();
+                b.RegisterType<ElbeLia.Engagement.EngagementWindowLauncher>().AsImplementedInterfaces().SingleInstance();
                 // As 020's module registers it (the module as a whole needs WPF).
                 b.RegisterType<Zaldaren.Doubles.Windows.Forms.ApplicationWrapper>().SingleInstance().AsImplementedInterfaces();
             }))
@@ -138,12 +182,7 @@ namespace Zaldaren.Tests.Design
                     using (var window = new TestMainForm(slide))
                     {
                         Command.View = Views.Slide;
-                        TestMainForm.DialogFailure = null;
                         action(file, window);
-                        if (TestMainForm.DialogFailure != null)
-                        {
-                            System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(TestMainForm.DialogFailure).Throw();
-                        }
                     }
                     file.Close();
                 }

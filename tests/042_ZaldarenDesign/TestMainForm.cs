@@ -30,37 +30,6 @@ namespace Zaldaren.Tests.Design
 
         public override Stage Stage => stage;
 
-        /// <summary>What failed in a <see cref="WhenOpen"/> action.</summary>
-        public static Exception DialogFailure { get; set; }
-
-        /// <summary>
-        /// Acts, once, on the dialog of the given kind as soon as it is open (a modal dialog the code
-        /// under test shows and waits for).
-        /// </summary>
-        public static void WhenOpen<TForm>(Action<TForm> action) where TForm : Form
-        {
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
-                if (form != null)
-                {
-                    timer.Dispose();
-                    try
-                    {
-                        action(form);
-                    }
-                    catch (Exception failure)
-                    {
-                        // Thrown again by the test once the dialog has closed.
-                        DialogFailure = failure;
-                        form.DialogResult = DialogResult.Abort;
-                    }
-                }
-            };
-            timer.Start();
-        }
-
         public override ILicensee Licensee => throw new NotSupportedException();
         public override bool Loading => false;
         public override Zaldaren.Model.ILoadable Loadable => throw new NotSupportedException();
