@@ -55,10 +55,5 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data.Commands
         [JsonProperty("stop-opacity")]
         [JsonConverter(typeof(IntAlphaPropertyConverter))]
         public int Alpha { get; set; }
-
-        public bool ShouldSerializeColor()
-        {
-            return false;
-        }
     }
 }

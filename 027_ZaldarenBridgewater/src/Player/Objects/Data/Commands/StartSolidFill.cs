@@ -30,11 +30,6 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data.Commands
         [JsonConverter(typeof(IntAlphaPropertyConverter))]
         public int Alpha { get; set; }
 
-        public bool ShouldSerializeColor()
-        {
-            return false;
-        }
-
         public override string ToString()
         {
             // Color takes four digits and alpha two, with no separator.
