@@ -12,8 +12,10 @@ public sealed class ClosedCaptionsExportTargetProvider : IClosedCaptionsExportTa
     /// </summary>
     public IReadOnlyList<ClosedCaptionsExportTarget> GetTargets(IProject project, ILanguage language)
     {
+        // Each listed target saves its captions to a temp file now; the export reads and deletes it.
         return EnumerateTargets(project, language)
             .OrderBy(target => target.ProjectOrder)
+            .Select(target => target.CaptureCaptionsSnapshot())
             .ToList();
     }
 
