@@ -79,9 +79,9 @@ public class ShapeState : ShapeContainer, IShapeState, IShapeStateInfo, IShapeSt
 
     public bool IsAdornment => Name != null && Design.ShapeStates.NameToAdornmentDictionary.ContainsKey(Name);
 
-    IAppearance IShapeState.Appearance => ShapeOnState?.Appearance ?? Appearance;
+    IAppearance IShapeState.Appearance => DefaultShape?.Appearance ?? Shape?.InternalAppearance ?? Appearance;
 
-    IAppearance IShapeStateInfo.Appearance => ShapeOnState?.Appearance ?? Appearance;
+    IAppearance IShapeStateInfo.Appearance => DefaultShape?.Appearance ?? Shape?.InternalAppearance ?? Appearance;
 
     /// <summary>A state's timelines are its shape's slide's; it is selected, hidden and locked as that slide is.</summary>
     public override ITimeManagerController TimeManagerController => (Shape?.Slide as ITimeManagerCollectionItem)?.TimeManagerController;

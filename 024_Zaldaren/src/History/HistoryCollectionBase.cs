@@ -58,10 +58,9 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
     protected virtual bool AutoCommitOnChange => false;
 
     /// <summary>
-    /// The undo manager of the open document; null for lists that record no undo steps.
+    /// The undo manager of the open document.
     /// </summary>
-    public IUndoManager UndoManager =>
-        IsUndoManagerAvailable ? ContainerFactoryBase.Container?.ResolveOptional<IUndoManagerProvider>()?.UndoManager : null;
+    public IUndoManager UndoManager => ContainerFactoryBase.Container?.ResolveOptional<IUndoManagerProvider>()?.UndoManager;
 
     protected override void OnChangeComplete(CollectionChangeReason reason, T value)
     {

@@ -1013,6 +1013,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             if (states["Hover"] == null)
             {
                 var hover = states.Add("Hover");
+                hover.ResetDefault();
                 hover.Appearance.Reset();
                 hover.Appearance.SolidFill.Color = Tinted("tint", 85000);
                 hover.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
@@ -1021,6 +1022,7 @@ public class ButtonShape : DrawingShape, IButtonShape
             if (states["Down"] == null)
             {
                 var down = states.Add("Down");
+                down.ResetDefault();
                 down.Appearance.Reset();
                 down.Appearance.SolidFill.Color = Tinted("shade", 75000);
                 down.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
@@ -1028,12 +1030,15 @@ public class ButtonShape : DrawingShape, IButtonShape
 
             if (states["Visited"] == null)
             {
-                states.Add("Visited").Appearance.Reset();
+                var visited = states.Add("Visited");
+                visited.ResetDefault();
+                visited.Appearance.Reset();
             }
 
             if (states["Disabled"] == null)
             {
                 var disabled = states.Add("Disabled");
+                disabled.ResetDefault();
                 disabled.Appearance.Reset();
                 disabled.Appearance.ColorSchemeOverride = ThemeColorScheme.None;
                 ((IShapeStateInfo)disabled).ShapeOnState.Opacity = 50;
