@@ -89,6 +89,8 @@ namespace ElbeLia
 
             // Static lambda, so nothing is captured. This desktop host is not bundled with the 360 app.
             builder.Register(static _ => new Zaldaren.ThreeSixty.Model.InstallerService.InstallerServiceConfiguration(isBundledWithThreeSixtyApp: false)).As<Zaldaren.ThreeSixty.Model.InstallerService.IInstallerServiceConfiguration>().SingleInstance();
+            // 041's installer process starts the installer service through it.
+            builder.RegisterType<Zaldaren.Doubles.Diagnostics.ProcessFactory>().AsImplementedInterfaces().SingleInstance();
 
             builder.RegisterType<Internal.StorylineDesktopServiceConfiguration>()
                 .AsImplementedInterfaces()

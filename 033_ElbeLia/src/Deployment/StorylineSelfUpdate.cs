@@ -21,7 +21,7 @@ namespace ElbeLia.Deployment
 	/// Decides at application close whether the installed product should update itself, and hands
 	/// the installer to the scheduler when every precondition holds.
 	/// </summary>
-	internal sealed class StorylineSelfUpdate : IStorylineSelfUpdate
+	internal sealed class StorylineSelfUpdate : IStorylineSelfUpdate, IProductsDependent
 	{
 		/// <summary>
 		/// Set only by CheckForUpdatesAsync and never cleared here, so after one explicit check a
