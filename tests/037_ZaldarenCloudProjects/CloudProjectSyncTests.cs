@@ -100,7 +100,7 @@ namespace Zaldaren.Tests.CloudProjects
             Assert.Equal(CloudProjectLocalCopyRelease.Deleted, await sync.ReleaseLocalCopyAsync(created.FilePath, true, CancellationToken.None));
         }
 
-        private static Dictionary<string, string> WritePackage(string path)
+        internal static Dictionary<string, string> WritePackage(string path)
         {
             var parts = new Dictionary<string, string>
             {
@@ -123,7 +123,7 @@ namespace Zaldaren.Tests.CloudProjects
             return parts;
         }
 
-        private static Dictionary<string, string> ReadParts(string path)
+        internal static Dictionary<string, string> ReadParts(string path)
         {
             using (var package = System.IO.Packaging.Package.Open(path, FileMode.Open, FileAccess.Read))
             {
@@ -137,7 +137,7 @@ namespace Zaldaren.Tests.CloudProjects
             }
         }
 
-        private sealed class SessionSource : IObservable<ISession>
+        internal sealed class SessionSource : IObservable<ISession>
         {
             private readonly List<IObserver<ISession>> observers = new List<IObserver<ISession>>();
             private ISession current;
@@ -174,7 +174,7 @@ namespace Zaldaren.Tests.CloudProjects
         }
 
         /// <summary>The cloud project store the service talks to, kept in memory.</summary>
-        private sealed class Cloud : ICloudManager
+        internal sealed class Cloud : ICloudManager
         {
             private readonly ConcurrentDictionary<string, byte[]> blobs = new ConcurrentDictionary<string, byte[]>();
 
