@@ -27,7 +27,7 @@ namespace Zaldaren.Design;
 /// flags and the time manager that is selected for editing.
 /// </summary>
 [Serializable]
-public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController
+public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController, Ai.IAiSlideInput
 {
     #region Member Variables
 
@@ -573,6 +573,17 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     /// The kind of slide the AI input names.
     /// </summary>
     public virtual Ai.AiSlideInputType AiSlideInputType => Ai.AiSlideInputType.Slide;
+
+    /// <summary>
+    /// The AI input of the slide: its shapes' inputs, then its own (the notes).
+    /// </summary>
+    public IEnumerable<Ai.IAiSubInputProvider> AiSubInputProviders => Shapes.Cast<Ai.IAiSubInputProvider>().Append(this);
+
+    public IEnumerable<Ai.IAiSubInput> AiSubInputs => [new Ai.AiNotesSubInput(this)];
+
+    public Guid AiSlideId => Guid;
+
+    public Guid AiSceneId => Scene?.Guid ?? Guid.Empty;
 
     public virtual bool ShouldSerialize => true;
 
