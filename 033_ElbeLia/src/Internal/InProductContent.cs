@@ -13,7 +13,7 @@ namespace ElbeLia.Internal
     /// uses (product code, then the id; the minor-versioned form puts the major and two-digit minor
     /// version between them, as the start page does), and opens through the program's URL handler.
     /// </summary>
-    internal sealed class InProductContent : IInProductContent
+    public sealed class InProductContent : IInProductContent
     {
         private const string RedirectPath = "/ipc/redir/";
 

@@ -7,6 +7,7 @@ using Zaldaren.ThreeSixty.Model.InstallerService;
 using Zaldaren.ThreeSixty.Remoting.Model;
 using Zaldaren.ThreeSixty.Remoting.Model.Json;
 using Autofac;
+using Zaldaren.Ioc;
 
 namespace Zaldaren.ThreeSixty.App
 {
@@ -43,6 +44,10 @@ namespace Zaldaren.ThreeSixty.App
             // register them.
             builder.RegisterType<TimerFactory>().AsImplementedInterfaces();
             builder.RegisterType<Zaldaren.IO.RubyCaseJsonConvertSerializer>().As<Zaldaren.IO.ISerializer>().SingleInstance();
+            // The help and web content links and the Windows Forms application that the product
+            // installers take (as the authoring program's and the toolkit's modules register them).
+            builder.RegisterAutoActivatingSingleton<ElbeLia.Internal.InProductContent>(args => Zaldaren.Instances.InProductContent = args.Instance);
+            builder.RegisterType<Zaldaren.Doubles.Windows.Forms.ApplicationWrapper>().As<Zaldaren.Doubles.Windows.Forms.IApplication>().SingleInstance();
             // This page is one shared instance and is always set out of Storyline view mode when
             // created.
             builder.RegisterType<DiagnosticsPage>().As<IDiagnosticsPage>().OnActivated(args => args.Instance.InStorylineViewMode = false).SingleInstance();
