@@ -215,25 +215,6 @@ public sealed class ShapeClipboardData : ClipboardDataBase, IShapeClipboardData
     }
 
     /// <summary>
-    /// Reads back what CreateXElement writes: the shapes (each made by the class factory from its
-    /// own element), the text styles, and the text formats keyed by their source shape.
-    /// </summary>
-    public override void ReadXElement(XElement element, IXContext context)
-    {
-        base.ReadXElement(element, context);
-
-        ThemeColorsHash = (int?)element.Attribute(SerializationConstants.ThemeColorsHash) ?? 0;
-        IsCutting = (bool?)element.Attribute(SerializationConstants.IsCutting) ?? false;
-        IsDuplicateTimeManagerOperation = (bool?)element.Attribute(SerializationConstants.IsDuplicateTimeManagerOperation) ?? false;
-        SourceRootSlideGuid = (Guid?)element.Attribute(SerializationConstants.SourceRootSlideGuid) ?? Guid.Empty;
-        Shapes = element.Element(SerializationConstants.Shapes)?.Elements().Select(context.CreateShape).Where(shape => shape != null).ToList() ?? new List<IShape>();
-        TextStyles = element.Element(SerializationConstants.TextStyles)?.Elements().Select(style => (ITextStyle)new TextStyles.Model.TextStyle(style, context)).ToList() ?? new List<ITextStyle>();
-        textBaseFormats = element.Element(SerializationConstants.TextBaseFormats)?.Elements()
-            .ToDictionary(format => (Guid)format.Attribute(SerializationConstants.TextBaseFormatGuid), format => (ITextBaseFormat)new ClipboardTextBaseFormat(format, context))
-            ?? new Dictionary<Guid, ITextBaseFormat>();
-    }
-
-    /// <summary>
     /// Collects every style referenced by shape text, plus each slide's default style, recursing
     /// into the shapes of every state. The set removes duplicates.
     /// </summary>
