@@ -13,7 +13,6 @@ using Zaldaren.Tests.DesktopService;
 using Zaldaren.Tests.Foundation;
 using Zaldaren.ThreeSixty.Design.Deployment;
 using Zaldaren.ThreeSixty.Model;
-using Microsoft.Win32;
 
 namespace Zaldaren.Tests.AuthoringStart
 {
@@ -39,7 +38,7 @@ namespace Zaldaren.Tests.AuthoringStart
             var log = new Messages();
             // The program updates itself only with its in-app updates switched on, as a user does in
             // the local feature-flag store.
-            SetFlags(bool.TrueString);
+            SetFlags(true);
             try
             {
                 await DecideAsync(log);
@@ -84,21 +83,13 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
-        private static void SetFlags(string value)
+        private void SetFlags(bool? enabled)
         {
-            using (var flags = Registry.CurrentUser.CreateSubKey(@"Software\Zaldaren\Common\STABLE\Settings\FeatureFlags"))
+            // Through the program's flag service, which writes the local store and drops what it cached.
+            var flags = products.Container.Resolve<Zaldaren.Configuration.IFeatureFlagService>();
+            foreach (var feature in new[] { Zaldaren.Configuration.Features.InstallerServiceBundledWithStoryline, Zaldaren.Configuration.Features.InAppUpdatesInStoryline })
             {
-                foreach (var name in new[] { "InstallerServiceBundledWithStoryline", "InAppUpdatesInStoryline" })
-                {
-                    if (value == null)
-                    {
-                        flags.DeleteValue(name, false);
-                    }
-                    else
-                    {
-                        flags.SetValue(name, value);
-                    }
-                }
+                flags.SetEnabled((Zaldaren.Configuration.IFeatureFlag<Zaldaren.Configuration.IMutability>)feature.AssociatedFlag, enabled);
             }
         }
 
