@@ -16,6 +16,7 @@ using Zaldaren.Drawing.Theme;
 using Zaldaren.Model;
 using Zaldaren.Player;
 using Zaldaren.ProjectVisitor;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Timeline.Model;
 #pragma warning disable SA1204
 
@@ -116,11 +117,11 @@ namespace Zaldaren.Design
             if (base.SetObjectData(entry, c, context))
                 return true;
 
-            return Zaldaren.Runtime.Serialization.Serialization.GetRectangleF(entry, c, "location", ref _location)
-                || Zaldaren.Runtime.Serialization.Serialization.GetSingle(entry, c, "rotation", ref _rotation)
-                || Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "name", ref name)
-                || Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "customName", ref customName)
-                || Zaldaren.Runtime.Serialization.Serialization.GetString(entry, c, "alttext", ref alttext);
+            return Serialization.GetRectangleF(entry, c, "location", ref _location)
+                || Serialization.GetSingle(entry, c, "rotation", ref _rotation)
+                || Serialization.GetString(entry, c, "name", ref name)
+                || Serialization.GetString(entry, c, "customName", ref customName)
+                || Serialization.GetString(entry, c, "alttext", ref alttext);
         }
 
         /// <summary>
