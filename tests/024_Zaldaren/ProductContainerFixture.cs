@@ -37,23 +37,25 @@ namespace Zaldaren.Tests.Foundation
 
         /// <summary>
         /// xunit runs a shadow copy of the tests: the program's data that stands beside them (the
-        /// built-in players and the player frame) is copied beside the copy, where the program looks.
+        /// built-in players, the player frame, the publish templates) is copied beside the copy, where
+        /// the program looks.
         /// </summary>
         private static void CopyProgramData()
         {
             var assembly = typeof(ProductContainerFixture).Assembly;
             var built = Path.GetDirectoryName(new Uri(assembly.CodeBase).LocalPath);
             var running = Path.GetDirectoryName(assembly.Location);
-            foreach (var folder in new[] { "Players", "Frames" })
+            foreach (var folder in new[] { "Players", "Frames", "content", "player", "Zaldaren" })
             {
                 var source = Path.Combine(built, folder);
                 var target = Path.Combine(running, folder);
                 if (Directory.Exists(source) && !Directory.Exists(target))
                 {
-                    Directory.CreateDirectory(target);
-                    foreach (var file in Directory.GetFiles(source))
+                    foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
                     {
-                        File.Copy(file, Path.Combine(target, Path.GetFileName(file)));
+                        var copy = Path.Combine(target, file.Substring(source.Length + 1));
+                        Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                        File.Copy(file, copy);
                     }
                 }
             }

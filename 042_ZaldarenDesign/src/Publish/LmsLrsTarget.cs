@@ -63,9 +63,9 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
 
     public LmsLrsTargetContext()
     {
-        // Save and SkipWelcome are the starting player parts; the reporting parts are added or
-        // removed later from the LMS settings.
-        this.Parts = PlayerParts.Save | PlayerParts.SkipWelcome;
+        // Save and SkipWelcome are added to the HTML5 player and its launch page; the reporting
+        // parts are added or removed later from the LMS settings.
+        this.Parts |= PlayerParts.Save | PlayerParts.SkipWelcome;
     }
 
     #endregion Constructors

@@ -239,7 +239,7 @@ public partial class LmsLrsTarget
     public override void UpdateParts()
     {
         base.UpdateParts();
-        Zaldaren.Player.PlayerParts mask = Zaldaren.Player.PlayerParts.Report |  Zaldaren.Player.PlayerParts.ItemsToCompleteCount |
+        Zaldaren.Player.PlayerParts mask = Zaldaren.Player.PlayerParts.Lms | Zaldaren.Player.PlayerParts.Report |  Zaldaren.Player.PlayerParts.ItemsToCompleteCount |
                                              Zaldaren.Player.PlayerParts.ScormUseExerciseVersion | Zaldaren.Player.PlayerParts.Cmi5; 
         
         if (this.Target is LmsLrsTargetContext c)
@@ -250,6 +250,8 @@ public partial class LmsLrsTarget
                 c.Parts &= ~mask;
                 return; 
             }
+
+            c.Parts |= Zaldaren.Player.PlayerParts.Lms;
             
             switch (c.LmsData.Lms)
             {

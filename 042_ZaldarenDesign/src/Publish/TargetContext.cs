@@ -21,7 +21,7 @@ namespace Zaldaren.Design.Publish;
 /// the project's player is written into the project's output folder under the chosen folder, then
 /// the target's own files (LMS manifests, documents, videos) are added by the derived contexts.
 /// </summary>
-public class TargetContext : IPublishTarget
+public class TargetContext : IPublishTarget, IDisposable
 {
     private CancellationTokenPlayerTaskState playerTaskState;
 
@@ -335,6 +335,11 @@ public class TargetContext : IPublishTarget
         {
         }
     }
+
+    /// <summary>
+    /// The publish targets dispose their targets with the dialog: the target's panel goes with it.
+    /// </summary>
+    public void Dispose() => (UI as IDisposable)?.Dispose();
 
     /// <summary>
     /// Cancels a running publish.
