@@ -143,6 +143,9 @@ public class TargetContext : IPublishTarget, IDisposable
 
         Cancelled = false;
         LastException = null;
+        // The output type the chosen languages give (flat for no language or the primary one alone).
+        if (Project != null)
+            args.LanguageOutputType = LanguageOutputTypeResolver.ForPublish(Project, args.Languages, args.LanguageOutputType, args.IsReviewPublish);
         Logger.Information("Publish to {Target} starting {@Settings}", InvariantLanguageName ?? Name, CreatePublishBeginSettingsAnalyticsProperties(args));
 
         var settingBackup = Project != null ? new PublishSettingBackup(Project.PublishSetting) : null;

@@ -7,7 +7,7 @@ namespace Zaldaren.Design.Publish.Actions;
 
 /// <summary>
 /// Zips the published files, under their paths relative to the output folder, into ZipFileName
-/// (by default an archive named after the output folder, beside it).
+/// beside the output folder (by default an archive named after the folder); a full path is kept.
 /// </summary>
 public class ZipAction : FilePublishAction
 {
@@ -21,10 +21,10 @@ public class ZipAction : FilePublishAction
         }
 
         var folder = string.IsNullOrEmpty(RelativePath) ? Path.GetDirectoryName(files[0]) : RelativePath;
-        var zipFileName = string.IsNullOrEmpty(ZipFileName)
-            ? Path.Combine(Path.GetDirectoryName(Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar)) ?? folder,
-                Path.GetFileName(Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar)) + ".zip")
-            : ZipFileName;
+        var fullFolder = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar);
+        // A bare file name (the publish names the archive after the title) goes beside the folder too.
+        var zipFileName = Path.Combine(Path.GetDirectoryName(fullFolder) ?? folder,
+            string.IsNullOrEmpty(ZipFileName) ? Path.GetFileName(fullFolder) + ".zip" : ZipFileName);
 
         if (Zaldaren.IO.Zip.ZipFiles(files.ToArray(), ref zipFileName, folder))
         {

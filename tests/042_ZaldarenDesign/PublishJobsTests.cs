@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Autofac;
+using DocumentFormat.OpenXml.Packaging;
+using ElbeLia;
+using ElbeLia.Publish;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.Publish;
+using Zaldaren.Design.Publish.Actions;
+using Zaldaren.Player;
+using Zaldaren.Tests.AuthoringStart;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms.Publishing;
+
+namespace Zaldaren.Tests.Design
+{
+    /// <summary>
+    /// A story published with the publish dialog's LMS and Word targets, as the program's publish
+    /// targets make them.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class PublishJobsTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public PublishJobsTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // The Word target publishes a document from the template the program installs: the story's
+        // title, its scene's name and its slide's as headings (and the slide's picture); the success
+        // page zips it beside the published folder.
+        [Fact]
+        public void AStoryPublishedToWordIsADocumentWithItsSlidesText()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var target = targets.Targets.OfType<exOpenXmlWordTargetContext>().Single();
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                file.Story.Title = "Fire Safety";
+                slide.Scene.Name = "Basics";
+                PublishArgs args = null;
+                // As the publish dialog hands the target its panel's folder and languages, and the actions
+                // of its success page.
+                var published = new PublishArgs
+                {
+                    OutputFolder = output,
+                    Languages = target.UI.Languages?.Count > 0 ? target.UI.Languages : null,
+                    LanguageOutputType = target.UI.LanguageOutputType,
+                };
+                foreach (var action in targets.Actions)
+                {
+                    published.Actions.Add(action);
+                }
+
+                target.Publish(null, published, (sender, e) => args = e);
+
+                Assert.Null(args.FailureException);
+                Assert.True(args.Success);
+                var document = Assert.Single(args.Files);
+                Assert.Equal(Path.Combine(output, file.Story.OutputFolderName), Path.GetDirectoryName(document));
+                using (var word = WordprocessingDocument.Open(document, false))
+                {
+                    var paragraphs = word.MainDocumentPart.Document.Body.Elements<DocumentFormat.OpenXml.Wordprocessing.Paragraph>()
+                        .Select(p => (Style: p.ParagraphProperties?.ParagraphStyleId?.Val?.Value, Text: p.InnerText.Trim())).ToList();
+                    Assert.Contains(("Title", "Fire Safety"), paragraphs);
+                    Assert.Contains(("Heading1", "1. Basics"), paragraphs);
+                    Assert.Contains(("Heading2", slide.DisplayName), paragraphs);
+                }
+
+                // The success page's zip: an archive named after the title, beside the published folder.
+                args.Actions.OfType<ZipAction>().Single().Execute(args.Files);
+                using (var archive = System.IO.Compression.ZipFile.OpenRead(Path.Combine(output, "Fire Safety.zip")))
+                {
+                    Assert.Equal(Path.GetFileName(document), Assert.Single(archive.Entries).FullName);
+                }
+            });
+        }
+
+        // The LMS / LRS target at its defaults (SCORM 1.2, reporting to an LMS) writes the launch page,
+        // the LMS connection and the SCORM manifest listing them; the zip action packs them beside the
+        // published folder. The publish first writes the player, which stops under Mono at the prompt
+        // scene's text (PlayerPromptCreator.CreateVectorTextObj: the text engine); the LMS files are
+        // written here on a writer of the same settings, as LmsLrsTargetContext.SaveFiles writes them,
+        // with the page colour the theme gives white pages (its theme colour needs WPF's colours).
+        [Fact]
+        public void AStoryPublishedToAnLmsHasAScormManifestAndIsZipped()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var story = file.Story;
+                var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
+                target.UI.UpdateParts();
+                // The publish settings as TargetContext.Publish sets them for no chosen language.
+                var setting = story.PublishSetting;
+                setting.Languages = new[] { story.Languages.PrimaryLanguage };
+                setting.PrimaryLanguage = setting.Language = story.Languages.PrimaryLanguage;
+                setting.LanguageOutputType = LanguageOutputType.NonLocalized;
+                var folder = Path.Combine(output, story.OutputFolderName);
+                Directory.CreateDirectory(folder);
+                var files = new List<string>();
+                var writer = PlayerWriter.Create(folder, new PlayerWriterSettings(files, story.PlayerPublishSettings.ContentName)
+                {
+                    Parts = target.Parts,
+                    PublishType = PlayerWriterType.Publish | target.PublishType,
+                });
+                writer.ContentProvider = story;
+                var title = ((IProjectBase)story).GetTitle(true);
+                var playerData = story.PlayerData;
+                LmsLrs.SaveToFile(writer, folder, title, target.LmsData, playerData.NavigationSettings, playerData.GetLanguages(writer),
+                    playerData.ColorScheme.GetHtmlPageBgColor(System.Drawing.Color.White), playerData.ColorScheme.GetHtmlPagePreloaderColor(),
+                    playerData.Browsersettings, target.UI.Languages, LmsSaveOptions.All, null);
+
+                XNamespace cp = "http://www.imsproject.org/xsd/imscp_rootv1p1p2";
+                var manifest = XDocument.Load(Path.Combine(folder, "imsmanifest.xml")).Root;
+                Assert.Equal(title, manifest.Element(cp + "organizations").Element(cp + "organization").Element(cp + "title").Value);
+                var resource = manifest.Element(cp + "resources").Element(cp + "resource");
+                Assert.Equal("index_lms.html", resource.Attribute("href").Value);
+                var listed = resource.Elements(cp + "file").Select(f => f.Attribute("href").Value).ToList();
+                Assert.Contains("index_lms.html", listed);
+                Assert.Contains("lms/scormdriver.js", listed);
+                // The course has no description: the manifest's is taken out.
+                Assert.Empty(manifest.Descendants().Where(e => e.Name.LocalName == "description"));
+                Assert.Contains("\"SCORM\"", File.ReadAllText(Path.Combine(folder, "lms", "scormdriver.js")));
+
+                var zip = targets.Actions.OfType<ZipAction>().Single();
+                zip.RelativePath = folder;
+                zip.Execute(files);
+                using (var archive = System.IO.Compression.ZipFile.OpenRead(folder + ".zip"))
+                {
+                    var entries = archive.Entries.Select(e => e.FullName).ToList();
+                    Assert.Contains("imsmanifest.xml", entries);
+                    Assert.Contains("index_lms.html", entries);
+                    Assert.Contains("lms/scormdriver.js", entries);
+                }
+            });
+        }
+
+        private void WithPublishTargets(Action<StoryFile, PublishTargets, string> test)
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            var output = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            using (var scope = fixture.Container.BeginLifetimeScope(b => CreateStoryTests.RegisterProgramModules(b, fixture)))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var savedFactory = Zaldaren.Design.Instances.ClassFactory;
+                var file = new StoryFile();
+                try
+                {
+                    Zaldaren.Design.Instances.ClassFactory = new exClassFactory();
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    Directory.CreateDirectory(output);
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(Array.Empty<object>());
+                    // The publish dialog's targets as ExPublishTargetsFactory.Create makes them, without its
+                    // publish gate (run by the dialog before and after a publish), whose translation
+                    // credit services nothing registers.
+                    using (var targets = new exPublishTargets(file.Story, scope.Resolve<Zaldaren.ThreeSixty.Model.IServiceToggles>(), null))
+                    {
+                        targets.Initialize();
+                        test(file, targets, output);
+                    }
+                }
+                finally
+                {
+                    file.Close();
+                    Zaldaren.Design.Instances.ClassFactory = savedFactory;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                    if (Directory.Exists(output))
+                    {
+                        Directory.Delete(output, true);
+                    }
+                }
+            }
+        }
+    }
+}
