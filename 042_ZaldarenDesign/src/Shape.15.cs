@@ -31,7 +31,8 @@ namespace Zaldaren.Design
 
         /// <summary>
         /// The shape's own element content, in the names of the stored shape (name, rotation and
-        /// asset attributes, the location element): what a copy carries to the clipboard.
+        /// asset attributes, the location and the slide size it was placed for, its animations):
+        /// what a copy carries to the clipboard and a slide to its file.
         /// </summary>
         public override XElement CreateXElement(IXWriter writer)
         {
@@ -40,7 +41,9 @@ namespace Zaldaren.Design
                 string.IsNullOrEmpty(name) ? null : new XAttribute("name", name),
                 new XAttribute("rot", _rotation.ToString(System.Globalization.CultureInfo.InvariantCulture)),
                 AssetGuid == System.Guid.Empty ? null : new XAttribute("assetG", AssetGuid),
-                _location.CreateXElement("loc"));
+                _location.CreateXElement("loc"),
+                slidesize.CreateXElement("sldSz"),
+                animations?.CreateXElement(writer, "animEffect"));
             return xelement;
         }
 
@@ -59,6 +62,20 @@ namespace Zaldaren.Design
             if (location != null)
             {
                 _location = location.ToRectangleF();
+            }
+
+            var designedSize = xelement.Element("sldSz");
+            if (designedSize != null)
+            {
+                slidesize = designedSize.ToSize();
+            }
+
+            var effect = xelement.Element("animEffect");
+            if (effect != null)
+            {
+                var read = new ShapeAnimations(this);
+                read.ReadXElement(effect, context);
+                animations = read;
             }
         }
 

@@ -114,6 +114,42 @@ public abstract partial class SlideBase
     }
 
     /// <summary>
+    /// The slide's own part of its element, in the stored slide's names: its name, layout, shapes
+    /// ("shapeLst") and transition ("trans", its duration and the transition's own element). A
+    /// slide written is marked upgraded to the drawing theme, as the stored slide's model does.
+    /// </summary>
+    public override XElement CreateXElement(IXWriter writer)
+    {
+        isDrawingThemeUpgraded = true;
+        var xelement = base.CreateXElement(writer);
+        xelement.Add(new XAttribute("name", name),
+            new XAttribute("layoutG", layoutguid),
+            new XAttribute("isDrawingThemeUpgraded", isDrawingThemeUpgraded),
+            shapes?.CreateXElement(writer, "shapeLst"),
+            new XElement("trans",
+                transitionDuration.HasValue ? new XAttribute("dur", transitionDuration.Value) : null,
+                (transition as Transition)?.CreateXElement(writer, null)));
+        return xelement;
+    }
+
+    public override void ReadXElement(XElement xelement, IXContext context)
+    {
+        base.ReadXElement(xelement, context);
+        name = (string)xelement.Attribute("name") ?? string.Empty;
+        layoutguid = (Guid?)xelement.Attribute("layoutG") ?? layoutguid;
+        isDrawingThemeUpgraded = (bool?)xelement.Attribute("isDrawingThemeUpgraded") ?? isDrawingThemeUpgraded;
+        var shapeList = xelement.Element("shapeLst");
+        if (shapeList != null)
+        {
+            shapes = new ShapeCollection(this, shapeList, context);
+        }
+        var transitionElement = xelement.Element("trans");
+        transitionDuration = (TimeSpan?)transitionElement?.Attribute("dur");
+        var kind = transitionElement?.Elements().FirstOrDefault();
+        transition = kind == null ? null : new TransitionFactory().CreateTransition(kind, context);
+    }
+
+    /// <summary>
     /// Sets up a new slide (not a copy and not a loaded one); runs once, from the constructor that
     /// takes the slide collection.
     /// </summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Xml.Linq;
 using Autofac;
 using ElbeLia;
 using Xunit;
@@ -9,8 +10,10 @@ using Zaldaren.Design.Animations;
 using Zaldaren.Design.Commands.Ribbon;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Design.ThreeSixtyDegreeMedia.Model;
 using Zaldaren.Design.Transitions;
 using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Runtime.Serialization;
 using Zaldaren.Tests.Foundation;
 
 namespace Zaldaren.Tests.Design
@@ -180,10 +183,10 @@ namespace Zaldaren.Tests.Design
         }
 
         // The animation and transition galleries set an entrance animation on the selected shape
-        // and a transition on the selected slide; the animation is written and read back as the
-        // shape's animations element.
+        // and a transition on the selected slide; the slide is written and read back as the story
+        // writes and reads one, with both. (A slide wrote neither its shapes nor its transition.)
         [Fact]
-        public void AnEntranceAnimationAndASlideTransitionAreSetAndTheAnimationIsReadBack()
+        public void AnEntranceAnimationAndASlideTransitionAreSetSavedAndLoaded()
         {
             StoryModelTests.WithStory(fixture, (file, slide) =>
             {
@@ -205,18 +208,89 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(ShapeAnimation.Fade, picture.Animations.EntranceShapeAnimation);
                 Assert.Equal(SlideTransition.Fade, slide.Transition.SlideTransition);
 
-                var saved = picture.Animations.CreateXElement(new EmptyWriter(), "anims");
-                using (var context = new EmptyStreamingContext())
-                {
-                    var read = new ShapeAnimations(saved, context);
-                    Assert.Equal(ShapeAnimation.Fade, read.EntranceShapeAnimation);
-                    Assert.Equal(TimeSpan.FromSeconds(1.5), read.EntranceDuration);
-                }
+                var loaded = WrittenAndReadBack(slide);
+                var read = Assert.IsType<Picture>(Assert.Single(loaded.Shapes));
+                Assert.Equal(ShapeAnimation.Fade, read.Animations.EntranceShapeAnimation);
+                Assert.Equal(TimeSpan.FromSeconds(1.5), read.Animations.EntranceDuration);
+                Assert.Equal(SlideTransition.Fade, loaded.Transition.SlideTransition);
+                Assert.Equal(slide.Transition.Duration, loaded.Transition.Duration);
 
                 // One undo step each: the transition goes first, then the animation.
                 file.Story.Undo();
                 Assert.Equal(SlideTransition.None, slide.Transition.SlideTransition);
             });
+        }
+
+        // A new story's slide holding two pictures, written as the story writes a slide and read
+        // back as it reads one: the same shapes come back in their order, places and names, on the
+        // same layout. (A slide wrote none of its own state.) A rectangle or a text box (every
+        // drawn shape is a text box) is written with a check of its text, which under Mono stops at
+        // the text engine's WPF weak events.
+        [Fact]
+        public void ASlideWithPicturesIsSavedAndLoadedEqual()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(200, 40, 50, 40));
+                var second = StoryModelTests.AddPicture(slide, new RectangleF(10, 20, 100, 50));
+                slide.Name = "Welcome";
+
+                // Opened again: the slide read back stands in the story in place of the one saved.
+                var loaded = WrittenAndReadBack(slide);
+                using (file.UndoManager.DisableUndoRegistration())
+                {
+                    slide.Scene.ReplaceSlide(slide, new System.Collections.Generic.List<ISlide> { loaded });
+                }
+
+                Assert.NotSame(slide, loaded);
+                Assert.Equal(slide.Guid, loaded.Guid);
+                Assert.Equal("Welcome", loaded.Name);
+                Assert.Equal(slide.LayoutGuid, loaded.LayoutGuid);
+                Assert.Equal(slide.Shapes.Select(shape => (shape.GetType(), shape.Guid, shape.Location, shape.Name)),
+                    loaded.Shapes.Select(shape => (shape.GetType(), shape.Guid, shape.Location, shape.Name)));
+                Assert.Equal(picture.AssetGuid, ((Picture)loaded.Shapes[0]).AssetGuid);
+                Assert.All(loaded.Shapes, shape => Assert.Same(loaded, shape.Slide));
+            });
+        }
+
+        // A 360 image (as the insert makes one: ShapeFactory with its two assets) with a marker its
+        // editor placed, written within its slide and read back: the marker comes back on the
+        // image's backing slide. (The backing slide wrote no shapes.)
+        [Fact]
+        public void AThreeSixtyImageWithAMarkerIsSavedAndLoaded()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(0, 0, 40, 30));
+                var image = ShapeFactory.CreateShape<IThreeSixtyDegreeImageShape>(shape => shape.Initialize(slide, picture.Asset, picture.Asset));
+                const string markerJson = "{\"Id\":\"m1\",\"xPos\":0.5,\"yPos\":0.25,\"zPos\":-1.0}";
+                image.BackingSlide.AddMarker(markerJson, ThemeColor.FromTheme(Zaldaren.Enums.ThemeColorType.Accent2), image.MarkerTheme);
+                var marker = Assert.Single(image.BackingSlide.FindThreeSixtyDegreeMediaMarkers());
+
+                var loaded = WrittenAndReadBack(slide);
+
+                var readImage = Assert.IsAssignableFrom<IThreeSixtyDegreeImageShape>(loaded.Shapes.Single(shape => shape.Guid == image.Guid));
+                var readMarker = Assert.Single(readImage.BackingSlide.FindThreeSixtyDegreeMediaMarkers());
+                Assert.Equal(marker.Guid, readMarker.Guid);
+                Assert.Equal("m1", ThreeSixtyDegreeMediaMarker.FindIdFromMarkerDataJson(readMarker.MarkerDataJson));
+                Assert.Same(readImage.BackingSlide, readMarker.BackingSlide);
+            });
+        }
+
+        // A slide written as the story writes a slide's element and read back as the story (and a
+        // slide paste) makes a slide from one: by the element's name, through the class factory.
+        private static ISlide WrittenAndReadBack(ISlide slide)
+        {
+            XElement saved;
+            using (var writer = new EmptyWriter())
+            {
+                saved = ((IXElementCreator)slide).CreateXElement(writer);
+            }
+
+            using (var context = new EmptyStreamingContext())
+            {
+                return context.CreateSlide(saved);
+            }
         }
 
         private static ILayout AddLayout(StoryFile file, IMasterSlide master, string role)
