@@ -1166,9 +1166,8 @@ namespace Zaldaren.Design
 
         public void SendBackward()
         {
-            using (var undo = UndoManager.BeginUndoGrouping(Properties.Resources.SendBackwardTransactionName))
+            using (UndoManager.BeginUndoGrouping(Properties.Resources.SendBackwardTransactionName))
             {
-                undo.Add(this);
                 var selected = new System.Collections.Generic.List<IShape>(Selected);
                 // Highest index first; with several shapes each moves to just below the lowest
                 // selected shape, so their relative order is kept.
@@ -1199,9 +1198,8 @@ namespace Zaldaren.Design
 
         public void SendToBack()
         {
-            using (var undo = UndoManager.BeginUndoGrouping(Properties.Resources.SendToBackTransactionName))
+            using (UndoManager.BeginUndoGrouping(Properties.Resources.SendToBackTransactionName))
             {
-                undo.Add(this);
                 var selected = new System.Collections.Generic.List<IShape>(Selected);
                 // Highest first, so each later shape pushed to the back ends below the earlier
                 // ones and the order is kept.
@@ -1221,9 +1219,8 @@ namespace Zaldaren.Design
 
         public void BringForward()
         {
-            using (var undo = UndoManager.BeginUndoGrouping(Properties.Resources.BringForwardTransactionName))
+            using (UndoManager.BeginUndoGrouping(Properties.Resources.BringForwardTransactionName))
             {
-                undo.Add(this);
                 var selected = new System.Collections.Generic.List<IShape>(Selected);
                 // Lowest index first, so moving one shape up does not pass over another selected
                 // one; with several they go above the highest.
@@ -1253,9 +1250,8 @@ namespace Zaldaren.Design
 
         public void BringToFront()
         {
-            using (var undo = UndoManager.BeginUndoGrouping(Properties.Resources.BringToFrontTransactionName))
+            using (UndoManager.BeginUndoGrouping(Properties.Resources.BringToFrontTransactionName))
             {
-                undo.Add(this);
                 var selected = new System.Collections.Generic.List<IShape>(Selected);
                 // Lowest first, so the highest selected shape ends on top.
                 selected.Sort((IShape item1, IShape item2) => item1.Index.CompareTo(item2.Index));

@@ -30,9 +30,10 @@ namespace Zaldaren.Tests.Design
         }
 
         // Align left (to the selected objects) moves the selected shapes, bring to front reorders the
-        // slide's shapes, group puts them into one group, which undo takes off the slide.
+        // slide's shapes, group puts them into one group and ungroup takes them out again; undo of
+        // each puts the slide back as it was (places, order, parents), redo does it again.
         [Fact]
-        public void AlignBringToFrontAndGroupFoundByClassChangeTheSlide()
+        public void AlignBringToFrontGroupAndUngroupFoundByClassChangeTheSlide()
         {
             InStory(fixture, (file, window) =>
             {
@@ -49,12 +50,20 @@ namespace Zaldaren.Tests.Design
                 Assert.True(align.Enabled);
                 align.Execute(Array.Empty<object>());
                 Assert.Equal(100, second.Location.Left);
+                file.Story.Undo();
+                Assert.Equal(new RectangleF(200, 150, 80, 40), second.Location);
+                file.Story.Redo();
+                Assert.Equal(new RectangleF(100, 150, 80, 40), second.Location);
 
                 first.SelectOnly(ShapeSelectionReason.Added);
                 var front = Command.GetCommand<BringToFrontCommand>();
                 front.Update();
                 Assert.True(front.Enabled);
                 front.Execute(Array.Empty<object>());
+                Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
+                file.Story.Undo();
+                Assert.Equal(new IShape[] { first, second }, slide.Shapes.ToArray());
+                file.Story.Redo();
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
 
                 second.Select(ShapeSelectionReason.Added);
@@ -66,7 +75,27 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(new[] { first, second }.OrderBy(shape => shape.Guid), made.Children.OfType<IShape>().OrderBy(shape => shape.Guid));
                 Assert.All(new[] { first, second }, shape => Assert.Same(made, shape.Parent));
                 file.Story.Undo();
+                Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
+                Assert.All(new[] { first, second }, shape => Assert.Null(shape.Parent));
+                file.Story.Redo();
+                Assert.Same(made, Assert.Single(slide.Shapes.OfType<IGroup>()));
+                Assert.All(new[] { first, second }, shape => Assert.Same(made, shape.Parent));
+
+                made.SelectOnly(ShapeSelectionReason.Added);
+                var grouped = slide.Shapes.ToArray();
+                var ungroup = Command.GetCommand<UngroupCommand>();
+                ungroup.Update();
+                Assert.True(ungroup.Enabled);
+                ungroup.Execute(Array.Empty<object>());
+                Assert.Equal(new[] { first, second }.OrderBy(shape => shape.Guid), slide.Shapes.OrderBy(shape => shape.Guid));
+                Assert.All(new[] { first, second }, shape => Assert.Null(shape.Parent));
+                Assert.Equal(new RectangleF(100, 150, 80, 40), second.Location);
+                file.Story.Undo();
+                Assert.Equal(grouped, slide.Shapes.ToArray());
+                Assert.All(new[] { first, second }, shape => Assert.Same(made, shape.Parent));
+                file.Story.Redo();
                 Assert.Empty(slide.Shapes.OfType<IGroup>());
+                Assert.All(new[] { first, second }, shape => Assert.Null(shape.Parent));
             });
         }
 
@@ -179,6 +208,8 @@ namespace Zaldaren.Tests.Design
 
                     var slide = file.Story.Scenes.SelectMany(s => s.Slides).First();
                     ProjectProvider.CurrentSlide = slide;
+                    // As the slide view's timeline does for the slide it opens.
+                    ProjectFile.TimelineService.TimeManagerController = (Zaldaren.Timeline.Interfaces.Model.ITimeManagerController)slide;
                     using (var window = new TestMainForm(slide))
                     {
                         Command.View = Views.Slide;

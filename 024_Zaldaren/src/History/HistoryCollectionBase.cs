@@ -53,7 +53,8 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
     public virtual string UndoActionName => null;
 
     /// <summary>
-    /// When true, each change commits the open undo group, so the change stands as its own step.
+    /// When true, each change records the list as it was before in the open undo step, or in a
+    /// step of its own when none is open.
     /// </summary>
     protected virtual bool AutoCommitOnChange => false;
 
@@ -62,14 +63,15 @@ public class HistoryCollectionBase<T> : SerializedCollectionBase<T>, IHistoryCol
     /// </summary>
     public IUndoManager UndoManager => ContainerFactoryBase.Container?.ResolveOptional<IUndoManagerProvider>()?.UndoManager;
 
-    protected override void OnChangeComplete(CollectionChangeReason reason, T value)
+    protected override void OnChange(CollectionChangeReason reason, T value)
     {
-        base.OnChangeComplete(reason, value);
-
         if (AutoCommitOnChange && !IsUpdating)
         {
-            UndoManager?.CommitTopLevelUndoGroup();
+            using var undo = UndoManager?.BeginUndoGrouping(UndoActionName);
+            undo?.Add(this);
         }
+
+        base.OnChange(reason, value);
     }
 
     public virtual IHistoryState Save()

@@ -362,6 +362,7 @@ namespace Zaldaren.Collections.Generic
             {
                 return;
             }
+            OnInsert(item);
             OnChange(CollectionChangeReason.Add, item);
             List.Add(item);
             OnInsertComplete(List.Count - 1, item);
