@@ -43,3 +43,16 @@ void *CreateRectRgn(int left, int top, int right, int bottom)
 {
     return (void *)1;
 }
+
+/* A memory device context (compatible with the screen's): like the screen's, it keeps no objects and
+   has no device behind it (text drawn into it draws nothing); a handle that stands for it, and
+   deleting it succeeds. */
+void *CreateCompatibleDC(void *hdc)
+{
+    return (void *)2;
+}
+
+int DeleteDC(void *hdc)
+{
+    return 1;
+}

@@ -166,3 +166,20 @@ int SetForegroundWindow(void *hwnd)
 {
     return 0;
 }
+
+/* The desktop window is the X server's root window, which Mono keeps: a handle that stands for it
+   (it is only handed back to GetDC, whose device context stands for the whole screen). */
+void *GetDesktopWindow(void)
+{
+    return (void *)1;
+}
+
+#define SM_CXVSCROLL 2
+
+/* System metrics of the screen the tests run on: the width of a vertical scroll bar is that of the
+   scroll bars Mono draws on it (16 pixels); other metrics are not known here and answer 0, as Windows
+   does for an index it does not know. */
+int GetSystemMetrics(int index)
+{
+    return index == SM_CXVSCROLL ? 16 : 0;
+}

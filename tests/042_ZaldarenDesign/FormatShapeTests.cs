@@ -1,5 +1,11 @@
 using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
+using Zaldaren.Design;
+using Zaldaren.Design.Toolbox;
+using Zaldaren.Design.Toolbox.Tools;
+using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Tests.Foundation;
@@ -7,12 +13,46 @@ using Zaldaren.Tests.Foundation;
 namespace Zaldaren.Tests.Design
 {
     /// <summary>
-    /// Formatting a picture as the Format Shape dialog's picture tab offers it: the blend modes it
-    /// lists paint the picture through the blend the mode creates.
+    /// Formatting a shape with the Format Shape dialog: its fill tab, and the blend modes its picture
+    /// tab lists, which paint the picture through the blend the mode creates.
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public sealed class FormatShapeTests
     {
+        private readonly ProductContainerFixture fixture;
+
+        public FormatShapeTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // The fill tab of the Format Shape dialog, made and fed the selection's appearances as the
+        // dialog does (the dialog as a whole holds a WPF tab, CornerRadiusTab, that Mono can't load):
+        // Solid fill gives the selected picture a fill; one undo takes it back. The picture's gradient
+        // has stops of plain colours (the default stops are theme colours, which need WPF).
+        [Fact]
+        public void SolidFillOnTheFillTabFillsTheSelectedShapeAndUndoTakesItBack()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var picture = CommandTests.AddPicture(slide, new RectangleF(100, 50, 80, 40));
+                picture.Appearance.GradientFill.Stops.Add(new GradientStop(0, ThemeColor.FromColor(Color.White)));
+                picture.Appearance.GradientFill.Stops.Add(new GradientStop(100, ThemeColor.FromColor(Color.Gray)));
+                picture.SelectOnly(ShapeSelectionReason.Added);
+                var before = picture.Appearance.FillType;
+                Assert.NotEqual(FillType.Solid, before);
+                using (var tab = new ToolPropertiesTab { Tab = new FillTab() })
+                {
+                    tab.Tab.SetAppearances(FormatterContext.Appearances);
+                    ((RadioButton)tab.UI.Controls.Find("radioButtonSolidFill", true).Single()).Checked = true;
+                    Assert.Equal(FillType.Solid, picture.Appearance.FillType);
+                    file.Story.Undo();
+                    Assert.Equal(before, picture.Appearance.FillType);
+                }
+            });
+        }
+
         [Fact]
         public void PictureBlendModesOfThePictureTabPaintThePicture()
         {
