@@ -466,13 +466,15 @@ internal class Asset : BaseAsset, IAsset, IMutableAsset, ITranslationItemsProvid
     }
 
     /// <summary>
-    /// Reads the asset's data from its media part in the package.
+    /// Reads the asset's data from its media part in the package; an asset whose part the package
+    /// lacks is recorded in the package's errors.
     /// </summary>
     public void Open(IPackage package)
     {
         var part = DataPart(package);
         if (part == null)
         {
+            package?.Errors?.AddMissingAsset(this);
             return;
         }
 

@@ -145,7 +145,7 @@ namespace Zaldaren.Design
         private AiReferenceCollection aiReferences;
         private IssueData issueData;
         private IScenes scenes;
-        private IAssets assets;
+        private protected IAssets assets;
         private CharacterNameMap characterNameMap;
         private IVariables variables;
         private BackgroundAudio.BackgroundAudio backgroundAudio;

@@ -73,6 +73,11 @@ namespace ElbeLia
             {
                 readScenes = new StorylineScenes(sceneList, context) { Project = this };
             }
+            var mediaList = xelement.Element("mediaLst");
+            if (mediaList != null)
+            {
+                assets = new Assets(this, mediaList, context);
+            }
             var quizManagerElement = xelement.Element("quizMgr");
             if (quizManagerElement != null)
             {

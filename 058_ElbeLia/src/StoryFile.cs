@@ -198,6 +198,10 @@ namespace ElbeLia
                     Load(package, context, readOnly);
                 }
 
+                // The story's assets are in place once the context is done: those whose data was
+                // not read with them are opened from the package, which records a missing part.
+                Story.Assets.EnsureAssetsAreLoaded();
+
                 if (package.Errors?.HasErrors == true)
                 {
                     Story.Repair(package.Errors);

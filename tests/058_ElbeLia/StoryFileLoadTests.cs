@@ -1,0 +1,123 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using ElbeLia;
+using Xunit;
+using Zaldaren.Design;
+using Zaldaren.Design.Document;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Tests.Design;
+using Zaldaren.Tests.Foundation;
+
+namespace Zaldaren.Tests.Authoring
+{
+    /// <summary>
+    /// A story read from its package as the open command reads it (StoryFile.LoadFromFile). The
+    /// package holds the story element with its media list and the media parts, written by the
+    /// story's own writers (the whole save stops under Mono at the theme part: its masters' layer
+    /// colours need WPF's Color).
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class StoryFileLoadTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public StoryFileLoadTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void ALoadedStoryKeepsItsPictureAndItsData()
+        {
+            WithSavedPicture((path, picturePath, asset) =>
+            {
+                var loaded = new StoryFile();
+                Assert.Equal(OpenResult.Success, loaded.LoadFromFile(path, true));
+                try
+                {
+                    Assert.False(loaded.Repaired);
+                    Assert.Equal(asset.GetBuffer(), loaded.Story.Assets.FindAsset(asset.Guid).GetBuffer());
+                }
+                finally
+                {
+                    loaded.Close();
+                }
+            });
+        }
+
+        // A package that lost the picture's media part is repaired as it is opened: the repairer
+        // reads the picture again from the file it was inserted from.
+        [Fact]
+        public void APictureWhosePartIsMissingIsReadAgainFromItsFileOnLoad()
+        {
+            WithSavedPicture((path, picturePath, asset) =>
+            {
+                using (var package = new StoryPackage(path, FileMode.Open, FileAccess.ReadWrite))
+                {
+                    var part = asset.DataPart(package);
+                    foreach (var relationship in part.GetDataPartReferenceRelationships().ToList())
+                    {
+                        relationship.Container.DeleteReferenceRelationship(relationship);
+                    }
+                    package.DeletePart(part);
+                    package.Save();
+                }
+
+                var loaded = new StoryFile();
+                Assert.Equal(OpenResult.Success, loaded.LoadFromFile(path, true));
+                try
+                {
+                    Assert.True(loaded.Repaired);
+                    Assert.Equal(File.ReadAllBytes(picturePath), loaded.Story.Assets.FindAsset(asset.Guid).GetBuffer());
+                }
+                finally
+                {
+                    loaded.Close();
+                }
+            });
+        }
+
+        // A new story with a picture inserted from a file, written to a story package.
+        private void WithSavedPicture(Action<string, string, IAsset> test)
+        {
+            var picturePath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".story");
+            try
+            {
+                using (var bitmap = new Bitmap(40, 30))
+                {
+                    using (var graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.Clear(Color.Teal);
+                    }
+                    bitmap.Save(picturePath, ImageFormat.Png);
+                }
+                StoryModelTests.WithStory(fixture, (file, slide) =>
+                {
+                    ShapeFactory.CreateShape<IPictureShape>(shape => shape.Initialize(slide, picturePath));
+                    var story = file.Story;
+                    using (var package = StoryPackage.Create(path))
+                    {
+                        using (var context = new XStreamingContext(package, XContextState.File, file.FileVersionEnforcer))
+                        using (var writer = new XWriter(package, package.AddMainPart(), context, story.Assets))
+                        {
+                            writer.Add(new XElement(story.XName, new XAttribute("id", story.Guid), story.Assets.CreateXElement(writer, "mediaLst")));
+                        }
+                        package.Save();
+                    }
+                    test(path, picturePath, story.Assets.FindAssetByFileName(picturePath));
+                });
+            }
+            finally
+            {
+                File.Delete(picturePath);
+                File.Delete(path);
+            }
+        }
+    }
+}
