@@ -25,6 +25,12 @@ public sealed class Module : Autofac.Module
         builder.RegisterAutoActivatingSingleton<VariableValidator>(e => Instances.VariableValidator = e.Instance);
         builder.RegisterAutoActivatingSingleton<VideoAnalyticsTracker>(e => Instances.VideoAnalyticsTracker = e.Instance);
         builder.RegisterAutoActivatingSingleton<Themes>(e => ThemesProvider.Current = e.Instance);
+        // The painter of a video shape's controls (its layer sizes and hit-tests by them): the
+        // video's own player theme, else the project's.
+        builder.Register(_ => new Shapes.Controls.VideoRendering.RoutingVideoControlsPainterFactory(
+                new Video.ControlStyling.VideoPlayerColorGenerator(new Video.ControlStyling.IndividualVideoPlayerThemePicker(new Video.ControlStyling.ProjectVideoPlayerThemePicker())),
+                new StockMedia.SvgIconRenderer(new StockMedia.SvgPathCoordinatesNormalizer())))
+            .SingleInstance().AutoActivate().OnActivated(e => Instances.VideoControlsPainterFactory = e.Instance);
 
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
