@@ -80,6 +80,59 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
 
     #endregion
 
+    #region XML
+
+    /// <summary>
+    /// The scene in the stored scene's names (name, desc, primaryId) with its slides: a file holds
+    /// each slide as a part of its own, listed by part id ("sldIdLst"); any other writer (the
+    /// clipboard) gets them within the scene ("slides").
+    /// </summary>
+    public override XElement CreateXElement(IXWriter writer)
+    {
+        var xelement = base.CreateXElement(writer);
+        xelement.Add(new XAttribute("name", name),
+            new XAttribute("desc", description),
+            new XAttribute("primaryId", primary?.Guid ?? Guid.Empty));
+        if (Zaldaren.DataModel.ModelWriterExtensions.IsWritingToFile(writer))
+        {
+            xelement.Add(new XElement("sldIdLst", slides.Select(slide => new XElement("sldId", slide.PartId))));
+            (slides as Slides)?.WriteXDocument(writer);
+        }
+        else
+        {
+            xelement.Add((slides as Slides)?.CreateXElement(writer, "slides"));
+        }
+
+        return xelement;
+    }
+
+    public override void ReadXElement(XElement xelement, IXContext context)
+    {
+        base.ReadXElement(xelement, context);
+        name = (string)xelement.Attribute("name") ?? string.Empty;
+        description = (string)xelement.Attribute("desc") ?? string.Empty;
+        var slideIds = xelement.Element("sldIdLst");
+        var slideList = slideIds != null && context is Document.IXStreamingContext streamingContext
+            ? new XElement("slides", slideIds.Elements("sldId")
+                .Select(slideId => streamingContext.GetPartById(slideId.Value))
+                .Where(part => part != null)
+                .Select(part =>
+                {
+                    using var stream = part.Read();
+                    return XElement.Load(stream);
+                }))
+            : xelement.Element("slides");
+        if (slideList != null)
+        {
+            slides = CreateSlidesInstance(slideList, context);
+            slides.Scene = this;
+            var primaryId = (Guid?)xelement.Attribute("primaryId");
+            primary = slides.FirstOrDefault(slide => slide.Guid == primaryId);
+        }
+    }
+
+    #endregion
+
     public event PropertyChangedEventHandler PropertyChanged;
 
     #region Properties

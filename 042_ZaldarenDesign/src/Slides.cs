@@ -319,7 +319,7 @@ namespace Zaldaren.Design
             return false;
         }
 
-        private void WriteXDocument(IXWriter writer)
+        internal void WriteXDocument(IXWriter writer)
         {
             var slides = AsReadOnly();
             foreach (var slide in slides)

@@ -277,6 +277,57 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The story's scenes written into a story package as its save writes them (the media list,
+        // then the scene list, whose slides each become a part of their own) and read back as
+        // opening the story reads them: the scene comes back with its name and its slide, whose
+        // picture keeps its place. (A scene wrote neither its name nor its slides. The rest of the
+        // save, the theme, stops under Mono at the theme colours' WPF Color.)
+        [Fact]
+        public void AStorysSceneIsSavedIntoItsPackageWithItsSlidesAndLoaded()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(30, 40, 50, 60));
+                slide.Scene.Name = "Intro";
+                var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+                try
+                {
+                    using (var package = StoryPackage.Create(path))
+                    {
+                        using (var writer = new XWriter(package, package.AddMainPart(), new XStreamingContext(package, XContextState.File), file.Story.Assets))
+                        {
+                            writer.Add(new XElement("project",
+                                file.Story.Assets.CreateXElement(writer, "mediaLst"),
+                                file.Story.Scenes.CreateXElement(writer, "sceneLst")));
+                        }
+
+                        package.Save();
+                    }
+
+                    using (var package = StoryPackage.OpenReadOnly(path))
+                    {
+                        XElement project;
+                        using (var stream = package.MainPart.Read())
+                        {
+                            project = XElement.Load(stream);
+                        }
+
+                        var scene = Assert.Single(new StorylineScenes(project.Element("sceneLst"), new XStreamingContext(package, XContextState.File)));
+                        Assert.Equal("Intro", scene.Name);
+                        var loaded = Assert.Single(scene.Slides);
+                        Assert.Equal(slide.Guid, loaded.Guid);
+                        Assert.Same(loaded, scene.Primary);
+                        var read = Assert.IsType<Picture>(Assert.Single(loaded.Shapes));
+                        Assert.Equal((picture.Guid, picture.Location), (read.Guid, read.Location));
+                    }
+                }
+                finally
+                {
+                    System.IO.File.Delete(path);
+                }
+            });
+        }
+
         // A slide written as the story writes a slide's element and read back as the story (and a
         // slide paste) makes a slide from one: by the element's name, through the class factory.
         private static ISlide WrittenAndReadBack(ISlide slide)
