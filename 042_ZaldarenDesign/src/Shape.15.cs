@@ -31,8 +31,8 @@ namespace Zaldaren.Design
 
         /// <summary>
         /// The shape's own element content, in the names of the stored shape (name, rotation and
-        /// asset attributes, the location and the slide size it was placed for, its animations):
-        /// what a copy carries to the clipboard and a slide to its file.
+        /// asset attributes, the location and the slide size it was placed for, its animations and
+        /// triggers): what a copy carries to the clipboard and a slide to its file.
         /// </summary>
         public override XElement CreateXElement(IXWriter writer)
         {
@@ -43,7 +43,8 @@ namespace Zaldaren.Design
                 AssetGuid == System.Guid.Empty ? null : new XAttribute("assetG", AssetGuid),
                 _location.CreateXElement("loc"),
                 slidesize.CreateXElement("sldSz"),
-                animations?.CreateXElement(writer, "animEffect"));
+                animations?.CreateXElement(writer, "animEffect"),
+                (_triggers as TriggerCollection)?.CreateXElement(writer, "trigLst"));
             return xelement;
         }
 
@@ -68,6 +69,12 @@ namespace Zaldaren.Design
             if (designedSize != null)
             {
                 slidesize = designedSize.ToSize();
+            }
+
+            var triggerList = xelement.Element("trigLst");
+            if (triggerList != null)
+            {
+                _triggers = new TriggerCollection(triggerList, context) { ITrigger = this };
             }
 
             var effect = xelement.Element("animEffect");

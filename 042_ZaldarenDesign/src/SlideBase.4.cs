@@ -115,7 +115,7 @@ public abstract partial class SlideBase
 
     /// <summary>
     /// The slide's own part of its element, in the stored slide's names: its name, layout, shapes
-    /// ("shapeLst") and transition ("trans", its duration and the transition's own element). A
+    /// ("shapeLst"), triggers ("trigLst") and transition ("trans", its duration and the transition's own element). A
     /// slide written is marked upgraded to the drawing theme, as the stored slide's model does.
     /// </summary>
     public override XElement CreateXElement(IXWriter writer)
@@ -126,6 +126,7 @@ public abstract partial class SlideBase
             new XAttribute("layoutG", layoutguid),
             new XAttribute("isDrawingThemeUpgraded", isDrawingThemeUpgraded),
             shapes?.CreateXElement(writer, "shapeLst"),
+            (triggers as TriggerCollection)?.CreateXElement(writer, "trigLst"),
             new XElement("trans",
                 transitionDuration.HasValue ? new XAttribute("dur", transitionDuration.Value) : null,
                 (transition as Transition)?.CreateXElement(writer, null)));
@@ -142,6 +143,11 @@ public abstract partial class SlideBase
         if (shapeList != null)
         {
             shapes = new ShapeCollection(this, shapeList, context);
+        }
+        var triggerList = xelement.Element("trigLst");
+        if (triggerList != null)
+        {
+            triggers = new TriggerCollection(triggerList, context) { ITrigger = this };
         }
         var transitionElement = xelement.Element("trans");
         transitionDuration = (TimeSpan?)transitionElement?.Attribute("dur");

@@ -221,9 +221,9 @@ namespace Zaldaren.Tests.Design
             });
         }
 
-        // A new story's slide holding two pictures, written as the story writes a slide and read
-        // back as it reads one: the same shapes come back in their order, places and names, on the
-        // same layout. (A slide wrote none of its own state.) A rectangle or a text box (every
+        // A new story's slide holding two pictures (one with a click trigger), written as the story
+        // writes a slide and read back as it reads one: the same shapes come back in their order,
+        // places, names and triggers, on the same layout. (A slide wrote none of its own state.) A rectangle or a text box (every
         // drawn shape is a text box) is written with a check of its text, which under Mono stops at
         // the text engine's WPF weak events.
         [Fact]
@@ -233,6 +233,11 @@ namespace Zaldaren.Tests.Design
             {
                 var picture = StoryModelTests.AddPicture(slide, new RectangleF(200, 40, 50, 40));
                 var second = StoryModelTests.AddPicture(slide, new RectangleF(10, 20, 100, 50));
+                second.Triggers.Add(Zaldaren.Design.Triggers.TriggerBaseCreator.Create(data =>
+                {
+                    data.OnStringEvent = "OnClick";
+                    data.Action = Zaldaren.Design.Triggers.Action.jumpToSlide;
+                }));
                 slide.Name = "Welcome";
 
                 // Opened again: the slide read back stands in the story in place of the one saved.
@@ -249,6 +254,8 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(slide.Shapes.Select(shape => (shape.GetType(), shape.Guid, shape.Location, shape.Name)),
                     loaded.Shapes.Select(shape => (shape.GetType(), shape.Guid, shape.Location, shape.Name)));
                 Assert.Equal(picture.AssetGuid, ((Picture)loaded.Shapes[0]).AssetGuid);
+                Assert.Equal(second.Triggers.Select(trigger => trigger.Guid), loaded.Shapes[1].Triggers.Select(trigger => trigger.Guid));
+                Assert.Equal(slide.Triggers.Select(trigger => trigger.Guid), loaded.Triggers.Select(trigger => trigger.Guid));
                 Assert.All(loaded.Shapes, shape => Assert.Same(loaded, shape.Slide));
             });
         }
