@@ -115,8 +115,9 @@ public abstract partial class SlideBase
 
     /// <summary>
     /// The slide's own part of its element, in the stored slide's names: its name, layout, shapes
-    /// ("shapeLst"), triggers ("trigLst") and transition ("trans", its duration and the transition's own element). A
-    /// slide written is marked upgraded to the drawing theme, as the stored slide's model does.
+    /// ("shapeLst"), triggers ("trigLst") and transition ("trans", its duration and the
+    /// transition's own element). A slide written is marked upgraded to the drawing theme, as the
+    /// stored slide's model does.
     /// </summary>
     public override XElement CreateXElement(IXWriter writer)
     {
