@@ -99,6 +99,33 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // Distribute horizontally (among the selected objects) spaces three shapes evenly between the
+        // outer two, which stay; undo puts the middle one back.
+        [Fact]
+        public void DistributeHorizontallySpacesTheSelectedShapesEvenly()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var left = AddPicture(slide, new RectangleF(0, 0, 40, 30));
+                var middle = AddPicture(slide, new RectangleF(50, 100, 40, 30));
+                var right = AddPicture(slide, new RectangleF(200, 50, 40, 30));
+
+                left.SelectOnly(ShapeSelectionReason.Added);
+                middle.Select(ShapeSelectionReason.Added);
+                right.Select(ShapeSelectionReason.Added);
+                Command.GetCommand<AlignSelectedObjectsCommand>().Execute(Array.Empty<object>());
+                var distribute = Command.GetCommand<DistributeHorizontallyCommand>();
+                distribute.Update();
+                Assert.True(distribute.Enabled);
+                distribute.Execute(Array.Empty<object>());
+                Assert.Equal(new[] { new RectangleF(0, 0, 40, 30), new RectangleF(100, 100, 40, 30), new RectangleF(200, 50, 40, 30) },
+                    new[] { left.Location, middle.Location, right.Location });
+                file.Story.Undo();
+                Assert.Equal(new RectangleF(50, 100, 40, 30), middle.Location);
+            });
+        }
+
         // The rectangle button of the ribbon's shape gallery, in a project whose default shape style
         // carries its own colours (no theme quick style): the stage takes the drawn points, the command
         // makes the shape, which takes the drawn bounds and is selected; one undo removes it.
