@@ -288,6 +288,36 @@ namespace Zaldaren.Design
             NotifyShapeZOrderChanged(value);
         }
 
+        /// <summary>
+        /// The snapshot's list is read back quietly: as ChildCollection.Restore does, the shapes that
+        /// left or came back are told here as a remove or an insert tells them (layer, owner,
+        /// notifications), and the z-orders follow the restored order.
+        /// </summary>
+        public override void Restore(IHistoryState state)
+        {
+            var oldList = ToArray();
+            base.Restore(state);
+            var newList = ToArray();
+
+            for (var i = 0; i < oldList.Length; i++)
+            {
+                if (Array.IndexOf(newList, oldList[i]) < 0)
+                {
+                    OnRemoveComplete(i, oldList[i]);
+                }
+            }
+
+            for (var i = 0; i < newList.Length; i++)
+            {
+                if (Array.IndexOf(oldList, newList[i]) < 0)
+                {
+                    OnInsertComplete(i, newList[i]);
+                }
+            }
+
+            Slide?.UpdateChildZOrder();
+        }
+
         #endregion
 
         public IProject Project

@@ -63,6 +63,7 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
                 file.Story.Undo();
                 Assert.Equal(new IShape[] { first, second }, slide.Shapes.ToArray());
+                Assert.Equal(new[] { 0, 1 }, new[] { first.Index, second.Index });
                 file.Story.Redo();
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
 
@@ -77,8 +78,10 @@ namespace Zaldaren.Tests.Design
                 file.Story.Undo();
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
                 Assert.All(new[] { first, second }, shape => Assert.Null(shape.Parent));
+                Assert.DoesNotContain(made.Layer, window.Stage.Layers);
                 file.Story.Redo();
                 Assert.Same(made, Assert.Single(slide.Shapes.OfType<IGroup>()));
+                Assert.Contains(made.Layer, window.Stage.Layers);
                 Assert.All(new[] { first, second }, shape => Assert.Same(made, shape.Parent));
 
                 made.SelectOnly(ShapeSelectionReason.Added);
