@@ -286,6 +286,7 @@ namespace Zaldaren.Design
             }
 
             NotifyShapeZOrderChanged(value);
+            OrderLayers();
         }
 
         /// <summary>
@@ -316,6 +317,7 @@ namespace Zaldaren.Design
             }
 
             Slide?.UpdateChildZOrder();
+            OrderLayers();
         }
 
         #endregion
@@ -707,6 +709,20 @@ namespace Zaldaren.Design
         {
             // Created again if ever null, so callers never receive null.
             get { return layers ?? (layers = new ShapeLayers(this)); }
+        }
+
+        /// <summary>
+        /// The stage paints and hit-tests the layers in list order: the shapes' layers take their
+        /// places in the order of their shapes (other layers keep theirs).
+        /// </summary>
+        private void OrderLayers()
+        {
+            var shapeLayers = AsReadOnly().Where(shape => shape.HasLayer && Layers.Contains(shape.Layer)).Select(shape => shape.Layer).ToList();
+            var slots = Enumerable.Range(0, Layers.Count).Where(i => shapeLayers.Contains(Layers[i])).ToList();
+            for (var i = 0; i < slots.Count; i++)
+            {
+                Layers[slots[i]] = shapeLayers[i];
+            }
         }
 
         public IImageContext StageContext => layers?.StageContext;

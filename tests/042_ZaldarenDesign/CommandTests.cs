@@ -61,9 +61,11 @@ namespace Zaldaren.Tests.Design
                 Assert.True(front.Enabled);
                 front.Execute(Array.Empty<object>());
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
+                Assert.Equal(new Zaldaren.Drawing.Imaging.Layer[] { second.Layer, first.Layer }, window.Stage.Layers);
                 file.Story.Undo();
                 Assert.Equal(new IShape[] { first, second }, slide.Shapes.ToArray());
                 Assert.Equal(new[] { 0, 1 }, new[] { first.Index, second.Index });
+                Assert.Equal(new Zaldaren.Drawing.Imaging.Layer[] { first.Layer, second.Layer }, window.Stage.Layers);
                 file.Story.Redo();
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
 
