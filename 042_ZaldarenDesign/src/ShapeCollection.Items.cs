@@ -286,6 +286,38 @@ namespace Zaldaren.Design
             }
 
             NotifyShapeZOrderChanged(value);
+            OrderLayers();
+        }
+
+        /// <summary>
+        /// The snapshot's list is read back quietly: as ChildCollection.Restore does, the shapes that
+        /// left or came back are told here as a remove or an insert tells them (layer, owner,
+        /// notifications), and the z-orders follow the restored order.
+        /// </summary>
+        public override void Restore(IHistoryState state)
+        {
+            var oldList = ToArray();
+            base.Restore(state);
+            var newList = ToArray();
+
+            for (var i = 0; i < oldList.Length; i++)
+            {
+                if (Array.IndexOf(newList, oldList[i]) < 0)
+                {
+                    OnRemoveComplete(i, oldList[i]);
+                }
+            }
+
+            for (var i = 0; i < newList.Length; i++)
+            {
+                if (Array.IndexOf(oldList, newList[i]) < 0)
+                {
+                    OnInsertComplete(i, newList[i]);
+                }
+            }
+
+            Slide?.UpdateChildZOrder();
+            OrderLayers();
         }
 
         #endregion
@@ -677,6 +709,20 @@ namespace Zaldaren.Design
         {
             // Created again if ever null, so callers never receive null.
             get { return layers ?? (layers = new ShapeLayers(this)); }
+        }
+
+        /// <summary>
+        /// The stage paints and hit-tests the layers in list order: the shapes' layers take their
+        /// places in the order of their shapes (other layers keep theirs).
+        /// </summary>
+        private void OrderLayers()
+        {
+            var shapeLayers = AsReadOnly().Where(shape => shape.HasLayer && Layers.Contains(shape.Layer)).Select(shape => shape.Layer).ToList();
+            var slots = Enumerable.Range(0, Layers.Count).Where(i => shapeLayers.Contains(Layers[i])).ToList();
+            for (var i = 0; i < slots.Count; i++)
+            {
+                Layers[slots[i]] = shapeLayers[i];
+            }
         }
 
         public IImageContext StageContext => layers?.StageContext;
