@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -38,6 +39,40 @@ namespace Zaldaren.Tests
             Thread.Start();
             ready.Wait();
         }
+
+        /// <summary>
+        /// Acts once, on this thread, on the first visible form of the given kind as soon as it is
+        /// open: a modal dialog that the code under test shows and waits for. What the action throws
+        /// is kept in <see cref="DialogFailure"/> and the dialog is closed (Abort).
+        /// </summary>
+        public static void WhenOpen<TForm>(Action<TForm> action) where TForm : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
+                if (form == null)
+                    return;
+                timer.Dispose();
+                try
+                {
+                    action(form);
+                }
+                catch (Exception failure)
+                {
+                    // Mono raises a form's close once: after a close that threw (in FormClosing) a
+                    // new DialogResult closes nothing, and the dialog is hidden, which ends its
+                    // modal loop as well.
+                    DialogFailure = failure;
+                    form.DialogResult = DialogResult.Abort;
+                    form.Hide();
+                }
+            };
+            timer.Start();
+        }
+
+        /// <summary>What the last <see cref="WhenOpen"/> action threw (null when it threw nothing).</summary>
+        public static Exception DialogFailure { get; set; }
     }
 }
 

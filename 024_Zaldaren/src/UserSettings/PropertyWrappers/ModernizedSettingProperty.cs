@@ -32,8 +32,9 @@ namespace Zaldaren.UserSettings.PropertyWrappers
 
         public TProperty Value
         {
-            // Without the settings infrastructure the legacy store is all there is.
-            get => settingsMonitor == null ? legacyProperty.Value : valueGetter(settingsMonitor.CurrentValue);
+            // Without the settings infrastructure, or without an updater to write the section, the
+            // legacy store is where the value is kept.
+            get => settingsMonitor == null || settingsUpdater == null ? legacyProperty.Value : valueGetter(settingsMonitor.CurrentValue);
             set
             {
                 if (settingsMonitor != null && settingsUpdater != null)
