@@ -152,11 +152,11 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         } 
         // The two conditions are exact complements, so exactly one of the two variable groups is
         // ensured on each call.
-        if (resultsmode != QuizResultsMode.Questions || !mustpass)
+        if (resultsmode != QuizResultsMode.ResultsSlides || !mustpass)
         {
             EnsureScoringVariables(project, path);
         }
-        if (resultsmode == QuizResultsMode.Questions && mustpass)
+        if (resultsmode == QuizResultsMode.ResultsSlides && mustpass)
         {
             EnsurePassedVariable(project, path);
             EnsureQuizCountVariables(project, path);
@@ -1092,7 +1092,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
     {
         var isSurvey = true;
 
-        if (ResultsMode == QuizResultsMode.Questions)
+        if (ResultsMode == QuizResultsMode.ResultsSlides)
         {
             foreach (var data in ResultsDataList)
             {
@@ -1235,7 +1235,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         actiongroup.AddAction(complete);
         quizref.AddActionGroup(actiongroup);
 
-        if (ResultsMode == QuizResultsMode.Questions)
+        if (ResultsMode == QuizResultsMode.ResultsSlides)
         {
             foreach (var data in ResultsDataList)
             {
@@ -1329,7 +1329,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         }
         bwContent.AddVariable("QuizAdvanceModeWarningShown", eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
         
-        if (ResultsMode != QuizResultsMode.Questions)
+        if (ResultsMode != QuizResultsMode.ResultsSlides)
         {
             foreach (var childSlideBase in QuestionSlides)
             {
@@ -1490,7 +1490,7 @@ public class Quiz : HistoryCollectionItem, IObjectComboBoxItem, IResultSlideIden
         if (!writer.Context.ContainsWrittenFeature(ManifestFeatures.CombinedResultVariables.FeatureName))
         {
             // Standard check for this Quiz instance
-            if (MustPass && ResultsMode == QuizResultsMode.Questions)
+            if (MustPass && ResultsMode == QuizResultsMode.ResultsSlides)
             {
                 var failedVar = ProjectFile.Current.Variables.Find(FailedQuizzesGuid);
                 var passedVar = ProjectFile.Current.Variables.Find(PassedQuizzesGuid);

@@ -249,7 +249,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
         {
             // Unified players show an information prompt in place; other players open the message
             // scene's invalid-prompt slide as a modal window, with ActionOverrides.
-            var invalidPromptAction = ((IPlayerContentProvider)itrigger.Project).PlayerFrameData.PlayerType == "unified"
+            var invalidPromptAction = ((IPlayerContentProvider)Project).PlayerFrameData.PlayerType == "unified"
                 ? new bwPrompt(bwPromptType.InvalidPrompt, null)
                 : (bwAction)new bwActGotoAndPlay(
                     PlayerUtils.BuildPath("_player",
@@ -272,8 +272,10 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             .PlayerData
             .GetLayoutNameForSlideType(slideTypeName);
 
-        var nav = Zaldaren.Design.Publish.Player.SlideNavigationData.CopyFrom(
-            Slide.RootSlide.SlideNavigationData);
+        // A slide without navigation data of its own keeps the player's default features.
+        var nav = Slide.RootSlide.HasSlideNavigationData
+            ? Zaldaren.Design.Publish.Player.SlideNavigationData.CopyFrom(Slide.RootSlide.SlideNavigationData)
+            : new Zaldaren.Design.Publish.Player.SlideNavigationData();
 
         // The answered-question layout keeps slide navigation only when revisiting is allowed, and
         // never shows a submit button.
