@@ -61,8 +61,11 @@ namespace Zaldaren.Tests.Design
                 Assert.True(front.Enabled);
                 front.Execute(Array.Empty<object>());
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
+                Assert.Equal(new Zaldaren.Drawing.Imaging.Layer[] { second.Layer, first.Layer }, window.Stage.Layers);
                 file.Story.Undo();
                 Assert.Equal(new IShape[] { first, second }, slide.Shapes.ToArray());
+                Assert.Equal(new[] { 0, 1 }, new[] { first.Index, second.Index });
+                Assert.Equal(new Zaldaren.Drawing.Imaging.Layer[] { first.Layer, second.Layer }, window.Stage.Layers);
                 file.Story.Redo();
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
 
@@ -77,8 +80,10 @@ namespace Zaldaren.Tests.Design
                 file.Story.Undo();
                 Assert.Equal(new IShape[] { second, first }, slide.Shapes.ToArray());
                 Assert.All(new[] { first, second }, shape => Assert.Null(shape.Parent));
+                Assert.DoesNotContain(made.Layer, window.Stage.Layers);
                 file.Story.Redo();
                 Assert.Same(made, Assert.Single(slide.Shapes.OfType<IGroup>()));
+                Assert.Contains(made.Layer, window.Stage.Layers);
                 Assert.All(new[] { first, second }, shape => Assert.Same(made, shape.Parent));
 
                 made.SelectOnly(ShapeSelectionReason.Added);
@@ -96,6 +101,33 @@ namespace Zaldaren.Tests.Design
                 file.Story.Redo();
                 Assert.Empty(slide.Shapes.OfType<IGroup>());
                 Assert.All(new[] { first, second }, shape => Assert.Null(shape.Parent));
+            });
+        }
+
+        // Distribute horizontally (among the selected objects) spaces three shapes evenly between the
+        // outer two, which stay; undo puts the middle one back.
+        [Fact]
+        public void DistributeHorizontallySpacesTheSelectedShapesEvenly()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var left = AddPicture(slide, new RectangleF(0, 0, 40, 30));
+                var middle = AddPicture(slide, new RectangleF(50, 100, 40, 30));
+                var right = AddPicture(slide, new RectangleF(200, 50, 40, 30));
+
+                left.SelectOnly(ShapeSelectionReason.Added);
+                middle.Select(ShapeSelectionReason.Added);
+                right.Select(ShapeSelectionReason.Added);
+                Command.GetCommand<AlignSelectedObjectsCommand>().Execute(Array.Empty<object>());
+                var distribute = Command.GetCommand<DistributeHorizontallyCommand>();
+                distribute.Update();
+                Assert.True(distribute.Enabled);
+                distribute.Execute(Array.Empty<object>());
+                Assert.Equal(new[] { new RectangleF(0, 0, 40, 30), new RectangleF(100, 100, 40, 30), new RectangleF(200, 50, 40, 30) },
+                    new[] { left.Location, middle.Location, right.Location });
+                file.Story.Undo();
+                Assert.Equal(new RectangleF(50, 100, 40, 30), middle.Location);
             });
         }
 
