@@ -6,8 +6,8 @@ namespace ElbeLia.AssetLibrary
 {
     /// <summary>
     /// The media library's registrations (033's container registers this module). Written from its
-    /// callers: the current slide and current scene scopes take the <c>IProjectProvider</c> that the
-    /// container holds.
+    /// callers: the current slide and current scene scopes and the presenter that opens the library
+    /// window take the <c>IProjectProvider</c> that the container holds.
     /// </summary>
     public sealed class Module : global::Autofac.Module
     {
@@ -18,6 +18,9 @@ namespace ElbeLia.AssetLibrary
 
             builder.RegisterType<AssetLibraryCurrentSceneScope>()
                    .As<IAssetLibraryCurrentSceneScope>();
+
+            builder.RegisterType<AssetLibraryPresenter>()
+                   .As<Zaldaren.Design.IAssetLibraryPresenter>();
         }
     }
 }
