@@ -23,7 +23,12 @@ internal sealed class AssetLibraryPresenter : IAssetLibraryPresenter
     };
 
     private readonly IProjectProvider projectProvider;
-    private AssetLibraryWindow window;
+
+    /// <summary>
+    /// The open <see cref="AssetLibraryWindow"/>, held as an object: a field of a WPF type would make
+    /// the presenter's type (and the module that registers it) fail to load where WPF is absent.
+    /// </summary>
+    private object window;
 
     public AssetLibraryPresenter(IProjectProvider projectProvider)
     {
@@ -38,22 +43,24 @@ internal sealed class AssetLibraryPresenter : IAssetLibraryPresenter
     /// </summary>
     public void Show(Guid? assetLibraryItemGuid = null)
     {
-        if (window is null)
+        var shown = (AssetLibraryWindow)window;
+        if (shown is null)
         {
-            Open(picking: false, allowMultiSelect: true).Show();
+            shown = Open(picking: false, allowMultiSelect: true);
+            shown.Show();
         }
         else
         {
-            window.Activate();
+            shown.Activate();
         }
 
         if (assetLibraryItemGuid is Guid guid)
         {
-            var item = window.ViewModel.Items.FirstOrDefault(candidate => candidate.Guids.Contains(guid));
+            var item = shown.ViewModel.Items.FirstOrDefault(candidate => candidate.Guids.Contains(guid));
             if (item != null)
             {
-                window.ViewModel.SelectFilterForItemType(item.ItemType);
-                window.ViewModel.SelectItemsWithGuids(new[] { guid });
+                shown.ViewModel.SelectFilterForItemType(item.ItemType);
+                shown.ViewModel.SelectItemsWithGuids(new[] { guid });
             }
         }
     }
@@ -81,7 +88,7 @@ internal sealed class AssetLibraryPresenter : IAssetLibraryPresenter
 
     public ICharacterConfiguration ReplaceCharacter(IAsset existingAsset) => Pick(AssetLibraryItemType.Character, false, existingAsset).Select(ToCharacterConfiguration).FirstOrDefault();
 
-    public void Close() => window?.Close();
+    public void Close() => ((AssetLibraryWindow)window)?.Close();
 
     /// <summary>
     /// The kind of library item an asset is shown as; Unknown for an asset the library does not
