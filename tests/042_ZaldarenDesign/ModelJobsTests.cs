@@ -221,9 +221,9 @@ namespace Zaldaren.Tests.Design
             });
         }
 
-        // A new story's slide holding two pictures, written as the story writes a slide and read
-        // back as it reads one: the same shapes come back in their order, places and names, on the
-        // same layout. (A slide wrote none of its own state.) A rectangle or a text box (every
+        // A new story's slide holding two pictures (one with a click trigger), written as the story
+        // writes a slide and read back as it reads one: the same shapes come back in their order,
+        // places, names and triggers, on the same layout. (A slide wrote none of its own state.) A rectangle or a text box (every
         // drawn shape is a text box) is written with a check of its text, which under Mono stops at
         // the text engine's WPF weak events.
         [Fact]
@@ -233,6 +233,11 @@ namespace Zaldaren.Tests.Design
             {
                 var picture = StoryModelTests.AddPicture(slide, new RectangleF(200, 40, 50, 40));
                 var second = StoryModelTests.AddPicture(slide, new RectangleF(10, 20, 100, 50));
+                second.Triggers.Add(Zaldaren.Design.Triggers.TriggerBaseCreator.Create(data =>
+                {
+                    data.OnStringEvent = "OnClick";
+                    data.Action = Zaldaren.Design.Triggers.Action.jumpToSlide;
+                }));
                 slide.Name = "Welcome";
 
                 // Opened again: the slide read back stands in the story in place of the one saved.
@@ -249,6 +254,8 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(slide.Shapes.Select(shape => (shape.GetType(), shape.Guid, shape.Location, shape.Name)),
                     loaded.Shapes.Select(shape => (shape.GetType(), shape.Guid, shape.Location, shape.Name)));
                 Assert.Equal(picture.AssetGuid, ((Picture)loaded.Shapes[0]).AssetGuid);
+                Assert.Equal(second.Triggers.Select(trigger => trigger.Guid), loaded.Shapes[1].Triggers.Select(trigger => trigger.Guid));
+                Assert.Equal(slide.Triggers.Select(trigger => trigger.Guid), loaded.Triggers.Select(trigger => trigger.Guid));
                 Assert.All(loaded.Shapes, shape => Assert.Same(loaded, shape.Slide));
             });
         }
@@ -274,6 +281,57 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(marker.Guid, readMarker.Guid);
                 Assert.Equal("m1", ThreeSixtyDegreeMediaMarker.FindIdFromMarkerDataJson(readMarker.MarkerDataJson));
                 Assert.Same(readImage.BackingSlide, readMarker.BackingSlide);
+            });
+        }
+
+        // The story's scenes written into a story package as its save writes them (the media list,
+        // then the scene list, whose slides each become a part of their own) and read back as
+        // opening the story reads them: the scene comes back with its name and its slide, whose
+        // picture keeps its place. (A scene wrote neither its name nor its slides. The rest of the
+        // save, the theme, stops under Mono at the theme colours' WPF Color.)
+        [Fact]
+        public void AStorysSceneIsSavedIntoItsPackageWithItsSlidesAndLoaded()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(30, 40, 50, 60));
+                slide.Scene.Name = "Intro";
+                var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+                try
+                {
+                    using (var package = StoryPackage.Create(path))
+                    {
+                        using (var writer = new XWriter(package, package.AddMainPart(), new XStreamingContext(package, XContextState.File), file.Story.Assets))
+                        {
+                            writer.Add(new XElement("project",
+                                file.Story.Assets.CreateXElement(writer, "mediaLst"),
+                                file.Story.Scenes.CreateXElement(writer, "sceneLst")));
+                        }
+
+                        package.Save();
+                    }
+
+                    using (var package = StoryPackage.OpenReadOnly(path))
+                    {
+                        XElement project;
+                        using (var stream = package.MainPart.Read())
+                        {
+                            project = XElement.Load(stream);
+                        }
+
+                        var scene = Assert.Single(new StorylineScenes(project.Element("sceneLst"), new XStreamingContext(package, XContextState.File)));
+                        Assert.Equal("Intro", scene.Name);
+                        var loaded = Assert.Single(scene.Slides);
+                        Assert.Equal(slide.Guid, loaded.Guid);
+                        Assert.Same(loaded, scene.Primary);
+                        var read = Assert.IsType<Picture>(Assert.Single(loaded.Shapes));
+                        Assert.Equal((picture.Guid, picture.Location), (read.Guid, read.Location));
+                    }
+                }
+                finally
+                {
+                    System.IO.File.Delete(path);
+                }
             });
         }
 
