@@ -71,10 +71,10 @@ internal sealed class SplashForm : Form, ISplashForm
         // the comparison reads the label's Text, and it runs before the InvokeRequired check.
         if (metroLabelStatus.Text == value) return;
 
-        // Invoke blocks the calling thread until the UI thread has set the text, so a status
-        // update is in place before the caller continues.
-        if (InvokeRequired) Invoke(new MethodInvoker(() => metroLabelStatus.Text = value));
-        else metroLabelStatus.Text = value;
+        // Invoke blocks the calling thread until the UI thread has set the text and repainted, so a
+        // status update is in place before the caller continues.
+        if (InvokeRequired) { Invoke(new MethodInvoker(() => UpdateStatus(value))); return; }
+        metroLabelStatus.Text = value;
 
         Invalidate();
     }
