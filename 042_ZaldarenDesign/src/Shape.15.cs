@@ -30,14 +30,15 @@ namespace Zaldaren.Design
         }
 
         /// <summary>
-        /// The shape's own element content, in the names of the stored shape (name, rotation and
-        /// asset attributes, the location and the slide size it was placed for, its animations and
+        /// The shape's own element content, in the names of the stored shape (its state flags, name,
+        /// rotation and asset attributes, the location and the slide size it was placed for, its animations and
         /// triggers): what a copy carries to the clipboard and a slide to its file.
         /// </summary>
         public override XElement CreateXElement(IXWriter writer)
         {
             var xelement = base.CreateXElement(writer);
             xelement.Add(
+                new XAttribute("state", SerializedState),
                 string.IsNullOrEmpty(name) ? null : new XAttribute("name", name),
                 new XAttribute("rot", _rotation.ToString(System.Globalization.CultureInfo.InvariantCulture)),
                 AssetGuid == System.Guid.Empty ? null : new XAttribute("assetG", AssetGuid),
@@ -51,6 +52,7 @@ namespace Zaldaren.Design
         public override void ReadXElement(XElement xelement, IXContext context)
         {
             base.ReadXElement(xelement, context);
+            SerializedState = (int?)xelement.Attribute("state") ?? SerializedState;
             name = (string)xelement.Attribute("name") ?? name;
             _rotation = (float?)xelement.Attribute("rot") ?? _rotation;
             var asset = (System.Guid?)xelement.Attribute("assetG");

@@ -65,10 +65,6 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     private IResizeCalculator resizeCalculator = new ResizeCalculator();
 
-    private bool hidden;
-
-    private bool locked;
-
     private bool selected;
 
     private Guid nextGuid;
@@ -79,6 +75,13 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     /// The bottom bar counts as present when any one of these controls is on. See
     /// HasPlayerBottomButtons.
     /// </summary>
+    /// <summary>
+    /// Hidden and locked are kept in the slide's state, which its element stores ("state").
+    /// </summary>
+    private const int STATE_HIDDEN = 0x8;
+
+    private const int STATE_LOCKED = STATE_USER;
+
     private static readonly IEnumerable<string> BottomBarButtons = new[] { "next", "previous", "volume", "seekbar", "replay", "pauseplay", "submit", "finish", "submitall", "settings", "fullScreenToggle", "playbackSpeedControl" };
 
     #endregion
@@ -110,8 +113,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
         defaultFeedbackMaster = other.defaultFeedbackMaster;
         backgroundTimeManagerVisibility = other.backgroundTimeManagerVisibility;
         resizeCalculator = other.resizeCalculator;
-        hidden = other.hidden;
-        locked = other.locked;
+        slideNavigationData = other.slideNavigationData == null ? null : Zaldaren.Design.Publish.Player.SlideNavigationData.CopyFrom(other.slideNavigationData);
         subSlides = new SubSlides((SubSlides)other.subSlides, copyOptions);
     }
 
@@ -177,12 +179,12 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     public override bool Hidden
     {
-        get => hidden;
+        get => GetState(STATE_HIDDEN);
         set
         {
-            if (hidden != value)
+            if (Hidden != value)
             {
-                hidden = value;
+                SetState(STATE_HIDDEN, value);
                 MakeDirty(false);
             }
         }
@@ -190,12 +192,12 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     public override bool Locked
     {
-        get => locked;
+        get => GetState(STATE_LOCKED);
         set
         {
-            if (locked != value)
+            if (Locked != value)
             {
-                locked = value;
+                SetState(STATE_LOCKED, value);
                 MakeDirty(false);
             }
         }
@@ -589,7 +591,11 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     public virtual bool HasQuestionShapes => false;
 
-    public ISlideNavigationData SlideNavigationData => slideNavigationData;
+    /// <summary>
+    /// The slide's own player settings, made on first use (as the slide panel and the player tabs
+    /// edit them) from the player's current layout, still following the player's default features.
+    /// </summary>
+    public ISlideNavigationData SlideNavigationData => slideNavigationData ??= CreateSlideNavigationDataInstance();
 
     public bool HasSlideNavigationData => slideNavigationData != null;
 
@@ -605,6 +611,37 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
                                  trigger.Data.FrameActionGuid == TriggerCollection.nextbuttonTriggerGuid));
 
     public bool HasPrevButtonTrigger => Triggers.Any(trigger => trigger.Data.FrameActionGuid == TriggerCollection.PrevButtonTriggerGuid);
+
+    /// <summary>
+    /// The navigation buttons are the slide's own; the tabs, seek bar, replay, play/pause and logo
+    /// are the player's current settings.
+    /// </summary>
+    private ISlideNavigationData CreateSlideNavigationDataInstance()
+    {
+        var data = new Zaldaren.Design.Publish.Player.SlideNavigationData
+        {
+            PreviousButton = hasPreviousButton,
+            PreviousGesture = hasPreviousGesture,
+            NextButton = hasNextButton,
+            NextGesture = hasNextGesture,
+            SubmitButton = hasSubmitButton
+        };
+        var playerData = Project?.PlayerData;
+        if (playerData != null)
+        {
+            data.MenuTab = playerData.GetControlState("outline", null, true);
+            data.ResourcesTab = playerData.GetControlState("resources", null, true);
+            data.GlossaryTab = playerData.GetControlState("glossary", null, false);
+            data.NotesTab = playerData.GetControlState("transcript", null, false);
+            data.SeekBar = playerData.GetControlState("seekbar", null, false);
+            data.ReplayButton = playerData.GetControlState("replay", null, false);
+            data.PlayPauseButton = playerData.GetControlState("pauseplay", null, false);
+            data.Logo = playerData.GetControlState("logo", null, true);
+        }
+
+        data.DefaultFeatures = true;
+        return data;
+    }
 
     public void ResetSlideNavigationData()
     {
@@ -628,16 +665,11 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     }
 
     /// <summary>
-    /// Without per-slide navigation data the navigation buttons follow the slide's flags and
-    /// every other control keeps the player's default (on).
+    /// The navigation buttons follow the slide's flags; the other controls follow the slide's
+    /// navigation data, and without it keep the player's default (on).
     /// </summary>
     public bool GetPlayerControlCheckedState(string controlname)
     {
-        if (HasSlideNavigationData)
-        {
-            return slideNavigationData.GetControlState(controlname);
-        }
-
         switch (controlname)
         {
             case "next":
@@ -647,7 +679,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
             case "submit":
                 return HasSubmitButton;
             default:
-                return true;
+                return !HasSlideNavigationData || slideNavigationData.GetControlState(controlname);
         }
     }
 
@@ -793,6 +825,40 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
         using (var w = writer.AddNewPart<Zaldaren.Document.Parts.SlidePart>(PartId))
             w.Add(CreateXElement(w));
+    }
+
+    /// <summary>
+    /// The slide's own part of its element, in the stored slide's names: whether it is left out
+    /// of the menu ("hideToc"), its layout type, how the base layer shows under its layers
+    /// ("backVis"), its notes, its own player settings ("navData", when it has them) and its
+    /// layers ("sldLayerLst", when it has any).
+    /// </summary>
+    public override XElement CreateXElement(IXWriter writer)
+    {
+        var xelement = base.CreateXElement(writer);
+        xelement.Add(new XAttribute("hideToc", hiddenInToc),
+            layoutSlideType == null ? null : new XAttribute("layoutType", layoutSlideType),
+            EnumValue.ToXAttribute("backVis", backgroundTimeManagerVisibility),
+            new XElement("note", note),
+            (slideNavigationData as IXElementCreator)?.CreateXElement(writer, null),
+            HasSubSlides ? ((SubSlides)subSlides).CreateXElement(writer, "sldLayerLst") : null);
+        return xelement;
+    }
+
+    public override void ReadXElement(XElement xelement, IXContext context)
+    {
+        base.ReadXElement(xelement, context);
+        hiddenInToc = (bool?)xelement.Attribute("hideToc") ?? false;
+        layoutSlideType = (string)xelement.Attribute("layoutType") ?? layoutSlideType;
+        backgroundTimeManagerVisibility = xelement.Attribute("backVis", backgroundTimeManagerVisibility);
+        note = (string)xelement.Element("note") ?? string.Empty;
+        var navigation = xelement.Element(Zaldaren.Design.Publish.Player.SlideNavigationData.LocalName);
+        slideNavigationData = navigation == null ? null : new Zaldaren.Design.Publish.Player.SlideNavigationData(navigation, context);
+        var layers = xelement.Element("sldLayerLst");
+        if (layers != null)
+        {
+            subSlides = new SubSlides(layers, context) { Slide = this };
+        }
     }
 
     public virtual IList<string> GetAdditionalEmbedChars() => null;

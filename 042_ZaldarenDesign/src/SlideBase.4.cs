@@ -10,6 +10,7 @@ using Zaldaren.Design.Triggers;
 using Zaldaren.Drawing;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Theme;
+using Zaldaren.Enums;
 using Zaldaren.Design.Internal;
 using Zaldaren.Globalization;
 using Zaldaren.Runtime.Serialization;
@@ -114,18 +115,23 @@ public abstract partial class SlideBase
     }
 
     /// <summary>
-    /// The slide's own part of its element, in the stored slide's names: its name, layout, shapes
-    /// ("shapeLst"), triggers ("trigLst") and transition ("trans", its duration and the
-    /// transition's own element). A slide written is marked upgraded to the drawing theme, as the
+    /// The slide's own part of its element, in the stored slide's names: its state flags, name,
+    /// layout, colour scheme and its override ("clrScheme", "clrSchemeOvr" when set), size ("sz",
+    /// empty for the project's), shapes ("shapeLst"), triggers ("trigLst") and transition
+    /// ("trans", its duration and the transition's own element). A slide written is marked upgraded to the drawing theme, as the
     /// stored slide's model does.
     /// </summary>
     public override XElement CreateXElement(IXWriter writer)
     {
         isDrawingThemeUpgraded = true;
         var xelement = base.CreateXElement(writer);
-        xelement.Add(new XAttribute("name", name),
+        xelement.Add(new XAttribute("state", SerializedState),
+            new XAttribute("name", name),
             new XAttribute("layoutG", layoutguid),
+            EnumValue.ToXAttribute("clrScheme", colorscheme),
+            EnumValue.ToXAttribute("clrSchemeOvr", _colorschemeoverride, ThemeColorScheme.Default),
             new XAttribute("isDrawingThemeUpgraded", isDrawingThemeUpgraded),
+            size.CreateXElement("sz"),
             shapes?.CreateXElement(writer, "shapeLst"),
             (triggers as TriggerCollection)?.CreateXElement(writer, "trigLst"),
             new XElement("trans",
@@ -137,8 +143,12 @@ public abstract partial class SlideBase
     public override void ReadXElement(XElement xelement, IXContext context)
     {
         base.ReadXElement(xelement, context);
+        SerializedState = (int?)xelement.Attribute("state") ?? SerializedState;
         name = (string)xelement.Attribute("name") ?? string.Empty;
         layoutguid = (Guid?)xelement.Attribute("layoutG") ?? layoutguid;
+        colorscheme = xelement.Attribute("clrScheme", colorscheme);
+        _colorschemeoverride = xelement.Attribute("clrSchemeOvr", _colorschemeoverride);
+        size = xelement.Element("sz").ToSize();
         isDrawingThemeUpgraded = (bool?)xelement.Attribute("isDrawingThemeUpgraded") ?? isDrawingThemeUpgraded;
         var shapeList = xelement.Element("shapeLst");
         if (shapeList != null)

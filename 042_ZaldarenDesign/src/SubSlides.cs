@@ -187,8 +187,8 @@ public sealed class SubSlides : SlideCollection<ISubSlide>, ISubSlides, Zaldaren
     {
         get
         {
-            // This throws if Slide has not been set.
-            return Slide.Project;
+            // None while the layers are read, before the slide that reads them takes them.
+            return Slide?.Project;
         }
     }
 

@@ -260,6 +260,46 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A slide as the author sets it up: a second layer holding a picture, notes, hidden, a dark
+        // colour scheme, its own player tabs (as the slide panel switches it to custom features and
+        // ticks a tab) and a picture the user placed and sized; written and read back as the story
+        // does, all of it comes back. (A slide wrote none of these, a shape not its state, and the
+        // slide's player settings were never made: the panel's switch to custom failed.)
+        [Fact]
+        public void ASlideWithALayerNotesAndItsOwnPlayerTabsIsSavedAndLoadedEqual()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(200, 40, 50, 40));
+                picture.UserDefinedLocation = true;
+                picture.UserDefinedSize = true;
+                var layer = (ISubSlide)slide.TimeManagerController.NewTimeManager();
+                layer.Name = "Details";
+                var onLayer = StoryModelTests.AddPicture(layer, new RectangleF(10, 20, 100, 50));
+                slide.Note = "Say hello";
+                slide.Hidden = true;
+                slide.ColorScheme = Zaldaren.Enums.ThemeColorScheme.Dark;
+                slide.ResetPlayerLayout(false);
+                slide.SlideNavigationData.DefaultFeatures = false;
+                slide.SlideNavigationData.GlossaryTab = true;
+                slide.SlideNavigationData.MenuTab = false;
+
+                var loaded = WrittenAndReadBack(slide);
+
+                Assert.Equal(("Say hello", true, false), (loaded.Note, loaded.Hidden, loaded.Locked));
+                Assert.Equal((Zaldaren.Enums.ThemeColorScheme.Dark, slide.Size), (loaded.ColorScheme, loaded.Size));
+                Assert.False(loaded.HasDefaultFeatures);
+                Assert.Equal((true, false), (loaded.GetPlayerControlCheckedState("glossary"), loaded.GetPlayerControlCheckedState("outline")));
+                var readPicture = Assert.IsType<Picture>(Assert.Single(loaded.Shapes));
+                Assert.Equal((picture.Guid, true, true), (readPicture.Guid, readPicture.UserDefinedLocation, readPicture.UserDefinedSize));
+                var readLayer = Assert.Single(loaded.SubSlides);
+                Assert.Equal((layer.Guid, "Details"), (readLayer.Guid, readLayer.Name));
+                Assert.Same(loaded, readLayer.Slide);
+                var readOnLayer = Assert.IsType<Picture>(Assert.Single(readLayer.Shapes));
+                Assert.Equal((onLayer.Guid, onLayer.Location, onLayer.AssetGuid), (readOnLayer.Guid, readOnLayer.Location, readOnLayer.AssetGuid));
+            });
+        }
+
         // A 360 image (as the insert makes one: ShapeFactory with its two assets) with a marker its
         // editor placed, written within its slide and read back: the marker comes back on the
         // image's backing slide. (The backing slide wrote no shapes.)
