@@ -830,8 +830,8 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     /// <summary>
     /// The slide's own part of its element, in the stored slide's names: whether it is left out
     /// of the menu ("hideToc"), its layout type, how the base layer shows under its layers
-    /// ("backVis"), its notes, its own player settings ("navData", when it has them) and its
-    /// layers ("sldLayerLst", when it has any).
+    /// ("backVis"), its notes, the sizes it was resized between ("szCalc"), its own player
+    /// settings ("navData", when it has them) and its layers ("sldLayerLst", when it has any).
     /// </summary>
     public override XElement CreateXElement(IXWriter writer)
     {
@@ -840,6 +840,7 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
             layoutSlideType == null ? null : new XAttribute("layoutType", layoutSlideType),
             EnumValue.ToXAttribute("backVis", backgroundTimeManagerVisibility),
             new XElement("note", note),
+            (resizeCalculator as ResizeCalculator)?.CreateXElement(writer),
             (slideNavigationData as IXElementCreator)?.CreateXElement(writer, null),
             HasSubSlides ? ((SubSlides)subSlides).CreateXElement(writer, "sldLayerLst") : null);
         return xelement;
@@ -852,6 +853,12 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
         layoutSlideType = (string)xelement.Attribute("layoutType") ?? layoutSlideType;
         backgroundTimeManagerVisibility = xelement.Attribute("backVis", backgroundTimeManagerVisibility);
         note = (string)xelement.Element("note") ?? string.Empty;
+        var resize = xelement.Element("szCalc");
+        if (resize != null)
+        {
+            resizeCalculator = new ResizeCalculator(resize, context);
+        }
+
         var navigation = xelement.Element(Zaldaren.Design.Publish.Player.SlideNavigationData.LocalName);
         slideNavigationData = navigation == null ? null : new Zaldaren.Design.Publish.Player.SlideNavigationData(navigation, context);
         var layers = xelement.Element("sldLayerLst");
