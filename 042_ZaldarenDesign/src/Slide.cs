@@ -245,34 +245,68 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
         }
     }
 
+    /// <summary>
+    /// The navigation buttons and gestures are the slide's navigation data's (made when one is
+    /// changed); without it they keep their defaults.
+    /// </summary>
     public virtual bool HasNextButton
     {
-        get => hasNextButton;
-        set => hasNextButton = value;
+        get => HasSlideNavigationData ? slideNavigationData.NextButton : hasNextButton;
+        set
+        {
+            if (HasNextButton != value)
+            {
+                SlideNavigationData.NextButton = value;
+            }
+        }
     }
 
     public virtual bool HasNextGesture
     {
-        get => hasNextGesture;
-        set => hasNextGesture = value;
+        get => HasSlideNavigationData ? slideNavigationData.NextGesture : hasNextGesture;
+        set
+        {
+            if (HasNextGesture != value)
+            {
+                SlideNavigationData.NextGesture = value;
+            }
+        }
     }
 
     public virtual bool HasPreviousButton
     {
-        get => hasPreviousButton;
-        set => hasPreviousButton = value;
+        get => HasSlideNavigationData ? slideNavigationData.PreviousButton : hasPreviousButton;
+        set
+        {
+            if (HasPreviousButton != value)
+            {
+                SlideNavigationData.PreviousButton = value;
+            }
+        }
     }
 
     public virtual bool HasPreviousGesture
     {
-        get => hasPreviousGesture;
-        set => hasPreviousGesture = value;
+        get => HasSlideNavigationData ? slideNavigationData.PreviousGesture : hasPreviousGesture;
+        set
+        {
+            if (HasPreviousGesture != value)
+            {
+                SlideNavigationData.PreviousGesture = value;
+            }
+        }
     }
 
     public virtual bool HasSubmitButton
     {
-        get => hasSubmitButton;
-        set => hasSubmitButton = value;
+        get => HasSlideNavigationData ? slideNavigationData.SubmitButton : hasSubmitButton;
+        set
+        {
+            if (HasSubmitButton != value)
+            {
+                SlideNavigationData.SubmitButton = value;
+            }
+        }
     }
 
     public bool HiddenInToc
@@ -651,16 +685,26 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     /// <summary>
     /// Drops the slide's own player settings; with includeNavigationControls the buttons and
-    /// gestures go back to their defaults too.
+    /// gestures go back to their defaults too, without it the slide keeps them.
     /// </summary>
     public void ResetPlayerLayout(bool includeNavigationControls = true)
     {
+        var kept = includeNavigationControls ? null : slideNavigationData;
         ResetSlideNavigationData();
 
         if (includeNavigationControls)
         {
             hasNextButton = hasNextGesture = hasPreviousButton = hasPreviousGesture = true;
             hasSubmitButton = false;
+        }
+        else if (kept != null)
+        {
+            var data = SlideNavigationData;
+            data.PreviousButton = kept.PreviousButton;
+            data.PreviousGesture = kept.PreviousGesture;
+            data.NextButton = kept.NextButton;
+            data.NextGesture = kept.NextGesture;
+            data.SubmitButton = kept.SubmitButton;
         }
     }
 

@@ -261,10 +261,11 @@ namespace Zaldaren.Tests.Design
         }
 
         // A slide as the author sets it up: a second layer holding a picture, notes, hidden, a dark
-        // colour scheme, its own player tabs (as the slide panel switches it to custom features and
-        // ticks a tab) and a picture the user placed and sized; written and read back as the story
-        // does, all of it comes back. (A slide wrote none of these, a shape not its state, and the
-        // slide's player settings were never made: the panel's switch to custom failed.)
+        // colour scheme, no next button and its own player tabs (as the slide panel turns the
+        // button off, switches the slide to custom features and ticks a tab) and a picture the user
+        // placed and sized; written and read back as the story does, all of it comes back. (A slide
+        // wrote none of these, a shape not its state, and the slide's player settings were never
+        // made: the panel's switch to custom failed.)
         [Fact]
         public void ASlideWithALayerNotesAndItsOwnPlayerTabsIsSavedAndLoadedEqual()
         {
@@ -279,6 +280,7 @@ namespace Zaldaren.Tests.Design
                 slide.Note = "Say hello";
                 slide.Hidden = true;
                 slide.ColorScheme = Zaldaren.Enums.ThemeColorScheme.Dark;
+                slide.HasNextButton = false;
                 slide.ResetPlayerLayout(false);
                 slide.SlideNavigationData.DefaultFeatures = false;
                 slide.SlideNavigationData.GlossaryTab = true;
@@ -289,6 +291,7 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(("Say hello", true, false), (loaded.Note, loaded.Hidden, loaded.Locked));
                 Assert.Equal((Zaldaren.Enums.ThemeColorScheme.Dark, slide.Size), (loaded.ColorScheme, loaded.Size));
                 Assert.False(loaded.HasDefaultFeatures);
+                Assert.Equal((false, true), (loaded.HasNextButton, loaded.HasPreviousButton));
                 Assert.Equal((true, false), (loaded.GetPlayerControlCheckedState("glossary"), loaded.GetPlayerControlCheckedState("outline")));
                 var readPicture = Assert.IsType<Picture>(Assert.Single(loaded.Shapes));
                 Assert.Equal((picture.Guid, true, true), (readPicture.Guid, readPicture.UserDefinedLocation, readPicture.UserDefinedSize));
