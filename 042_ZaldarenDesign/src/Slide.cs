@@ -72,16 +72,16 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     private ISlideNavigationData slideNavigationData;
 
     /// <summary>
-    /// The bottom bar counts as present when any one of these controls is on. See
-    /// HasPlayerBottomButtons.
-    /// </summary>
-    /// <summary>
     /// Hidden and locked are kept in the slide's state, which its element stores ("state").
     /// </summary>
     private const int STATE_HIDDEN = 0x8;
 
     private const int STATE_LOCKED = STATE_USER;
 
+    /// <summary>
+    /// The bottom bar counts as present when any one of these controls is on. See
+    /// HasPlayerBottomButtons.
+    /// </summary>
     private static readonly IEnumerable<string> BottomBarButtons = new[] { "next", "previous", "volume", "seekbar", "replay", "pauseplay", "submit", "finish", "submitall", "settings", "fullScreenToggle", "playbackSpeedControl" };
 
     #endregion
@@ -647,8 +647,8 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     public bool HasPrevButtonTrigger => Triggers.Any(trigger => trigger.Data.FrameActionGuid == TriggerCollection.PrevButtonTriggerGuid);
 
     /// <summary>
-    /// The navigation buttons are the slide's own; the tabs, seek bar, replay, play/pause and logo
-    /// are the player's current settings.
+    /// The navigation buttons start at the slide's defaults; the tabs, seek bar, replay,
+    /// play/pause and logo at the player's current settings.
     /// </summary>
     private ISlideNavigationData CreateSlideNavigationDataInstance()
     {
@@ -709,8 +709,8 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     }
 
     /// <summary>
-    /// The navigation buttons follow the slide's flags; the other controls follow the slide's
-    /// navigation data, and without it keep the player's default (on).
+    /// The navigation buttons are the slide's (HasNextButton ...); the other controls follow the
+    /// slide's navigation data, and without it keep the player's default (on).
     /// </summary>
     public bool GetPlayerControlCheckedState(string controlname)
     {
