@@ -814,6 +814,27 @@ namespace Zaldaren.Design
             }
         }
 
+        /// <summary>
+        /// Reads back, on load, what SaveToPackage writes beside the scenes and media: the
+        /// variables of the project element ("varLst"), the theme (rId6), the default styles (rId4)
+        /// and the player data (rId5).
+        /// </summary>
+        private protected void ReadPackageParts(XElement xelement, IXContext context)
+        {
+            if (xelement.Element("varLst") is { } variableList)
+            {
+                variables = Zaldaren.Design.Instances.ClassFactory.CreateVariables(variableList, context);
+                variables.Project = this;
+            }
+            theme = CreateTheme(context);
+            if (theme != null)
+            {
+                theme.Project = this;
+            }
+            defaultshapeappearances = CreateDefaultStyles(context) ?? defaultshapeappearances;
+            PlayerData = CreatePlayerData(context);
+        }
+
         void CreateThemePart(IXWriter writer)
         {
            DefaultTheme.WriteXDocument(writer);

@@ -88,6 +88,7 @@ namespace ElbeLia
             {
                 recordings = new Recordings(recordingsElement, context);
             }
+            ReadPackageParts(xelement, context);
         }
 
         protected Story(SerializationInfo info, StreamingContext context) : base(StoryFile.CurrentFile, null)

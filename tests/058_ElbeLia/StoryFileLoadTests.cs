@@ -9,6 +9,8 @@ using Xunit;
 using Zaldaren.Design;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Triggers;
+using Zaldaren.Document.Parts;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.Tests.Design;
 using Zaldaren.Tests.Foundation;
@@ -80,6 +82,65 @@ namespace Zaldaren.Tests.Authoring
                     loaded.Close();
                 }
             });
+        }
+
+        // The story's variables, its theme, the default shape styles and its player are written
+        // as the save writes them (the project element's "varLst", parts rId6, rId4, rId5) and
+        // read back by the open. The theme holds no master: a master's write stops at stop (a).
+        [Fact]
+        public void ALoadedStoryKeepsItsVariablesThemeDefaultStylesAndPlayer()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".story");
+            try
+            {
+                StoryModelTests.WithStory(fixture, (file, slide) =>
+                {
+                    var story = file.Story;
+                    story.Variables.Add(new Variable("Score", Zaldaren.Enums.VariableDataType.Number, "7"));
+                    story.SetDefaultShapeAppearance("DrawingShape", new Appearance { GlowSpread = 6 });
+                    var loop = !story.PlayerData.LoopPresentation;
+                    story.PlayerData.LoopPresentation = loop;
+                    using (var package = StoryPackage.Create(path))
+                    {
+                        using (var context = new XStreamingContext(package, XContextState.File, file.FileVersionEnforcer))
+                        using (var writer = new XWriter(package, package.AddMainPart(), context, story.Assets))
+                        {
+                            writer.Add(new XElement(story.XName, new XAttribute("id", story.Guid), story.Variables.CreateXElement(writer, "varLst")));
+                            new Theme("Plain", Array.Empty<IMasterSlide>()).WriteXDocument(writer);
+                            using (var part = writer.AddNewPart<DefaultStylesPart>("rId4"))
+                            {
+                                part.XContainer.Add(new XElement("defStyles", story.GetDefaultShapeAppearance("DrawingShape")
+                                    .CreateXElement(part, "defStyle", element => element.SetAttributeValue("name", "DrawingShape"))));
+                            }
+                            using (var part = writer.AddNewPart<PlayerDataPart>("rId5"))
+                            using (var stream = part.Write())
+                            {
+                                story.PlayerData.SaveToStream(writer, stream);
+                            }
+                        }
+                        package.Save();
+                    }
+
+                    var loaded = new StoryFile();
+                    Assert.Equal(OpenResult.Success, loaded.LoadFromFile(path, true));
+                    try
+                    {
+                        Assert.Equal("7", loaded.Story.Variables.GetVariableByName("Score").Value);
+                        Assert.Same(loaded.Story, loaded.Story.Variables.Project);
+                        Assert.Equal("Plain", loaded.Story.DefaultTheme.Name);
+                        Assert.Equal(6, loaded.Story.GetDefaultShapeAppearance("DrawingShape").GlowSpread);
+                        Assert.Equal(loop, loaded.Story.PlayerData.LoopPresentation);
+                    }
+                    finally
+                    {
+                        loaded.Close();
+                    }
+                });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         // A new story with a picture inserted from a file, written to a story package.
