@@ -113,13 +113,15 @@ namespace Zaldaren.Design
         }
 
         /// <summary>
-        /// The other model objects that lists and values read through the context: emphasis
-        /// animations, guides and hyperlinks.
+        /// The other model objects that lists and values read through the context: a theme's
+        /// masters and their layouts, emphasis animations, guides and hyperlinks.
         /// </summary>
         private static object CreateModelItem(XElement xelement, IXContext context)
         {
             return xelement.Name.LocalName switch
             {
+                MasterSlide.LocalName => new MasterSlide(xelement, context),
+                "layout" => new Layout(xelement, context),
                 HorizontalGuide.LocalName => new HorizontalGuide(xelement, context),
                 VerticalGuide.LocalName => new VerticalGuide(xelement, context),
                 TextHyperlink.LocalName => new TextHyperlink(xelement, context),
