@@ -43,6 +43,8 @@ namespace Zaldaren.Globalization
             builder.RegisterType<Internal.Xliff.V2.XliffBuilder>().Keyed<IXliffBuilder>(XliffVersion.V2_0).SingleInstance();
 
             builder.RegisterType<GlobalizationExportSettings>().AsImplementedInterfaces();
+            // Chooses the units that the exporters, the translators and the publish's source upload send.
+            builder.RegisterType<TranslationItemProcessor>().As<ITranslationItemProcessor>().SingleInstance();
 
             builder.RegisterType<Internal.Xliff.ExportOptionsViewModel>().As<IXLiffExportOptionsViewModel>();
             builder.RegisterType<Internal.Word.ExportOptionsViewModel>().As<IWordExportOptionsViewModel>();

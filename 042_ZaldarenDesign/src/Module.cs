@@ -11,9 +11,9 @@ namespace Zaldaren.Design;
 /// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
 /// the theme library as <see cref="ThemesProvider.Current"/>,
 /// the undo manager of the current project for what records undoable changes, the registry of the
-/// program's commands, the translation export's outline levels and ids, the missing fonts dialog,
-/// the captions bulk export, the preview view with its responsive preview and the Reach 360
-/// publishing services.
+/// program's commands, the translation export's outline levels and ids, the project's translation
+/// units, the missing fonts dialog, the captions bulk export, the preview view with its responsive
+/// preview, the publish dialog's out-of-credits gate and the Reach 360 publishing services.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -44,11 +44,17 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<Zaldaren.Doubles.IO.PathWrapper>().As<Zaldaren.Doubles.IO.IPath>().SingleInstance();
         builder.RegisterType<AccessibilityChecker.PotentialIssuesProvider>().As<AccessibilityChecker.IGetPotentialIssues>().SingleInstance();
         builder.RegisterType<Internal.TranslationPropertiesHelper>().As<Zaldaren.Globalization.ITranslationPropertiesHelper>().SingleInstance();
+        // The current project's translation units, as the translators, exporters and the publish's source upload read them.
+        builder.RegisterType<TranslationUnitProvider>().As<Zaldaren.Globalization.ITranslationUnitProvider>().SingleInstance();
         builder.RegisterType<UI.MissingFontsDialogPresenter>().As<UI.IMissingFontsDialogPresenter>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportTargetProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportTargetProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportFileNameProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportFileNameProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsBulkExportService>().As<ClosedCaptions.Export.IClosedCaptionsBulkExportService>().SingleInstance();
         builder.RegisterType<Ai.AiConnectionHelper>().As<Ai.IAiConnectionHelper>().SingleInstance();
+        // The publish dialog's out-of-credits gate (the program's publish targets take it) and what it takes.
+        builder.RegisterType<Localization.Internal.OutOfCreditsPublishGate>().As<Localization.IOutOfCreditsPublishGate>().SingleInstance();
+        builder.RegisterType<Localization.Internal.SuperAdminProvider>().As<Localization.Internal.ISuperAdminProvider>().SingleInstance();
+        builder.RegisterType<Localization.Internal.OutOfCreditsAnalyticsReporter>().As<Localization.Internal.IOutOfCreditsAnalyticsReporter>().SingleInstance();
 
         // The preview: the main window's preview view, the responsive preview it drives (also the
         // preview commands' Instances.ResponsivePreview) and a browser control for each preview run.

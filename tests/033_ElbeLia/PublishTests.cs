@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Autofac;
 using ElbeLia;
 using Xunit;
 using Zaldaren.Configuration;
@@ -18,6 +20,48 @@ namespace Zaldaren.Tests.AuthoringStart
         public PublishTests(ProductContainerFixture fixture)
         {
             this.fixture = fixture;
+        }
+
+        // The Publish command's dialog targets, as the command makes them: the publish targets factory
+        // from the program's container (with its out-of-credits publish gate and the gate's services),
+        // the targets listed by their invariant names, and all of them disposed with the targets.
+        [Fact]
+        public void ThePublishCommandMakesItsTargetsThroughTheProgramsContainer()
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var scope = fixture.Container.BeginLifetimeScope(b =>
+            {
+                CreateStoryTests.RegisterProgramModules(b, fixture);
+                b.RegisterModule<Zaldaren.Globalization.Module>();
+                // As 033's module registers the factory and its uploader (and the engagement window,
+                // which the publish command takes).
+                b.RegisterType<ElbeLia.Engagement.EngagementWindowLauncher>().AsImplementedInterfaces().SingleInstance();
+                b.RegisterType<ElbeLia.Publish.ExPublishTargetsFactory>().SingleInstance();
+                b.RegisterType<ElbeLia.Publish.BackfillSourceContentUploader>().As<Zaldaren.Design.Publish.Tracking.IBackfillSourceContentUploader>().SingleInstance();
+            }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var file = new StoryFile();
+                try
+                {
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+
+                    var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets();
+                    var contexts = targets.Targets.Cast<TargetContext>().ToList();
+                    targets.Dispose();
+
+                    Assert.Equal(new[] { "Web", "Video", "Word", "LMS / LRS" }, contexts.Select(t => t.InvariantLanguageName).Where(n => n != "Zaldaren 360" && n != "Reach 360"));
+                    Assert.Empty(targets.Targets);
+                    Assert.Empty(targets.Actions);
+                }
+                finally
+                {
+                    file.Close();
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
         }
 
         // A new story published with the publish dialog's web target (its context, as the publish targets
