@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Autofac;
+using Castle.DynamicProxy;
 using ElbeLia;
 using Xunit;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
+using Zaldaren.ThreeSixty.Model;
+using Zaldaren.ThreeSixty.Remoting.Model;
+using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.Tests.Foundation;
 
@@ -24,9 +30,41 @@ namespace Zaldaren.Tests.AuthoringStart
 
         // The Publish command's dialog targets, as the command makes them: the publish targets factory
         // from the program's container (with its out-of-credits publish gate and the gate's services),
-        // the targets listed by their invariant names, and all of them disposed with the targets.
+        // the targets listed by their invariant names and disposed. Their publish gate before a publish
+        // (the dialog's tracking hooks), with the 360 service out of reach: a publish without translation
+        // goes on, its tracking being optional; a translated one, whose credits can't be confirmed, is
+        // stopped and the error shown.
         [Fact]
-        public void ThePublishCommandMakesItsTargetsThroughTheProgramsContainer()
+        public async Task ThePublishCommandsTargetsComeFromTheProgramsContainerWithTheirPublishGate()
+        {
+            var shown = new List<string>();
+            var proxies = new ProxyGenerator();
+            await WithProgramScope(b =>
+            {
+                b.RegisterInstance(proxies.CreateInterfaceProxyWithoutTarget<IPublishTrackingClient>(new Unreachable()));
+                b.RegisterInstance(proxies.CreateInterfaceProxyWithoutTarget<IMessageBoxExService>(new Recorded(shown)));
+            }, async file =>
+            {
+                using (var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets())
+                {
+                    var contexts = targets.Targets.Cast<TargetContext>().ToList();
+                    Assert.Equal(new[] { "Web", "Video", "Word", "LMS / LRS" }, contexts.Select(t => t.InvariantLanguageName).Where(n => n != "Zaldaren 360" && n != "Reach 360"));
+                    var hooks = (IPublishTrackingHooks)targets;
+                    var web = contexts.Single(t => t.InvariantLanguageName == "Web");
+
+                    Assert.Equal(PublishGateDecision.Proceed, await hooks.BeforePublishAsync(web, Guid.NewGuid()));
+                    Assert.Empty(shown);
+
+                    // As a translation leaves the story: translated, with its translation memory report.
+                    file.Story.IsTranslated = true;
+                    file.Story.TranslationMemoryReportIds["fr-FR"] = new List<string> { "report" };
+                    Assert.Equal(PublishGateDecision.Cancel, await hooks.BeforePublishAsync(web, Guid.NewGuid()));
+                    Assert.Equal(ElbeLia.Properties.Resources.PublishTrackingGeneralErrorMessage, Assert.Single(shown));
+                }
+            });
+        }
+
+        private async Task WithProgramScope(Action<ContainerBuilder> register, Func<StoryFile, Task> test)
         {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
@@ -39,6 +77,7 @@ namespace Zaldaren.Tests.AuthoringStart
                 b.RegisterType<ElbeLia.Engagement.EngagementWindowLauncher>().AsImplementedInterfaces().SingleInstance();
                 b.RegisterType<ElbeLia.Publish.ExPublishTargetsFactory>().SingleInstance();
                 b.RegisterType<ElbeLia.Publish.BackfillSourceContentUploader>().As<Zaldaren.Design.Publish.Tracking.IBackfillSourceContentUploader>().SingleInstance();
+                register(b);
             }))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
@@ -47,20 +86,33 @@ namespace Zaldaren.Tests.AuthoringStart
                 {
                     ProjectFile.Current = file;
                     Assert.True(file.Create(null));
-
-                    var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets();
-                    var contexts = targets.Targets.Cast<TargetContext>().ToList();
-                    targets.Dispose();
-
-                    Assert.Equal(new[] { "Web", "Video", "Word", "LMS / LRS" }, contexts.Select(t => t.InvariantLanguageName).Where(n => n != "Zaldaren 360" && n != "Reach 360"));
-                    Assert.Empty(targets.Targets);
-                    Assert.Empty(targets.Actions);
+                    await test(file);
                 }
                 finally
                 {
                     file.Close();
                     ContainerFactoryBase.UpdateContainerForTests(saved);
                 }
+            }
+        }
+
+        /// <summary>The 360 service's proxy when the service can't be reached.</summary>
+        private sealed class Unreachable : IInterceptor
+        {
+            public void Intercept(IInvocation invocation) => throw new ServiceException("Unable to connect to the service's JSON-RPC pipe");
+        }
+
+        /// <summary>The message boxes shown, answered OK.</summary>
+        private sealed class Recorded : IInterceptor
+        {
+            private readonly List<string> shown;
+
+            public Recorded(List<string> shown) => this.shown = shown;
+
+            public void Intercept(IInvocation invocation)
+            {
+                shown.Add((string)invocation.Arguments[2]);
+                invocation.ReturnValue = System.Windows.Forms.DialogResult.OK;
             }
         }
 

@@ -162,8 +162,8 @@ namespace Zaldaren.Tests.Design
                     command.Update();
                     command.Execute(Array.Empty<object>());
                     // The publish dialog's targets as ExPublishTargetsFactory.Create makes them, without its
-                    // publish gate (run by the dialog before and after a publish), whose translation
-                    // credit services nothing registers.
+                    // publish gate (run by the dialog before and after a publish; tests/033_ElbeLia/PublishTests.cs
+                    // runs it).
                     using (var targets = new exPublishTargets(file.Story, scope.Resolve<Zaldaren.ThreeSixty.Model.IServiceToggles>(), null))
                     {
                         targets.Initialize();
