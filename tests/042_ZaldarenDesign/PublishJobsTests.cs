@@ -142,6 +142,30 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A publish whose output folder cannot be made (a file stands where the story's folder goes):
+        // the Word target ends without a document and hands the error on, which the publish dialog
+        // then shows as a failed publish (not an aborted one).
+        [Fact]
+        public void APublishWhoseOutputFolderCannotBeMadeReportsItsError()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var target = targets.Targets.OfType<exOpenXmlWordTargetContext>().Single();
+                var blocked = Path.Combine(output, file.Story.OutputFolderName);
+                File.WriteAllText(blocked, string.Empty);
+                PublishArgs args = null;
+
+                target.Publish(null, new PublishArgs { OutputFolder = output, LanguageOutputType = target.UI.LanguageOutputType },
+                    (sender, e) => args = e);
+
+                Assert.False(args.Success);
+                Assert.False(args.Aborted);
+                Assert.Empty(args.Files);
+                var error = Assert.IsAssignableFrom<IOException>(args.FailureException);
+                Assert.Contains(blocked, error.Message);
+            });
+        }
+
         private void WithPublishTargets(Action<StoryFile, PublishTargets, string> test)
         {
             var saved = ContainerFactoryBase.Container;
