@@ -163,6 +163,17 @@ namespace Zaldaren.Tests.Design
                 Assert.Empty(args.Files);
                 var error = Assert.IsAssignableFrom<IOException>(args.FailureException);
                 Assert.Contains(blocked, error.Message);
+
+                // The failure dialog's view model, as the publish command makes the dialog: no known
+                // resolution for this error, so the author may describe it and send the report,
+                // which the reporting client keeps with the error.
+                var failure = new PublishFailureDialogViewModel(file.Story.Title, args);
+                Assert.True(failure.ShowCollectDetails);
+                failure.UserDetails = "Publishing the course to Word";
+                failure.SendOrClose.Execute(null);
+                var report = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(fixture.LogsDirectory, "ErrorReports"),
+                    "*.txt").Where(f => File.ReadAllText(f).Contains("Publishing the course to Word"))));
+                Assert.Contains(error.Message, report);
             });
         }
 

@@ -7,8 +7,8 @@ using Serilog;
 namespace Zaldaren.ErrorReporting
 {
     /// <summary>
-    /// The error reporter and the privacy setting for a program that only reports errors; with
-    /// isDev every report is tagged "dev".
+    /// The error reporter, its reports and their export, and the privacy setting for a program that
+    /// only reports errors; with isDev every report is tagged "dev".
     /// </summary>
     public sealed class MinimalErrorReporterModule(bool isDev) : Autofac.Module
     {
@@ -24,6 +24,13 @@ namespace Zaldaren.ErrorReporting
                 .As<IErrorReporter>()
                 .SingleInstance()
                 .OnActivated(args => Instances.ErrorReporter = args.Instance);
+
+            // A report of one exception (the failure dialogs pass it as "exception") and its export.
+            builder.RegisterType<ErrorReport>()
+                .As<IErrorReport>();
+            builder.RegisterType<ErrorReportExporter>()
+                .As<IErrorReportExporter>()
+                .SingleInstance();
 
             builder.RegisterType<PrivacySetting>()
                 .As<IPrivacySetting>()
