@@ -13,7 +13,7 @@ namespace Zaldaren.Design;
 /// the undo manager of the current project for what records undoable changes, the registry of the
 /// program's commands, the translation export's outline levels and ids, the missing fonts dialog,
 /// the captions bulk export, the preview view with its responsive preview and the Reach 360
-/// publishing services.
+/// publishing services, and the paste handler of an SVG picture.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -48,6 +48,7 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportTargetProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportTargetProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportFileNameProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportFileNameProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsBulkExportService>().As<ClosedCaptions.Export.IClosedCaptionsBulkExportService>().SingleInstance();
+        builder.RegisterType<Shapes.SvgPasteHandler>().As<IPasteHandler>().SingleInstance();
         builder.RegisterType<Ai.AiConnectionHelper>().As<Ai.IAiConnectionHelper>().SingleInstance();
 
         // The preview: the main window's preview view, the responsive preview it drives (also the

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Autofac;
 using Zaldaren.Design.ErrorList.Issues;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
@@ -243,19 +244,25 @@ namespace Zaldaren.Design
         }
 
         /// <summary>
-        /// A guide on the clipboard goes into the guides; otherwise the clipboard's shapes are
-        /// pasted onto the slide.
+        /// A guide on the clipboard goes into the guides; data that a registered paste handler takes
+        /// (triggers, table cells, an HTML table, an SVG picture) goes to the first that takes it;
+        /// otherwise the clipboard's shapes are pasted onto the slide.
         /// </summary>
         public void PasteTo(ISlideBase slide, PasteFormatting pasteFormatting = PasteFormatting.KeepSourceFormatting, ShapePasteSpecialOptions pasteSpecialOptions = null)
         {
             if (slide == null)
                 return;
 
-            if (ClipboardEx.GetDataObject()?.GetData(GuideClipboardData.XmlDataFormat.Name) is string guideXml)
+            var dataObject = ClipboardEx.GetDataObject();
+            if (dataObject?.GetData(GuideClipboardData.XmlDataFormat.Name) is string guideXml)
             {
                 Guides.Paste(new GuideClipboardData(guideXml).Guide);
                 return;
             }
+
+            if (dataObject != null && Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<IEnumerable<IPasteHandler>>()
+                    .FirstOrDefault(handler => handler.CanPaste(dataObject, slide)) is { } pasteHandler && pasteHandler.Paste(dataObject, slide, false))
+                return;
 
             slide.Shapes.Paste(pasteFormatting, pasteSpecialOptions);
         }
