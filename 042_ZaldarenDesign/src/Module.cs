@@ -13,7 +13,8 @@ namespace Zaldaren.Design;
 /// the undo manager of the current project for what records undoable changes, the registry of the
 /// program's commands, the translation export's outline levels and ids, the project's translation
 /// units, the missing fonts dialog, the captions bulk export, the preview view with its responsive
-/// preview, the publish dialog's out-of-credits gate and the Reach 360 publishing services.
+/// preview, the publish dialog's out-of-credits gate, the Reach 360 publishing services and the
+/// paste handler of an SVG picture.
 /// </summary>
 public sealed class Module : Autofac.Module
 {
@@ -50,6 +51,7 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportTargetProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportTargetProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsExportFileNameProvider>().As<ClosedCaptions.Export.IClosedCaptionsExportFileNameProvider>().SingleInstance();
         builder.RegisterType<ClosedCaptions.Export.ClosedCaptionsBulkExportService>().As<ClosedCaptions.Export.IClosedCaptionsBulkExportService>().SingleInstance();
+        builder.RegisterType<Shapes.SvgPasteHandler>().As<IPasteHandler>().SingleInstance();
         builder.RegisterType<Ai.AiConnectionHelper>().As<Ai.IAiConnectionHelper>().SingleInstance();
         // The publish dialog's out-of-credits gate (the program's publish targets take it) and what it takes.
         builder.RegisterType<Localization.Internal.OutOfCreditsPublishGate>().As<Localization.IOutOfCreditsPublishGate>().SingleInstance();
