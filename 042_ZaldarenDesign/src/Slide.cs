@@ -27,7 +27,7 @@ namespace Zaldaren.Design;
 /// flags and the time manager that is selected for editing.
 /// </summary>
 [Serializable]
-public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController, Ai.IAiSlideInput
+public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController, Ai.IAiSlideInput, Player.IPlayerSlide
 {
     #region Member Variables
 
@@ -723,6 +723,27 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     public virtual List<Player.IPlayerSlideLayer> GetSlideLayersCore(Player.IPlayerService service) =>
         subSlides.OfType<Player.IPlayerSlideLayer>().ToList();
+
+    /// <summary>What the publish shows for this slide while it writes it (a drawn question's "Question 1 of 3").</summary>
+    public string PublishString { get; set; }
+
+    public virtual bool TrackViews => true;
+
+    bool Player.IPlayerSlide.IncludeInOutline => HasPlayerOutLine();
+
+    /// <summary>
+    /// While scrubbing only the layer under edit (none for the slide itself); otherwise the slide's
+    /// layers, then its layout's.
+    /// </summary>
+    public virtual IList<Player.IPlayerSlideLayer> GetSlideLayers(Player.IPlayerService service)
+    {
+        if (service.Scrubbing)
+            return Service.TimeManager is ISubSlide subslide ? new[] { subslide }.OfType<Player.IPlayerSlideLayer>().ToList() : null;
+
+        var list = GetSlideLayersCore(service);
+        list.AddRange(Layout.GetSlideLayersCore(service));
+        return list;
+    }
 
     /// <summary>
     /// The layout's triggers are published first, then the slide's own; with excludeShapeTriggers

@@ -46,7 +46,7 @@ using Encoder = System.Drawing.Imaging.Encoder;
 namespace Zaldaren.Design;
 
 [Serializable]
-public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFactory, Zaldaren.Timeline.Interfaces.Model.ITimeManager, Zaldaren.Design.Triggers.ITrigger, ISlidePage, IBranchItem
+public class SubSlide : SlideBase, ISubSlide, IResizeableProvider, IThumbnailFactory, Zaldaren.Timeline.Interfaces.Model.ITimeManager, Zaldaren.Design.Triggers.ITrigger, ISlidePage, IBranchItem, IPlayerSlideLayer
 {
     internal const string LocalName = "sldLayer";
         
