@@ -477,7 +477,10 @@ public class Scene : HistoryCollectionItem, IScene, ITriggerBranching, Zaldaren.
     /// </summary>
     public virtual IList<IPlayerScene> GetScenes(IPlayerService service) => new List<IPlayerScene> { this };
 
-    public virtual IList<IPlayerSlide> GetSlides(IPlayerService service) => slides.OfType<IPlayerSlide>().ToList();
+    /// <summary>
+    /// The scene's slides the player shows as slides: a slide draw publishes as the scene's slide draw instead.
+    /// </summary>
+    public virtual IList<IPlayerSlide> GetSlides(IPlayerService service) => slides.Where(slide => slide is not IPlayerSlideDraw).OfType<IPlayerSlide>().ToList();
 
     public IList<IPlayerSlideDraw> GetSlideDraws(IPlayerService service) => slides.OfType<IPlayerSlideDraw>().ToList();
 

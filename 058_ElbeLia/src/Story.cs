@@ -221,6 +221,9 @@ namespace ElbeLia
 
         public override int GetPublishFlags(PlayerParts parts) => (int)parts;
 
+        /// <summary>The question banks' slides the story's draws take their questions from.</summary>
+        public override IPlayerSlideBank GetSlideBank(IPlayerService service) => (IPlayerSlideBank)QuizManager;
+
         public override bwMeta GetMetaObject(IPlayerService service, ILanguage language) => new bwMeta();
 
         public override IList<string> GetReviewModeLayoutSlideTypes() => new List<string>();
