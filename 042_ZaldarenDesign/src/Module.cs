@@ -32,6 +32,10 @@ public sealed class Module : Autofac.Module
                 new StockMedia.SvgIconRenderer(new StockMedia.SvgPathCoordinatesNormalizer())))
             .SingleInstance().AutoActivate().OnActivated(e => Instances.VideoControlsPainterFactory = e.Instance);
 
+        // The publish cache the projects share (Project's static constructor resolves it, Project.PlayerCache
+        // waits for it): kept for the whole process, sized as the storyboard's thumbnail cache.
+        builder.Register(_ => new PlayerCache(new Zaldaren.Caching.BackingStoreImplementations.NullBackingStore(), 500, 10, 60)).As<Zaldaren.Player.IPlayerCache>().SingleInstance().ExternallyOwned();
+
         builder.RegisterType<Internal.UndoManagerProvider>().As<Zaldaren.Undo.IUndoManagerProvider>().SingleInstance();
         builder.RegisterType<CommandRegistry>().As<ICommandRegistry>().SingleInstance();
         // The Options dialog's general tab reads these two settings.

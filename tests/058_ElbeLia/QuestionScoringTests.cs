@@ -121,6 +121,43 @@ namespace Zaldaren.Tests.Authoring
             });
         }
 
+        // A question slide of the story's question bank, drawn by a slide of the story (a second
+        // bank question left out of the draw): the story hands the publish its quiz manager as the
+        // slide bank, which gives the drawn question slide, labelled for the publish's progress, as
+        // the player slide the publisher builds the bank's slide objects from (its question's stage
+        // object stops at known stop (b), see Publish below).
+        [Fact]
+        public void TheStorysSlideBankGivesItsDrawnQuestionSlidesToThePublish()
+        {
+            InStory(file =>
+            {
+                var bank = Assert.Single(file.Story.QuizManager.QuestionBanks.OfType<ElbeLia.Quiz.IQuestionBankScene>());
+                var questionSlide = bank.Slides.New();
+                var left = bank.Slides.New();
+                var right = Picture(questionSlide);
+                var question = ShapeFactory.Create<FreeFormPickOneInteraction>(questionSlide);
+                var choice = (IInteractionFreeFormChoice)question.AddChoice();
+                choice.ShapeGuid = right.Guid;
+                choice.GetScoringDataInstance().Correct = true;
+
+                var draw = new ElbeLia.Quiz.QuestionBankSlide(ProjectProvider.CurrentScene.Slides);
+                ProjectProvider.CurrentScene.Slides.Add(draw);
+                draw.QuestionBankID = bank.Guid;
+                var drawn = draw.GetQuestions();
+                drawn.Clear();
+                drawn.Add(new ElbeLia.Quiz.QuestionBankSlideQuestion(questionSlide) { IncludeInShuffle = true });
+                drawn.Add(new ElbeLia.Quiz.QuestionBankSlideQuestion(left) { ExcludeFromDraw = true, IncludeInShuffle = true });
+
+                var service = PlayerService();
+                var slideBank = file.Story.GetSlideBank(service);
+                var slide = Assert.Single(slideBank.GetSlides(service));
+                Assert.Same(questionSlide, slide);
+                Assert.Equal(string.Format(ElbeLia.Properties.CaptureResources.Resources.QuestionLabel, 1, 1), slide.PublishString);
+
+                Assert.Equal(questionSlide.UniqueKey, slide.GetSlideObject(service, slideBank.GetSlideBankObject(service)).Id);
+            });
+        }
+
         // The question as the publisher writes it into its slide's player object (the slide's own
         // object with its triggers, then the question's interaction; the question's stage object
         // before it exports its text box's metafile through the text engine: known stop (b)).

@@ -1254,8 +1254,20 @@ public class ShapeLayer : Layer, IShapeLayer
         return path;
     }
 
+    /// <summary>
+    /// The shape's published vector data: its renderer draws it with its appearance; a shape without
+    /// one (a picture) gets the appearance and draw state its layer fills with.
+    /// </summary>
     protected virtual void AddVectorData(bwSlideBase slide, VectorDataArgs e)
     {
+        if (Shape.Renderer != null)
+        {
+            Shape.Renderer.AddVectorData(e);
+            return;
+        }
+
+        e.Appearance = e.MetafileState?.Appearance ?? Shape.GetAppearanceFromPaintState(e.PaintState);
+        e.DrawState = GetAppearanceDrawState();
     }
 
     public virtual void GetVectorData(VectorDataArgs e, bwSlideBase slide) => AddVectorData(slide, e);
