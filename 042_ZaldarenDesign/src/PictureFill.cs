@@ -98,10 +98,11 @@ public sealed class PictureFill : AppearanceExtenderProvider, IPictureFill
     public float ContrastLevel { get => contrastLevel; set => Set(ref contrastLevel, value); }
     public PictureBrightness Brightness { get => brightness; set => Set(ref brightness, value); }
     public float BrightnessLevel { get => brightnessLevel; set => Set(ref brightnessLevel, value); }
-    public PictureRecolor Recolor { get => recolor; set => Set(ref recolor, value); }
+    // Default is "not set" (the file leaves the attribute out): the picture is not recoloured / blends normally.
+    public PictureRecolor Recolor { get => recolor == PictureRecolor.Default ? PictureRecolor.None : recolor; set => Set(ref recolor, value); }
     public ThemeColor RecolorVariation { get => recolorVariation; set => Set(ref recolorVariation, value); }
     public PictureRecolorType RecolorType => recolorVariation.IsEmpty ? PictureRecolorType.None : PictureRecolorType.Color;
-    public BlendMode BlendMode { get => blendMode; set => Set(ref blendMode, value); }
+    public BlendMode BlendMode { get => blendMode == BlendMode.Default ? BlendMode.Normal : blendMode; set => Set(ref blendMode, value); }
     public ThemeColor BlendColor { get => blendColor; set => Set(ref blendColor, value); }
 
     /// <summary>

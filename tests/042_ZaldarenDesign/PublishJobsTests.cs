@@ -11,6 +11,7 @@ using Xunit;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.Publish;
+using Zaldaren.Design.Shapes;
 using Zaldaren.Design.Publish.Actions;
 using Zaldaren.Player;
 using Zaldaren.Tests.AuthoringStart;
@@ -138,6 +139,86 @@ namespace Zaldaren.Tests.Design
                     Assert.Contains("imsmanifest.xml", entries);
                     Assert.Contains("index_lms.html", entries);
                     Assert.Contains("lms/scormdriver.js", entries);
+                }
+            });
+        }
+
+        // A story of two slides, a picture on the first with a trigger jumping to the second when it
+        // is clicked, published with the Web target's player parts into a folder: the player data's
+        // scene holds both slides, the first with the picture's stage object and its click trigger.
+        // The whole publish (TargetContext.Publish, PublishWorker, PlayerWriter.Write) writes the
+        // story's scenes and then stops under Mono at the prompt scene's text (PlayerPromptCreator.
+        // CreateVectorTextObj: the text engine); here the writer of the Web target's settings writes
+        // the story's scenes as PlayerContentPublisher.CreateContentScenes writes each scene.
+        [Fact]
+        public void AStoryPublishedToTheWebHasItsSlidesAndTriggersInThePlayerData()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var savedContent = Zaldaren.Instances.InProductContent;
+                try
+                {
+                    ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new CommandLineTimelineServiceProvider();
+                    // As the program's module sets it (the player's string groups link to its pages).
+                    Zaldaren.Instances.InProductContent = ContainerFactoryBase.Container.Resolve<Zaldaren.IInProductContent>();
+                    var story = file.Story;
+                    var slide = story.Scenes.SelectMany(s => s.Slides).Single();
+                    var path = Path.Combine(output, "picture.png");
+                    using (var bitmap = new System.Drawing.Bitmap(40, 30))
+                    {
+                        bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    var picture = ShapeFactory.CreateShape<IPictureShape>(shape => shape.Initialize(slide, path));
+                    var command = new ElbeLia.Commands.NewSlideCommand();
+                    command.Update();
+                    command.Execute(Array.Empty<object>());
+                    var next = story.Scenes.SelectMany(s => s.Slides).Last();
+                    picture.Triggers.Add(Zaldaren.Design.Triggers.TriggerBaseCreator.Create(data =>
+                    {
+                        data.OnStringEvent = "OnClick";
+                        data.Action = Zaldaren.Design.Triggers.Action.jumpToSlide;
+                        data.JumpToSlideGuid = next.Guid;
+                    }));
+
+                    var target = targets.Targets.OfType<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
+                    target.UI.UpdateParts();
+                    // The publish settings as TargetContext.Publish sets them for no chosen language.
+                    var setting = story.PublishSetting;
+                    setting.Languages = new[] { story.Languages.PrimaryLanguage };
+                    setting.PrimaryLanguage = setting.Language = story.Languages.PrimaryLanguage;
+                    setting.LanguageOutputType = LanguageOutputType.NonLocalized;
+                    var settings = new PlayerWriterSettings(new List<string>(), story.PlayerPublishSettings.ContentName)
+                    {
+                        Parts = target.Parts,
+                        PublishType = PlayerWriterType.Publish | target.PublishType,
+                    };
+                    var writer = PlayerWriter.Create(Path.Combine(output, story.OutputFolderName), settings);
+                    writer.ContentProvider = story;
+                    var publisher = new PlayerContentPublisher(writer);
+                    publisher.InitializeCreateContent(writer, story);
+                    publisher.CreateContentWindows(story);
+                    var scene = story.Scenes.Single();
+                    var sceneObject = scene.GetSceneObject(writer);
+                    writer.Content.AddScene(sceneObject);
+                    foreach (var playerSlide in scene.GetSlides(writer))
+                    {
+                        publisher.CreateBridgewaterSlide(settings, playerSlide, sceneObject);
+                    }
+
+                    var published = Assert.Single(writer.Content.Scenes);
+                    Assert.Equal(new[] { slide.UniqueKey, next.UniqueKey }, published.Slides.Select(s => s.Id));
+                    var stageObject = Assert.Single(published.Slides[0].AllStageObjects);
+                    Assert.Equal(picture.UniqueKey, stageObject.Id);
+                    var click = Assert.Single(stageObject.Events);
+                    var jump = Assert.IsType<Zaldaren.Bridgewater.Player.Actions.Navigation.bwActGotoAndPlay>(Assert.Single(click.Actions.Actions));
+                    Assert.Equal(next.UniqueKey, jump.ObjectRef.Value);
+                }
+                finally
+                {
+                    Zaldaren.Instances.InProductContent = savedContent;
+                    ProjectFile.TimelineService = null;
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = null;
                 }
             });
         }
