@@ -32,6 +32,10 @@ namespace Zaldaren.Tests
                 Context = new WindowsFormsSynchronizationContext();
                 SynchronizationContext.SetSynchronizationContext(Context);
                 ready.Set();
+                // As every program routes them (024's WinFormsApplicationExceptions): an error in a
+                // message of a control (Mono's WM_NCCALCSIZE carries no window position, which 020's
+                // MetroTextBox reads) is written to the run's output and the loop goes on.
+                Application.ThreadException += (sender, e) => Console.Error.WriteLine(e.Exception);
                 Application.Run();
             });
             Thread.SetApartmentState(ApartmentState.STA);

@@ -55,8 +55,10 @@ namespace Zaldaren.Tests.AuthoringStart
                     Assert.Equal(PublishGateDecision.Proceed, await hooks.BeforePublishAsync(web, Guid.NewGuid()));
                     Assert.Empty(shown);
 
-                    // As a translation leaves the story: translated, with its translation memory report.
+                    // As a translation leaves the story: translated into its target language, with its
+                    // translation memory report.
                     file.Story.IsTranslated = true;
+                    file.Story.TranslationTargetLanguageCode = "fr-FR";
                     file.Story.TranslationMemoryReportIds["fr-FR"] = new List<string> { "report" };
                     Assert.Equal(PublishGateDecision.Cancel, await hooks.BeforePublishAsync(web, Guid.NewGuid()));
                     Assert.Equal(ElbeLia.Properties.Resources.PublishTrackingGeneralErrorMessage, Assert.Single(shown));
