@@ -31,8 +31,8 @@ namespace Zaldaren.Design
 
         /// <summary>
         /// The shape's own element content, in the names of the stored shape (its state flags, name,
-        /// rotation and asset attributes, the location and the slide size it was placed for, its animations and
-        /// triggers): what a copy carries to the clipboard and a slide to its file.
+        /// rotation and asset attributes, the location and the slide size it was placed for, its
+        /// animations and triggers): what a copy carries to the clipboard and a slide to its file.
         /// </summary>
         public override XElement CreateXElement(IXWriter writer)
         {

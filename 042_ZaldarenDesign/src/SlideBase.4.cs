@@ -118,8 +118,8 @@ public abstract partial class SlideBase
     /// The slide's own part of its element, in the stored slide's names: its state flags, name,
     /// layout, colour scheme and its override ("clrScheme", "clrSchemeOvr" when set), size ("sz",
     /// empty for the project's), shapes ("shapeLst"), triggers ("trigLst") and transition
-    /// ("trans", its duration and the transition's own element). A slide written is marked upgraded to the drawing theme, as the
-    /// stored slide's model does.
+    /// ("trans", its duration and the transition's own element). A slide written is marked
+    /// upgraded to the drawing theme, as the stored slide's model does.
     /// </summary>
     public override XElement CreateXElement(IXWriter writer)
     {
