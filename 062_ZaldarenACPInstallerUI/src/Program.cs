@@ -26,7 +26,8 @@ namespace Zaldaren.ACP.Installer.UI
 
         /// <summary>
         /// Installs a valid package, asking first (<see cref="ACPInfo.Install"/> not silent); an invalid
-        /// one is not installed and its errors are shown.
+        /// one is not installed and its errors are shown, as is a failed install (an extracted folder
+        /// has no zip to extract).
         /// </summary>
         public static InstallResult Install(ACPInfo acp)
         {
@@ -35,7 +36,10 @@ namespace Zaldaren.ACP.Installer.UI
                 MessageBoxEx.Show(null, string.Join("\r\n", acp.Errors.Cast<string>()), "Invalid Package", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return InstallResult.ErrorGeneric;
             }
-            return acp.Install(false);
+            InstallResult result = acp.Install(false);
+            if (result >= InstallResult.ErrorGeneric)
+                MessageBoxEx.Show(null, "The package was not installed (" + result + ").", "Install Package", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return result;
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Security;
 using System.Runtime.InteropServices;
 using Zaldaren.Model;
 using System.Security.Policy;
-using Zaldaren.Reflection;
+using Zaldaren.Configuration;
 
 namespace Zaldaren.EngageImport
 {
