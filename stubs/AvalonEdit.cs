@@ -9,6 +9,10 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Markup;
+
+// The markup's XML namespace for the editor's controls.
+[assembly: XmlnsDefinition("http://icsharpcode.net/sharpdevelop/avalonedit", "ICSharpCode.AvalonEdit")]
 
 namespace ICSharpCode.AvalonEdit
 {
@@ -30,6 +34,9 @@ namespace ICSharpCode.AvalonEdit
 
         public static readonly DependencyProperty HorizontalScrollBarVisibilityProperty =
             ScrollViewer.HorizontalScrollBarVisibilityProperty.AddOwner(typeof(TextEditor));
+
+        public static readonly DependencyProperty IsReadOnlyProperty =
+            System.Windows.Controls.Primitives.TextBoxBase.IsReadOnlyProperty.AddOwner(typeof(TextEditor));
 
         private readonly Stack<string> undoStack = new Stack<string>();
         private TextDocument document;
@@ -83,6 +90,24 @@ namespace ICSharpCode.AvalonEdit
         /// <summary>Scrolls to the end of the text; the stand-in shows no text, so there is nothing to move.</summary>
         public void ScrollToEnd()
         {
+        }
+
+        public bool IsReadOnly
+        {
+            get => (bool)GetValue(IsReadOnlyProperty);
+            set => SetValue(IsReadOnlyProperty, value);
+        }
+
+        public ScrollBarVisibility VerticalScrollBarVisibility
+        {
+            get => (ScrollBarVisibility)GetValue(VerticalScrollBarVisibilityProperty);
+            set => SetValue(VerticalScrollBarVisibilityProperty, value);
+        }
+
+        public ScrollBarVisibility HorizontalScrollBarVisibility
+        {
+            get => (ScrollBarVisibility)GetValue(HorizontalScrollBarVisibilityProperty);
+            set => SetValue(HorizontalScrollBarVisibilityProperty, value);
         }
 
         public bool WordWrap

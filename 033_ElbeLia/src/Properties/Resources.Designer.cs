@@ -346,6 +346,11 @@ namespace ElbeLia.Properties {
                 return ResourceManager.GetString("AiAvatarErrorDialogBody", resourceCulture);
             }
         }
+        public static string AiQuizMagicImportDialog_ImportHeading {
+            get {
+                return ResourceManager.GetString("AiQuizMagicImportDialog_ImportHeading", resourceCulture);
+            }
+        }
         public static string AiAvatarErrorDialogHeader {
             get {
                 return ResourceManager.GetString("AiAvatarErrorDialogHeader", resourceCulture);
