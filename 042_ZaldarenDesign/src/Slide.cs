@@ -843,13 +843,20 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
 
     /// <summary>
     /// The player object for this slide: its id, title, timeline length, size and resume setting,
-    /// then its background and its (and its layout's) triggers. Kinds of slide add their own.
+    /// then its background, its (and its layout's) triggers and its transition (not in a preview of
+    /// the slide on the stage). Kinds of slide add their own.
     /// </summary>
     public virtual Bridgewater.Player.Objects.bwSlide GetSlideObject(Player.IPlayerService service, Bridgewater.Player.Objects.bwISlideContainer slideContainer)
     {
         var slide = CreateSlide(service);
         PublishSlideBackground(service, slide);
         PublishTriggers(service, slide, false);
+        if (HasTransition && !service.StagePreview)
+        {
+            Zaldaren.Animations.AnimatorFactory.CreateAnimator(Transition.CreateTransition(CommonUtils.GetUniqueKey(), TransitionDuration, this))
+                .Animate(new Zaldaren.Animations.AnimatableSlide(slide, Transition));
+        }
+
         return slide;
     }
 

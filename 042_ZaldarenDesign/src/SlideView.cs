@@ -34,6 +34,8 @@ public partial class SlideView : UserControl
         richTextBoxSlideNote = new NotesTextPane { Dock = DockStyle.Fill };
         richTextBoxSlideNote.Leave += (_, _) => StoreNotes(slide as ISlide);
         InitializeLayout();
+        InplaceEditor = new TextEditor(new TextHost(this));
+        InplaceEditor.Control.Control.Visible = false;
     }
 
     /// <summary>
@@ -147,16 +149,61 @@ public partial class SlideView : UserControl
             }
 
             StoreNotes(slide as ISlide);
+            Commit(updateCurrentSlide: false);
             slide = value;
             Stage.Slide = value;
+            if (ProjectFile.TimelineService is { } timelineService)
+            {
+                // The timeline shows the objects of the slide (or of the slide that holds the layer) being edited.
+                timelineService.TimeManagerController = (value as Zaldaren.Timeline.Model.ITimeManagerCollectionItem)?.TimeManagerController;
+            }
+
             richTextBoxSlideNote.LoadNotes((slide as ISlide)?.Note);
             loadedNotesState = richTextBoxSlideNote.Document.State;
             OnSlideChanged(EventArgs.Empty);
         }
     }
 
-    /// <summary>The in-place text editor open on the stage; null while no text is edited.</summary>
+    /// <summary>
+    /// The in-place text editor of the stage: its text pane is shown over the shape whose text is
+    /// edited (the editor's shape) and hidden while no text is edited.
+    /// </summary>
     public ITextEditor InplaceEditor { get; protected set; }
+
+    /// <summary>
+    /// Opens the in-place editor on the text that the layer's shape edits (its text formatter):
+    /// the text is loaded into the editor's pane, laid over the shape on the stage, and the editor
+    /// becomes the formatter context's text editor. An edit open on another shape is committed first.
+    /// </summary>
+    internal void BeginTextEdit(ShapeLayer layer)
+    {
+        var formatter = layer.Shape?.GetTextFormatter(new Zaldaren.Drawing.Imaging.EditEventArgs(layer, 0, 0));
+        if (formatter is null || ReferenceEquals(InplaceEditor.Shape, formatter))
+        {
+            return;
+        }
+
+        Commit(updateCurrentSlide: false);
+        InplaceEditor.Shape = formatter;
+        ((ILoadableTextEditor)InplaceEditor).LoadRtfOrState(formatter.EditText);
+        formatter.IsEditing = true;
+        formatter.NotifyEditing();
+
+        var pane = InplaceEditor.Control.Control;
+        var bounds = formatter.Location;
+        var topLeft = Stage.StageToClient(System.Drawing.Point.Round(bounds.Location));
+        var bottomRight = Stage.StageToClient(System.Drawing.Point.Round(new System.Drawing.PointF(bounds.Right, bounds.Bottom)));
+        pane.Bounds = System.Drawing.Rectangle.FromLTRB(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y);
+        if (pane.Parent != Stage)
+        {
+            Stage.Controls.Add(pane);
+        }
+
+        pane.Show();
+        pane.BringToFront();
+        pane.Focus();
+        FormatterContext.TextEditor = InplaceEditor;
+    }
 
     /// <summary>
     /// Starts editing the text of the layer's shape in place (the layer takes the focus); false
@@ -207,14 +254,36 @@ public partial class SlideView : UserControl
     public ThreeSixtyDegreeMediaEditor ThreeSixtyDegreeMediaEditor { get; protected set; }
 
     /// <summary>
-    /// Ends the in-place editing, and lets the edited slide's thumbnail update unless it is a
-    /// master or layout whose thumbnails are to stay as they are.
+    /// Ends the in-place editing: the edited text goes back to its shape (one undo step when it
+    /// changed) and the editor's pane is hidden; then lets the edited slide's thumbnail update
+    /// unless it is a master or layout whose thumbnails are to stay as they are.
     /// </summary>
     public virtual void Commit(bool updateCurrentSlide = true, bool noMasterThumbsUpdate = false)
     {
         var editor = InplaceEditor;
-        InplaceEditor = null;
-        editor?.Dispose();
+        if (editor?.Shape is { } shape)
+        {
+            editor.Shape = null;
+            editor.Control.Control.Hide();
+            if (FormatterContext.TextEditor == editor)
+            {
+                FormatterContext.TextEditor = null;
+            }
+
+            shape.IsEditing = false;
+            var state = editor.Control.Document.State;
+            if (state != shape.EditText)
+            {
+                using (var group = FormatterContext.BeginUndoGrouping(Properties.Resources.TypingTransationName))
+                {
+                    group.Add(shape);
+                    shape.SetEditText(state, null, shape.ThemeColors, shape.ColorScheme);
+                    shape.PlainText = editor.Control.Document.Text;
+                }
+            }
+
+            shape.NotifyEdited();
+        }
 
         if (updateCurrentSlide && Slide is ISlideBase slideBase && !(noMasterThumbsUpdate && slideBase is IBaseLayout))
         {

@@ -210,7 +210,8 @@ public partial class Stage
     /// Starts the insertion of a shape dropped as a rectangle: the next press and drag on the
     /// stage gives its bounds (a click, the shape's default size), and <paramref name="add"/>
     /// creates it; <paramref name="cancel"/> is told when the insertion ends without a shape.
-    /// With <paramref name="keepMode"/> the insertion stays armed until it is cancelled.
+    /// The insertion ends with the shape made (the tools that pass <paramref name="keepMode"/>, the
+    /// text box and text entry buttons, uncheck themselves when their shape is added).
     /// </summary>
     public void StartAdd(StageOperationEventHandler add, StageOperationCancelEventHandler cancel, bool keepMode = false) =>
         StartAdd(StageDrawStyle.Drop, add, cancel, keepMode);
@@ -228,14 +229,11 @@ public partial class Stage
         cancelCallback = cancel;
         addDrawStyle = drawStyle;
         addCallBackData = callBackData;
-        keepAdding = keepMode;
         addPoints = null;
         IsInserting = true;
         Mode = StageMode.Drawing;
         Cursor = Cursors.Cross;
     }
-
-    private bool keepAdding;
 
     /// <summary>
     /// Ends a shape insertion that has not finished: its cancel handler is told (cancelled
@@ -261,7 +259,6 @@ public partial class Stage
         cancelCallback = null;
         addCallBackData = null;
         addPoints = null;
-        keepAdding = false;
         Cursor = DefaultCursor;
         ResetMode();
     }
@@ -303,7 +300,8 @@ public partial class Stage
     /// <summary>
     /// Finishes a shape insertion with the points drawn on the stage (slide coordinates): the add
     /// handler creates the shape, which takes the drawn bounds and is selected; its undo group
-    /// then closes. No shape ends the insertion as cancelled.
+    /// then closes. No shape ends the insertion as cancelled; a shape dropped by a click is handed
+    /// to the cancel handler as not cancelled.
     /// </summary>
     public IShape CompleteAdd(PointF[] points)
     {
@@ -317,13 +315,19 @@ public partial class Stage
         var e = new StageOperationEventArgs(points, addCallBackData);
         add(this, e);
         var shape = e.Shape;
+        var clicked = false;
         try
         {
             if (shape != null && addDrawStyle == StageDrawStyle.Drop && points is { Length: > 0 })
             {
-                var bounds = RectangleF.FromLTRB(points.Min(p => p.X), points.Min(p => p.Y), points.Max(p => p.X), points.Max(p => p.Y));
+                // A line runs from where the drag began to where it ended: its rectangle keeps that
+                // direction (flipped when drawn up or left), which its layer draws from.
+                var bounds = shape.Layer is Shapes.Simple.Lines.LineShapeLayer
+                    ? RectangleF.FromLTRB(points[0].X, points[0].Y, points[points.Length - 1].X, points[points.Length - 1].Y)
+                    : RectangleF.FromLTRB(points.Min(p => p.X), points.Min(p => p.Y), points.Max(p => p.X), points.Max(p => p.Y));
                 var location = shape.Location;
-                shape.Location = bounds.Width < 2 && bounds.Height < 2
+                clicked = Math.Abs(bounds.Width) < 2 && Math.Abs(bounds.Height) < 2;
+                shape.Location = clicked
                     ? new RectangleF(bounds.Location, location.Size)
                     : bounds;
             }
@@ -347,9 +351,12 @@ public partial class Stage
                 shape.Slide?.ResumeThumbnailUpdate();
             }
 
-            if (!keepAdding)
+            EndAdd();
+            if (clicked)
             {
-                EndAdd();
+                // A shape dropped by a click (no drag) goes to the cancel handler, not cancelled, so
+                // that the tool places it about the click (a marker centres on it).
+                cancel?.Invoke(this, new StageOperationCancelEventArgs(shape, false));
             }
         }
 
@@ -436,6 +443,20 @@ public partial class Stage
         var points = addPoints.ToArray();
         addPoints = null;
         CompleteAdd(points);
+    }
+
+    /// <summary>
+    /// A character typed on the stage goes to the layer of the one selected shape (a text box
+    /// starts editing its text with it).
+    /// </summary>
+    protected override void OnKeyPress(KeyPressEventArgs e)
+    {
+        if (SelectedLayers.OfType<ShapeLayer>().Take(2).ToList() is { Count: 1 } selected)
+        {
+            selected[0].PerformKeyPress(e);
+        }
+
+        base.OnKeyPress(e);
     }
 
     protected override void OnKeyDown(KeyEventArgs e)

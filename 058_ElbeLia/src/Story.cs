@@ -31,7 +31,7 @@ namespace ElbeLia
     /// show.
     /// </summary>
     [Serializable]
-    public class Story : Project, IStory, IPlayerLastViewedVariable, Zaldaren.Capture.ICaptureProject
+    public class Story : Project, IStory, IPlayerLastViewedVariable, Zaldaren.Capture.ICaptureProject, IFontSourceProvider
     {
         private readonly Dictionary<RecordingMode, ITrainingSettings> trainingSettings = new Dictionary<RecordingMode, ITrainingSettings>();
         private IQuizManager quizManager;
@@ -46,6 +46,9 @@ namespace ElbeLia
         public Story(StoryFile storyFile, Guid? projectGuid = null) : base(storyFile, projectGuid)
         {
         }
+
+        /// <summary>The fonts of the whole story (slides, masters, notes, themes), to list and replace them.</summary>
+        public IFontSource FontSource => new FontSources.StoryFontSource(this, UndoManager);
 
         /// <summary>
         /// A copy of the LMS tracking data kept in the publish settings ("lms" node), or new data for

@@ -1455,10 +1455,10 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
             Directory.CreateDirectory(userLexPath);
         }
 
-        // Every file in the shared proof folder is copied into the user's Lex folder unless a file
-        // of that name is already there. Files the user already has are kept, so changed shared
-        // files do not reach existing users.
-        string[] files = Directory.GetFiles(proofPath);
+        // Every file in the shared proof folder (where it is installed) is copied into the user's
+        // Lex folder unless a file of that name is already there. Files the user already has are
+        // kept, so changed shared files do not reach existing users.
+        string[] files = Directory.Exists(proofPath) ? Directory.GetFiles(proofPath) : Array.Empty<string>();
         foreach (string text3 in files)
         {
             string text4 = Path.Combine(userLexPath, Path.GetFileName(text3));

@@ -372,38 +372,41 @@ public class ShapeLayer : Layer, IShapeLayer
     public virtual void CenterOnStage(RectangleF r) => Center(r);
 
     /// <summary>
-    /// Starts editing the shape in place: the layer takes the focus and the selection, and a typed
-    /// character is handed on as a key press.
+    /// Starts editing the shape in place: the layer takes the focus and the selection, the slide
+    /// view's in-place editor opens on the shape's text, and a typed character goes to the editor's pane.
     /// </summary>
     public void InlineEdit(char c, Zaldaren.Undo.IUndoGroup undoGroup)
     {
         if (!CanInlineEdit) return;
-        BeginInlineEdit();
-        if (c != '\0')
+        var editor = BeginInlineEdit();
+        // '\uFFFF' (as '\0') opens the editor without typing: the variable reference's insert sets the text first.
+        if (c != '\0' && c != '\uFFFF')
         {
-            OnKeyPress(new KeyPressEventArgs(c));
+            editor?.Control.ProcessKeyPress(new KeyPressEventArgs(c));
         }
         Invalidate();
     }
 
-    /// <summary>Starts editing in place and lets the editing layer run the action on its text document.</summary>
+    /// <summary>Starts editing in place and runs the action on the in-place editor's text document.</summary>
     public void InlineEdit(Action<Zaldaren.Model.Text.ITextDocument> action, Zaldaren.Undo.IUndoGroup undoGroup)
     {
         if (!CanInlineEdit) return;
-        BeginInlineEdit();
-        OnInlineEdit(action);
+        var editor = BeginInlineEdit();
+        if (editor != null)
+        {
+            action(editor.Control.Document);
+        }
         Invalidate();
     }
 
-    private void BeginInlineEdit()
+    /// <summary>The slide view's in-place editor, open on this layer's shape; null where the stage has no slide view.</summary>
+    private ITextEditor BeginInlineEdit()
     {
         if (Layers != null) Layers.FocusedLayer = this;
         if (!Selected) Select(true, SelectionReason.MouseDown);
-    }
-
-    /// <summary>A layer that edits text runs the action on its editor's document.</summary>
-    protected virtual void OnInlineEdit(Action<Zaldaren.Model.Text.ITextDocument> action)
-    {
+        var slideView = (StageContext as Stage)?.SlideView ?? Commands.BaseCommand.SlideView;
+        slideView?.BeginTextEdit(this);
+        return slideView?.InplaceEditor?.Shape != null ? slideView.InplaceEditor : null;
     }
 
     /// <summary>The shape drawn into a metafile (for publishing and the clipboard).</summary>
@@ -645,6 +648,9 @@ public class ShapeLayer : Layer, IShapeLayer
     protected virtual void OnKeyPress(KeyPressEventArgs e)
     {
     }
+
+    /// <summary>Hands the layer a character typed on the stage.</summary>
+    internal void PerformKeyPress(KeyPressEventArgs e) => OnKeyPress(e);
 
     protected virtual void OnKeyDown(KeyEventArgs e)
     {
