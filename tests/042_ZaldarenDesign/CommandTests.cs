@@ -170,14 +170,14 @@ namespace Zaldaren.Tests.Design
 
         // A new story with one slide, shown on the stage of a main window (on the program's UI
         // thread), with the program's command set.
-        internal static void InStory(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides = 1)
+        internal static void InStory(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides = 1, bool slideView = false)
         {
             Exception failure = null;
             WindowsFormsThread.Context.Send(_ =>
             {
                 try
                 {
-                    InStoryOnUiThread(fixture, action, slides);
+                    InStoryOnUiThread(fixture, action, slides, slideView);
                 }
                 catch (Exception e)
                 {
@@ -190,7 +190,7 @@ namespace Zaldaren.Tests.Design
             }
         }
 
-        private static void InStoryOnUiThread(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides)
+        private static void InStoryOnUiThread(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides, bool slideView)
         {
             var saved = ContainerFactoryBase.Container;
             var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
@@ -240,9 +240,13 @@ namespace Zaldaren.Tests.Design
 
                     var slide = file.Story.Scenes.SelectMany(s => s.Slides).First();
                     ProjectProvider.CurrentSlide = slide;
-                    // As the slide view's timeline does for the slide it opens.
-                    ProjectFile.TimelineService.TimeManagerController = (Zaldaren.Timeline.Interfaces.Model.ITimeManagerController)slide;
-                    using (var window = new TestMainForm(slide))
+                    // As the slide view does for the slide it opens (the bare stage has none).
+                    if (!slideView)
+                    {
+                        ProjectFile.TimelineService.TimeManagerController = (Zaldaren.Timeline.Interfaces.Model.ITimeManagerController)slide;
+                    }
+
+                    using (var window = new TestMainForm(slide, slideView ? new SlideView() : null))
                     {
                         Command.View = Views.Slide;
                         action(file, window);

@@ -14,16 +14,30 @@ namespace Zaldaren.Tests.Design
     /// <summary>
     /// The main window as the design part's commands and dialogs reach it (<see cref="Zaldaren.Design.Commands.Command.MainForm"/>,
     /// <see cref="Zaldaren.Windows.Forms.Forms.MainFormBase.Current"/>): a window that is never shown, whose slide
-    /// editor is a bare <see cref="Zaldaren.Design.Stage"/> over the current slide. What the tests don't reach throws.
+    /// editor is a bare <see cref="Zaldaren.Design.Stage"/> over the current slide, or the stage of a slide view. What the tests don't reach throws.
     /// </summary>
     internal sealed class TestMainForm : MainForm
     {
-        private readonly Stage stage = new Stage();
+        private readonly Stage stage;
+        private readonly SlideView slideView;
 
-        public TestMainForm(IShapeContainer slide)
+        /// <param name="slideView">The slide view to edit the slide in (its stage is the window's); none gives a bare stage.</param>
+        public TestMainForm(IShapeContainer slide, SlideView slideView = null)
         {
-            stage.Slide = slide;
-            panelProject.Controls.Add(stage);
+            this.slideView = slideView;
+            stage = slideView?.Stage ?? new Stage();
+            if (slideView != null)
+            {
+                slideView.Slide = slide;
+                panelProject.Controls.Add(slideView);
+                _ = slideView.Handle;
+            }
+            else
+            {
+                stage.Slide = slide;
+                panelProject.Controls.Add(stage);
+            }
+
             _ = Handle;
             _ = stage.Handle;
         }
@@ -34,7 +48,7 @@ namespace Zaldaren.Tests.Design
         public override bool Loading => false;
         public override Zaldaren.Model.ILoadable Loadable => throw new NotSupportedException();
         public override IZoomControl ProjectView { get => null; set { } }
-        public override SlideView SlideView => null;
+        public override SlideView SlideView => slideView;
         public override IPreviewView PreviewView => null;
         public override CustomTabControl TabControl { get => null; set { } }
         protected override bool CheckLicensing() => false;
