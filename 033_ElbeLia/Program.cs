@@ -53,12 +53,18 @@ namespace ElbeLia
                     return (int)container.Resolve<CommandLineDeactivate>().Execute();
                 }
 
+                if (commandLine.ShouldCommandLineRegister || commandLine.ShouldCommandLineUnregister)
+                {
+                    return Automation.RegisterAssembly(commandLine.ShouldCommandLineRegister) ? 0 : 1;
+                }
+
                 ZaldarenApplication.ToolTipProvider = new DefaultToolTipProvider();
 
                 using (var crashDetection = container.Resolve<CrashDetection>())
                 using (container.Resolve<WatchdogOrchestrator>())
                 {
                     crashDetection.TryDetect();
+                    container.Resolve<Internal.LowDiskSpaceStartupWarning>().WarnIfLow();
 
                     if (!Host.Load())
                     {
@@ -69,7 +75,10 @@ namespace ElbeLia
                     // window has shown; a follow-up runs after that, on the window's thread.
                     var linkAction = container.Resolve<IStorylineLinkDispatcher>().Dispatch(StorylineMonikerRequest.Parse(args));
 
-                    RunMainWindow(container, linkAction);
+                    using (commandLine.Automated ? Automation.RegisterForComClients() : null)
+                    {
+                        RunMainWindow(container, linkAction);
+                    }
                 }
             }
 

@@ -140,19 +140,24 @@ public static class Wrapper
     }
 
     /// <summary>
-    /// Records a webcam take in the webcam dialog. This version's dialog (WebCamDialog) captures
-    /// nothing of its own, so no take comes back: the result is false, file is left untouched and
-    /// encodingPackage is null.
+    /// Records a webcam take in the webcam dialog into file. True when the dialog closed with OK
+    /// on a recorded take: file is then the take and encodingPackage its default encoding.
     /// </summary>
     public static bool RecordWebcam(ref string file, out IEncodingPackage encodingPackage, IWin32Window owner = null)
     {
         encodingPackage = null;
-        using (var dialog = new WebCamDialog())
+        using (var dialog = new WebCamDialog { RecordingFileName = file })
         {
-            dialog.ShowDialog(owner);
+            if (dialog.ShowDialog(owner) != DialogResult.OK || dialog.RecordedVideo == null)
+            {
+                return false;
+            }
+
+            file = dialog.RecordedVideo;
         }
 
-        return false;
+        encodingPackage = EncodingPackage.CreateDefaultEncodingPackage(file);
+        return true;
     }
 
     public class EditVideoResult

@@ -1433,6 +1433,15 @@ namespace Zaldaren.Video.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Stop.
+        /// </summary>
+        internal static string WebcamStop {
+            get {
+                return ResourceManager.GetString("WebcamStop", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Replace the current embedded video, but keep other settings..
         /// </summary>
         internal static string TOOLTIP_CHANGE_VIDEO_DESCRIPTION {

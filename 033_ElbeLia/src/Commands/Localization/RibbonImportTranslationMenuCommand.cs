@@ -47,7 +47,14 @@ namespace ElbeLia.Commands.Localization
                     .ToList();
                 using (new BatchOperation("ImportTranslation", ProjectProvider.Current))
                 {
-                    XliffBuilderSelector.Resolve(dialog.FileName).ReadAndApply(project.Guid.ToString(), dialog.FileName, errors, units);
+                    if (dialog.ChosenTranslationType == TranslationType.Xliff)
+                    {
+                        XliffBuilderSelector.Resolve(dialog.FileName).ReadAndApply(project.Guid.ToString(), dialog.FileName, errors, units);
+                    }
+                    else
+                    {
+                        ImportWord(project.Guid.ToString(), container.Resolve<ITranslationUnitProvider>().RootNode, dialog.FileName, errors);
+                    }
                 }
             }
             catch (TranslationException e)
@@ -58,6 +65,29 @@ namespace ElbeLia.Commands.Localization
             if (errors.Messages.Count > 0)
             {
                 MessageBoxEx.ShowError(string.Join(Environment.NewLine, errors.Messages));
+            }
+        }
+
+        /// <summary>
+        /// A Word document as the Word export writes it: its translations are applied to the
+        /// course's units; a file that is in use or not such a document, and each unit that could
+        /// not take its translation, is reported.
+        /// </summary>
+        private static void ImportWord(string projectId, ITranslationNode rootNode, string fileName, ImportErrors errors)
+        {
+            using var progress = new Zaldaren.Globalization.Internal.UI.ExportProgressDialog();
+            var (failedLoads, result) = Zaldaren.Globalization.Internal.Word.OpenXmlWordTranslation.Load(projectId, rootNode, fileName, progress);
+            if (result != TranslationLoadResult.Ok)
+            {
+                errors.AddError(result == TranslationLoadResult.FileInUse
+                    ? Zaldaren.Globalization.Properties.Resources.FileInUseErrorMessage
+                    : Zaldaren.Globalization.Properties.Resources.TranslationImportFailure);
+                return;
+            }
+
+            foreach (var unit in failedLoads)
+            {
+                errors.AddError(string.Format(Zaldaren.Globalization.Properties.Resources.FailedToApplyTranslationToX, unit.DisplayName));
             }
         }
 

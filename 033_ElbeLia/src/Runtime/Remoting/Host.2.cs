@@ -75,6 +75,34 @@ namespace ElbeLia.Runtime.Remoting
         }
 
         #endregion
+
+        #region COM Registration
+
+        /// <summary>
+        /// An automated start (/a:) serves this class to COM clients from this process, until the
+        /// returned registration is disposed.
+        /// </summary>
+        public static IDisposable RegisterForComClients()
+        {
+            var services = new System.Runtime.InteropServices.RegistrationServices();
+            var cookie = services.RegisterTypeForComClients(typeof(Automation),
+                System.Runtime.InteropServices.RegistrationClassContext.LocalServer,
+                System.Runtime.InteropServices.RegistrationConnectionType.MultipleUse);
+            return System.Reactive.Disposables.Disposable.Create(() => services.UnregisterTypeForComClients(cookie));
+        }
+
+        /// <summary>
+        /// /register enters the assembly's COM classes in the registry, /unregister removes them.
+        /// </summary>
+        public static bool RegisterAssembly(bool register)
+        {
+            var services = new System.Runtime.InteropServices.RegistrationServices();
+            return register
+                ? services.RegisterAssembly(typeof(Automation).Assembly, System.Runtime.InteropServices.AssemblyRegistrationFlags.SetCodeBase)
+                : services.UnregisterAssembly(typeof(Automation).Assembly);
+        }
+
+        #endregion
     }
 
     public sealed class HostLoader : Zaldaren.Design.Remoting.IHostLoader

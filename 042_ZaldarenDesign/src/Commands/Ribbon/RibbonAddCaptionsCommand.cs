@@ -26,6 +26,14 @@ public abstract class RibbonAddCaptionsCommand<T> : RibbonClosedCaptionsCommandB
     /// </summary>
     protected bool IsSupportedByClosedCaptionsEditor => Media is { } media && media.CaptionableMediaAsset?.Asset is IMediaAsset;
 
+    protected override void OnExecute(params object[] values)
+    {
+        if (Media is { } media)
+        {
+            LaunchCaptionsEditor(media, MediaType);
+        }
+    }
+
     /// <summary>
     /// Opens the captions editor on the media's captions (as the primary language's file) over the
     /// main window and waits for it. When the editor saved, its output becomes a captions asset of
@@ -51,7 +59,8 @@ public abstract class RibbonAddCaptionsCommand<T> : RibbonClosedCaptionsCommandB
         var arguments = new ClosedCaptionsEditorArguments(new[] { file }, languages?.PrimaryLanguage, languages?.DisplayLanguage,
             languages?.ToArray(), null, null);
 
-        var result = ClosedCaptionsEditorHostForm.RunEditor(owner, arguments);
+        var result = Autofac.ResolutionExtensions.Resolve<IClosedCaptionsEditorLauncher>(Zaldaren.Configuration.ContainerFactoryBase.Container)
+            .Launch(owner.Handle, arguments);
         if (result == ClosedCaptionsEditorReturnCode.Saved && File.Exists(outputPath))
         {
             var captionsAsset = new ClosedCaptionsFileService(project, new PathWrapper(), new FileSystemWrapper())

@@ -90,7 +90,7 @@ namespace Zaldaren.Design.Commands.Ribbon
                     using (var af = new AudioApi(project.TempDirectory))
                     {
                         var dataAsTempFile = soundTimeLayerContext.AudioAPI.SaveAsTempFile();
-                        var tempFilename = Path.Combine(PathHelper.GetTempFolder().FullName, soundShape.Asset.DisplayName);
+                        var tempFilename = Path.Combine(PathHelper.GetTempFolder().FullName, Path.ChangeExtension(soundShape.Asset.DisplayName, Zaldaren.Audio.Design.AudioDefaultsSettings.FileExtentionWav));
 
                         af.OpenFile(dataAsTempFile);
                         var ret = af.Edit(null, tempFilename);
