@@ -48,6 +48,7 @@ namespace Zaldaren.Tests.AuthoringStart
                     var box = ShapeFactory.Create<Zaldaren.Design.Shapes.TextBox>(slide);
                     box.InternalText = "<Document><Content><Block><Span Text=\"Welcome to the course\" /></Block></Content></Document>";
                     var outer = ContainerFactoryBase.Container;
+                    AppDomain.CurrentDomain.FirstChanceException += (o, e) => { File.AppendAllText("/tmp/h70/io.txt", e.Exception.ToString() + "\n----\n"); };
                     using (var progress = new ExportProgressDialog())
                     {
                         var exported = OpenXmlWordTranslation.Save("Course.story", outer.Resolve<ITranslationUnitProvider>().RootNode, document, progress, new Settings(), out _);

@@ -83,7 +83,7 @@ namespace Zaldaren.Tests.Design
         }
 
         /// <summary>MPEG-1 layer III frames (128 kbit/s, 44.1 kHz, mono) with no audio data.</summary>
-        private static byte[] SilentMp3(double seconds)
+        internal static byte[] SilentMp3(double seconds)
         {
             const int frameLength = 417;
             var frames = (int)Math.Ceiling(seconds * 44100 / 1152) + 1;

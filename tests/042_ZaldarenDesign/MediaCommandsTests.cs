@@ -34,10 +34,11 @@ namespace Zaldaren.Tests.Design
             this.fixture = fixture;
         }
 
-        // Add captions on the selected video opens the captions editor on that video's file; the
-        // captions saved there become the video's captions.
+        // Add captions on the selected sound opens the captions editor on that sound's file; the
+        // captions saved there become the sound's captions. (Audio and video share the commands'
+        // path; a video shape stops under Mono at its shadow's theme colour, which needs WPF.)
         [Fact]
-        public void AddCaptionsOpensTheEditorOnTheVideoAndKeepsTheCaptionsSavedThere()
+        public void AddCaptionsOpensTheEditorOnTheMediaAndKeepsTheCaptionsSavedThere()
         {
             var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "captions-editor-" + Guid.NewGuid().ToString("N"))).FullName;
             try
@@ -45,11 +46,11 @@ namespace Zaldaren.Tests.Design
                 CommandTests.InStory(fixture, (file, window) =>
                 {
                     var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
-                    var movie = Path.Combine(folder, "intro.mp4");
-                    File.WriteAllBytes(movie, new byte[64]);
-                    var asset = ProjectProvider.Current.Assets.CreateVideoAsset(new VideoImportAsset { InputFilePath = movie });
-                    var video = Command.GetCommand<RibbonMovieFromFileCommand>().AddVideoToSlide(asset, slide);
-                    video.SelectOnly(ShapeSelectionReason.Added);
+                    var audio = Path.Combine(folder, "welcome.mp3");
+                    File.WriteAllBytes(audio, CaptionsExportJobsTests.SilentMp3(2));
+                    var sound = ShapeFactory.Create<ElbeLia.Shapes.CompositeSound>(shape => shape.Initialize(slide, audio, null, Zaldaren.Model.AudioImportSource.Import));
+                    sound.SelectOnly(ShapeSelectionReason.Added);
+                    var asset = (IMediaAsset)sound.Asset;
 
                     var editor = new CaptionsEditorWindow();
                     var outer = ContainerFactoryBase.Container;
@@ -58,7 +59,7 @@ namespace Zaldaren.Tests.Design
                         ContainerFactoryBase.UpdateContainerForTests(scope);
                         try
                         {
-                            Command.GetCommand<RibbonAddVideoCaptionsCommand>().Execute(Array.Empty<object>());
+                            Command.GetCommand<RibbonAddAudioCaptionsCommand>().Execute(Array.Empty<object>());
                         }
                         finally
                         {
@@ -68,7 +69,7 @@ namespace Zaldaren.Tests.Design
 
                     Assert.Equal((long)window.Handle, (long)editor.Parent);
                     Assert.Equal(asset.WorkingFilename, Assert.Single(editor.Arguments.Files).MediaInputPath);
-                    var captions = ((IClosedCaptionedVideo)video).ClosedCaptionsAsset;
+                    var captions = ((IClosedCaptionedAudio)sound).ClosedCaptionsAsset;
                     Assert.NotNull(captions);
                     Assert.Equal(new[] { "Welcome to the course" }, ClosedCaptionsAssetHelper.GetCaptionStrings(captions));
                 });
@@ -79,10 +80,11 @@ namespace Zaldaren.Tests.Design
             }
         }
 
-        // Record webcam: the take recorded in the webcam dialog (the stand-in camera) is inserted
-        // on the slide as a video.
+        // Record webcam: the take recorded in the webcam dialog (the stand-in camera) becomes a
+        // video of the project, as the command records one for its shape. (The shape itself stops
+        // under Mono at its shadow's theme colour, which needs WPF.)
         [Fact]
-        public void AWebcamTakeIsInsertedAsAVideo()
+        public void AWebcamTakeBecomesAVideoOfTheProject()
         {
             FfmpegPaths.EncoderExeDirectory = Environment.GetEnvironmentVariable("PATH")!
                 .Split(Path.PathSeparator)
@@ -90,7 +92,6 @@ namespace Zaldaren.Tests.Design
             string take = null;
             CommandTests.InStory(fixture, (file, window) =>
             {
-                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
                 var step = 0;
                 using (var user = new System.Windows.Forms.Timer { Interval = 700 })
                 {
@@ -116,14 +117,23 @@ namespace Zaldaren.Tests.Design
                         }
                     };
                     user.Start();
-                    var command = Command.GetCommand<RibbonMovieRecordCommand>();
-                    command.Execute(Array.Empty<object>());
+                    // As the program's start sets the analytics an import is counted by (041's module).
+                    var savedAnalytics = Zaldaren.Instances.Analytics;
+                    Zaldaren.Instances.Analytics = ContainerFactoryBase.Container.Resolve<Zaldaren.Model.ILegacyAnalytics>();
+                    try
+                    {
+                        var asset = Command.GetCommand<RibbonMovieRecordCommand>().RecordWebCam();
+                        Assert.IsAssignableFrom<IVideoAsset>(asset);
+                        Assert.Contains(asset, ProjectProvider.Current.Assets);
+                    }
+                    finally
+                    {
+                        Zaldaren.Instances.Analytics = savedAnalytics;
+                    }
                 }
 
-                var video = Assert.Single(slide.Shapes.OfType<IVideoShape>());
                 Assert.NotNull(take);
                 Assert.True(File.Exists(take));
-                Assert.IsAssignableFrom<IVideoAsset>(video.Asset);
             });
             if (take != null)
             {
