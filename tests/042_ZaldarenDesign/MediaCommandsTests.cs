@@ -1,0 +1,163 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autofac;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.ClosedCaptions;
+using Zaldaren.Design.Commands;
+using Zaldaren.Design.Commands.Ribbon;
+using Zaldaren.Design.Shapes;
+using Zaldaren.Design.Shapes.Controls;
+using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Video.Design;
+using Zaldaren.Video.Design.Dialogs;
+using Zaldaren.Video.Encoder.FFMpeg;
+using Zaldaren.Windows.Forms.Metro;
+
+namespace Zaldaren.Tests.Design
+{
+    /// <summary>
+    /// The media commands as the ribbon runs them on the selected video: its captions opened in the
+    /// captions editor, a webcam take inserted.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class MediaCommandsTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public MediaCommandsTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        // Add captions on the selected sound opens the captions editor on that sound's file; the
+        // captions saved there become the sound's captions. (Audio and video share the commands'
+        // path; a video shape stops under Mono at its shadow's theme colour, which needs WPF.)
+        [Fact]
+        public void AddCaptionsOpensTheEditorOnTheMediaAndKeepsTheCaptionsSavedThere()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "captions-editor-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                CommandTests.InStory(fixture, (file, window) =>
+                {
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                    var audio = Path.Combine(folder, "welcome.mp3");
+                    File.WriteAllBytes(audio, CaptionsExportJobsTests.SilentMp3(2));
+                    var sound = ShapeFactory.Create<ElbeLia.Shapes.CompositeSound>(shape => shape.Initialize(slide, audio, null, Zaldaren.Model.AudioImportSource.Import));
+                    sound.SelectOnly(ShapeSelectionReason.Added);
+                    var asset = (IMediaAsset)sound.Asset;
+
+                    var editor = new CaptionsEditorWindow();
+                    var outer = ContainerFactoryBase.Container;
+                    using (var scope = outer.BeginLifetimeScope(b => b.RegisterInstance(editor).As<IClosedCaptionsEditorLauncher>()))
+                    {
+                        ContainerFactoryBase.UpdateContainerForTests(scope);
+                        try
+                        {
+                            Command.GetCommand<RibbonAddAudioCaptionsCommand>().Execute(Array.Empty<object>());
+                        }
+                        finally
+                        {
+                            ContainerFactoryBase.UpdateContainerForTests(outer);
+                        }
+                    }
+
+                    Assert.Equal((long)window.Handle, (long)editor.Parent);
+                    Assert.Equal(asset.WorkingFilename, Assert.Single(editor.Arguments.Files).MediaInputPath);
+                    var captions = ((IClosedCaptionedAudio)sound).ClosedCaptionsAsset;
+                    Assert.NotNull(captions);
+                    Assert.Equal(new[] { "Welcome to the course" }, ClosedCaptionsAssetHelper.GetCaptionStrings(captions));
+                });
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // Record webcam: the take recorded in the webcam dialog (the stand-in camera) becomes a
+        // video of the project, as the command records one for its shape. (The shape itself stops
+        // under Mono at its shadow's theme colour, which needs WPF.)
+        [Fact]
+        public void AWebcamTakeBecomesAVideoOfTheProject()
+        {
+            FfmpegPaths.EncoderExeDirectory = Environment.GetEnvironmentVariable("PATH")!
+                .Split(Path.PathSeparator)
+                .First(directory => File.Exists(Path.Combine(directory, "ffprobe")));
+            string take = null;
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var step = 0;
+                using (var user = new System.Windows.Forms.Timer { Interval = 700 })
+                {
+                    // As the user: record, stop after a moment, then OK.
+                    user.Tick += (sender, e) =>
+                    {
+                        if (Application.OpenForms.OfType<WebCamDialog>().FirstOrDefault() is not { } dialog)
+                        {
+                            return;
+                        }
+
+                        var record = dialog.Controls.OfType<MetroButton>().Single();
+                        switch (step++)
+                        {
+                            case 0:
+                            case 1:
+                                record.PerformClick();
+                                break;
+                            default:
+                                take = dialog.RecordedVideo;
+                                dialog.AcceptButton.PerformClick();
+                                break;
+                        }
+                    };
+                    user.Start();
+                    // As the program's start sets the analytics an import is counted by (041's module).
+                    var savedAnalytics = Zaldaren.Instances.Analytics;
+                    Zaldaren.Instances.Analytics = ContainerFactoryBase.Container.Resolve<Zaldaren.Model.ILegacyAnalytics>();
+                    try
+                    {
+                        var asset = Command.GetCommand<RibbonMovieRecordCommand>().RecordWebCam();
+                        Assert.IsAssignableFrom<IVideoAsset>(asset);
+                        Assert.Contains(asset, ProjectProvider.Current.Assets);
+                    }
+                    finally
+                    {
+                        Zaldaren.Instances.Analytics = savedAnalytics;
+                    }
+                }
+
+                Assert.NotNull(take);
+                Assert.True(File.Exists(take));
+            });
+            if (take != null)
+            {
+                File.Delete(take);
+            }
+        }
+
+        /// <summary>
+        /// The captions editor's window (022's editor is WPF, which does not run here): it is
+        /// opened over the main window on the files it is given and saves captions for the first.
+        /// </summary>
+        private sealed class CaptionsEditorWindow : IClosedCaptionsEditorLauncher
+        {
+            public nint Parent { get; private set; }
+
+            public ClosedCaptionsEditorArguments Arguments { get; private set; }
+
+            public ClosedCaptionsEditorReturnCode Launch(nint parentWindowHandle, ClosedCaptionsEditorArguments arguments)
+            {
+                Parent = parentWindowHandle;
+                Arguments = arguments;
+                File.WriteAllText(arguments.Files[0].ClosedCaptionsOutputPath, "WEBVTT\n\n00:00:00.000 --> 00:00:01.500\nWelcome to the course\n");
+                return ClosedCaptionsEditorReturnCode.Saved;
+            }
+        }
+    }
+}
