@@ -27,6 +27,16 @@ namespace Zaldaren.ThreeSixty.App.ViewModel
             builder.Register(context => Scheduler.Default)
                 .As<IScheduler>();
 
+            // The error reports' client, as 024's minimal start-up module makes it: kept in the logs
+            // folder and sent in the background (the app's error reporter takes it).
+            builder.RegisterType<Zaldaren.ErrorReporting.ErrorReportSerializer>()
+                .As<Zaldaren.ErrorReporting.IErrorReportSerializer>()
+                .SingleInstance();
+            builder.Register(context => new Zaldaren.ErrorReporting.ErrorReportingClientTaskTrackingDecorator(
+                    new Zaldaren.ErrorReporting.LocalErrorReportingClient(context.Resolve<Zaldaren.Diagnostics.ILogsDirectory>(), context.Resolve<Zaldaren.ErrorReporting.IErrorReportSerializer>(), false)))
+                .As<Zaldaren.Model.IErrorReportingClient>()
+                .SingleInstance();
+
             builder.RegisterType<WpfLogicalUnitToPixelConverter>()
                 .AsImplementedInterfaces()
                 .SingleInstance();

@@ -15,6 +15,17 @@ public sealed partial class Window : global::System.Windows.Window, Zaldaren.Wpf
 
     private readonly IWindowSettings windowSettings;
 
+    /// <summary>
+    /// The view model window (shown, hidden and told of activation) and its saved placement; the
+    /// markup is loaded last, as its Loaded handler reads the settings.
+    /// </summary>
+    public Window(IWindow window, IWindowSettings windowSettings)
+    {
+        this.window = window;
+        this.windowSettings = windowSettings;
+        InitializeComponent();
+    }
+
     public System.Windows.Window InitialWindow => this;
 
     private bool IsPreferencesPageShown

@@ -18,7 +18,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     /// Owns the current page and session; every session change is serialized through a single-slot
     /// semaphore and routed via the loading page.
     /// </summary>
-    internal sealed class ApplicationState : IApplicationState
+    internal sealed class ApplicationState : IApplicationState, IPageNotifications
     {
         private Page? currentPage;
         private ISession currentSession;

@@ -24,8 +24,8 @@ internal sealed class AutomaticUpdate : IAutomaticUpdate
     private readonly IWindow window;
     private readonly ICommandLineArguments commandLineArguments;
     private readonly IProductInstallationConditions productInstallationConditions;
-    private readonly IProductInstallationScheduler productInstallationScheduler;
-    private readonly IInstallerProcess installerProcess;
+    private readonly global::Zaldaren.ThreeSixty.Common.Deployment.IProductInstallationScheduler productInstallationScheduler;
+    private readonly global::Zaldaren.ThreeSixty.Model.InstallerService.IInstallerProcess installerProcess;
     private readonly ILatestDesktopProduct latestDesktopProduct;
     private readonly IProducts products;
     private readonly IProductService productService;
@@ -40,8 +40,8 @@ internal sealed class AutomaticUpdate : IAutomaticUpdate
         IWindow window,
         ICommandLineArguments commandLineArguments,
         IProductInstallationConditions productInstallationConditions,
-        IProductInstallationScheduler productInstallationScheduler,
-        IInstallerProcess installerProcess,
+        global::Zaldaren.ThreeSixty.Common.Deployment.IProductInstallationScheduler productInstallationScheduler,
+        global::Zaldaren.ThreeSixty.Model.InstallerService.IInstallerProcess installerProcess,
         ILatestDesktopProduct latestDesktopProduct,
         IProducts products,
         IProductService productService,
@@ -231,7 +231,7 @@ internal sealed class AutomaticUpdate : IAutomaticUpdate
             // installer actually ran.
             var installationStarted = false;
 
-            async Task InstallAsync(IInstallerService installerService)
+            async Task InstallAsync(global::Zaldaren.ThreeSixty.Model.InstallerService.IInstallerService installerService)
             {
                 await installerService.ExecuteAsync(
                     productService.GetInstallerPath(

@@ -8,7 +8,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 /// Adapts the static package factory to an injectable interface, keyed on the product's upgrade
 /// code.
 /// </summary>
-internal sealed class ConflictingPackageHandlerFactory : IConflictingPackageHandlerFactory
+internal sealed class ConflictingPackageHandlerFactory : global::Zaldaren.ThreeSixty.Common.Deployment.IConflictingPackageHandlerFactory
 {
     public IConflictingPackageHandler Create(IProduct product)
     {

@@ -54,7 +54,8 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         /// <summary>
         /// One product per family, channel and architecture. With 32-bit disabled, a Storyline
         /// channel with both editions becomes one product: an upgrading product when the 32-bit
-        /// edition is installed, else the 64-bit one; a channel with only one edition gives none.
+        /// edition is installed, else the 64-bit one; a channel with only the 64-bit edition gives that one,
+        /// and one with only the 32-bit edition gives none.
         /// </summary>
         public IList<INotifiableProduct> CreateProducts(IEnumerable<IProductMeta> sourceProductMetas)
         {
@@ -87,6 +88,10 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                         products2.Add(state == ProductState.NotInstalled
                             ? notifiableProductFactory.Create(allMetasForChannel[Architecture.X64])
                             : CreateUpgradingProduct(allMetasForChannel[Architecture.X86], allMetasForChannel[Architecture.X64]));
+                    }
+                    else if (allMetasForChannel.ContainsKey(Architecture.X64))
+                    {
+                        products2.Add(notifiableProductFactory.Create(allMetasForChannel[Architecture.X64]));
                     }
                 }
 

@@ -27,7 +27,7 @@ internal sealed class PreferencesPage : NotifyPropertyChangedSource, IPreference
 
     private readonly IAutomaticUpdatesSetting automaticUpdatesSetting;
     private readonly IStorylineAutomaticUpdatesSetting storylineAutomaticUpdatesSetting;
-    private readonly INotificationSetting notificationSetting;
+    private readonly global::Zaldaren.ThreeSixty.Design.ViewModel.INotificationSetting notificationSetting;
     private readonly IIs32BitEnabledSetting is32BitEnabledSetting;
     private readonly IThreeSixtyDeploymentSettings deploymentSettings;
     private readonly Zaldaren.Configuration.ISettings settings;
@@ -42,7 +42,7 @@ internal sealed class PreferencesPage : NotifyPropertyChangedSource, IPreference
     private string selectedLanguage;
 
     public PreferencesPage(IAutomaticUpdatesSetting automaticUpdatesSetting, IStorylineAutomaticUpdatesSetting storylineAutomaticUpdatesSetting,
-        INotificationSetting notificationSetting, IIs32BitEnabledSetting is32BitEnabledSetting, IThreeSixtyDeploymentSettings deploymentSettings,
+        global::Zaldaren.ThreeSixty.Design.ViewModel.INotificationSetting notificationSetting, IIs32BitEnabledSetting is32BitEnabledSetting, IThreeSixtyDeploymentSettings deploymentSettings,
         Zaldaren.Configuration.ISettings settings, IProxySettings proxySettings, IUrlHandler urlHandler, IUrls urls, IInProductContent inProductContent)
     {
         this.automaticUpdatesSetting = automaticUpdatesSetting;

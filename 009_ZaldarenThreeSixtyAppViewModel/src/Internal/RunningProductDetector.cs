@@ -5,7 +5,7 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
-    internal sealed class RunningProductDetector : IRunningProductDetector
+    internal sealed class RunningProductDetector : global::Zaldaren.ThreeSixty.Common.Deployment.IRunningProductDetector
     {
         private readonly IProcessFactory processFactory;
 

@@ -24,9 +24,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     {
         private readonly Design.Deployment.IProducts products;
         private readonly Zaldaren.ThreeSixty.Common.Deployment.IProductService productService;
-        private readonly IInstallerProcess installerProcess;
+        private readonly global::Zaldaren.ThreeSixty.Model.InstallerService.IInstallerProcess installerProcess;
         private readonly IStorylineAutomaticUpdatesSetting storylineAutomaticUpdatesSetting;
-        private readonly IRunningProductDetector runningProductDetector;
+        private readonly global::Zaldaren.ThreeSixty.Common.Deployment.IRunningProductDetector runningProductDetector;
         private readonly ISubscriptionChannelInformation subscriptionChannelInformation;
         private readonly ILegacyAnalytics analytics;
         private readonly IErrorReporter errorReporter;
@@ -35,9 +35,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         public StorylineUpdateCoordinator(
             Design.Deployment.IProducts products,
             Zaldaren.ThreeSixty.Common.Deployment.IProductService productService,
-            IInstallerProcess installerProcess,
+            global::Zaldaren.ThreeSixty.Model.InstallerService.IInstallerProcess installerProcess,
             IStorylineAutomaticUpdatesSetting storylineAutomaticUpdatesSetting,
-            IRunningProductDetector runningProductDetector,
+            global::Zaldaren.ThreeSixty.Common.Deployment.IRunningProductDetector runningProductDetector,
             ISubscriptionChannelInformation subscriptionChannelInformation,
             ILegacyAnalytics analytics,
             IErrorReporter errorReporter,

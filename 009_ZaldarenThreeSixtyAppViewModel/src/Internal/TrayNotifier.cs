@@ -20,7 +20,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 internal sealed class TrayNotifier : ITrayNotifier
 {
     private readonly INotifyIcon notifyIcon;
-    private readonly INotificationSetting notificationSetting;
+    private readonly global::Zaldaren.ThreeSixty.Design.ViewModel.INotificationSetting notificationSetting;
     private readonly ITaskFactory taskFactory;
     private readonly Func<bool, IManualResetEvent> manualResetEventFactory;
     private readonly ILogger logger;
@@ -28,7 +28,7 @@ internal sealed class TrayNotifier : ITrayNotifier
     private readonly OrderedTaskScheduler orderedTaskScheduler = new OrderedTaskScheduler();
     private readonly object NotificationSyncLock = new object();
 
-    public TrayNotifier(INotifyIcon notifyIcon, INotificationSetting notificationSetting, ITaskFactory taskFactory, Func<bool, IManualResetEvent> manualResetEventFactory, ILogger logger)
+    public TrayNotifier(INotifyIcon notifyIcon, global::Zaldaren.ThreeSixty.Design.ViewModel.INotificationSetting notificationSetting, ITaskFactory taskFactory, Func<bool, IManualResetEvent> manualResetEventFactory, ILogger logger)
     {
         this.notifyIcon = notifyIcon;
         this.notificationSetting = notificationSetting;

@@ -3,7 +3,7 @@ using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 {
-    internal sealed class DesktopAppProductInstallationArguments : IProductInstallationArguments
+    internal sealed class DesktopAppProductInstallationArguments : global::Zaldaren.ThreeSixty.Common.Deployment.IProductInstallationArguments
     {
         private readonly IProductInstallationConditions productInstallationConditions;
 

@@ -31,6 +31,11 @@ namespace Zaldaren.ThreeSixty.App
             // Base registrations come first so the modules below can override them; the app module
             // is last and wins any overlap.
             base.RegisterComponents(containerBuilder);            
+            // Error reports and analytics as the other programs register them (the product container
+            // registers neither); the facade's connection handler, Program and the sign-in and
+            // update settings take them. The reports' client is in the view model module.
+            containerBuilder.RegisterModule(new Zaldaren.ErrorReporting.MinimalErrorReporterModule(isDev: false));
+            containerBuilder.RegisterModule(new Zaldaren.Analytics.MinimalAnalyticsModule());
             containerBuilder.RegisterModule(new Facade.Module());
             containerBuilder.RegisterModule(new Wpf.Module());
             containerBuilder.RegisterModule(new Model.Module());

@@ -35,6 +35,11 @@ namespace Zaldaren.ThreeSixty.App
             builder.RegisterType<IdentificationUpdater>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<Launcher>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<TempDirectoryCleaner>().AsImplementedInterfaces().SingleInstance();
+            // What the temp cleaner, the Peek lifetime manager, the installer process and the running
+            // product detector take (as the authoring program's module registers them).
+            builder.RegisterType<Zaldaren.IO.FileSystemCleaner>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<Zaldaren.IO.PathHelperService>().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<Zaldaren.Doubles.Diagnostics.ProcessFactory>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<NotifyIconWrapper>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ApplicationIcon>().AsImplementedInterfaces().SingleInstance();            
             // The sign-in callback that a second start hands over the single-instance pipe.

@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Windows;
+using System.Windows.Interop;
 using System.Windows.Threading;
 using ElbeLia.Bootstrapper.Application.Models;
 using ElbeLia.Bootstrapper.Application.ViewModels;
@@ -48,6 +50,17 @@ internal sealed class StorylineBootstrapperApplication : BootstrapperApplication
         var mainViewModel = new MainViewModel(this, engine, logger, model, progressReporter, viewModelFactory, dispatcher);
 
         mainViewModel.Detect();
+        // Full and passive runs show the main window (the WiX v3 edition's view, which hosts these
+        // view models); a quiet run turns the dispatcher without one until a view model shuts it down.
+        if (model.Display == Display.Full || model.Display == Display.Passive)
+        {
+            var application = new System.Windows.Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+            mainViewModel.Theme.Apply(application.Resources);
+            var mainView = new Zaldaren.Bootstrapper.Application.Views.MainView(mainViewModel);
+            model.Hwnd = new WindowInteropHelper(mainView).EnsureHandle();
+            mainView.Show();
+        }
+
         Dispatcher.Run();
         engine.Quit(model.FinalResult);
     }

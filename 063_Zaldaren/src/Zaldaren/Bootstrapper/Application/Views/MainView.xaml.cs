@@ -20,5 +20,20 @@ namespace Zaldaren.Bootstrapper.Application.Views
             Closing += (sender, args) => args.Cancel = !mainViewModel.TitleBar.CloseButtonCommand.CanExecute(null);
             Closed += (sender, args) => mainViewModel.Close();
         }
+
+        /// <summary>
+        /// The same window over the WiX v5 edition's main view model, which closes it through its
+        /// own close event.
+        /// </summary>
+        public MainView(ElbeLia.Bootstrapper.Application.ViewModels.IMainViewModel mainViewModel)
+        {
+            InitializeComponent();
+            ElbeLia.Bootstrapper.Application.ViewModels.Events.Aggregator.GetEvent<ElbeLia.Bootstrapper.Application.ViewModels.CloseEvent>()
+                      .Subscribe(value => Close(), ThreadOption.UIThread, false, topLevelView => topLevelView == ElbeLia.Bootstrapper.Application.Views.TopLevelView.Main);
+            DataContext = mainViewModel;
+            Loaded += (sender, args) => mainViewModel.Theme.BackgroundImage.SelectImage(new SystemDpiCalculator(this));
+            Closing += (sender, args) => args.Cancel = !mainViewModel.TitleBar.CloseButtonCommand.CanExecute(null);
+            Closed += (sender, args) => mainViewModel.Close();
+        }
     }
 }
