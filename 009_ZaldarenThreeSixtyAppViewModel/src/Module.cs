@@ -37,6 +37,19 @@ namespace Zaldaren.ThreeSixty.App.ViewModel
                 .As<Zaldaren.Model.IErrorReportingClient>()
                 .SingleInstance();
 
+            // The diagnostics export (the export-logs dialog's exporter) and what it takes.
+            builder.RegisterType<DiagnosticLogExporter>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            builder.RegisterType<PowerPointVersionProvider>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            builder.RegisterType<Zaldaren.Doubles.IO.ZipFileWrapper>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
             builder.RegisterType<WpfLogicalUnitToPixelConverter>()
                 .AsImplementedInterfaces()
                 .SingleInstance();

@@ -6,13 +6,13 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal;
 internal sealed class CheckForUpdates : ICheckForUpdates
 {
     private readonly IApplicationState applicationState;
-    private readonly ISnoozeProductUpdates snoozeProductUpdates;
+    private readonly global::Zaldaren.ThreeSixty.Common.Deployment.ISnoozeProductUpdates snoozeProductUpdates;
 
     public bool WasRun { get; private set; }
 
     public CheckForUpdates(
         IApplicationState applicationState,
-        ISnoozeProductUpdates snoozeProductUpdates)
+        global::Zaldaren.ThreeSixty.Common.Deployment.ISnoozeProductUpdates snoozeProductUpdates)
     {
         this.applicationState = applicationState;
         this.snoozeProductUpdates = snoozeProductUpdates;

@@ -12,12 +12,12 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     internal sealed class SnoozeUpdatesButton : ButtonBase, ISnoozeUpdatesButton
     {
         private readonly TimeSpan? snoozeDuration;
-        private readonly ISnoozeProductUpdates snoozeProductUpdates;
+        private readonly global::Zaldaren.ThreeSixty.Common.Deployment.ISnoozeProductUpdates snoozeProductUpdates;
 
         public SnoozeUpdatesButton(
             TimeSpan? snoozeDuration,
             IDispatcher dispatcher,
-            ISnoozeProductUpdates snoozeProductUpdates) : base(dispatcher)
+            global::Zaldaren.ThreeSixty.Common.Deployment.ISnoozeProductUpdates snoozeProductUpdates) : base(dispatcher)
         {
             this.snoozeDuration = snoozeDuration;
             this.snoozeProductUpdates = snoozeProductUpdates;

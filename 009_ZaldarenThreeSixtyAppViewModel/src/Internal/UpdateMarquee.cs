@@ -19,7 +19,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         private IDesktopAppObsolescenceStatus desktopAppObsolescenceStatus;
         private readonly ISnoozeUpdatesMenuItems snoozeUpdatesMenuItems;
         private readonly IOutOfDateProducts outOfDateProducts;
-        private readonly ISnoozeProductUpdates snoozeProductUpdates;
+        private readonly global::Zaldaren.ThreeSixty.Common.Deployment.ISnoozeProductUpdates snoozeProductUpdates;
         private readonly ILatestDesktopProduct latestDesktopProduct;
         private readonly IDesktopAppObsoleteLearnMoreButton learnMoreButton;
         private readonly IAutomaticUpdatesSetting automaticUpdatesSetting;
@@ -31,7 +31,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             ISnoozeUpdatesMenuItems snoozeUpdatesMenuItems,
             IProducts products,
             IOutOfDateProducts outOfDateProducts,
-            ISnoozeProductUpdates snoozeProductUpdates,
+            global::Zaldaren.ThreeSixty.Common.Deployment.ISnoozeProductUpdates snoozeProductUpdates,
             ILatestDesktopProduct latestDesktopProduct,
             IMessageDispatcher messageDispatcher,
             IDesktopAppObsoleteLearnMoreButton learnMoreButton,

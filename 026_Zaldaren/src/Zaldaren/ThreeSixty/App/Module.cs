@@ -40,6 +40,8 @@ namespace Zaldaren.ThreeSixty.App
             builder.RegisterType<Zaldaren.IO.FileSystemCleaner>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<Zaldaren.IO.PathHelperService>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<Zaldaren.Doubles.Diagnostics.ProcessFactory>().AsImplementedInterfaces().SingleInstance();
+            // The toasts that the tray notifications show (as the authoring program's module registers them).
+            builder.RegisterType<Zaldaren.Toast.ToasterService>().As<Zaldaren.Toast.IToasterService>().SingleInstance();
             builder.RegisterType<NotifyIconWrapper>().AsImplementedInterfaces().SingleInstance();
             builder.RegisterType<ApplicationIcon>().AsImplementedInterfaces().SingleInstance();            
             // The sign-in callback that a second start hands over the single-instance pipe.
