@@ -27,6 +27,29 @@ namespace Zaldaren.ThreeSixty.App.ViewModel
             builder.Register(context => Scheduler.Default)
                 .As<IScheduler>();
 
+            // The error reports' client, as 024's minimal start-up module makes it: kept in the logs
+            // folder and sent in the background (the app's error reporter takes it).
+            builder.RegisterType<Zaldaren.ErrorReporting.ErrorReportSerializer>()
+                .As<Zaldaren.ErrorReporting.IErrorReportSerializer>()
+                .SingleInstance();
+            builder.Register(context => new Zaldaren.ErrorReporting.ErrorReportingClientTaskTrackingDecorator(
+                    new Zaldaren.ErrorReporting.LocalErrorReportingClient(context.Resolve<Zaldaren.Diagnostics.ILogsDirectory>(), context.Resolve<Zaldaren.ErrorReporting.IErrorReportSerializer>(), false)))
+                .As<Zaldaren.Model.IErrorReportingClient>()
+                .SingleInstance();
+
+            // The diagnostics export (the export-logs dialog's exporter) and what it takes.
+            builder.RegisterType<DiagnosticLogExporter>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            builder.RegisterType<PowerPointVersionProvider>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            builder.RegisterType<Zaldaren.Doubles.IO.ZipFileWrapper>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
             builder.RegisterType<WpfLogicalUnitToPixelConverter>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
