@@ -3,6 +3,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Autofac;
+using Microsoft.Extensions.Logging;
 using Zaldaren;
 using Zaldaren.Configuration;
 using Zaldaren.Diagnostics;
@@ -33,47 +34,64 @@ namespace ElbeLia
 
             ILogsDirectory logsDirectory = new LogsDirectory();
             using (new ApplicationLog("Storyline", logsDirectory))
-            using (var container = new ContainerFactory(logsDirectory, typeof(exMainForm)).Create())
+            try
             {
-                InterimErrorReporter.RemoveHandlers(unhandledExceptionHandler, threadExceptionHandler);
-
-                var commandLine = container.Resolve<ICommandLineParser>();
-                if (commandLine.ShouldCommandLineImport)
+                using (var container = new ContainerFactory(logsDirectory, typeof(exMainForm)).Create())
                 {
-                    return (int)container.Resolve<CommandLineImport>().Execute();
-                }
+                    InterimErrorReporter.RemoveHandlers(unhandledExceptionHandler, threadExceptionHandler);
 
-                if (commandLine.ShouldCommandLineActivate)
-                {
-                    return (int)container.Resolve<CommandLineActivate>().Execute();
-                }
-
-                if (commandLine.ShouldCommandLineDeactivate)
-                {
-                    return (int)container.Resolve<CommandLineDeactivate>().Execute();
-                }
-
-                ZaldarenApplication.ToolTipProvider = new DefaultToolTipProvider();
-
-                using (var crashDetection = container.Resolve<CrashDetection>())
-                using (container.Resolve<WatchdogOrchestrator>())
-                {
-                    crashDetection.TryDetect();
-
-                    if (!Host.Load())
+                    var commandLine = container.Resolve<ICommandLineParser>();
+                    if (commandLine.ShouldCommandLineImport)
                     {
-                        return 1;
+                        return (int)container.Resolve<CommandLineImport>().Execute();
                     }
 
-                    // A storyline: link the program was started with: its action runs once the
-                    // window has shown; a follow-up runs after that, on the window's thread.
-                    var linkAction = container.Resolve<IStorylineLinkDispatcher>().Dispatch(StorylineMonikerRequest.Parse(args));
+                    if (commandLine.ShouldCommandLineActivate)
+                    {
+                        return (int)container.Resolve<CommandLineActivate>().Execute();
+                    }
 
-                    RunMainWindow(container, linkAction);
+                    if (commandLine.ShouldCommandLineDeactivate)
+                    {
+                        return (int)container.Resolve<CommandLineDeactivate>().Execute();
+                    }
+
+                    ZaldarenApplication.ToolTipProvider = new DefaultToolTipProvider();
+
+                    using (var crashDetection = container.Resolve<CrashDetection>())
+                    using (container.Resolve<WatchdogOrchestrator>())
+                    {
+                        crashDetection.TryDetect();
+
+                        if (!Host.Load())
+                        {
+                            return 1;
+                        }
+
+                        // A storyline: link the program was started with: its action runs once the
+                        // window has shown; a follow-up runs after that, on the window's thread.
+                        var linkAction = container.Resolve<IStorylineLinkDispatcher>().Dispatch(StorylineMonikerRequest.Parse(args));
+
+                        RunMainWindow(container, linkAction);
+                    }
                 }
+            }
+            catch (Exception exception) when (LogStartupFailure(exception))
+            {
+                throw;
             }
 
             return 0;
+        }
+
+        /// <summary>
+        /// Writes a failure of the start to the log while the log is still open (the handlers that
+        /// report it run after the log is closed); false, so that it goes on to them.
+        /// </summary>
+        private static bool LogStartupFailure(Exception exception)
+        {
+            Loggers.ErrorReporting.LogCritical(exception, "Unhandled exception during start-up");
+            return false;
         }
 
         /// <summary>

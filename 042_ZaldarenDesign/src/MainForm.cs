@@ -132,6 +132,9 @@ public abstract class MainForm : MainFormBase
     {
         if (Ribbon?.ApplicationMenu != null)
         {
+            // A recent document chosen in the application menu opens as one chosen on the start page.
+            Ribbon.ApplicationMenu.LoadDocument += (_, e) => OpenProject(new StartPageEventArgs(e.Document.FileName));
+            Ribbon.ApplicationMenu.ShowOptions += (_, e) => OnShowOptions(e);
             PopulateApplicationMenu(null);
         }
     }

@@ -1,8 +1,16 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
+using System.Xml;
+using Zaldaren.Ribbon;
+using Zaldaren.Ribbon.Items;
+using Zaldaren.Ribbon.Items.Containers.Strips;
+using Zaldaren.Windows.Forms.Commands;
+using Zaldaren.Windows.Forms.Metro;
 using Zaldaren.Windows.Forms.Ribbon;
+using Zaldaren.Xml;
 
 namespace Zaldaren.Windows.Forms.Forms
 {
@@ -18,6 +26,9 @@ namespace Zaldaren.Windows.Forms.Forms
 
         private readonly Container components = new Container();
 
+        /// <summary>Runs the commands' keyboard shortcuts while the window is active.</summary>
+        private CommandShortcutListener shortcutListener;
+
         /// <summary>Manages the window's ribbon, status bar and quick-access keys.</summary>
         protected RibbonManager ribbonManager;
 
@@ -32,7 +43,7 @@ namespace Zaldaren.Windows.Forms.Forms
             ribbonManager.OwnerForm = this;
             ribbonManager.Renderer = ribbonManager.CreateRibbonRenderer();
 
-            Ribbon = new CustomRibbon { Manager = ribbonManager, Dock = DockStyle.Top };
+            Ribbon = new CustomRibbon { Manager = ribbonManager, Dock = DockStyle.Top, ApplicationMenu = new RibbonApplicationMenu(MetroTheme.ColorTable) };
             panelProject = new Panel { Dock = DockStyle.Fill, Name = "panelProject" };
 
             Controls.Add(panelProject);
@@ -208,6 +219,7 @@ namespace Zaldaren.Windows.Forms.Forms
             {
                 StartPage = startPage;
                 InitializeStartPage(startPage);
+                Controls.Add((Control)startPage);
             }
 
             if (GetCaption() is { } caption)
@@ -223,6 +235,8 @@ namespace Zaldaren.Windows.Forms.Forms
                     PopulateRibbon(reader.ReadToEnd());
                 }
             }
+
+            shortcutListener = new CommandShortcutListener(Instances.UICommands.ToArray(), this);
 
             base.OnLoad(e);
 
@@ -277,9 +291,175 @@ namespace Zaldaren.Windows.Forms.Forms
         /// <summary>The ribbon definition (XML) of the window; null when the window builds its ribbon itself.</summary>
         protected virtual Stream GetRibbonXmlStream() => null;
 
-        /// <summary>Builds the ribbon from the definition that <see cref="GetRibbonXmlStream"/> gave.</summary>
+        /// <summary>
+        /// Builds the ribbon from a definition (the one <see cref="GetRibbonXmlStream"/> gave, then
+        /// the program's own): each element under ribbon/tabs is the tab of the command "RibbonTab"
+        /// and its name, each element under its chunks the chunk of the command "RibbonChunk" and
+        /// its name, and each entry of a chunk the widget of the command its text names. A tab or
+        /// chunk already built takes the entries of a later definition; an entry whose command the
+        /// program does not have is left out.
+        /// </summary>
         protected virtual void PopulateRibbon(string xml)
         {
+            if (string.IsNullOrEmpty(xml))
+            {
+                return;
+            }
+
+            var document = new XmlDocument();
+            document.LoadXml(xml);
+
+            Ribbon.BeginUpdate();
+            try
+            {
+                foreach (XmlNode node in document.SelectNodes("ribbon/tabs/*"))
+                {
+                    PopulateRibbonTab(node);
+                }
+            }
+            finally
+            {
+                Ribbon.EndUpdate();
+            }
+        }
+
+        /// <summary>
+        /// The tab of the node's command, made when the ribbon has none yet: attribute context names
+        /// the editing context it is shown in, secondary the one whose title it is shown under.
+        /// </summary>
+        protected virtual void PopulateRibbonTab(XmlNode node)
+        {
+            var command = Instances.UICommands.GetCommand("RibbonTab" + node.Name);
+            if (command == null)
+            {
+                return;
+            }
+
+            var tab = Ribbon.FindTab(command);
+            if (tab == null)
+            {
+                tab = new Zaldaren.Windows.Forms.Ribbon.RibbonTab(Ribbon)
+                {
+                    Manager = ribbonManager,
+                    EditingContextReference = node.GetAttribute("context", string.Empty),
+                    SecondaryEditingContextReference = node.GetAttribute("secondary")
+                };
+                tab.Command = command;
+                Ribbon.Controls.Add(tab);
+                Ribbon.AddTab(tab);
+            }
+
+            PopulateRibbonChunks(tab, node.SelectSingleNode("chunks"));
+        }
+
+        protected virtual void PopulateRibbonChunks(Zaldaren.Windows.Forms.Ribbon.RibbonTab tab, XmlNode node)
+        {
+            if (node == null)
+            {
+                return;
+            }
+
+            foreach (XmlNode item in node.ChildNodes)
+            {
+                if (item.NodeType != XmlNodeType.Element)
+                {
+                    continue;
+                }
+
+                var command = Instances.UICommands.GetCommand("RibbonChunk" + item.Name);
+                if (command == null)
+                {
+                    continue;
+                }
+
+                // A chunk given again (by a later definition) takes more entries.
+                var chunk = tab.Chunks.OfType<Zaldaren.Windows.Forms.Ribbon.RibbonChunk>().FirstOrDefault(existing => existing.Command == command);
+                if (chunk == null)
+                {
+                    chunk = new Zaldaren.Windows.Forms.Ribbon.RibbonChunk
+                    {
+                        FurtherOptions = item.GetAttribute("furtheroptions", "0") == "1",
+                        Importance = Convert.ToInt32(item.GetAttribute("importance", "0")),
+                        Stretch = item.GetAttribute("stretch", "0") == "1",
+                        ItemSpacing = Convert.ToInt32(item.GetAttribute("itemspacing", "0")),
+                        Padding = new WidgetEdges(3)
+                    };
+                    if (item.GetAttribute("direction") == "Vertical")
+                    {
+                        chunk.LayoutDirection = LayoutDirection.Vertical;
+                    }
+
+                    if (item.GetAttribute("itemjustification", "center") == "near")
+                    {
+                        chunk.ItemJustification = ItemJustification.Near;
+                    }
+
+                    chunk.Command = command;
+                    tab.Chunks.Add(chunk);
+                }
+
+                PopulateStripLayout(chunk, item);
+            }
+        }
+
+        /// <summary>
+        /// Fills the layout from the node's entries: a button (the widget of a command that has its
+        /// own, else a button bound to the command, dropping down its popup when it has one), a
+        /// separator, and nested layouts and button groups. An entry with visible="0" is skipped.
+        /// </summary>
+        protected virtual void PopulateStripLayout(StripLayout layout, XmlNode node)
+        {
+            foreach (XmlNode item in node.ChildNodes)
+            {
+                if (item.NodeType != XmlNodeType.Element || item.GetAttribute("visible", "1") != "1")
+                {
+                    continue;
+                }
+
+                if (item.Name == "button")
+                {
+                    var command = Instances.UICommands.GetCommand(item.InnerText.Trim());
+                    if (command is IRibbonWidgetCommand { Widget: { } widget })
+                    {
+                        layout.Items.Add(widget);
+                    }
+                    else if (command != null)
+                    {
+                        var button = new Zaldaren.Windows.Forms.Ribbon.RibbonButton { Padding = new WidgetEdges(3), Stretch = false };
+                        if (item.GetAttribute("textlocation") == "Underneath")
+                        {
+                            button.TextContentRelation = TextContentRelation.Underneath;
+                        }
+
+                        if (command is IRibbonPopupCommand popupCommand)
+                        {
+                            button.Popup = popupCommand.Popup;
+                            button.DropDownStyle = item.GetAttribute("dropdownstyle") == "Separate" ? DropDownStyle.Separate : DropDownStyle.Integral;
+                        }
+
+                        button.Command = command;
+                        layout.Items.Add(button);
+                    }
+                }
+                else if (item.Name == "separator")
+                {
+                    layout.Items.Add(new RibbonSeparator());
+                }
+                else if (item.Name == "layout" || item.Name == "buttongroup")
+                {
+                    StripLayout strip = item.Name == "layout"
+                        ? new RibbonStripLayout { Stretch = item.GetAttribute("stretch", "0") == "1", ItemSpacing = Convert.ToInt32(item.GetAttribute("itemspacing", "0")) }
+                        : new RibbonButtonGroup { Stretch = false, ItemSpacing = 0 };
+                    if (item.GetAttribute("direction") == "Vertical")
+                    {
+                        strip.LayoutDirection = LayoutDirection.Vertical;
+                        strip.ItemJustification = ItemJustification.Near;
+                    }
+
+                    layout.Items.Add(strip);
+                    PopulateStripLayout(strip, item);
+                }
+            }
         }
 
         /// <summary>The caption shown in the window's title; null keeps the caption the window has.</summary>
@@ -307,6 +487,7 @@ namespace Zaldaren.Windows.Forms.Forms
 
             if (disposing)
             {
+                shortcutListener?.Dispose();
                 components.Dispose();
             }
 

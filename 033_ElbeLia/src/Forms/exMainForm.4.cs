@@ -621,6 +621,7 @@ namespace ElbeLia.Forms
         {
             base.PopulateApplicationMenu(node);
             ApplicationMenu.RecentDocumentsHeading = Resources.RecentProjects;
+            ApplicationMenu.ItemActivating += ApplicationMenu_ItemActivating;
         }
 
         private void ApplicationMenu_ItemActivating(object sender, EventArgs e)

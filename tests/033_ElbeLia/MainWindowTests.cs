@@ -1,0 +1,143 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autofac;
+using Castle.DynamicProxy;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Forms;
+using RibbonButton = Zaldaren.Windows.Forms.Ribbon.RibbonButton;
+using RibbonChunk = Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
+
+namespace Zaldaren.Tests.AuthoringStart
+{
+    /// <summary>
+    /// The main window's ribbon, shortcuts and start page as 020's MainFormBase sets them up when it
+    /// loads. A window of the test stands in for exMainForm, whose WPF fields Mono cannot load; it
+    /// gives the shipped ribbon definitions and the program's start page as exMainForm does. The
+    /// command set holds the program's commands the test presses (the whole set needs WPF to load).
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class MainWindowTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public MainWindowTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private sealed class TestMainWindow : MainFormBase
+        {
+            protected override bool CheckLicensing() => true;
+
+            protected override IStartPage CreateStartPageInstance() => new ElbeLia.Forms.StartPage(DefaultRecentProjectsPolicy.Instance, null);
+
+            protected override Stream GetRibbonXmlStream() =>
+                typeof(Zaldaren.Design.UI.MainForm).Assembly.GetManifestResourceStream("Zaldaren.Design.Resources.ribbon.xml");
+
+            protected override void PopulateRibbon(string xml)
+            {
+                base.PopulateRibbon(xml);
+                base.PopulateRibbon(ElbeLia.Shared.SR.GetRibbonXml());
+            }
+        }
+
+        [Fact]
+        public void TheWindowBuildsItsRibbonFromTheShippedDefinitionAndRunsItsCommandsByButtonAndShortcut()
+        {
+            Exception failure = null;
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                var saved = ContainerFactoryBase.Container;
+                var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+                using var scope = fixture.Container.BeginLifetimeScope(b =>
+                {
+                    CreateStoryTests.RegisterProgramModules(b, fixture);
+                    // as the start page's test gives it (the start page's subscription content unzips through it)
+                    b.RegisterType<Zaldaren.IO.PathHelperService>().As<Zaldaren.IO.IPathHelper>().SingleInstance();
+                });
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var commands = new CommandSet(typeof(ElbeLia.Commands.RibbonTabHomeCommand), typeof(Zaldaren.Design.Commands.Ribbon.RibbonChunkProofingCommand),
+                    typeof(Zaldaren.Design.Commands.RibbonAccessibleNameCommand), typeof(Zaldaren.Design.Commands.AccessibleNameCommand),
+                    // the commands the start page links to
+                    typeof(ElbeLia.Commands.StartRecordingCommand), typeof(ElbeLia.Commands.Slides.CreateNewProjectFromTeamSlidesCommand),
+                    typeof(ElbeLia.Commands.PackageContentLibraryTemplate), typeof(ElbeLia.Commands.PackageContentLibraryCharacter));
+                Zaldaren.Windows.Forms.Instances.UICommands = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Windows.Forms.Commands.IUICommands>(commands);
+                var ribbonCommand = commands.Get("RibbonAccessibleName");
+                var accessibleName = commands.Get("AccessibleName");
+                ribbonCommand.Shortcut = Shortcut.CtrlShiftF12;
+                try
+                {
+                    using var window = new TestMainWindow { Size = new System.Drawing.Size(1000, 700) };
+                    window.Show();
+                    Application.DoEvents();
+
+                    Assert.Contains((Control)window.StartPage, window.Controls.Cast<Control>());
+
+                    var tab = window.Ribbon.FindTab(commands.Get("RibbonTabHome"));
+                    Assert.NotNull(tab);
+                    var chunk = tab.Chunks.OfType<RibbonChunk>().Single();
+                    Assert.Same(commands.Get("RibbonChunkProofing"), chunk.Command);
+                    var button = chunk.Items.OfType<RibbonButton>().Single();
+                    Assert.Same(ribbonCommand, button.Command);
+
+                    button.PerformActivate();
+                    Assert.True(accessibleName.Checked);
+
+                    // The window's listener runs the command whose shortcut is pressed.
+                    Assert.True(ShortcutListener(window).ShortcutActivated(Keys.Control | Keys.Shift | Keys.F12));
+                    Assert.False(accessibleName.Checked);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    Zaldaren.Windows.Forms.Instances.UICommands = savedCommands;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }, null);
+
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+
+        private static CommandShortcutListener ShortcutListener(MainFormBase window) =>
+            (CommandShortcutListener)typeof(MainFormBase).GetField("shortcutListener", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.GetValue(window);
+
+        private sealed class CommandSet : IInterceptor
+        {
+            private readonly ICommand[] commands;
+
+            public CommandSet(params Type[] types)
+            {
+                commands = types.Select(type => (ICommand)Activator.CreateInstance(type, true)).ToArray();
+            }
+
+            public ICommand Get(string name) => commands.First(command => CommandAttribute.GetName(command.GetType()) == name);
+
+            public void Intercept(IInvocation invocation)
+            {
+                switch (invocation.Method.Name)
+                {
+                    case "GetCommand" when invocation.Method.IsGenericMethod:
+                        invocation.ReturnValue = commands.FirstOrDefault(invocation.GenericArguments[0].IsInstanceOfType);
+                        break;
+                    case "GetCommand":
+                        invocation.ReturnValue = commands.FirstOrDefault(command => CommandAttribute.GetName(command.GetType()) == (string)invocation.Arguments[0]);
+                        break;
+                    case "ToArray":
+                        invocation.ReturnValue = commands;
+                        break;
+                    default:
+                        throw new NotSupportedException(invocation.Method.Name);
+                }
+            }
+        }
+    }
+}
