@@ -42,6 +42,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Client
             builder.RegisterSingletonAsImplementedInterfaces<NetworkEnvironmentObservable>();
             builder.RegisterSingletonAsImplementedInterfaces<ServiceToggles>();
             builder.RegisterSingletonAsImplementedInterfaces<SessionObservable>();
+            builder.RegisterSingletonAsImplementedInterfaces<SharedLabsService>();
             builder.RegisterType<LaunchDarklySessionDataUpdater>().SingleInstance().AutoActivate();
 
             // Registered without SingleInstance, so each resolve creates a new factory;

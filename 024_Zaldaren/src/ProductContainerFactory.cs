@@ -122,12 +122,14 @@ namespace Zaldaren
         {
             containerBuilder.RegisterModule(new Zaldaren.Configuration.Module());
             containerBuilder.RegisterModule(new Internal.Module());
+            // The flag-following services take the network environment and the privacy setting,
+            // which this scope's modules register.
+            containerBuilder.RegisterModule(new Internal.FeatureFlagServiceModule());
         }
 
         private void RegisterFeatureFlagComponents(ContainerBuilder containerBuilder)
         {
             containerBuilder.RegisterModule(new FeatureFlagServiceModule());
-            containerBuilder.RegisterModule(new Internal.FeatureFlagServiceModule());
         }
 
         /// <summary>

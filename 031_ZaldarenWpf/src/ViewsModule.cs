@@ -17,6 +17,15 @@ public sealed class ViewsModule : Autofac.Module
 
 		builder
 			.RegisterModule<MinimalModule>();
+		// The progress windows a long task on the UI thread shows (JoinableTaskFactoryExtensions): one per task.
+		builder
+			.RegisterType<View.IndeterminateProgress>()
+			.As<View.IIndeterminateProgress>()
+			.ExternallyOwned();
+		builder
+			.RegisterType<View.DeterminateProgress>()
+			.As<View.IDeterminateProgress>()
+			.ExternallyOwned();
 		builder
 			.RegisterType<WpfLinkMessageBox>()
 			.As<IWpfLinkMessageBox>()

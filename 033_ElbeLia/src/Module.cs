@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using Autofac;
 using Zaldaren.Configuration;
@@ -153,6 +154,30 @@ namespace ElbeLia
 
             // The program's help and web content, also for the parts that read it statically.
             builder.RegisterAutoActivatingSingleton<InProductContent>(args => Zaldaren.Instances.InProductContent = args.Instance);
+
+            // The analytics the parts read statically: the older interface and this session's counters
+            // (tracked when the container, and with it the session, ends).
+            builder.RegisterBuildCallback(scope => Zaldaren.Instances.Analytics = scope.Resolve<Zaldaren.Model.ILegacyAnalytics>());
+            builder.RegisterAutoActivatingSingleton<Zaldaren.Analytics.AnalyticsSession>(args => Zaldaren.Instances.AnalyticsSession = args.Instance);
+
+            // The main window's: the ribbon's contextual tab for the selected shape (a context counts once
+            // the window's ribbon has a tab for it) and the recording shortcuts.
+            builder.Register(_ => new RibbonEditingContextRules(context =>
+                    Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context) == true))
+                .SingleInstance();
+            builder.RegisterType<ElbeLia.Capture.Settings.KeyboardShortcutSettings>().AsSelf().AsImplementedInterfaces().SingleInstance();
+            builder.RegisterType<ElbeLia.Internal.ReportABugHelper>().As<IReportABugHelper>().SingleInstance();
+            // The log export of the Help tab: the same diagnostics zip as the 360 app's.
+            builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.DiagnosticLogExporter>().As<Zaldaren.Diagnostics.IDiagnosticLogExporter>().SingleInstance();
+            builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.PowerPointVersionProvider>().As<Zaldaren.ThreeSixty.App.ViewModel.Internal.IPowerPointVersionProvider>().SingleInstance();
+
+            // Storyline Labs: the status bar's list and the ribbon's dialog, a new one each time they open.
+            builder.RegisterType<ElbeLia.StorylineLabs.EarlyAccessFeatureProvider>().As<ElbeLia.StorylineLabs.IEarlyAccessFeatureProvider>().SingleInstance();
+            builder.RegisterType<ElbeLia.StorylineLabs.StorylineLabsDialogService>().As<ElbeLia.StorylineLabs.IStorylineLabsDialogService>().SingleInstance();
+            builder.RegisterType<ElbeLia.StorylineLabs.ViewModel.StorylineLabsListViewModel>();
+            builder.RegisterType<ElbeLia.StorylineLabs.View.StorylineLabsListView>();
+            builder.RegisterType<Zaldaren.Design.UI.StorylineLabs.EditStorylineLabsFeaturesViewModel>();
+            builder.RegisterType<Zaldaren.Design.UI.StorylineLabs.EditStorylineLabsFeaturesView>();
 
             builder.RegisterType<Zaldaren.Design.ProjectNavigator>().As<Zaldaren.Design.IProjectNavigator>().SingleInstance();
 

@@ -75,6 +75,46 @@ public sealed class Module : Autofac.Module
             .SingleInstance()
             .OnActivated(e => Instances.ResponsivePreview = e.Instance);
 
+        // Review 360: its items and stacks (the stacks poller and change-request import take it).
+        builder.RegisterType<Publish.ThreeSixty.Model.ReviewStacks>().AsSelf().SingleInstance();
+        builder.RegisterType<Publish.ThreeSixty.Model.Review>().As<Publish.ThreeSixty.Model.IReview>().SingleInstance();
+        // The background jobs and the bulk operations (AI alt text over many images, the accessibility checker's fixes).
+        builder.RegisterType<BackgroundJobs.BackgroundJobManager>().As<Zaldaren.BackgroundJobs.IBackgroundJobManager>().SingleInstance();
+        builder.RegisterType<BulkOperation.BulkOperationDialogService>().As<BulkOperation.Contracts.IBulkOperationDialogService>().SingleInstance();
+        builder.RegisterType<BulkOperation.BulkOperationManager>().As<BulkOperation.Contracts.IBulkOperationManager>().SingleInstance();
+        builder.RegisterType<BulkOperation.BulkOperationHelper>().As<BulkOperation.Contracts.IBulkOperationHelper>().SingleInstance();
+        builder.RegisterType<Ai.AiAutoGeneration.AiAutoGenSettings>().As<Ai.AiAutoGeneration.IAiAutoGenSettings>().SingleInstance();
+
+        // The workspace's named settings; the current project's translation settings and player language.
+        builder.RegisterType<Internal.WorkspaceFileSettings>().As<Zaldaren.Model.IWorkspace>().SingleInstance();
+        builder.Register(_ => (Zaldaren.Globalization.IGlobalizationProjectSettings)ProjectFile.Current.Project).ExternallyOwned();
+        builder.RegisterType<Internal.ProjectPlayerDataProviderService>().As<IPlayerDataProvider>().SingleInstance();
+        builder.RegisterType<Internal.GlobalizationPlayerLanguageProvider>().As<Zaldaren.Globalization.Internal.IGlobalizationPlayerLanguageProvider>().SingleInstance();
+
+        // The accessibility checker: its one list view model (the main window's list and the status bar's
+        // command share it, on the thread that builds the container) and the list in the bottom panel.
+        builder.Register(_ => new ErrorList.ViewModel.AccessibilityIssueListViewModel(System.Windows.Threading.Dispatcher.CurrentDispatcher)).SingleInstance();
+        builder.RegisterType<ErrorList.View.AccessibilityIssueListView>().As<AccessibilityChecker.IAccessibilityIssueListView>().SingleInstance();
+        // The clipboard as the paste commands and the ribbon read it: one coordinator over its snapshots,
+        // which tells the commands when the clipboard changes.
+        builder.RegisterType<Clipboard.ClipboardFormatsProvider>().As<Clipboard.IClipboardFormatsProvider>().SingleInstance();
+        builder.RegisterType<Clipboard.ClipboardFormatRegistry>().As<Clipboard.IClipboardFormatRegistry>().SingleInstance();
+        builder.RegisterType<Clipboard.ClipboardAccess>().As<Clipboard.IClipboardDataObjectProvider>().SingleInstance();
+        builder.RegisterType<Clipboard.ClipboardSnapshotFactory>().AsSelf().SingleInstance();
+        builder.Register(context => new Clipboard.ClipboardCoordinator(context.Resolve<Clipboard.ClipboardSnapshotFactory>(),
+                context.Resolve<Microsoft.VisualStudio.Threading.JoinableTaskFactory>(), Command.NotifyClipboardChanged))
+            .SingleInstance();
+        builder.RegisterType<SlideSelection>().As<Zaldaren.Model.ISelection<ISlide>>().SingleInstance();
+        builder.RegisterType<Ai.Captions.AiCaptionGeneratorManager>().As<Ai.Captions.IAiCaptionGeneratorManager>().SingleInstance();
+        builder.RegisterType<LocalizationDemoFileProvider>().As<Zaldaren.Configuration.ILocalizationDemoFileProvider>().SingleInstance();
+        // The translations: the languages menu, the credit gate (with its analytics) and the narration gate.
+        builder.RegisterType<Localization.LanguagesMenuModel>().AsSelf().SingleInstance();
+        builder.RegisterType<Localization.NovaCredits.NovaCreditGateAnalyticsReporter>().As<Localization.NovaCredits.INovaCreditGateAnalyticsReporter>().SingleInstance();
+        builder.RegisterType<Localization.NovaCredits.NovaCreditStatusGate>().As<Localization.NovaCredits.INovaCreditStatusGate>().SingleInstance();
+        builder.RegisterType<Localization.Narration.NarrationGenerationGate>().As<Localization.Narration.INarrationGenerationGate>().SingleInstance();
+        // The variables dialog, one per opening (its caller disposes it).
+        builder.RegisterType<Triggers.UI.VariablesForm>().As<Triggers.UI.IVariablesView>().ExternallyOwned();
+
         builder.RegisterModule<Publish.ReachThreeSixty.Module>();
     }
 }

@@ -50,6 +50,11 @@ namespace Zaldaren.ContentLibrary.ViewModel
                 .Register(context => context.Resolve<IPersistentImageCacheFactory>().CreateCache())
                 .As<IPersistentImageCache>()
                 .SingleInstance();
+            // And the one in-memory cache over it (the views' static factory reads both).
+            builder
+                .RegisterType<Zaldaren.Caching.InMemoryCache>()
+                .As<Zaldaren.Caching.IInMemoryCache>()
+                .SingleInstance();
 
             RegisterUsagePersistence<ICharacterConfiguration, CharacterConfigurationUsage,
                 ICharacterConfigurationUsage, CharacterConfigurationUsages>(

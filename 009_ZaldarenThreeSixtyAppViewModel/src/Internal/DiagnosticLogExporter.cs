@@ -22,7 +22,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     /// then archiving that folder. A failing step never stops the export; its exception is written
     /// next to where its output would have gone.
     /// </summary>
-    internal sealed class DiagnosticLogExporter : IDiagnosticLogExporter
+    internal sealed class DiagnosticLogExporter : IDiagnosticLogExporter, Zaldaren.Diagnostics.IDiagnosticLogExporter
     {
         private const string SystemLogsDestinationDirectoryName = "system";
         private const string AllFilesSearchPattern = "*";

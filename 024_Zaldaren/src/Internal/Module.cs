@@ -39,6 +39,19 @@ internal sealed class Module : Autofac.Module
         // The one process-wide notification, which 020's out-of-memory handler takes.
         builder.RegisterInstance(OutOfMemoryExceptionNotificationProvider.Instance)
             .As<IOutOfMemoryExceptionNotificationProvider>();
+        builder.RegisterType<Zaldaren.IO.FileSystemCleaner>()
+            .As<Zaldaren.IO.IFileSystemCleaner>()
+            .SingleInstance();
+        // The program's URL handler, as Instances.UrlHandler holds it.
+        builder.Register(_ => Instances.UrlHandler)
+            .As<IUrlHandler>()
+            .ExternallyOwned();
+        builder.RegisterType<Zaldaren.Net.Http.HttpClientFactory>()
+            .As<Zaldaren.Net.Http.IHttpClientFactory>()
+            .SingleInstance();
+        builder.Register(_ => Instances.EventSources)
+            .As<Zaldaren.Diagnostics.Instrumentation.IEventSources>()
+            .ExternallyOwned();
         builder.RegisterModule(new MinimalMemoryManagementModule());
     }
 }

@@ -31,7 +31,7 @@ namespace Zaldaren.Design.ErrorList.View
     /// <summary>
     /// Interaction logic for AccessibilityIssueListView.xaml
     /// </summary>
-    public partial class AccessibilityIssueListView : UserControl, IFloatableTabPageControl
+    public partial class AccessibilityIssueListView : UserControl, IFloatableTabPageControl, Zaldaren.Design.AccessibilityChecker.IAccessibilityIssueListView
     {
         private readonly AccessibilityIssueListViewModel viewModel;
         private AccessibilityIssueListViewModelState state;
@@ -40,11 +40,15 @@ namespace Zaldaren.Design.ErrorList.View
 
         #region Constructors
 
-        public AccessibilityIssueListView()
+        /// <summary>
+        /// The main window's checker list over the program's one list view model (the status bar's
+        /// checker command reads it too).
+        /// </summary>
+        public AccessibilityIssueListView(AccessibilityIssueListViewModel viewModel)
         {
             InitializeComponent();
 
-            viewModel = new AccessibilityIssueListViewModel(Dispatcher);
+            this.viewModel = viewModel;
             viewModel.FocusRequested += delegate(object _, (AccessibilityIssueGroupKey key, bool isButton) tuple)
             {
                 if (tuple.key == null)
@@ -93,6 +97,37 @@ namespace Zaldaren.Design.ErrorList.View
         public void NotifyCollapsedChanged(bool collapsed)
         {
             viewModel.NotifyCollapsedChanged(collapsed);
+        }
+
+        /// <summary>
+        /// Selects the first issue with the code and expands its group; false when no issue has it.
+        /// </summary>
+        public bool SelectFirstFromGroup(IssueCode code)
+        {
+            var issue = viewModel.IssuesCollectionView.OfType<AccessibilityIssueViewModel>().FirstOrDefault(item => item.Code == code);
+            if (issue is null)
+            {
+                return false;
+            }
+
+            viewModel.SelectedIssue = issue;
+            issue.GroupKey.Expanded = true;
+            return true;
+        }
+
+        public void ScrollToSelectedItem()
+        {
+            var scrollViewer = DataGrid.FindVisualChild<ScrollViewer>();
+            // With no vertical scroll bar every row is already in view.
+            if (scrollViewer == null || scrollViewer.ComputedVerticalScrollBarVisibility != Visibility.Visible)
+            {
+                return;
+            }
+
+            if (DataGrid.SelectedItem is not null)
+            {
+                DataGrid.ScrollIntoView(DataGrid.SelectedItem);
+            }
         }
 
         public void SaveSettings()
