@@ -36,6 +36,9 @@ namespace Zaldaren.Tests.AuthoringStart
 
             protected override IStartPage CreateStartPageInstance() => new ElbeLia.Forms.StartPage(DefaultRecentProjectsPolicy.Instance, null);
 
+            // Hidden until the start view shows it, as exMainForm sets it up.
+            protected override void InitializeStartPage(IStartPage startPage) => ((Control)startPage).Visible = false;
+
             protected override Stream GetRibbonXmlStream() =>
                 typeof(Zaldaren.Design.UI.MainForm).Assembly.GetManifestResourceStream("Zaldaren.Design.Resources.ribbon.xml");
 
