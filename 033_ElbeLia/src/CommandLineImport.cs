@@ -42,7 +42,8 @@ namespace ElbeLia
         /// </summary>
         protected override CommandLineExitCode ExecuteCore()
         {         
-            if (new Runtime.Remoting.HostLoader().Load())
+            // With the commands: the new story gets its first slide through the New Slide command.
+            if (Runtime.Remoting.Host.Load())
             {
                 using (new ApplicationContextEx(ContainerFactoryBase.Container.Resolve<Forms.exMainForm>()))
                 {

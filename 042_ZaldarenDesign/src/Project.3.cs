@@ -816,11 +816,37 @@ namespace Zaldaren.Design
 
         /// <summary>
         /// Reads back, on load, what SaveToPackage writes beside the scenes and media: the
-        /// variables of the project element ("varLst"), the theme (rId6), the default styles (rId4)
-        /// and the player data (rId5).
+        /// project element's variables ("varLst"), properties ("propLst": title, size, publish
+        /// and view settings ...), primary scene, menu, guides, default masters, languages and
+        /// background audio, the theme (rId6), the default styles (rId4) and the player data (rId5).
         /// </summary>
         private protected void ReadPackageParts(XElement xelement, IXContext context)
         {
+            if (xelement.Element("propLst") is { } propertyList)
+            {
+                Properties.ReadXElement(propertyList, context);
+            }
+            primaryguid = (Guid?)xelement.Attribute("pG") ?? Guid.Empty;
+            if (xelement.Element(Publish.Player.Toc.Model.TableOfContents.LocalName) is { } tocElement)
+            {
+                toc = new Publish.Player.Toc.Model.TableOfContents(tocElement, context);
+            }
+            if (xelement.Element("guideLst") is { } guideList)
+            {
+                guides = new Guides(guideList, context);
+            }
+            foreach (var item in xelement.Element("defmgs")?.Elements("item") ?? Enumerable.Empty<XElement>())
+            {
+                defaultmasterguids[(string)item.Attribute("key")] = (Guid)item.Attribute("value");
+            }
+            if (xelement.Element("languages") is { } languageList)
+            {
+                languages = new Languages(languageList, context) { Project = this };
+            }
+            if (xelement.Element(Zaldaren.Design.BackgroundAudio.BackgroundAudio.LocalName) is { } audio)
+            {
+                backgroundAudio = new Zaldaren.Design.BackgroundAudio.BackgroundAudio(audio, context);
+            }
             if (xelement.Element("varLst") is { } variableList)
             {
                 variables = Zaldaren.Design.Instances.ClassFactory.CreateVariables(variableList, context);

@@ -270,6 +270,8 @@ namespace Zaldaren.Design
             Project = project;
             IsNew = true;
             isDirty = false;
+            // As a file read: the loading ends and the windows bind to the new project.
+            OnLoaded(FileName);
             return true;
         }
 

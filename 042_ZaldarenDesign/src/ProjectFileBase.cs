@@ -42,6 +42,9 @@ namespace Zaldaren.Design
             Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.BeginLoading());
         }
 
+        /// <summary>Ends a loading that read no project (the open failed or was cancelled).</summary>
+        public static void NotifyEndLoading() => Loading = false;
+
         protected void OnLoaded(string filePath)
         {
             Loading = false;

@@ -24,6 +24,8 @@ namespace ElbeLia
         [ThreadStatic]
         private static StoryFile reading;
 
+        private DateTime fileWriteTime;
+
         public StoryFile() : this(new EnvironmentOperations(MajorFileVersion))
         {
         }
@@ -136,6 +138,7 @@ namespace ElbeLia
             var isNew = IsNew;
             var folder = Path.GetDirectoryName(Path.GetFullPath(fileName)) ?? string.Empty;
             var tempFile = Path.Combine(folder, Path.GetRandomFileName());
+            var released = false;
             try
             {
                 using (var package = StoryPackage.Create(tempFile))
@@ -146,10 +149,19 @@ namespace ElbeLia
                 OnSavingTempPackage(tempFile, fileName);
                 if (File.Exists(fileName))
                 {
+                    // The package the story was opened from holds its file (shared for reading
+                    // only) until it lets go of it; it reads the saved file again below.
+                    if (Package != null && string.Equals(Path.GetFullPath(Package.FilePath), Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase))
+                    {
+                        Release();
+                        released = true;
+                    }
+
                     File.Delete(fileName);
                 }
 
                 File.Move(tempFile, fileName);
+                fileWriteTime = File.GetLastWriteTimeUtc(fileName);
                 FileName = fileName;
                 OnSaved(fileName, isNew);
                 return true;
@@ -163,6 +175,13 @@ namespace ElbeLia
 
                 OnSaveFailed(fileName, isNew, ex);
                 return false;
+            }
+            finally
+            {
+                if (released)
+                {
+                    Reload();
+                }
             }
         }
 
@@ -197,6 +216,8 @@ namespace ElbeLia
                 {
                     Load(package, context, readOnly);
                 }
+
+                fileWriteTime = File.GetLastWriteTimeUtc(fileName);
 
                 // The story's assets are in place once the context is done: those whose data was
                 // not read with them are opened from the package, which records a missing part.
@@ -267,9 +288,12 @@ namespace ElbeLia
 
         public override void NotifyScenesPasted(IReadOnlyList<IScene> scenes)
         {
+            OnScenesPasted(scenes);
         }
 
-        public override bool CheckIfFileChanged() => false;
+        /// <summary>Whether another program wrote the file since the story was read from it or saved to it.</summary>
+        public override bool CheckIfFileChanged() =>
+            !IsNew && File.Exists(FileName) && File.GetLastWriteTimeUtc(FileName) != fileWriteTime;
 
         public override void NotifyShapeTimeChanged(IReadOnlyList<IShape> shapes)
         {

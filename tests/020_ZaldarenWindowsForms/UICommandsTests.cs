@@ -41,6 +41,18 @@ namespace Zaldaren.Tests.WindowsForms
             commands.LoadFromAssembly(typeof(UICommandsTests).Assembly);
             Assert.IsType<ProgramUndoCommand>(commands.GetCommand("Undo"));
             Assert.IsType<DesignUndoCommand>(commands.GetCommand<DesignUndoCommand>());
+            // The program's own command that names itself keeps the name of a design command
+            // named after its class (the program's New and the design part's empty one).
+            Assert.IsType<ProgramNewCommand>(commands.GetCommand("New"));
+        }
+
+        [Command("New")]
+        private sealed class ProgramNewCommand : UICommandBase
+        {
+        }
+
+        private sealed class NewCommand : UICommandBase
+        {
         }
 
         [Command("Undo")]

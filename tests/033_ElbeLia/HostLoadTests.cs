@@ -16,7 +16,7 @@ using Zaldaren.ThreeSixty.Remoting.Model.Json;
 namespace Zaldaren.Tests.AuthoringStart
 {
     /// <summary>
-    /// The program's host (Host.Load, as the command-line import's HostLoader calls it: without the
+    /// The program's host (Host.Load, as the COM automation's HostLoader calls it: without the
     /// command load) over the program's modules, with the 360 desktop service started as its own
     /// process for the 360 facade to connect to.
     /// </summary>

@@ -29,7 +29,8 @@ namespace Zaldaren.Windows.Forms.Commands
         /// <summary>
         /// Creates one of each concrete command class that has a constructor without parameters
         /// (public or not); a command of a name already loaded takes that name over, unless the
-        /// command holding it derives from the new one.
+        /// command holding it derives from the new one or is named by its own attribute where the
+        /// new one is only named after its class.
         /// </summary>
         public void LoadFromAssembly(Assembly assembly)
         {
@@ -44,13 +45,17 @@ namespace Zaldaren.Windows.Forms.Commands
 
                 var command = (ICommand)constructor.Invoke(null);
                 string name = CommandAttribute.GetName(type);
-                // A subclass of the same name (the program's own version of a design command) keeps
-                // the name whichever of the two the assembly lists first.
-                if (!commandsByName.TryGetValue(name, out ICommand holder) || !holder.GetType().IsSubclassOf(type))
+                // A subclass of the same name, or a command that names itself (the program's own
+                // version of a design command), keeps the name whichever of the two the assembly
+                // lists first.
+                if (!commandsByName.TryGetValue(name, out ICommand holder)
+                    || !holder.GetType().IsSubclassOf(type) && !(IsNamedByAttribute(holder.GetType()) && !IsNamedByAttribute(type)))
                     commandsByName[name] = command;
                 commandsByType[type] = command;
             }
         }
+
+        private static bool IsNamedByAttribute(Type type) => type.IsDefined(typeof(CommandAttribute), false);
 
         /// <summary>
         /// The assembly's types; where some of them can't be loaded (the library's WPF views where

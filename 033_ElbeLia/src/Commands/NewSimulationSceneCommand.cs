@@ -59,10 +59,6 @@ namespace ElbeLia.Commands
         /// </remarks>
         protected override void OnExecute(params object[] values)
         {
-            // The view is switched before the update and undo scopes open, so the switch is not
-            // recorded as part of the new-scene undo step.
-            View = Zaldaren.Design.UI.ViewType.Slide;
-
             // The update scope wraps the undo group, so the view refreshes once after both the
             // scene and any first slide exist.
             using (ProjectView.BeginUpdate(Properties.Resources.NewSimulationScene))
@@ -78,10 +74,17 @@ namespace ElbeLia.Commands
                     {
                         // NewSlide runs inside the same undo group, so a single undo removes the
                         // scene and its first slide together.
-                        Command.GetCommand("NewSlide").Execute();
+                        // Worked out in this view: New Slide is off in the slide view.
+                        var newSlide = Command.GetCommand("NewSlide");
+                        newSlide.Update();
+                        newSlide.Execute();
                     }
                 }
             }
+
+            // The view is switched once the update and undo scopes have closed, so the switch is
+            // not recorded as part of the new-scene undo step.
+            View = Zaldaren.Design.UI.ViewType.Slide;
         }
 
         /// <summary>

@@ -354,7 +354,10 @@ namespace ElbeLia.Forms
                         {
                             using (UndoManager?.DisableUndoRegistration())
                             {
-                                Command.GetCommand<ElbeLia.Commands.NewSlideCommand>().Execute(Array.Empty<object>());
+                                // Its state was last worked out before the project existed.
+                                var newSlide = Command.GetCommand<ElbeLia.Commands.NewSlideCommand>();
+                                newSlide.Update();
+                                newSlide.Execute(Array.Empty<object>());
                                 StoryFile.CurrentProject.QuizManager.CreateDefaultQuestionBank();
 
                                 ProjectProvider.CurrentScene.Name = ElbeLia.Properties.Resources.IntroSceneName;

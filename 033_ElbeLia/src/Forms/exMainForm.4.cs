@@ -330,6 +330,7 @@ namespace ElbeLia.Forms
 
                 if (!Command.CheckOpenResult(result, e.FileName))
                 {
+                    Zaldaren.Design.ProjectFile.NotifyEndLoading();
                     return result;
                 }
 

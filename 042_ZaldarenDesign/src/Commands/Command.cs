@@ -35,9 +35,20 @@ public static class Command
     /// <summary>Loads the command classes of the assembly into the program's command set.</summary>
     public static void LoadFromAssembly(System.Reflection.Assembly assembly) => Commands?.LoadFromAssembly(assembly);
 
-    /// <summary>True when the project was opened (or the open goes on); false when it failed or was cancelled.</summary>
-    public static bool CheckOpenResult(OpenResult result, string fileName) =>
-        result == OpenResult.Success || result == OpenResult.Continue;
+    /// <summary>
+    /// True when the project was opened (or the open goes on); false when it failed, which the
+    /// author is told, or was cancelled.
+    /// </summary>
+    public static bool CheckOpenResult(OpenResult result, string fileName)
+    {
+        if (IsNegativeOpenResult(result))
+        {
+            Zaldaren.Windows.Forms.MessageBoxEx.ShowError(result == OpenResult.ErrorFileNotFound
+                ? string.Format(Zaldaren.Resources.Properties.Resources.FileNotFound, fileName)
+                : Zaldaren.Resources.Properties.Resources.ErrorOpeningProject);
+        }
+        return result == OpenResult.Success || result == OpenResult.Continue;
+    }
 
     /// <summary>
     /// Opens the project file in the main window; with loadExisting the file must already be on disk.
