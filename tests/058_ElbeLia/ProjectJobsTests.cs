@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.IO;
 using Autofac;
 using Castle.DynamicProxy;
@@ -8,8 +7,6 @@ using ElbeLia;
 using Xunit;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
-using Zaldaren.Design.Document;
-using Zaldaren.Runtime.Serialization;
 using Zaldaren.Tests.AuthoringStart;
 using Zaldaren.Tests.Foundation;
 using Zaldaren.Windows.Forms;
@@ -17,9 +14,8 @@ using Zaldaren.Windows.Forms;
 namespace Zaldaren.Tests.Authoring
 {
     /// <summary>
-    /// The project jobs as the main window runs them: a new story (NewProject: loading begun, the file
-    /// made), opened again (OpenProject: StoryFile.LoadFromFile), a failed open checked
-    /// (InternalOpenProject: Command.CheckOpenResult).
+    /// The project jobs as the main window runs them: a failed open (OpenProject: StoryFile.LoadFromFile)
+    /// checked as InternalOpenProject checks it (Command.CheckOpenResult).
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public sealed class ProjectJobsTests
