@@ -8,12 +8,12 @@ namespace Zaldaren.Design;
 
 /// <summary>
 /// The design part's services: the program's command list, the variable validator and the video
-/// analytics tracker, each put in its <see cref="Instances"/> slot when the container is built,
+/// analytics tracker and the video publisher, each put in its <see cref="Instances"/> slot when the container is built,
 /// the theme library as <see cref="ThemesProvider.Current"/>,
 /// the undo manager of the current project for what records undoable changes, the registry of the
 /// program's commands, the translation export's outline levels and ids, the project's translation
 /// units, the missing fonts dialog, the captions bulk export, the preview view with its responsive
-/// preview, the publish dialog's out-of-credits gate, the Reach 360 publishing services and the
+/// preview and its preview frame, the publish dialog's out-of-credits gate, the Reach 360 publishing services and the
 /// paste handler of an SVG picture.
 /// </summary>
 public sealed class Module : Autofac.Module
@@ -26,6 +26,8 @@ public sealed class Module : Autofac.Module
         builder.RegisterAutoActivatingSingleton<VariableValidator>(e => Instances.VariableValidator = e.Instance);
         builder.RegisterAutoActivatingSingleton<VideoAnalyticsTracker>(e => Instances.VideoAnalyticsTracker = e.Instance);
         builder.RegisterAutoActivatingSingleton<Themes>(e => ThemesProvider.Current = e.Instance);
+        // The player objects of every published video (a video shape's and a 360° marker's).
+        builder.RegisterAutoActivatingSingleton<Video.Publish.BwVideoPublisher>(e => Instances.VideoPublisher = e.Instance);
         // The painter of a video shape's controls (its layer sizes and hit-tests by them): the
         // video's own player theme, else the project's.
         builder.Register(_ => new Shapes.Controls.VideoRendering.RoutingVideoControlsPainterFactory(
@@ -66,6 +68,7 @@ public sealed class Module : Autofac.Module
         // preview commands' Instances.ResponsivePreview) and a browser control for each preview run.
         builder.RegisterType<UI.PreviewView>().As<UI.IPreviewView>().SingleInstance();
         builder.RegisterType<UI.ResponsivePreviewControl>();
+        builder.RegisterType<PreviewModel.PreviewFrame>().As<PreviewModel.IPreviewFrame>();
         builder.Register(context =>
             {
                 var scope = context.Resolve<IComponentContext>();

@@ -143,6 +143,108 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // Every other standard the LMS / LRS target offers writes its own descriptor, as
+        // LmsLrsTargetContext.SaveFiles writes the LMS files and then the xAPI or cmi5 descriptor
+        // (on a writer of the target's settings, with white pages, as above): SCORM 2004 its
+        // manifest in the 2004 namespace and the metadata it points at, AICC its four course
+        // files, xAPI tincan.xml and cmi5 cmi5.xml.
+        [Theory]
+        [InlineData(LmsType.Scorm2004, "imsmanifest.xml|metadata.xml", "http://www.imsglobal.org/xsd/imscp_v1p1")]
+        [InlineData(LmsType.AICC, "course.crs|course.au|course.des|course.cst|index_lms.html", "[Course]")]
+        [InlineData(LmsType.TinCan, "tincan.xml", "http://projecttincan.com/tincan.xsd")]
+        [InlineData(LmsType.Cmi5, "cmi5.xml", "https://w3id.org/xapi/profiles/cmi5/v1/CourseStructure.xsd")]
+        public void AStoryPublishedToAnLmsWritesTheDescriptorOfItsStandard(LmsType standard, string descriptors, string content)
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var story = file.Story;
+                var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
+                target.UI.UpdateParts();
+                target.LmsData.Lms = standard;
+                var setting = story.PublishSetting;
+                setting.Languages = new[] { story.Languages.PrimaryLanguage };
+                setting.PrimaryLanguage = setting.Language = story.Languages.PrimaryLanguage;
+                setting.LanguageOutputType = LanguageOutputType.NonLocalized;
+                var folder = Path.Combine(output, story.OutputFolderName);
+                Directory.CreateDirectory(folder);
+                var files = new List<string>();
+                var writer = PlayerWriter.Create(folder, new PlayerWriterSettings(files, story.PlayerPublishSettings.ContentName)
+                {
+                    Parts = target.Parts,
+                    PublishType = PlayerWriterType.Publish | target.PublishType,
+                });
+                writer.ContentProvider = story;
+                var playerData = story.PlayerData;
+                LmsLrs.SaveToFile(writer, folder, ((IProjectBase)story).GetTitle(true), target.LmsData, playerData.NavigationSettings,
+                    playerData.GetLanguages(writer), System.Drawing.Color.White, playerData.ColorScheme.GetHtmlPagePreloaderColor(),
+                    playerData.Browsersettings, target.UI.Languages, LmsSaveOptions.All, null);
+                target.SaveDescriptor(writer, folder);
+
+                var written = descriptors.Split('|').Select(name => Path.Combine(folder, name)).ToList();
+                Assert.All(written, path => Assert.Contains(path, files));
+                Assert.Contains(content, File.ReadAllText(written[0]));
+                Assert.DoesNotContain("_LMS_", File.ReadAllText(written[0]));
+            });
+        }
+
+        // The Web target's publish of a story with a video, on a writer of the target's settings:
+        // the video's player objects as the program's video publisher makes them (set by the
+        // program's module; the video file copied into the HTML5 folder), then the launch page and
+        // the analytics frame as PublishWorker writes them once the player is written, with white
+        // pages. (Under Mono a video shape stops at Video.Initialize and the whole publish at the
+        // prompt scene's text and the theme's page colour.)
+        [Fact]
+        public void AStoryPublishedToTheWebHasItsLaunchPageAnalyticsFrameAndVideo()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var story = file.Story;
+                var target = targets.Targets.OfType<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
+                target.UI.UpdateParts();
+                var setting = story.PublishSetting;
+                setting.Languages = new[] { story.Languages.PrimaryLanguage };
+                setting.PrimaryLanguage = setting.Language = story.Languages.PrimaryLanguage;
+                setting.LanguageOutputType = LanguageOutputType.NonLocalized;
+                var folder = Path.Combine(output, story.OutputFolderName);
+                Directory.CreateDirectory(folder);
+                var files = new List<string>();
+                var writer = PlayerWriter.Create(folder, new PlayerWriterSettings(files, story.PlayerPublishSettings.ContentName)
+                {
+                    Parts = target.Parts,
+                    PublishType = PlayerWriterType.Publish | target.PublishType,
+                });
+                writer.ContentProvider = story;
+                var video = Path.Combine(output, "clip.mp4");
+                File.WriteAllBytes(video, new byte[] { 0, 0, 0, 0x18, 0x66, 0x74, 0x79, 0x70 });
+                var args = new Zaldaren.Design.Video.Publish.VideoPublishArgs
+                {
+                    Service = writer,
+                    UniqueKey = "6Video",
+                    Bounds = new System.Drawing.Rectangle(10, 20, 320, 180),
+                    SourceFilePath = video,
+                    PlayMovie = Zaldaren.Enums.PlayMovie.Automatically,
+                };
+                var videoPublisher = Zaldaren.Design.Instances.VideoPublisher;
+                args.StageObject = videoPublisher.CreateStageObject(args);
+                var data = videoPublisher.CreateObjectData(args);
+
+                Assert.True(Assert.IsType<Zaldaren.Bridgewater.Player.Objects.StageObjects.bwObjVideo>(args.StageObject).AutoPlay);
+                Assert.Equal(writer.Html5FolderName + "/clip.mp4", data.VideoData.FullAsset.Html5Url);
+                Assert.Equal(File.ReadAllBytes(video), File.ReadAllBytes(Path.Combine(writer.Html5Folder, "clip.mp4")));
+
+                var playerData = story.PlayerData;
+                Html.SaveToFile(writer, folder, "Fire Safety", story.Description, playerData.NavigationSettings, playerData.GetLanguages(writer),
+                    System.Drawing.Color.White, playerData.ColorScheme.GetHtmlPagePreloaderColor());
+                var page = Path.Combine(folder, new ContentFileNameBuilder(writer).HtmlFileName);
+                Assert.Contains(page, files);
+                Assert.Contains(Path.Combine(folder, "analytics-frame.html"), files);
+                var html = File.ReadAllText(page);
+                Assert.Contains("<title>Fire Safety</title>", html);
+                Assert.Contains("src=\"analytics-frame.html\"", html);
+                Assert.DoesNotMatch("__[A-Z0-9_]+__", html);
+            });
+        }
+
         // A publish whose output folder cannot be made (a file stands where the story's folder goes):
         // the Word target ends without a document and hands the error on, which the publish dialog
         // then shows as a failed publish (not an aborted one).

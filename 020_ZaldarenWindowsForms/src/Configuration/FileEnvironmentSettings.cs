@@ -67,19 +67,14 @@ public sealed class FileEnvironmentSettings : IFileEnvironmentSettings
         PathHelper.GetTempPath();
     
     /// <summary>
-    /// User copy of the Word template in the shared roaming folder. The installed copy is under
-    /// Common Program Files\Zaldaren.
+    /// User copy of the Word template in the shared roaming folder. The installed copy is in the
+    /// Zaldaren folder beside the program.
     /// </summary>
     public string OpenXmlWordTemplatePath =>
         Path.Combine(this.SharedApplicationData, OpenXmlWordTemplateName);
 
-    private string CommonProgramFiles => 
-        Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles),
-            ZaldarenFolder);
-
     public string InstalledOpenXmlWordTemplatePath =>
-        Path.Combine(this.CommonProgramFiles, OpenXmlWordTemplateName);
+        Path.Combine(Path.GetDirectoryName(AssemblyEx.GetEntryAssemblyLocation()), ZaldarenFolder, OpenXmlWordTemplateName);
 
     /// <summary>
     /// Taken from ProjectFolder on each read, not from this class's folders.

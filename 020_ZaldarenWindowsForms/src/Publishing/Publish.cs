@@ -183,7 +183,8 @@ namespace Zaldaren.Windows.Forms.Publishing
                 successDialogOpen = true;
                 try
                 {
-                    MessageBox.Show(this, text ?? string.Empty, Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    using var success = CreateSuccessDialog(text ?? string.Empty, args);
+                    success.ShowDialog(this);
                 }
                 finally
                 {
@@ -223,7 +224,7 @@ namespace Zaldaren.Windows.Forms.Publishing
         /// Validates the selected target's panel and publishes with its folder and languages; a
         /// success saves the publish settings and closes the dialog, a failure is shown.
         /// </summary>
-        private void PublishSelectedTarget()
+        private async void PublishSelectedTarget()
         {
             if (selectedTab == null)
                 return;
@@ -250,6 +251,21 @@ namespace Zaldaren.Windows.Forms.Publishing
             automation.Begin();
             try
             {
+                // The targets' publish gate (tracking, translation credits) decides first: it may
+                // stop the publish or narrow it to the source language.
+                var decision = publishTargets is IPublishTrackingHooks hooks
+                    ? await hooks.BeforePublishAsync(target, Guid.NewGuid())
+                    : PublishGateDecision.Proceed;
+                if (decision == PublishGateDecision.Cancel)
+                {
+                    Publishing = false;
+                    automation.Cancel();
+                    return;
+                }
+
+                if (decision == PublishGateDecision.PublishSourceLanguageOnly)
+                    args.Languages = null;
+
                 target.Publish(playerWriterFactory, args, (sender, e) => PublishCompleted(e));
             }
             catch (Exception ex)
@@ -269,6 +285,9 @@ namespace Zaldaren.Windows.Forms.Publishing
 
             Publishing = false;
             automation.Complete(args);
+            if (publishTargets is IPublishTrackingHooks hooks)
+                _ = hooks.AfterPublishAsync(args.Success ? Zaldaren.Design.Publish.PublishOutcome.Success
+                    : args.Cancelled ? Zaldaren.Design.Publish.PublishOutcome.Cancelled : Zaldaren.Design.Publish.PublishOutcome.Failed);
             if (args.Success)
             {
                 publishTargets.SaveState();
@@ -285,6 +304,38 @@ namespace Zaldaren.Windows.Forms.Publishing
             {
                 ShowPublishResult(args);
             }
+        }
+
+        /// <summary>
+        /// The success page: what was published and a button for each of the publish's actions
+        /// (e-mail, FTP, zip, open the folder, view), which it runs on the published files.
+        /// </summary>
+        private Form CreateSuccessDialog(string text, PublishArgs args)
+        {
+            var dialog = new Form { Text = Text, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(460, 180), MinimizeBox = false, MaximizeBox = false };
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            var actions = new FlowLayoutPanel { Dock = DockStyle.Fill };
+            foreach (var action in args.Actions.Where(a => a.Visible))
+            {
+                var button = new PublishActionMetroButton(action.Name, action.Icon) { Width = 140, Height = 40 };
+                button.Click += (sender, e) => ExecuteAction(action, args);
+                actions.Controls.Add(button);
+            }
+
+            dialog.Controls.Add(actions);
+            dialog.Controls.Add(new Label { Text = text, Dock = DockStyle.Top, Height = 50 });
+            dialog.Controls.Add(ok);
+            dialog.AcceptButton = ok;
+            return dialog;
+        }
+
+        /// <summary>Runs a success page's action on the published files (the link of the published course for a multi-language one).</summary>
+        internal static void ExecuteAction(IPublishAction action, PublishArgs args)
+        {
+            if (action is IFilePublishAction fileAction)
+                fileAction.Execute(args.Files);
+            else if (action is IMultiLanguagePublishAction languageAction)
+                languageAction.Execute(null);
         }
 
         /// <summary>

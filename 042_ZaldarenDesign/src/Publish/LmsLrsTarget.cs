@@ -150,6 +150,31 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
         
         // Default language
         this.SaveFiles(service, folder, title, LmsSaveOptions.All);
+        this.SaveDescriptor(service, folder);
+    }
+
+    /// <summary>
+    /// An xAPI (Tin Can) or cmi5 package is described by its own descriptor (tincan.xml, cmi5.xml),
+    /// made by the player's writer from the course's metadata in the publish language; the other
+    /// standards' manifests come with LmsLrs's files.
+    /// </summary>
+    internal void SaveDescriptor(IPlayerService service, string folder)
+    {
+        if (service is not IPlayerWriter writer || !this.LmsData.ReportToLms)
+        {
+            return;
+        }
+
+        var language = service.PublishSettings.Language;
+        if (this.LmsData.Lms == LmsType.TinCan)
+        {
+            var meta = this.Project.GetMetaObject(service, language);
+            writer.CreateTinCanDescriptor(meta, meta.Project.CourseId, language?.Name, folder);
+        }
+        else if (this.LmsData.Lms == LmsType.Cmi5)
+        {
+            writer.CreateCmi5Descriptor(this.Project.GetMetaObject(service, language), folder);
+        }
     }
 
     private void SaveFiles(IPlayerService service, string folder, string title, LmsSaveOptions saveOptions, ILanguage language = null)

@@ -28,6 +28,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 ? new PlayerUnifiedColorAndEffectsTab(factory)
                 : new PlayerColorAndEffectsTab(factory);
             AddTab(PlayerTabType.ColorsAndEffects, colors, Zaldaren.Design.Properties.Resources.PlayerColorAndEffectsTabColorText);
+            AddTab(PlayerTabType.Menu, new Zaldaren.Design.Publish.Player.Toc.View.TocView(factory.CurrentPlayer), Zaldaren.Resources.Properties.Resources.Menu);
             AddTab(PlayerTabType.Resources, new PlayerResourcesTab(factory), Zaldaren.Resources.Properties.Resources.ResourcesText);
             AddTab(PlayerTabType.Glossary, new PlayerGlossaryTab(factory), Zaldaren.Design.Properties.Resources.Tabglossary);
             AddTab(PlayerTabType.TextLabels, new LayoutEditorTextLabels(factory), Zaldaren.Resources.Properties.Resources.TextLabels);
