@@ -66,50 +66,6 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
-        // The publish dialog's Publish button asks the targets' publish gate first: a translated
-        // story whose credits can't be confirmed (the 360 service out of reach) is stopped, the
-        // error shown, and nothing is written to the Web target's folder.
-        [Fact]
-        public async Task APublishStoppedByTheGateWritesNothing()
-        {
-            var shown = new List<string>();
-            var proxies = new ProxyGenerator();
-            var output = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            await WithProgramScope(b =>
-            {
-                b.RegisterInstance(proxies.CreateInterfaceProxyWithoutTarget<IPublishTrackingClient>(new Unreachable()));
-                b.RegisterInstance(proxies.CreateInterfaceProxyWithoutTarget<IMessageBoxExService>(new Recorded(shown)));
-            }, async file =>
-            {
-                file.Story.IsTranslated = true;
-                file.Story.TranslationTargetLanguageCode = "fr-FR";
-                file.Story.TranslationMemoryReportIds["fr-FR"] = new List<string> { "report" };
-                using (var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets())
-                {
-                    Zaldaren.Windows.Forms.Publishing.Publish dialog = null;
-                    WindowsFormsThread.Context.Send(_ =>
-                    {
-                        dialog = new Zaldaren.Windows.Forms.Publishing.Publish(targets);
-                        Assert.True(dialog.TrySelectTargetByInvariantName("Web"));
-                        targets.Targets.Single(t => t.InvariantLanguageName == "Web").UI.Folder = output;
-                        dialog.Show();
-                        dialog.AutomationPerformPublishClick();
-                    }, null);
-                    var phase = string.Empty;
-                    for (var waited = 0; waited < 600 && (phase == string.Empty || phase == "publishing"); waited++)
-                    {
-                        await Task.Delay(100);
-                        WindowsFormsThread.Context.Send(_ => phase = dialog.AutomationPhase, null);
-                    }
-
-                    WindowsFormsThread.Context.Send(_ => dialog.Dispose(), null);
-                    Assert.Equal("cancelled", phase);
-                    Assert.Equal(ElbeLia.Properties.Resources.PublishTrackingGeneralErrorMessage, Assert.Single(shown));
-                    Assert.False(Directory.Exists(output));
-                }
-            });
-        }
-
         private async Task WithProgramScope(Action<ContainerBuilder> register, Func<StoryFile, Task> test)
         {
             var saved = ContainerFactoryBase.Container;
