@@ -166,6 +166,8 @@ namespace ElbeLia
                     Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context) == true))
                 .SingleInstance();
             builder.RegisterType<ElbeLia.Capture.Settings.KeyboardShortcutSettings>().AsSelf().AsImplementedInterfaces().SingleInstance();
+            // The accessibility checker's list in the window's bottom panel.
+            builder.RegisterType<Zaldaren.Design.ErrorList.View.AccessibilityIssueListView>().As<Zaldaren.Design.AccessibilityChecker.IAccessibilityIssueListView>().SingleInstance();
             builder.RegisterType<ElbeLia.Internal.ReportABugHelper>().As<IReportABugHelper>().SingleInstance();
             // The log export of the Help tab: the same diagnostics zip as the 360 app's.
             builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.DiagnosticLogExporter>().As<Zaldaren.Diagnostics.IDiagnosticLogExporter>().SingleInstance();

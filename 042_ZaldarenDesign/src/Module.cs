@@ -91,10 +91,9 @@ public sealed class Module : Autofac.Module
         builder.RegisterType<Internal.ProjectPlayerDataProviderService>().As<IPlayerDataProvider>().SingleInstance();
         builder.RegisterType<Internal.GlobalizationPlayerLanguageProvider>().As<Zaldaren.Globalization.Internal.IGlobalizationPlayerLanguageProvider>().SingleInstance();
 
-        // The accessibility checker: its one list view model (the main window's list and the status bar's
-        // command share it, on the thread that builds the container) and the list in the bottom panel.
+        // The accessibility checker's one list view model: the main window's list and the status bar's
+        // command share it (on the thread that builds the container).
         builder.Register(_ => new ErrorList.ViewModel.AccessibilityIssueListViewModel(System.Windows.Threading.Dispatcher.CurrentDispatcher)).SingleInstance();
-        builder.RegisterType<ErrorList.View.AccessibilityIssueListView>().As<AccessibilityChecker.IAccessibilityIssueListView>().SingleInstance();
         // The clipboard as the paste commands and the ribbon read it: one coordinator over its snapshots,
         // which tells the commands when the clipboard changes.
         builder.RegisterType<Clipboard.ClipboardFormatsProvider>().As<Clipboard.IClipboardFormatsProvider>().SingleInstance();
