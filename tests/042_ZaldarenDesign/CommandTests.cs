@@ -207,7 +207,6 @@ namespace Zaldaren.Tests.Design
                 b.RegisterType<Zaldaren.Windows.Forms.MessageBoxExService>().As<Zaldaren.Windows.Forms.IMessageBoxExService>();
                 // The trigger operations a paste brackets its shapes with (076's module).
                 Zaldaren.Tests.Triggers.TriggerJobsTests.RegisterTriggersModule(b);
-                b.RegisterInstance(new Zaldaren.Tests.Triggers.TriggerJobsTests.Workspace()).As<Zaldaren.Model.IWorkspace>();
                 // The Options dialog's translation settings (019's module) and 033's engagement window launcher.
                 b.RegisterModule<Zaldaren.Globalization.Module>();
                 b.RegisterType<ElbeLia.Engagement.EngagementWindowLauncher>().AsImplementedInterfaces().SingleInstance();

@@ -393,8 +393,6 @@ namespace Zaldaren.Tests.Triggers
                        // As the program's module (033) and 020's module register them.
                        builder.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
                        builder.RegisterType<Zaldaren.Windows.Forms.WaitCursorWrapper>().SingleInstance().AsImplementedInterfaces();
-                       // Nothing in the program provides the workspace's file settings yet.
-                       builder.RegisterInstance(new Workspace()).As<Zaldaren.Model.IWorkspace>();
                        RegisterTriggersModule(builder);
                    }))
             {
@@ -457,15 +455,6 @@ namespace Zaldaren.Tests.Triggers
                     }
                 });
             }
-        }
-
-        internal sealed class Workspace : Zaldaren.Model.IWorkspace
-        {
-            private readonly Dictionary<string, string> settings = new Dictionary<string, string>();
-
-            public string GetFileSetting(string name, string defaultValue) => settings.TryGetValue(name, out var value) ? value : defaultValue;
-
-            public void SetFileSetting(string name, string value) => settings[name] = value;
         }
     }
 }
