@@ -21,9 +21,8 @@ namespace Zaldaren.Tests.AuthoringStart
 
         /// <summary>
         /// Main logs, then builds its container with the program's modules: under Mono that is as
-        /// far as the start goes. 031's Zaldaren.Wpf.MinimalModule (which ViewsModule registers)
-        /// registers LoadingAnimation, a control whose fields are PresentationCore types, and Mono has
-        /// no PresentationCore: Autofac's check of the service type loads the type, which fails, and
+        /// far as the start goes. 031's Zaldaren.Wpf.ViewsModule registers the progress windows, WPF
+        /// windows, and Mono has no PresentationFramework: the module's Load cannot be compiled, and
         /// the process ends with the runtime's report of it. (Past the container come the command
         /// line, crash detection, the watchdog and Host.Load, then the main window, whose licence
         /// check stops at the unlicensed prompt with the stand-ins; the main window's type holds WPF
@@ -62,9 +61,8 @@ namespace Zaldaren.Tests.AuthoringStart
             }
 
             // The runtime's report of the exception that ended Main: the type it could not load.
-            Assert.Contains("System.TypeLoadException", error);
-            Assert.Contains("Zaldaren.Wpf.LoadingAnimation", error);
-            Assert.Contains("PresentationCore", error);
+            Assert.Contains("Could not load file or assembly 'PresentationFramework", error);
+            Assert.Contains("Autofac.Module.Configure", error);
             Assert.Contains("ElbeLia.Program.Main", error);
             // The container's start-up part was built before: the program's log, with the features
             // its feature flags gave.
