@@ -172,6 +172,7 @@ namespace ElbeLia
             // The log export of the Help tab: the same diagnostics zip as the 360 app's.
             builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.DiagnosticLogExporter>().As<Zaldaren.Diagnostics.IDiagnosticLogExporter>().SingleInstance();
             builder.RegisterType<Zaldaren.ThreeSixty.App.ViewModel.Internal.PowerPointVersionProvider>().As<Zaldaren.ThreeSixty.App.ViewModel.Internal.IPowerPointVersionProvider>().SingleInstance();
+            builder.RegisterType<Zaldaren.Doubles.Diagnostics.FileVersionInfoFactory>().As<Zaldaren.Doubles.Diagnostics.IFileVersionInfoFactory>().SingleInstance();
 
             // Storyline Labs: the status bar's list and the ribbon's dialog, a new one each time they open.
             builder.RegisterType<ElbeLia.StorylineLabs.EarlyAccessFeatureProvider>().As<ElbeLia.StorylineLabs.IEarlyAccessFeatureProvider>().SingleInstance();
