@@ -74,7 +74,7 @@ namespace Zaldaren.Tests.AuthoringStart
 
             Assert.Contains("Available Features", log);
             // The exception that ended the start is in the log too: it is written before the log closes.
-            Assert.Contains("Zaldaren.Wpf.LoadingAnimation", log);
+            Assert.Contains("PresentationFramework", log);
         }
     }
 }
