@@ -46,6 +46,10 @@ namespace Zaldaren.ThreeSixty.App.ViewModel
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
+            builder.RegisterType<Zaldaren.Doubles.Diagnostics.FileVersionInfoFactory>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
             builder.RegisterType<Zaldaren.Doubles.IO.ZipFileWrapper>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
