@@ -28,7 +28,7 @@ namespace Zaldaren.Tests.Import
             Directory.CreateDirectory(folder);
             var course = Path.Combine(folder, "course.intr");
             File.WriteAllText(course, "<interaction />");
-            var importer = new EngageImporter();
+            var importer = new ElbeLia.Import.Engage.EngageImporter();
 
             var viewData = importer.FetchSlideSelectionInfo(course, new Progress());
 
