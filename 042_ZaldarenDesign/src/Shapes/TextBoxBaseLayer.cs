@@ -431,6 +431,9 @@ public class TextBoxBaseLayer : ShapeLayer
 		}
 	}
 
+	/// <summary>The text handle too: a text box's text is edited in place (the shape's CanInlineEdit reads it).</summary>
+	protected override Handles DefaultSizeHandles => base.DefaultSizeHandles | Handles.Inline;
+
 	/// <summary>
 	/// Returns a set of handles for the layer (overridden to show single size grip).
 	/// </summary>
