@@ -6,7 +6,6 @@ using Xunit;
 using Zaldaren.EngageImport;
 using Zaldaren.Tests.Foundation;
 using Zaldaren.Threading;
-using EngageImporter = ElbeLia.Import.Engage.EngageImporter;
 
 namespace Zaldaren.Tests.Import
 {
