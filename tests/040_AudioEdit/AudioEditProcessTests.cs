@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -38,10 +39,11 @@ namespace Zaldaren.Tests.AudioEditor
 
             var start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AudioEdit.exe"), $"\"{ini}\" \"{sound}\"") { UseShellExecute = false };
             start.EnvironmentVariables["TMPDIR"] = temp;
+            var shownBefore = X11.TopLevelWindows();
             using var process = Process.Start(start)!;
             try
             {
-                var window = X11.WaitForWindow(TimeSpan.FromSeconds(60));
+                var window = X11.WaitForWindow(TimeSpan.FromSeconds(60), shownBefore);
                 Assert.True(window.HasValue, "The editor's window was not shown.");
                 Thread.Sleep(3000); // the sound loads once the window is up
                 X11.Keys(window.Value, "Control_L+a", "Control_L+c", "Control_L+v", "Escape");
@@ -70,8 +72,26 @@ namespace Zaldaren.Tests.AudioEditor
         /// <summary>The tests' X display, driven as a user does (the XTEST extension).</summary>
         private static class X11
         {
-            /// <summary>The centre of the largest shown top-level window, once there is one.</summary>
-            public static (int X, int Y)? WaitForWindow(TimeSpan wait)
+            /// <summary>The top-level windows there are now (another test's may still be shown).</summary>
+            public static HashSet<IntPtr> TopLevelWindows()
+            {
+                var display = XOpenDisplay(IntPtr.Zero);
+                try
+                {
+                    XQueryTree(display, XDefaultRootWindow(display), out _, out _, out var children, out var count);
+                    var windows = new HashSet<IntPtr>(Enumerable.Range(0, (int)count).Select(i => Marshal.ReadIntPtr(children, i * IntPtr.Size)));
+                    if (children != IntPtr.Zero)
+                        XFree(children);
+                    return windows;
+                }
+                finally
+                {
+                    XCloseDisplay(display);
+                }
+            }
+
+            /// <summary>The centre of the largest shown top-level window not among <paramref name="before"/>, once there is one.</summary>
+            public static (int X, int Y)? WaitForWindow(TimeSpan wait, HashSet<IntPtr> before)
             {
                 var deadline = DateTime.UtcNow + wait;
                 var display = XOpenDisplay(IntPtr.Zero);
@@ -85,6 +105,8 @@ namespace Zaldaren.Tests.AudioEditor
                         var attributes = Marshal.AllocHGlobal(256);
                         for (var i = 0; i < count; i++)
                         {
+                            if (before.Contains(Marshal.ReadIntPtr(children, i * IntPtr.Size)))
+                                continue;
                             XGetWindowAttributes(display, Marshal.ReadIntPtr(children, i * IntPtr.Size), attributes);
                             int x = Marshal.ReadInt32(attributes, 0), y = Marshal.ReadInt32(attributes, 4);
                             int width = Marshal.ReadInt32(attributes, 8), height = Marshal.ReadInt32(attributes, 12);
