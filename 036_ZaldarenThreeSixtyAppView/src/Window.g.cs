@@ -117,7 +117,7 @@ namespace Zaldaren.ThreeSixty.App.View {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Zaldaren.ThreeSixty.App.View;component/window.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/window.xaml", System.UriKind.Relative);
             
             #line 1 "..\..\..\..\..\Local\Zaldaren.ThreeSixty.Client\DebugView.xaml"
             System.Windows.Application.LoadComponent(this, resourceLocater);

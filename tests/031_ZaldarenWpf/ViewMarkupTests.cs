@@ -12,7 +12,7 @@ namespace Zaldaren.Tests.Wpf
     /// <summary>
     /// Every WPF view's InitializeComponent loads its markup from the URI it names: the BAML must stand in
     /// the assembly that URI names, under the URI's path. Read from the built library's resources and from
-    /// the views' generated halves (the markup compiler's), without running WPF.
+    /// the views' generated halves (the markup compiler's) and written ones, without running WPF.
     /// </summary>
     public sealed class ViewMarkupTests
     {
@@ -40,7 +40,9 @@ namespace Zaldaren.Tests.Wpf
                 }
             }
 
-            var generated = Directory.GetFiles(Path.Combine(Root, "library/obj/Debug/net48"), "*.g.cs", SearchOption.AllDirectories);
+            // With the written halves of the 360 app's views, whose generated code the library leaves out.
+            var generated = Directory.GetFiles(Path.Combine(Root, "library/obj/Debug/net48"), "*.g.cs", SearchOption.AllDirectories)
+                .Concat(Directory.GetFiles(Path.Combine(Root, "036_ZaldarenThreeSixtyAppView/src"), "*.cs", SearchOption.AllDirectories));
             var wanted = generated
                 .SelectMany(file => ResourceLocater.Matches(Concatenation.Replace(File.ReadAllText(file), string.Empty)).Cast<Match>().Select(match => (file, assembly: match.Groups[1].Value, path: match.Groups[2].Value)))
                 .ToList();

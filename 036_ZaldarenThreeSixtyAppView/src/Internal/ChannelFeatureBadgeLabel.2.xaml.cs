@@ -24,7 +24,7 @@ namespace Zaldaren.ThreeSixty.App.View.Internal {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Zaldaren.ThreeSixty.App.View;component/internal/channelfeaturebadgelabel.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/internal/channelfeaturebadgelabel.xaml", System.UriKind.Relative);
             
             #line 1 "..\..\..\Internal\ChannelFeatureBadgeLabel.xaml"
             System.Windows.Application.LoadComponent(this, resourceLocater);

@@ -29,7 +29,7 @@ namespace Zaldaren.ThreeSixty.App.View.Internal {
                 return;
             }
             _contentLoaded = true;
-            System.Uri resourceLocater = new System.Uri("/Zaldaren.ThreeSixty.App.View;component/internal/errorpage.xaml", System.UriKind.Relative);
+            System.Uri resourceLocater = new System.Uri("/Zaldaren;component/internal/errorpage.xaml", System.UriKind.Relative);
             
             #line 1 "..\..\..\Internal\ErrorPage.xaml"
             System.Windows.Application.LoadComponent(this, resourceLocater);
