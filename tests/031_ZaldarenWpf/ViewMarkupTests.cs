@@ -40,9 +40,14 @@ namespace Zaldaren.Tests.Wpf
                 }
             }
 
-            // With the written halves of the 360 app's views, whose generated code the library leaves out.
+            // With the parts' written halves (the 360 app's views, whose generated code the library leaves out),
+            // but for the files the build leaves out.
+            var leftOut = new HashSet<string>(File.ReadAllLines(Path.Combine(Root, "build/left-out.txt")).Select(line => line.Split('#')[0].Trim()));
+            var written = Directory.GetDirectories(Root, "???_*")
+                .SelectMany(part => Directory.GetFiles(Path.Combine(part, "src"), "*.cs", SearchOption.AllDirectories))
+                .Where(file => !leftOut.Contains(file.Substring(Root.Length + 1).Replace('\\', '/')));
             var generated = Directory.GetFiles(Path.Combine(Root, "library/obj/Debug/net48"), "*.g.cs", SearchOption.AllDirectories)
-                .Concat(Directory.GetFiles(Path.Combine(Root, "036_ZaldarenThreeSixtyAppView/src"), "*.cs", SearchOption.AllDirectories));
+                .Concat(written);
             var wanted = generated
                 .SelectMany(file => ResourceLocater.Matches(Concatenation.Replace(File.ReadAllText(file), string.Empty)).Cast<Match>().Select(match => (file, assembly: match.Groups[1].Value, path: match.Groups[2].Value)))
                 .ToList();
