@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Zaldaren.ComponentModel;
@@ -15,6 +16,8 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using Zaldaren.Windows.Forms.Ribbon;
 using ICommand = Zaldaren.Windows.Forms.ICommand;
+using Timer = System.Windows.Forms.Timer;
+using ZaldarenInstances = Zaldaren.Windows.Forms.Instances;
 
 namespace Zaldaren.Design.UI;
 
@@ -24,7 +27,8 @@ namespace Zaldaren.Design.UI;
 /// supplies each of these, and the steps of its start (<see cref="OnLoad"/>): after the licence
 /// check, the ribbon definition and the start page of <see cref="MainFormBase"/>, the views
 /// (<see cref="PopulateViews"/>), the ribbon's editing contexts and the project events
-/// (<see cref="AttachEvents"/>); then the start page is shown.
+/// (<see cref="AttachEvents"/>); then the start page is shown and the auto-recover timer runs. Once
+/// shown, it offers the recovery copies an earlier session left (<see cref="OnShown"/>).
 /// </summary>
 public abstract class MainForm : MainFormBase
 {
@@ -35,6 +39,9 @@ public abstract class MainForm : MainFormBase
     private RibbonProgressBar progressBar;
 
     private int suspendCount;
+
+    /// <summary>Writes the open project's recovery copies (see <see cref="SaveAutoRecoveryCopy"/>).</summary>
+    private readonly Timer autoRecoveryTimer = new Timer();
 
     /// <summary>Whether this is the program's main window (it opens on the start page) and not a window of its own project.</summary>
     protected bool IsMain { get; set; } = true;
@@ -106,7 +113,60 @@ public abstract class MainForm : MainFormBase
         if (IsMain)
         {
             View = Views.Start;
+            autoRecoveryTimer.Tick += (_, _) => SaveAutoRecoveryCopy();
+            ZaldarenInstances.EnvironmentSettings.AutoRecoverSettingsChanged += OnAutoRecoverSettingsChanged;
+            OnAutoRecoverSettingsChanged(null, EventArgs.Empty);
         }
+    }
+
+    /// <summary>
+    /// Once the main window has shown, offers the recovery copies that earlier sessions left (they
+    /// ended with unsaved changes), and lets them go after.
+    /// </summary>
+    protected override void OnShown(EventArgs e)
+    {
+        base.OnShown(e);
+        if (IsMain && Loaded)
+        {
+            foreach (var (fileName, copies) in ProjectFile.GetAutoRecoveryFiles().ToList())
+            {
+                ShowAutoRecoveryForm(fileName, copies);
+                ProjectFile.DeleteAutoRecoveryFiles(fileName);
+            }
+        }
+    }
+
+    /// <summary>Shows the recovery copies of the file, to open one in its place or save one elsewhere.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    protected virtual OpenResult ShowAutoRecoveryForm(string fileName, System.IO.FileInfo[] copies) =>
+        UI.AutoRecovery.AutoRecoveryForm.ShowAutoRecoveryForm(this, fileName, copies);
+
+    /// <summary>Runs the recovery copies' timer every set number of minutes while auto-recover is on.</summary>
+    private void OnAutoRecoverSettingsChanged(object sender, EventArgs e)
+    {
+        autoRecoveryTimer.Stop();
+        autoRecoveryTimer.Interval = ZaldarenInstances.EnvironmentSettings.AutoRecoverMinutes * 60000;
+        autoRecoveryTimer.Enabled = ZaldarenInstances.EnvironmentSettings.AutoRecover;
+    }
+
+    /// <summary>Writes a recovery copy of the open project when it has unsaved changes (and a file of its own).</summary>
+    private void SaveAutoRecoveryCopy()
+    {
+        if (ProjectFile.Current is { IsDirty: true, IsNew: false, Saving: false } file && !ProjectFile.Loading && !string.IsNullOrEmpty(file.FileName))
+        {
+            file.SaveAutoRecoveryInformation(ProjectFile.NewAutoRecoveryFileName(file.FileName));
+        }
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing && Loaded && IsMain)
+        {
+            ZaldarenInstances.EnvironmentSettings.AutoRecoverSettingsChanged -= OnAutoRecoverSettingsChanged;
+        }
+
+        autoRecoveryTimer.Dispose();
+        base.Dispose(disposing);
     }
 
     /// <summary>The policy of the recent-projects list; the default one shows every file under its name.</summary>

@@ -344,6 +344,8 @@ namespace Zaldaren.Design
         {
             if (ReferenceEquals(Current, this))
             {
+                // The open project was saved or its changes were let go: its recovery copies go.
+                DeleteAutoRecoveryFiles(FileName);
                 Current = null;
             }
             var closing = Project as IProject;
@@ -413,7 +415,60 @@ namespace Zaldaren.Design
 
         public abstract void NotifyShapeTimeChanged(IReadOnlyList<IShape> shapes);
 
+        /// <summary>
+        /// Writes a recovery copy of the project to the file (see <see cref="NewAutoRecoveryFileName"/>),
+        /// leaving the project's own file and its unsaved state as they are; false when it could not be written.
+        /// </summary>
         public abstract bool SaveAutoRecoveryInformation(string filePath);
+
+        private const string AutoRecoveryPathFileName = "path.txt";
+
+        private static string AutoRecoveryFolder =>
+            System.IO.Path.Combine(Zaldaren.Windows.Forms.Instances.FileEnvironmentSettings.VersionIndependentProductLocalApplicationData, "AutoRecovery");
+
+        /// <summary>
+        /// The folder of a file's recovery copies, under the program's local data: one folder per file,
+        /// named by the hash of its path, holding the path (path.txt) and the copies.
+        /// </summary>
+        private static string GetAutoRecoveryFolder(string fileName)
+        {
+            using var sha = System.Security.Cryptography.SHA256.Create();
+            var hash = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(System.IO.Path.GetFullPath(fileName).ToLowerInvariant()));
+            return System.IO.Path.Combine(AutoRecoveryFolder, BitConverter.ToString(hash).Replace("-", string.Empty));
+        }
+
+        /// <summary>The path of a new recovery copy of the file (its folder made and the file's path kept there).</summary>
+        public static string NewAutoRecoveryFileName(string fileName)
+        {
+            var folder = System.IO.Directory.CreateDirectory(GetAutoRecoveryFolder(fileName)).FullName;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(folder, AutoRecoveryPathFileName), fileName);
+            return System.IO.Path.Combine(folder, DateTime.Now.ToString("yyyyMMdd-HHmmss") + System.IO.Path.GetExtension(fileName));
+        }
+
+        /// <summary>The recovery copies that sessions left (they ended with unsaved changes), by the file they are copies of.</summary>
+        public static IEnumerable<(string FileName, System.IO.FileInfo[] Copies)> GetAutoRecoveryFiles()
+        {
+            var folder = new System.IO.DirectoryInfo(AutoRecoveryFolder);
+            foreach (var copies in folder.Exists ? folder.GetDirectories() : Array.Empty<System.IO.DirectoryInfo>())
+            {
+                var path = System.IO.Path.Combine(copies.FullName, AutoRecoveryPathFileName);
+                var fileName = System.IO.File.Exists(path) ? System.IO.File.ReadAllText(path) : null;
+                var files = fileName == null ? Array.Empty<System.IO.FileInfo>() : copies.GetFiles("*" + System.IO.Path.GetExtension(fileName));
+                if (files.Length > 0)
+                {
+                    yield return (fileName, files);
+                }
+            }
+        }
+
+        /// <summary>Deletes the file's recovery copies (the file was saved or closed).</summary>
+        public static void DeleteAutoRecoveryFiles(string fileName)
+        {
+            if (!string.IsNullOrEmpty(fileName))
+            {
+                Zaldaren.IO.DirectoryUtils.TryDeleteDirectory(GetAutoRecoveryFolder(fileName));
+            }
+        }
 
         protected abstract IProject CreateProjectInstance(Guid? projectGuid = null);
 

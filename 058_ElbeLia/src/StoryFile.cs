@@ -162,6 +162,7 @@ namespace ElbeLia
 
                 File.Move(tempFile, fileName);
                 fileWriteTime = File.GetLastWriteTimeUtc(fileName);
+                DeleteAutoRecoveryFiles(FileName);
                 FileName = fileName;
                 OnSaved(fileName, isNew);
                 return true;
@@ -300,7 +301,28 @@ namespace ElbeLia
             OnShapeTimeChanged(new ShapeEventArgs(shapes));
         }
 
-        public override bool SaveAutoRecoveryInformation(string filePath) => false;
+        public override bool SaveAutoRecoveryInformation(string filePath)
+        {
+            try
+            {
+                using (var package = StoryPackage.Create(filePath))
+                {
+                    Story.SaveToPackage(package, XContextState.File | XContextState.AutoSave);
+                    package.Save();
+                }
+
+                return true;
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                if (File.Exists(filePath))
+                {
+                    File.Delete(filePath);
+                }
+
+                return false;
+            }
+        }
 
         protected override IProject CreateProjectInstance(Guid? projectGuid = null) => new Story(this, projectGuid);
 

@@ -16,7 +16,7 @@ namespace Zaldaren.Tests.Design
     /// <see cref="Zaldaren.Windows.Forms.Forms.MainFormBase.Current"/>): a window that is never shown, whose slide
     /// editor is a bare <see cref="Zaldaren.Design.Stage"/> over the current slide, or the stage of a slide view. What the tests don't reach throws.
     /// </summary>
-    internal sealed class TestMainForm : MainForm
+    internal class TestMainForm : MainForm
     {
         private readonly Stage stage;
         private readonly SlideView slideView;

@@ -1,21 +1,29 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Autofac;
 using Castle.DynamicProxy;
 using ElbeLia;
 using Xunit;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
+using Zaldaren.Runtime.Serialization;
+using Zaldaren.Tests.Design;
 using Zaldaren.Tests.AuthoringStart;
 using Zaldaren.Tests.Foundation;
 using Zaldaren.Windows.Forms;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Zaldaren.Tests.Authoring
 {
     /// <summary>
     /// The project jobs as the main window runs them: a failed open (OpenProject: StoryFile.LoadFromFile)
-    /// checked as InternalOpenProject checks it (Command.CheckOpenResult).
+    /// checked as InternalOpenProject checks it (Command.CheckOpenResult); a story saved and opened
+    /// again; the main window's auto-recover. A story's save stops under Mono at its theme part (the
+    /// masters' colours are WPF's Color): what it wrote before, the project element, is opened.
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public sealed class ProjectJobsTests
@@ -47,6 +55,164 @@ namespace Zaldaren.Tests.Authoring
             {
                 File.Delete(path);
             }
+        }
+
+        // New, then Save, then Open: the story opened again has the title, slide size and publish
+        // settings it was saved with (the project element's property list).
+        [Fact]
+        public void ASavedStoryOpenedAgainKeepsItsTitleSlideSizeAndPublishSettings()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".story");
+            try
+            {
+                StoryModelTests.WithStory(fixture, (file, slide) =>
+                {
+                    file.Story.Title = "Reopened";
+                    file.Story.Size = new System.Drawing.Size(1024, 576);
+                    file.Story.PublishSettings = "<state><lms type=\"scorm12\" /></state>";
+                    Save(file, path);
+
+                    var opened = new StoryFile();
+                    Assert.Equal(OpenResult.Success, opened.LoadFromFile(path));
+                    try
+                    {
+                        Assert.Equal("Reopened", opened.Story.Title);
+                        Assert.Equal(new System.Drawing.Size(1024, 576), opened.Story.Size);
+                        Assert.Equal(file.Story.PublishSettings, opened.Story.PublishSettings);
+                    }
+                    finally
+                    {
+                        opened.Close();
+                    }
+                });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        // The main window's auto-recover, as it starts: a saved story with unsaved changes gets a
+        // recovery copy on the set minutes (under Mono its save stops at the theme part, the copy
+        // written up to there); the next start offers the copies the session left and lets them go;
+        // closing the story lets its copies go.
+        [Fact]
+        public void AChangedStoryGetsRecoveryCopiesOnTheSetMinutesWhichTheNextStartOffers()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".story");
+            Exception failure = null;
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+                var savedView = Zaldaren.Design.Commands.Command.View;
+                try
+                {
+                    StoryModelTests.WithStory(fixture, (file, slide) =>
+                    {
+                        var settings = Zaldaren.Windows.Forms.Instances.EnvironmentSettings;
+                        var (autoRecover, minutes) = (settings.AutoRecover, settings.AutoRecoverMinutes);
+                        Zaldaren.Windows.Forms.Instances.UICommands = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Windows.Forms.Commands.IUICommands>(new NoCommands());
+                        // The story as its save leaves it (the save stops under Mono), then changed.
+                        Save(file, path);
+                        (file.FileName, file.IsNew) = (path, false);
+                        file.Story.Title = "Changed";
+                        file.MakeDirty();
+                        try
+                        {
+                            settings.AutoRecover = true;
+                            settings.AutoRecoverMinutes = 3;
+                            using (var window = new StartingWindow(slide))
+                            {
+                                window.Show();
+                                Application.DoEvents();
+                                var timer = (Timer)typeof(Zaldaren.Design.UI.MainForm).GetField("autoRecoveryTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window);
+                                Assert.True(timer.Enabled);
+                                Assert.Equal(3 * 60000, timer.Interval);
+                                Assert.ThrowsAny<Exception>(() => typeof(Timer).GetMethod("OnTick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(timer, new object[] { EventArgs.Empty }));
+                                var copy = Assert.Single(Assert.Single(ProjectFile.GetAutoRecoveryFiles(), files => files.FileName == path).Copies);
+                                settings.AutoRecover = false;
+                                Assert.False(timer.Enabled);
+
+                                using (var next = new StartingWindow(slide))
+                                {
+                                    next.Show();
+                                    Application.DoEvents();
+                                    var offered = Assert.Single(next.Offered, files => files.FileName == path);
+                                    Assert.Equal(copy.FullName, Assert.Single(offered.Copies).FullName);
+                                    Assert.DoesNotContain(ProjectFile.GetAutoRecoveryFiles(), files => files.FileName == path);
+                                }
+                            }
+
+                            File.Copy(path, ProjectFile.NewAutoRecoveryFileName(path));
+                            file.Close();
+                            Assert.DoesNotContain(ProjectFile.GetAutoRecoveryFiles(), files => files.FileName == path);
+                        }
+                        finally
+                        {
+                            (settings.AutoRecover, settings.AutoRecoverMinutes) = (autoRecover, minutes);
+                            ProjectFile.DeleteAutoRecoveryFiles(path);
+                        }
+                    });
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    Zaldaren.Windows.Forms.Instances.UICommands = savedCommands;
+                    Zaldaren.Design.Commands.Command.View = savedView;
+                    File.Delete(path);
+                }
+            }, null);
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
+        // What the save writes of a story up to the theme part, where it stops under Mono (the
+        // masters' colours are WPF's Color), as a package on the file; its theme part holds the
+        // theme without its masters.
+        private static void Save(StoryFile file, string path)
+        {
+            using (var package = StoryPackage.Create(path))
+            {
+                Assert.ThrowsAny<Exception>(() => file.Story.SaveToPackage(package, XContextState.File));
+                using (var writer = new Zaldaren.Design.Document.XWriter(package, package.MainPart, new Zaldaren.Design.Document.XStreamingContext(package, XContextState.File), file.Story.Assets))
+                {
+                    new Theme(file.Story.DefaultTheme.Name, Array.Empty<IMasterSlide>()).WriteXDocument(writer);
+                }
+
+                package.Save();
+            }
+        }
+
+        /// <summary>
+        /// The main window at the program's start, standing in for exMainForm (whose WPF fields Mono can't
+        /// load) past its licence check; its WPF recovery form records what it was shown.
+        /// </summary>
+        private sealed class StartingWindow : TestMainForm
+        {
+            public StartingWindow(Zaldaren.Design.IShapeContainer slide) : base(slide)
+            {
+            }
+
+            public List<(string FileName, FileInfo[] Copies)> Offered { get; } = new List<(string FileName, FileInfo[] Copies)>();
+
+            protected override bool CheckLicensing() => true;
+
+            protected override OpenResult ShowAutoRecoveryForm(string fileName, FileInfo[] copies)
+            {
+                Offered.Add((fileName, copies));
+                return OpenResult.Unknown;
+            }
+        }
+
+        private sealed class NoCommands : IInterceptor
+        {
+            public void Intercept(IInvocation invocation) =>
+                invocation.ReturnValue = invocation.Method.Name == "ToArray" ? Array.Empty<Zaldaren.Windows.Forms.ICommand>() : null;
         }
 
         private void InProgram(Action<ILifetimeScope> test) => InProgram(_ => { }, test);
