@@ -60,6 +60,8 @@ namespace Zaldaren.Tests.AuthoringStart
                     Assert.IsType<StorylineUserInterfaceRules>(Rules.UserInterfaceRules);
                     Assert.IsType<StorylineProjectRules>(ProjectFile.ProjectRules);
                     Assert.IsType<StorylineQuizImportRules>(QuizImport.QuizImportRules);
+                    // The program's document image, which the auto-recovery form's file entries show.
+                    Assert.NotNull(Zaldaren.Windows.Forms.ZaldarenApplication.Doc16);
                 }
                 finally
                 {

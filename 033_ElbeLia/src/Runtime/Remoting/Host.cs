@@ -47,6 +47,8 @@ public static class Host
             SR.AddStockResources(ThreeSixtyResources.ResourceManager);
             SR.AddStockResources(SharedDesignResources.ResourceManager);
             SR.AddStockResources(StorylineCaptureResources.ResourceManager);
+            // The image of the program's document files (the auto-recovery form's and the start page's file entries).
+            ZaldarenApplication.Doc16 = Zaldaren.Resources.StockResources.GetImage("Doc16");
 
             if (!Factory.Initialize(Zaldaren.Instances.ErrorReporter))
             {
