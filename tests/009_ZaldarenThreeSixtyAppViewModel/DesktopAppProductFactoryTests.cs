@@ -37,14 +37,14 @@ namespace Zaldaren.Tests.ThreeSixtyApp
         private static ProductMeta Meta(string family, string channel, string version) =>
             new ProductMeta { Id = $"{family}.{channel}.{version}", Name = family, ProductFamily = family, ProductChannel = channel, Version = version };
 
-        private sealed class Is32BitEnabledSetting : IIs32BitEnabledSetting
+        internal sealed class Is32BitEnabledSetting : IIs32BitEnabledSetting
         {
             public event EventHandler<bool> Is32BitEnabledChanged { add { } remove { } }
 
             public bool Is32BitEnabled { get; set; }
         }
 
-        private sealed class RecordingProductFactory : INotifiableProductFactory
+        internal sealed class RecordingProductFactory : INotifiableProductFactory
         {
             public List<List<IProductMeta>> Rows { get; } = new List<List<IProductMeta>>();
 

@@ -28,5 +28,5 @@ public enum InstallerProcessStartResult
     /// </summary>
     UserCancelledElevation = 3,
     KillOldVersionSucceeded = 4,
-    EnsureRunningSucceeded = 5
+    EnsureRunningSucceeded = Success
 }
