@@ -21,20 +21,14 @@ using Zaldaren.ThreeSixty.Model.InstallerService;
 
 namespace Zaldaren.Tests.ThreeSixtyApp
 {
-    /// <summary>
-    /// The 360 app's product rows and installs over the services it joins: the desktop service (its
-    /// local-channel build against the 360 stand-in) gives the product manifest through 007's client,
-    /// and the installer service beside the app takes the install. Under Mono the app's container
-    /// stops at its first WPF module, and the modules that register the product list (071's, 009's)
-    /// hold WPF types too: their classes are joined here as those modules join them.
-    /// </summary>
+    /// <summary>The product rows, with a desktop service of their own (the install test's installer service runs beside the other).</summary>
     [Collection(ProductContainerCollection.Name)]
-    public sealed class TrayAppServicesTests : IClassFixture<StandInServiceFixture>
+    public sealed class TrayAppProductRowsTests : IClassFixture<StandInServiceFixture>
     {
         private readonly StandInServiceFixture fixture;
         private readonly ProductContainerFixture products;
 
-        public TrayAppServicesTests(StandInServiceFixture fixture, ProductContainerFixture products)
+        public TrayAppProductRowsTests(StandInServiceFixture fixture, ProductContainerFixture products)
         {
             this.fixture = fixture;
             this.products = products;
@@ -70,6 +64,26 @@ namespace Zaldaren.Tests.ThreeSixtyApp
                 Assert.Equal(Architecture.X64, ((IArchitectureAwareProduct)Assert.Single(storyline)).PlatformArchitecture);
             }
         }
+    }
+
+    /// <summary>
+    /// The 360 app's product rows and installs over the services it joins: the desktop service (its
+    /// local-channel build against the 360 stand-in) gives the product manifest through 007's client,
+    /// and the installer service beside the app takes the install. Under Mono the app's container
+    /// stops at its first WPF module, and the modules that register the product list (071's, 009's)
+    /// hold WPF types too: their classes are joined here as those modules join them.
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class TrayAppServicesTests : IClassFixture<StandInServiceFixture>
+    {
+        private readonly StandInServiceFixture fixture;
+        private readonly ProductContainerFixture products;
+
+        public TrayAppServicesTests(StandInServiceFixture fixture, ProductContainerFixture products)
+        {
+            this.fixture = fixture;
+            this.products = products;
+        }
 
         /// <remarks>
         /// The app's build puts the installer service beside it under the name 041's InstallerProcess
@@ -81,37 +95,37 @@ namespace Zaldaren.Tests.ThreeSixtyApp
         [Fact]
         public async Task AnInstallTheAppSchedulesReachesTheInstallerServiceBesideTheApp()
         {
-            var dataHome = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "installer-service-" + Guid.NewGuid().ToString("N"))).FullName;
-            var pipe = Path.Combine(Path.GetTempPath(), "CoreFxPipe_5727A2763C4342708B0B63C97EA3546F" + Environment.MachineName);
-            var installer = Path.Combine(dataHome, "setup.exe");
-            var start = new ProcessStartInfo(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../026_Zaldaren/bin/Debug/net48/Zaldaren 360 Installer Service.exe"))) { UseShellExecute = false };
-            start.EnvironmentVariables["XDG_DATA_HOME"] = dataHome;
-            start.EnvironmentVariables["XDG_CONFIG_HOME"] = dataHome;
-            start.EnvironmentVariables["HOME"] = dataHome;
-            File.Delete(pipe);
-            using (var service = Process.Start(start)!)
+            using (var client = await fixture.Service.BeginClientScopeAsync(products.Container))
+            using (var app = client.BeginLifetimeScope(builder =>
             {
-                try
+                builder.RegisterModule(new ThreeSixty.Model.Module());
+                builder.RegisterModule(new ThreeSixty.Common.Module());
+                // As the app's module registers them.
+                builder.Register(context => new InstallerServiceConfiguration(true)).As<IInstallerServiceConfiguration>().SingleInstance();
+                builder.RegisterType<Doubles.Diagnostics.ProcessFactory>().AsImplementedInterfaces().SingleInstance();
+            }))
+            {
+                var factory = client.Resolve<IFactory>();
+                Assert.Equal(ConnectionResult.Success, factory.Connect());
+                await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
+                var product = Answering<IInstallableProduct>(("get_Family", ProductFamily.DesktopAddIn), ("get_Channel", ProductChannel.Stable));
+
+                var dataHome = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "installer-service-" + Guid.NewGuid().ToString("N"))).FullName;
+                var pipe = Path.Combine(Path.GetTempPath(), "CoreFxPipe_5727A2763C4342708B0B63C97EA3546F" + Environment.MachineName);
+                var start = new ProcessStartInfo(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../026_Zaldaren/bin/Debug/net48/Zaldaren 360 Installer Service.exe"))) { UseShellExecute = false };
+                start.EnvironmentVariables["XDG_DATA_HOME"] = dataHome;
+                start.EnvironmentVariables["XDG_CONFIG_HOME"] = dataHome;
+                start.EnvironmentVariables["HOME"] = dataHome;
+                File.Delete(pipe);
+                using (var service = Process.Start(start)!)
                 {
-                    var log = Path.Combine(dataHome, "Zaldaren", "360", "Logs", "InstallerService.log");
-                    await WhenAsync(() => Read(log).Contains("JSON-RPC host is listening") || service.HasExited);
-                    using (var client = await fixture.Service.BeginClientScopeAsync(products.Container))
-                    using (var app = client.BeginLifetimeScope(builder =>
+                    try
                     {
-                        builder.RegisterModule(new ThreeSixty.Model.Module());
-                        builder.RegisterModule(new ThreeSixty.Common.Module());
-                        // As the app's module registers them.
-                        builder.Register(context => new InstallerServiceConfiguration(true)).As<IInstallerServiceConfiguration>().SingleInstance();
-                        builder.RegisterType<Doubles.Diagnostics.ProcessFactory>().AsImplementedInterfaces().SingleInstance();
-                    }))
-                    {
-                        var factory = client.Resolve<IFactory>();
-                        Assert.Equal(ConnectionResult.Success, factory.Connect());
-                        await factory.SignIn.ExchangeCodeAsync(fixture.StandIn.SignInUser("author@example.com"), null, "http://127.0.0.1/callback");
-                        var product = Answering<IInstallableProduct>(("get_Family", ProductFamily.DesktopAddIn), ("get_Channel", ProductChannel.Stable));
+                        var log = Path.Combine(dataHome, "Zaldaren", "360", "Logs", "InstallerService.log");
+                        await WhenAsync(() => Read(log).Contains("JSON-RPC host is listening") || service.HasExited);
 
                         var refused = await Assert.ThrowsAsync<StreamJsonRpc.RemoteInvocationException>(() => app.Resolve<IProductInstallationScheduler>().ScheduleAsync(product,
-                            installerService => installerService.ExecuteAsync(installer, product.Family, product.Channel, Architecture.X86, ProductInstallOperation.Install, ProductInstallMode.Quiet, true),
+                            installerService => installerService.ExecuteAsync(Path.Combine(dataHome, "setup.exe"), product.Family, product.Channel, Architecture.X86, ProductInstallOperation.Install, ProductInstallMode.Quiet, true),
                             ProductInstallOperation.Install, new Progress<int>()));
 
                         // The service gave its thumbprint; the list of certificates it may trust, asked of
@@ -121,17 +135,17 @@ namespace Zaldaren.Tests.ThreeSixtyApp
                         Assert.Contains("/products/certs/valid?thumbprint=" + thumbprint, refused.Message);
                         Assert.Contains("Unauthorized", refused.Message);
                     }
-                }
-                finally
-                {
-                    if (!service.HasExited)
+                    finally
                     {
-                        service.Kill();
-                        service.WaitForExit();
-                    }
+                        if (!service.HasExited)
+                        {
+                            service.Kill();
+                            service.WaitForExit();
+                        }
 
-                    File.Delete(pipe);
-                    Directory.Delete(dataHome, true);
+                        File.Delete(pipe);
+                        Directory.Delete(dataHome, true);
+                    }
                 }
             }
         }
