@@ -92,8 +92,11 @@ namespace Zaldaren.Windows.Cpp
 
         public static short SSCE_SetRegTreeName(string name)
         {
-            // 1 tells the caller that settings already stand under the tree; they never do here.
+            // The engine keeps its settings under the tree in the user's registry, which it makes
+            // (the checker reads and writes its own values there). 1 tells the caller that settings
+            // already stand under the tree; the stand-in keeps them in memory, so they never do.
             regTreeName = name ?? string.Empty;
+            Microsoft.Win32.Registry.CurrentUser.CreateSubKey(regTreeName)?.Close();
             return 0;
         }
 

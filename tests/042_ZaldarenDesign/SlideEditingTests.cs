@@ -14,12 +14,16 @@ using Zaldaren.Design.Transitions;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Player;
 using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms.Metro;
+using Zaldaren.Windows.Forms.Ribbon;
+using Timer = System.Windows.Forms.Timer;
 
 namespace Zaldaren.Tests.Design
 {
     /// <summary>
     /// Editing a slide in the program's slide view: the timeline follows the slide shown, a slide's
-    /// transition is published, and a line keeps the direction it was drawn in.
+    /// transition is published, a line keeps the direction it was drawn in, a tool adds one shape,
+    /// a clicked marker is centred on the click, and spelling runs without the shared proofing folder.
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public sealed class SlideEditingTests
@@ -41,6 +45,25 @@ namespace Zaldaren.Tests.Design
                 var service = ProjectFile.TimelineService;
                 Assert.Same(slide, service.TimeManagerController);
                 Assert.Same(slide, service.TimeManager.TimeManagerController);
+            }, slideView: true);
+        }
+
+        // The C key pressed in the slide view's timeline (as the program's slide view makes it) adds
+        // a cue point to the slide at the playhead.
+        [Fact]
+        public void TheCKeyInTheTimelineAddsACuePoint()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                using (var timeline = new ElbeLia.Timeline.exTimeline(window.SlideView) { TimelineService = ProjectFile.TimelineService })
+                {
+                    var cuePoints = ProjectFile.TimelineService.TimeManager.TimelineCuePoints;
+                    Assert.Empty(cuePoints);
+                    var key = Message.Create(timeline.TimelineTable.Handle, 0x0100 /* WM_KEYDOWN */, (IntPtr)Keys.C, IntPtr.Zero);
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(timeline.TimelineTable, new object[] { key });
+
+                    Assert.Equal(ProjectFile.TimelineService.CurrentTime, Assert.Single(cuePoints).PaintTime);
+                }
             }, slideView: true);
         }
 
@@ -91,6 +114,81 @@ namespace Zaldaren.Tests.Design
 
                 Assert.Equal(new RectangleF(10, 70, 100, -50), line.Location);
             });
+        }
+
+        // The text entry tool (armed as the text box tool is, to keep adding) adds one field and is
+        // disarmed: its button unchecks and the stage's next drop adds nothing.
+        [Fact]
+        public void TheTextEntryToolIsDisarmedAfterOneAdd()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var command = Command.GetCommand<ElbeLia.Commands.RibbonTextEntryCommand>();
+                command.Update();
+                command.Execute(Array.Empty<object>());
+                Assert.True(command.Checked);
+
+                var field = window.Stage.CompleteAdd(new[] { new PointF(10, 20), new PointF(210, 60) });
+
+                Assert.IsAssignableFrom<ElbeLia.Shapes.Controls.TextEntry>(field);
+                Assert.False(command.Checked);
+                Assert.False(window.Stage.IsAdding);
+                Assert.Null(window.Stage.CompleteAdd(new[] { new PointF(300, 20), new PointF(400, 60) }));
+                Assert.Same(field, Assert.Single(slide.Shapes));
+            });
+        }
+
+        // A marker chosen in the ribbon's marker gallery and placed by a click on the stage is
+        // centred on the click.
+        [Fact]
+        public void AMarkerPlacedByAClickIsCentredOnIt()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                file.Story.SetDefaultShapeAppearance(MarkerShape.MarkerKeyName, new Zaldaren.Design.Appearance());
+                file.Story.SetDefaultShapeAppearance(MarkerShape.LabelKeyName, new Zaldaren.Design.Appearance());
+                var popup = (Zaldaren.Windows.Forms.Ribbon.RibbonPopup)Command.GetCommand<ElbeLia.Commands.RibbonMarkerCommand>().Popup;
+                popup.OnActivatePopup(false);
+                popup.Items.OfType<RibbonPopupGallery>().Single().Items.OfType<ElbeLia.Ribbon.Popups.MarkerGalleryButton>().First().PerformActivate();
+                Application.DoEvents();
+
+                var marker = window.Stage.CompleteAdd(new[] { new PointF(300, 200), new PointF(300, 200) });
+
+                Assert.IsAssignableFrom<IMarkerShape>(marker);
+                Assert.Equal(new PointF(300, 200), new PointF(marker.Location.X + marker.Location.Width / 2, marker.Location.Y + marker.Location.Height / 2));
+            });
+        }
+
+        // Spelling (F7, the ribbon's Spelling button) checks the story with the spelling engine's
+        // dictionaries where the shared proofing folder is not installed, and tells that the
+        // check is complete.
+        [Fact]
+        public void SpellingChecksTheStoryWithoutTheSharedProofingFolder()
+        {
+            Assert.False(Directory.Exists(Zaldaren.Windows.Forms.Spelling.SpellChecker.ProofPath));
+            string told = null;
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                using (var user = new Timer { Interval = 500 })
+                {
+                    user.Tick += (sender, e) =>
+                    {
+                        if (Application.OpenForms.OfType<MetroMessageBox>().FirstOrDefault(box => box.Visible) is { } box)
+                        {
+                            told = box.MessageText;
+                            box.ResultButtons.Single().PerformClick();
+                        }
+                    };
+                    user.Start();
+                    var command = Command.GetCommand<RibbonSpellingCommand>();
+                    command.Update();
+                    Assert.True(command.Enabled);
+                    command.Execute(Array.Empty<object>());
+                }
+            });
+
+            Assert.Equal(Zaldaren.Windows.Forms.Properties.Resources.SpellingCheckIsComplete, told);
         }
     }
 }
