@@ -4,6 +4,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Autofac;
 using Xunit;
+using Zaldaren.Audio.Controls;
+using Zaldaren.Audio.Dialogs;
 using Zaldaren.Configuration;
 using Zaldaren.Design;
 using Zaldaren.Design.ClosedCaptions;
@@ -21,8 +23,8 @@ using Zaldaren.Windows.Forms.Metro;
 namespace Zaldaren.Tests.Design
 {
     /// <summary>
-    /// The media commands as the ribbon runs them on the selected video: its captions opened in the
-    /// captions editor, a webcam take inserted.
+    /// The media commands as the ribbon runs them on the selected media: its captions opened in the
+    /// captions editor, a webcam take inserted, a sound edited in the audio editor.
     /// </summary>
     [Collection(ProductContainerCollection.Name)]
     public sealed class MediaCommandsTests
@@ -138,6 +140,81 @@ namespace Zaldaren.Tests.Design
             if (take != null)
             {
                 File.Delete(take);
+            }
+        }
+
+        // The audio editor button on the selected sound: the sound edited in the audio editor (its
+        // first half deleted, the editor closed and the save asked answered Yes, as the user does)
+        // replaces the sound's asset with a WAV asset of the edited sound.
+        [Fact]
+        public void AnAudioEditReplacesTheSoundWithAWavAsset()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "audio-edit-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                CommandTests.InStory(fixture, (file, window) =>
+                {
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                    var audio = Path.Combine(folder, "welcome.wav");
+                    using (var ffmpeg = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("ffmpeg",
+                        $"-nostdin -loglevel error -y -f lavfi -i sine=frequency=440:sample_rate=44100:duration=2 -ac 1 -c:a pcm_s16le \"{audio}\"") { UseShellExecute = false }))
+                    {
+                        ffmpeg!.WaitForExit();
+                    }
+
+                    var sound = ShapeFactory.Create<ElbeLia.Shapes.CompositeSound>(shape => shape.Initialize(slide, audio, null, Zaldaren.Model.AudioImportSource.Import));
+                    sound.SelectOnly(ShapeSelectionReason.Added);
+                    // The sound's audio, loaded in the background once the sound is on the slide.
+                    var loaded = sound.SoundTimeLayerContext.AudioAPI;
+                    for (var wait = 0; wait < 300 && !loaded.IsLoaded; wait++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(100);
+                    }
+
+                    Assert.True(loaded.IsLoaded);
+                    var original = sound.Asset;
+                    var edited = false;
+                    using (var user = new System.Windows.Forms.Timer { Interval = 700 })
+                    {
+                        user.Tick += (sender, e) =>
+                        {
+                            if (Application.OpenForms.OfType<MetroMessageBox>().FirstOrDefault(box => box.Visible) is { } asked)
+                            {
+                                asked.ResultButtons.Single(button => button.DialogResult == DialogResult.Yes).PerformClick();
+                            }
+                            else if (Application.OpenForms.OfType<AudioEditorForm>().FirstOrDefault(form => form.Visible) is { } form
+                                && form.Controls.OfType<Editor>().Single() is { HasAudio: true } editor)
+                            {
+                                if (!edited)
+                                {
+                                    edited = true;
+                                    editor.SelectionStartSample = 0;
+                                    editor.SelectionEndSample = editor.WorkingFile.SamplesCount / 2;
+                                    editor.Delete();
+                                }
+                                else
+                                {
+                                    // Closed after this tick, so that the save prompt's tick can come.
+                                    form.BeginInvoke(new Action(form.Close));
+                                }
+                            }
+                        };
+                        user.Start();
+                        var command = Command.GetCommand<ElbeLia.Commands.RibbonAudioEditorCommand>();
+                        command.Update();
+                        Assert.True(command.Enabled);
+                        command.Execute(Array.Empty<object>());
+                    }
+
+                    Assert.NotSame(original, sound.Asset);
+                    Assert.Equal(Zaldaren.Enums.AssetType.Wav, sound.Asset.AssetType);
+                    Assert.InRange(sound.SoundTimeLayerContext.AudioAPI.DurationInMs, 900, 1100);
+                });
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
             }
         }
 
