@@ -228,7 +228,9 @@ namespace ElbeLia
         /// <summary>The question banks' slides the story's draws take their questions from.</summary>
         public override IPlayerSlideBank GetSlideBank(IPlayerService service) => (IPlayerSlideBank)QuizManager;
 
-        public override bwMeta GetMetaObject(IPlayerService service, ILanguage language) => new bwMeta();
+        /// <summary>The published meta data: the story's details, quiz data and its slides counted in its own words.</summary>
+        public override bwMeta GetMetaObject(IPlayerService service, ILanguage language) =>
+            new PlayerMeta().CreateMeta(service, this, this, new SlidesMetadata(MetaViewSlidesCount, MonikerSingular, MonikerPlural), language);
 
         public override IList<string> GetReviewModeLayoutSlideTypes() => new List<string>();
 

@@ -158,6 +158,7 @@ namespace Zaldaren.Tests.Design
             WithPublishTargets((file, targets, output) =>
             {
                 var story = file.Story;
+                story.Title = "Fire Safety";
                 var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
                 target.UI.UpdateParts();
                 target.LmsData.Lms = standard;
@@ -178,12 +179,17 @@ namespace Zaldaren.Tests.Design
                 LmsLrs.SaveToFile(writer, folder, ((IProjectBase)story).GetTitle(true), target.LmsData, playerData.NavigationSettings,
                     playerData.GetLanguages(writer), System.Drawing.Color.White, playerData.ColorScheme.GetHtmlPagePreloaderColor(),
                     playerData.Browsersettings, target.UI.Languages, LmsSaveOptions.All, null);
+                // The written player's content (under Mono the player's writing stops at the prompt scene's text).
+                writer.Consume(new Zaldaren.Bridgewater.Player.bwContent());
                 target.SaveDescriptor(writer, folder);
 
                 var written = descriptors.Split('|').Select(name => Path.Combine(folder, name)).ToList();
                 Assert.All(written, path => Assert.Contains(path, files));
                 Assert.Contains(content, File.ReadAllText(written[0]));
                 Assert.DoesNotContain("_LMS_", File.ReadAllText(written[0]));
+                // The xAPI and cmi5 descriptors name the course by the story's title (its published meta).
+                if (standard == LmsType.TinCan || standard == LmsType.Cmi5)
+                    Assert.Contains(">Fire Safety<", File.ReadAllText(written[0]));
             });
         }
 
