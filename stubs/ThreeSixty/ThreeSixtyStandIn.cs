@@ -1,5 +1,5 @@
 // Stand-in for the 360 cloud the desktop service talks to: the web API gateway (review items, stock
-// media, products, subscriptions, cloud projects, AI Connect's 3D objects), its OpenID Connect sign-in server and the Yurl upload service,
+// media, products, subscriptions, cloud projects, AI Connect's 3D objects, the services' status pages), Reach 360's courses, its OpenID Connect sign-in server and the Yurl upload service,
 // none of which can be had here. One small HTTP service on 127.0.0.1 and a free port; the clients
 // reach it through their own URL settings (the API URI override file). It answers from the state it
 // keeps: uploads are stored and served back, review items are made from stored uploads and listed
@@ -104,6 +104,16 @@ namespace Zaldaren.Stubs.ThreeSixty
 
         public byte[] GetUpload(string key) => uploads.TryGetValue(key, out var file) ? file.Content : null;
 
+        /// <summary>The package of the last review item of a title, or null.</summary>
+        public byte[] GetReviewPackage(string title)
+        {
+            lock (reviewItems)
+            {
+                var package = (Dictionary<string, object>)reviewItems.LastOrDefault(item => (string)item["title"] == title)?["package"];
+                return package == null ? null : GetUpload(Uri.UnescapeDataString(new Uri((string)package["url"]).AbsolutePath.Substring("/uploads/".Length)));
+            }
+        }
+
         public void Dispose()
         {
             listener.Close();
@@ -203,6 +213,12 @@ namespace Zaldaren.Stubs.ThreeSixty
                     : Result.FromJson(404, new Dictionary<string, object> { ["error"] = "not_found" });
             }
 
+            // The services' status pages: every service is up.
+            if (method == "GET" && path.StartsWith("/status/", StringComparison.Ordinal))
+            {
+                return Result.FromJson(200, new Dictionary<string, object> { ["name"] = path.Substring(path.LastIndexOf('/') + 1), ["components"] = new object[0], ["status"] = "Operational" });
+            }
+
             var cloudManager = RouteCloudManager(request, path, body);
             if (cloudManager != null)
             {
@@ -220,6 +236,12 @@ namespace Zaldaren.Stubs.ThreeSixty
             if (threeDObjects != null)
             {
                 return threeDObjects;
+            }
+
+            var courses = RouteReachCourses(request, path, body);
+            if (courses != null)
+            {
+                return courses;
             }
 
             if (method == "GET" && path.EndsWith("/yurl", StringComparison.Ordinal))
@@ -321,7 +343,7 @@ namespace Zaldaren.Stubs.ThreeSixty
             using (var hash = MD5.Create())
             {
                 var bodyMd5 = Convert.ToBase64String(hash.ComputeHash(body));
-                if (bodyMd5 != md5 || request.Headers["Content-MD5"] != md5)
+                if (md5 != null && (bodyMd5 != md5 || request.Headers["Content-MD5"] != md5))
                 {
                     return Result.FromJson(400, new Dictionary<string, object> { ["error"] = "bad_digest" });
                 }
@@ -366,7 +388,7 @@ namespace Zaldaren.Stubs.ThreeSixty
         {
             lock (reviewItems)
             {
-                return Result.FromJson(200, new Dictionary<string, object> { ["version"] = reviewItems.Count.ToString(), ["metas"] = reviewItems.ToArray() });
+                return Result.FromJson(200, reviewItems.ToArray());
             }
         }
 

@@ -31,7 +31,7 @@ namespace Zaldaren.Tests.DesktopService
         private static readonly string[] StandInServices =
         {
             "api-gateway", "oidc", "360-products/products", "360-subscriptions/subscriptions/api",
-            "360-content-library-images/content-library/images", "storyline-cloud-manager/storyline-cloud-manager",
+            "360-content-library-images/content-library/images", "storyline-cloud-manager/storyline-cloud-manager", "bridge-proxy/api/bridge-proxy",
         };
 
         private const string WindowCaption = "Zaldaren.ThreeSixty.Service";
@@ -100,6 +100,9 @@ namespace Zaldaren.Tests.DesktopService
             startInfo.EnvironmentVariables["http_proxy"] = "http://127.0.0.1:9";
             startInfo.EnvironmentVariables["https_proxy"] = "http://127.0.0.1:9";
             startInfo.EnvironmentVariables["no_proxy"] = "127.0.0.1";
+            // Mono reads a path alone ("/status/...") as a file URI; the program's relative endpoint
+            // addresses are relative as on Windows.
+            startInfo.EnvironmentVariables["MONO_URI_DOTNETRELATIVEORABSOLUTE"] = "true";
             return Process.Start(startInfo);
         }
 

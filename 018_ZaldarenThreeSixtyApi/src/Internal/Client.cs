@@ -301,7 +301,8 @@ namespace Zaldaren.ThreeSixty.Api.Internal
 
         protected virtual Task<HttpRequestMessage> CreateDefaultRequestAsync(Uri uri, HttpMethod httpMethod, IDictionary<string, string> additionalHeaders)
         {
-            var request = new HttpRequestMessage {RequestUri = uri, Method = httpMethod};
+            // An endpoint's relative address resolves against the configured API gateway.
+            var request = new HttpRequestMessage {RequestUri = uri.IsAbsoluteUri ? uri : new Uri(requestConfiguration.BaseAddress, uri), Method = httpMethod};
             userAgent.AddHeader(request.Headers);
 
             // The caller's Accept header takes precedence. Otherwise a VersionedUri supplies its

@@ -1,9 +1,17 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using Autofac;
+using Microsoft.VisualStudio.Threading;
+using Zaldaren.Bridgewater.Player;
+using Zaldaren.Configuration;
 using Zaldaren.Design.ReachThreeSixty;
+using Zaldaren.IO;
 using Zaldaren.Model;
+using Zaldaren.Player;
+using Zaldaren.Progress;
 using Zaldaren.ThreeSixty.Model;
+using Zaldaren.Windows.Forms.Publishing;
 
 namespace Zaldaren.Design.Publish.ReachThreeSixty;
 
@@ -16,6 +24,7 @@ public class TargetContext : LmsLrsTargetContext
 {
     private ReachData reachData;
     private CourseVersion lastVersion;
+    private ReachPublisher reachPublisher;
 
     /// <summary>Raised when the last published version changes.</summary>
     public event EventHandler Updated;
@@ -51,6 +60,7 @@ public class TargetContext : LmsLrsTargetContext
         IServiceToggles serviceToggles, IConnection connection)
     {
         ProjectMetadata ??= projectMetadata;
+        this.reachPublisher = reachPublisher;
         if (!serviceToggles.IsReachEnabled || reachPublisher == null)
         {
             return;
@@ -68,5 +78,31 @@ public class TargetContext : LmsLrsTargetContext
         }
 
         LastVersion = await reachPublisher.FindLastPublishedAsync(project.Guid, CancellationToken.None).ConfigureAwait(false);
+    }
+
+    /// <summary>
+    /// Once the LMS package is written: a new course (or a new version of the last one) with the
+    /// course options, the package zipped and uploaded to the address the version names, then the
+    /// version marked uploaded; the publish fails when a step does.
+    /// </summary>
+    protected override bool PerformPostProcessing(IProgressProvider<PublishProgressSectionId> progressProvider, bwContent content, PublishArgs args)
+    {
+        var zipFile = PathHelper.GetTempFileName(".zip");
+        ContainerFactoryBase.Container.Resolve<ICrossPlatformZipFileCreator>()
+            .CreateFromFiles(GetFolderName(string.IsNullOrWhiteSpace(args.OutputFolder) ? Folder : args.OutputFolder), args.Files, zipFile);
+        return ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>().Run(async () =>
+        {
+            var version = reachPublisher == null ? null : await reachPublisher.PublishAsync(Project.Guid, LastVersion?.CourseId,
+                reachPublisher.CreateCoursePublishArgs(ReachData, Project), CancellationToken.None).ConfigureAwait(false);
+            if (version == null
+                || !await reachPublisher.UploadAsync(version.UploadUrl, zipFile, new Progress<int>(), CancellationToken.None).ConfigureAwait(false)
+                || !await reachPublisher.NotifyUploadCompleteAsync(version.CourseId, version.VersionId, CancellationToken.None).ConfigureAwait(false))
+            {
+                return false;
+            }
+
+            LastVersion = version;
+            return true;
+        });
     }
 }

@@ -1,8 +1,18 @@
 using System;
+using System.Collections.Generic;
+using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren.Bridgewater.Player;
+using Zaldaren.Design.Publish.ThreeSixty.Model;
+using Zaldaren.IO;
 using Zaldaren.Model;
+using Zaldaren.Progress;
+using Zaldaren.Threading;
+using Zaldaren.Player;
+using Zaldaren.Translation;
+using Zaldaren.Windows.Forms.Publishing;
 using Zaldaren.ThreeSixty.Model;
 using IContainer = Autofac.IContainer;
 
@@ -18,10 +28,15 @@ public class ReviewTargetContext : TargetContext, IFactory, IDisposable
 {
     private IContainer container;
     private IConnection connection;
+    private JoinableTaskFactory joinableTaskFactory;
     private ITargetContext targetContext;
     private IConnectionStatusButton connectionStatusButton;
 
     public event EventHandler Updated;
+
+    // Made with the target: the publish dialog's Review page reads it when the page is made,
+    // before InitializeAsync runs.
+    public ReviewTargetContext() => connectionStatusButton = new ConnectionStatusButton(CheckStatusAsync);
 
     ITargetContext IFactory.TargetContext => targetContext ?? new DisconnectedTargetContext();
 
@@ -41,11 +56,10 @@ public class ReviewTargetContext : TargetContext, IFactory, IDisposable
         ReviewItemFactory = reviewItemFactory;
         ProjectProvider = projectProvider;
         this.connection = connection;
+        this.joinableTaskFactory = joinableTaskFactory;
 
         container?.Dispose();
         container = ContainerFactory.Create(ProjectMetadata, publishTargets, reviewItemFactory);
-        connectionStatusButton = new ConnectionStatusButton(CheckStatusAsync);
-
         await CheckStatusAsync().ConfigureAwait(false);
     }
 
@@ -66,6 +80,52 @@ public class ReviewTargetContext : TargetContext, IFactory, IDisposable
 
         targetContext = container.ResolveKeyed<ITargetContext>(status);
         Updated?.Invoke(this, EventArgs.Empty);
+    }
+
+    /// <summary>
+    /// Uploads the written folder, zipped with the project's thumbnail, as the review item the
+    /// online page names; the publish fails when the upload does.
+    /// </summary>
+    protected override bool PerformPostProcessing(IProgressProvider<PublishProgressSectionId> progressProvider, bwContent content, PublishArgs args)
+    {
+        args.OutputFolder = GetFolderName(string.IsNullOrWhiteSpace(args.OutputFolder) ? Folder : args.OutputFolder);
+        var publisher = new ReviewPublisher(Configuration.ContainerFactoryBase.Container.Resolve<IReview>(), targetContext as IOnlineTargetContext,
+            Configuration.Instances.FileSystem, Package, () => Project.GetPrimaryLanguageThumbnail(Project.ProjectFile.ThumbnailSizePixels),
+            WriteTranslations, new Progress<int>(), ProjectProvider);
+        return joinableTaskFactory.Run(() => publisher.PublishAsync(args, Project.ReviewProjectId, CancellationToken.None)) != null;
+    }
+
+    /// <summary>
+    /// The translations of each language but the primary one, as &lt;language&gt;.json in the folder.
+    /// </summary>
+    private Result<IEnumerable<string>> WriteTranslations(IEnumerable<ILanguage> languages, string folder)
+    {
+        var files = new List<string>();
+        foreach (var language in languages)
+        {
+            var settings = PublishSetting.FromXml("<root></root>", string.Empty);
+            settings.Language = language;
+            settings.PrimaryLanguage = Project.Languages.PrimaryLanguage;
+            var writer = PlayerWriter.Create(PathHelper.GetTempPath(), new PlayerWriterSettings(new List<string>(), ContentName)
+            {
+                Parts = PlayerParts.Base,
+                PublishType = PlayerWriterType.Review,
+                IncludeTranslationFiles = true,
+                PublishSettingsOverride = new PlayerPublishSettings(settings, string.Empty, Project.Title)
+            });
+            writer.ContentProvider = Project;
+            var translations = Configuration.ContainerFactoryBase.Container.Resolve<ITranslationsJsonBuilder>().Build(writer, Project, language);
+            TranslationsJsonWriter.WriteJson(translations, Configuration.Instances.FileSystem, new CamelCaseJsonConvertSerializer(), folder, language.Name, files.Add);
+        }
+
+        return Result<IEnumerable<string>>.Success(files);
+    }
+
+    private Result<string> Package(IEnumerable<string> files, string folder)
+    {
+        var zipFile = PathHelper.GetTempFileName(".zip");
+        container.Resolve<ICrossPlatformZipFileCreator>().CreateFromFiles(folder, files, zipFile);
+        return Result<string>.Success(zipFile);
     }
 
     /// <summary>
