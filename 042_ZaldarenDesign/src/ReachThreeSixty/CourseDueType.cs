@@ -7,6 +7,7 @@ namespace Zaldaren.Design.ReachThreeSixty
     /// Unknown has no StringValue, so it is used for values that do not match a known string.
     /// </summary>
     [Serializable]
+    [Newtonsoft.Json.JsonConverter(typeof(StringValueJsonConverter))]
     public enum CourseDueType
     {
         Unknown,

@@ -7,6 +7,7 @@ namespace Zaldaren.Design.ReachThreeSixty
     /// Only upload_complete maps to a value; any other status reads as Unknown.
     /// </summary>
     [Serializable]
+    [Newtonsoft.Json.JsonConverter(typeof(StringValueJsonConverter))]
     public enum CourseVersionStatus
     {
         Unknown,
