@@ -127,9 +127,10 @@ namespace Zaldaren.Tests.DesktopService
         /// and network observables need (only the service's container registers them). Its
         /// factory's Connect joins the pipe. The service is this process: 049's RemotingService
         /// names no process for the 360 products, and under Mono its named event lives in one
-        /// process. The scope is given once the service serves its pipe.
+        /// process. The scope is given once the service serves its pipe. The program's modules, when
+        /// given, are registered in the same scope before the client, as in the program's one container.
         /// </summary>
-        public async Task<ILifetimeScope> BeginClientScopeAsync(ILifetimeScope productContainer)
+        public async Task<ILifetimeScope> BeginClientScopeAsync(ILifetimeScope productContainer, Action<ContainerBuilder> programModules = null)
         {
             await WhenUpAsync(async () =>
             {
@@ -143,6 +144,7 @@ namespace Zaldaren.Tests.DesktopService
 
             return productContainer.BeginLifetimeScope(builder =>
             {
+                programModules?.Invoke(builder);
                 builder.RegisterModule(new ThreeSixty.Remoting.Client.Module());
                 builder.RegisterType<JsonRpcConfigurationFactory>().AsImplementedInterfaces().SingleInstance();
                 builder.RegisterInstance(new StartedService(Process)).As<IRemotingService>();

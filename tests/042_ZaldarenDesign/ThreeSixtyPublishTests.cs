@@ -25,7 +25,7 @@ using ReachTargetContext = Zaldaren.Design.Publish.ReachThreeSixty.TargetContext
 namespace Zaldaren.Tests.Design
 {
     /// <summary>
-    /// The publish dialog's Reach 360 target, as the program's publish targets make
+    /// The publish dialog's Review 360 and Reach 360 targets, as the program's publish targets make
     /// them and the publish command initializes them, over the started desktop service and the 360
     /// stand-in. Under Mono the whole publish stops before them, at the prompt scene's text
     /// (PublishWorker.cs:113), so each target's step after the folder is written is called as
@@ -56,6 +56,25 @@ namespace Zaldaren.Tests.Design
             public bool IsRiseEnabled => false;
             public bool IsTextToSpeechEnabled => false;
         }
+
+        // The written files go up zipped, with the thumbnail, as a new review item of the title given.
+        [Fact]
+        public Task AStoryPublishedToReview360IsUploadedAsANewReviewItem() =>
+            WithPublishTargets(async (scope, factory, file, targets) =>
+            {
+                var target = targets.Targets.OfType<ReviewTargetContext>().Single();
+                await target.InitializeAsync(file.Story, targets, factory.ReviewItemFactory, factory.Connection,
+                    scope.Resolve<JoinableTaskFactory>(), scope.Resolve<IProjectProvider>());
+                var online = Assert.IsAssignableFrom<IOnlineTargetContext>(((IFactory)target).TargetContext);
+                online.NewReviewItem.RadioButton.Checked = true;
+                online.NewReviewItem.TextBox.Text = "Fire Safety review";
+
+                var args = Publish(target, file);
+
+                Assert.True(args.Success, args.FailureException?.ToString());
+                Assert.Contains(string.Format(Zaldaren.Design.Properties.Resources.WasPublishedToLandaraFormat, "Fire Safety review"), args.SuccessDescription);
+                AssertHoldsThePage(service.StandIn.GetReviewPackage("Fire Safety review"));
+            });
 
         // The first publish makes a course of the project, the next a new version of it; each
         // package is uploaded to its version's address and the version marked uploaded. (Under Mono
@@ -116,13 +135,13 @@ namespace Zaldaren.Tests.Design
         {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            using (var program = fixture.Container.BeginLifetimeScope(b =>
+            // The program's modules and the 360 client in one scope, as in the program's one container.
+            using (var scope = await service.Service.BeginClientScopeAsync(fixture.Container, b =>
             {
                 CreateStoryTests.RegisterProgramModules(b, fixture);
                 // As 033's module registers it.
                 b.Register(_ => ProjectProvider.Instance).SingleInstance().As<IProjectProvider>();
             }))
-            using (var scope = await service.Service.BeginClientScopeAsync(program))
             {
                 ContainerFactoryBase.UpdateContainerForTests(scope);
                 var savedFactory = Zaldaren.Design.Instances.ClassFactory;

@@ -32,8 +32,12 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
             reviewItemsSinglePackage = versionedEndpointFactory(apiUris.ReviewItemsSinglePackage);
         }
 
-        public Task<string> CreatePackageAsync(string packagePath, IProgress<int> progress, CancellationToken cancellationToken) =>
-            uploadClient.UploadFileAsync(packagePath, progress, cancellationToken);
+        /// <summary>The uploaded package as the review item's arguments name it: its key and MD5 checksum, as JSON.</summary>
+        public async Task<string> CreatePackageAsync(string packagePath, IProgress<int> progress, CancellationToken cancellationToken)
+        {
+            var package = await UploadAsync(packagePath, progress, cancellationToken).ConfigureAwait(false);
+            return serializer.Serialize(new ReviewPackage { Key = package.Key, Md5Checksum = package.Md5Checksum });
+        }
 
         public Task<string> CreateAsync(ObjectContentJson contentJson) => reviewItems.PostAsync(contentJson);
 
