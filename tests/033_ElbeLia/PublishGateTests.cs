@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Autofac;
+using ElbeLia;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Design;
+using Zaldaren.Design.Publish;
+using Zaldaren.Tests.DesktopService;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Metro;
+using Zaldaren.Windows.Forms.Publishing;
+
+namespace Zaldaren.Tests.AuthoringStart
+{
+    /// <summary>
+    /// The publish dialog's gate, as the Publish command's targets carry it, over the started
+    /// desktop service and the 360 stand-in. (The dialog itself does not load under Mono, at its
+    /// WPF header, Publish.cs:25; on Cancel it returns before the target publishes, Publish.cs:259.)
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class PublishGateTests : IClassFixture<StandInServiceFixture>
+    {
+        private readonly StandInServiceFixture service;
+        private readonly ProductContainerFixture fixture;
+
+        public PublishGateTests(StandInServiceFixture service, ProductContainerFixture fixture)
+        {
+            this.service = service;
+            this.fixture = fixture;
+        }
+
+        // A translated story published by an author the 360 service does not know: the gate asks the
+        // service to track the publish, the service refuses (401), and as a translation's tracking is
+        // required, the error is shown and, once the author closes it, the publish is cancelled.
+        [Fact]
+        public async Task ATranslatedPublishThe360ServiceRefusesToTrackIsCancelledAfterTheErrorIsShown()
+        {
+            var saved = ContainerFactoryBase.Container;
+            _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
+            using (var program = fixture.Container.BeginLifetimeScope(b => CreateStoryTests.RegisterProgramModules(b, fixture)))
+            using (var client = await service.Service.BeginClientScopeAsync(program))
+            // In the client's scope, so that the factory takes the connected service's tracking client.
+            using (var scope = client.BeginLifetimeScope(b =>
+            {
+                b.RegisterModule<Zaldaren.Globalization.Module>();
+                // As 033's module registers the factory, its uploader and the engagement window, and
+                // 020's its message box.
+                b.RegisterType<ElbeLia.Engagement.EngagementWindowLauncher>().AsImplementedInterfaces().SingleInstance();
+                b.RegisterType<ElbeLia.Publish.ExPublishTargetsFactory>().SingleInstance();
+                b.RegisterType<ElbeLia.Publish.BackfillSourceContentUploader>().As<Zaldaren.Design.Publish.Tracking.IBackfillSourceContentUploader>().SingleInstance();
+                b.RegisterType<MessageBoxExService>().As<IMessageBoxExService>().SingleInstance();
+            }))
+            {
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var file = new StoryFile();
+                try
+                {
+                    Assert.Equal(Zaldaren.ThreeSixty.Model.ConnectionResult.Success, scope.Resolve<Zaldaren.ThreeSixty.Model.IFactory>().Connect());
+                    ProjectFile.Current = file;
+                    Assert.True(file.Create(null));
+                    // As a translation leaves the story.
+                    file.Story.IsTranslated = true;
+                    file.Story.TranslationTargetLanguageCode = "fr-FR";
+                    file.Story.TranslationMemoryReportIds["fr-FR"] = new List<string> { "report" };
+                    using (var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets())
+                    {
+                        var web = targets.Targets.Cast<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
+                        string shown = null;
+                        var decision = new TaskCompletionSource<Task<PublishGateDecision>>();
+                        WindowsFormsThread.DialogFailure = null;
+                        // On the UI thread, as the dialog's Publish button runs it.
+                        WindowsFormsThread.Context.Post(_ =>
+                        {
+                            WindowsFormsThread.WhenOpen<MetroMessageBox>(box =>
+                            {
+                                shown = box.MessageText;
+                                box.ResultButtons.Single(button => button.DialogResult == DialogResult.OK).PerformClick();
+                            });
+                            decision.SetResult(((IPublishTrackingHooks)targets).BeforePublishAsync(web, Guid.NewGuid()));
+                        }, null);
+
+                        Assert.Equal(PublishGateDecision.Cancel, await await decision.Task);
+                        Assert.Null(WindowsFormsThread.DialogFailure);
+                        Assert.Equal(ElbeLia.Properties.Resources.PublishTrackingGeneralErrorMessage, shown);
+                        Assert.Contains(service.StandIn.Requests, request => request.StartsWith("POST ") && request.EndsWith("/publishing"));
+                    }
+                }
+                finally
+                {
+                    file.Close();
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+    }
+}
