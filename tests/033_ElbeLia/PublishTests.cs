@@ -32,8 +32,7 @@ namespace Zaldaren.Tests.AuthoringStart
         // from the program's container (with its out-of-credits publish gate and the gate's services),
         // the targets listed by their invariant names and disposed. Their publish gate before a publish
         // (the dialog's tracking hooks), with the 360 service out of reach: a publish without translation
-        // goes on, its tracking being optional; a translated one, whose credits can't be confirmed, is
-        // stopped and the error shown.
+        // goes on, its tracking being optional (a translated one is stopped: PublishGateTests).
         [Fact]
         public async Task ThePublishCommandsTargetsComeFromTheProgramsContainerWithTheirPublishGate()
         {
@@ -54,14 +53,6 @@ namespace Zaldaren.Tests.AuthoringStart
 
                     Assert.Equal(PublishGateDecision.Proceed, await hooks.BeforePublishAsync(web, Guid.NewGuid()));
                     Assert.Empty(shown);
-
-                    // As a translation leaves the story: translated into its target language, with its
-                    // translation memory report.
-                    file.Story.IsTranslated = true;
-                    file.Story.TranslationTargetLanguageCode = "fr-FR";
-                    file.Story.TranslationMemoryReportIds["fr-FR"] = new List<string> { "report" };
-                    Assert.Equal(PublishGateDecision.Cancel, await hooks.BeforePublishAsync(web, Guid.NewGuid()));
-                    Assert.Equal(ElbeLia.Properties.Resources.PublishTrackingGeneralErrorMessage, Assert.Single(shown));
                 }
             });
         }
