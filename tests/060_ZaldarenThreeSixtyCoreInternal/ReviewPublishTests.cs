@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Security.Cryptography;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
@@ -34,34 +33,27 @@ namespace Zaldaren.Tests.ThreeSixtyCore
             var package = new byte[] { 0x50, 0x4B, 3, 4, 9 };
             var thumbnail = new byte[] { 0x89, 0x50, 0x4E, 0x47 };
 
-            var packageKey = await UploadAsync(publisher, "course.zip", package);
-            var thumbnailKey = await UploadAsync(publisher, "thumbnail.png", thumbnail);
+            // Each upload answers the package as the review item's arguments name it (key, MD5 checksum).
+            var packageUpload = await UploadAsync(publisher, "course.zip", package);
+            var thumbnailUpload = await UploadAsync(publisher, "thumbnail.png", thumbnail);
             var created = JObject.Parse(await publisher.CreateAsync(JsonConvert.SerializeObject(new
             {
                 product = "storyline",
                 project_id = "project-1",
                 title = "Safety course",
-                package = new { key = packageKey, md5_checksum = Md5Hex(package) },
-                thumbnail = new { key = thumbnailKey, md5_checksum = Md5Hex(thumbnail) }
+                package = packageUpload,
+                thumbnail = thumbnailUpload
             })));
 
             Assert.Equal("Safety course", (string)created["title"]);
-            Assert.Equal(package, fixture.Service.GetUpload(packageKey));
+            Assert.Equal(package, fixture.Service.GetUpload((string)packageUpload["key"]));
         }
 
-        private async Task<string> UploadAsync(IReviewItemPublisher publisher, string fileName, byte[] content)
+        private async Task<JObject> UploadAsync(IReviewItemPublisher publisher, string fileName, byte[] content)
         {
             var path = Path.Combine(fixture.Home, fileName);
             File.WriteAllBytes(path, content);
-            return await publisher.CreatePackageAsync(path, new Progress<int>(), CancellationToken.None);
-        }
-
-        private static string Md5Hex(byte[] content)
-        {
-            using (var md5 = MD5.Create())
-            {
-                return BitConverter.ToString(md5.ComputeHash(content)).Replace("-", string.Empty).ToLowerInvariant();
-            }
+            return JObject.Parse(await publisher.CreatePackageAsync(path, new Progress<int>(), CancellationToken.None));
         }
     }
 }
