@@ -42,11 +42,10 @@ namespace Zaldaren.Tests.AuthoringStart
         {
             var saved = ContainerFactoryBase.Container;
             _ = System.Windows.Threading.Dispatcher.CurrentDispatcher;
-            using (var program = fixture.Container.BeginLifetimeScope(b => CreateStoryTests.RegisterProgramModules(b, fixture)))
-            using (var client = await service.Service.BeginClientScopeAsync(program))
-            // In the client's scope, so that the factory takes the connected service's tracking client.
-            using (var scope = client.BeginLifetimeScope(b =>
+            // The program's modules and the 360 client in one scope, as in the program's one container.
+            using (var scope = await service.Service.BeginClientScopeAsync(fixture.Container, b =>
             {
+                CreateStoryTests.RegisterProgramModules(b, fixture);
                 b.RegisterModule<Zaldaren.Globalization.Module>();
                 // As 033's module registers the factory, its uploader and the engagement window, and
                 // 020's its message box.
