@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Autofac;
@@ -61,7 +63,19 @@ namespace Zaldaren.Tests.AuthoringStart
                 {
                     Assert.Equal(Zaldaren.ThreeSixty.Model.ConnectionResult.Success, scope.Resolve<Zaldaren.ThreeSixty.Model.IFactory>().Connect());
                     ProjectFile.Current = file;
-                    Assert.True(file.Create(null));
+                    // The program's threads have the culture its setting picks (the product container's
+                    // CultureStartUpModule sets the building thread's and the new threads' default), and
+                    // a new story takes it as its primary language; this test's thread may be older.
+                    var culture = Thread.CurrentThread.CurrentUICulture;
+                    Thread.CurrentThread.CurrentUICulture = CultureInfo.DefaultThreadCurrentUICulture;
+                    try
+                    {
+                        Assert.True(file.Create(null));
+                    }
+                    finally
+                    {
+                        Thread.CurrentThread.CurrentUICulture = culture;
+                    }
                     // As a translation leaves the story.
                     file.Story.IsTranslated = true;
                     file.Story.TranslationTargetLanguageCode = "fr-FR";

@@ -167,6 +167,15 @@ namespace Zaldaren.Tests.InstallerService
             {
                 using (var application = await service.ConnectApplicationAsync())
                 {
+                    // The program serves its pipe before it makes its window and runs its message
+                    // loop; an exit asked before the window is made finds no loop to end, so the
+                    // user's exit comes once the program says it runs.
+                    var deadline = DateTime.UtcNow.AddSeconds(60);
+                    while (!service.LogText.Contains("Installer Service process running") && DateTime.UtcNow < deadline)
+                    {
+                        await Task.Delay(100);
+                    }
+
                     try
                     {
                         await application.ExitAsync();
