@@ -46,6 +46,18 @@ namespace Zaldaren.Tests.WindowsForms
             Assert.IsType<ProgramNewCommand>(commands.GetCommand("New"));
         }
 
+        // The host names the program's one assembly three times (the design part's, the toolkit's and
+        // its own): each command class is made once, with its constructor's subscriptions.
+        [Fact]
+        public void AnAssemblyLoadedAgainKeepsTheCommandsItMade()
+        {
+            using var commands = new UICommands();
+            commands.LoadFromAssembly(typeof(UICommandsTests).Assembly);
+            var loaded = commands.ToArray();
+            commands.LoadFromAssembly(typeof(UICommandsTests).Assembly);
+            Assert.Equal(loaded, commands.ToArray());
+        }
+
         [Command("New")]
         private sealed class ProgramNewCommand : UICommandBase
         {

@@ -11,6 +11,9 @@ using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using RibbonButton = Zaldaren.Windows.Forms.Ribbon.RibbonButton;
 using RibbonChunk = Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
+using RibbonMainMenuItem = Zaldaren.Windows.Forms.Ribbon.RibbonMainMenuItem;
+using RibbonStatusBar = Zaldaren.Windows.Forms.Ribbon.RibbonStatusBar;
+using RibbonStatusBarButton = Zaldaren.Windows.Forms.Ribbon.RibbonStatusBarButton;
 
 namespace Zaldaren.Tests.AuthoringStart
 {
@@ -46,6 +49,15 @@ namespace Zaldaren.Tests.AuthoringStart
             {
                 base.PopulateRibbon(xml);
                 base.PopulateRibbon(ElbeLia.Shared.SR.GetRibbonXml());
+            }
+
+            protected override RibbonStatusBar CreateStatusBarInstance() => ElbeLia.Forms.MainWindowItems.CreateStatusBar(ribbonManager);
+
+            // The File menu, as MainForm's AttachEvents has exMainForm populate it once the ribbon is built.
+            protected override void OnLoad(EventArgs e)
+            {
+                base.OnLoad(e);
+                ElbeLia.Forms.MainWindowItems.PopulateApplicationMenu(Ribbon.ApplicationMenu);
             }
         }
 
@@ -110,6 +122,62 @@ namespace Zaldaren.Tests.AuthoringStart
                 throw new Exception(failure.Message, failure);
         }
 
+        [Fact]
+        public void TheFileMenuHoldsTheProgramsFileItemsAndTheStatusBarItsCommandButtons()
+        {
+            Exception failure = null;
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                var saved = ContainerFactoryBase.Container;
+                var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+                using var scope = fixture.Container.BeginLifetimeScope(b =>
+                {
+                    CreateStoryTests.RegisterProgramModules(b, fixture);
+                    b.RegisterType<Zaldaren.IO.PathHelperService>().As<Zaldaren.IO.IPathHelper>().SingleInstance();
+                });
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                var commands = new CommandSet(typeof(Zaldaren.Design.Commands.Ribbon.NewItemCommand), typeof(ElbeLia.Commands.Overrides.OpenItemCommand),
+                    typeof(ElbeLia.Commands.Overrides.SaveItemCommand), typeof(ElbeLia.Commands.Overrides.SaveAsItemCommand),
+                    typeof(Zaldaren.Design.Commands.Ribbon.CloseItemCommand), typeof(ElbeLia.Commands.Localization.RibbonLocalizationMenuCommand),
+                    typeof(Zaldaren.Design.Commands.GuidePositionCommand),
+                    typeof(ElbeLia.BackgroundJobs.BackgroundJobsCommand), typeof(ElbeLia.StorylineLabs.StorylineLabsCommand),
+                    // the commands the start page links to
+                    typeof(ElbeLia.Commands.StartRecordingCommand), typeof(ElbeLia.Commands.Slides.CreateNewProjectFromTeamSlidesCommand),
+                    typeof(ElbeLia.Commands.PackageContentLibraryTemplate), typeof(ElbeLia.Commands.PackageContentLibraryCharacter));
+                Zaldaren.Windows.Forms.Instances.UICommands = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Windows.Forms.Commands.IUICommands>(commands);
+                try
+                {
+                    using var window = new TestMainWindow { Size = new System.Drawing.Size(1000, 700) };
+                    window.Show();
+                    Application.DoEvents();
+
+                    // New, Open, Save, Save As and Close, then the languages page the localization command fills.
+                    var items = window.Ribbon.ApplicationMenu.Items.OfType<RibbonMainMenuItem>().ToList();
+                    Assert.Equal(commands.Commands.Take(6), items.Select(item => item.Command));
+                    Assert.Equal(Zaldaren.Design.Properties.Resources.SaveAsItemCommandText, items[3].Text);
+                    Assert.Equal(Zaldaren.Design.Properties.Resources.CloseItemCommandText, items[4].Text);
+
+                    // The status bar at the bottom, with the buttons its commands look for on its extended strip.
+                    var statusBar = window.Controls.OfType<RibbonStatusBar>().Single();
+                    Assert.Same(statusBar, window.StatusBar);
+                    Assert.Equal(commands.Commands.Skip(7).Take(2), statusBar.ExtendedStrip.Items.OfType<RibbonStatusBarButton>().Select(button => button.Command));
+                    Assert.Contains(commands.Commands[6], statusBar.MainStrip.Items.OfType<RibbonStatusBarButton>().Select(button => button.Command));
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    Zaldaren.Windows.Forms.Instances.UICommands = savedCommands;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }, null);
+
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+
         private static CommandShortcutListener ShortcutListener(MainFormBase window) =>
             (CommandShortcutListener)typeof(MainFormBase).GetField("shortcutListener", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.GetValue(window);
 
@@ -121,6 +189,8 @@ namespace Zaldaren.Tests.AuthoringStart
             {
                 commands = types.Select(type => (ICommand)Activator.CreateInstance(type, true)).ToArray();
             }
+
+            public ICommand[] Commands => commands;
 
             public ICommand Get(string name) => commands.First(command => CommandAttribute.GetName(command.GetType()) == name);
 

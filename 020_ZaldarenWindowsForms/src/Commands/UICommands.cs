@@ -15,6 +15,7 @@ namespace Zaldaren.Windows.Forms.Commands
     {
         private readonly Dictionary<string, ICommand> commandsByName = new(StringComparer.Ordinal);
         private readonly Dictionary<Type, ICommand> commandsByType = new();
+        private readonly HashSet<Assembly> loadedAssemblies = new();
         private uint pendingEvents;
         private int suspendCount;
 
@@ -30,10 +31,14 @@ namespace Zaldaren.Windows.Forms.Commands
         /// Creates one of each concrete command class that has a constructor without parameters
         /// (public or not); a command of a name already loaded takes that name over, unless the
         /// command holding it derives from the new one or is named by its own attribute where the
-        /// new one is only named after its class.
+        /// new one is only named after its class. An assembly is loaded once: a later call for it
+        /// changes nothing.
         /// </summary>
         public void LoadFromAssembly(Assembly assembly)
         {
+            if (!loadedAssemblies.Add(assembly))
+                return;
+
             foreach (Type type in GetLoadableTypes(assembly))
             {
                 if (!IsCommandClass(type))
@@ -166,6 +171,7 @@ namespace Zaldaren.Windows.Forms.Commands
 
             commandsByName.Clear();
             commandsByType.Clear();
+            loadedAssemblies.Clear();
         }
     }
 }

@@ -621,6 +621,7 @@ namespace ElbeLia.Forms
         protected override void PopulateApplicationMenu(XmlNode node)
         {
             base.PopulateApplicationMenu(node);
+            MainWindowItems.PopulateApplicationMenu(ApplicationMenu);
             ApplicationMenu.RecentDocumentsHeading = Resources.RecentProjects;
             ApplicationMenu.ItemActivating += ApplicationMenu_ItemActivating;
         }
@@ -629,5 +630,7 @@ namespace ElbeLia.Forms
         {
             HideStagePreview();
         }
+
+        protected override RibbonStatusBar CreateStatusBarInstance() => MainWindowItems.CreateStatusBar(ribbonManager);
     }
 }

@@ -6,12 +6,15 @@ using Autofac;
 using Zaldaren.Configuration;
 using DevProperties = Zaldaren.ThreeSixty.Design.Properties.Resources;
 using Microsoft.VisualStudio.Threading;
+using Zaldaren.Windows.Forms;
 
 namespace ElbeLia.Commands.Diagnostics
 {
     /// <summary>
-    /// Displays the Diagnostics Dialog.
+    /// Displays the Diagnostics Dialog. It names itself, so that the ribbon's RibbonDiagnostics is
+    /// this one and not the design part's empty one.
     /// </summary>
+    [Command("RibbonDiagnostics")]
     public class RibbonDiagnosticsCommand : BaseCommand
     {
         private static readonly string DiagnosticsText = DevProperties.Diagnostics;
