@@ -74,8 +74,8 @@ public enum PlayerParts : long
     /// <summary>The learner can download the course's files from the player.</summary>
     CourseFilesDownloadable = 1L << 25,
 
-    /// <summary>The player's own resources alone, as a preview needs them.</summary>
-    PlayerResources = 1L << 26,
+    /// <summary>The HTML5 player's resources alone, as a preview needs them.</summary>
+    PlayerResources = Html5,
 
     Ai = 1L << 27,
 

@@ -147,7 +147,7 @@ namespace Zaldaren.Tests.Design
         // LmsLrsTargetContext.SaveFiles writes the LMS files and then the xAPI or cmi5 descriptor
         // (on a writer of the target's settings, with white pages, as above): SCORM 2004 its
         // manifest in the 2004 namespace and the metadata it points at, AICC its four course
-        // files, xAPI tincan.xml and cmi5 cmi5.xml.
+        // files, xAPI tincan.xml (naming the activity id set on the story) and cmi5 cmi5.xml.
         [Theory]
         [InlineData(LmsType.Scorm2004, "imsmanifest.xml|metadata.xml", "http://www.imsglobal.org/xsd/imscp_v1p1")]
         [InlineData(LmsType.AICC, "course.crs|course.au|course.des|course.cst|index_lms.html", "[Course]")]
@@ -159,6 +159,7 @@ namespace Zaldaren.Tests.Design
             {
                 var story = file.Story;
                 story.Title = "Fire Safety";
+                story.XApiActivityIds.Id = "https://example.com/courses/fire-safety";
                 var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
                 target.UI.UpdateParts();
                 target.LmsData.Lms = standard;
@@ -190,6 +191,9 @@ namespace Zaldaren.Tests.Design
                 // The xAPI and cmi5 descriptors name the course by the story's title (its published meta).
                 if (standard == LmsType.TinCan || standard == LmsType.Cmi5)
                     Assert.Contains(">Fire Safety<", File.ReadAllText(written[0]));
+                if (standard == LmsType.TinCan)
+                    Assert.Equal("https://example.com/courses/fire-safety",
+                        XDocument.Load(written[0]).Descendants().Single(e => e.Name.LocalName == "activity").Attribute("id").Value);
             });
         }
 
@@ -197,8 +201,9 @@ namespace Zaldaren.Tests.Design
         // the video's player objects as the program's video publisher makes them (set by the
         // program's module; the video file copied into the HTML5 folder), then the launch page and
         // the analytics frame as PublishWorker writes them once the player is written, with white
-        // pages. (Under Mono a video shape stops at Video.Initialize and the whole publish at the
-        // prompt scene's text and the theme's page colour.)
+        // pages; with "Launch player in new window", the launcher that opens the launch page and its
+        // image in the content folder the player's writing makes. (Under Mono a video shape stops at
+        // Video.Initialize and the whole publish at the prompt scene's text and the theme's page colour.)
         [Fact]
         public void AStoryPublishedToTheWebHasItsLaunchPageAnalyticsFrameAndVideo()
         {
@@ -239,6 +244,8 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(File.ReadAllBytes(video), File.ReadAllBytes(Path.Combine(writer.Html5Folder, "clip.mp4")));
 
                 var playerData = story.PlayerData;
+                playerData.NavigationSettings.BrowserSettings.NewWindow = true;
+                Directory.CreateDirectory(writer.ContentFolder);
                 Html.SaveToFile(writer, folder, "Fire Safety", story.Description, playerData.NavigationSettings, playerData.GetLanguages(writer),
                     System.Drawing.Color.White, playerData.ColorScheme.GetHtmlPagePreloaderColor());
                 var page = Path.Combine(folder, new ContentFileNameBuilder(writer).HtmlFileName);
@@ -248,6 +255,41 @@ namespace Zaldaren.Tests.Design
                 Assert.Contains("<title>Fire Safety</title>", html);
                 Assert.Contains("src=\"analytics-frame.html\"", html);
                 Assert.DoesNotMatch("__[A-Z0-9_]+__", html);
+                var launcher = File.ReadAllText(Assert.Single(files, f => Path.GetFileName(f) == "launcher.html"));
+                Assert.Contains("window.open(\"" + Path.GetFileName(page) + "\"", launcher);
+                Assert.DoesNotMatch("__[A-Z0-9_]+__", launcher);
+                Assert.Contains(Path.Combine(writer.ContentFolder, "external_window.png"), files);
+            });
+        }
+
+        // A preview as the program's preview makes it (Project.PreparePreview: the preview's parts in
+        // the preview folder): once the player is written, the preview's frame and the launch page it
+        // loads are written side by side (as PublishWorker writes them, with white pages).
+        [Fact]
+        public void APreviewsFolderHasThePageItsFrameLoads()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var story = file.Story;
+                var setting = story.PublishSetting;
+                setting.Languages = new[] { story.Languages.PrimaryLanguage };
+                setting.PrimaryLanguage = setting.Language = story.Languages.PrimaryLanguage;
+                setting.LanguageOutputType = LanguageOutputType.NonLocalized;
+                var files = new List<string>();
+                var writer = PlayerWriter.Create(output, new PlayerWriterSettings(files, story.PlayerPublishSettings.ContentName)
+                {
+                    Parts = PlayerParts.PlayerResources,
+                    PublishType = story.PublishType | PlayerWriterType.Preview,
+                });
+                writer.ContentProvider = story;
+                var playerData = story.PlayerData;
+                Html.SaveToFile(writer, output, "Fire Safety", story.Description, playerData.NavigationSettings, playerData.GetLanguages(writer),
+                    System.Drawing.Color.White, playerData.ColorScheme.GetHtmlPagePreloaderColor());
+
+                var frame = File.ReadAllText(Path.Combine(output, "preview-frame.html"));
+                var page = System.Text.RegularExpressions.Regex.Match(frame, "<iframe id=\"player\" src=\"([^\"]+)\"").Groups[1].Value;
+                Assert.Contains(Path.Combine(output, page), files);
+                Assert.Contains("<title>Fire Safety</title>", File.ReadAllText(Path.Combine(output, page)));
             });
         }
 

@@ -322,6 +322,13 @@ namespace Zaldaren.Windows.Forms.Publishing
                 actions.Controls.Add(button);
             }
 
+            if (args.ViewButtonVisible)
+            {
+                var view = new PublishActionMetroButton(args.ViewButtonText ?? "View", null) { Width = 140, Height = 40 };
+                view.Click += (sender, e) => publishTargets.View(args.Files, PublishedLanguage(args));
+                actions.Controls.Add(view);
+            }
+
             dialog.Controls.Add(actions);
             dialog.Controls.Add(new Label { Text = text, Dock = DockStyle.Top, Height = 50 });
             dialog.Controls.Add(ok);
@@ -329,14 +336,17 @@ namespace Zaldaren.Windows.Forms.Publishing
             return dialog;
         }
 
-        /// <summary>Runs a success page's action on the published files (the link of the published course for a multi-language one).</summary>
+        /// <summary>Runs a success page's action on the published files (the link of the published course's language for a multi-language one).</summary>
         internal static void ExecuteAction(IPublishAction action, PublishArgs args)
         {
             if (action is IFilePublishAction fileAction)
                 fileAction.Execute(args.Files);
             else if (action is IMultiLanguagePublishAction languageAction)
-                languageAction.Execute(null);
+                languageAction.Execute(PublishedLanguage(args));
         }
+
+        /// <summary>The language the success page opens and links: the primary one, else the first published.</summary>
+        private static Zaldaren.Translation.ILanguage PublishedLanguage(PublishArgs args) => args.PrimaryLanguage ?? args.Languages?.FirstOrDefault();
 
         /// <summary>
         /// Close cancels a running publish, else closes the dialog.

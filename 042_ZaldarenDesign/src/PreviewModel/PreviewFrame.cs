@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -12,7 +13,8 @@ namespace Zaldaren.Design.PreviewModel
     /// <summary>
     /// One preview run in the preview's browser: loads the built preview's preview-frame.html, passes
     /// the preview's calls to the page's <c>previewFrame</c> functions and raises the page's
-    /// notifications, which the page sends through the <c>previewHost</c> object bound here.
+    /// notifications, which the page sends through the <c>previewHost</c> object bound here. The device
+    /// is set on the page once it has loaded, and again whenever it changes.
     /// </summary>
     internal sealed class PreviewFrame : IPreviewFrame
     {
@@ -20,12 +22,16 @@ namespace Zaldaren.Design.PreviewModel
         private readonly IJavaScriptHost host;
         private readonly IResponsivePreview responsivePreview;
         private readonly Subject<Tuple<string, string>> notification = new Subject<Tuple<string, string>>();
+        private readonly IDisposable pageLoaded;
+        private ResponsivePreviewDevice device;
 
         public PreviewFrame(IJavaScriptHost host, ResponsivePreviewDevice device, IResponsivePreview responsivePreview)
         {
             this.host = host;
+            this.device = device;
             this.responsivePreview = responsivePreview;
             host.RegisterJsObject("previewHost", new Bridge(notification));
+            pageLoaded = host.PageLoaded.Where(loaded => loaded).Subscribe(_ => SetDevice(this.device));
             (host as IWebBrowserControl)?.Load(new Uri(responsivePreview.Address).ToString());
         }
 
@@ -33,6 +39,7 @@ namespace Zaldaren.Design.PreviewModel
 
         public void SetDevice(ResponsivePreviewDevice device)
         {
+            this.device = device;
             var size = responsivePreview.ScreenSize;
             host.ExecuteFunction(Functions + "setDevice", device.ToString(), size.Width, size.Height, responsivePreview.SizeToFit);
         }
@@ -65,6 +72,7 @@ namespace Zaldaren.Design.PreviewModel
 
         public void Dispose()
         {
+            pageLoaded.Dispose();
             notification.OnCompleted();
             notification.Dispose();
         }

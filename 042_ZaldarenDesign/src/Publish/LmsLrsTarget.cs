@@ -168,8 +168,15 @@ public class LmsLrsTargetContext: Zaldaren.Design.Publish.TargetContext
         var language = service.PublishSettings.Language;
         if (this.LmsData.Lms == LmsType.TinCan)
         {
+            // The activity id the Reporting and Tracking dialog edits, else its default for the course id.
             var meta = this.Project.GetMetaObject(service, language);
-            writer.CreateTinCanDescriptor(meta, meta.Project.CourseId, language?.Name, folder);
+            var activityId = this.LmsData.Course.XApiActivityIds[language, meta.Project.CourseId];
+            if (string.IsNullOrWhiteSpace(activityId))
+            {
+                activityId = Triggers.XApiHelper.GetDefaultXApiActivityId(meta.Project.CourseId, this.Project.UseXApiUrns);
+            }
+
+            writer.CreateTinCanDescriptor(meta, activityId, language?.Name, folder);
         }
         else if (this.LmsData.Lms == LmsType.Cmi5)
         {

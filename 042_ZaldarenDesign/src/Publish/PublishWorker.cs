@@ -101,8 +101,8 @@ namespace Zaldaren.Design.Publish
         private void CreateProjectLauncherHtml()
         {
             // A launch page is needed only when the Flash preloader or the HTML player is part of
-            // the output.
-            if ((this.parts & PlayerParts.FlashMoviePreloader) > 0 || (this.parts & PlayerParts.HtmlPlayer) > 0)
+            // the output, or for a preview (its frame loads it).
+            if ((this.parts & PlayerParts.FlashMoviePreloader) > 0 || (this.parts & PlayerParts.HtmlPlayer) > 0 || this.Writer!.Previewing)
             {
                 // Single-language output titles the page in the publish language; otherwise the
                 // page uses the project title.
