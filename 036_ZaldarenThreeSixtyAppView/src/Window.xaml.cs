@@ -24,6 +24,19 @@ public sealed partial class Window : global::System.Windows.Window, Zaldaren.Wpf
         this.window = window;
         this.windowSettings = windowSettings;
         InitializeComponent();
+        // Activation may come from a pool thread (a second launch), so the window answers on its own.
+        window.Activated += (sender, e) => Dispatcher.Invoke(() =>
+        {
+            Show();
+            Activate();
+        });
+        window.PropertyChanged += (sender, e) =>
+        {
+            if (e.PropertyName == nameof(IWindow.Visibility) && window.Visibility != Visibility.Visible)
+            {
+                Dispatcher.Invoke(Hide);
+            }
+        };
     }
 
     public System.Windows.Window InitialWindow => this;

@@ -207,6 +207,8 @@ namespace Zaldaren.Tests.BootstrapperV5
 
             public ITitleBarViewModel TitleBar => null;
 
+            public IViewModelBase ContentViewModel => null;
+
             public LaunchAction ActionToTake => LaunchAction.Uninstall;
 
             public InstallState State => InstallState.DetectedNewer;

@@ -166,6 +166,40 @@ namespace Zaldaren.Tests.Bootstrapper
             Assert.Equal(1, dispatcher.Shutdowns);
         }
 
+        /// <summary>
+        /// A passive run whose apply fails (its package is cancelled as it begins) shows the finished
+        /// page the main view model asks its factory for, with the failure; its Finish ends the run.
+        /// </summary>
+        [Fact]
+        public void A_failed_passive_install_reaches_a_finished_page_whose_command_ends_the_run()
+        {
+            Start("-passive");
+            var model = new InstallerModel(new BootstrapperCommandWrapper(application.Command), engine, new InstallProperties(engine), null, null, new ErrorMessageFactory().Create(), null);
+            var dispatcher = new Dispatcher();
+            using var progressReporter = new ProgressReporter(application, model.DesiredAction);
+            var pages = new ViewModelFactory(application, model, progressReporter, null, new DelegateCommandFactory(), new FinishedCommandFactory(new Logger(engine), model, new Launcher(), dispatcher), dispatcher);
+            pages.CreateExecute(new MainViewModelDouble { State = InstallState.Cancelled });
+            FinishedViewModel finished = null;
+            var applied = new ManualResetEventSlim();
+            application.PlanComplete += (sender, e) => model.ApplyAction();
+            application.ApplyComplete += (sender, e) =>
+            {
+                // As the main view model's ShowFinished: a passive run shows the page only on failure.
+                model.FinalResult = e.Status;
+                finished = (FinishedViewModel)pages.CreateInstallationComplete(model.DesiredAction);
+                applied.Set();
+            };
+
+            model.PlanAction(model.DesiredAction);
+
+            Assert.True(applied.Wait(Patience));
+            Assert.Equal(PackageState.Absent, burn.Packages[0].Value);
+            Assert.Equal("Install fail title", finished.Title);
+            Assert.Equal("Error " + StandInBurnEngine.UserExit, finished.ErrorNumber);
+            finished.FinishCommand.Execute(null);
+            Assert.Equal(1, dispatcher.Shutdowns);
+        }
+
         /// <summary>The engine's part of starting the application, without running it (its Run needs WPF).</summary>
         private void Start(params string[] commandLine)
         {
@@ -242,7 +276,7 @@ namespace Zaldaren.Tests.Bootstrapper
 
             public LaunchAction ActionToTake => LaunchAction.Install;
 
-            public InstallState State => InstallState.Applying;
+            public InstallState State { get; set; } = InstallState.Applying;
 
             public ITheme Theme => null;
 

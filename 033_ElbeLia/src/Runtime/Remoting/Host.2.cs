@@ -102,6 +102,33 @@ namespace ElbeLia.Runtime.Remoting
                 : services.UnregisterAssembly(typeof(Automation).Assembly);
         }
 
+        /// <summary>
+        /// Called by RegisterAssembly after it has written the class's keys: COM starts the program
+        /// with /a: for a client (its in-process entry would make the class in the client's process,
+        /// with no main window).
+        /// </summary>
+        [System.Runtime.InteropServices.ComRegisterFunction]
+        private static void RegisterLocalServer(Type type)
+        {
+            using (var classKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(@"CLSID\" + type.GUID.ToString("B")))
+            {
+                classKey.DeleteSubKeyTree("InprocServer32", false);
+                using (var localServer = classKey.CreateSubKey("LocalServer32"))
+                {
+                    localServer.SetValue(null, "\"" + Zaldaren.Configuration.AssemblyEx.GetEntryAssembly().Location + "\" /a:");
+                }
+            }
+        }
+
+        /// <summary>
+        /// Called by UnregisterAssembly, which removes the keys it wrote itself.
+        /// </summary>
+        [System.Runtime.InteropServices.ComUnregisterFunction]
+        private static void UnregisterLocalServer(Type type)
+        {
+            Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(@"CLSID\" + type.GUID.ToString("B") + @"\LocalServer32", false);
+        }
+
         #endregion
     }
 

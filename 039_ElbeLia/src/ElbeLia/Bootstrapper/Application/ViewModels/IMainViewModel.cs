@@ -10,6 +10,11 @@ internal interface IMainViewModel : IViewModelBase
 {
     ITitleBarViewModel TitleBar { get; }
 
+    /// <summary>
+    /// The page shown (the main view follows its install and uninstall pages' warnings).
+    /// </summary>
+    IViewModelBase ContentViewModel { get; }
+
     LaunchAction ActionToTake { get; }
 
     /// <summary>

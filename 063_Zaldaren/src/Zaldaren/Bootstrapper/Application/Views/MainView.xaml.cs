@@ -34,6 +34,39 @@ namespace Zaldaren.Bootstrapper.Application.Views
             Loaded += (sender, args) => mainViewModel.Theme.BackgroundImage.SelectImage(new SystemDpiCalculator(this));
             Closing += (sender, args) => args.Cancel = !mainViewModel.TitleBar.CloseButtonCommand.CanExecute(null);
             Closed += (sender, args) => mainViewModel.Close();
+            // Its install and uninstall pages (templates here) warn of a running program: each new
+            // page, and the one detection has already shown, is followed.
+            FollowWarnings(mainViewModel.ContentViewModel);
+            ((System.ComponentModel.INotifyPropertyChanged)mainViewModel).PropertyChanged += (sender, args) =>
+            {
+                if (args.PropertyName == nameof(mainViewModel.ContentViewModel))
+                {
+                    FollowWarnings(mainViewModel.ContentViewModel);
+                }
+            };
+        }
+
+        private void FollowWarnings(ElbeLia.Bootstrapper.Application.ViewModels.IViewModelBase page)
+        {
+            switch (page)
+            {
+                case ElbeLia.Bootstrapper.Application.ViewModels.InstallViewModel install:
+                    install.OnShowWarning += (sender, args) => ShowWarning(args.WarningMessage);
+                    break;
+                case ElbeLia.Bootstrapper.Application.ViewModels.UninstallViewModel uninstall:
+                    uninstall.OnShowWarning += (sender, args) => ShowWarning(args.WarningMessage);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// As the WiX v3 edition's install page shows its warning: a modal message over this window.
+        /// </summary>
+        private void ShowWarning(string warningMessage)
+        {
+            var messageWindow = new MessageWindow(warningMessage) { Owner = this };
+            messageWindow.TitleBar.DataContext = new TitleBarViewModel(Visibility.Visible, new CloseCommand(Events.Aggregator, TopLevelView.Message));
+            messageWindow.ShowDialog();
         }
     }
 }
