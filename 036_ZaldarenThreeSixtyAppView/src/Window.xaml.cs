@@ -24,17 +24,18 @@ public sealed partial class Window : global::System.Windows.Window, Zaldaren.Wpf
         this.window = window;
         this.windowSettings = windowSettings;
         InitializeComponent();
-        // Activation may come from a pool thread (a second launch), so the window answers on its own.
-        window.Activated += (sender, e) => Dispatcher.Invoke(() =>
+        // Activation may come from a pool thread (a second launch), and a hide from OnClosing, where
+        // the window may not change its visibility: both are answered on the window's dispatcher.
+        window.Activated += (sender, e) => Dispatcher.BeginInvoke(new global::System.Action(() =>
         {
             Show();
             Activate();
-        });
+        }));
         window.PropertyChanged += (sender, e) =>
         {
             if (e.PropertyName == nameof(IWindow.Visibility) && window.Visibility != Visibility.Visible)
             {
-                Dispatcher.Invoke(Hide);
+                Dispatcher.BeginInvoke(new global::System.Action(Hide));
             }
         };
     }
