@@ -163,12 +163,8 @@ public sealed class CourseIds : ICourseIds
         this.prop = prop;
         this.propertyStore = propertyStore;
         this.defaultValueFunc = defaultValueFunc;
-        // The variant store exists only for multi-language projects; otherwise that field stays
-        // null.
-        if (project.IsMultiLanguageProject)
-        {
-            variantCourseIds = new VariantCourseIds(project.Languages, propertyStore, variantProp, defaultValueFunc);
-        }
+        // Made for every project: one that has a single language now may be translated later.
+        variantCourseIds = new VariantCourseIds(project.Languages, propertyStore, variantProp, defaultValueFunc);
     }
 
     /// <summary>

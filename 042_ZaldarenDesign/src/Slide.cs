@@ -27,7 +27,7 @@ namespace Zaldaren.Design;
 /// flags and the time manager that is selected for editing.
 /// </summary>
 [Serializable]
-public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController, Ai.IAiSlideInput, Player.IPlayerSlide
+public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerController, Ai.IAiSlideInput, Player.IPlayerSlide, Player.IPlayerTranscript
 {
     #region Member Variables
 
@@ -470,6 +470,34 @@ public class Slide : SlideBase, ISlide, INavigationConfiguration, ITimeManagerCo
     public string GetNameForLanguage(ILanguage language) => DisplayNameForLanguage(language);
 
     public string GetTitleForLanguage(ILanguage language) => DisplayNameForLanguage(language);
+
+    #region IPlayerTranscript Members
+
+    Player.PlayerLinkType Player.IPlayerTranscript.PlayerLinkType => Player.PlayerLinkType.Slide;
+
+    string Player.IPlayerTranscript.Id => Scene is Player.IPlayerSlideBank ? ((Player.IPlayerSlideBase)this).Id : ((Player.IPlayerScene)Scene).Id + "." + ((Player.IPlayerSlideBase)this).Id;
+
+    string Player.IPlayerTranscript.Transcript => note;
+
+    string Player.IPlayerTranscript.FormattedTranscript => note;
+
+    bool Player.IPlayerTranscript.SlideBank => Scene is Player.IPlayerSlideBank;
+
+    string Player.IPlayerTranscript.NotesSwfFilePath => string.Empty;
+
+    string Player.IPlayerTranscript.NotesPngFilePath => string.Empty;
+
+    Color? Player.IPlayerTranscript.Html5TranscriptColor => null;
+
+    bool Player.IPlayerTranscript.ShouldPublishNotesAsPng => false;
+
+    string Player.IPlayerTranscript.TitleForLanguage(ILanguage language) => GetTitleForLanguage(language);
+
+    string Player.IPlayerTranscript.TranscriptForLanguage(ILanguage language) => GetNoteForLanguage(language);
+
+    string Player.IPlayerTranscript.FormattedTranscriptForLanguage(ILanguage language) => GetNoteForLanguage(language);
+
+    #endregion
 
     public void CopySubSlides(IEnumerable<ITimeManager> timeManagers) =>
         subSlides.Copy(timeManagers.OfType<ISubSlide>().ToArray());

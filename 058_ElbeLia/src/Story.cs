@@ -221,7 +221,7 @@ namespace ElbeLia
 
         public override bool HasSlidesWithNavigationButtons => false;
 
-        public override IList<IPlayerTranscript> Transcripts => new List<IPlayerTranscript>();
+        public override IList<IPlayerTranscript> Transcripts => GetAllScenes().OfType<Zaldaren.Design.Scene>().SelectMany(scene => scene.Transcripts).ToList();
 
         public override int GetPublishFlags(PlayerParts parts) => (int)parts;
 

@@ -57,6 +57,81 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
+        // The Web target, as the Publish command makes it, publishes the languages the publish dialog hands it:
+        // with "each language in its own folder" a player per language in a folder named after it, each in its
+        // own language; a single chosen translation in that language at the folder's top. Under Mono the first
+        // player's writing stops at the prompt scene's text (b), so each case shows its first player.
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public async Task APublishWritesEachChosenLanguageInItsLanguage(bool eachInItsOwnFolder)
+        {
+            var output = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var savedContent = Zaldaren.Instances.InProductContent;
+            try
+            {
+                await WithProgramScope(_ => { }, file =>
+                {
+                    // As the program's modules set them (the player's string groups link to its pages).
+                    ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new CommandLineTimelineServiceProvider();
+                    Zaldaren.Instances.InProductContent = ContainerFactoryBase.Container.Resolve<Zaldaren.IInProductContent>();
+                    var story = file.Story;
+                    var primary = story.Languages.PrimaryLanguage;
+                    var french = story.Languages.GetOrAdd("fr-FR");
+                    using (var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets())
+                    {
+                        var web = targets.Targets.Cast<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
+                        web.UI.Languages = eachInItsOwnFolder ? new List<Zaldaren.Translation.ILanguage> { primary, french } : new List<Zaldaren.Translation.ILanguage> { french };
+                        web.UI.LanguageOutputType = LanguageOutputType.SeparatedIntoIndividualFolders;
+                        var writers = new RecordedWriters(story);
+                        PublishArgs published = null;
+
+                        // As the publish dialog's Publish button hands the panel's choices on.
+                        web.Publish(writers, new PublishArgs
+                        {
+                            OutputFolder = output,
+                            Languages = web.UI.Languages,
+                            PrimaryLanguage = ProjectProvider.Current.Languages.PrimaryLanguage,
+                            LanguageOutputType = web.UI.LanguageOutputType,
+                        }, (sender, e) => published = e);
+
+                        var folder = Path.Combine(output, story.OutputFolderName);
+                        var (written, language, outputType) = Assert.Single(writers.Created);
+                        Assert.Equal(eachInItsOwnFolder ? Path.Combine(folder, primary.Name) : folder, written);
+                        Assert.Equal(eachInItsOwnFolder ? primary : french, language);
+                        Assert.Equal(eachInItsOwnFolder ? LanguageOutputType.SeparatedIntoIndividualFolders : LanguageOutputType.SingleLanguageFolder, outputType);
+                        Assert.Contains("PlayerPromptCreator.CreateVectorTextObj", published.FailureException.ToString());
+                    }
+
+                    return Task.CompletedTask;
+                });
+            }
+            finally
+            {
+                Zaldaren.Instances.InProductContent = savedContent;
+                ProjectFile.TimelineService = null;
+                Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = null;
+                if (Directory.Exists(output))
+                {
+                    Directory.Delete(output, true);
+                }
+            }
+        }
+
+        /// <summary>The player writers a publish makes (the program's), with the folder and language each writes.</summary>
+        private sealed class RecordedWriters(Story story) : Zaldaren.Player.IPlayerWriterFactory
+        {
+            public List<(string Folder, Zaldaren.Translation.ILanguage Language, LanguageOutputType OutputType)> Created { get; } = new();
+
+            public Zaldaren.Player.IPlayerWriter Create(string outputFolder, Zaldaren.Player.PlayerWriterSettings settings, object userData = null)
+            {
+                var publish = settings.PublishSettingsOverride ?? story.PlayerPublishSettings;
+                Created.Add((outputFolder, publish.Language, publish.LanguageOutputType));
+                return new PlayerWriterFactory().Create(outputFolder, settings, userData);
+            }
+        }
+
         private async Task WithProgramScope(Action<ContainerBuilder> register, Func<StoryFile, Task> test)
         {
             var saved = ContainerFactoryBase.Container;

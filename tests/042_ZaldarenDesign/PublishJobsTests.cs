@@ -366,6 +366,31 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A slide's notes are the published course's notes: the player's frame publishes the transcripts of
+        // the writer's content (PlayerData.AddTranscriptData), the story's slides with their notes, each under
+        // its scene's and its own id. (Under Mono writing a note's text stops at the text engine, (b).)
+        [Fact]
+        public void APublishedCoursesNotesHoldItsSlidesNotes()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var story = file.Story;
+                var slide = story.Scenes.SelectMany(s => s.Slides).Single();
+                slide.Note = "Check the exits first.";
+                var target = targets.Targets.OfType<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
+                var writer = PlayerWriter.Create(Path.Combine(output, story.OutputFolderName), new PlayerWriterSettings(new List<string>(), story.PlayerPublishSettings.ContentName)
+                {
+                    Parts = target.Parts,
+                    PublishType = PlayerWriterType.Publish | target.PublishType,
+                });
+                writer.ContentProvider = story;
+
+                var transcript = Assert.Single(writer.ContentProvider.PlayerContent.Transcripts);
+                Assert.Equal(((IPlayerScene)slide.Scene).Id + "." + slide.UniqueKey, transcript.Id);
+                Assert.Equal("Check the exits first.", transcript.TranscriptForLanguage(story.Languages.PrimaryLanguage));
+            });
+        }
+
         private void WithPublishTargets(Action<StoryFile, PublishTargets, string> test)
         {
             var saved = ContainerFactoryBase.Container;

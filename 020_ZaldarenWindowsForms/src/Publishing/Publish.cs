@@ -242,6 +242,7 @@ namespace Zaldaren.Windows.Forms.Publishing
             {
                 OutputFolder = ui.Folder,
                 Languages = ui.Languages?.Count > 0 ? ui.Languages : null,
+                PrimaryLanguage = Zaldaren.Design.ProjectProvider.Current?.Languages.PrimaryLanguage,
                 LanguageOutputType = ui.LanguageOutputType,
             };
             foreach (var action in publishTargets.Actions)

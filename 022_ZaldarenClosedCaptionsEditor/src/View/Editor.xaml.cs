@@ -936,6 +936,15 @@ namespace Zaldaren.ClosedCaptionsEditor.View
             SetCaptionTextPreview(text);
         }
 
+        // A caption control's TextChanged is its caption's, which it holds once loaded (the item
+        // template attaches its events before the caption is its data context).
+        private void CaptionControl_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            var captionControl = (CaptionControl)sender;
+            captionControl.TextChanged -= CaptionControl_OnTextChanged;
+            captionControl.TextChanged += CaptionControl_OnTextChanged;
+        }
+
         private void CaptionControl_OnTextChanged(object sender, CaptionTextChangedEventArgs e)
         {
             // The undo observer records the previous text before the preview is refreshed, and

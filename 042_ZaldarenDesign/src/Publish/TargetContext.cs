@@ -204,23 +204,43 @@ public class TargetContext : IPublishTarget, IDisposable
             var setting = Project.PublishSetting;
             setting.Languages = args.Languages ?? [Project.Languages.PrimaryLanguage];
             setting.PrimaryLanguage = args.PrimaryLanguage ?? Project.Languages.PrimaryLanguage;
-            setting.Language = setting.PrimaryLanguage;
             setting.LanguageOutputType = args.LanguageOutputType;
+
+            // Each language in its own folder writes a player per language, in a folder named after it;
+            // a single chosen translation comes out in that language; else the primary language's player
+            // holds the languages it publishes.
+            var separate = args.LanguageOutputType == LanguageOutputType.SeparatedIntoIndividualFolders;
+            var languages = separate ? setting.Languages
+                : [args.LanguageOutputType == LanguageOutputType.SingleLanguageFolder ? setting.Languages[0] : setting.PrimaryLanguage];
 
             using (playerTaskState = new CancellationTokenPlayerTaskState(System.Threading.CancellationToken.None))
             {
-                var worker = new PublishWorker(Project, PlayerWriterType.Publish | PublishType, Parts, PlayerContentProvider ?? Project,
-                    playerTaskState, playerWriterFactory as IPlayerWriterFactory ?? new PlayerWriterFactory(), args.Files, folder)
+                bwContent content = null;
+                foreach (var language in languages)
                 {
-                    XApiData = GetXApiData(),
-                    PublishSettingsOverride = CreatePublishSettingsOverride(),
-                };
+                    setting.Language = language;
+                    var languageFolder = separate ? Path.Combine(folder, language.Name) : folder;
+                    var worker = new PublishWorker(Project, PlayerWriterType.Publish | PublishType, Parts, PlayerContentProvider ?? Project,
+                        playerTaskState, playerWriterFactory as IPlayerWriterFactory ?? new PlayerWriterFactory(), args.Files, languageFolder)
+                    {
+                        XApiData = GetXApiData(),
+                        PublishSettingsOverride = CreatePublishSettingsOverride(),
+                    };
 
-                if (worker.PerformPublish() && !Cancelled)
+                    if (!worker.PerformPublish() || Cancelled)
+                    {
+                        content = null;
+                        break;
+                    }
+
+                    content = worker.Writer.Content;
+                    args.SetContentForLanguage(language, content);
+                    SaveFiles(worker.Writer, languageFolder, title);
+                }
+
+                if (content != null)
                 {
-                    args.SetContentForLanguage(setting.Language, worker.Writer.Content);
-                    SaveFiles(worker.Writer, folder, title);
-                    if (PerformPostProcessing(new NullProgressProvider<PublishProgressSectionId>(), worker.Writer.Content, args))
+                    if (PerformPostProcessing(new NullProgressProvider<PublishProgressSectionId>(), content, args))
                     {
                         args.OutputFolder = folder;
                         GetPublishArgs(args);
