@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Castle.DynamicProxy;
+using Xunit;
+using Zaldaren.Configuration;
+using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms;
+using Zaldaren.Windows.Forms.Forms;
+using RibbonButton = Zaldaren.Windows.Forms.Ribbon.RibbonButton;
+using RibbonChunk = Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
+
+namespace Zaldaren.Tests.AuthoringStart
+{
+    /// <summary>
+    /// Where the shipped ribbon definitions put the program's commands, read through 020's
+    /// MainFormBase as the main window reads them (the design part's definition, then the
+    /// program's). The command set holds the program's classes of the commands the test looks
+    /// for (the whole set needs WPF to load).
+    /// </summary>
+    [Collection(ProductContainerCollection.Name)]
+    public sealed class RibbonDefinitionTests
+    {
+        private readonly ProductContainerFixture fixture;
+
+        public RibbonDefinitionTests(ProductContainerFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        private sealed class RibbonWindow : MainFormBase
+        {
+            protected override bool CheckLicensing() => true;
+
+            protected override Stream GetRibbonXmlStream() =>
+                typeof(Zaldaren.Design.UI.MainForm).Assembly.GetManifestResourceStream("Zaldaren.Design.Resources.ribbon.xml");
+
+            protected override void PopulateRibbon(string xml)
+            {
+                base.PopulateRibbon(xml);
+                base.PopulateRibbon(ElbeLia.Shared.SR.GetRibbonXml());
+            }
+        }
+
+        // The first picture, video, audio, character, shape or interactive object of a slide is
+        // inserted from the Insert tab, which shows while nothing is selected.
+        [Fact]
+        public void WithNothingSelectedTheInsertTabHoldsTheInsertButtonsAndRunsTheProgramsCommand()
+        {
+            var inserts = new[]
+            {
+                "RibbonPictureFromFileOrScreenshot", "RibbonMovie", "RibbonSound", "RibbonInsertCharacter", "RibbonShapes",
+                "RibbonInsertButtons", "RibbonInsertSliders", "RibbonInsertDials", "RibbonInsertInputControls", "RibbonInsertHotspots",
+                "RibbonMarker", "InsertScrollingPanel"
+            };
+            WithRibbon(new[]
+            {
+                "ElbeLia.Commands.TabCommands.RibbonTabInsertCommand", "Zaldaren.Design.Commands.Ribbon.RibbonChunkImagesCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonChunkMediaCommand", "Zaldaren.Design.Commands.Ribbon.RibbonChunkInsertShapesCommand",
+                "ElbeLia.Commands.RibbonChunkInteractiveCommand",
+                "ElbeLia.Commands.RibbonPictureFromFileOrScreenshotCommand", "Zaldaren.Design.Commands.Ribbon.RibbonMovieCommand",
+                "ElbeLia.Commands.Overrides.RibbonSoundCommand", "Zaldaren.Design.Characters.Commands.RibbonInsertCharacterCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonShapesCommand", "ElbeLia.Commands.RibbonInsertButtonsCommand",
+                "ElbeLia.Commands.RibbonInsertSlidersCommand", "ElbeLia.Commands.RibbonInsertDialsCommand",
+                "ElbeLia.Commands.RibbonInsertInputControlsCommand", "ElbeLia.Commands.RibbonInsertHotspotsCommand",
+                "ElbeLia.Commands.RibbonMarkerCommand", "ElbeLia.Commands.InsertScrollingPanelCommand",
+                // the picture button's screenshot menu item
+                "ElbeLia.Commands.ScreenClippingCommand"
+            }, (window, commands) =>
+            {
+                Assert.Null(window.Ribbon.ActiveEditingContext);
+                var tab = window.Ribbon.FindTab(commands.Get("RibbonTabInsert"));
+                Assert.NotNull(tab);
+                Assert.True(string.IsNullOrEmpty(tab.EditingContextReference));
+                var buttons = tab.Chunks.OfType<RibbonChunk>().SelectMany(chunk => chunk.Items.OfType<RibbonButton>()).ToList();
+                foreach (var name in inserts)
+                {
+                    Assert.Contains(buttons, button => button.Command == commands.Get(name));
+                }
+
+                // The scrolling panel's button runs the program's command. The command is enabled
+                // as while a slide is edited (that state reads the view of the design part's main
+                // form, which the window of the test is not).
+                var panel = commands.Get("InsertScrollingPanel");
+                panel.Enabled = true;
+                var ran = false;
+                panel.Executed += (sender, e) => ran = true;
+                buttons.Single(button => button.Command == panel).PerformActivate();
+                Assert.True(ran);
+            });
+        }
+
+        // The test and crash commands are on no tab; the tab order dialog and the content slide
+        // master view have their buttons (a tab never runs its command).
+        [Fact]
+        public void TestAndCrashCommandsAreOnNoTabAndTheTabOrderAndSlideMasterViewHaveButtons()
+        {
+            var crashes = new[]
+            {
+                "RibbonCauseAccessViolation", "RibbonCauseHardCrash", "RibbonDeadlockUiThread", "RibbonSpinUiThread", "RibbonThrowException",
+                "RibbonWasteSomeGdiResources", "RibbonWasteSomeMemory", "RibbonWasteSomeUserResources", "RibbonThrowBackgroundException",
+                "RibbonSendErrorSilently"
+            };
+            WithRibbon(crashes.Select(name => "Zaldaren.Design.Commands.Ribbon." + name + "Command").Concat(new[]
+            {
+                "ElbeLia.Commands.RibbonTabHomeCommand", "ElbeLia.Commands.TabCommands.RibbonTabDesignCommand",
+                "ElbeLia.Commands.TabCommands.RibbonTabViewCommand", "ElbeLia.Commands.TabCommands.RibbonTabDrawingToolsFormatCommand",
+                "ElbeLia.Commands.RibbonChunkStoryCommand", "Zaldaren.Design.Commands.Ribbon.RibbonChunkThemesCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonChunkArrangeCommand", "Zaldaren.Design.Commands.Ribbon.RibbonChunkProofingCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonChunkViewsCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonTabOrderCommand", "ElbeLia.Commands.RibbonSlideMasterViewCommand"
+            }).ToArray(), (window, commands) =>
+            {
+                var placed = window.Ribbon.Controls.OfType<Zaldaren.Windows.Forms.Ribbon.RibbonTab>()
+                    .SelectMany(tab => tab.Chunks.OfType<RibbonChunk>())
+                    .SelectMany(chunk => chunk.Items.OfType<RibbonButton>())
+                    .Select(button => button.Command).ToList();
+                Assert.NotNull(window.Ribbon.FindTab(commands.Get("RibbonTabHome")));
+                Assert.All(crashes, name => Assert.DoesNotContain(commands.Get(name), placed));
+
+                Assert.Null(window.Ribbon.FindTab(commands.Get("RibbonTabOrder")));
+                Assert.Contains(commands.Get("RibbonTabOrder"), placed);
+                Assert.Contains(commands.Get("RibbonSlideMasterView"), placed);
+            });
+        }
+
+        /// <summary>
+        /// Opens the window over the program's modules, with no project open and nothing selected,
+        /// and the given command classes as the program's command set.
+        /// </summary>
+        private void WithRibbon(string[] commandTypes, Action<MainFormBase, CommandSet> check)
+        {
+            Exception failure = null;
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                var saved = ContainerFactoryBase.Container;
+                var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+                using var scope = fixture.Container.BeginLifetimeScope(b => CreateStoryTests.RegisterProgramModules(b, fixture));
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                try
+                {
+                    var library = typeof(ElbeLia.Commands.RibbonTabHomeCommand).Assembly;
+                    var commands = new CommandSet(commandTypes.Select(name => library.GetType(name, true)));
+                    Zaldaren.Windows.Forms.Instances.UICommands = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Windows.Forms.Commands.IUICommands>(commands);
+                    using var window = new RibbonWindow { Size = new System.Drawing.Size(1000, 700) };
+                    window.Show();
+                    Application.DoEvents();
+                    check(window, commands);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+                finally
+                {
+                    Zaldaren.Windows.Forms.Instances.UICommands = savedCommands;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }, null);
+
+            if (failure != null)
+                throw new Exception(failure.Message, failure);
+        }
+
+        private sealed class CommandSet : IInterceptor
+        {
+            private readonly ICommand[] commands;
+
+            public CommandSet(IEnumerable<Type> types)
+            {
+                commands = types.Select(type => (ICommand)Activator.CreateInstance(type, true)).ToArray();
+            }
+
+            public ICommand Get(string name) => commands.First(command => CommandAttribute.GetName(command.GetType()) == name);
+
+            public void Intercept(IInvocation invocation)
+            {
+                invocation.ReturnValue = invocation.Method.Name switch
+                {
+                    "GetCommand" when invocation.Method.IsGenericMethod => commands.FirstOrDefault(invocation.GenericArguments[0].IsInstanceOfType),
+                    "GetCommand" => commands.FirstOrDefault(command => CommandAttribute.GetName(command.GetType()) == (string)invocation.Arguments[0]),
+                    "ToArray" => commands,
+                    _ => throw new NotSupportedException(invocation.Method.Name)
+                };
+            }
+        }
+    }
+}
