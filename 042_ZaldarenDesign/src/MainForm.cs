@@ -121,12 +121,13 @@ public abstract class MainForm : MainFormBase
 
     /// <summary>
     /// Once the main window has shown, offers the recovery copies that earlier sessions left (they
-    /// ended with unsaved changes), and lets them go after.
+    /// ended with unsaved changes), and lets them go after. A second instance leaves them to the
+    /// first, still running.
     /// </summary>
     protected override void OnShown(EventArgs e)
     {
         base.OnShown(e);
-        if (IsMain && Loaded)
+        if (IsMain && Loaded && ZaldarenInstances.EnvironmentSettings.IsFirstInstance)
         {
             foreach (var (fileName, copies) in ProjectFile.GetAutoRecoveryFiles().ToList())
             {

@@ -817,8 +817,10 @@ namespace Zaldaren.Design
         /// <summary>
         /// Reads back, on load, what SaveToPackage writes beside the scenes and media: the
         /// project element's variables ("varLst"), properties ("propLst": title, size, publish
-        /// and view settings ...), primary scene, menu, guides, default masters, languages and
-        /// background audio, the theme (rId6), the default styles (rId4) and the player data (rId5).
+        /// and view settings ...), primary scene, menu, guides, default masters, languages,
+        /// background audio, the project's own values (default radio and check styles, words to
+        /// ignore, rendering engine, autofit and font scaling, default voice and captions, review,
+        /// localization and issue data), the theme (rId6), the default styles (rId4) and the player data (rId5).
         /// </summary>
         private protected void ReadPackageParts(XElement xelement, IXContext context)
         {
@@ -851,6 +853,61 @@ namespace Zaldaren.Design
             {
                 variables = Zaldaren.Design.Instances.ClassFactory.CreateVariables(variableList, context);
                 variables.Project = this;
+            }
+            DefaultRadioStyle = xelement.Attribute("defRadStyle", DefaultRadioStyle);
+            DefaultCheckStyle = xelement.Attribute("defChkStyle", DefaultCheckStyle);
+            if (xelement.Element(Ai.AiReferenceCollection.LocalName) is { } aiReferenceList)
+            {
+                aiReferences = new Ai.AiReferenceCollection(this, aiReferenceList, context);
+            }
+            if (xelement.Element("ignoreLst") is { } ignoreList)
+            {
+                wordsToIgnoreList = ignoreList.ToList(item => item.Value);
+            }
+            LoadedRenderingEngineType = xelement.Attribute("renderingEngineType", LoadedRenderingEngineType);
+            UseNewAutofitDefaults = xelement.Attribute("UseNewAutofitDefaults", UseNewAutofitDefaults);
+            UseNewFontScaling = xelement.Attribute("UseNewFontScaling", UseNewFontScaling);
+            AutofitSettingsUpgraded = xelement.Attribute("autofitUpgraded", AutofitSettingsUpgraded);
+            if (xelement.Element("defaultVoice") is { } voice)
+            {
+                defaultVoice = new TextToSpeech.Voice(voice, context);
+            }
+            defaultGenerateCaptions = xelement.Attribute("defaultGenerateCC", defaultGenerateCaptions);
+            reviewItemLinkingUpgraded = xelement.Attribute("reviewItemLinkingUpgraded", reviewItemLinkingUpgraded);
+            linkedReviewItems = xelement.Element("linkedReviewItemLst").ToList(item => item.Value);
+            if (xelement.Element("playerLanguages") is { } playerLanguageList)
+            {
+                playerLanguages = playerLanguageList.ToDictionary(item => item.Name.LocalName, item => new LocalizedString(item, context));
+            }
+            LocalizationProjectId = xelement.Attribute("reviewProjectId", LocalizationProjectId);
+            foreach (var item in xelement.Element("reachProjectIds")?.Elements() ?? Enumerable.Empty<XElement>())
+            {
+                if (languages?.FirstOrDefault(language => language.Name == item.Name.LocalName) is { } language)
+                {
+                    reachProjectIds[language] = (Guid)item;
+                }
+            }
+            foreach (var item in xelement.Element("lastAppliedChangeRequests")?.Elements() ?? Enumerable.Empty<XElement>())
+            {
+                LastAppliedChangeRequests[item.Name.LocalName] = DateTime.Parse(item.Value, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.RoundtripKind);
+            }
+            foreach (var item in xelement.Element("translationMemoryReportIds")?.Elements() ?? Enumerable.Empty<XElement>())
+            {
+                translationMemoryReportIds[item.Name.LocalName] = item.Element("ids").ToList(id => id.Value);
+            }
+            if (xelement.Element("glossaryMeta") is { } glossary)
+            {
+                GlossaryMeta = GlossaryMeta.FromXElement(glossary);
+            }
+            if (xelement.Element("issueData") is { } issues)
+            {
+                issueData = new IssueData(issues, context);
+            }
+            AutofitUpgradable = xelement.Attribute("autofitUpgradable", false);
+            UseLegacyLmsTrackingDetection = xelement.Attribute("useLegacyLmsTrackingDetection", false);
+            if (xelement.Element("characterNameMap") is { } characterNames)
+            {
+                characterNameMap = new CharacterNameMap(characterNames, context);
             }
             theme = CreateTheme(context);
             if (theme != null)

@@ -36,6 +36,7 @@ public partial class SlideView : UserControl
         InitializeLayout();
         InplaceEditor = new TextEditor(new TextHost(this));
         InplaceEditor.Control.Control.Visible = false;
+        InplaceEditor.Control.Control.VisibleChanged += (_, _) => OnInplaceEditorVisibleChanged();
     }
 
     /// <summary>
@@ -250,6 +251,25 @@ public partial class SlideView : UserControl
         InplaceEditor?.CancelEdit(reason);
     }
 
+    /// <summary>
+    /// The editor hides its pane as it cancels the edit (an undo past the typing): the edit ends
+    /// without its text going back to the shape, so a later Commit writes nothing.
+    /// </summary>
+    private void OnInplaceEditorVisibleChanged()
+    {
+        if (InplaceEditor is { Cancelled: true, Shape: { } shape } editor && !editor.Control.Control.Visible)
+        {
+            editor.Shape = null;
+            if (FormatterContext.TextEditor == editor)
+            {
+                FormatterContext.TextEditor = null;
+            }
+
+            shape.IsEditing = false;
+            shape.NotifyEdited();
+        }
+    }
+
     /// <summary>The 360° media editor shown in place of the stage; null while none is.</summary>
     public ThreeSixtyDegreeMediaEditor ThreeSixtyDegreeMediaEditor { get; protected set; }
 
@@ -293,8 +313,8 @@ public partial class SlideView : UserControl
 
     /// <summary>
     /// Keeps the in-place editor open while the focus moves to another window (such as the AI
-    /// writer) until the returned scope is disposed. The editor here ends only through Commit, not
-    /// on a change of focus, so the scope has nothing to hold off.
+    /// writer) until the returned scope is disposed. The editor here ends through Commit (a click on
+    /// the stage commits it), not on a change of focus, so the scope has nothing to hold off.
     /// </summary>
     public IDisposable SuppressInplaceEditorLostFocusCommit() => System.Reactive.Disposables.Disposable.Empty;
 

@@ -366,6 +366,12 @@ public partial class Stage
 
     protected override void OnMouseDown(MouseEventArgs e)
     {
+        // A click on the stage beside the in-place editor's pane ends its edit.
+        if (SlideView?.InplaceEditor?.Shape != null)
+        {
+            SlideView.Commit();
+        }
+
         if (addCallback == null && Mode == StageMode.SetTransparentColor && e.Button == MouseButtons.Left)
         {
             // The click picks a colour (on its release); it selects nothing.

@@ -78,7 +78,9 @@ namespace Zaldaren.Tests.Design
         public override bool SelectSlidePage(ISlidePage slide) => false;
         public override void CloseSlidePage(ISlidePage slide) => throw new NotSupportedException();
         public override void CloseSlidePage(bool selected) => throw new NotSupportedException();
-        public override void CloseSlidePages() => throw new NotSupportedException();
+        public override void CloseSlidePages()
+        {
+        }
         public override void ShowPreview() => throw new NotSupportedException();
         protected override string GetCaption() => string.Empty;
         public override OpenResult OpenProject(string fileName, bool forceUpgrade = false) => throw new NotSupportedException();

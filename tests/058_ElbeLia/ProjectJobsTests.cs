@@ -92,6 +92,44 @@ namespace Zaldaren.Tests.Authoring
             }
         }
 
+        // The story's own values (font scaling, default radio and check styles, words to ignore,
+        // default captions) saved and opened again are kept.
+        [Fact]
+        public void ASavedStoryOpenedAgainKeepsItsProjectValues()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".story");
+            try
+            {
+                StoryModelTests.WithStory(fixture, (file, slide) =>
+                {
+                    file.Story.DefaultRadioStyle = Zaldaren.Enums.RadioButtonStyle.Style2;
+                    file.Story.DefaultCheckStyle = Zaldaren.Enums.CheckBoxStyle.Style3;
+                    file.Story.IgnoreWord("Zaldaren");
+                    file.Story.DefaultGenerateCaptions = false;
+                    Save(file, path);
+
+                    var opened = new StoryFile();
+                    Assert.Equal(OpenResult.Success, opened.LoadFromFile(path));
+                    try
+                    {
+                        Assert.True(opened.Story.UseNewFontScaling);
+                        Assert.Equal(Zaldaren.Enums.RadioButtonStyle.Style2, opened.Story.DefaultRadioStyle);
+                        Assert.Equal(Zaldaren.Enums.CheckBoxStyle.Style3, opened.Story.DefaultCheckStyle);
+                        Assert.True(opened.Story.ShouldIgnoreWord("Zaldaren"));
+                        Assert.False(opened.Story.DefaultGenerateCaptions);
+                    }
+                    finally
+                    {
+                        opened.Close();
+                    }
+                });
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         // The main window's auto-recover, as it starts: a saved story with unsaved changes gets a
         // recovery copy on the set minutes (under Mono its save stops at the theme part, the copy
         // written up to there); the next start offers the copies the session left and lets them go;
@@ -111,6 +149,8 @@ namespace Zaldaren.Tests.Authoring
                     {
                         var settings = Zaldaren.Windows.Forms.Instances.EnvironmentSettings;
                         var (autoRecover, minutes) = (settings.AutoRecover, settings.AutoRecoverMinutes);
+                        var instance = new Instance();
+                        Zaldaren.Windows.Forms.Instances.EnvironmentSettings = new ProxyGenerator().CreateInterfaceProxyWithTarget(settings, instance);
                         Zaldaren.Windows.Forms.Instances.UICommands = new ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Windows.Forms.Commands.IUICommands>(new NoCommands());
                         // The story as its save leaves it (the save stops under Mono), then changed.
                         Save(file, path);
@@ -133,6 +173,17 @@ namespace Zaldaren.Tests.Authoring
                                 settings.AutoRecover = false;
                                 Assert.False(timer.Enabled);
 
+                                // A second instance, started while this one runs, leaves its copies to it.
+                                instance.First = false;
+                                using (var second = new StartingWindow(slide))
+                                {
+                                    second.Show();
+                                    Application.DoEvents();
+                                    Assert.Empty(second.Offered);
+                                    Assert.Contains(ProjectFile.GetAutoRecoveryFiles(), files => files.FileName == path);
+                                }
+
+                                instance.First = true;
                                 using (var next = new StartingWindow(slide))
                                 {
                                     next.Show();
@@ -150,6 +201,7 @@ namespace Zaldaren.Tests.Authoring
                         finally
                         {
                             (settings.AutoRecover, settings.AutoRecoverMinutes) = (autoRecover, minutes);
+                            Zaldaren.Windows.Forms.Instances.EnvironmentSettings = settings;
                             ProjectFile.DeleteAutoRecoveryFiles(path);
                         }
                     });
@@ -169,6 +221,39 @@ namespace Zaldaren.Tests.Authoring
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
             }
+        }
+
+        // New, told not to save the changed story: the story let go takes its recovery copies with
+        // it. (The new story is then exMainForm's to make, which Mono can't load: the test window's throws.)
+        [Fact]
+        public void ADiscardedStoryLetsGoOfItsRecoveryCopies()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".story");
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                (file.FileName, file.IsNew) = (path, false);
+                file.MakeDirty();
+                File.WriteAllText(ProjectFile.NewAutoRecoveryFileName(path), "copy");
+                var outer = ContainerFactoryBase.Container;
+                try
+                {
+                    using (var scope = outer.BeginLifetimeScope(b => b.RegisterInstance(new ProxyGenerator().CreateInterfaceProxyWithoutTarget<IMessageBoxExService>(new DontSave()))))
+                    {
+                        ContainerFactoryBase.UpdateContainerForTests(scope);
+                        var command = Zaldaren.Design.Commands.Command.GetCommand<ElbeLia.Commands.NewCommand>();
+                        command.Update();
+                        Assert.Throws<NotSupportedException>(() => command.Execute(Array.Empty<object>()));
+                    }
+
+                    Assert.Null(ProjectFile.Current);
+                    Assert.DoesNotContain(ProjectFile.GetAutoRecoveryFiles(), files => files.FileName == path);
+                }
+                finally
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(outer);
+                    ProjectFile.DeleteAutoRecoveryFiles(path);
+                }
+            });
         }
 
         // What the save writes of a story up to the theme part, where it stops under Mono (the
@@ -206,6 +291,30 @@ namespace Zaldaren.Tests.Authoring
             {
                 Offered.Add((fileName, copies));
                 return OpenResult.Unknown;
+            }
+        }
+
+        /// <summary>The author's answer to the save prompt: Don't save.</summary>
+        private sealed class DontSave : IInterceptor
+        {
+            public void Intercept(IInvocation invocation) => invocation.ReturnValue = DialogResult.No;
+        }
+
+        /// <summary>Whether this instance of the program is the first (the named mutex's answer at Host.Load).</summary>
+        private sealed class Instance : IInterceptor
+        {
+            public bool First { get; set; } = true;
+
+            public void Intercept(IInvocation invocation)
+            {
+                if (invocation.Method.Name == "get_" + nameof(IEnvironmentSettings.IsFirstInstance))
+                {
+                    invocation.ReturnValue = First;
+                }
+                else
+                {
+                    invocation.Proceed();
+                }
             }
         }
 

@@ -71,6 +71,8 @@ namespace ElbeLia.Commands
                    if( MainForm != null )
                       MainForm.CloseSlidePages();
             
+                   // Saved or let go: the project's recovery copies go with it.
+                   ProjectFile.DeleteAutoRecoveryFiles( ProjectFile.Current.FileName );
                    ProjectFile.Current.Dispose();
                    // Cleared after disposal so nothing reaches the disposed project.
                    ProjectFile.Current = null;

@@ -449,6 +449,8 @@ namespace ElbeLia.Forms
                                 // successfully, inside a batch operation named for the close.
                                 using (new BatchOperation("Close", projectFile.Project, true, "OpenProject"))
                                 {
+                                    // Saved or let go: its recovery copies go with it.
+                                    ProjectFile.DeleteAutoRecoveryFiles(currentProjectFile.FileName);
                                     currentProjectFile.Dispose();
                                 }
                             }

@@ -22,6 +22,8 @@ public sealed class TableInplaceEditorManager : ITableInplaceEditorManager
     public TableInplaceEditorManager(ITableShape tableShape)
     {
         this.tableShape = tableShape;
+        // An edit that the slide view ends itself (a click on the stage, a save, another slide) unmarks the cell too.
+        ((Shape)tableShape).Edited += (_, _) => EndCellEditing();
     }
 
     /// <summary>Selects the cell under the point (in table coordinates) and edits it.</summary>
@@ -54,9 +56,12 @@ public sealed class TableInplaceEditorManager : ITableInplaceEditorManager
         {
             return;
         }
-        EndCellEditing();
+        // The table has one formatter for all its cells: the slide view keeps an edit open on it,
+        // so the edited cell's text is committed before the next cell's is opened.
+        CancelInplaceEdit();
         editedCell = cell;
         editedCell.Editing = true;
+        tableShape.TableTextFormatterDelegate.SetContextForCell(cell);
         tableShape.Layer.InlineEdit(c, null);
     }
 

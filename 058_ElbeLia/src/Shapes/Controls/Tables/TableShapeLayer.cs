@@ -103,6 +103,11 @@ namespace ElbeLia.Shapes.Controls.Tables
         public override bool CanRotate => false;
 
         /// <summary>
+        ///     A table's cells are edited in place, one at a time (the table shape itself is not).
+        /// </summary>
+        protected override bool CanInlineEdit => true;
+
+        /// <summary>
         /// Gets or sets the index of the changed cell.
         /// </summary>
         /// <value>The index of the changed cell.</value>
