@@ -68,6 +68,9 @@ namespace Zaldaren.Windows.Forms {
             }
 
             item.IndexInRow = index++;
+            // The row may paint before SetColumnWidths reaches the item (under Mono, hiding a cell's
+            // check box repaints the row at once), and an item paints from its column.
+            item.Column = col;
             Items.Add(item);
             items.Add(item);
          }

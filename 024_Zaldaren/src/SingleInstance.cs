@@ -79,7 +79,12 @@ public sealed class SingleInstance : ISingleInstance, IDisposable
         {
             // Each connection gets its own server stream, which the request handler disposes
             NamedPipeServerStream npServer = new(PipeName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
-            await npServer.WaitForConnectionAsync(cancellation.Token).ConfigureAwait(false);
+            // Under Mono the token does not end a pending wait; disposing the stream does, and takes
+            // its socket away.
+            using (cancellation.Token.Register(npServer.Dispose))
+            {
+                await npServer.WaitForConnectionAsync(cancellation.Token).ConfigureAwait(false);
+            }
 
             // Not awaited, so the next client is accepted while this one is handled.
             RequestsHandlerAsync(npServer).Forget();
@@ -153,6 +158,7 @@ public sealed class SingleInstance : ISingleInstance, IDisposable
 
     public void Dispose()
     {
+        cancellation.Cancel();
         cancellation.Dispose();
         firstInstanceWaitHandle.Dispose();
         activationWaitHandle.Dispose();

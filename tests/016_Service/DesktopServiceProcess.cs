@@ -37,7 +37,7 @@ namespace Zaldaren.Tests.DesktopService
         private const string WindowCaption = "Zaldaren.ThreeSixty.Service";
 
         private static readonly object ChannelLock = new object();
-        private static bool isChannelRegistered;
+        private static IpcChannel clientChannel;
 
         private readonly IJsonRpcConfiguration jsonRpcConfiguration = new JsonRpcConfigurationFactory().Create();
         private readonly string dataHome;
@@ -165,8 +165,21 @@ namespace Zaldaren.Tests.DesktopService
         {
             if (!Process.HasExited)
             {
+                // Killed, the program leaves its channel's and its pipe's sockets behind.
                 Process.Kill();
                 Process.WaitForExit();
+                File.Delete(Path.Combine(Path.GetTempPath(), new DefaultRemotingConfiguration().Server.Channel.Port));
+                File.Delete(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName));
+            }
+
+            // The client channel's socket goes with it.
+            lock (ChannelLock)
+            {
+                if (clientChannel != null)
+                {
+                    ChannelServices.UnregisterChannel(clientChannel);
+                    clientChannel = null;
+                }
             }
 
             Process.Dispose();
@@ -193,7 +206,7 @@ namespace Zaldaren.Tests.DesktopService
         {
             lock (ChannelLock)
             {
-                if (isChannelRegistered)
+                if (clientChannel != null)
                 {
                     return;
                 }
@@ -201,8 +214,8 @@ namespace Zaldaren.Tests.DesktopService
                 // The client info goes by reference, so the service calls back on a channel of
                 // this process.
                 var properties = new Hashtable { ["portName"] = "zaldaren-tests-" + Process.GetCurrentProcess().Id, ["name"] = "zaldaren-tests" };
-                ChannelServices.RegisterChannel(new IpcChannel(properties, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full }), false);
-                isChannelRegistered = true;
+                clientChannel = new IpcChannel(properties, new BinaryClientFormatterSinkProvider(), new BinaryServerFormatterSinkProvider { TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full });
+                ChannelServices.RegisterChannel(clientChannel, false);
             }
         }
 

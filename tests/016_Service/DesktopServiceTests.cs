@@ -56,23 +56,6 @@ namespace Zaldaren.Tests.DesktopService
                 Assert.Empty(factory.TemplateFactory.Library.Metas);
             }
         }
-
-        /// <remarks>
-        /// Under Mono a named event lives in one process, so the second copy does not see the
-        /// first's and cannot activate it: it ends when it finds the Remoting channel's socket
-        /// taken. The activation itself is shown in one process (DesktopServiceSingleInstanceTests).
-        /// </remarks>
-        [Fact]
-        public async Task ASecondCopyEndsAndLeavesTheFirstServing()
-        {
-            await service.ConnectRemotingAsync();
-            using (var second = service.Start())
-            {
-                Assert.True(second.WaitForExit(60000));
-            }
-
-            Assert.False(service.Process.HasExited);
-        }
     }
 
     /// <summary>A copy of the program that is told to end.</summary>

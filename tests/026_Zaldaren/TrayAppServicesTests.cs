@@ -144,6 +144,8 @@ namespace Zaldaren.Tests.ThreeSixtyApp
                         }
 
                         File.Delete(pipe);
+                        // Killed, it leaves its bootstrapper host's pipe behind as well.
+                        File.Delete(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + Endpoints.Bootstrapper.AbsolutePath.Trim('/').Replace('/', '\\')));
                         Directory.Delete(dataHome, true);
                     }
                 }
