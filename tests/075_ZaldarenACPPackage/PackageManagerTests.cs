@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zaldaren.ACP.Package;
@@ -47,7 +46,9 @@ namespace Zaldaren.Tests.ACPPackage
 
             string[] listed = null;
             Exception error = null;
-            var thread = new Thread(() =>
+            // On the run's one Windows Forms thread, as the program shows it from its own: a second
+            // thread of Windows Forms beside that one crashes Mono's X11 driver.
+            WindowsFormsThread.Context.Send(_ =>
             {
                 using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
                 {
@@ -80,10 +81,7 @@ namespace Zaldaren.Tests.ACPPackage
                         error = exception;
                     }
                 }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(30)), "The package manager did not close.");
+            }, null);
             if (error != null)
                 throw new Exception("Showing the package manager failed.", error);
 
