@@ -23,14 +23,16 @@ namespace Zaldaren.Tests.WindowsForms
         public MessageBoxTests(ProductContainerFixture fixture) => this.fixture = fixture;
 
         /// <summary>
-        /// Runs <paramref name="show"/> on a UI thread of its own; once the box is open,
+        /// Runs <paramref name="show"/> on the run's Windows Forms thread; once the box is open,
         /// <paramref name="press"/> acts on it like the user.
         /// </summary>
         private T WithMessageBox<T>(Func<T> show, Action<MetroMessageBox> press)
         {
             T result = default;
             Exception error = null;
-            var thread = new Thread(() =>
+            // On the run's one Windows Forms thread: a second thread of Windows Forms beside it
+            // crashes Mono's X11 driver.
+            WindowsFormsThread.Context.Send(_ =>
             {
                 using (var scope = fixture.Container.BeginLifetimeScope(builder => builder.RegisterType<MessageBoxExService>().As<IMessageBoxExService>()))
                 using (var timer = new System.Windows.Forms.Timer { Interval = 50 })
@@ -59,10 +61,7 @@ namespace Zaldaren.Tests.WindowsForms
                         ContainerFactoryBase.UpdateContainerForTests(saved);
                     }
                 }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(20)), "The message box did not close.");
+            }, null);
             if (error != null)
                 throw new Exception("Showing the message box failed.", error);
             return result;

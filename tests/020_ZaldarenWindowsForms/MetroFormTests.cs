@@ -81,10 +81,12 @@ namespace Zaldaren.Tests.WindowsForms
         private static void RunOnStaThread(Action action)
         {
             Exception failure = null;
-            var thread = new Thread(() =>
+            ThreadExceptionEventHandler handler = (_, e) => failure ??= e.Exception;
+            // On the run's one Windows Forms thread: a second thread of Windows Forms beside it
+            // crashes Mono's X11 driver.
+            WindowsFormsThread.Context.Send(_ =>
             {
-                // A fault while the form handles its messages fails the test with that fault.
-                Application.ThreadException += (_, e) => failure ??= e.Exception;
+                Application.ThreadException += handler;
                 try
                 {
                     action();
@@ -93,11 +95,11 @@ namespace Zaldaren.Tests.WindowsForms
                 {
                     failure ??= e;
                 }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the form did not finish within a minute");
+                finally
+                {
+                    Application.ThreadException -= handler;
+                }
+            }, null);
             if (failure != null)
                 throw new Exception(failure.Message, failure);
         }

@@ -176,13 +176,16 @@ namespace Zaldaren.Tests.WindowsForms
             }
         }
 
-        /// <summary>Runs the form on a thread of its own; a fault while it handles its messages fails the test.</summary>
+        /// <summary>Runs the form on the run's Windows Forms thread; a fault while it handles its messages fails the test.</summary>
         private static void RunOnStaThread(Action action)
         {
             Exception failure = null;
-            var thread = new Thread(() =>
+            ThreadExceptionEventHandler handler = (_, e) => failure ??= e.Exception;
+            // On the run's one Windows Forms thread: a second thread of Windows Forms beside it
+            // crashes Mono's X11 driver.
+            WindowsFormsThread.Context.Send(_ =>
             {
-                Application.ThreadException += (_, e) => failure ??= e.Exception;
+                Application.ThreadException += handler;
                 try
                 {
                     action();
@@ -191,11 +194,11 @@ namespace Zaldaren.Tests.WindowsForms
                 {
                     failure ??= e;
                 }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.IsBackground = true;
-            thread.Start();
-            Assert.True(thread.Join(TimeSpan.FromSeconds(60)), "the form did not finish within a minute");
+                finally
+                {
+                    Application.ThreadException -= handler;
+                }
+            }, null);
             if (failure != null)
                 throw new Exception(failure.Message, failure);
         }
