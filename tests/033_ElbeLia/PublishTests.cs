@@ -66,6 +66,88 @@ namespace Zaldaren.Tests.AuthoringStart
         [InlineData(false)]
         public async Task APublishWritesEachChosenLanguageInItsLanguage(bool eachInItsOwnFolder)
         {
+            await WithWebTarget((story, web, output) =>
+            {
+                var primary = story.Languages.PrimaryLanguage;
+                var french = story.Languages.GetOrAdd("fr-FR");
+                web.UI.Languages = eachInItsOwnFolder ? new List<Zaldaren.Translation.ILanguage> { primary, french } : new List<Zaldaren.Translation.ILanguage> { french };
+                web.UI.LanguageOutputType = LanguageOutputType.SeparatedIntoIndividualFolders;
+                var writers = new RecordedWriters(story);
+                PublishArgs published = null;
+
+                // As the publish dialog's Publish button hands the panel's choices on.
+                web.Publish(writers, new PublishArgs
+                {
+                    OutputFolder = output,
+                    Languages = web.UI.Languages,
+                    PrimaryLanguage = ProjectProvider.Current.Languages.PrimaryLanguage,
+                    LanguageOutputType = web.UI.LanguageOutputType,
+                }, (sender, e) => published = e);
+
+                var folder = Path.Combine(output, story.OutputFolderName);
+                var (written, language, outputType) = Assert.Single(writers.Created);
+                Assert.Equal(eachInItsOwnFolder ? Path.Combine(folder, primary.Name) : folder, written);
+                Assert.Equal(eachInItsOwnFolder ? primary : french, language);
+                Assert.Equal(eachInItsOwnFolder ? LanguageOutputType.SeparatedIntoIndividualFolders : LanguageOutputType.SingleLanguageFolder, outputType);
+                Assert.Contains("PlayerPromptCreator.CreateVectorTextObj", published.FailureException.ToString());
+            });
+        }
+
+        // "Publish all languages in one package" on the Web target: one player, whose launch page holds the
+        // languages' titles and the shipped script that applies the browser's (or the default) language.
+        [Fact]
+        public async Task AWebPublishOfAllLanguagesInOnePackageHasTheirDataAndScriptInItsLaunchPage()
+        {
+            await WithWebTarget((story, web, output) =>
+            {
+                var (page, _) = PublishWithLaunchPage(story, web, output, story.Languages.PrimaryLanguage, story.Languages.GetOrAdd("fr-FR"));
+
+                var html = File.ReadAllText(page);
+                Assert.Contains("window.globals.localization = ", html);
+                Assert.Contains("\"langCode\": \"fr-FR\"", html);
+                Assert.Contains(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "player", "snippets", "localization.js")), html);
+                Assert.DoesNotMatch("__[A-Z0-9_]+__", html);
+            });
+        }
+
+        // The success page's View on a Web publish opens the course's launch page, not the analytics frame
+        // written before it.
+        [Fact]
+        public async Task ViewOnAWebPublishOpensItsLaunchPage()
+        {
+            await WithWebTarget((story, web, output) =>
+            {
+                var (page, files) = PublishWithLaunchPage(story, web, output, story.Languages.PrimaryLanguage);
+
+                Assert.Contains(Path.Combine(Path.GetDirectoryName(page), "analytics-frame.html"), files);
+                Assert.Equal(page, web.GetLaunchPage(files));
+            });
+        }
+
+        /// <summary>
+        /// The Web target's publish of the languages the publish dialog hands it, in one package, with its launch page as
+        /// PublishWorker writes it once the player is written (in the publish's completion, while its settings stand;
+        /// white pages). Under Mono the player's writing stops at the prompt scene's text (b), the page colour at (a).
+        /// </summary>
+        private static (string Page, IList<string> Files) PublishWithLaunchPage(Story story, TargetContext web, string output, params Zaldaren.Translation.ILanguage[] languages)
+        {
+            var writers = new RecordedWriters(story);
+            (string, IList<string>) published = default;
+            web.Publish(writers, new PublishArgs { OutputFolder = output, Languages = languages, PrimaryLanguage = languages[0], LanguageOutputType = LanguageOutputType.CombinedIntoOneFolder }, (sender, e) =>
+            {
+                Assert.Contains("PlayerPromptCreator.Create", e.FailureException.ToString());
+                var writer = Assert.Single(writers.Writers);
+                var folder = Path.Combine(output, story.OutputFolderName);
+                Html.SaveToFile(writer, folder, "Fire Safety", story.Description, story.PlayerData.NavigationSettings, story.PlayerData.GetLanguages(writer),
+                    System.Drawing.Color.White, story.PlayerData.ColorScheme.GetHtmlPagePreloaderColor());
+                published = (Path.Combine(folder, new ContentFileNameBuilder(writer).HtmlFileName), e.Files);
+            });
+            return published;
+        }
+
+        /// <summary>The Web target as the Publish command makes it, on a new story, publishing to a temporary folder.</summary>
+        private async Task WithWebTarget(Action<Story, TargetContext, string> test)
+        {
             var output = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             var savedContent = Zaldaren.Instances.InProductContent;
             try
@@ -76,32 +158,9 @@ namespace Zaldaren.Tests.AuthoringStart
                     ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
                     Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new CommandLineTimelineServiceProvider();
                     Zaldaren.Instances.InProductContent = ContainerFactoryBase.Container.Resolve<Zaldaren.IInProductContent>();
-                    var story = file.Story;
-                    var primary = story.Languages.PrimaryLanguage;
-                    var french = story.Languages.GetOrAdd("fr-FR");
                     using (var targets = new ElbeLia.Commands.PublishCommand().CreatePublishTargets())
                     {
-                        var web = targets.Targets.Cast<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
-                        web.UI.Languages = eachInItsOwnFolder ? new List<Zaldaren.Translation.ILanguage> { primary, french } : new List<Zaldaren.Translation.ILanguage> { french };
-                        web.UI.LanguageOutputType = LanguageOutputType.SeparatedIntoIndividualFolders;
-                        var writers = new RecordedWriters(story);
-                        PublishArgs published = null;
-
-                        // As the publish dialog's Publish button hands the panel's choices on.
-                        web.Publish(writers, new PublishArgs
-                        {
-                            OutputFolder = output,
-                            Languages = web.UI.Languages,
-                            PrimaryLanguage = ProjectProvider.Current.Languages.PrimaryLanguage,
-                            LanguageOutputType = web.UI.LanguageOutputType,
-                        }, (sender, e) => published = e);
-
-                        var folder = Path.Combine(output, story.OutputFolderName);
-                        var (written, language, outputType) = Assert.Single(writers.Created);
-                        Assert.Equal(eachInItsOwnFolder ? Path.Combine(folder, primary.Name) : folder, written);
-                        Assert.Equal(eachInItsOwnFolder ? primary : french, language);
-                        Assert.Equal(eachInItsOwnFolder ? LanguageOutputType.SeparatedIntoIndividualFolders : LanguageOutputType.SingleLanguageFolder, outputType);
-                        Assert.Contains("PlayerPromptCreator.CreateVectorTextObj", published.FailureException.ToString());
+                        test(file.Story, targets.Targets.Cast<TargetContext>().Single(t => t.InvariantLanguageName == "Web"), output);
                     }
 
                     return Task.CompletedTask;
@@ -124,11 +183,14 @@ namespace Zaldaren.Tests.AuthoringStart
         {
             public List<(string Folder, Zaldaren.Translation.ILanguage Language, LanguageOutputType OutputType)> Created { get; } = new();
 
+            public List<Zaldaren.Player.IPlayerWriter> Writers { get; } = new();
+
             public Zaldaren.Player.IPlayerWriter Create(string outputFolder, Zaldaren.Player.PlayerWriterSettings settings, object userData = null)
             {
                 var publish = settings.PublishSettingsOverride ?? story.PlayerPublishSettings;
                 Created.Add((outputFolder, publish.Language, publish.LanguageOutputType));
-                return new PlayerWriterFactory().Create(outputFolder, settings, userData);
+                Writers.Add(new PlayerWriterFactory().Create(outputFolder, settings, userData));
+                return Writers[Writers.Count - 1];
             }
         }
 

@@ -346,11 +346,7 @@ public class TargetContext : IPublishTarget, IDisposable
     /// </summary>
     public virtual void View(IList<string> files, ILanguage language = null)
     {
-        // The launch page is the HTML file nearest the output folder's top.
-        var file = files?.Where(f => f.EndsWith(".html", StringComparison.OrdinalIgnoreCase))
-                       .OrderBy(f => f.Count(c => c == Path.DirectorySeparatorChar || c == Path.AltDirectorySeparatorChar))
-                       .FirstOrDefault()
-                   ?? files?.FirstOrDefault();
+        var file = GetLaunchPage(files);
         if (string.IsNullOrEmpty(file))
             return;
 
@@ -358,6 +354,15 @@ public class TargetContext : IPublishTarget, IDisposable
         {
         }
     }
+
+    /// <summary>
+    /// The page a course starts from, as its launch pages name it (the LMS launch page where one was
+    /// written, else the player's launch page), else the first published file.
+    /// </summary>
+    internal string GetLaunchPage(IList<string> files) =>
+        new[] { ContentFileNameBuilder.LmsFileName, (PlayerContentProvider ?? Project)?.PlayerPublishSettings.ContentName + ".html" }
+            .Select(page => files?.FirstOrDefault(f => string.Equals(Path.GetFileName(f), page, StringComparison.OrdinalIgnoreCase)))
+            .FirstOrDefault(f => f != null) ?? files?.FirstOrDefault();
 
     /// <summary>
     /// The publish targets dispose their targets with the dialog: the target's panel goes with it.
