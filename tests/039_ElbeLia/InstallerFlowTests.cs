@@ -155,14 +155,38 @@ namespace Zaldaren.Tests.BootstrapperV5
             Assert.Throws<ArgumentOutOfRangeException>(() => FinishedViewModel.CreateInstallationComplete(LaunchAction.Repair, model, null));
         }
 
+        /// <summary>
+        /// The uninstall page the main view model asks its factory for: while the program runs its command
+        /// warns (063's MainView shows the warning in a message window, read, not run, here); once the
+        /// program has closed, it plans the uninstall.
+        /// </summary>
+        [Fact]
+        public void Uninstall_warns_while_the_program_runs_and_plans_once_it_has_closed()
+        {
+            var processes = new Processes { Running = true };
+            var pages = new ViewModelFactory(NewModel(processes), null, new SystemSoundsWrapper(), new DelegateCommandFactory(), null, null);
+            var uninstall = (UninstallViewModel)pages.CreateUninstall(new MainViewModelDouble());
+            var warnings = new List<string>();
+            uninstall.OnShowWarning += (sender, e) => warnings.Add(e.WarningMessage);
+
+            uninstall.UninstallCommand.Execute(null);
+            Assert.Equal("Application running Storyline", Assert.Single(warnings));
+            Assert.NotEqual(LaunchAction.Uninstall, engine.PlannedAction);
+
+            processes.Running = false;
+            uninstall.UninstallCommand.Execute(null);
+            Assert.Single(warnings);
+            Assert.Equal(LaunchAction.Uninstall, engine.PlannedAction);
+        }
+
         private InstallOptions NewOptions(params string[] commandLine) =>
             new InstallOptions(new StandInCommand(commandLine), new EnvironmentDouble(), Cultures(), engine, registry);
 
-        private ElbeLia.Bootstrapper.Application.Models.Model NewModel()
+        private ElbeLia.Bootstrapper.Application.Models.Model NewModel(IProcessFactory processes = null)
         {
             var logger = new Logger(engine);
             var command = new StandInCommand(new[] { "-quiet" });
-            return new ElbeLia.Bootstrapper.Application.Models.Model(command, engine, new InstallProperties(engine, logger), new ProcessFactory(logger), Cultures(),
+            return new ElbeLia.Bootstrapper.Application.Models.Model(command, engine, new InstallProperties(engine, logger), processes ?? new ProcessFactory(logger), Cultures(),
                              new ErrorMessageFactory().Create(), NewOptions());
         }
 
@@ -195,6 +219,21 @@ namespace Zaldaren.Tests.BootstrapperV5
             public string[] GetValueNames(string keyName) => throw new NotSupportedException();
 
             public void DeleteKeyTree(string keyName) => throw new NotSupportedException();
+        }
+
+        /// <summary>The machine's processes: the program, while running, is one other than the setup's own (pid 1).</summary>
+        private sealed class Processes : IProcessFactory
+        {
+            public bool Running { get; set; }
+
+            public void StartNew(string filePath, string arguments) => throw new NotSupportedException();
+
+            public void StartNewNonElevated(string filePath, string arguments) => throw new NotSupportedException();
+
+            public IProcess GetCurrentProcess() => new ProcessWrapper(System.Diagnostics.Process.GetCurrentProcess());
+
+            public IEnumerable<IProcess> GetProcessesByName(string name) =>
+                Running ? new IProcess[] { new ProcessWrapper(System.Diagnostics.Process.GetProcessById(1)) } : new IProcess[0];
         }
 
         private sealed class MainViewModelDouble : IMainViewModel

@@ -200,6 +200,35 @@ namespace Zaldaren.Tests.Bootstrapper
             Assert.Equal(1, dispatcher.Shutdowns);
         }
 
+        /// <summary>
+        /// The uninstall page the main view model asks its factory for: while the program runs its command
+        /// warns (its UninstallView shows the warning in a message window, read, not run, here); once the
+        /// program has closed, it plans the uninstall.
+        /// </summary>
+        [Fact]
+        public void Uninstall_warns_while_the_program_runs_and_plans_once_it_has_closed()
+        {
+            burn.Variables["ProcessNames"] = "Storyline";
+            Start();
+            var processes = new Processes { Running = true };
+            var model = new InstallerModel(new BootstrapperCommandWrapper(application.Command), engine, new InstallProperties(engine), processes, null, null, null);
+            var pages = new ViewModelFactory(application, model, null, new SystemSoundsWrapper(), new DelegateCommandFactory(), null, null);
+            var uninstall = (UninstallViewModel)pages.CreateUninstall(new MainViewModelDouble());
+            var warnings = new List<string>();
+            var planned = new ManualResetEventSlim();
+            uninstall.OnShowWarning += (sender, e) => warnings.Add(e.WarningMessage);
+            application.PlanComplete += (sender, e) => planned.Set();
+
+            uninstall.UninstallCommand.Execute(null);
+            Assert.Equal("Application running Storyline", Assert.Single(warnings));
+
+            processes.Running = false;
+            uninstall.UninstallCommand.Execute(null);
+            Assert.True(planned.Wait(Patience));
+            Assert.Single(warnings);
+            Assert.Equal(LaunchAction.Uninstall, burn.PlannedAction);
+        }
+
         /// <summary>The engine's part of starting the application, without running it (its Run needs WPF).</summary>
         private void Start(params string[] commandLine)
         {
@@ -283,6 +312,21 @@ namespace Zaldaren.Tests.Bootstrapper
             public void Cancel() => throw new NotSupportedException();
 
             public void Close() => throw new NotSupportedException();
+        }
+
+        /// <summary>The machine's processes: the program, while running, is one other than the setup's own (pid 1).</summary>
+        private sealed class Processes : IProcessFactory
+        {
+            public bool Running { get; set; }
+
+            public void StartNew(string filePath, string arguments) => throw new NotSupportedException();
+
+            public void StartNewNonElevated(string filePath, string arguments) => throw new NotSupportedException();
+
+            public IProcess GetCurrentProcess() => new ProcessWrapper(System.Diagnostics.Process.GetCurrentProcess());
+
+            public IEnumerable<IProcess> GetProcessesByName(string name) =>
+                Running ? new IProcess[] { new ProcessWrapper(System.Diagnostics.Process.GetProcessById(1)) } : new IProcess[0];
         }
 
         private sealed class Conflicts : IConflictingPackageHandler

@@ -29,6 +29,8 @@ internal sealed class StorylineBootstrapperApplication : BootstrapperApplication
     protected override void Run()
     {
         Events.Initialize();
+        // The WiX v3 edition's MainView shows its warnings in that edition's MessageWindow, which closes through its events.
+        Zaldaren.Bootstrapper.Application.ViewModels.Events.Initialize();
         var logger = new Logger(engine);
         var dispatcher = new DispatcherWrapper(Dispatcher.CurrentDispatcher);
         var environment = new EnvironmentWrapper();
