@@ -161,9 +161,9 @@ namespace ElbeLia
             builder.RegisterAutoActivatingSingleton<Zaldaren.Analytics.AnalyticsSession>(args => Zaldaren.Instances.AnalyticsSession = args.Instance);
 
             // The main window's: the ribbon's contextual tab for the selected shape (a context counts once
-            // the window's ribbon has a tab for it) and the recording shortcuts.
+            // the window's ribbon has a tab for it; a tab holds its context upper-cased) and the recording shortcuts.
             builder.Register(_ => new RibbonEditingContextRules(context =>
-                    Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context) == true))
+                    Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context.ToUpper()) == true))
                 .SingleInstance();
             builder.RegisterType<ElbeLia.Capture.Settings.KeyboardShortcutSettings>().AsSelf().AsImplementedInterfaces().SingleInstance();
             // The accessibility checker's list in the window's bottom panel.

@@ -287,11 +287,11 @@ public abstract class MainForm : MainFormBase
     }
 
     /// <summary>
-    /// The editing context of the selected shapes. The window's own contexts (picture, sound,
-    /// drawing ...) are the ribbon tabs it adds for its shape kinds; the design part names none,
-    /// so the selection shows the ribbon without contextual tabs.
+    /// The editing context of the selected shapes (allSame turns false when they differ). The
+    /// window's own contexts (picture, sound, drawing ...) are the ribbon tabs it adds for its shape
+    /// kinds, so the window gives them; the design part alone names none.
     /// </summary>
-    protected string GetEditingContextFromSelection(IReadOnlyList<IShape> shapes, ref bool allSame) => string.Empty;
+    protected virtual string GetEditingContextFromSelection(IReadOnlyList<IShape> shapes, ref bool allSame) => string.Empty;
 
     /// <summary>Ends the ribbon's live preview, putting the selection back.</summary>
     protected void StopLivePreview()

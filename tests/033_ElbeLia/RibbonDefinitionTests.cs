@@ -126,6 +126,31 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
+        // The rules the main window is handed for its selection's tab: a table gets the Table tab
+        // of the shipped definitions, a table after another object's context (a mixed selection)
+        // none, and a picture is left to the window's own contexts. The lookup is written as the
+        // program's module gives it (a tab holds its context upper-cased): the module and the
+        // window that joins them need WPF to load.
+        [Fact]
+        public void TheRulesGiveATableItsTabAMixedSelectionNoneAndLeaveAPictureToTheWindow()
+        {
+            Zaldaren.Tests.Design.CommandTests.InStory(fixture, (file, _) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(scene => scene.Slides).Single();
+                // made as the program's factory makes it (its initialization stops at (a) under Mono)
+                var table = Zaldaren.Design.ShapeFactory.Create<ElbeLia.Shapes.Controls.Tables.TableShape>(_ => { });
+                var picture = Zaldaren.Tests.Design.CommandTests.AddPicture(slide, System.Drawing.RectangleF.Empty);
+                WithRibbon(new[] { "ElbeLia.Commands.TableCommands.RibbonTabTableToolsDesignCommand" }, (window, commands) =>
+                {
+                    var rules = new ElbeLia.Forms.RibbonEditingContextRules(context =>
+                        window.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context.ToUpper()));
+                    Assert.Equal(Tuple.Create("Table", true), rules.GetEditingContextForShape(table, null));
+                    Assert.Equal(Tuple.Create(string.Empty, true), rules.GetEditingContextForShape(table, "Picture"));
+                    Assert.Equal(Tuple.Create(string.Empty, false), rules.GetEditingContextForShape(picture, null));
+                });
+            });
+        }
+
         /// <summary>
         /// Opens the window over the program's modules, with no project open and nothing selected,
         /// and the given command classes as the program's command set.

@@ -572,12 +572,12 @@ namespace ElbeLia.Forms
 
         public override void UpdateEditingContext(bool selectTab = false)
         {
-            // View 2 clears the editing context, and view 14 leaves it unchanged unless a tab is
-            // being selected.
-            bool flag = this.View == 2 && !selectTab;
+            // The story view (view 2) shows its own tab, as its command says; view 14 leaves the
+            // editing context unchanged unless a tab is being selected.
+            bool flag = this.View == 2;
             if (flag)
             {
-                this.SetEditingContext(string.Empty);
+                this.SetEditingContext(RibbonEditingContextRules.ContextStoryboard, selectTab);
             }
             else
             {
@@ -590,6 +590,36 @@ namespace ElbeLia.Forms
                     this.SetEditingContext(editingContextFromSelection, selectTab);
                 }
             }
+        }
+
+        /// <summary>
+        /// Each shape's context: the rules' for their kinds first, else the window's own for the
+        /// shape's kind; shapes of different contexts show none.
+        /// </summary>
+        protected override string GetEditingContextFromSelection(IReadOnlyList<IShape> shapes, ref bool allSame)
+        {
+            string? context = null;
+            foreach (var shape in shapes)
+            {
+                var rule = this.editingContextRules.GetEditingContextForShape(shape, context);
+                var shapeContext = rule.Item2 ? rule.Item1 : shape switch
+                {
+                    Zaldaren.Design.Characters.ICharacterShape => ContextCharacter,
+                    Zaldaren.Design.Shapes.IPictureShape => ContextPicture,
+                    Zaldaren.Design.Shapes.Controls.IVideoShape => ContextMovie,
+                    Zaldaren.Design.Shapes.ISound => ContextSound,
+                    Zaldaren.Design.Shapes.IWebObjectShape => ContextWebObject,
+                    Zaldaren.Design.Shapes.Simple.Buttons.IRadioButtonShape => ContextRadioButton,
+                    Zaldaren.Design.Shapes.Simple.Buttons.ICheckBoxShape => ContextCheckBox,
+                    Zaldaren.Design.Shapes.Simple.Buttons.IButtonShape => ContextButton,
+                    Zaldaren.Design.Shapes.ITextBox => ContextDrawing,
+                    _ => string.Empty
+                };
+                allSame &= context == null || context == shapeContext;
+                context = shapeContext;
+            }
+
+            return allSame ? context ?? string.Empty : string.Empty;
         }
 
         public override void GoBack()
