@@ -75,6 +75,9 @@ namespace ElbeLia
         /// </summary>
         const string TimeManagerPropertiesCommandName = "TimeManagerProperties";
 
+        internal static bool IsEditingContextTabLoaded(string context) =>
+            Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context.ToUpper()) == true;
+
         protected override void Load(Autofac.ContainerBuilder builder)
         {
             base.Load(builder);
@@ -162,9 +165,7 @@ namespace ElbeLia
 
             // The main window's: the ribbon's contextual tab for the selected shape (a context counts once
             // the window's ribbon has a tab for it; a tab holds its context upper-cased) and the recording shortcuts.
-            builder.Register(_ => new RibbonEditingContextRules(context =>
-                    Zaldaren.Windows.Forms.Forms.MainFormBase.Current?.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context.ToUpper()) == true))
-                .SingleInstance();
+            builder.Register(_ => new RibbonEditingContextRules(IsEditingContextTabLoaded)).SingleInstance();
             builder.RegisterType<ElbeLia.Capture.Settings.KeyboardShortcutSettings>().AsSelf().AsImplementedInterfaces().SingleInstance();
             // The accessibility checker's list in the window's bottom panel.
             builder.RegisterType<Zaldaren.Design.ErrorList.View.AccessibilityIssueListView>().As<Zaldaren.Design.AccessibilityChecker.IAccessibilityIssueListView>().SingleInstance();

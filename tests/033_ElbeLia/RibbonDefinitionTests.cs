@@ -128,9 +128,8 @@ namespace Zaldaren.Tests.AuthoringStart
 
         // The rules the main window is handed for its selection's tab: a table gets the Table tab
         // of the shipped definitions, a table after another object's context (a mixed selection)
-        // none, and a picture is left to the window's own contexts. The lookup is written as the
-        // program's module gives it (a tab holds its context upper-cased): the module and the
-        // window that joins them need WPF to load.
+        // none, and a picture is left to the window's own contexts; through the module's lookup of
+        // the window's tabs (the module's Load and the window that joins them need WPF to load).
         [Fact]
         public void TheRulesGiveATableItsTabAMixedSelectionNoneAndLeaveAPictureToTheWindow()
         {
@@ -142,8 +141,9 @@ namespace Zaldaren.Tests.AuthoringStart
                 var picture = Zaldaren.Tests.Design.CommandTests.AddPicture(slide, System.Drawing.RectangleF.Empty);
                 WithRibbon(new[] { "ElbeLia.Commands.TableCommands.RibbonTabTableToolsDesignCommand" }, (window, commands) =>
                 {
-                    var rules = new ElbeLia.Forms.RibbonEditingContextRules(context =>
-                        window.Ribbon.Tabs.Cast<Zaldaren.Ribbon.Controls.RibbonTab>().Any(tab => tab.EditingContextReference == context.ToUpper()));
+                    var lookup = typeof(ElbeLia.Forms.RibbonEditingContextRules).Assembly.GetType("ElbeLia.Module", true)
+                        .GetMethod("IsEditingContextTabLoaded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+                    var rules = new ElbeLia.Forms.RibbonEditingContextRules((Func<string, bool>)lookup.CreateDelegate(typeof(Func<string, bool>)));
                     Assert.Equal(Tuple.Create("Table", true), rules.GetEditingContextForShape(table, null));
                     Assert.Equal(Tuple.Create(string.Empty, true), rules.GetEditingContextForShape(table, "Picture"));
                     Assert.Equal(Tuple.Create(string.Empty, false), rules.GetEditingContextForShape(picture, null));
