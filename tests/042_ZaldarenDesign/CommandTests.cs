@@ -158,6 +158,92 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The names that menus, popups and handlers look commands up by each find a command in the
+        // program's command set (loaded by its own UICommands from the library's command classes of
+        // those names), and a lookup by the design part's abstract publish command finds the
+        // program's publish command.
+        [Fact]
+        public void TheNamesMenusLookUpAndTheAbstractPublishCommandFindTheProgramsCommands()
+        {
+            var names = new[]
+            {
+                "RibbonZoomFit", "HideBackgroundGraphics", "RibbonShowContentOnHover", "RotateLeft", "ResetPictureAndSize",
+                "GradientFill", "FontHighlightColorNone", "MoreMotionPaths", "ReversePathDirection", "OrientShapeToPath",
+                "RibbonFontReplaceCommand", "RibbonSoundFromMediaLibrary", "StartRecordingPopup"
+            };
+            InStory(fixture, (file, window) =>
+            {
+                using var commands = new UICommands();
+                commands.LoadFromAssembly(new ProgramCommandClasses(names, typeof(PublishCommand)));
+                Assert.All(names, name => Assert.NotNull(commands.GetCommand(name)));
+                Zaldaren.Windows.Forms.Instances.UICommands = commands;
+                Assert.IsType<ElbeLia.Commands.PublishCommand>(Command.GetCommand<PublishCommand>());
+            });
+        }
+
+        // Rotate right turns the selected shape a quarter turn one way, rotate left the other; each
+        // is one undo step.
+        [Fact]
+        public void RotateLeftTurnsTheShapeTheOtherWayFromRotateRight()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var picture = AddPicture(slide, new RectangleF(100, 50, 80, 40));
+                picture.SelectOnly(ShapeSelectionReason.Added);
+                var right = Command.GetCommand<RotateRightCommand>();
+                right.Update();
+                right.Execute(Array.Empty<object>());
+                Assert.Equal(90, picture.Rotation);
+                file.Story.Undo();
+                var left = Command.GetCommand<RotateLeftCommand>();
+                left.Update();
+                Assert.True(left.Enabled);
+                left.Execute(Array.Empty<object>());
+                Assert.Equal(-90, picture.Rotation);
+                file.Story.Undo();
+                Assert.Equal(0, picture.Rotation);
+            });
+        }
+
+        /// <summary>
+        /// The library as the program's command set reads it, with only its command classes of the
+        /// given names and those deriving from the given class (the whole set needs the program's
+        /// every module, and WPF, to load).
+        /// </summary>
+        private sealed class ProgramCommandClasses : System.Reflection.Assembly
+        {
+            private readonly Type[] types;
+
+            public ProgramCommandClasses(string[] names, Type baseClass)
+            {
+                Type[] all;
+                try
+                {
+                    all = typeof(Command).Assembly.GetTypes();
+                }
+                catch (System.Reflection.ReflectionTypeLoadException e)
+                {
+                    all = e.Types.Where(type => type != null).ToArray();
+                }
+
+                types = all.Where(type =>
+                {
+                    try
+                    {
+                        return typeof(Zaldaren.Windows.Forms.CommandBase).IsAssignableFrom(type)
+                            && (names.Contains(Zaldaren.Windows.Forms.CommandAttribute.GetName(type)) || baseClass.IsAssignableFrom(type));
+                    }
+                    catch (Exception e) when (e is TypeLoadException || e is System.IO.IOException)
+                    {
+                        return false;
+                    }
+                }).ToArray();
+            }
+
+            public override Type[] GetTypes() => types;
+        }
+
         internal static Picture AddPicture(ISlideBase slide, RectangleF location)
         {
             using (var image = new Bitmap(40, 30))

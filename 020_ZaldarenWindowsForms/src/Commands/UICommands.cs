@@ -111,9 +111,20 @@ namespace Zaldaren.Windows.Forms.Commands
             return name != null && commandsByName.TryGetValue(name, out ICommand command) ? command : null;
         }
 
+        /// <summary>
+        /// The command of class T; for an abstract T (the design part's base of the program's own
+        /// command), the one loaded command that derives from it.
+        /// </summary>
         public T GetCommand<T>()
         {
-            return commandsByType.TryGetValue(typeof(T), out ICommand command) ? (T)command : default;
+            if (commandsByType.TryGetValue(typeof(T), out ICommand command))
+                return (T)command;
+
+            if (!typeof(T).IsAbstract)
+                return default;
+
+            T[] derived = commandsByType.Values.OfType<T>().Take(2).ToArray();
+            return derived.Length == 1 ? derived[0] : default;
         }
 
         public ICommand[] ToArray()

@@ -226,7 +226,7 @@ namespace Zaldaren.Design.UI
                 // The popup closes before the ZoomFit command runs.
                 this.ClosePopup();
 
-                var command = Command.GetCommand("ZoomFit");
+                var command = Command.GetCommand("RibbonZoomFit");
                 command.Execute();
             }
         }

@@ -166,7 +166,7 @@ namespace Zaldaren.Design.Toolbox.Tools
 						}
 					}
 				}
-				Command.GetCommand("RibbonHideBackgroundGraphics").Update(null);
+				Command.GetCommand("HideBackgroundGraphics").Update(null);
 			}
 		}
 
