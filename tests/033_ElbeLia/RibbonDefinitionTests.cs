@@ -141,9 +141,7 @@ namespace Zaldaren.Tests.AuthoringStart
                 var picture = Zaldaren.Tests.Design.CommandTests.AddPicture(slide, System.Drawing.RectangleF.Empty);
                 WithRibbon(new[] { "ElbeLia.Commands.TableCommands.RibbonTabTableToolsDesignCommand" }, (window, commands) =>
                 {
-                    var lookup = typeof(ElbeLia.Forms.RibbonEditingContextRules).Assembly.GetType("ElbeLia.Module", true)
-                        .GetMethod("IsEditingContextTabLoaded", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
-                    var rules = new ElbeLia.Forms.RibbonEditingContextRules((Func<string, bool>)lookup.CreateDelegate(typeof(Func<string, bool>)));
+                    var rules = new ElbeLia.Forms.RibbonEditingContextRules(ElbeLia.Module.IsEditingContextTabLoaded);
                     Assert.Equal(Tuple.Create("Table", true), rules.GetEditingContextForShape(table, null));
                     Assert.Equal(Tuple.Create(string.Empty, true), rules.GetEditingContextForShape(table, "Picture"));
                     Assert.Equal(Tuple.Create(string.Empty, false), rules.GetEditingContextForShape(picture, null));
