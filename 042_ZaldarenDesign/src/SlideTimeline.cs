@@ -10,7 +10,7 @@ namespace Zaldaren.Design;
 public class SlideTimeline : Zaldaren.Timeline.View.Timeline
 {
     public SlideTimeline(SlideView slideView)
-        : base(new ProjectTimelineServiceProvider())
+        : base(new ProjectTimelineServiceProvider(), typeof(Zaldaren.Timeline.View.TimelineTable), typeof(TimelineContextMenu))
     {
     }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Autofac;
 using Xunit;
@@ -11,6 +13,7 @@ using Zaldaren.Design.Shapes;
 using Zaldaren.Design.UI.Ribbon;
 using Zaldaren.Tests.AuthoringStart;
 using Zaldaren.Tests.Foundation;
+using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Tests.Design
@@ -156,6 +159,23 @@ namespace Zaldaren.Tests.Design
                 file.Story.Undo();
                 Assert.Empty(slide.Shapes);
             });
+        }
+
+        // The commands the timeline's menu names are in the program's command set: Host.Load loads
+        // each command class of the library under its name (the set is made only with the program's
+        // whole container, which needs WPF; its classes and names are read as the loader reads them).
+        [Fact]
+        public void TimelineMenuNamesResolve()
+        {
+            const BindingFlags loaderRules = BindingFlags.NonPublic | BindingFlags.Static;
+            var loader = typeof(UICommands);
+            var types = (IEnumerable<Type>)loader.GetMethod("GetLoadableTypes", loaderRules)!.Invoke(null, new object[] { typeof(ElbeLia.Runtime.Remoting.Host).Assembly });
+            var names = types.Where(type => (bool)loader.GetMethod("IsCommandClass", loaderRules)!.Invoke(null, new object[] { type })
+                                            && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                             .Select(CommandAttribute.GetName).ToList();
+
+            Assert.All(new[] { "RibbonMovieEditor", "ShowInAssetLibrary", "AddCuePointAtPlayhead", "ResetTimelineToDefault", "AlignToPlayhead", "AlignPlayheadToObjectStart", "AlignPlayheadToObjectEnd" },
+                name => Assert.Contains(name, names));
         }
 
         internal static Picture AddPicture(ISlideBase slide, RectangleF location)

@@ -67,6 +67,56 @@ namespace Zaldaren.Tests.Design
             }, slideView: true);
         }
 
+        // The slide view's timeline (as the program's slide view makes it) opens the program's menu:
+        // for a selected sound it offers change audio and the captions items. (A video can't be made
+        // under Mono, see the README; its change video item is added the same way.)
+        [Fact]
+        public void TheTimelineMenuOffersChangeAudioAndCaptionsForASound()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                using (var timeline = new ElbeLia.Timeline.exTimeline(window.SlideView) { TimelineService = ProjectFile.TimelineService })
+                {
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                    ShapeFactory.Create<ElbeLia.Shapes.CompositeSound>(shape => shape.Initialize(slide)).SelectOnly(ShapeSelectionReason.Added);
+
+                    var items = timeline.TimelineTable.CreateTimeLayerContextMenu().Menu.Items.OfType<RibbonMenuItem>().ToList();
+
+                    Assert.Contains(items, item => item.Command is CaptionsContextMenuCommand && item.Items.Count > 0);
+                    var changeAudio = Command.GetCommand<ChangeAudioContextMenuCommand>().SubCommands.Select(sub => sub.Item1);
+                    Assert.Contains(items, item => item.Items.OfType<RibbonMenu>().Any(menu => menu.Items.OfType<RibbonMenuItem>().Select(sub => sub.Command).SequenceEqual(changeAudio)));
+                }
+            }, slideView: true);
+        }
+
+        // Align to playhead moves the selected object's start to the playhead.
+        [Fact]
+        public void AlignToPlayheadMovesTheSelectedObjectsStartToThePlayhead()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                // The slide view's timeline, as the program's slide view holds it (that view stops
+                // under Mono at WPF's dispatcher).
+                var timeline = new ElbeLia.Timeline.exTimeline(window.SlideView) { TimelineService = ProjectFile.TimelineService };
+                using (var presenter = new ElbeLia.Timeline.Presenter.exTimelinePresenter(timeline, ProjectFile.TimelineService, null))
+                {
+                    typeof(SlideView).GetField("timeline", BindingFlags.Instance | BindingFlags.NonPublic)!.SetValue(window.SlideView, presenter);
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                    var picture = CommandTests.AddPicture(slide, new RectangleF(10, 10, 40, 30));
+                    picture.SelectOnly(ShapeSelectionReason.Added);
+                    Assert.Equal(0, picture.StartTime);
+                    ProjectFile.TimelineService.CurrentTime = 2000;
+
+                    var align = Command.GetCommand<AlignToPlayheadCommand>();
+                    align.Update();
+                    Assert.True(align.Enabled);
+                    align.Execute(Array.Empty<object>());
+
+                    Assert.Equal(2000, picture.StartTime);
+                }
+            }, slideView: true);
+        }
+
         // A slide given a transition (as the transitions tab does) publishes it with its player slide.
         [Fact]
         public void APublishedSlideCarriesItsTransition()

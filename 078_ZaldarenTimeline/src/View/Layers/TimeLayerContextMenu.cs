@@ -99,7 +99,7 @@ namespace Zaldaren.Timeline.View.Layers
 
             AddChangeAudioMenu(MediaGroupName);
             AddItem("PopupTimelineAudioExport", MediaGroupName);
-            AddItem("MovieEdit", MediaGroupName);
+            AddItem("RibbonMovieEditor", MediaGroupName);
             AddChangeVideoMenu(MediaGroupName);
             AddItem("ThreeSixtyDegreeImageEdit", MediaGroupName);
             AddItem("ShowInAssetLibrary", MediaGroupName);
