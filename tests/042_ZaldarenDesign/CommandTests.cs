@@ -169,7 +169,9 @@ namespace Zaldaren.Tests.Design
             {
                 "RibbonZoomFit", "HideBackgroundGraphics", "RibbonShowContentOnHover", "RotateLeft", "ResetPictureAndSize",
                 "GradientFill", "FontHighlightColorNone", "MoreMotionPaths", "ReversePathDirection", "OrientShapeToPath",
-                "RibbonFontReplaceCommand", "RibbonSoundFromMediaLibrary", "StartRecordingPopup"
+                "RibbonFontReplaceCommand", "RibbonSoundFromMediaLibrary", "StartRecordingPopup",
+                "RibbonMovieEditor", "ShowInAssetLibrary", "AddCuePointAtPlayhead", "ResetTimelineToDefault", "AlignToPlayhead",
+                "AlignPlayheadToObjectStart", "AlignPlayheadToObjectEnd"
             };
             InStory(fixture, (file, window) =>
             {
