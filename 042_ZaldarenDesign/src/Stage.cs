@@ -15,6 +15,8 @@ namespace Zaldaren.Design;
 /// </summary>
 public partial class Stage : LayeredImage, IImageContext
 {
+    private Shapes.IWebObjectPreviewState previewState;
+
     /// <summary>
     /// Raised after the stage has scrolled.
     /// </summary>
@@ -96,6 +98,28 @@ public partial class Stage : LayeredImage, IImageContext
     }
 
     /// <summary>
+    /// Lays a browser over the web object's place on the stage, showing the page its preview opens.
+    /// </summary>
+    public void ShowPreview(Shapes.IWebObjectPreview webObject)
+    {
+        previewState = webObject.GetState();
+        var bounds = previewState.Bounds;
+        var points = new[] { bounds.Location, new PointF(bounds.Right, bounds.Bottom) };
+        using (var matrix = GetMatrix())
+        {
+            matrix.TransformPoints(points);
+        }
+
+        var preview = new PreviewWebObject(this) { ShowControls = previewState.ShowControls };
+        preview.Bounds = Rectangle.Round(RectangleF.FromLTRB(points[0].X, points[0].Y, points[1].X, points[1].Y));
+        Controls.Add(preview);
+        preview.Navigate(previewState.Url);
+        previewState.Previewing = true;
+        // The preview closes once it loses the focus (PreviewWebObject.PreFilterMessage).
+        preview.Focus();
+    }
+
+    /// <summary>
     /// Closes the web object preview laid over the stage, if one is shown.
     /// </summary>
     public void HidePreview()
@@ -104,6 +128,12 @@ public partial class Stage : LayeredImage, IImageContext
         {
             Controls.Remove(preview);
             preview.Dispose();
+        }
+
+        if (previewState != null)
+        {
+            previewState.Previewing = false;
+            previewState = null;
         }
     }
 

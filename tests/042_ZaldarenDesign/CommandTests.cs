@@ -213,7 +213,7 @@ namespace Zaldaren.Tests.Design
         /// given names and those deriving from the given class (the whole set needs the program's
         /// every module, and WPF, to load).
         /// </summary>
-        private sealed class ProgramCommandClasses : System.Reflection.Assembly
+        internal sealed class ProgramCommandClasses : System.Reflection.Assembly
         {
             private readonly Type[] types;
 

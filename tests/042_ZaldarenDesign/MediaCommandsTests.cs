@@ -218,6 +218,85 @@ namespace Zaldaren.Tests.Design
             }
         }
 
+        // The loop toggle on the Sound tab turns the selected sound's loop on (one undo step); Reset
+        // Sound, which refreshes the loop and across-slides toggles it finds by name, ends the loop.
+        [Fact]
+        public void TheLoopToggleLoopsTheSoundAndResetSoundEndsTheLoop()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sound-loop-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                CommandTests.InStory(fixture, (file, window) =>
+                {
+                    var commands = new Zaldaren.Windows.Forms.Commands.UICommands();
+                    commands.LoadFromAssembly(new CommandTests.ProgramCommandClasses(
+                        new[] { "RibbonLoopSound", "RibbonResetSound", "RibbonPlaySoundAcrossSlides" }, typeof(RibbonLoopSound)));
+                    Zaldaren.Windows.Forms.Instances.UICommands = commands;
+                    var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                    var audio = Path.Combine(folder, "welcome.mp3");
+                    File.WriteAllBytes(audio, CaptionsExportJobsTests.SilentMp3(2));
+                    var sound = ShapeFactory.Create<ElbeLia.Shapes.CompositeSound>(shape => shape.Initialize(slide, audio, null, Zaldaren.Model.AudioImportSource.Import));
+                    sound.SelectOnly(ShapeSelectionReason.Added);
+
+                    var loop = Command.GetCommand("RibbonLoopSound");
+                    loop.Update();
+                    Assert.True(loop.Enabled);
+                    Assert.False(loop.Checked);
+                    loop.Execute(Array.Empty<object>());
+                    Assert.True(sound.Loop);
+                    Assert.True(loop.Checked);
+                    file.Story.Undo();
+                    Assert.False(sound.Loop);
+                    file.Story.Redo();
+                    Assert.True(sound.Loop);
+
+                    var reset = Command.GetCommand("RibbonResetSound");
+                    reset.Update();
+                    reset.Execute(Array.Empty<object>());
+                    Assert.False(sound.Loop);
+                    Assert.False(loop.Checked);
+                });
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // Preview on the Web Object tab is enabled for the selected web object; a click lays a browser
+        // over the web object's place on the stage, and a second click takes it away.
+        [Fact]
+        public void WebObjectPreviewLaysTheWebObjectOverTheStageAndASecondClickTakesItAway()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var preview = Command.GetCommand<RibbonWebObjectPreviewCommand>();
+                preview.Update();
+                Assert.False(preview.Enabled);
+
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var webObject = ShapeFactory.CreateShape<IWebObjectShape>(shape => shape.Initialize(slide, "https://example.com/", new System.Drawing.Size(320, 240)));
+                webObject.Location = new System.Drawing.RectangleF(100, 50, 320, 240);
+                webObject.SelectOnly(ShapeSelectionReason.Added);
+                preview.Update();
+                Assert.True(preview.Enabled);
+                preview.Execute(Array.Empty<object>());
+                var browser = Assert.Single(window.Stage.Controls.OfType<PreviewWebObject>());
+                var topLeft = window.Stage.StageToClient(new System.Drawing.Point(100, 50));
+                var bottomRight = window.Stage.StageToClient(new System.Drawing.Point(420, 290));
+                Assert.Equal(System.Drawing.Rectangle.FromLTRB(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y), browser.Bounds);
+                Assert.True(window.SlideView.WebObjectPreviewing);
+                Assert.True(webObject.Previewing);
+
+                preview.Update();
+                Assert.True(preview.Enabled);
+                preview.Execute(Array.Empty<object>());
+                Assert.Empty(window.Stage.Controls.OfType<PreviewWebObject>());
+                Assert.True(browser.IsDisposed);
+                Assert.False(webObject.Previewing);
+            }, slideView: true);
+        }
+
         /// <summary>
         /// The captions editor's window (022's editor is WPF, which does not run here): it is
         /// opened over the main window on the files it is given and saves captions for the first.

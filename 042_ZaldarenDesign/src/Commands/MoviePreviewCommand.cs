@@ -4,9 +4,10 @@ using Zaldaren.Design.Shapes.Controls;
 namespace Zaldaren.Design.Commands;
 
 /// <summary>
-/// Plays the selected video on the stage, and stops it when it plays. It is enabled while one
-/// video is selected in the slide view or a preview runs; the main window keeps the stage preview
-/// running when this command's button is pressed.
+/// Plays the selected video on the stage, or lays the selected web object's page over it, and
+/// stops the preview when one runs. It is enabled while one video or a web object is selected in
+/// the slide view or a preview runs; the main window keeps the stage preview running when this
+/// command's button is pressed.
 /// </summary>
 public abstract class MoviePreviewCommand : BaseCommand
 {
@@ -29,9 +30,17 @@ public abstract class MoviePreviewCommand : BaseCommand
         {
             SlideView.HideVideoPreview();
         }
+        else if (SlideView.WebObjectPreviewing)
+        {
+            Stage.HidePreview();
+        }
         else if (SelectedVideo is { } video)
         {
             Stage.VideoPreview.BeginPreview(video);
+        }
+        else if (UI.Ribbon.FormatterContext.WebObject is { } webObject)
+        {
+            Stage.ShowPreview(webObject);
         }
 
         Update();
@@ -39,6 +48,7 @@ public abstract class MoviePreviewCommand : BaseCommand
 
     protected override void OnUpdate()
     {
-        Enabled = SlideView != null && (SlideView.VideoPreviewing || SelectedVideo is { HasAsset: true });
+        Enabled = SlideView != null && (SlideView.VideoPreviewing || SlideView.WebObjectPreviewing || SelectedVideo is { HasAsset: true }
+            || UI.Ribbon.FormatterContext.WebObject != null);
     }
 }
