@@ -228,7 +228,7 @@ namespace Zaldaren.Tests.Design
             {
                 CommandTests.InStory(fixture, (file, window) =>
                 {
-                    var commands = new Zaldaren.Windows.Forms.Commands.UICommands();
+                    using var commands = new Zaldaren.Windows.Forms.Commands.UICommands();
                     commands.LoadFromAssembly(new CommandTests.ProgramCommandClasses(
                         new[] { "RibbonLoopSound", "RibbonResetSound", "RibbonPlaySoundAcrossSlides" }, typeof(RibbonLoopSound)));
                     Zaldaren.Windows.Forms.Instances.UICommands = commands;
