@@ -54,6 +54,34 @@ public partial class Stage
     public Zaldaren.Design.UI.Ribbon.Popups.Context.ShapeMoveContextPopup MoveContextPopup => moveContextPopup ??= new Zaldaren.Design.UI.Ribbon.Popups.Context.ShapeMoveContextPopup(this);
 
     /// <summary>
+    /// The context menu for the stage as it stands: the motion paths' menu while only motion paths
+    /// are selected, the move menu while a layer is being dragged, else the slide's menu.
+    /// </summary>
+    public Zaldaren.Windows.Forms.Ribbon.RibbonMenuContextPopup ChooseContextPopup()
+    {
+        var selection = Slide?.SelectedShapes;
+        if (selection is { Count: > 0 } && selection.All(shape => shape is Shapes.MotionPaths.IMotionPath))
+        {
+            return MotionPathContextPopup;
+        }
+
+        if (Layers.IsDragging && FocusedLayer is { IsMoving: true })
+        {
+            return MoveContextPopup;
+        }
+
+        return ContextPopup;
+    }
+
+    /// <summary>A right click (or the menu key) shows the stage's context menu at the point.</summary>
+    protected override void OnContextMenu(Zaldaren.Windows.Forms.ContextMenuEventArgs e)
+    {
+        base.OnContextMenu(e);
+        ChooseContextPopup().ShowStandalone(this, new Point(e.X, e.Y));
+        e.Handled = true;
+    }
+
+    /// <summary>
     /// A copy of the points drawn so far (slide coordinates); empty before the first press.
     /// </summary>
     public PointF[] GetDrawingPointsSnapshot() => addPoints?.ToArray() ?? new PointF[0];

@@ -213,11 +213,11 @@ namespace Zaldaren.Tests.Design
         /// given names and those deriving from the given class (the whole set needs the program's
         /// every module, and WPF, to load).
         /// </summary>
-        private sealed class ProgramCommandClasses : System.Reflection.Assembly
+        internal sealed class ProgramCommandClasses : System.Reflection.Assembly
         {
             private readonly Type[] types;
 
-            public ProgramCommandClasses(string[] names, Type baseClass)
+            public ProgramCommandClasses(string[] names, Type baseClass = null)
             {
                 Type[] all;
                 try
@@ -234,7 +234,7 @@ namespace Zaldaren.Tests.Design
                     try
                     {
                         return typeof(Zaldaren.Windows.Forms.CommandBase).IsAssignableFrom(type)
-                            && (names.Contains(Zaldaren.Windows.Forms.CommandAttribute.GetName(type)) || baseClass.IsAssignableFrom(type));
+                            && (names.Contains(Zaldaren.Windows.Forms.CommandAttribute.GetName(type)) || baseClass?.IsAssignableFrom(type) == true);
                     }
                     catch (Exception e) when (e is TypeLoadException || e is System.IO.IOException)
                     {
@@ -257,15 +257,15 @@ namespace Zaldaren.Tests.Design
         }
 
         // A new story with one slide, shown on the stage of a main window (on the program's UI
-        // thread), with the program's command set.
-        internal static void InStory(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides = 1, bool slideView = false)
+        // thread), with the program's command set; with programStage, the bare stage is the program's.
+        internal static void InStory(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides = 1, bool slideView = false, bool programStage = false)
         {
             Exception failure = null;
             WindowsFormsThread.Context.Send(_ =>
             {
                 try
                 {
-                    InStoryOnUiThread(fixture, action, slides, slideView);
+                    InStoryOnUiThread(fixture, action, slides, slideView, programStage);
                 }
                 catch (Exception e)
                 {
@@ -278,7 +278,7 @@ namespace Zaldaren.Tests.Design
             }
         }
 
-        private static void InStoryOnUiThread(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides, bool slideView)
+        private static void InStoryOnUiThread(ProductContainerFixture fixture, Action<ElbeLia.StoryFile, TestMainForm> action, int slides, bool slideView, bool programStage)
         {
             var saved = ContainerFactoryBase.Container;
             var savedCommands = Zaldaren.Windows.Forms.Instances.UICommands;
@@ -333,7 +333,7 @@ namespace Zaldaren.Tests.Design
                         ProjectFile.TimelineService.TimeManagerController = (Zaldaren.Timeline.Interfaces.Model.ITimeManagerController)slide;
                     }
 
-                    using (var window = new TestMainForm(slide, slideView ? new SlideView() : null))
+                    using (var window = new TestMainForm(slide, slideView ? new SlideView() : null, programStage ? new ElbeLia.Controls.exStage() : null))
                     {
                         Command.View = Views.Slide;
                         action(file, window);

@@ -22,10 +22,11 @@ namespace Zaldaren.Tests.Design
         private readonly SlideView slideView;
 
         /// <param name="slideView">The slide view to edit the slide in (its stage is the window's); none gives a bare stage.</param>
-        public TestMainForm(IShapeContainer slide, SlideView slideView = null)
+        /// <param name="bareStage">The bare stage (none gives the design part's).</param>
+        public TestMainForm(IShapeContainer slide, SlideView slideView = null, Stage bareStage = null)
         {
             this.slideView = slideView;
-            stage = slideView?.Stage ?? new Stage();
+            stage = slideView?.Stage ?? bareStage ?? new Stage();
             if (slideView != null)
             {
                 slideView.Slide = slide;

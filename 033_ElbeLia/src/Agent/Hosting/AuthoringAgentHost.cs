@@ -671,50 +671,20 @@ namespace ElbeLia.Agent.Hosting
                 return true;
             }
 
-            // "auto" tries the motion-path menu first, then the layer-move menu, and finally the
-            // slide menu. Unlike explicit variants, it never fails as not applicable.
+            // "auto" shows the menu a right click on the stage shows: the motion-path menu first,
+            // then the layer-move menu, and finally the slide menu. Unlike explicit variants, it
+            // never fails as not applicable.
             if (v == "auto")
             {
-                var slide = stage.Slide;
-                var selection = slide?.SelectedShapes;
-                if (selection is { Count: > 0 } && selection.All(s => s is IMotionPath))
-                {
-                    resolvedVariant = "motionPath";
-                    if (!stage.MotionPathContextPopup.CanShowStandaloneForAuthoringAutomation(stage, clientPoint, false))
-                    {
-                        failureCode = "context_menu_show_failed";
-                        return false;
-                    }
-
-                    popup = stage.MotionPathContextPopup;
-                    return true;
-                }
-
-                if (stage.Layers.IsDragging)
-                {
-                    var fl = stage.FocusedLayer;
-                    if (fl is { IsMoving: true })
-                    {
-                        resolvedVariant = "layerMove";
-                        if (!stage.MoveContextPopup.CanShowStandaloneForAuthoringAutomation(stage, clientPoint, false))
-                        {
-                            failureCode = "context_menu_show_failed";
-                            return false;
-                        }
-
-                        popup = stage.MoveContextPopup;
-                        return true;
-                    }
-                }
-
-                resolvedVariant = "slide";
-                if (!stage.ContextPopup.CanShowStandaloneForAuthoringAutomation(stage, clientPoint, false))
+                var chosen = stage.ChooseContextPopup();
+                resolvedVariant = chosen == stage.MotionPathContextPopup ? "motionPath" : chosen == stage.MoveContextPopup ? "layerMove" : "slide";
+                if (!chosen.CanShowStandaloneForAuthoringAutomation(stage, clientPoint, false))
                 {
                     failureCode = "context_menu_show_failed";
                     return false;
                 }
 
-                popup = stage.ContextPopup;
+                popup = chosen;
                 return true;
             }
 

@@ -27,6 +27,8 @@ namespace Zaldaren.Design.Commands.Ribbon
       }
     }
 
+    public override string MenuTitle => Resources.AndDuplicateLayout;
+
     public override string ToolTipTitle
     {
       get 

@@ -27,6 +27,8 @@ namespace Zaldaren.Design.Commands.Ribbon
       }
     }
 
+    public override string MenuTitle => Resources.AndDuplicateSlideMaster;
+
     public override string ToolTipTitle
     {
       get
