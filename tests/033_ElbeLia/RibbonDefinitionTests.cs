@@ -126,6 +126,115 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
+        // A tab shows as its command says: with no project open the Home tab's command hides it,
+        // and the converted dial's tab (shown by a title, in no editing context) stays hidden until
+        // its command shows it; a selected tab that its command hides gives the selection to a tab
+        // that shows.
+        [Fact]
+        public void ATabShowsOnlyWhileItsCommandIsVisible()
+        {
+            WithRibbon(new[]
+            {
+                "ElbeLia.Commands.RibbonTabHomeCommand", "ElbeLia.Commands.TabCommands.RibbonTabInsertCommand",
+                "ElbeLia.Commands.DialCommands.RibbonTabDialToolsDesignCommand"
+            }, (window, commands) =>
+            {
+                var (home, insert, dial) = (commands.Get("RibbonTabHome"), commands.Get("RibbonTabInsert"), commands.Get("RibbonTabDialToolsDesign"));
+                home.Update();
+                insert.Update();
+                bool Shows(ICommand command) => window.Ribbon.FindTab(command).GetTabWidget().Visible;
+                Assert.False(Shows(home));
+                Assert.True(Shows(insert));
+                Assert.False(Shows(dial));
+
+                dial.Visible = true;
+                Assert.True(Shows(dial));
+                window.Ribbon.SelectedTab = window.Ribbon.FindTab(dial);
+                dial.Visible = false;
+                Assert.False(Shows(dial));
+                Assert.Same(window.Ribbon.FindTab(insert), window.Ribbon.SelectedTab);
+            });
+        }
+
+        // The question views keep the program's own numbers: the Form View button puts the window
+        // in the view whose number the window's View reads back in form mode (exMainForm's
+        // ViewType.KnowledgeStackMetadata case, read-only here: the window needs WPF), the button
+        // reads it back checked and the Question tab's Text chunk shows in it; in the question bank
+        // view (the number the window selects the question bank tab for) that tab's command shows
+        // it in place of Home. Through the design part's window, which keeps the view it is given.
+        [Fact]
+        public void TheQuestionViewsKeepTheProgramsOwnNumbers()
+        {
+            Zaldaren.Tests.Design.CommandTests.InStory(fixture, (file, window) =>
+            {
+                var library = typeof(ElbeLia.Commands.RibbonTabHomeCommand).Assembly;
+                ICommand Make(string name) => (ICommand)Activator.CreateInstance(library.GetType(name, true), true);
+                var formView = Make("ElbeLia.Commands.FormViewCommands.RibbonQuestionFormViewCommand");
+                var formText = Make("ElbeLia.Commands.FormViewCommands.RibbonChunkFormViewTextCommand");
+                formView.Execute();
+                Assert.Equal(Zaldaren.Design.UI.ViewType.KnowledgeStackMetadata, window.View);
+                Assert.Equal("FormView", ElbeLia.Design.exView.GetViewName(window.View));
+                formView.Update();
+                formText.Update();
+                Assert.True(formView.Checked);
+                Assert.True(formText.Visible);
+
+                window.View = ElbeLia.Design.exView.QuestionBanks;
+                var (banks, home) = (Make("ElbeLia.Commands.RibbonTabQuestionBanksCommand"), Make("ElbeLia.Commands.RibbonTabHomeCommand"));
+                banks.Update();
+                home.Update();
+                Assert.True(banks.Visible);
+                Assert.False(home.Visible);
+            });
+        }
+
+        // Each object's commands sit on its tab in a chunk that shows: the mouse cursor's on the
+        // Mouse tab, the converted dial's (its remove button among them) on the Dial tab and not
+        // the built-in dial's, the audio captions on the Sound tab and not the Movie tab; the zoom
+        // shortcuts' blank base is on no tab.
+        [Fact]
+        public void TheMouseDialAndSoundTabsHoldTheirButtonsInChunksThatShow()
+        {
+            var mouse = new[] { "RibbonMouseClickSingle", "RibbonMouseStraightPath", "RibbonMouseEffects" };
+            var audioCaptions = new[] { "RibbonAddAudioCaptions", "RibbonEditAudioCaptions", "RibbonAccessibilityImportAudioCaptions" };
+            WithRibbon(new[]
+            {
+                "ElbeLia.Commands.RibbonTabMouseCommand", "ElbeLia.Commands.RibbonChunkMouseCommand", "ElbeLia.Commands.RibbonChunkInteractionCommand",
+                "ElbeLia.Commands.RibbonMouseClickSingleCommand", "ElbeLia.Commands.RibbonMouseStraightPathCommand", "ElbeLia.Commands.RibbonMouseEffects",
+                "ElbeLia.Commands.DialCommands.RibbonTabDialToolsDesignCommand", "ElbeLia.Commands.DialCommands.RibbonTabBuiltInDialToolsDesignCommand",
+                "ElbeLia.Commands.DialCommands.RibbonChunkDialOptionsCommand", "ElbeLia.Commands.DialCommands.RibbonDialRemoveCommand",
+                "ElbeLia.Commands.TabCommands.RibbonTabSoundToolsOptionsCommand", "ElbeLia.Commands.TabCommands.RibbonTabMovieToolsOptionsCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonChunkSoundOptionsCommand", "Zaldaren.Design.Commands.Ribbon.RibbonChunkClosedCaptionsCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonChunkMovieOptionsCommand", "Zaldaren.Design.Commands.Ribbon.RibbonAddAudioCaptionsCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonEditAudioCaptionsCommand", "Zaldaren.Design.Commands.Ribbon.RibbonAccessibilityImportAudioCaptionsCommand",
+                "ElbeLia.Commands.TabCommands.RibbonTabButtonToolsFormatCommand", "Zaldaren.Design.Commands.Ribbon.RibbonChunkButtonStylesCommand",
+                "Zaldaren.Design.Commands.Ribbon.RibbonZoomButtonCommand"
+            }, (window, commands) =>
+            {
+                RibbonChunk ChunkOf(string tab, string name) => window.Ribbon.FindTab(commands.Get(tab)).Chunks.OfType<RibbonChunk>()
+                    .SingleOrDefault(chunk => chunk.Items.OfType<RibbonButton>().Any(button => button.Command == commands.Get(name)));
+                void ShowsOn(string tab, IEnumerable<string> names)
+                {
+                    foreach (var name in names)
+                    {
+                        var chunk = ChunkOf(tab, name);
+                        Assert.NotNull(chunk);
+                        chunk.Command.Update();
+                        Assert.True(chunk.Visible, name);
+                    }
+                }
+
+                ShowsOn("RibbonTabMouse", mouse);
+                ShowsOn("RibbonTabDialToolsDesign", new[] { "RibbonDialRemove" });
+                Assert.Null(ChunkOf("RibbonTabBuiltInDialToolsDesign", "RibbonDialRemove"));
+                ShowsOn("RibbonTabSoundToolsOptions", audioCaptions);
+                Assert.All(audioCaptions, name => Assert.Null(ChunkOf("RibbonTabMovieToolsOptions", name)));
+                Assert.DoesNotContain(window.Ribbon.Controls.OfType<Zaldaren.Windows.Forms.Ribbon.RibbonTab>()
+                    .SelectMany(tab => tab.Chunks.OfType<RibbonChunk>()).SelectMany(chunk => chunk.Items.OfType<RibbonButton>()),
+                    button => button.Command == commands.Get("RibbonZoomButton"));
+            });
+        }
+
         // The rules the main window is handed for its selection's tab: a table gets the Table tab
         // of the shipped definitions, a table after another object's context (a mixed selection)
         // none, and a picture is left to the window's own contexts; through the module's lookup of

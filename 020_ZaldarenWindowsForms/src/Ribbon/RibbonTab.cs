@@ -63,6 +63,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
             Text = command.Text;
             Enabled = command.Enabled;
+            Available = command.Visible;
 
             var widget = GetTabWidget();
 

@@ -2,7 +2,8 @@ namespace Zaldaren.Design.UI;
 
 /// <summary>
 /// The main form's views under the names the commands compare BaseCommand.View with. The views that
-/// Views holds keep its values; the others have values of their own that no view in Views uses.
+/// Views holds keep its values, the question bank and form views the program's own (058's exView:
+/// QuestionBanks, FormView); the others have values of their own that no view in Views uses.
 /// </summary>
 public static class ViewType
 {
@@ -18,9 +19,9 @@ public static class ViewType
     public const int Accessibility = 17;
     /// <summary>The project tab while the project panel is hidden.</summary>
     public const int Form = 18;
-    public const int QuestionBanks = 19;
+    public const int QuestionBanks = 21;
     /// <summary>The slide view in its form mode.</summary>
-    public const int KnowledgeStackMetadata = 21;
+    public const int KnowledgeStackMetadata = 22;
 
     // Other names the commands give the views that Views holds: the story (scenes) view, the slide
     // (design) view, the slide master (layout editing) view and the start page.

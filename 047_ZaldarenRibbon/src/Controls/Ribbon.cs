@@ -343,7 +343,7 @@ namespace Zaldaren.Ribbon.Controls
         private void SetTabVisibility(RibbonTabStripTab tab)
         {
             // In design mode every tab stays visible so all of them can be edited.
-            tab.Visible = this.DesignMode || tab.RibbonTab.ResolvedEditingContext == null || tab.RibbonTab.ResolvedEditingContext == this.ActiveEditingContext;
+            tab.Visible = this.DesignMode || tab.RibbonTab.Available && (tab.RibbonTab.ResolvedEditingContext == null || tab.RibbonTab.ResolvedEditingContext == this.ActiveEditingContext);
         }
 
         internal void OnEditingContextsChanged()

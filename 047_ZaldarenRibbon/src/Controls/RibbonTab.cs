@@ -20,6 +20,7 @@ public class RibbonTab : SandRibbonControlBase
 
 	private string editingContextReference = string.Empty;
 	private EditingContext? resolvedEditingContext = null;
+	private bool available = true;
 
 	protected override void OnResize(EventArgs e)
 	{
@@ -176,6 +177,21 @@ public class RibbonTab : SandRibbonControlBase
 			{
 				this.resolvedEditingContext = value;
 				this.Invalidate();
+			}
+		}
+	}
+
+	/// <summary>Whether the tab shows at all: one that does not stays hidden whatever its editing context.</summary>
+	[Browsable(false), DefaultValue(true)]
+	public bool Available
+	{
+		get => this.available;
+		set
+		{
+			if (value != this.available)
+			{
+				this.available = value;
+				this.Ribbon?.NotifyTabContextMembershipChanged();
 			}
 		}
 	}
