@@ -68,11 +68,14 @@ namespace Zaldaren.Windows.Forms
                 if (isChecked == value)
                     return;
                 SetAndNotify(ref isChecked, value);
-                OnCheckChanged(EventArgs.Empty);
+                // A check the command works out in its own OnUpdate follows its state; only
+                // another change (its check box's) is acted on.
+                if (!IsUpdating)
+                    OnCheckChanged(EventArgs.Empty);
             }
         }
 
-        /// <summary>Called after <see cref="Checked"/> has changed.</summary>
+        /// <summary>Called after <see cref="Checked"/> has changed, other than in the command's own <see cref="OnUpdate"/>.</summary>
         protected virtual void OnCheckChanged(EventArgs e)
         {
         }

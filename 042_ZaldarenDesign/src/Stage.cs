@@ -108,14 +108,16 @@ public partial class Stage : LayeredImage, IImageContext
     }
 
     /// <summary>
-    /// The shapes selected on the stage become the ones the ribbon's commands format, and the
-    /// slide announces the change (ProjectFile.ShapeSelected).
+    /// The shapes selected on the stage become the ones the ribbon's commands format (the commands
+    /// that wait for a selection change update in the next pass), and the slide announces the
+    /// change (ProjectFile.ShapeSelected).
     /// </summary>
     protected override void OnSelectionChanged(LayerSelectionEventArgs e)
     {
         if (Slide is ISlideBase slideBase)
         {
             UI.Ribbon.FormatterContext.Shapes = slideBase.SelectedShapes;
+            Commands.Command.NotifyShapeSelectionChanged();
             slideBase.NotifySelectionChanged(e);
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Autofac;
 using Castle.DynamicProxy;
 using Xunit;
 using Zaldaren.Configuration;
@@ -10,6 +11,7 @@ using Zaldaren.Tests.Foundation;
 using Zaldaren.Windows.Forms;
 using Zaldaren.Windows.Forms.Forms;
 using RibbonButton = Zaldaren.Windows.Forms.Ribbon.RibbonButton;
+using RibbonCheckBox = Zaldaren.Windows.Forms.Ribbon.RibbonCheckBox;
 using RibbonChunk = Zaldaren.Windows.Forms.Ribbon.RibbonChunk;
 
 namespace Zaldaren.Tests.AuthoringStart
@@ -146,6 +148,116 @@ namespace Zaldaren.Tests.AuthoringStart
                     Assert.Equal(Tuple.Create(string.Empty, true), rules.GetEditingContextForShape(table, "Picture"));
                     Assert.Equal(Tuple.Create(string.Empty, false), rules.GetEditingContextForShape(picture, null));
                 });
+            });
+        }
+
+        // A sound selected on the stage, with nothing else called, has its tab's Play Across Slides
+        // enabled once the window's messages are handled (the commands' pass when the program is
+        // idle); each click of its button turns it on or off once (the check the command works out
+        // in its own update ran it again, without end).
+        [Fact]
+        public void ASelectedSoundEnablesPlayAcrossSlidesInTheNextPassAndEachClickTurnsItOnce()
+        {
+            InStoryWithRibbon(new[] { "RibbonTabSoundToolsOptions", "RibbonChunkSoundOptions", "RibbonPlaySoundAcrossSlides" }, (slide, window, commands) =>
+            {
+                var play = commands.GetCommand("RibbonPlaySoundAcrossSlides");
+                var button = Items(window).OfType<RibbonButton>().Single(item => item.Command == play);
+                var sound = Zaldaren.Design.ShapeFactory.Create<ElbeLia.Shapes.CompositeSound>(shape => shape.Initialize(slide));
+                sound.SelectOnly(Zaldaren.Design.ShapeSelectionReason.Added);
+                Assert.False(play.Enabled);
+                // as the message loop does once it has nothing left to handle
+                Application.RaiseIdle(EventArgs.Empty);
+                Assert.True(play.Enabled);
+                Assert.True(button.Enabled);
+
+                var runs = 0;
+                play.Executing += (sender, e) =>
+                {
+                    if (++runs > 1)
+                        throw new InvalidOperationException("Play Across Slides ran again within one click");
+                };
+                button.PerformActivate();
+                Assert.True(sound.PlayAll);
+                Assert.True(play.Checked);
+                runs = 0;
+                button.PerformActivate();
+                Assert.False(sound.PlayAll);
+                Assert.False(play.Checked);
+            });
+        }
+
+        // The check box entries of the definitions (the alt-text box of a selected object, the
+        // table's header row) are check boxes bound to their commands; a click on the alt-text box
+        // changes whether the selected picture is accessible, and the next pass keeps it. (A
+        // table's own state stops under Mono at (a).)
+        [Fact]
+        public void ACheckBoxEntryIsACheckBoxWhoseClickChangesTheSelectedObject()
+        {
+            InStoryWithRibbon(new[]
+            {
+                "RibbonTabDrawingToolsFormat", "RibbonChunkArrange", "RibbonAccessibilityAltTextCheckbox",
+                "RibbonTabTableToolsDesign", "RibbonChunkTableStyles", "RibbonTableHeaderRow"
+            }, (slide, window, commands) =>
+            {
+                var items = Items(window);
+                var altText = commands.GetCommand("RibbonAccessibilityAltTextCheckbox");
+                var headerRow = commands.GetCommand("RibbonTableHeaderRow");
+                var box = items.OfType<RibbonCheckBox>().Single(item => item.Command == altText);
+                Assert.Contains(items, item => item is RibbonCheckBox other && other.Command == headerRow);
+                Assert.DoesNotContain(items, item => item is RibbonButton button && (button.Command == altText || button.Command == headerRow));
+
+                var picture = Zaldaren.Tests.Design.CommandTests.AddPicture(slide, new System.Drawing.RectangleF(10, 10, 40, 30));
+                picture.SelectOnly(Zaldaren.Design.ShapeSelectionReason.Added);
+                Application.RaiseIdle(EventArgs.Empty);
+                var accessible = picture.IsAccessible;
+                Assert.Equal(accessible, box.Checked);
+
+                box.PerformActivate();
+                Assert.Equal(!accessible, picture.IsAccessible);
+                Application.RaiseIdle(EventArgs.Empty);
+                Assert.Equal(!accessible, picture.IsAccessible);
+                Assert.Equal(!accessible, box.Checked);
+                box.PerformActivate();
+                Assert.Equal(accessible, picture.IsAccessible);
+            });
+        }
+
+        private static System.Collections.Generic.List<Zaldaren.Ribbon.Items.WidgetBase> Items(MainFormBase window) =>
+            window.Ribbon.Controls.OfType<Zaldaren.Windows.Forms.Ribbon.RibbonTab>()
+                .SelectMany(tab => tab.Chunks.OfType<RibbonChunk>())
+                .SelectMany(chunk => chunk.Items.Cast<Zaldaren.Ribbon.Items.WidgetBase>()).ToList();
+
+        /// <summary>
+        /// A new story's slide on the stage of the design part's main window, and the window's
+        /// ribbon built from the shipped definitions over the program's own command set, holding the
+        /// library's command classes of the given names.
+        /// </summary>
+        private void InStoryWithRibbon(string[] names, Action<Zaldaren.Design.ISlideBase, MainFormBase, Zaldaren.Windows.Forms.Commands.UICommands> check)
+        {
+            Zaldaren.Tests.Design.CommandTests.InStory(fixture, (file, _) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(scene => scene.Slides).Single();
+                var storyCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+                var saved = ContainerFactoryBase.Container;
+                // the UI thread's scheduler as 083's module registers it (the accessibility commands
+                // observe their messages on it)
+                using var scope = saved.BeginLifetimeScope(b => b.Register(_ => new System.Reactive.Concurrency.SynchronizationContextScheduler(System.Threading.SynchronizationContext.Current)).As<System.Reactive.Concurrency.IScheduler>());
+                ContainerFactoryBase.UpdateContainerForTests(scope);
+                using var commands = new Zaldaren.Windows.Forms.Commands.UICommands();
+                try
+                {
+                    commands.LoadFromAssembly(new Zaldaren.Tests.Design.CommandTests.ProgramCommandClasses(names));
+                    Zaldaren.Windows.Forms.Instances.UICommands = commands;
+                    using var window = new RibbonWindow { Size = new System.Drawing.Size(1000, 700) };
+                    window.Show();
+                    Application.DoEvents();
+                    check(slide, window, commands);
+                }
+                finally
+                {
+                    Zaldaren.Windows.Forms.Instances.UICommands = storyCommands;
+                    ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
             });
         }
 

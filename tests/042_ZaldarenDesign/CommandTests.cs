@@ -210,14 +210,14 @@ namespace Zaldaren.Tests.Design
 
         /// <summary>
         /// The library as the program's command set reads it, with only its command classes of the
-        /// given names and those deriving from the given class (the whole set needs the program's
-        /// every module, and WPF, to load).
+        /// given names and those deriving from the given class, if any (the whole set needs the
+        /// program's every module, and WPF, to load).
         /// </summary>
-        private sealed class ProgramCommandClasses : System.Reflection.Assembly
+        internal sealed class ProgramCommandClasses : System.Reflection.Assembly
         {
             private readonly Type[] types;
 
-            public ProgramCommandClasses(string[] names, Type baseClass)
+            public ProgramCommandClasses(string[] names, Type baseClass = null)
             {
                 Type[] all;
                 try
@@ -234,7 +234,7 @@ namespace Zaldaren.Tests.Design
                     try
                     {
                         return typeof(Zaldaren.Windows.Forms.CommandBase).IsAssignableFrom(type)
-                            && (names.Contains(Zaldaren.Windows.Forms.CommandAttribute.GetName(type)) || baseClass.IsAssignableFrom(type));
+                            && (names.Contains(Zaldaren.Windows.Forms.CommandAttribute.GetName(type)) || baseClass != null && baseClass.IsAssignableFrom(type));
                     }
                     catch (Exception e) when (e is TypeLoadException || e is System.IO.IOException)
                     {

@@ -48,7 +48,15 @@ namespace Zaldaren.Windows.Forms.Forms
 
             Controls.Add(panelProject);
             Controls.Add(Ribbon);
+
+            Application.Idle += OnApplicationIdle;
         }
+
+        /// <summary>
+        /// The commands' regular pass: each time the window's messages are handled, the commands
+        /// waiting for the events notified since the last pass update.
+        /// </summary>
+        private void OnApplicationIdle(object sender, EventArgs e) => Instances.UICommands?.DoEvents();
 
         /// <summary>The main window that was created last.</summary>
         public static MainFormBase Current { get; private set; }
@@ -405,7 +413,8 @@ namespace Zaldaren.Windows.Forms.Forms
         /// <summary>
         /// Fills the layout from the node's entries: a button (the widget of a command that has its
         /// own, else a button bound to the command, dropping down its popup when it has one), a
-        /// separator, and nested layouts and button groups. An entry with visible="0" is skipped.
+        /// check box bound to the command its text names, a separator, and nested layouts and
+        /// button groups. An entry with visible="0" is skipped.
         /// </summary>
         protected virtual void PopulateStripLayout(StripLayout layout, XmlNode node)
         {
@@ -439,6 +448,13 @@ namespace Zaldaren.Windows.Forms.Forms
 
                         button.Command = command;
                         layout.Items.Add(button);
+                    }
+                }
+                else if (item.Name == "checkbox")
+                {
+                    if (Instances.UICommands.GetCommand(item.InnerText.Trim()) is { } command)
+                    {
+                        layout.Items.Add(new Zaldaren.Windows.Forms.Ribbon.RibbonCheckBox { Command = command });
                     }
                 }
                 else if (item.Name == "separator")
@@ -487,6 +503,7 @@ namespace Zaldaren.Windows.Forms.Forms
 
             if (disposing)
             {
+                Application.Idle -= OnApplicationIdle;
                 shortcutListener?.Dispose();
                 components.Dispose();
             }
