@@ -210,8 +210,8 @@ namespace Zaldaren.Tests.Design
 
         /// <summary>
         /// The library as the program's command set reads it, with only its command classes of the
-        /// given names and those deriving from the given class (the whole set needs the program's
-        /// every module, and WPF, to load).
+        /// given names and those deriving from the given class, if any (the whole set needs the
+        /// program's every module, and WPF, to load).
         /// </summary>
         internal sealed class ProgramCommandClasses : System.Reflection.Assembly
         {
