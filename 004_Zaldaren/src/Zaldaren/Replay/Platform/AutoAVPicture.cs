@@ -15,9 +15,14 @@ namespace Zaldaren.Replay.Platform {
             if (value == null) {
                 throw new OutOfMemoryException();
             }
-            var size =
-                FFmpegHelper.Check(av_image_alloc((byte**) value, (int*) ((byte*) value + 32), width, height, pix_fmt, 1));
-            MemoryPressure = size + 64; // Actually can only be larger, because of padding linesize when allocating the array.
+            try {
+                var size =
+                    FFmpegHelper.Check(av_image_alloc((byte**) value, (int*) ((byte*) value + 32), width, height, pix_fmt, 1));
+                MemoryPressure = size + 64; // Actually can only be larger, because of padding linesize when allocating the array.
+            } catch {
+                av_free(value);
+                throw;
+            }
             // The old picture is freed only after the new one is allocated, so a throw above
             // leaves the previous picture in place.
             AVPicture* old = Picture;
