@@ -268,7 +268,8 @@ namespace Zaldaren.Replay.Platform
             RationalTime seekPosition = (RationalTime)position;
 
             bool graphChanged;
-            m_visualCompositor.Get().Seek(seekPosition, out graphChanged, abortHandle);
+            lock (m_visualCompositor)
+                m_visualCompositor.Get().Seek(seekPosition, out graphChanged, abortHandle);
 
             // Runs only when the compositor reports a changed graph. The metronome is reprogrammed
             // before PresentationChanged is raised.
