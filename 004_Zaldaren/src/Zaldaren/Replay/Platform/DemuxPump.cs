@@ -277,7 +277,11 @@ namespace Zaldaren.Replay.Platform
 				}
 
 				if (m_demuxContainer.Get() == null)
-					Load();
+				{
+					request_.Set(this, true);
+
+					Enqueue(request_);
+				}
 
 				else
 					SetActiveStreams(m_demuxContainer.Get());
