@@ -53,6 +53,8 @@ namespace Zaldaren.Replay.Platform
 
             _presentationFormat = PresentedSampleFormat(sampleFormat);
             _sampleByteSize = NativeMethods.av_get_bytes_per_sample(sampleFormat) * codec->channels;
+            _presentedSampleRate = (int)codec->sample_rate;
+            _presentedChannelLayout = (ulong)NativeMethods.av_get_default_channel_layout((int)codec->channels);
 
             // Checked only in debug builds; release builds pass the codec's channel_layout to the
             // resampler unchecked.
