@@ -178,7 +178,7 @@ namespace Zaldaren.Replay.Platform
 			/// </summary>
 			private unsafe void PutFrameInRange(RationalTimeRange range, IFFmpegPacketWriter writer)
 			{
-				if (frame.get()->pts != 0)
+				if (frame.get()->pts == 0)
 				{
 					RationalTime begin = range.Begin;
 					long num = FFmpegHelper.ToTimestamp(stream->time_base, begin);
