@@ -102,8 +102,8 @@ namespace Zaldaren.Replay.Platform
         {
             get
             {
-                Rational timebase = _stream->time_base;
-                return RationalTime.FromSeconds(_stream->time_base.num / timebase);
+                Rational framerate = _stream->r_frame_rate;
+                return RationalTime.FromSeconds(1 / framerate);
             }
         }
 
