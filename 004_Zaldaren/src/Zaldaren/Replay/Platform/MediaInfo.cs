@@ -57,6 +57,10 @@ namespace Zaldaren.Replay.Platform
         /// launches.
         /// </summary>
         private IWorkItemResult loadResult;
+        /// <summary>
+        /// True while a summarizer worker is executing; guarded by summaryMonitor.
+        /// </summary>
+        private bool summarizerRunning;
 
         /// <summary>Event raised when some summary data is available</summary>
         public event EventHandler SummaryDataAvailable;
@@ -351,7 +355,7 @@ namespace Zaldaren.Replay.Platform
                     // at once.
                     this.summaryAbortEvent.Reset();
                     this.loadResult = WaveformThreadPool.QueueWorkItem(
-                        new WorkItemCallback(this.GetWaveformSummary_Thread));
+                        new WorkItemCallback(this.RunWaveformSummarizer));
                 }
             }
         }
@@ -369,7 +373,36 @@ namespace Zaldaren.Replay.Platform
                 {
                     resultToCancel.Cancel();
                 }
+                // Wait for a worker that is already running, since the caller releases what it uses.
+                while (this.summarizerRunning)
+                {
+                    Monitor.Wait(this.summaryMonitor);
+                }
                 this.loadResult = null;
+            }
+        }
+
+        private object RunWaveformSummarizer(object state)
+        {
+            lock (this.summaryMonitor)
+            {
+                if (this.loadResult == null)
+                {
+                    return null;
+                }
+                this.summarizerRunning = true;
+            }
+            try
+            {
+                return this.GetWaveformSummary_Thread(state);
+            }
+            finally
+            {
+                lock (this.summaryMonitor)
+                {
+                    this.summarizerRunning = false;
+                    Monitor.PulseAll(this.summaryMonitor);
+                }
             }
         }
 
