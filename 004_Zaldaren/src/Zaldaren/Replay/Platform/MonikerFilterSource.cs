@@ -25,10 +25,13 @@ namespace Zaldaren.Replay.Platform {
 					} catch (Exception ex) {
 						name = "Could not get filter name: " + ex.Message;
 					}
+					((IDisposable)filterSource).Dispose();
+					filterSource = null;
 					return null;
 				}
 			} finally {
-				filterSource.ReleaseCachedFilter();
+				if (filterSource != null)
+					filterSource.ReleaseCachedFilter();
 			}
 		}
 
