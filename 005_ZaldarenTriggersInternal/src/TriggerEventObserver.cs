@@ -40,6 +40,7 @@ namespace Zaldaren.Triggers.Internal
 		private          IDisposable             whenVariableChangedSubscription;
 		private          IDisposable             whenVariableInsertedSubscription;
 		private          IDisposable             whenZOrderChangesSubscription;
+		private          IDisposable             whenProviderChangedSubscription;
 
 		#endregion
 
@@ -185,8 +186,8 @@ namespace Zaldaren.Triggers.Internal
 																		 pattern.EventArgs.Slide.SelectedShapes
 																			 .FirstOrDefault() as ITriggerProvider)
 															 .Select(GetProvider)
-													   , WhenProjectClosing.Select(_ => (ITriggerProvider?)null)
-													   , WhenSlideChanged.Select(_ => (ITriggerProvider?)null))
+													   , WhenProjectClosing.Select(_ => (ITriggerProvider?)null).Select(GetProvider)
+													   , WhenSlideChanged.Select(_ => (ITriggerProvider?)null).Select(GetProvider))
 													 .DistinctUntilChanged()
 													 .Where(unit => ProjectFile.Current != null);
 			
@@ -297,9 +298,9 @@ namespace Zaldaren.Triggers.Internal
 			WhenVariableChanged = whenVariableChangedSubject;
 
 			ISubject<IEnumerable<Shape>>? whenZOrderChangedSubject = new Subject<IEnumerable<Shape>>();
-			// This subscription is never disposed. A provider that resolves to no shape container
+			// This subscription is released on Dispose. A provider that resolves to no shape container
 			// leaves the previous container's z-order subscription active.
-			WhenProviderChanged.Subscribe(provider =>
+			whenProviderChangedSubscription = WhenProviderChanged.Subscribe(provider =>
 			{
 				ShapeContainer? shapeContainer = provider as ShapeContainer ?? (provider as SubSlide)?.Slide;
 
@@ -328,8 +329,8 @@ namespace Zaldaren.Triggers.Internal
 		#region IDisposable
 
 		/// <summary>
-		/// Releases every subscription held in fields. The Loaded handler and the subscription to
-		/// WhenProviderChanged are not held in fields, so they stay attached after disposal.
+		/// Releases every subscription held in fields. The Loaded handler is not held in a field,
+		/// so it stays attached after disposal.
 		/// </summary>
 		public void Dispose()
 		{
@@ -341,6 +342,7 @@ namespace Zaldaren.Triggers.Internal
 			whenCurrentProjectDisposingChangedSubscription?.Dispose();
 			whenVariableChangedSubscription?.Dispose();
 			whenVariableInsertedSubscription?.Dispose();
+			whenProviderChangedSubscription?.Dispose();
 			whenZOrderChangesSubscription?.Dispose();
 		}
 
