@@ -101,14 +101,13 @@ namespace Zaldaren.Triggers.Internal.View
 
 
         /// <summary>
-        /// Every line is resized to the full new width, so the indentation subtracted in the
-        /// constructor is no longer applied after a resize.
+        /// Every line is resized to the new width less its indentation, as in the constructor.
         /// </summary>
         public void Resize(int newWidth)
         {
             width = newWidth;
 
-            lineMeasurements.ForEach(measurement => measurement.Value.Resize(newWidth));
+            lineMeasurements.ForEach(measurement => measurement.Value.Resize(newWidth - (int) measurement.Value.Line.IndentationLevel*15));
 
             Size = CalculateSize();
         }
