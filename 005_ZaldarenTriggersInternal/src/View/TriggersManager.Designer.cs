@@ -150,10 +150,7 @@ namespace Zaldaren.Triggers.Internal.View
 				UpdateControls();
 			});
 
-			viewModel.TriggerGroupManager.Rebuilt += (sender, args) =>
-			{
-				UpdateControls();
-			};
+			viewModel.TriggerGroupManager.Rebuilt += TriggerGroupManager_Rebuilt;
 
 			whenClipboardUpdatedSubscription = viewModel.TriggerClipboard.WhenClipboardUpdated.Subscribe(
 				_ => UpdateControls());
@@ -286,6 +283,11 @@ namespace Zaldaren.Triggers.Internal.View
 			UpdateControls();
 		}
 
+		private void TriggerGroupManager_Rebuilt(object sender, EventArgs e)
+		{
+			UpdateControls();
+		}
+
 		private void TriggersListTriggersRightClicked(object sender, EventArgs e)
 		{
 			EditMenu.ShowStandalone(this, PointToClient(Control.MousePosition));
@@ -339,6 +341,7 @@ namespace Zaldaren.Triggers.Internal.View
 				editMenu = null;
 			
 				viewModel.Selection.Updated -= TriggersListSelectedTriggersChanged;
+				viewModel.TriggerGroupManager.Rebuilt -= TriggerGroupManager_Rebuilt;
 
 				whenTriggersChangedSubscription?.Dispose();
 				whenClipboardUpdatedSubscription?.Dispose();
