@@ -112,12 +112,12 @@ namespace Zaldaren.Triggers.Internal.View.WpfEditors
         }
 
         /// <summary>
-        /// Uses HasFlag on Key values, so any key whose bits include one of these values also
-        /// counts as a modifier.
+        /// Compares Key values for equality, so only the listed modifier keys count as a
+        /// modifier.
         /// </summary>
         private static bool IsModifier(Key key)
         {
-            return key.HasFlag(Key.LeftAlt) || key.HasFlag(Key.RightAlt) || key.HasFlag(Key.LeftCtrl) || key.HasFlag(Key.RightCtrl) || key.HasFlag(Key.LeftShift) || key.HasFlag(Key.RightShift) || key.HasFlag(Key.LWin) || key.HasFlag(Key.RWin);
+            return key == Key.LeftAlt || key == Key.RightAlt || key == Key.LeftCtrl || key == Key.RightCtrl || key == Key.LeftShift || key == Key.RightShift || key == Key.LWin || key == Key.RWin;
         }
 
         /// <summary>
