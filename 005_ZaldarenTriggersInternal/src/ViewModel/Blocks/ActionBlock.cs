@@ -61,7 +61,7 @@ namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
             // trigger already uses it, so an existing choice stays visible.
             if (actionName == Design.Triggers.Action.ModuleCompletionAction.ToString())
             {
-                return FeatureExtensions.IsAvailable(Features.CompleteCourseTriggerWrite) || Trigger.Action != Design.Triggers.Action.ModuleCompletionAction;
+                return FeatureExtensions.IsAvailable(Features.CompleteCourseTriggerWrite) || Trigger.Action == Design.Triggers.Action.ModuleCompletionAction;
             }
 
             // These two action names are never offered in the list.
