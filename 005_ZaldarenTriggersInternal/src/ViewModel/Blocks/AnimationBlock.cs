@@ -55,11 +55,13 @@ namespace Zaldaren.Triggers.Internal.ViewModel.Blocks
             IShape shape = this.Trigger.FindShape(this.shapeGuid);
             if (shape != null)
             {
-                // One option is made per animation, so a shape with several entrance animations
-                // yields repeated entrance entries sharing one Guid.
-                IEnumerable<TriggerOption> animations = shape.Animations.Select(animation =>
+                // One option is made per animation kind, so a shape with several entrance animations
+                // yields a single entrance entry.
+                IEnumerable<TriggerOption> animations = shape.Animations
+                    .Select(animation => animation.AnimationType == AnimationType.Entrance ? EntranceAnimationGuid : ExitAnimationGuid)
+                    .Distinct()
+                    .Select(triggerAnimationGuid =>
                     {
-                        Guid triggerAnimationGuid = animation.AnimationType == AnimationType.Entrance ? EntranceAnimationGuid : ExitAnimationGuid;
                         bool isSelected = this.IsSelected(triggerAnimationGuid);
                         return new TriggerOption(
                             text: this.GetDisplayText(triggerAnimationGuid),
