@@ -35,9 +35,9 @@ namespace Zaldaren.Triggers.Internal.ViewModel
         {
             List<ITrigger> triggers = triggerList.GetWrappedTriggers().ToList();
             List<ITriggerLines> lines = triggers.Select(trigger => triggerLinesFactory(trigger, grouping)).ToList();
-            // Declared before assignment so the lambda can pass the variable itself to each object
-            // group; it reads the value current when the group uses it, which after the
-            // reassignment below is the materialised list.
+            // Each object group receives this shared sibling list, which is filled with the
+            // materialised groups below.
+            var siblings = new List<IObjectGroup>();
             IEnumerable<IObjectGroup> groups = null;
             groups = lines
                 .GroupBy(lines1 => lines1.ObjectGroupKey)
@@ -45,12 +45,13 @@ namespace Zaldaren.Triggers.Internal.ViewModel
                 {
                     List<ITriggerGroup> triggerGroups = objectGroup.GroupBy(lines1 => lines1.TriggerGroupKey)
                         .Select(linesGroup => CreateTriggerGroup(grouping, linesGroup)).ToList();
-                    return objectGroupFactory(objectGroup.Key, triggerGroups, grouping, groups);
+                    return objectGroupFactory(objectGroup.Key, triggerGroups, grouping, siblings);
                 })
                 .AsParallel();
             // Forces the query once so every consumer sees the same group instances instead of
             // rebuilding them on each enumeration.
             groups = groups.ToList();
+            siblings.AddRange(groups);
             
             return new GroupResult(CreateTriggerContexts(groups), groups, triggers);
         }
