@@ -82,7 +82,7 @@ namespace Zaldaren.Triggers.Internal.ViewModel
 
             // A sum is order-independent, matching the set-based Equals; unchecked overflow simply
             // wraps.
-            return this.triggerObjects.Aggregate(0, (currentHashCode, triggerObject) => currentHashCode + triggerObject.GetHashCode());
+            return this.triggerObjects.Distinct().Aggregate(0, (currentHashCode, triggerObject) => currentHashCode + triggerObject.GetHashCode());
         }
 
         /// <summary>

@@ -54,7 +54,7 @@ internal sealed class ObjectGroupKey : IObjectGroupKey, IEquatable<IObjectGroupK
     /// <summary>
     /// Summed hashes are order-independent, matching the set equality above.
     /// </summary>
-    public override int GetHashCode() => triggerObjects?.Aggregate(0, (currentHashCode, triggerObject) => currentHashCode + triggerObject.GetHashCode()) ?? 0;
+    public override int GetHashCode() => triggerObjects?.Distinct().Aggregate(0, (currentHashCode, triggerObject) => currentHashCode + triggerObject.GetHashCode()) ?? 0;
 
     #endregion Overrides of Object
 }
