@@ -18,6 +18,8 @@ namespace Zaldaren.Triggers.Internal.ViewModel
     {
         private bool updating;
 
+        private bool disposed;
+
         private readonly ISelection selection;
 
         private readonly ITriggerGroupManager triggerGroupManager;
@@ -51,6 +53,11 @@ namespace Zaldaren.Triggers.Internal.ViewModel
             // SelectShapeForTrigger ignores.
             selection.Updated += (_, __) =>
             {
+                if (disposed)
+                {
+                    return;
+                }
+
                 // Select Trigger -> Shape synchronization
                 SelectShapeForTrigger((selection.CurrentTrigger));
 
@@ -61,6 +68,7 @@ namespace Zaldaren.Triggers.Internal.ViewModel
 
         public void Dispose()
         {
+            disposed = true;
             triggerEventSubscription?.Dispose();
             whenTriggersChangedSubscription?.Dispose();
         }

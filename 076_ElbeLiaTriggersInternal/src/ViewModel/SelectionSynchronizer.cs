@@ -49,15 +49,18 @@ internal sealed class SelectionSynchronizer : ISelectionSynchronizer, IDisposabl
 		// After a rebuild the current trigger may no longer exist in the groups, so it is dropped
 		// to avoid pointing at a stale trigger.
 		whenRebuiltSubscription = triggerGroupManager.WhenRebuilt.Subscribe(_ => ClearSelectionIfNecessary());
-		selection.Updated += (_, _) => {
-			SelectShapeForTriggers(selection.CurrentTriggers);
-		};
+		selection.Updated += SelectionUpdated;
 	}
 
 	public void Dispose() {
+		selection.Updated -= SelectionUpdated;
 		triggerEventSubscription?.Dispose();
 
 		whenRebuiltSubscription?.Dispose();
+	}
+
+	private void SelectionUpdated(object sender, EventArgs e) {
+		SelectShapeForTriggers(selection.CurrentTriggers);
 	}
 
 	private void ClearSelectionIfNecessary() {
