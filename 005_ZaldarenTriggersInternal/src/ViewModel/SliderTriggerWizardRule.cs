@@ -34,7 +34,7 @@ namespace Zaldaren.Triggers.Internal.ViewModel
                 return;
             }
 
-            if (!(this.trigger.FindShape(this.trigger.SourceObjectGuid).LegacyShape is Zaldaren.Design.Shapes.ISlider slider))
+            if (!(this.trigger.FindShape(this.trigger.SourceObjectGuid)?.LegacyShape is Zaldaren.Design.Shapes.ISlider slider))
             {
                 return;
             }
