@@ -60,5 +60,20 @@ namespace Zaldaren.Triggers.Internal.ViewModel
             }
             return Equals((StateChangeGroupKey)obj);
         }
+
+        public override int GetHashCode()
+        {
+            unchecked
+            {
+                int hash = stateName != null ? stateName.GetHashCode() : 0;
+                hash = (hash * 397) ^ stateInclude.GetHashCode();
+                hash = (hash * 397) ^ statesAreNot.GetHashCode();
+                foreach (Guid guid in sourceObjectGuids)
+                {
+                    hash = (hash * 397) ^ guid.GetHashCode();
+                }
+                return hash;
+            }
+        }
     }
 }
