@@ -37,6 +37,8 @@ namespace Zaldaren.Triggers.Internal.ViewModel
 
         private readonly IDisposable triggersChangedSubscription;
 
+        private readonly IDisposable historyUpdatedSubscriptions;
+
         public TriggerList(TriggerWrapper.Factory triggerWrapperFactory, ICurrentTriggerProvider currentTriggerProvider, TriggerEventObserver triggerEventObserver, IShapeService shapeService)
         {
             this.triggerWrapperFactory = triggerWrapperFactory;
@@ -55,8 +57,9 @@ namespace Zaldaren.Triggers.Internal.ViewModel
             // Brackets each undo history update in one BeginUpdate, so the many change events it
             // raises end in a single rebuild when the token is disposed.
             IDisposable historyUpdateToken = null;
-            triggerEventObserver.BeforeHistoryUpdated.Subscribe<Unit>(_ => historyUpdateToken = BeginUpdate());
-            triggerEventObserver.AfterHistoryUpdated.Subscribe<Unit>(_ => historyUpdateToken?.Dispose());
+            this.historyUpdatedSubscriptions = new CompositeDisposable(
+                triggerEventObserver.BeforeHistoryUpdated.Subscribe<Unit>(_ => historyUpdateToken = BeginUpdate()),
+                triggerEventObserver.AfterHistoryUpdated.Subscribe<Unit>(_ => historyUpdateToken?.Dispose()));
         }
 
         public IObservable<Unit> WhenTriggersChanged => this.triggersChangedSubject;
@@ -64,9 +67,10 @@ namespace Zaldaren.Triggers.Internal.ViewModel
         public void Dispose()
         {
             this.referencedObjectChangedToken?.Dispose();
-            this.latestSlideBase?.Dispose();
+            this.latestSlideBase = null;
             this.triggersChangedSubscription?.Dispose();
             this.triggersUpdated?.Dispose();
+            this.historyUpdatedSubscriptions?.Dispose();
         }
 
         /// <summary>
