@@ -249,6 +249,22 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // An adjust-variable trigger switched from a value to a random number: the story is marked
+        // changed, as for the trigger's other values.
+        [Fact]
+        public void ATriggerSwitchedToARandomNumberMarksTheStoryChanged()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = CreateAsWizard(scope, AddPicture(slide, "Logo"), wrapper => wrapper.Action = Action.adjustVar);
+                file.IsDirty = false;
+
+                trigger.AssignmentType = AssignmentType.Random;
+
+                Assert.True(file.IsDirty);
+            });
+        }
+
         // A seek-timeline trigger of a slide, published: the module's seek publisher turns it into
         // a seek to 2.5 s on the slide's timeline followed by a play, under the trigger's conditions.
         [Fact]

@@ -39,11 +39,11 @@ namespace Zaldaren.Triggers.Internal.ViewModel
     public Zaldaren.Design.Triggers.TriggerData Data { get; private set; }
 
     /// <summary>
-    /// These pass straight to Data and, unlike the other setters, never call Changed().
+    /// RandomMin and RandomMax pass straight to Data and, unlike the other setters, never call Changed().
     /// </summary>
     public int RandomMin { get { return Data.RandomMin; } set { Data.RandomMin = value; } }
     public int RandomMax { get { return Data.RandomMax; } set { Data.RandomMax = value; } }
-    public bool UseRandom { get { return Data.UseRandom; } set { Data.UseRandom = value; } }
+    public bool UseRandom { get { return Data.UseRandom; } set { if (Data.UseRandom == value) { return; } Data.UseRandom = value; Changed(); } }
 
     readonly IDictionary<Grouping, ITriggerDescription> descriptions = new Dictionary<Grouping, ITriggerDescription>();
 

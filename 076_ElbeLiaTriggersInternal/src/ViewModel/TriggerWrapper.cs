@@ -69,7 +69,16 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         public bool UseRandom
         {
             get => Data.UseRandom;
-            set => Data.UseRandom = value;
+            set
+            {
+                if (Data.UseRandom == value)
+                {
+                    return;
+                }
+
+                Data.UseRandom = value;
+                Changed();
+            }
         }
         
         /// <summary>
@@ -209,8 +218,8 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 return AssignmentType.Random;
             }
 
-            // Each case sets both flags so that the getter reads back the same value. Only the
-            // UseVariable1 setter calls Changed; UseRandom writes to Data directly.
+            // Each case sets both flags so that the getter reads back the same value; each flag
+            // setter reports its own change.
             set
             {
                 switch (value)
