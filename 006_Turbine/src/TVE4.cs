@@ -21,6 +21,7 @@ namespace Turbine
                 Module1.cf(m_Encoder, 1);
                 m_Encoder = null;
             }
+            base.Dispose(disposing);
         }
 
         /// <summary>
@@ -531,15 +532,15 @@ namespace Turbine
         /// </summary>
         public bool VideoLastFrameIntra { [return: MarshalAs(UnmanagedType.U1)] get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); bool result; if (0 != (*(int*)((byte*)settings + 1828) & 2)) result = true; else result = false; return result; } } [param: MarshalAs(UnmanagedType.U1)] set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); if (value) *(int*)((byte*)settings + 1828) = *(int*)((byte*)settings + 1828) | 2; else *(int*)((byte*)settings + 1828) = *(int*)((byte*)settings + 1828) & -3; } } }
         /// <summary>
-        /// The string lives inline in the settings block. The setter copies at most 520 UTF-16
+        /// The string lives inline in the settings block. The setter copies at most 452 UTF-16
         /// units through llStrCopyMaxW, so longer values are cut there. The getter reads the inline
         /// buffer up to its first NUL.
         /// </summary>
-        public unsafe string VideoFx { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); string result = new string((char*)((byte*)settings + 368)); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); IntPtr ptr = Marshal.StringToHGlobalAuto(value); Module1.llStrCopyMaxW((ushort*)((byte*)settings + 368), (ushort*)ptr.ToPointer(), 520); Marshal.FreeHGlobal(ptr); } } }
+        public unsafe string VideoFx { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); string result = new string((char*)((byte*)settings + 368)); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); IntPtr ptr = Marshal.StringToHGlobalAuto(value); Module1.llStrCopyMaxW((ushort*)((byte*)settings + 368), (ushort*)ptr.ToPointer(), 452); Marshal.FreeHGlobal(ptr); } } }
         /// <summary>
-        /// Inline string buffer at its own offset, with the same 520-unit copy limit as VideoFx.
+        /// Inline string buffer at its own offset, with a 260-unit copy limit.
         /// </summary>
-        public unsafe string VideoImageOverlay { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); string result = new string((char*)((byte*)settings + 1272)); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); IntPtr ptr = Marshal.StringToHGlobalAuto(value); Module1.llStrCopyMaxW((ushort*)((byte*)settings + 1272), (ushort*)ptr.ToPointer(), 520); Marshal.FreeHGlobal(ptr); } } }
+        public unsafe string VideoImageOverlay { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); string result = new string((char*)((byte*)settings + 1272)); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); IntPtr ptr = Marshal.StringToHGlobalAuto(value); Module1.llStrCopyMaxW((ushort*)((byte*)settings + 1272), (ushort*)ptr.ToPointer(), 260); Marshal.FreeHGlobal(ptr); } } }
         public int VideoImageOverlayAlignX { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); int result = *(int*)((byte*)settings + 1792); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); *(int*)((byte*)settings + 1792) = value; } } }
         public int VideoImageOverlayAlignY { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); int result = *(int*)((byte*)settings + 1796); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); *(int*)((byte*)settings + 1796) = value; } } }
         public int VideoImageOverlayAlpha { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); int result = *(int*)((byte*)settings + 1800); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); *(int*)((byte*)settings + 1800) = value; } } }
@@ -553,9 +554,9 @@ namespace Turbine
         /// </summary>
         public bool AudioMP3ABR { [return: MarshalAs(UnmanagedType.U1)] get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); bool result; if (0 != (*(int*)((byte*)settings + 1852) & 1)) result = true; else result = false; return result; } } [param: MarshalAs(UnmanagedType.U1)] set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); if (value) *(int*)((byte*)settings + 1852) = *(int*)((byte*)settings + 1852) | 1; else *(int*)((byte*)settings + 1852) = *(int*)((byte*)settings + 1852) & -2; } } }
         /// <summary>
-        /// Inline string buffer with the same 520-unit copy limit as VideoFx.
+        /// Inline string buffer with a 260-unit copy limit.
         /// </summary>
-        public unsafe string AudioMixTrack { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); string result = new string((char*)((byte*)settings + 1864)); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); IntPtr ptr = Marshal.StringToHGlobalAuto(value); Module1.llStrCopyMaxW((ushort*)((byte*)settings + 1864), (ushort*)ptr.ToPointer(), 520); Marshal.FreeHGlobal(ptr); } } }
+        public unsafe string AudioMixTrack { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); string result = new string((char*)((byte*)settings + 1864)); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); IntPtr ptr = Marshal.StringToHGlobalAuto(value); Module1.llStrCopyMaxW((ushort*)((byte*)settings + 1864), (ushort*)ptr.ToPointer(), 260); Marshal.FreeHGlobal(ptr); } } }
         public int AudioMixTrackPercentage { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); int result = *(int*)((byte*)settings + 2384); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); *(int*)((byte*)settings + 2384) = value; } } }
         public int AudioMasterVolumePercentage { get { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); int result = *(int*)((byte*)settings + 2388); return result; } } set { unsafe { AudioVideoEncoderClass.avsettings *settings = Module1.eg(m_Encoder); *(int*)((byte*)settings + 2388) = value; } } }
 
