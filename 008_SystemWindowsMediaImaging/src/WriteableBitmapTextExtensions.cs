@@ -52,9 +52,9 @@ namespace System.Windows.Media.Imaging
             var rtb = new RenderTargetBitmap(Convert.ToInt32((text.Width) * wBmp.DpiX / 96), Convert.ToInt32((text.Height) * wBmp.DpiY / 96), wBmp.DpiX, wBmp.DpiY, PixelFormats.Pbgra32);
 
             rtb.Render(dv);
-            // Rect sizes use rtb.Width and rtb.Height, which are in device-independent units
-            // rather than the pixel counts given above.
-            wBmp.Blit(new Rect(at.X, at.Y, rtb.Width, rtb.Height), new WriteableBitmap(rtb), new Rect(0, 0, rtb.Width, rtb.Height));
+            // Rect sizes use rtb.PixelWidth and rtb.PixelHeight, which are the pixel counts
+            // given above.
+            wBmp.Blit(new Rect(at.X, at.Y, rtb.PixelWidth, rtb.PixelHeight), new WriteableBitmap(rtb), new Rect(0, 0, rtb.PixelWidth, rtb.PixelHeight));
         }
     }
 }
