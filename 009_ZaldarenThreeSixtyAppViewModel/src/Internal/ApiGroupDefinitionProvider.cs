@@ -30,7 +30,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             // These groups have no toggle and are always listed.
             yield return new ApiGroupDefinition(UserAuthentication, Resources.UserAuthentication);
 
-            yield return new ApiGroupDefinition(RemoteDesktopAppsAndUpdates, Resources.DesktopAppsAndUpdates);
+            yield return new ApiGroupDefinition(DesktopAppsAndUpdates, Resources.DesktopAppsAndUpdates);
 
             yield return new ApiGroupDefinition(ContentLibraryCharacters, AT360Resources.ContentLibraryCharacters);
             yield return new ApiGroupDefinition(ContentLibraryMedia, AT360Resources.ContentLibraryMedia);
