@@ -162,14 +162,25 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                 Path.Combine(tempFolderPath, "360-system-logs.log"),
                 logFilePath =>
                 {
+                    var systemLogsDirectoryPath = new SystemLogsDirectory().Path;
+
                     this.fileSystem
-                        .DirectoryGetFiles(new SystemLogsDirectory().Path, AllFilesSearchPattern, SearchOption.AllDirectories)
+                        .DirectoryGetFiles(systemLogsDirectoryPath, AllFilesSearchPattern, SearchOption.AllDirectories)
                         .ForEach(
                             filePath =>
                             {
+                                // Subfolders are kept under a folder of their own, so files with the
+                                // same name neither replace each other nor the app logs.
+                                var destinationFilePath = Path.Combine(
+                                    tempFolderPath,
+                                    "360-system-logs",
+                                    filePath.Substring(systemLogsDirectoryPath.Length).TrimStart(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar));
+
+                                this.EnsureDirectoryExists(destinationFilePath);
+
                                 this.fileSystem.FileCopy(
                                     filePath,
-                                    Path.Combine(tempFolderPath, Path.GetFileName(filePath) ?? $"{Guid.NewGuid():N}.log"),
+                                    destinationFilePath,
                                     overwrite: true);
                             });
                 });
