@@ -105,14 +105,21 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                 {
                     // If we have been canceled, we need to give the waiting method a dummy value. To do this, 
                     // simply send an empty request to the listener address
-                    if (listener.IsListening)
+                    try
                     {
-                        logger.Information("Posting empty request to unblock HTTP Listener for cancellation");
-                        using var client = new HttpClient();
-                        using var emptyContent = new StringContent(string.Empty);
-                        // Exceptions from this post are raised inside an async void callback and
-                        // are not observed by the waiting method.
-                        await client.PostAsync(listener.Prefixes.First(), emptyContent).ConfigureAwait(false);
+                        if (listener.IsListening)
+                        {
+                            logger.Information("Posting empty request to unblock HTTP Listener for cancellation");
+                            using var client = new HttpClient();
+                            using var emptyContent = new StringContent(string.Empty);
+                            // Exceptions from this post are caught and logged so they do not
+                            // escape the async void callback.
+                            await client.PostAsync(listener.Prefixes.First(), emptyContent).ConfigureAwait(false);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        logger.Warning(ex, "Failed to post empty request to unblock HTTP Listener");
                     }
                 });
 
@@ -147,8 +154,8 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                     } while (true);
 
                     // The body is read in full, even for the empty cancellation post. An empty
-                    // result is tracked as a sign-in callback failure before the cancellation
-                    // check below.
+                    // result is tracked as a sign-in callback failure unless cancellation was
+                    // requested.
                     using (var reader = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding))
                     {
                         result = reader.ReadToEnd();
@@ -164,7 +171,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                             logger.Information("Sign in response:\n{Result}", result);
                         }
 
-                        if (string.IsNullOrWhiteSpace(result))
+                        if (string.IsNullOrWhiteSpace(result) && !token.IsCancellationRequested)
                         {
                             // Prefers the client-hints header sec-ch-ua and falls back to the
                             // User-Agent when it is absent or blank.
