@@ -188,10 +188,10 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                 }
                 else
                 {
-                    // The ordering runs over all keys, not just neighbourCandidates, so a key with
-                    // a different Minor but a nearer Build can win. Example: requesting 4.3.7
-                    // against 4.3.1, 4.3.9 and 5.0.7 picks 5.0.7.
-                    var closestByBuild = upgradeMetaDictionary.Keys
+                    // The ordering runs over neighbourCandidates only, so a key with a different
+                    // Minor cannot win. Example: requesting 4.3.7 against 4.3.1, 4.3.9 and 5.0.7
+                    // picks 4.3.9.
+                    var closestByBuild = neighbourCandidates
                         .OrderBy(metaVersion => Math.Abs(metaVersion.Build - version.Build)).First();
                     meta = upgradeMetaDictionary[closestByBuild];
                 }
@@ -375,9 +375,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             State = productStateDetector.Detect(this);
             InstalledVersion = productStateDetector.DetectVersion(this);
 
-            // An out-of-date product that is not frozen is shown as not installed and frozen, but
+            // An out-of-date product that is frozen is shown as not installed and frozen, but
             // only when upgrade metas exist.
-            if (State == ProductState.OutOfDate && !productUpdateSettings.IsFrozen(this, InstalledVersion) && upgradeMetaDictionary.Any())
+            if (State == ProductState.OutOfDate && productUpdateSettings.IsFrozen(this, InstalledVersion) && upgradeMetaDictionary.Any())
                 State = ProductState.NotInstalled | ProductState.Frozen;
         }
 
