@@ -23,7 +23,15 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         {
             var namedPipeClientStream = this.namedPipeStreamFactory.CreateClientStream();
 
-            await namedPipeClientStream.ConnectAsync(RpcConnectionTimeout).ConfigureAwait(false);
+            try
+            {
+                await namedPipeClientStream.ConnectAsync(RpcConnectionTimeout).ConfigureAwait(false);
+            }
+            catch
+            {
+                namedPipeClientStream.Dispose();
+                throw;
+            }
 
             // The JSON-RPC proxy is attached only after the pipe has connected. The stream is
             // handed over along with the proxy.

@@ -20,9 +20,16 @@ namespace Zaldaren.ThreeSixty.Model.InstallerService.Internal
         public async Task<IInstallerApplication> CreateAsync()
         {
             var stream = namedPipeStreamFactory.CreateClientStream();
-            // If the connect fails the stream is not disposed here, unlike in
-            // InstallerServiceFactory.
-            await stream.ConnectAsync(RpcConnectionTimeout).ConfigureAwait(false);
+            // If the connect fails the stream is disposed, as in InstallerServiceFactory.
+            try
+            {
+                await stream.ConnectAsync(RpcConnectionTimeout).ConfigureAwait(false);
+            }
+            catch
+            {
+                stream.Dispose();
+                throw;
+            }
 
             // The returned application owns the stream and closes it on Dispose.
             return new InstallerApplication(stream, JsonRpc.Attach<IInstallerServiceApplication>(stream));
