@@ -258,7 +258,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
                 }
                 // Unlike the check above, this dereferences the result without a null test, so it
                 // relies on the installer returning a non-null result.
-                if (!productOperationResult.Canceled)
+                if (!productOperationResult.Canceled && !productOperationResult.IsFailure)
                 {
                     LogInstallAnalytics(productOperationResult.Version);
                 }

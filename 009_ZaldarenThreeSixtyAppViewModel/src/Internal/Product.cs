@@ -289,7 +289,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 
         private void LogInstallAnalytics(ProductOperationResult productOperationResult)
         {
-            if (productOperationResult.Operation != ProductOperation.Install || productOperationResult.Canceled)
+            if (productOperationResult.Operation != ProductOperation.Install || productOperationResult.Canceled || productOperationResult.IsFailure)
             {
                 return;
             }

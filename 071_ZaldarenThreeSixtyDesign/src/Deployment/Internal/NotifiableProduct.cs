@@ -250,9 +250,8 @@ internal sealed class NotifiableProduct
 
     private void LogProductOperationAnalytics(ProductOperationResult productOperationResult)
     {
-        // Only completed, non-cancelled installs are counted; a failed install is still logged
-        // here.
-        if (productOperationResult.Operation != ProductOperation.Install || productOperationResult.Canceled)
+        // Only completed, non-cancelled installs that did not fail are counted.
+        if (productOperationResult.Operation != ProductOperation.Install || productOperationResult.Canceled || productOperationResult.IsFailure)
         {
             return;
         }
