@@ -163,6 +163,21 @@ namespace Zaldaren.Tests.ThreeSixtyApp
             Assert.True(scheduler.HasQueuedInstallations);
         }
 
+        /// <summary>A base product's start and stop leave the gate as they found it, so the next install still holds the base product's operations.</summary>
+        [Fact]
+        public async Task A_base_products_stop_leaves_the_gate_to_the_next_install()
+        {
+            var process = Answering<IInstallerProcess>(("StartAsync", Task.FromResult(InstallerProcessStartResult.Success)), ("StopAsync", Task.CompletedTask));
+            var scheduler = new ProductInstallationScheduler(process, null, new AsyncGate(maximumCount: 0), new LoggerConfiguration().CreateLogger());
+            var baseProduct = Answering<IProduct>(("get_Family", ProductFamily.Base));
+
+            Assert.True(await scheduler.StartAsync(baseProduct));
+            await scheduler.StopAsync(baseProduct);
+            Assert.True(await scheduler.StartAsync(Answering<IProduct>(("get_Family", ProductFamily.Storyline))));
+
+            Assert.True(scheduler.HasQueuedInstallations);
+        }
+
         private static T Answering<T>(params (string Member, object Value)[] answers) where T : class =>
             new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(new Answers(answers.ToDictionary(answer => answer.Member, answer => answer.Value)));
 

@@ -150,9 +150,12 @@ sealed class ProductInstallationScheduler : IProductInstallationScheduler
     {
         Loggers.ThreeSixtyInstallation.LogEnter(nameof(ProductInstallationScheduler), nameof(StopAsync), product);
 
-        // This decrement pairs with the increment in StartAsync. It runs whatever the product
-        // family is, so callers should only stop what was started as non-ThreeSixty.
-        this.asyncGate.Decrement();
+        // This decrement pairs with the increment in StartAsync, so it only runs for a
+        // non-ThreeSixty product, as the increment does.
+        if (product.Family != ProductFamily.ThreeSixty)
+        {
+            this.asyncGate.Decrement();
+        }
         
         return this.installerProcess.StopAsync();
     }

@@ -131,14 +131,18 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
         }
 
         /// <summary>
-        /// Must pair with a StartAsync that incremented the gate, or the gate count goes out of
-        /// balance.
+        /// Pairs with StartAsync: only a non-Base product opens the gate one step, as only its
+        /// start closed it.
         /// </summary>
         public Task StopAsync(IProduct product)
         {
             logger.Information("Releasing installer service for {Product}", product);
 
-            asyncGate.Decrement();
+            if (product.Family != ProductFamily.Base)
+            {
+                asyncGate.Decrement();
+            }
+
             return installerProcess.StopAsync();
         }
     }
