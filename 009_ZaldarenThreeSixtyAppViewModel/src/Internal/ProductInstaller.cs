@@ -120,11 +120,12 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal {
 							return;
 						default:
 							// An unknown download status is thrown here and caught below, where it
-							// is logged and shown, and the result stays null.
+							// is logged and shown, and recorded as a failed install.
 							throw new ArgumentOutOfRangeException();
 						}
 					}catch(Exception exception) {
 						logger.Error(exception, "InstallAsync({Product}, {Version}) exception caught", product, version);
+						productOperationResult = ProductOperationResult.InstallFailed(product, version, exception);
 						messageBox.Show(Resources.InstallFailure, String.Format(Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources.InstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.InstallationUnknownError)));
 					} finally {
 						await StopAsync(product).ConfigureAwait(false);
@@ -133,14 +134,14 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal {
 				} else {
 					productOperationResult = ProductOperationResult.InstallCanceled(product, version);
 				}
-			}catch(ServiceNotStartedException) {
+			}catch(ServiceNotStartedException ex) {
 				// If the service cannot be started, the user sees a service-specific help link,
-				// but no result is set.
+				// and the install is recorded as failed.
+				productOperationResult = ProductOperationResult.InstallFailed(product, version, ex);
 				messageBox.Show(Resources.InstallFailure, String.Format(Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources.InstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.InstallationUnknownServiceError)));
 			} finally {
-				// The fallback means every path that leaves no result, including the
-				// ServiceNotStartedException catch and the outer catch after a shown error, is
-				// reported to listeners as a success.
+				// The fallback means every path that leaves no result is reported to listeners
+				// as a success.
 				NotifyCompleted(productOperationResult ?? ProductOperationResult.InstallSucceeded(product, version));
 			}
 		}
@@ -209,6 +210,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal {
 						}
 					} catch(Exception exception) {
 						logger.Error(exception, "InstallAsync({Product}, {Meta}) exception caught", product, meta);
+						productOperationResult = ProductOperationResult.InstallFailed(meta, product, exception);
 						messageBox.Show(Resources.InstallFailure, String.Format(Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources.InstallFailureFormat, meta.Name, inProductContent.GetUrl(InProductContentId.InstallationUnknownError)));
 					} finally {
 						await StopAsync(product).ConfigureAwait(false);
@@ -216,8 +218,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal {
 				} else {
 					productOperationResult = ProductOperationResult.InstallCanceled(meta, product);
 				}
-			} catch(ServiceNotStartedException) {
+			} catch(ServiceNotStartedException ex) {
 				messageBox.Show(Resources.InstallFailure, String.Format(Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources.InstallFailureFormat, meta.Name, inProductContent.GetUrl(InProductContentId.InstallationUnknownServiceError)));
+				productOperationResult = ProductOperationResult.InstallFailed(meta, product, ex);
 			} finally {
 				// The null fallback is repeated in the return below, so the listeners and the
 				// caller receive separate but equal success results.
@@ -265,8 +268,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal {
 				} else {
 					productOperationResult = ProductOperationResult.UninstallCanceled(product, version);
 				}
-			} catch(ServiceNotStartedException) {
+			} catch(ServiceNotStartedException ex) {
 				messageBox.Show(Resources.UninstallFailure, String.Format(Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources.UninstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.InstallationUnknownServiceError)));
+				productOperationResult = ProductOperationResult.UninstallFailed(product, version, ex);
 			} finally {
 				// The fallback is stored so that the value returned is the same object that was
 				// passed to listeners.
@@ -315,8 +319,9 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal {
 				} else {
 					productOperationResult = ProductOperationResult.UninstallCanceled(product, version);
 				}
-			} catch(ServiceNotStartedException) {
+			} catch(ServiceNotStartedException ex) {
 				messageBox.Show(Resources.UninstallFailure, String.Format(Zaldaren.ThreeSixty.App.ViewModel.Properties.Resources.UninstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.InstallationUnknownServiceError)));
+				productOperationResult = ProductOperationResult.UninstallFailed(product, version, ex);
 			} finally {
 				NotifyCompleted(productOperationResult ?? ProductOperationResult.UninstallSucceeded(product, version));
 			}

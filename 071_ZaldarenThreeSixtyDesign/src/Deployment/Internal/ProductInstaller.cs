@@ -204,6 +204,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                     catch (Exception ex)
                     {
                         logger.Error(ex, "InstallAsync({Product}, {ProductVersion}) exception caught", product, version);
+                        result = ProductOperationResult.InstallFailed(product, version, ex);
                         messageBox.Show(Resources.InstallFailure, string.Format(Resources.InstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.DebugProductInstallerFails)));
                     }
 
@@ -220,6 +221,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             catch (ServiceNotStartedException ex)
             {
                 messageBox.Show(Resources.InstallFailure, string.Format(Resources.InstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.EngineeringProductInstallerFailsToStart)));
+                result = ProductOperationResult.InstallFailed(product, version, ex);
             }
             finally
             {
@@ -367,6 +369,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                     catch (Exception ex)
                     {
                         logger.Error(ex, "InstallAsync({Product}, {Meta}) exception caught", product, meta);
+                        result = ProductOperationResult.InstallFailed(meta, product, ex);
                         messageBox.Show(Resources.InstallFailure, string.Format(Resources.InstallFailureFormat, meta.Name, inProductContent.GetUrl(InProductContentId.DebugProductInstallerFails)));
                     }
 
@@ -382,6 +385,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             catch (ServiceNotStartedException ex)
             {
                 messageBox.Show(Resources.InstallFailure, string.Format(Resources.InstallFailureFormat, meta.Name, inProductContent.GetUrl(InProductContentId.EngineeringProductInstallerFailsToStart)));
+                result = ProductOperationResult.InstallFailed(meta, product, ex);
             }
             finally
             {
@@ -487,6 +491,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             catch (ServiceNotStartedException ex)
             {
                 messageBox.Show(Resources.UninstallFailure, string.Format(Resources.UninstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.EngineeringProductInstallerFailsToStart)));
+                productOperationResult = ProductOperationResult.UninstallFailed(product, version, ex);
             }
             finally
             {
@@ -576,6 +581,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             catch (ServiceNotStartedException ex)
             {
                 messageBox.Show(Resources.UninstallFailure, string.Format(Resources.UninstallFailureFormat, product.Name, inProductContent.GetUrl(InProductContentId.EngineeringProductInstallerFailsToStart)));
+                productOperationResult = ProductOperationResult.UninstallFailed(product, version, ex);
             }
             finally
             {
