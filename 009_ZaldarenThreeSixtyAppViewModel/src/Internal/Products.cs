@@ -48,7 +48,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             this.stateDetector = stateDetector;
             this.logger = logger;
             // Passing true forces Storyline products to be rebuilt for the new setting.
-            is32BitEnabledSetting.Is32BitEnabledChanged += (sender, args) => UpdateMetas(true);
+            is32BitEnabledSetting.Is32BitEnabledChanged += Is32BitEnabledChangedHandler;
             productUninstallEventSubscription = productUninstalled.Subscribe(args =>
             {
                 logger.Information("Notifying Products on Uninstall Event");
@@ -82,6 +82,21 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         {
             productUninstallEventSubscription?.Dispose();
             productUpdatedSubscription?.Dispose();
+            is32BitEnabledSetting.Is32BitEnabledChanged -= Is32BitEnabledChangedHandler;
+            productLibrary.TypedDownloadCreated -= DownloadCreatedHandler;
+            productLibrary.TypedDownloadProgressed -= DownloadProgressedHandler;
+            productLibrary.TypedDownloadCompleted -= DownloadCompletedHandler;
+            productLibrary.Updated -= LibraryUpdatedHandler;
+        }
+
+        private void Is32BitEnabledChangedHandler(object sender, bool args)
+        {
+            UpdateMetas(true);
+        }
+
+        private void LibraryUpdatedHandler(object sender, object args)
+        {
+            UpdateMetas();
         }
 
         public void Initialize(IProductFactory initialProductFactory, INotifier initialNotifier)
@@ -101,7 +116,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 
             // Subscribed after products exist, so a library update cannot rebuild before the first
             // list is built.
-            productLibrary.Updated += (sender, args) => UpdateMetas();
+            productLibrary.Updated += LibraryUpdatedHandler;
 
             // Listeners get an Updated event with only added products, and only when at least one
             // product exists.

@@ -100,6 +100,10 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
         {
             this.productUninstallEventSubscription?.Dispose();
             this.productUpdatedSubscription?.Dispose();
+            this.is32BitEnabledSetting.Is32BitEnabledChanged -= this.Is32BitEnabledChangedHandler;
+            this.productLibrary.TypedDownloadCreated -= this.DownloadCreatedHandler;
+            this.productLibrary.TypedDownloadProgressed -= this.DownloadProgressedHandler;
+            this.productLibrary.Updated -= this.LibraryUpdatedHandler;
         }
 
         public void Initialize()
@@ -112,10 +116,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             // A change of the 32-bit setting rebuilds every Landara product even when its meta
             // is unchanged, since the same family and channel may now resolve to a different
             // architecture.
-            this.is32BitEnabledSetting.Is32BitEnabledChanged += (_, _) =>
-            {
-                this.UpdateMetas(clearStorylineProducts: true);
-            };
+            this.is32BitEnabledSetting.Is32BitEnabledChanged += this.Is32BitEnabledChangedHandler;
 
             this.productUninstallEventSubscription =
                 this.productUninstalled.Subscribe(_ =>
@@ -153,7 +154,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
             this.productLibrary.TypedDownloadCreated += this.DownloadCreatedHandler;
             this.productLibrary.TypedDownloadProgressed += this.DownloadProgressedHandler;
             // Library updates go through the same deferral as other refreshes.
-            this.productLibrary.Updated += (sender, args) => this.UpdateMetas();
+            this.productLibrary.Updated += this.LibraryUpdatedHandler;
 
             // Listeners are told about the initial set as additions with no removals; an empty
             // catalog raises no event.
@@ -181,6 +182,12 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                 .Distinct()
                 .Count();
         }
+
+        private void Is32BitEnabledChangedHandler(object sender, bool args)
+            => this.UpdateMetas(clearStorylineProducts: true);
+
+        private void LibraryUpdatedHandler(object sender, System.EventArgs args)
+            => this.UpdateMetas();
 
         private void DownloadCreatedHandler(object sender, EventArgs<Download> eventArgs)
             => this.GetProduct(eventArgs.Value.PackageId)?.NotifyDownloadCreated(eventArgs.Value.Type);
