@@ -29,8 +29,8 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         /// </summary>
         private bool retrySignIn;
         /// <summary>
-        /// Callback set by ShowSingleSignOnPage. It is never cleared, so every later Retry invokes
-        /// the last one stored, even for a non-SSO message.
+        /// Callback set by ShowSingleSignOnPage. UpdateAsync clears it, so a message from a later
+        /// session update does not invoke it.
         /// </summary>
         private Action onRetry;
         
@@ -202,6 +202,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             // Reset before the branches so a retry mode from an earlier session does not carry
             // over.
             retrySignIn = false;
+            onRetry = null;
             var signInResult = newSession.SignInResult;
             if (signInResult == SignInResult.SignedOutNoConnection)
             {
