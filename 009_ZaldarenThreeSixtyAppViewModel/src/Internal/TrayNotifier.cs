@@ -99,6 +99,8 @@ internal sealed class TrayNotifier : ITrayNotifier
                     notifyIcon.BalloonTipClicked += BalloonTipClicked;
                     notifyIcon.BalloonTipClosed += BalloonTipClosed;
 
+                    try
+                    {
                     logger.Information("Showing tray notification.");
 
                     // 30 s duration; Windows may ignore or clamp this value, so the wait relies on
@@ -111,9 +113,16 @@ internal sealed class TrayNotifier : ITrayNotifier
                     // Blocks until a click or close fires; if neither ever fires, this balloon and
                     // all queued after it stay blocked.
                     resetEvent.WaitOne();
-
-                    notifyIcon.BalloonTipClicked -= BalloonTipClicked;
-                    notifyIcon.BalloonTipClosed -= BalloonTipClosed;
+                    }
+                    catch(Exception ex)
+                    {
+                        logger.Error(ex, "Failed to show tray notification.");
+                    }
+                    finally
+                    {
+                        notifyIcon.BalloonTipClicked -= BalloonTipClicked;
+                        notifyIcon.BalloonTipClosed -= BalloonTipClosed;
+                    }
                 }
                 finally
                 {
