@@ -26,6 +26,8 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
         private readonly ICheckForUpdates checkForUpdates;
         private readonly IEnvironment environment;
         private readonly IDisposable desktopAppObsolescenceSubscription;
+        private readonly IProducts products;
+        private readonly IDisposable productUpdatedSubscription;
 
         public UpdateMarquee(IUpdateMarqueeButton updateMarqueeButton,
             ISnoozeUpdatesMenuItems snoozeUpdatesMenuItems,
@@ -48,6 +50,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             this.automaticUpdatesSetting = automaticUpdatesSetting;
             this.checkForUpdates = checkForUpdates;
             this.environment = environment;
+            this.products = products;
             
             // The status is null until the first emission, so every check below treats null as not
             // deprecated.
@@ -62,12 +65,12 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             this.SnoozeUpdatesMenuItems = snoozeUpdatesMenuItems;
             // Setting changes affect only visibility, while product and obsolescence changes also
             // refresh text and snooze items.
-            snoozeProductUpdates.SettingUpdated += (_, __) => SetVisibility();
-            automaticUpdatesSetting.SettingUpdated += (_, __) => SetVisibility();
-            products.Updated += (_, __) => Update();
+            snoozeProductUpdates.SettingUpdated += OnSettingUpdated;
+            automaticUpdatesSetting.SettingUpdated += OnAutomaticUpdatesSettingUpdated;
+            products.Updated += OnProductsUpdated;
             
-            // This subscription is not kept and Dispose does not release it.
-            messageDispatcher.GetObservable<ProductMessages.ProductUpdated>()
+            // This subscription is kept and Dispose releases it.
+            productUpdatedSubscription = messageDispatcher.GetObservable<ProductMessages.ProductUpdated>()
                 .Subscribe(_ => Update());
 
             Update();
@@ -75,8 +78,27 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
 
         public void Dispose()
         {
+            snoozeProductUpdates.SettingUpdated -= OnSettingUpdated;
+            automaticUpdatesSetting.SettingUpdated -= OnAutomaticUpdatesSettingUpdated;
+            products.Updated -= OnProductsUpdated;
+            productUpdatedSubscription.Dispose();
             desktopAppObsolescenceSubscription.Dispose();
             learnMoreButton.Dispose();
+        }
+
+        private void OnSettingUpdated(object sender, EventArgs e)
+        {
+            SetVisibility();
+        }
+
+        private void OnAutomaticUpdatesSettingUpdated(object sender, bool enabled)
+        {
+            SetVisibility();
+        }
+
+        private void OnProductsUpdated(object sender, EventArgs e)
+        {
+            Update();
         }
 
         private void Update()
