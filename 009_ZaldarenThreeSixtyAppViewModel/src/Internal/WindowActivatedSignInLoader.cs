@@ -10,6 +10,7 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
     internal sealed class WindowActivatedSignInLoader : IDisposable, IWindowActivatedSignInLoader
     {
         private IDisposable? isActiveSubscription;
+        private bool signInStarted;
         private readonly IApplicationState applicationState;
         private readonly IWindow window;
 
@@ -41,14 +42,15 @@ namespace Zaldaren.ThreeSixty.App.ViewModel.Internal
             )
             .Subscribe(_ =>
             {
-                if (!window.IsActive)
+                if (!window.IsActive || signInStarted)
                 {
                     return;
                 }
 
-                // Disposing inside the handler ends the subscription, so sign-in runs only once.
-                // The sign-in task is not awaited.
-                isActiveSubscription.Dispose();
+                // The flag makes sign-in run only once; disposing inside the handler ends the subscription
+                // when it has already been assigned. The sign-in task is not awaited.
+                signInStarted = true;
+                isActiveSubscription?.Dispose();
                 applicationState.SignInAsync("DesktopApp started");
             });
         }
