@@ -204,7 +204,7 @@ namespace Zaldaren.Text.Platform
             int index = CharToBlockIndex(endCaret.CharacterIndex);
             if (index == blocks.Count)
             {
-                if (blocks.Count > 1 && blocks[index - 1].Block.Style.IsList())
+                if (blocks.Count > 0 && blocks[index - 1].Block.Style.IsList())
                 {
                     InvalidateContent();
                 }
