@@ -241,7 +241,7 @@ namespace Zaldaren.Text.Platform
             }
             else
             {
-                int num = 0;
+                int num = Math.Max(lines.Count - 1, 0);
                 bool flag = lines.Count > 0;
                 for (int j = 0; j < lines.Count; j++)
                 {
