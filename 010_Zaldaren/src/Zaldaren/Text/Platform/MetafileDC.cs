@@ -9,6 +9,8 @@ namespace Zaldaren.Text.Platform
 
         private readonly IntPtr handle;
 
+        private bool closed;
+
         /// <summary>
         /// Creates an in-memory enhanced metafile, since the file name is null, with bounds
         /// computed from what is drawn.
@@ -29,9 +31,15 @@ namespace Zaldaren.Text.Platform
             get { return handle; }
         }
 
+        internal IntPtr Close()
+        {
+            closed = true;
+            return NativeMethods.CloseEnhMetaFile(handle);
+        }
+
         public void Dispose()
         {
-            if (handle != IntPtr.Zero)
+            if (handle != IntPtr.Zero && !closed)
             {
                 // Closing the recording DC yields the metafile handle, which must then be deleted
                 // to free it.
@@ -49,7 +57,7 @@ namespace Zaldaren.Text.Platform
         /// </summary>
         internal Metafile(MetafileDC dc)
         {
-            handle = NativeMethods.CloseEnhMetaFile(dc.Handle);
+            handle = dc.Close();
         }
 
         public void Dispose()
