@@ -177,7 +177,7 @@ namespace Zaldaren.Text.Platform
 
             using var transform3Scope = new DisposableHandle(surface.GetTranslateContext(fixedCaretOffset));
             int num = (int)(double)caretLayout.Height;
-            surface.PaintInvertRectangle(new Rectangle(0, 0, (int)(double)caretLayout.Width, num));
+            surface.PaintInvertRectangle(new Rectangle(0, 0, 1, num));
         }
 
         /// <summary>
