@@ -23,8 +23,14 @@ namespace Zaldaren.Text.Platform
 
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && this.originalWorldTransform != null)
+            {
+                Matrix translatedWorldTransform = this.surface.WorldTransform;
                 this.surface.WorldTransform = this.originalWorldTransform.Clone();
+                translatedWorldTransform.Dispose();
+                this.originalWorldTransform.Dispose();
+                this.originalWorldTransform = null;
+            }
         }
 
         public void Dispose()
