@@ -730,10 +730,14 @@ namespace Zaldaren.Runtime.Remoting
         {
             try
             {
-                var d = new DirectoryInfo(Path.GetDirectoryName(fileName));
-                if (d.Exists == false)
+                var dirName = Path.GetDirectoryName(fileName);
+                if (!string.IsNullOrEmpty(dirName))
                 {
-                    d.Create();
+                    var d = new DirectoryInfo(dirName);
+                    if (d.Exists == false)
+                    {
+                        d.Create();
+                    }
                 }
 
                 var format = wdFormatDocument;
