@@ -155,6 +155,7 @@ public class HiddenWebBrowser : Zaldaren.Windows.Forms.Web.WebBrowser
     {
         // Re-arms the wait handle so Wait blocks again until the next throttled completion.
         waitHandle.Reset();
+        loaded = false;
 
         base.OnNavigating(e);
     }
@@ -163,8 +164,8 @@ public class HiddenWebBrowser : Zaldaren.Windows.Forms.Web.WebBrowser
     {
         base.OnDocumentCompleted(e);
 
-        // Only the first complete, non-blank document is signalled; frames and later navigations
-        // are ignored because loaded is never reset.
+        // Only the first complete, non-blank document after each navigation is signalled; loaded
+        // is reset when a new navigation starts.
         if (e.Url.AbsoluteUri != "about:blank" && !loaded && ReadyState == WebBrowserReadyState.Complete)
         {
             loaded = true;
