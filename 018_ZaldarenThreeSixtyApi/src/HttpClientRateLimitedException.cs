@@ -50,6 +50,7 @@ namespace Zaldaren.ThreeSixty.Api
 
         public HttpClientRateLimitedException(SerializationInfo info, StreamingContext context) : base(info, context)
         {
+            this.rateLimitResetHeader = (int?) info.GetValue(nameof(rateLimitResetHeader), typeof(int?));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
