@@ -48,6 +48,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
         private readonly bool isProductionBuild;
 
         private readonly IRequestConfiguration requestConfiguration;
+        private readonly IHttpClientFactory httpClientFactory;
 
         /// <summary>
         /// Subscriptions go to whichever progress handler is current. After a configuration update,
@@ -77,6 +78,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
             this.httpResponseParser = httpResponseParser;
             this.httpClientExceptionParser = httpClientExceptionParser;
             this.requestConfiguration = requestConfiguration;
+            this.httpClientFactory = httpClientFactory;
             this.diagnosticsLogger = diagnosticsLogger;
             this.userAgent = userAgent;
             this.logger = logger;
@@ -88,7 +90,12 @@ namespace Zaldaren.ThreeSixty.Api.Internal
             
             // The handler is attached after the first client is built, so the constructor always
             // leaves a client in place before any update can arrive.
-            requestConfiguration.Updated += (sender, args) => UpdateHttpClient(requestConfiguration, httpClientFactory);
+            requestConfiguration.Updated += OnRequestConfigurationUpdated;
+        }
+
+        private void OnRequestConfigurationUpdated(object sender, EventArgs args)
+        {
+            UpdateHttpClient(requestConfiguration, httpClientFactory);
         }
 
         /// <summary>
@@ -115,6 +122,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
 
         public virtual void Dispose()
         {
+            requestConfiguration.Updated -= OnRequestConfigurationUpdated;
             lock (httpClientLock)
             {
                 httpClient.Dispose();
