@@ -42,6 +42,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
 
         public void Dispose()
         {
+            cancellationTokenSource.Cancel();
             cancellationTokenSource.Dispose();
         }
 
