@@ -101,6 +101,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
             int? lastReportedValue = null;
             var yurlProgress = new Progress<Tuple<long, long>>(progressTuple =>
             {
+                int valueToReport;
                 lock (progressLock)
                 {
                     // Bytes sent over total bytes, rounded to a whole percent. For example, 512 of
@@ -114,10 +115,11 @@ namespace Zaldaren.ThreeSixty.Api.Internal.Clients
                     }
 
                     lastReportedValue = progressPercentage;
+                    valueToReport = progressPercentage;
                 }
                 // Reported outside the lock so the caller's handler cannot run while the lock is
                 // held.
-                progress.Report(lastReportedValue.Value);
+                progress.Report(valueToReport);
             });
             
             // First attempt: Using existing token without refreshing
