@@ -357,7 +357,7 @@ namespace Zaldaren.ThreeSixty.Api.Internal
                 // below.
                 if (generation == state.Generation || state.Failures == 0)
                 {
-                    state.Failures = shouldEscalate ? Math.Min(state.Failures + 1, MaximumFailureCount) : 1;
+                    state.Failures = shouldEscalate ? Math.Min(state.Failures + 1, MaximumFailureCount) : state.Failures;
                     state.Generation++;
                 }
 
