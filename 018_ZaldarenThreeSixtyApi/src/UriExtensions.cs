@@ -48,10 +48,11 @@ public static class UriExtensions
         // convert the query to key/value pairs
         var existingParameters = query.Replace("?", string.Empty)
             .Split("&".ToCharArray(), StringSplitOptions.RemoveEmptyEntries)
-            .ToDictionary(
-                key => key.Substring(0, key.IndexOf('=')),
-                value => value.Substring(value.IndexOf('=') + 1)
-            );
+            .Select(part => new KeyValuePair<string, string>(
+                part.IndexOf('=') < 0 ? part : part.Substring(0, part.IndexOf('=')),
+                part.IndexOf('=') < 0 ? string.Empty : part.Substring(part.IndexOf('=') + 1)
+            ))
+            .ToList();
 
         // keep the existing parameters that the new ones don't override
         mergedParameters.AddRange(existingParameters.Where(existing => !newParametersKeys.Contains(existing.Key)));
