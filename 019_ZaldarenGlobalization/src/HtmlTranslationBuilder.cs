@@ -591,7 +591,7 @@ namespace Zaldaren.Globalization
         private static HtmlNodeCollection SegmentNodesFromDoc(HtmlDocument htmlDoc)
         {
             var body = htmlDoc.DocumentNode.SelectSingleNode("//html")?.SelectSingleNode("//body");
-            return body?.SelectNodes("//div");
+            return body?.SelectNodes("//div") ?? new HtmlNodeCollection(body);
         }
 
         public static int SegmentCountFromFile(string htmlFilePath)
@@ -634,9 +634,8 @@ namespace Zaldaren.Globalization
         private static object[] SpanWrapperFromDiv(HtmlNode div, string spanWrappingElementTag, Func<string, XElement> getStyle)
         {
             var blocks = new List<object>();
-            // This is compared against the div's last child node of any kind, not its last p.
-            // Every block that is not that node gets a trailing "\n".
-            var lastNode = div.ChildNodes.LastOrDefault();
+            // This is the last p element; every other block gets a trailing "\n".
+            var lastNode = div.Elements("p").LastOrDefault();
 
             foreach (var block in div.Elements("p"))
             {
@@ -845,7 +844,10 @@ namespace Zaldaren.Globalization
         private static readonly System.Security.Cryptography.MD5 Md5 = System.Security.Cryptography.MD5.Create();
         private static string HashText(string text)
         {
-            return Convert.ToBase64String(Md5.ComputeHash(Encoding.UTF8.GetBytes(text)));
+            lock (Md5)
+            {
+                return Convert.ToBase64String(Md5.ComputeHash(Encoding.UTF8.GetBytes(text)));
+            }
         }
 
         #region Player Strings
@@ -924,7 +926,7 @@ namespace Zaldaren.Globalization
                     node.SetAttributeValue("products", nodeProducts);
                 }
 
-                node.Value = t.InnerText;
+                node.Value = System.Web.HttpUtility.HtmlDecode(t.InnerText);
 
                 stringsElement.Add(node);
             }
@@ -956,7 +958,7 @@ namespace Zaldaren.Globalization
                 if (!string.IsNullOrEmpty(id))
                 {
                     // A later div with the same id overwrites an earlier one.
-                    translatedStrings[id] = div.InnerText;
+                    translatedStrings[id] = System.Web.HttpUtility.HtmlDecode(div.InnerText);
                 }
             }
 
