@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -46,6 +47,24 @@ namespace Zaldaren.Tests.Globalization
             Assert.Null(json["Meta"]["CorrectAnswer"]);
             Assert.Null(json["Meta"]["TypeIndex"]);
             Assert.Null(json["Children"]);
+        }
+
+        [Fact]
+        public void CaptionCueEditsAreGatheredIntoOneRequestWithTheLatestProposalTime()
+        {
+            var json = @"{ ""changes"": [
+                { ""id"": ""c1"", ""path"": [""captions"", ""slide1"", ""cc1""], ""command"": { ""type"": ""update"", ""oldValue"": ""Hello"", ""newValue"": ""Hallo"" } },
+                { ""id"": ""q1"", ""path"": [""captionCue"", ""slide1"", ""cc1"", ""0""], ""command"": { ""type"": ""update"", ""oldValue"": { ""t"": ""a"" }, ""newValue"": { ""t"": ""b"" } } },
+                { ""id"": ""q2"", ""path"": [""captionCue"", ""slide1"", ""cc1"", ""1""], ""proposedAt"": ""2026-01-02T10:00:00Z"", ""command"": { ""type"": ""update"", ""oldValue"": { ""t"": ""c"" }, ""newValue"": { ""t"": ""d"" } } }
+            ] }";
+
+            var requests = ChangeRequestsDeserializer.Deserialize(json).Items;
+
+            Assert.Equal(2, requests.Count);
+            var cues = requests[1];
+            Assert.Equal(new[] { "q1", "q2" }, cues.Ids.OrderBy(id => id));
+            Assert.Equal(new[] { 0, 1 }, ((UpdateTextRequest<List<(JObject, int)>>)cues.Command).NewValue.Select(value => value.Item2));
+            Assert.Equal(new DateTime(2026, 1, 2, 10, 0, 0, DateTimeKind.Utc), cues.ProposedAt);
         }
 
         [Fact]

@@ -108,6 +108,7 @@ namespace Zaldaren.Globalization.HumanTranslationReview
             var cueCommand = (UpdateTextRequest<JObject>)captionCueRequest.Command;
             var aggregated = requests.FirstOrDefault(r =>
                 r.Path.PlayerObjectType == PlayerObjectType.Captions &&
+                r.Command is UpdateTextRequest<List<(JObject, int)>> &&
                 r.Path.Id == captionCueRequest.Path.Id);
             // The aggregate is only ever created below with this tuple-list command type, so the
             // cast matches it.
@@ -146,7 +147,7 @@ namespace Zaldaren.Globalization.HumanTranslationReview
             command.NewValue.Add((cueCommand.NewValue, index));
             // The aggregate keeps the latest proposal time among its cues, while Source, Locale
             // and ProposedBy come from the first cue.
-            if (captionCueRequest.ProposedAt > aggregated.ProposedAt)
+            if (aggregated.ProposedAt is null || captionCueRequest.ProposedAt > aggregated.ProposedAt)
             {
                 aggregated.ProposedAt = captionCueRequest.ProposedAt;
             }
