@@ -61,6 +61,9 @@ namespace Zaldaren.Globalization.Internal
             // Blocks until the dialog closes; the call returns only after Hide in the completion
             // handler.
             progressDialog.ShowDialog(parentWindow);
+
+            progressDialog.Dispose();
+            ((object)backgroundWorker as IDisposable)?.Dispose();
         }
     }
 }
