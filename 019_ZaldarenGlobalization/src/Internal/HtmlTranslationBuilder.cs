@@ -115,7 +115,7 @@ namespace Zaldaren.Globalization.Internal
                 default:
                     {
                         div.Attributes.Add(DataTypeAttributeName, "Zaldaren:PlainText");
-                        div.InnerHtml = translationUnit.SourceText;
+                        div.InnerHtml = HttpUtility.HtmlEncode(translationUnit.SourceText);
                     }
                 break;
             }
@@ -409,8 +409,8 @@ namespace Zaldaren.Globalization.Internal
                 }
                 case "Zaldaren:PlainText":
                 {
-                    // Plain text was written as raw InnerHtml, so decoding it here reverses the
-                    // entity encoding a translator's editor may have applied.
+                    // Plain text was HTML-encoded on export, so decoding it here restores the
+                    // original text.
                     return HttpUtility.HtmlDecode(div.InnerHtml);
                 }
             }
@@ -421,9 +421,8 @@ namespace Zaldaren.Globalization.Internal
         private static object[] SpanWrapperFromDiv(HtmlNode div, string spanWrappingElementTag)
         {
             var list = new List<object>();
-            // This is the last child node and may be a text node rather than a p; in that case
-            // every block gets a trailing newline.
-            var lastBlock = div.ChildNodes.LastOrDefault();
+            // This is the last p element; it gets no trailing newline.
+            var lastBlock = div.Elements("p").LastOrDefault();
 
             foreach (var p in div.Elements("p"))
             {
