@@ -113,6 +113,8 @@ internal sealed class BodyBuilder : IProjectNodeVisitor<ITranslationNode>
 
         if (top is ITranslationTextUnit item)
         {
+            // The single table has no section GUIDs: its ids are whole GUIDs (16 bytes), as the
+            // single-table import (SingleTranslationLoader) looks them up.
             AddUnitToTable(item, 4 * TableBorderSize);
         }
     }
@@ -693,7 +695,7 @@ internal sealed class BodyBuilder : IProjectNodeVisitor<ITranslationNode>
             {
                 Val = blockStyle.FlowDirection == Enums.FlowDirection.LeftToRight
                     ? TextDirectionValues.LefToRightTopToBottom
-                    : TextDirectionValues.TopToBottomRightToLeft,
+                    : TextDirectionValues.LefToRightTopToBottom,
             };
         }
 
