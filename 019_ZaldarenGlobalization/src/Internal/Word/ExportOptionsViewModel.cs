@@ -74,11 +74,10 @@ internal class ExportOptionsViewModel : ExportOptionsViewModelBase, IWordExportO
 
     private string FixUpFileName(string fileName)
     {
-        // Comparison is case-sensitive: "a.DOCX" against ".docx" gets the extension appended
-        // again.
+        // Comparison ignores case: "a.DOCX" against ".docx" keeps its extension.
         var extension = new System.IO.FileInfo(fileName).Extension;
 
-        if (string.IsNullOrEmpty(extension) || extension != this.TranslationType.FileExtension())
+        if (string.IsNullOrEmpty(extension) || !string.Equals(extension, this.TranslationType.FileExtension(), StringComparison.OrdinalIgnoreCase))
         {
             fileName = fileName + this.TranslationType.FileExtension();
         }
