@@ -24,6 +24,7 @@ namespace Zaldaren.Enums
         DashLong = 13,
         DashedHeavy = 14,
         DotDashHeavy = 15,
+        DotDotDashHeavy = 16,
         DottedHeavy = 17,
         DashLongHeavy = 18,
     }

@@ -271,7 +271,7 @@ internal sealed class TableCellToBlocksConverter
                     UnderlineValues.DotDash => (true, TextUnderlineStyle.DotDash),
                     UnderlineValues.DashDotHeavy => (true, TextUnderlineStyle.DotDashHeavy),
                     UnderlineValues.DotDotDash => (true, TextUnderlineStyle.DotDotDash),
-                    UnderlineValues.DashDotDotHeavy => (true, TextUnderlineStyle.DotDashHeavy),
+                    UnderlineValues.DashDotDotHeavy => (true, TextUnderlineStyle.DotDotDashHeavy),
                     UnderlineValues.Wave => (true, TextUnderlineStyle.Wave),
                     UnderlineValues.WavyHeavy => (true, TextUnderlineStyle.WaveHeavy),
                     UnderlineValues.WavyDouble => (true, TextUnderlineStyle.WaveDouble),
