@@ -42,8 +42,8 @@ namespace Zaldaren.Globalization.Internal.Xliff.Legacy
             string data = GetRtfData(start);
 
             data = FormatRft(data);
-            // The header always takes id 0, and FormatRft ids also begin at 0, so the first body
-            // tag shares id 0 with the header.
+            // The header always takes id 0, and FormatRft ids begin at 1, so no body tag shares
+            // the header's id.
             definitonTag = XliffXNodeStringBuilder.CreateXNode(0, definitonTag);
 
             return definitonTag + data;
@@ -54,7 +54,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.Legacy
             MatchCollection matches = Regex.Matches(rtf, @"\{\*?(?<!\\)\\[^{}]+}|[{}]|(?<!\\)\\\n?[A-Za-z]+\n?(?:-?\d+)?[ ]?");
             StringBuilder sb = new StringBuilder();
             string value = string.Empty;
-            int id = 0;
+            int id = 1;
 
             for (int i = 0; i < matches.Count; ++i)
             {
@@ -95,6 +95,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.Legacy
                     // when text follows it.
                     value += matches[i].Value;
                     sb.Append(XliffXNodeStringBuilder.CreateXNode(id, value));
+                    sb.Append(rtf.Substring(match.Index + match.Length));
                 }
             }
 
@@ -111,7 +112,7 @@ namespace Zaldaren.Globalization.Internal.Xliff.Legacy
         private string GetRtfDefintionTag(ref int start)
         {
             string value = GetTextBetweenTags(ref start, "{\\rtf1", "\\viewkind");
-            return "{\\rtf" + value;
+            return "{\\rtf1" + value;
         }
 
         private string RemoveComments(string value)
@@ -136,9 +137,9 @@ namespace Zaldaren.Globalization.Internal.Xliff.Legacy
         private string GetTextBetweenTags(ref int start, string tag1, string tag2)
         {
             start = RtfText.IndexOf(tag1, start, StringComparison.Ordinal) + tag1.Length;
-            // The search for tag2 begins tag1.Length past start. If tag2 is absent, end is -1 and
+            // The search for tag2 begins at start. If tag2 is absent, end is -1 and
             // Substring throws.
-            int end = RtfText.IndexOf(tag2, start + tag1.Length, StringComparison.Ordinal);
+            int end = RtfText.IndexOf(tag2, start, StringComparison.Ordinal);
 
             string value = RtfText.Substring(start, end - start);
             start = end;
