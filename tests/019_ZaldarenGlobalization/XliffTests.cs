@@ -68,6 +68,40 @@ namespace Zaldaren.Tests.Globalization
         }
 
         [Fact]
+        public void Xliff12StyleTagEmptiedByTheTranslatorIsReadBackAsUnformattedText()
+        {
+            var body = new TextUnit
+            {
+                Id = "body",
+                TranslationUnitFormat = TranslationUnitFormat.Document,
+                SourceDocument = "<Document><Content><Block><Span Text=\"Hello \"><Style FontIsBold=\"True\" /></Span><Span Text=\"world\" /></Block></Content></Document>"
+            };
+            var builder = new XliffBuilder12();
+            Assert.True(builder.Save(fileName, "Course", new CultureInfo("en-US"), new[] { body }, null, out _));
+
+            // The translator's tool keeps the span's paired tags but drops the style they carried.
+            var document = XDocument.Load(fileName);
+            foreach (var unit in document.Descendants(Ns + "trans-unit"))
+            {
+                var target = new XElement(unit.Element(Ns + "source")) { Name = Ns + "target" };
+                foreach (var text in target.Descendants(Ns + "g").SelectMany(g => g.Nodes()).OfType<XText>())
+                {
+                    text.Value = text.Value.Replace("Hello ", "Hallo ").Replace("world", "Welt");
+                }
+                target.Descendants(Ns + "bpt").Where(bpt => ((string)bpt.Attribute("id")).StartsWith("span_")).ToList().ForEach(bpt => bpt.RemoveNodes());
+                unit.Add(target);
+            }
+            document.Save(fileName, SaveOptions.DisableFormatting);
+
+            var loader = new Loader();
+            var result = builder.ReadAndApply("project", fileName, loader, new[] { body });
+
+            Assert.True(result.Applied);
+            Assert.Empty(loader.Errors);
+            Assert.Equal(new[] { "Hallo Welt" }, XDocument.Parse(body.TargetDocument).Descendants("Span").Select(s => (string)s.Attribute("Text")));
+        }
+
+        [Fact]
         public void Xliff20ExportIsReadBackWithTheTranslatedEditApplied()
         {
             var title = new TextUnit { Id = "title", SourceText = "Welcome", TranslationUnitFormat = TranslationUnitFormat.None };

@@ -113,7 +113,8 @@ namespace Zaldaren.Globalization.Internal.Xliff.V1_2 {
 
                         // The first text of the begin tag holds the span style XML; if it fails to
                         // parse the span fails.
-                        if(!TryCreateSpanElement(stringBuilder.ToString(), beginPairedTag.Text[0], out XElement spanElement)) {
+                        if(beginPairedTag.Text == null || beginPairedTag.Text.Length == 0
+                        || !TryCreateSpanElement(stringBuilder.ToString(), beginPairedTag.Text[0], out XElement spanElement)) {
                             return false;
                         }
 
