@@ -635,7 +635,8 @@ namespace Zaldaren.Globalization.Translation
                     SourceFile = unit.SourceFile,
                     DisplayName = unit.DisplayName,
                     TargetLanguages = targetLanguages
-                        .Where(lang => !updateOnly || unit.ShouldMediaBeTranslatedForLanguage(lang.language))
+                        .Where(lang => !object.Equals(lang.language.Name, sourceLanguage.Name) &&
+                            (!updateOnly || unit.ShouldMediaBeTranslatedForLanguage(lang.language)))
                         .Select(target => new ApiTargetLanguage(target.language.Name, target.formality)).ToList(),
                 }).Where(sourceFile => sourceFile.TargetLanguages.Count > 0).ToList(),
                 SourceLanguageCode = sourceLanguage.Name,
