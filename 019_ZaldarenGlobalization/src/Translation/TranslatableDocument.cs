@@ -163,6 +163,20 @@ internal sealed class TranslatableDocument
             }
         }
 
+        foreach (XElement block in blocks)
+        {
+            block.Attribute(IdAttrName)?.Remove();
+        }
+
+        foreach (XElement span in document.Descendants().Where(e => e.Name == SpanElementName && e.Attribute(IdAttrName) != null).ToList())
+        {
+            XAttribute spanId = span.Attribute(IdAttrName);
+            span.Add(new XAttribute(TextAttrName, span.Value));
+            span.Value = string.Empty;
+            span.Add(nodes[Guid.Parse(spanId.Value)].ToArray());
+            spanId.Remove();
+        }
+
         return document.ToString();
     }
 }
