@@ -82,7 +82,7 @@ namespace Zaldaren.Windows.Forms
             if (radius == 0)
             {
                 var straightPath = new GraphicsPath();
-                straightPath.AddRectangle(rect);
+                straightPath.AddRectangle(new Rectangle(rect.Left, rect.Top, rect.Width - 1, rect.Height - 1));
                 return straightPath;
             }
 
