@@ -42,6 +42,7 @@ namespace Zaldaren.Windows.Forms
 			}
 			finally
 			{
+				f.Dispose();
 				f = null;
 			}
 		}
