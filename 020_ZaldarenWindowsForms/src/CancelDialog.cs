@@ -132,6 +132,8 @@ public sealed class CancelDialog : BaseForm
     protected override void OnClosing(CancelEventArgs e)
     {
         base.OnClosing(e);
+        if (!e.Cancel && DialogResult == DialogResult.Cancel)
+            CancelAsync();
         DisposeWorker();
     }
 
