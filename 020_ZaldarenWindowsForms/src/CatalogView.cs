@@ -115,6 +115,7 @@ namespace Zaldaren.Windows.Forms
                 if (!ReferenceEquals(groupfont, value))
                 {
                     groupfont = value;
+                    groupheights.Clear();
                     Invalidate();
                 }
             }
@@ -209,10 +210,11 @@ namespace Zaldaren.Windows.Forms
                         {
                             var layer = layers1[0];
                             var cols = ColumnCount;
-                            // Moving up one row is the index minus the column count. With 4
-                            // columns, item 6 goes to item 2, and items 0 to 3 stay where they
-                            // are.
-                            var index = layer.Index - cols;
+                            // Moving up goes to the nearest earlier item in the same column, so
+                            // items in the first row stay where they are.
+                            var index = layer.Index - 1;
+                            while (index >= 0 && layers[index].Location.Left != layer.Location.Left)
+                                index--;
                             if (index >= 0)
                                 layers[index].Select(true, SelectionReason.Unknown);
                         }
@@ -231,7 +233,9 @@ namespace Zaldaren.Windows.Forms
                         {
                             var selected = layers2[0];
                             var columns = ColumnCount;
-                            var below = selected.Index + columns;
+                            var below = selected.Index + 1;
+                            while (below <= layers.Count - 1 && layers[below].Location.Left != selected.Location.Left)
+                                below++;
                             // Moving down stops at the last item, so with 10 items and 4 columns,
                             // Down from item 7 does nothing.
                             if (below <= layers.Count - 1)
