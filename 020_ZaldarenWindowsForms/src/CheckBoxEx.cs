@@ -230,16 +230,17 @@ namespace Zaldaren.Windows.Forms
             {
                 flags |= DrawTextFlags.DT_RIGHT;
             }
+            rc.Width -= 17;
+            rc.Offset(17, 0);
             if (TextAlign == ContentAlignment.BottomLeft || TextAlign == ContentAlignment.BottomCenter || TextAlign == ContentAlignment.BottomRight)
             {
                 flags |= DrawTextFlags.DT_BOTTOM;
             }
             else if (TextAlign == ContentAlignment.MiddleLeft || TextAlign == ContentAlignment.MiddleCenter || TextAlign == ContentAlignment.MiddleRight)
             {
-                rc.Width -= 17;
                 // Centers the measured text height: a height of 22 with text 13 high moves it down
                 // 4.
-                rc.Offset(17, (rc.Height - gdi32.DrawText(g, text, Font, ForeColor, rc, flags | DrawTextFlags.DT_CALCRECT)) / 2);
+                rc.Offset(0, (rc.Height - gdi32.DrawText(g, text, Font, ForeColor, rc, flags | DrawTextFlags.DT_CALCRECT)) / 2);
             }
             if (Enabled)
             {

@@ -195,6 +195,7 @@ namespace Zaldaren.Windows.Forms
                 flags |= DrawTextFlags.Right;
             }
 
+            rect.Offset(TextOffset, 0);
             if (TextAlign == ContentAlignment.BottomLeft || TextAlign == ContentAlignment.BottomCenter || TextAlign == ContentAlignment.BottomRight)
             {
                 flags |= DrawTextFlags.Bottom;
@@ -203,8 +204,7 @@ namespace Zaldaren.Windows.Forms
             {
                 // Only middle alignment is centred by hand. The Measure pass returns the text
                 // height, so a 22 pixel control with 14 pixel text shifts down by (22-14)/2 = 4.
-                // The horizontal shift by TextOffset is applied only in this branch.
-                rect.Offset(TextOffset, (rect.Height - gdi32.DrawText(g, text, Font, ForeColor, rect, (flags | DrawTextFlags.Measure))) / 2);
+                rect.Offset(0, (rect.Height - gdi32.DrawText(g, text, Font, ForeColor, rect, (flags | DrawTextFlags.Measure))) / 2);
             }
 
             if (Enabled)
