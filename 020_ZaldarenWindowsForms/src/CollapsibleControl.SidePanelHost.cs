@@ -204,6 +204,9 @@ namespace Zaldaren.Windows.Forms
                 if (disposing)
                 {
                     SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
+                    Command = null;
+                    tooltip?.Dispose();
+                    tooltip = null;
                     if (floatingWindow != null)
                     {
                         // The Deactivate handler is attached only while the content sits in the
@@ -526,7 +529,7 @@ namespace Zaldaren.Windows.Forms
                     user32.SendMessage(floatingWindow.Handle,
                         Messages.Nclbuttondown,
                         (IntPtr)HitTest.Caption,
-                        new IntPtr(MousePosition.Y * 0x10000 + MousePosition.X));
+                        new IntPtr((MousePosition.Y << 16) | (MousePosition.X & 0xFFFF)));
                 }
             }
 
@@ -660,6 +663,10 @@ namespace Zaldaren.Windows.Forms
                         Application.AddMessageFilter(splitterMessageFilter);
                         Capture = true;
                         DrawSplitBar(1);
+                    }
+                    else
+                    {
+                        sizing = false;
                     }
                 }
             }
@@ -1050,6 +1057,7 @@ namespace Zaldaren.Windows.Forms
                     control.Visible = true;
                     isFloating = true;
                     floatingWindow.Controls.Add(control);
+                    floatingWindow.Deactivate += control.OnParentDeactivate;
                     Visible = false;
                     if (command != null)
                     {
@@ -1137,8 +1145,11 @@ namespace Zaldaren.Windows.Forms
                             // Expanding also dismisses the callout.
                             if (Visible)
                             {
-                                ContainerFactoryBase.Container.Resolve<IAnalyticsSession>().ToggleTracker
-                                    .Add(control.Command.ToString(), "Expanded", !collapsed);
+                                if (control.Command != null)
+                                {
+                                    ContainerFactoryBase.Container.Resolve<IAnalyticsSession>().ToggleTracker
+                                        .Add(control.Command.ToString(), "Expanded", !collapsed);
+                                }
 
                                 if (!collapsed && control.Callout is not null)
                                 {

@@ -90,6 +90,13 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
             sceneNameChangedSubscription?.Dispose();
             sceneNameChangedSubscription = null;
 
+            if (!Zaldaren.Configuration.IDE.DesignMode)
+            {
+                Zaldaren.Design.Commands.Command.GetCommand("SceneSidePanel").Updated -= command_Updated;
+            }
+
+            toolTip.Dispose();
+
             // SystemEvents is static and would keep this control reachable, so the handler is
             // removed here.
             Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= SystemEvents_DisplaySettingsChanged;
