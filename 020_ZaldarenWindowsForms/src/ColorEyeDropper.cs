@@ -50,7 +50,7 @@ public sealed class ColorEyeDropper : Form, IToolTipControl
 
         if (!File.Exists(cursorFileName))
         {
-            var stream = GetType().Assembly.GetManifestResourceStream("Zaldaren.Windows.Forms.Resources.ColorPickerModern.cur");
+            using var stream = GetType().Assembly.GetManifestResourceStream("Zaldaren.Windows.Forms.Resources.ColorPickerModern.cur");
 
             using Stream output = new FileStream(cursorFileName, FileMode.Create, FileAccess.ReadWrite, FileShare.Read);
             // Throws if the embedded cursor resource cannot be found.
@@ -340,6 +340,12 @@ public sealed class ColorEyeDropper : Form, IToolTipControl
         if (disposing && colorForm is not null)
         {
             colorForm.Dispose();
+        }
+
+        if (disposing)
+        {
+            toolTip?.Dispose();
+            toolTip = null;
         }
 
         // The temp cursor file is deleted on every dispose path, even when disposing is false.
