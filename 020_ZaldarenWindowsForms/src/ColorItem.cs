@@ -97,8 +97,18 @@ public sealed class ColorItem : Panel
     public bool Transparent
     {
         get => BackColor == Color.Transparent;
-        // Any assignment, true or false, sets the colour to Transparent.
-        set => BackColor = Color.Transparent;
+        // Assigning true sets the colour to Transparent; assigning false clears a Transparent colour.
+        set
+        {
+            if (value)
+            {
+                BackColor = Color.Transparent;
+            }
+            else if (BackColor == Color.Transparent)
+            {
+                BackColor = Color.Empty;
+            }
+        }
     }
 
     public string Tip
