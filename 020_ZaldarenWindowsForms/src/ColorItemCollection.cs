@@ -242,7 +242,7 @@ public sealed class ColorItemCollection : CollectionBase
         };
         Add(item);
 
-        item = new ColorItem(ChangeColorLuminance(color, 80))
+        item = new ColorItem(ChangeColorLuminance(color, 75))
         {
             Tip = string.Format(CultureInfo.CurrentCulture, "{0}, darker 25%", name),
             ParentIndex = idx,
@@ -251,7 +251,7 @@ public sealed class ColorItemCollection : CollectionBase
         };
         Add(item);
 
-        item = new ColorItem(ChangeColorLuminance(color, 60))
+        item = new ColorItem(ChangeColorLuminance(color, 50))
 
         {
             Tip = string.Format(CultureInfo.CurrentCulture, "{0}, darker 50%", name),
