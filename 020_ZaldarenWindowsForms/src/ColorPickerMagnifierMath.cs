@@ -77,10 +77,10 @@ namespace Zaldaren.Windows.Forms
 				location.Y = location.Y + keyboardPixelOffset.Value.Y;
 			}
 
-			// With an odd size, Math.Round on e.g. 5.5 rounds to even, giving 6, so the centre
+			// With an odd size, integer division of e.g. 11 gives 5, so the centre
 			// pixel is index 5 of 11.
-			location.X -= (int)Math.Round((float)screenCaptureSize.Width / 2f);
-			location.Y -= (int)Math.Round((float)screenCaptureSize.Height / 2f);
+			location.X -= screenCaptureSize.Width / 2;
+			location.Y -= screenCaptureSize.Height / 2;
 
 			return location;
 		}
