@@ -347,7 +347,8 @@ namespace Zaldaren.Windows.Forms
 			set
 			{
 				hidetransparent = value;
-				CreateColors();
+				ClearColorItems(standardcolors);
+				InitDialog();
 			}
 		}
 
@@ -411,6 +412,8 @@ namespace Zaldaren.Windows.Forms
 			int left = ColorsStartingPoint.X;
 			ColorItem ci = null;
 			Color color = Color.Empty;
+			for (int j = recentcoloritems.Count - 1; j >= 0; j--)
+				recentcoloritems[j].Dispose();
 			recentcoloritems.Clear();
 			string entryname;
 			RegistryKey key = Registry.CurrentUser.OpenSubKey(RegistryPath);
@@ -467,7 +470,6 @@ namespace Zaldaren.Windows.Forms
 						left += 12;
 						recentcoloritems.Add(ci);
 					}
-					recentcoloritems.Add(new ColorItem(ci.BackColor));
 				}
 				key.Close();
 			}
@@ -528,7 +530,10 @@ namespace Zaldaren.Windows.Forms
 				// recent color is always entry 0.
 				int index = FindRecentColorItemByColor(color);
 				if (index != -1)
+				{
+					recentcoloritems[index].Dispose();
 					recentcoloritems.RemoveAt(index);
+				}
 				recentcoloritems.Insert(0, color);
 				// At most 16 values are written; older entries beyond that are left as they are in
 				// the key.
@@ -576,7 +581,6 @@ namespace Zaldaren.Windows.Forms
 				foreach (PhotoShopColor psc in PhotoShopPallette.Colors)
 				{
 					// Skips the palette entry whose value is 1118481 when transparent is hidden.
-					// Toggling HideTransparent after the swatches exist does not rebuild them.
 					if (hidetransparent & psc.Color == 1118481)
 						continue;
 
@@ -871,7 +875,14 @@ namespace Zaldaren.Windows.Forms
 			{
 				// Enter commits the typed hex. Fewer than six digits leaves the unread channels at
 				// 0.
-				SelectedColor = HexStringToColor("0x" + colorvaluetextBox.Text);
+				try
+				{
+					SelectedColor = HexStringToColor("0x" + colorvaluetextBox.Text);
+				}
+				catch (FormatException)
+				{
+					return;
+				}
 				HideWindow();
 			}
 		}
@@ -923,7 +934,14 @@ namespace Zaldaren.Windows.Forms
 			// The {0:x6} format has no effect on a string, so this simply prefixes "0x" to the raw
 			// text.
 			string temp = String.Format("0x{0:x6}", colorvaluetextBox.Text);
-			dualcolorbutton.DualColor = HexStringToColor(temp);
+			try
+			{
+				dualcolorbutton.DualColor = HexStringToColor(temp);
+			}
+			catch (FormatException)
+			{
+				return;
+			}
 			if (opacitytrackBar.Visible == true)
 				dualcolorbutton.DualColor = Color.FromArgb(opacitytrackBar.Value, dualcolorbutton.DualColor);
 		}
