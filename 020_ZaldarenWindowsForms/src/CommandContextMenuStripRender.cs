@@ -132,9 +132,9 @@ public sealed class CommandContextMenuStripRender : ToolStripProfessionalRendere
     {
         int imageHeight = e.Image.Height;
 
-        // Images that fit the row height, or are at most 22 pixels wide, are centred at their own
+        // Images that fit the row height and are at most 22 pixels wide are centred at their own
         // size.
-        if (imageHeight <= e.ImageRectangle.Height || e.Image.Width <= 22)
+        if (imageHeight <= e.ImageRectangle.Height && e.Image.Width <= 22)
         {
             return new Rectangle
             {
