@@ -65,11 +65,14 @@ public class ConstantFontTextBox : PlainTextPane
             // afterwards.
             StripClipboard();
             base.Paste();
-            RestoreClipboard();
         }
         catch (NullReferenceException)
         {
             return;
+        }
+        finally
+        {
+            RestoreClipboard();
         }
     }
 
