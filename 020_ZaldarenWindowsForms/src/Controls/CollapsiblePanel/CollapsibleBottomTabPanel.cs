@@ -186,7 +186,7 @@ public abstract class CollapsibleBottomTabPanel : CollapsiblePanel
         }
 
         var collapsed = Collapsed;
-        var right = Right - CollapseButtonRightMargin;
+        var right = Width - CollapseButtonRightMargin;
         // Top 2 lets the 16 px button fit inside the 24 px strip. Top 7 applies when expanded.
         var top = collapsed ? 2 : 7;
         collapseButton.SetBounds(right, top, 16, 16);
