@@ -121,7 +121,7 @@ public class FloatableTabControl : TabControl
         tabPage.Closed += CloseTabPage;
         // Index records the original order and is never renumbered, so a redocked page returns to
         // its old slot even after others were floated or removed.
-        tabPage.Index = TabPages.Count;
+        tabPage.Index = TabPages.Count + this.floatingPages.Count;
         TabPages.Add(tabPage);
 
         return tabPage;
@@ -300,7 +300,7 @@ public class FloatableTabControl : TabControl
                 this.draggedTabPage.FloatingHandle,
                 Messages.WM_NCLBUTTONDOWN,
                 (IntPtr)user32.HT_CAPTION,
-                (IntPtr)(MousePosition.Y * 65536 + MousePosition.X)
+                (IntPtr)((MousePosition.Y << 16) | (MousePosition.X & 0xFFFF))
             );
 
             this.draggedTabPage = null!;

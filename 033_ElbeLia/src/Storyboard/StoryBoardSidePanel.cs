@@ -552,7 +552,7 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
             // Starts a caption drag on the new floating window so the same mouse press keeps
             // moving it. lParam packs the screen point with Y in the high word and X in the low
             // word. For example, (300, 200) gives 200 * 0x10000 + 300 = 13107500.
-            user32.SendMessage(floatingWindow.Handle, Messages.NCLBUTTONDOWN, new IntPtr((int)HitTestCode.HTCAPTION), new IntPtr(Control.MousePosition.Y * 0x10000 + Control.MousePosition.X));
+            user32.SendMessage(floatingWindow.Handle, Messages.NCLBUTTONDOWN, new IntPtr((int)HitTestCode.HTCAPTION), new IntPtr((Control.MousePosition.Y << 16) | (Control.MousePosition.X & 0xFFFF)));
         }
 
         MouseIsOverDockUndoButton = DockUndockButtonRectangle.Contains(e.Location);
