@@ -1059,6 +1059,7 @@ namespace Zaldaren.Windows.Forms
                     floatingWindow.Controls.Add(control);
                     floatingWindow.Deactivate += control.OnParentDeactivate;
                     Visible = false;
+                    control.SaveFloatingState(GetFloatingState());
                     if (command != null)
                     {
                         command.Update(null);

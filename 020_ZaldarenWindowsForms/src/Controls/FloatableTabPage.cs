@@ -199,6 +199,8 @@ public class FloatableTabPage : TabPage
             {
                 command.Updated -= command_Updated;
             }
+
+            this.floatingWindow?.Dispose();
         }
         base.Dispose(disposing);
     }
@@ -225,7 +227,10 @@ public class FloatableTabPage : TabPage
             floatingWindow.Visible = updatingCommand.Visible;
         }
 
-        control.Enabled = updatingCommand.Enabled;
+        if (control != null)
+        {
+            control.Enabled = updatingCommand.Enabled;
+        }
     }
 
     private void RestoreFloatingState()
@@ -264,6 +269,8 @@ public class FloatableTabPage : TabPage
             this.floatingWindow.Controls.Add(control);
 
             Visible = false;
+
+            SaveFloatingState();
 
             this.command?.Update(null);
 

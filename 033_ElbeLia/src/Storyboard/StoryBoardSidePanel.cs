@@ -642,6 +642,7 @@ public sealed class StoryBoardSidePanel : BaseUserControl, ISlideListSidePanel
             Zaldaren.Design.Commands.Command.GetCommand("SceneSidePanel").Update(null);
             floatingWindow.Controls.Add(panelContent);
             floatingWindow.Controls.Add(panelTop);
+            SaveFloatingState();
             // Restored coordinates may no longer lie on any screen. In that case the pane is
             // docked and the stored state is zeroed.
             if (!floatingWindow.IsOnScreen())
