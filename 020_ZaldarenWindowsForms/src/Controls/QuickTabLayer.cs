@@ -193,7 +193,7 @@ namespace Zaldaren.Windows.Forms.Controls
                     imgsrc.Top - 23,
                     imgsrc.Right + 17,
                     imgsrc.Bottom + 17);
-                dst.Offset((size.Width - dst.Width) / 2f, (size.Height - dst.Height) / 2f);
+                dst.Offset(x + (size.Width - dst.Width) / 2f - dst.Left, y + (size.Height - dst.Height) / 2f - dst.Top);
 
                 return dst;
             }
@@ -312,7 +312,9 @@ namespace Zaldaren.Windows.Forms.Controls
             {
                 // close button hot status
                 this.onclosebutton = false;
-                this.QuickTabImage.Invalidate(this.CloseRectangle);
+                Rectangle r = this.CloseRectangle;
+                r.Offset(this.StageContext.ScrollPosition.X, this.StageContext.ScrollPosition.Y);
+                this.QuickTabImage.Invalidate(r);
                 this.QuickTabImage.Update();
             }
         }
