@@ -94,7 +94,7 @@ namespace Zaldaren.Windows.Forms
 
                 // Converts points to a negative logical height, which asks GDI to match the
                 // character height, e.g. 9 pt at 96 dpi gives -12.
-                int height = -(int)fontsize * Zaldaren.Runtime.InteropServices.gdi32.GetDeviceCaps(hdc, Zaldaren.Runtime.InteropServices.DeviceCap.LOGPIXELSY) / 72;
+                int height = -(int)Math.Round(fontsize * Zaldaren.Runtime.InteropServices.gdi32.GetDeviceCaps(hdc, Zaldaren.Runtime.InteropServices.DeviceCap.LOGPIXELSY) / 72f);
                 IntPtr hfont = Zaldaren.Runtime.InteropServices.gdi32.CreateFont(height, 0, 0, 0, fontweight, 0, 0, 0, 0, 0, 0, 0, 0, fontname);
                 IntPtr hOldFont = Zaldaren.Runtime.InteropServices.gdi32.SelectObject(hdc, hfont);
                 Zaldaren.Runtime.InteropServices.gdi32.SetBkMode(hdc, (int)1);
