@@ -258,7 +258,7 @@ public sealed class DropDownButton : BaseButton, IDropDownPopupOwner
         Popup.Height = PopUpHeight;
 
         // Opens below the button. If the popup would pass the screen bottom it flips above, and is
-        // shortened when it would then go above y = 0.
+        // shortened when it would then go above the screen top.
         var screen = Screen.FromControl(this);
         var popuppt = PointToScreen(new Point(0, Height));
 
@@ -266,10 +266,10 @@ public sealed class DropDownButton : BaseButton, IDropDownPopupOwner
         {
             popuppt.Y -= Height + Popup.Height;
 
-            if (popuppt.Y < 0)
+            if (popuppt.Y < screen.Bounds.Top)
             {
-                Popup.Height += popuppt.Y;
-                popuppt.Y = 0;
+                Popup.Height -= screen.Bounds.Top - popuppt.Y;
+                popuppt.Y = screen.Bounds.Top;
             }
         }
 
