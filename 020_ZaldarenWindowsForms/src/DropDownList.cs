@@ -33,6 +33,15 @@ namespace Zaldaren.Windows.Forms
 				b.Dispose();
 				b = null;
 			}
+			if(disposing && popup != null)
+			{
+				popup.Closed -= new EventHandler(popup_Closed);
+				popup.PopupCancel -= new PopupCancelEventHandler(popup_PopupCancel);
+				popup.Dispose();
+				popup = null;
+			}
+			if(disposing)
+				view.Dispose();
 			base.Dispose (disposing);
 		}
 
@@ -86,8 +95,8 @@ namespace Zaldaren.Windows.Forms
 			if(IsMouseDown || Down)
 				left = 28;
 
-            // left is never 0 here, so the hover back colour is always used.
-            if(left != 0)
+            // The hover back colour is used while hovered, pressed or open.
+            if(left != 42)
                 backcolor = ZaldarenColors.ControlHoverBackColor;
 
 
