@@ -78,7 +78,7 @@ namespace Zaldaren.Windows.Forms.EmbeddedBrowser
             // and focus handlers in place.
             if (keyboardHandlingOptions?.EnableKeyboardHandling == true)
             {
-                KeyboardHandler = new ControlKeysHandler(keyboardHandlingOptions.KeyBindings?.ToList(), this);
+                KeyboardHandler = new ControlKeysHandler(keyboardHandlingOptions.KeyBindings?.ToList() ?? new List<BrowserKeyBinding>(), this);
                 FocusHandler = new PermissiveFocusHandler();
             }
 
@@ -540,9 +540,9 @@ namespace Zaldaren.Windows.Forms.EmbeddedBrowser
                     return false;
                 }
 
-                // BeginInvoke runs later, so the state checked below is still the initial
-                // MessageNotNeeded when this method returns, and the page also receives the key.
-                control.BeginInvoke(new Action(() =>
+                // Invoke waits for the UI thread, so the state checked below reflects whether the
+                // form processed the key before the page receives it.
+                control.Invoke(new Action(() =>
                 {
                     var msg = new Message
                     {
