@@ -42,9 +42,9 @@ namespace Zaldaren.Windows.Forms.EmbeddedBrowser
         public static async Task<T> EvaluateFunctionAsync<T>(IWebBrowser browser, string methodName, params object[] args)
         {
             var response = await EvaluateFunctionCoreAsync(browser, methodName, args).ConfigureAwait(continueOnCapturedContext: false);
-            // When evaluation fails the result is null, which casts to default for reference types
-            // but throws for value types.
-            return (T)response.Result;
+            // When evaluation fails the result is null, which yields default for both reference
+            // and value types.
+            return response.Result is null ? default(T) : (T)response.Result;
         }
 
         private static async Task EvaluateFunctionCoreAsync(IWebBrowser browser, string script)
