@@ -320,7 +320,7 @@ namespace Zaldaren.Windows.Forms
     // used as a host rectangle for the object being dragged
     public static Rectangle DragRectangle(Point mousePosition)
     {
-      return new Rectangle(MousePosition.X - (DragSize / 2), MousePosition.Y - (DragSize / 2), DragSize, DragSize);
+      return new Rectangle(mousePosition.X - (DragSize / 2), mousePosition.Y - (DragSize / 2), DragSize, DragSize);
     }
   }
 }
