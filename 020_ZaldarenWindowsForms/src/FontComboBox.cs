@@ -44,7 +44,7 @@ namespace Zaldaren.Windows.Forms
 
       // Guards against draw requests for indexes past the item list, such as -1 or stale indexes
       // after the items change.
-      if (e.Index >= Items.Count)
+      if (e.Index < 0 || e.Index >= Items.Count)
       {
         return;
       }

@@ -49,7 +49,7 @@ public sealed class FormattingFontComboBox : FormattingComboBox
         base.OnDrawItem(e);
 
         // Drawing can be asked for an index past the current items, so such calls paint nothing.
-        if (e.Index >= Items.Count)
+        if (e.Index < 0 || e.Index >= Items.Count)
         {
             return;
         }
