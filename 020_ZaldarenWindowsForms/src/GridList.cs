@@ -303,6 +303,10 @@ namespace Zaldaren.Windows.Forms
                     textBox.Dispose();
                     textBox = null;
                 }
+                if (combo != null)
+                    combo.Dispose();
+                if (spinner != null)
+                    spinner.Dispose();
             }
         }
 
@@ -610,13 +614,13 @@ namespace Zaldaren.Windows.Forms
             if (textBox.Parent != null && !updating)
             {
                 if (textBox.Parent != null)
+                {
+                    // Focus goes to the parent first. Removing a focused control would
+                    // otherwise pass focus to an unrelated control on the form.
                     if (ContainsFocus)
-                    {
-                        // Focus goes to the parent first. Removing a focused control would
-                        // otherwise pass focus to an unrelated control on the form.
                         textBox.Parent.Focus();
-                        textBox.Parent.Controls.Remove(textBox);
-                    }
+                    textBox.Parent.Controls.Remove(textBox);
+                }
 
                 textBox.Hide();
 
@@ -638,7 +642,7 @@ namespace Zaldaren.Windows.Forms
         {
             foreach (GridListRowBase r in Rows)
             {
-                if(r.Item != null)
+                if(r.Item != null && sender.Row.Item != null)
                 if( r.Item.ID == sender.Row.Item.ID)
                     return r;
             }
@@ -755,7 +759,7 @@ namespace Zaldaren.Windows.Forms
                     && !row.ContainsFocus
                     && row.ShouldDeleteNullItem())
                 {
-                    Group.RemoveItem(row.Item);
+                    (Group ?? row.Group).RemoveItem(row.Item);
                     row.Item = null;
                     row.Values = null;
                 }
@@ -3412,7 +3416,7 @@ namespace Zaldaren.Windows.Forms
                         {
                             if (row.ShouldDeleteNullItem())
                             {
-                                Group.RemoveItem(row.Item);
+                                (Group ?? row.Group).RemoveItem(row.Item);
                                 row.Item = null;
                                 row.Values = null;
                             }
@@ -4125,6 +4129,7 @@ namespace Zaldaren.Windows.Forms
 
             bool oldSuspend = SuspendUpdates;
             GridListGroupHeader grpHead = null;
+            bool moveFailed = false;
 
             try
             {
@@ -4295,16 +4300,16 @@ namespace Zaldaren.Windows.Forms
             }
             catch
             {
-
+                moveFailed = true;
             }
             finally
             {
-                if (wholeGroup)
+                if (wholeGroup && !moveFailed)
                 {
                     if (grpHead != null)
                         AnnounceGroupMoved(grpHead.Group, grpHead.GroupIndex);
                 }
-                else
+                else if (!moveFailed)
                 {
                     AnnounceItemsMoved();
                 }
@@ -4312,7 +4317,7 @@ namespace Zaldaren.Windows.Forms
                 UpdateGrid();
             }
 
-            return true;
+            return !moveFailed;
         }
 
         private void GetTopBottomRowsInGroup(GridListRowBase row, out GridListRowBase top, out GridListRowBase bottom)
@@ -4824,6 +4829,7 @@ namespace Zaldaren.Windows.Forms
                 GridListItem item = spinner.Tag as GridListItem;
                 EnsureItemExists(item);
 
+                if (item.Value != null)
                     item.Value.Value = (int)spinner.Value;
             }
         }

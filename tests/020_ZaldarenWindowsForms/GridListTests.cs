@@ -115,5 +115,20 @@ namespace Zaldaren.Tests.WindowsForms
                 Assert.Empty(group.Items);
             });
         }
+
+        [Fact]
+        public void BlankRowBelowAnAnswerIsAddedToo()
+        {
+            WithGrid(false, (grid, group) =>
+            {
+                grid.ComboBox.SelectedItem = "Rome";
+                grid.Commit();
+
+                grid.SelectedRow = grid.Rows.OfType<GridListRow>().ElementAt(1);
+                grid.EditSelectedItem("Answer", 0, 0);
+
+                Assert.Equal(2, group.Items.Count);
+            });
+        }
     }
 }
