@@ -313,7 +313,7 @@ namespace Zaldaren.Windows.Forms
                         return combo != null;
                     }
                 }
-                if (focusedControl is CheckBoxEx || focusedControl == null)
+                if (focusedControl is CheckBox || focusedControl is ConstantFontTextBox || focusedControl == null)
                 {
                     if (combo != null && combo.Visible)
                     {
