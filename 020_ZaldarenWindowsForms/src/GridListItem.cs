@@ -580,7 +580,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
                 // Going back from the editor to the checkbox closes the editor first.
                 GridList.HideTextBox();
                 checkbox.Focus();
-                return true;
+                return false;
             }
 
             // then image button
@@ -628,7 +628,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
         {
             // This is reached only with a non-null Value, or in fixed-row-count mode, where Value
             // may still be null here.
-            Value.OnButtonClicked();
+            Value?.OnButtonClicked();
         }
         else
         {
@@ -957,7 +957,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
         if (Column.BackgroundStyle == GridListItemBackgroundStyle.Header)
         {
             textFont = this.PlainTextHeaderFont;
-            textBounds.Width = Width - TextX;
+            textBounds.Width = Width - (TextX - Left);
         }
 
         // Centred text ignores the left margin, the image offset and the heading shift, and uses
@@ -1204,7 +1204,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
     private void PaintImageButton(PaintEventArgs e)
     {
         if (Value is not null &&
-            typeof(bool) == Value.Value.GetType() &&
+            Value.Value is bool &&
             Column.ButtonImage is not null)
         {
             var img = Column.ButtonImage;
@@ -1229,7 +1229,7 @@ public class GridListItem : GridListItemBase, ITextBaseFormat
 
     private void PaintFirstNullItem(PaintEventArgs e)
     {
-        var textBounds = new Rectangle(TextX + 2, 0, Width - (TextX + 2), Height);
+        var textBounds = new Rectangle(TextX + 2, 0, Width - (TextX + 2 - Left), Height);
         System.Drawing.Color textColor = rowSelected ? System.Drawing.Color.White : System.Drawing.Color.FromArgb(135, 143, 155);
 
         GridList.DrawCenteredText(e.Graphics, Column.FirstRowNullText, GridList.Appearance.ItemFont, textColor, textBounds, false);
