@@ -51,7 +51,7 @@ namespace Zaldaren.Windows.Forms {
             AddNumberingCol(true);
          }
 
-         var index = 0;
+         var index = items.Count;
          // Items are only ever added, up to the column count. Existing items are reused, and the
          // collection never shrinks if the column count drops.
          while (items.Count < Columns.Length) {
