@@ -473,7 +473,7 @@ public class GridListRowBase : Control
             thumbwindow = new BigThumbWindow(img);
             // Placed 20 pixels right of the row's right edge, level with the row's top, in screen
             // coordinates.
-            Point p = PointToScreen(new Point(this.Right + 20, 0));
+            Point p = PointToScreen(new Point(this.Width + 20, 0));
             thumbwindow.StartPosition = FormStartPosition.Manual;
             thumbwindow.Location = p;
             user32.ShowWindow(thumbwindow.Handle, ShowWindow.SW_SHOWNORMAL);
@@ -510,7 +510,8 @@ public class GridListRowBase : Control
     protected GridListItemBase GetSelectedItem(DragEventArgs e)
     {
         // A drag is turned into a left-button mouse event so the same hit test serves both.
-        MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 0, e.X, e.Y, 0);
+        Point client = PointToClient(new Point(e.X, e.Y));
+        MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 0, client.X, client.Y, 0);
         return GetSelectedItem(args);
     }
     /// <summary>
