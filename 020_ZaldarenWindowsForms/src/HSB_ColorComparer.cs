@@ -15,7 +15,8 @@ namespace Zaldaren.Windows.Forms
 			float bri = c1.GetBrightness() - c2.GetBrightness();
 
 			// Only the sign of the result matters to callers.
-			return (int)((((((alpha * 360) + hue) + sat) * 255f) + bri) * 255f);
+			float result = (((((alpha * 360) + hue) + sat) * 255f) + bri) * 255f;
+			return result > 0f ? 1 : (result < 0f ? -1 : 0);
 		}
 
 		int IComparer.Compare(object obj1, object obj2)
