@@ -26,6 +26,7 @@ public class HotKey : TextBox
     private HotKeyInvalidKeys _invalidkeys = HotKeyInvalidKeys.None |
                                                 HotKeyInvalidKeys.Shift;
     private int _hotkey = (int)Keys.A;
+    private HotKeyModifiers _hotkeyModifiers = HotKeyModifiers.Alt;
 
     public HotKey()
     {
@@ -82,7 +83,7 @@ public class HotKey : TextBox
                 KeysToHotKey(value);
                 // The low byte holds the virtual key and the high byte the modifiers, the layout
                 // HKM_SETHOTKEY expects.
-                SendMessage(Handle, Messages.HKM_SETHOTKEY, MakeWord((short)(byte)this._hotkey, (short)(byte)this.Modifiers), 0);
+                SendMessage(Handle, Messages.HKM_SETHOTKEY, MakeWord((short)(byte)this._hotkey, (short)(byte)this._hotkeyModifiers), 0);
                 OnHotKeyChanged(System.EventArgs.Empty);
             }
         }
@@ -99,26 +100,26 @@ public class HotKey : TextBox
     {
         // Splits the word returned by HKM_GETHOTKEY: modifiers from the high byte, key code from
         // the low byte.
-        this._modifiers = (HotKeyModifiers)LoWord(HiByte((short)hotKey));
+        this._hotkeyModifiers = (HotKeyModifiers)LoWord(HiByte((short)hotKey));
         this._hotkey = LoWord(LoByte((short)hotKey));
 
         Keys k = (Keys)this._hotkey;
-        if ((this._modifiers & HotKeyModifiers.Shift) != 0) k |= Keys.Shift;
-        if ((this._modifiers & HotKeyModifiers.Ctrl) != 0) k |= Keys.Control;
-        if ((this._modifiers & HotKeyModifiers.Alt) != 0) k |= Keys.Alt;
-        if ((this._modifiers & HotKeyModifiers.Extended) != 0) k |= ExtendedKey;
+        if ((this._hotkeyModifiers & HotKeyModifiers.Shift) != 0) k |= Keys.Shift;
+        if ((this._hotkeyModifiers & HotKeyModifiers.Ctrl) != 0) k |= Keys.Control;
+        if ((this._hotkeyModifiers & HotKeyModifiers.Alt) != 0) k |= Keys.Alt;
+        if ((this._hotkeyModifiers & HotKeyModifiers.Extended) != 0) k |= ExtendedKey;
         return k;
     }
 
     private int KeysToHotKey(Keys keys)
     {
         this._hotkey = (int)(keys & Keys.KeyCode);
-        this._modifiers = HotKeyModifiers.None;
+        this._hotkeyModifiers = HotKeyModifiers.None;
 
-        if ((keys & Keys.Shift) != 0) this._modifiers |= HotKeyModifiers.Shift;
-        if ((keys & Keys.Control) != 0) this._modifiers |= HotKeyModifiers.Ctrl;
-        if ((keys & Keys.Alt) != 0) this._modifiers |= HotKeyModifiers.Alt;
-        if ((keys & ExtendedKey) != 0) this._modifiers |= HotKeyModifiers.Extended;
+        if ((keys & Keys.Shift) != 0) this._hotkeyModifiers |= HotKeyModifiers.Shift;
+        if ((keys & Keys.Control) != 0) this._hotkeyModifiers |= HotKeyModifiers.Ctrl;
+        if ((keys & Keys.Alt) != 0) this._hotkeyModifiers |= HotKeyModifiers.Alt;
+        if ((keys & ExtendedKey) != 0) this._hotkeyModifiers |= HotKeyModifiers.Extended;
         return this._hotkey;
     }
 
@@ -165,6 +166,7 @@ public class HotKey : TextBox
                 if ((m.Msg == (int)Messages.WM_KEYUP) && (key != ','))
                 {
                     base.WndProc(ref m);
+                    return;
                 }
                 switch (key)
                 {

@@ -27,6 +27,7 @@ public class MetroHotKey : MetroTextBox
     /// word.
     /// </summary>
     private int _hotkey = (int)'A';
+    private MetroHotKeyModifiers _hotkeyModifiers;
     /// <summary>
     /// Passed to the native control as the combinations it rejects; see UpdateRules.
     /// </summary>
@@ -108,7 +109,7 @@ public class MetroHotKey : MetroTextBox
                 // is not used.
                 KeysToHotKey(value);
                 user32.SendMessage(this.Handle, Messages.HKM_SETHOTKEY,
-                    (IntPtr)gdi32.MakeWord((short)(byte)_hotkey, (short)(byte)Modifiers),
+                    (IntPtr)gdi32.MakeWord((short)(byte)_hotkey, (short)(byte)_hotkeyModifiers),
                      IntPtr.Zero);
                 OnHotKeyChanged(EventArgs.Empty);
                 RedrawWindow();
@@ -129,16 +130,16 @@ public class MetroHotKey : MetroTextBox
     /// </summary>
     private Keys HotKeyToKeys(int hotKey)
     {
-        _modifiers = (MetroHotKeyModifiers)(gdi32.LoWord((gdi32.HiByte((short)hotKey))));
+        _hotkeyModifiers = (MetroHotKeyModifiers)(gdi32.LoWord((gdi32.HiByte((short)hotKey))));
         _hotkey = gdi32.LoWord((gdi32.LoByte((short)hotKey)));
         Keys keys = (Keys)_hotkey;
-        if ((_modifiers & MetroHotKeyModifiers.Shift) != 0)
+        if ((_hotkeyModifiers & MetroHotKeyModifiers.Shift) != 0)
             keys |= Keys.Shift;
-        if ((_modifiers & MetroHotKeyModifiers.Ctrl) != 0)
+        if ((_hotkeyModifiers & MetroHotKeyModifiers.Ctrl) != 0)
             keys |= Keys.Control;
-        if ((_modifiers & MetroHotKeyModifiers.Alt) != 0)
+        if ((_hotkeyModifiers & MetroHotKeyModifiers.Alt) != 0)
             keys |= Keys.Alt;
-        if ((_modifiers & MetroHotKeyModifiers.Extended) != 0)
+        if ((_hotkeyModifiers & MetroHotKeyModifiers.Extended) != 0)
             keys |= EXTENDED_KEY;
         return keys;
     }
@@ -150,15 +151,15 @@ public class MetroHotKey : MetroTextBox
     private int KeysToHotKey(Keys keys)
     {
         _hotkey = (int)keys & 0xFFFF;
-        _modifiers = MetroHotKeyModifiers.None;
+        _hotkeyModifiers = MetroHotKeyModifiers.None;
         if (((int)keys & (int)Keys.Shift) != 0)
-            _modifiers |= MetroHotKeyModifiers.Shift;
+            _hotkeyModifiers |= MetroHotKeyModifiers.Shift;
         if (((int)keys & (int)Keys.Control) != 0)
-            _modifiers |= MetroHotKeyModifiers.Ctrl;
+            _hotkeyModifiers |= MetroHotKeyModifiers.Ctrl;
         if (((int)keys & (int)Keys.Alt) != 0)
-            _modifiers |= MetroHotKeyModifiers.Alt;
+            _hotkeyModifiers |= MetroHotKeyModifiers.Alt;
         if (((int)keys & (int)EXTENDED_KEY) != 0)
-            _modifiers |= MetroHotKeyModifiers.Extended;
+            _hotkeyModifiers |= MetroHotKeyModifiers.Extended;
         return _hotkey;
     }
 
