@@ -53,6 +53,12 @@ namespace Zaldaren.Windows.Forms
             Invalidate();
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && item != null) item.SelectionChange -= item_OnSelectionChange;
+            base.Dispose(disposing);
+        }
+
         protected Image Thumbnail => item.Thumbnail;
 
         public virtual bool Selected
