@@ -105,7 +105,7 @@ namespace Zaldaren.Windows.Forms
             {
                 var bounds = languageWidget.Bounds;
                 var anchorLocal = new Point(
-                    bounds.X - bounds.Width / 2,
+                    bounds.X + bounds.Width / 2,
                     bounds.Y + bounds.Height);
 
                 // Widget bounds are in the host control's coordinates, so the host control
@@ -119,7 +119,7 @@ namespace Zaldaren.Windows.Forms
             {
                 var bounds = commandStrip.Bounds;
                 var anchorLocal = new Point(
-                    bounds.X - bounds.Width / 2,
+                    bounds.X + bounds.Width / 2,
                     bounds.Y + bounds.Height);
 
                 return ribbon.PointToScreen(anchorLocal);
