@@ -42,7 +42,7 @@ internal sealed class MagnifierItem : Panel
         this.tempfilename = Path.ChangeExtension(this.tempfilename, ".cur");
         if (!File.Exists(this.tempfilename))
         {
-            var resStream = GetType().Assembly.GetManifestResourceStream("Zaldaren.Windows.Forms.Resources.ColorPicker.cur");
+            using var resStream = GetType().Assembly.GetManifestResourceStream("Zaldaren.Windows.Forms.Resources.ColorPicker.cur");
 
             using (var filestream = new FileStream(this.tempfilename, FileMode.Create, FileAccess.ReadWrite, FileShare.Read))
             {
