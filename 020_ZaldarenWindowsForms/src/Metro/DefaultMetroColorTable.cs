@@ -120,7 +120,7 @@ namespace Zaldaren.Windows.Forms.Metro
         public Color TrimmingInactivePositionColor => ColorTranslator.FromHtml("#787878");
         public Color WaveColor => ColorTranslator.FromHtml("#808080");
         public Color WaveSelectedColor => ColorTranslator.FromHtml("#FFFFFF");
-        public Color TextBoxForegroundDisabledColor => ColorTranslator.FromHtml("#F2F2F2");
+        public Color TextBoxForegroundDisabledColor => ComboBoxDisabledTextColor;
         public Color TextBoxBackgroundColor => ColorTranslator.FromHtml("#FFFFFF");
         public Color TextBoxBackgroundDisabledColor => ColorTranslator.FromHtml("#F2F2F2");
         public Color TextBoxBorderColor => ColorTranslator.FromHtml("#D2D2D2");
