@@ -43,9 +43,14 @@ namespace Zaldaren.Windows.Forms.Metro.Detour
         {
             // The patch is lifted around the call so the original code runs.
             this.Uninstall();
-            object returnValue = this.targetDelegate.DynamicInvoke(args);
-            this.Install();
-            return returnValue;
+            try
+            {
+                return this.targetDelegate.DynamicInvoke(args);
+            }
+            finally
+            {
+                this.Install();
+            }
         }
 
         public bool Install()
