@@ -272,7 +272,7 @@ public class MetroCheckBox : CheckBox
     /// </summary>
     protected override void OnLayout(LayoutEventArgs levent)
     {
-        if (string.IsNullOrEmpty(this.tooltip) && AutoEllipsis)
+        if (string.IsNullOrEmpty(this.tooltip) && AutoEllipsis && toolTipProvider != null)
         {
             if (MeasureText().Width > this.TextRectangle.Width)
             {
