@@ -188,7 +188,10 @@ public class MetroCheckedComboBox : MetroComboBox
                 return false;
             }
 
-            this.ToggleCheckbox(this.comboBox.Items[index] as IMetroCheckedComboBoxItem);
+            if (this.comboBox.Items[index] is IMetroCheckedComboBoxItem item)
+            {
+                this.ToggleCheckbox(item);
+            }
             return true;
         }
     }
