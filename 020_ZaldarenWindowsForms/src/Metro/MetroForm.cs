@@ -311,12 +311,12 @@ namespace Zaldaren.Windows.Forms.Metro
                 }
                 else
                 {
-                    // A right-aligned custom button goes to the left of the right-most visible
+                    // A right-aligned custom button goes to the left of the left-most visible
                     // standard button. If no other button is visible, it uses the close button's
                     // position.
                     var left = captionbuttons.Where(button => button.Visible && button != customButton)
                         .OrderBy(button => button.Left)
-                        .LastOrDefault()?.Left ?? closebutton.Left;
+                        .FirstOrDefault()?.Left ?? closebutton.Left;
 
                     customButton.Left = left - customButton.Bounds.Width - CustomButtonGap;
                     customButton.Top = closebutton.Bounds.CenterPt().Y - customButton.Bounds.Height / 2;
@@ -1109,10 +1109,10 @@ namespace Zaldaren.Windows.Forms.Metro
             }
 
             using (Pen pen = new Pen(MetroTheme.ColorTable.FormLeftBorderAccentColor))
-                graphics.DrawLine(pen, bounds.Left + 1, bounds.Top, bounds.Right - 1, bounds.Top);
+                graphics.DrawLine(pen, bounds.Left + 1, bounds.Top + 1, bounds.Left + 1, bounds.Bottom - 1);
 
             using (Pen pen = new Pen(MetroTheme.ColorTable.FormRightBorderAccentColor))
-                graphics.DrawLine(pen, bounds.Left + 1, bounds.Bottom, bounds.Right - 1, bounds.Bottom);
+                graphics.DrawLine(pen, bounds.Right - 1, bounds.Top + 1, bounds.Right - 1, bounds.Bottom - 1);
         }
 
         /// <summary>
@@ -1365,6 +1365,12 @@ namespace Zaldaren.Windows.Forms.Metro
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+
+            if (disposing && tooltip != null)
+            {
+                tooltip.Dispose();
+                tooltip = null;
             }
 
             // The custom command's event is unsubscribed so the command does not keep this form
