@@ -35,7 +35,7 @@ internal class MetroHScrollProperties : MetroScrollProperties
                 {
                     rectangle.X += 21;
                 }
-                rectangle.Width -= 20;
+                rectangle.Width -= 21;
             }
             return rectangle;
         }
