@@ -50,10 +50,10 @@ public class MetroHotKey : MetroTextBox
     }
 
     /// <summary>
-    /// The attribute names Alt as default, but the field starts at its zero value, so the two
-    /// differ.
+    /// The attribute names None as default, and the field starts at None as well, so the two
+    /// agree; the trigger key editor relies on None to take keys without modifiers.
     /// </summary>
-    [DefaultValue(MetroHotKeyModifiers.Alt)]
+    [DefaultValue(MetroHotKeyModifiers.None)]
     public MetroHotKeyModifiers Modifiers
     {
         get
@@ -197,7 +197,8 @@ public class MetroHotKey : MetroTextBox
                     char c = (char)(long)m.WParam;
                     // Key-up is passed on here for all but the comma, which is passed on once in
                     // the block below.
-                    if ((int)m.Msg == (int)Messages.WM_KEYUP && c != ',')
+                    bool passed = (int)m.Msg == (int)Messages.WM_KEYUP && c != ',';
+                    if (passed)
                         base.WndProc(ref m);
                     switch ((int)c)
                     {
@@ -211,12 +212,15 @@ public class MetroHotKey : MetroTextBox
                             // Keeps only the modifier bits of the current value, so the typed
                             // character replaces the key part.
                             Keys mod = (Keys)(this.Keys & unchecked((Keys)0xFFFF0000));
-                            base.WndProc(ref m);
+                            if (!passed)
+                                base.WndProc(ref m);
                             // The character code is used as the key value, joined with the
                             // modifiers kept above.
                             this.Keys = (Keys)(mod) | (Keys)c;
                             return;
                     }
+                    if (passed)
+                        return;
                 }
                 break;
             // The native control paints first, then the text is drawn over it so it uses this font
