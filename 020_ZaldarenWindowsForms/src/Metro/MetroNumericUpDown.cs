@@ -618,11 +618,11 @@ namespace Zaldaren.Windows.Forms.Metro {
             }
 
             // Example: Maximum 100, Minimum -5, with 2 decimals gives 3 digits + 2 + 1 separator +
-            // 1 sign = 7 characters. If both bounds are 0, Log10 yields negative infinity and the
-            // int conversion has no defined result.
+            // 1 sign = 7 characters. Below a magnitude of 1 (including both bounds 0) the leading
+            // zero still counts as one digit.
             var max = Math.Max(Math.Abs(Maximum), Math.Abs(Minimum));
             var min = Math.Min(Maximum, Minimum);
-            var maxLength = (int)(Math.Floor(Math.Log10(max)) + 1) + //number of digits of the largest magnitude
+            var maxLength = (int)Math.Max(1, Math.Floor(Math.Log10(max)) + 1) + //number of digits of the largest magnitude
                             DecimalPlaces + // number of decimal digits
                             (DecimalPlaces > 0 ? 1 : 0) + // adjust for decimal seperator
                             (min < 0 ? 1 : 0); // adjust for sign
