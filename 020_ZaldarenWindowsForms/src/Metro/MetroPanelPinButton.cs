@@ -11,12 +11,13 @@ namespace Zaldaren.Windows.Forms.Metro {
         public bool IsPinned {
             get => this.isPinned;
             set {
-                // Setting the same value is a no-op. A change does not invalidate, so the glyph
-                // updates on the next repaint.
+                // Setting the same value is a no-op. A change invalidates, so the glyph
+                // updates right away.
                 if (this.isPinned == value) {
                     return;
                 }
                 this.isPinned = value;
+                Invalidate();
             }
         }
 
