@@ -25,11 +25,10 @@ namespace Zaldaren.Windows.Forms.Metro {
         }
 
         /// <summary>
-        /// Writes 0 straight to the base, with no clamping; a Minimum above 0 makes the base setter
-        /// throw.
+        /// Writes Minimum straight to the base, returning the bar to its starting position.
         /// </summary>
         public void ResetProgress() {
-            base.Value = 0;
+            base.Value = base.Minimum;
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), EditorBrowsable(EditorBrowsableState.Never)]
