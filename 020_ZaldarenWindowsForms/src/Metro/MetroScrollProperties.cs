@@ -261,7 +261,7 @@ namespace Zaldaren.Windows.Forms.Metro
             // keyboard repeat rate, for as long as the button stays down.
             if ((State & MetroScrollBarState.Down) > 0)
             {
-                timer.Interval = 1000 / SystemInformation.KeyboardSpeed;
+                timer.Interval = 1000 / Math.Max(1, SystemInformation.KeyboardSpeed);
                 PerformScroll();
             }
             else
