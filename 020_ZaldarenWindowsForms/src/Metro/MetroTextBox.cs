@@ -408,6 +408,15 @@ public class MetroTextBox : TextBox
 
     protected virtual void PaintNonClientBorder(Graphics graphics, Rectangle borderBounds)
     {
+        if (!HasBorder)
+        {
+            using (System.Drawing.Pen edge = new System.Drawing.Pen(BackColor))
+            {
+                graphics.DrawRectangle(edge, borderBounds);
+            }
+            return;
+        }
+
         MetroRenderer.DrawControlBorder(graphics, borderBounds, MouseIsOver, this.Focused);
     }
 
