@@ -83,8 +83,8 @@ internal class MetroVScrollProperties : MetroScrollProperties
     {
         get
         {
-            // Uses the control's Height, not the height of TrackBounds.
-            return Height - 2 * ArrowButtonSize.Height;
+            // Uses the height of TrackBounds, not the control's Height.
+            return TrackBounds.Height - 2 * ArrowButtonSize.Height;
         }
     }
 
