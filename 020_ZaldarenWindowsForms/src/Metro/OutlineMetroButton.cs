@@ -23,8 +23,14 @@ namespace Zaldaren.Windows.Forms.Metro
             get => hz;
             set
             {
+                var changed = this.hz != value;
                 this.hz = value;
                 this.SetWidth();
+                if (changed)
+                {
+                    this.Invalidate();
+                    this.OnTextChanged(System.EventArgs.Empty);
+                }
             }
         }
 
