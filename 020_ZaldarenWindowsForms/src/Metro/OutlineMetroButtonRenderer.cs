@@ -189,9 +189,9 @@ namespace Zaldaren.Windows.Forms.Metro
 
         public static Rectangle GetTextRectangle(Rectangle defaultBounds, IOutlineMetroButtonRendererControl control)
         {
-            // Requires a non-null Image. Example: content x 1 and a 16-pixel image put the image
-            // at 11..27 and the text at 27, 26 pixels narrower than the bounds.
-            int imageWidth = control.Image.Width + Spacing;
+            // Without an Image the text starts at the content x. Example: content x 1 and a
+            // 16-pixel image put the image at 11..27 and the text at 27, 26 pixels narrower than the bounds.
+            int imageWidth = control.Image == null ? 0 : control.Image.Width + Spacing;
 
             int x = GetContentX(defaultBounds, control);
 
@@ -214,9 +214,9 @@ namespace Zaldaren.Windows.Forms.Metro
 
             Size size = TextRenderer.MeasureText(control.Text, control.CustomFont ?? control.Font, proposedSize, flags);
 
-            // Requires a non-null Image. Example: a 16-pixel image and 80-pixel text give 116; the
+            // A missing Image counts as 0 pixels wide. Example: a 16-pixel image and 80-pixel text give 116; the
             // 20 is twice Spacing.
-            return control.Image.Width + size.Width + 20;
+            return (control.Image == null ? 0 : control.Image.Width) + size.Width + 20;
         }
     }
 }
