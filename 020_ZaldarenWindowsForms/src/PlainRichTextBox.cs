@@ -114,7 +114,7 @@ namespace Zaldaren.Windows.Forms
                     CHARFORMAT html1 = (CHARFORMAT)iDictEnumerator.Value;
 
                     // Reset Values on Windows NT/2000/XP All selected
-                    if (_lcidDictionary.ContainsKey(html1.LCID))
+                    if (_lcidDictionary != null && _lcidDictionary.ContainsKey(html1.LCID))
                     {
                         LCIDEntry entry = _lcidDictionary[html1.LCID];
                         if (entry != null)
@@ -365,7 +365,7 @@ namespace Zaldaren.Windows.Forms
                 PARAFORMAT2 pfSource = pfTableRtf[lcid];
 
                 bool link = false;
-                if (_lcidDictionary.Count == 0)
+                if (_lcidDictionary == null || _lcidDictionary.Count == 0)
                 {
                     // No LCIDs... we need to do this for NT/2000/XP
                     cfSource = _defaultCharFormat;
@@ -558,9 +558,13 @@ namespace Zaldaren.Windows.Forms
 
             try
             {
-                // Replaces the selection. Link color and underline then apply to the inserted
-                // text, which the selection is assumed to cover.
+                // Replaces the selection, then selects the inserted text so link color and
+                // underline apply to it.
+                int start = SelectionStart;
                 SelectedText = text;
+                int end = SelectionStart;
+                SelectionStart = start;
+                SelectionLength = end - start;
 
                 // Set the Hyperlink...
                 SelectionFontColor = HyperLinkColor;
