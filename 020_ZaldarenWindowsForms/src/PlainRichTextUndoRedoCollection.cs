@@ -101,6 +101,10 @@ namespace Zaldaren.Windows.Forms
             // different id records nothing.
             if (current == null || (current != null && current.HyperLinkId == Guid.Empty))
             {
+                while (Count - 1 > currentindex)
+                {
+                    Delete(this[Count - 1]);
+                }
                 current = new PlainRichTextUndoRedoItem(PlainRichTextUndoRedoActions.AddHyperLink, rtf);
                 current.HyperLinkId = id;
                 current.SelectionStart = selectionstart;
@@ -109,6 +113,10 @@ namespace Zaldaren.Windows.Forms
             }
             else if (current != null && current.HyperLinkId == id)
             {
+                while (Count - 1 > currentindex)
+                {
+                    Delete(this[Count - 1]);
+                }
                 current = new PlainRichTextUndoRedoItem(PlainRichTextUndoRedoActions.EditHyperLink, rtf);
                 currentindex = this.Add(current);
                 current.SelectionStart = selectionstart;
