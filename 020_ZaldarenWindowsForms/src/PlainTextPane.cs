@@ -244,6 +244,7 @@ namespace Zaldaren.Windows.Forms
             base.OnHandleCreated(e);
             // The scroll bars need a window handle, so they are created only once the handle
             // exists.
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(this.Handle);
         }
 

@@ -469,6 +469,7 @@ namespace ElbeLia.Forms
             base.OnHandleCreated(e);
             // The scroll bar wrapper needs a window handle, so it is created here rather than in
             // the constructor.
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(Handle);
         }
         protected override void Dispose(bool disposing)

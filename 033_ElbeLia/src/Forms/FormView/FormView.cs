@@ -184,6 +184,7 @@ namespace ElbeLia.Forms.FormView
         {
             base.OnHandleCreated(e);
 
+            this.scrollBars?.Dispose();
             this.scrollBars = new MetroScrollBarWrapper(this.Handle);
 
             // Created with the handle and disposed when it is destroyed. ObserveOn marshals to the

@@ -320,6 +320,7 @@ namespace ElbeLia.Forms.SidePanels
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(Handle);
         }
 

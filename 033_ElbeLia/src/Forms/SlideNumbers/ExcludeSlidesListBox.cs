@@ -349,6 +349,7 @@ namespace ElbeLia.Forms.SlideNumbers
             // the handle exists.
             slidesListBox.HandleCreated += (_, __) =>
             {
+                scrollBars?.Dispose();
                 scrollBars = new MetroScrollBarWrapper(slidesListBox.Handle);
             };
             slidesListBox.SelectedIndexChanged += SlidesListBoxSelectedIndexChanged;

@@ -1427,6 +1427,7 @@ namespace Zaldaren.Design.Triggers.UI
         {
             base.OnHandleCreated(e);
 
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(this.Handle);
         }
 

@@ -271,6 +271,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         {
             base.OnHandleCreated(e);
             //scroll bars 
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(Handle);
         }
 

@@ -272,6 +272,7 @@ public class PlayerUnifiedColorAndEffectsTab : PlayerColorAndEffectsTabBase
         base.OnHandleCreated(e);
         // The wrapper needs a real window handle, so it can only be created once the handle
         // exists.
+        scrollBars?.Dispose();
         scrollBars = new MetroScrollBarWrapper(Handle);
     }
 

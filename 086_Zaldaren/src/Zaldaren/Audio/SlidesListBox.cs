@@ -82,6 +82,7 @@ namespace Zaldaren.Audio
             base.OnHandleCreated(e);
             // The wrapper needs a real window handle, so it is created here rather than in the
             // constructor.
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(Handle);
         }
 

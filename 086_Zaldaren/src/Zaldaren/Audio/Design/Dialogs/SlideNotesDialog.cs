@@ -369,6 +369,7 @@ namespace Zaldaren.Audio.Design.Dialogs
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
+            scrollBars?.Dispose();
             scrollBars = new MetroScrollBarWrapper(Handle);
         }
 
