@@ -1042,6 +1042,11 @@ namespace Zaldaren.Windows.Forms
                             // while the window rectangle is in screen coordinates.
                             Point pt = MessageParameter.ToPoint(m.LParam);
 
+                            if (msg == Messages.WM_LBUTTONDOWN || msg == Messages.WM_RBUTTONDOWN || msg == Messages.WM_MBUTTONDOWN)
+                            {
+                                ClientToScreen(m.HWnd, ref pt);
+                            }
+
                             // A press outside the popup's window rectangle cancels it, so
                             // PopupCancel handlers can still keep it open.
                             if (screen.Contains(pt) == false)
@@ -1056,6 +1061,9 @@ namespace Zaldaren.Windows.Forms
 
             return false;
         }
+
+        [DllImport("user32.dll")]
+        private static extern bool ClientToScreen(IntPtr hWnd, ref Point lpPoint);
 
         private static void popup_Closed(object sender, EventArgs e)
         {
