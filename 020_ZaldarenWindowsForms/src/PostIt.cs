@@ -121,7 +121,7 @@ namespace Zaldaren.Windows.Forms
             }
             set
             {
-                if (!title.Equals(value))
+                if (!string.Equals(title, value))
                 {
                     title = value;
                     Invalidate();
@@ -409,8 +409,9 @@ namespace Zaldaren.Windows.Forms
                 // usable.
                 using (System.Drawing.Font f = (System.Drawing.Font)this.TitleFont.Clone())
                 using (System.Drawing.Font f1 = Fonts.ScaleFont(f))
+                using (System.Drawing.SolidBrush titlebrush = new System.Drawing.SolidBrush(TitleForeColor))
                 {
-                    g.DrawString(title, f1, new System.Drawing.SolidBrush(TitleForeColor), titlebar, format);
+                    g.DrawString(title, f1, titlebrush, titlebar, format);
                 }
             }
 
