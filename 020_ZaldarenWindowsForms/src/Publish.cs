@@ -530,8 +530,15 @@ namespace Zaldaren.Windows.Forms
 			}
 			
 			// Must run after the tabs exist, because SetActiveTab reads panelTabs.Controls[0].
-			// With no targets, that index throws.
-			SetActiveTab(publishtargets.ActiveTargetIndex);
+			// With no targets there is no tab to select, and Publish stays disabled.
+			if (panelTabs.Controls.Count > 0)
+			{
+				SetActiveTab(publishtargets.ActiveTargetIndex);
+			}
+			else
+			{
+				IsValid = false;
+			}
 			UpdateTabs();
 			
 			// Bringing each tab to the front in turn reverses the z-order. Docking works in
