@@ -369,20 +369,22 @@ namespace Zaldaren.Windows.Forms
 						//launch explorer
 						try
 						{
-							Process process = new Process();
-							process.StartInfo.FileName = "explorer.exe";
-							if ( OS.IsWinXPOrAbove )
+							using (Process process = new Process())
 							{
-								string shortFile = kernel32.GetShortPathName(zipfile);
-								process.StartInfo.Arguments = "/select," + shortFile;
-								process.Start();
-							} 
-							else 
-							{
-								process.StartInfo.Arguments = kernel32.GetShortPathName(System.IO.Path.GetDirectoryName(zipfile));
-								if ( process.Start() )
+								process.StartInfo.FileName = "explorer.exe";
+								if ( OS.IsWinXPOrAbove )
 								{
-									process.WaitForInputIdle(3000);
+									string shortFile = kernel32.GetShortPathName(zipfile);
+									process.StartInfo.Arguments = "/select," + shortFile;
+									process.Start();
+								} 
+								else 
+								{
+									process.StartInfo.Arguments = kernel32.GetShortPathName(System.IO.Path.GetDirectoryName(zipfile));
+									if ( process.Start() )
+									{
+										process.WaitForInputIdle(3000);
+									}
 								}
 							}
 						}
@@ -412,11 +414,13 @@ namespace Zaldaren.Windows.Forms
 				//
 				// launch explorer
 				//
-				Process process = new Process();
-				process.StartInfo.FileName = "explorer.exe";
-				process.StartInfo.WorkingDirectory = string.Format("\"{0}\"", folder);
-				process.StartInfo.Arguments = string.Format("\"{0}\"", folder);
-				process.Start();
+				using (Process process = new Process())
+				{
+					process.StartInfo.FileName = "explorer.exe";
+					process.StartInfo.WorkingDirectory = folder;
+					process.StartInfo.Arguments = string.Format("\"{0}\"", folder);
+					process.Start();
+				}
 				NotifyExecuted();
 			}
 		}

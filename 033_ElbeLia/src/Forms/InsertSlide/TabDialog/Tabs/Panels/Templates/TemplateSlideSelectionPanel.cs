@@ -437,9 +437,9 @@ public sealed class TemplateSlideSelectionPanel : ImportSlideSelectionPanel, IRe
                 Directory.CreateDirectory(folder);
             }
 
-            Process explorer = new Process();
+            using Process explorer = new Process();
             explorer.StartInfo.FileName = "explorer.exe";
-            explorer.StartInfo.WorkingDirectory = $"\"{folder}\"";
+            explorer.StartInfo.WorkingDirectory = folder;
             // The path is quoted so folders containing spaces are passed to Explorer as one
             // argument.
             explorer.StartInfo.Arguments = $"\"{folder}\"";
