@@ -297,6 +297,7 @@ namespace Zaldaren.Windows.Forms
 				pct = 100;
 			if(pct == 100)
 			{
+				_progress = pct;
 				progressBar.Value = progressBar.Maximum;
 				progressBar.PerformStep();
 				progressBar.Refresh();

@@ -427,10 +427,11 @@ namespace Zaldaren.Windows.Forms.Publishing
             else if (pct > 100)
                 pct = 100;
 
-            // At 100 the bar is set to Maximum directly, and the private Progress field is left
-            // unchanged.
+            // At 100 the bar is set to Maximum directly, and the private progress field is set to
+            // match.
             if (pct == 100)
             {
+                this.progress = pct;
                 this.progressBar.Value = this.progressBar.Maximum;
                 this.progressBar.PerformStep();
                 this.progressBar.Refresh();
@@ -474,8 +475,10 @@ namespace Zaldaren.Windows.Forms.Publishing
                 return;
             }
 
-            // This throws when localization is unavailable, because labelProgressLanguage is then
-            // never created.
+            // Nothing is shown when localization is unavailable, because labelProgressLanguage is
+            // then never created.
+            if (labelProgressLanguage == null)
+                return;
             labelProgressLanguage.Text = language.DisplayNativeName;
             labelProgressLanguage.Refresh();
         }
