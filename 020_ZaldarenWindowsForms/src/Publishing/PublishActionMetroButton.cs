@@ -59,7 +59,7 @@ namespace Zaldaren.Windows.Forms.Publishing
             int cX = imageRect.Right;
             textRect.X = cX;
             textRect.Y -= 1;
-            textRect.Width -= cX + DropdownArrowWidth;
+            textRect.Width -= (cX - defaultBounds.Left) + DropdownArrowWidth;
 
             return textRect;
 
