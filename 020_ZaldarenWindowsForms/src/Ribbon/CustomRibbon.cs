@@ -1566,6 +1566,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
         private void MetroThemeOnColorTableChanged(object sender, EventArgs args)
         {
+            Invalidate();
             Update();
         }
     }
