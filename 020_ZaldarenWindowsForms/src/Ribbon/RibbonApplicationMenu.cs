@@ -32,7 +32,8 @@ public sealed class RibbonApplicationMenu : ApplicationMenu
         {
             var popup = host.PopupWindow;
 
-            user32.SetWindowRgn(popup.Handle, new Region(popup.ClientRectangle).GetHrgn(context.Graphics), false);
+            using var region = new Region(popup.ClientRectangle);
+            user32.SetWindowRgn(popup.Handle, region.GetHrgn(context.Graphics), false);
         }
 
         var renderer = context.Renderer as CustomRibbonRenderer;
