@@ -125,17 +125,15 @@ namespace Zaldaren.Windows.Forms.Ribbon
                     IntPtr window = user32.WindowFromPoint(new POINT(Control.MousePosition));
                     if (window != IntPtr.Zero)
                     {
-                        Point local = Control.MousePosition;
+                        POINT local = new POINT(Control.MousePosition);
                         // Calls the window procedure directly instead of posting, so the message
                         // is handled before this method returns.
                         IntPtr hook = user32.GetWindowLongPtr(window, GWL_WNDPROC);
                         if (hook != IntPtr.Zero)
                         {
-                            RECT rectW = RECT.Empty;
-                            user32.GetWindowRect(window, ref rectW);
-                            // Converts to window-relative coordinates: cursor at (500, 300) over a
-                            // window at (400, 250) gives (100, 50).
-                            local.Offset(-rectW.Left, -rectW.Top);
+                            // Converts to client coordinates of the window, excluding any border
+                            // or title bar.
+                            user32.ScreenToClient(window, ref local);
                             // Any combination other than a lone right or lone left button is sent
                             // as a middle-button press.
                             Messages uMsg = Control.MouseButtons == MouseButtons.Right ? Messages.RButtonDown : Control.MouseButtons == MouseButtons.Left ? Messages.MouseDown : Messages.MButtonDown;
