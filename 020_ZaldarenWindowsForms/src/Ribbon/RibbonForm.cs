@@ -875,6 +875,18 @@ public class RibbonForm : TrackedForm
 
     private void MetroThemeColorTableChanged(object sender, EventArgs args)
     {
+        if (IsHandleCreated)
+        {
+            user32.RedrawWindow(
+                Handle,
+                IntPtr.Zero,
+                IntPtr.Zero,
+                RedrawWindowFlag.RDW_INVALIDATE
+                | RedrawWindowFlag.RDW_ALLCHILDREN
+                | RedrawWindowFlag.RDW_ERASE
+                | RedrawWindowFlag.RDW_FRAME);
+        }
+
         Update();
     }
 }
