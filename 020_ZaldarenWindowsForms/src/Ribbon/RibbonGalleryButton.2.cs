@@ -135,7 +135,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
         {
             get
             {
-                return AccessibleRole.Default;
+                return AccessibleRole.PushButton;
             }
         }
 
