@@ -45,6 +45,16 @@ namespace Zaldaren.Windows.Forms.Ribbon
 		/// </summary>
 		public RibbonManager(IContainer container)
 		{
+			container?.Add(this);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				menuKeySuppressor.StopCapture();
+			}
+			base.Dispose(disposing);
 		}
 
 		#region QuickAccess Supression
