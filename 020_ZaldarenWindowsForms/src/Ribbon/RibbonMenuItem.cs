@@ -208,7 +208,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 				{
 					// Widen the text by the badge width so layout makes room; MeasureText and
 					// DrawText must agree on fontSize.
-					textSize.Width = textSize.Width + FeatureBadge.SizeForFontSize(graphics, fontSize, Command.BadgeType.Value).Width;
+					textSize.Width = textSize.Width + badgeXOffset + FeatureBadge.SizeForFontSize(graphics, fontSize, Command.BadgeType.Value).Width;
 				}
 				return textSize;
 			}
@@ -250,6 +250,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 		/// <param name="command">The command to use for the menu item.</param>
 		public RibbonMenuItem(ICommand command, string groupName = "", bool livePreview = false)
 		{
+			InitializeComponent();
 			Command = command;
 			GroupName = groupName;
 			LivePreview = livePreview;
