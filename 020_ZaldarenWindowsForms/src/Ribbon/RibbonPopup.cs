@@ -75,7 +75,10 @@ namespace Zaldaren.Windows.Forms.Ribbon
 				PopupWindow window = h.PopupWindow;
 				// Resets the popup window region to the full client rectangle before drawing the
 				// background.
-				user32.SetWindowRgn(window.Handle, new System.Drawing.Region(window.ClientRectangle).GetHrgn(context.Graphics), false);
+				using (System.Drawing.Region region = new System.Drawing.Region(window.ClientRectangle))
+				{
+					user32.SetWindowRgn(window.Handle, region.GetHrgn(context.Graphics), false);
+				}
 			}
 			base.DrawBackground(context);
 		}
