@@ -121,7 +121,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 					if (rect.Right - point.X > ScrollWidth)
 					{
 						// Fabricate a new mouse event with the x position moved to 10 pixels inside the right edge.
-						int xOff = rect.Right - 10;
+						int xOff = e.X + (rect.Right - 10 - point.X);
 						// Only x changes; y is kept so vertical dragging still scrolls.
 						MouseEventArgs raiseEvent = new MouseEventArgs(e.Button, e.Clicks, xOff, e.Y, e.Delta);
 						perform = false;
