@@ -102,8 +102,8 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
             // Filled width in pixels is proportional to the value, e.g. Value 25 in 0..100 over a
             // 90 pixel bar gives 22.5, which Convert rounds to 22. Equal Minimum and Maximum
-            // divide by zero here.
-            int num3 = Convert.ToInt32((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum) * width);
+            // give an empty fill.
+            int num3 = this.Maximum == this.Minimum ? 0 : Convert.ToInt32((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum) * width);
 
             // Fills narrower than two pixels are skipped so a near-empty bar shows no sliver.
             if (num3 >= 2)

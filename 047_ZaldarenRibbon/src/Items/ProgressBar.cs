@@ -60,7 +60,7 @@ namespace Zaldaren.Ribbon.Items
 
             // The fill is proportional to the value. Minimum 0, maximum 100, value 25 and a 100 px
             // bar give 25 px. Value 1 gives 1 px, which is not drawn.
-            int totalWidth = Convert.ToInt32((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum) * progWidth);
+            int totalWidth = this.Maximum == this.Minimum ? 0 : Convert.ToInt32((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum) * progWidth);
 
             // Fills narrower than 2 px are skipped.
             if (totalWidth >= 2)
