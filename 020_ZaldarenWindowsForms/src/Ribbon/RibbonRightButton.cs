@@ -164,6 +164,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
             if (disposing)
             {
+                command.Updated -= Command_Updated;
                 toolTip.Dispose();
             }
         }
