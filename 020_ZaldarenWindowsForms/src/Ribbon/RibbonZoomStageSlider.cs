@@ -235,6 +235,7 @@ public sealed class RibbonZoomStageSlider : RibbonSlider
                 {
                     this.SetZoomPercent(slider.GetPercent(slider.Value));
                 }
+                thread = null;
             }
         }
 
