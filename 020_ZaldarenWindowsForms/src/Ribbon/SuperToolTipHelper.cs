@@ -66,9 +66,9 @@ public sealed class SuperToolTipHelper
             }
         }
 
-        // When the tail is still too wide, the break goes at the last space, which may repeat an
-        // index already returned.
-        if (NeedsWrap(val.Substring(frag), font, wrapWidth))
+        // When the tail is still too wide, the break goes at the last space, unless a break is
+        // already there.
+        if (NeedsWrap(val.Substring(frag), font, wrapWidth) && frag != spaceIndices.Last())
         {
             yield return spaceIndices.Last();
         }
