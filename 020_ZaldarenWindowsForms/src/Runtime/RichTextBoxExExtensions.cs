@@ -67,6 +67,8 @@ namespace Zaldaren.Windows.Forms.Runtime
         }
         finally
         {
+          // A null lParam frees the cached format data.
+          user32.SendMessage(richTextBox.Handle, EM_FORMATRANGE, IntPtr.Zero, IntPtr.Zero);
           Marshal.FreeCoTaskMem(lParam);
         }
 

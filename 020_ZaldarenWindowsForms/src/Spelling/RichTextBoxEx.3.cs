@@ -90,9 +90,9 @@ namespace Zaldaren.Windows.Forms.Spelling
                 rcPage = rectPage
             };
 
-            // A wParam of 1 renders the content. The cached formatting is not cleared afterwards
-            // in this overload.
+            // A wParam of 1 renders the content; a zero lParam then frees the cached formatting.
             user32.SendMessage(hwnd, Messages.EM_FORMATRANGE, 1, ref fmt);
+            user32.SendMessage(hwnd, Messages.EM_FORMATRANGE, 0, 0);
         }
 
         public static void Print(IntPtr hwnd, Graphics g, Rectangle bounds)
