@@ -51,12 +51,22 @@ namespace Zaldaren.Windows.Forms.Runtime
                     // The HRESULT is not checked, so a failed query leaves textDocument as
                     // whatever the call wrote.
                     Marshal.QueryInterface(richEditOle, ref iid, out textDocument);
-                    return (NativeMethods.ITextDocument)Marshal.GetTypedObjectForIUnknown(textDocument, typeof(NativeMethods.ITextDocument));
+                    try
+                    {
+                        return (NativeMethods.ITextDocument)Marshal.GetTypedObjectForIUnknown(textDocument, typeof(NativeMethods.ITextDocument));
+                    }
+                    finally
+                    {
+                        if (textDocument != IntPtr.Zero)
+                        {
+                            Marshal.Release(textDocument);
+                        }
+                    }
                 }
                 finally
                 {
                     // The reference EM_GETOLEINTERFACE handed out is released here; the typed
-                    // object holds its own reference from QueryInterface.
+                    // object holds its own reference.
                     Marshal.Release(richEditOle);
                 }
             }
