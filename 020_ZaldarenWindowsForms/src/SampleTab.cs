@@ -302,7 +302,7 @@ namespace Zaldaren.Windows.Forms
 			get
 			{
 				// return the label rect
-				return richTextBox.ClientRectangle;
+				return richTextBox.Bounds;
 			}
 			set
 			{
@@ -319,7 +319,7 @@ namespace Zaldaren.Windows.Forms
 		{
 			get
 			{
-				return pictureBoxSample.ClientRectangle;
+				return pictureBoxSample.Bounds;
 			}
 			set
 			{
@@ -337,7 +337,7 @@ namespace Zaldaren.Windows.Forms
 			get
 			{
 				// return the rect
-				return linkLabelViewSample.ClientRectangle;
+				return linkLabelViewSample.Bounds;
 			}
 			set
 			{
