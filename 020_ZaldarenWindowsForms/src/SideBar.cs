@@ -93,12 +93,12 @@ namespace Zaldaren.Windows.Forms
             Freeze = true;
             try 
             {
-                // Sending each visible group to the back in list order puts the first group last
-                // in the z order; top docking then stacks the groups so that the first group ends
+                // Sending each visible group to the back in reverse list order puts the first group
+                // last in the z order; top docking then stacks the groups so that the first group ends
                 // up at the top.
-                foreach(SideBarGroup group in groups)
-                    if(group.Visible)
-                        group.SendToBack();
+                for(int i = groups.Count - 1; i >= 0; i--)
+                    if(groups[i].Visible)
+                        groups[i].SendToBack();
                 base.OnLayout (levent);
             }
             finally
