@@ -39,8 +39,16 @@ namespace Zaldaren.Windows.Forms
 		{
 			get { return (SideBarGroup)List[index]; }
             // The set accessor goes through the base collection's set notification, not
-            // OnInsertComplete, so the new group's SideBar is not assigned here.
-            set { List[index] = value; }
+            // OnInsertComplete, so the new group's SideBar is assigned here.
+            set
+            {
+                // check to see if this object is already owned
+                if (!List.Contains(value))
+                {
+                    List[index] = value;
+                    value.SideBar = sidebar;
+                }
+            }
 		}
         public int IndexOf(SideBarGroup group)
 		{
