@@ -34,6 +34,7 @@ namespace Zaldaren.Windows.Forms
         /// becomes visible again.
         /// </summary>
         private ITabStripTab lastselectedwhenhidden;
+        private ITabStripTab selectedpanel;
         private bool tabsvisible;
         /// <summary>
         /// Set while the display-change request event runs, so resizes caused by its handlers do
@@ -358,7 +359,7 @@ namespace Zaldaren.Windows.Forms
         {
             base.OnSizeChanged(e);
             this.UseWaitCursor = false;
-            if (!this.notifyingdisplaychange && this.Displayed)
+            if (!this.notifyingdisplaychange && this.Displayed && this.Width > ClosedWidth)
             {
                 this.lastwidth = this.Width;
             }
@@ -403,7 +404,7 @@ namespace Zaldaren.Windows.Forms
         public event SidePanelDisplayChangeEventHandler SidePanelDisplayChanged;
 
         /// <summary>
-        /// The selected panel is the first visible one in panel order. Setting it shows only that
+        /// The selected panel is the hosted panel that was last set. Setting it shows only that
         /// panel, and null hides them all.
         /// </summary>
         private ITabStripTab SelectedPanel
@@ -412,7 +413,7 @@ namespace Zaldaren.Windows.Forms
             {
                 foreach (BaseSidePanel p in this.panels)
                 {
-                    if (p.Visible)
+                    if (p == this.selectedpanel)
                     {
                         return p;
                     }
@@ -423,6 +424,7 @@ namespace Zaldaren.Windows.Forms
 
             set
             {
+                this.selectedpanel = value;
                 foreach (BaseSidePanel p in this.panels)
                 {
                     var c = (Control)p;
