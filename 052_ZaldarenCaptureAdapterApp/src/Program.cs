@@ -105,7 +105,15 @@ namespace Zaldaren.Capture.Adapter.App
         serverPipeCheck.Start();
 
         // Wait until client connects
-        serverPipe.WaitForConnection();
+        try
+        {
+          serverPipe.WaitForConnection();
+        }
+        catch (Exception)
+        {
+          // The watcher disposed the pipe when no client came, and ends the process as ClientMissing.
+          serverPipeCheck.Join();
+        }
 
         // Setup disconnection handler
         CreateJsonRpc(arguments, serverPipe).Disconnected += (_, __) =>
