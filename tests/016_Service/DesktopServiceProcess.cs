@@ -3,7 +3,6 @@ using System.Collections;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
-using System.IO.Pipes;
 using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
@@ -132,15 +131,12 @@ namespace Zaldaren.Tests.DesktopService
         /// </summary>
         public async Task<ILifetimeScope> BeginClientScopeAsync(ILifetimeScope productContainer, Action<ContainerBuilder> programModules = null)
         {
-            await WhenUpAsync(async () =>
-            {
-                using (var pipe = new NamedPipeClientStream(".", jsonRpcConfiguration.NamedStreamName, PipeDirection.InOut, PipeOptions.Asynchronous))
-                {
-                    await pipe.ConnectAsync(5000);
-                }
-
-                return true;
-            });
+            // The pipe's socket is there once the service listens. A probe that joined and left
+            // would end its session before the service makes its next pipe instance, and under Mono
+            // the socket then closes with the client that joins next still waiting in it.
+            await WhenUpAsync(() => File.Exists(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName))
+                ? Task.FromResult(true)
+                : throw new FileNotFoundException("The service does not serve its JSON-RPC pipe yet"));
 
             return productContainer.BeginLifetimeScope(builder =>
             {
