@@ -68,11 +68,14 @@ namespace Zaldaren.Tests.DesktopService
 
             // A copy that was killed leaves its pipe (a Unix socket under Mono) behind, and a new
             // copy could not serve it.
-            File.Delete(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName));
+            File.Delete(PipeSocketPath);
             Process = Start();
         }
 
         public Process Process { get; }
+
+        /// <summary>The JSON-RPC pipe's socket, which Mono makes in the temp folder.</summary>
+        private string PipeSocketPath => Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName);
 
         public string LogText
         {
@@ -134,9 +137,15 @@ namespace Zaldaren.Tests.DesktopService
             // The pipe's socket is there once the service listens. A probe that joined and left
             // would end its session before the service makes its next pipe instance, and under Mono
             // the socket then closes with the client that joins next still waiting in it.
-            await WhenUpAsync(() => File.Exists(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName))
-                ? Task.FromResult(true)
-                : throw new FileNotFoundException("The service does not serve its JSON-RPC pipe yet"));
+            await WhenUpAsync(() =>
+            {
+                if (!File.Exists(PipeSocketPath))
+                {
+                    throw new FileNotFoundException("The service does not serve its JSON-RPC pipe yet", PipeSocketPath);
+                }
+
+                return Task.FromResult(true);
+            });
 
             return productContainer.BeginLifetimeScope(builder =>
             {
@@ -165,7 +174,7 @@ namespace Zaldaren.Tests.DesktopService
                 Process.Kill();
                 Process.WaitForExit();
                 File.Delete(Path.Combine(Path.GetTempPath(), new DefaultRemotingConfiguration().Server.Channel.Port));
-                File.Delete(Path.Combine(Path.GetTempPath(), "CoreFxPipe_" + jsonRpcConfiguration.NamedStreamName));
+                File.Delete(PipeSocketPath);
             }
 
             // The client channel's socket goes with it.
