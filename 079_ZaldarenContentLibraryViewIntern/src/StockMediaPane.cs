@@ -71,10 +71,10 @@ internal sealed class StockMediaPane : UserControl
 
     protected override void Dispose(bool disposing)
     {
-        if (disposing && components != null)
+        if (disposing)
         {
             UnregisterFromEvents();
-            components.Dispose();
+            components?.Dispose();
         }
         base.Dispose(disposing);
     }
