@@ -133,6 +133,7 @@ internal abstract class Table : LayeredImage, IImageContext, ITable
       OnZoomLevelUpdated();
     };
     zoomLevel.Updated += zoomLevelUpdated;
+    Disposed += (sender, args) => zoomLevel.Updated -= zoomLevelUpdated;
   }
 
   protected override void Dispose(bool disposing)
@@ -175,14 +176,15 @@ internal abstract class Table : LayeredImage, IImageContext, ITable
     // Materialised once so that the emptiness check and the layer creation see the same items.
     var items = this.itemsFunc().ToList();
 
+    // The old layers are about to be replaced, so their update stream must not keep invalidating.
+    whenUpdatedSubscription?.Dispose();
+    whenUpdatedSubscription = null;
+
     if (!items.Any())
     {
       LoadNoResultsLayer();
       return;
     }
-
-    // The old layers are about to be replaced, so their update stream must not keep invalidating.
-    whenUpdatedSubscription?.Dispose();
 
     LoadItemLayers(items);
 
