@@ -953,7 +953,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
       // This is the start of the visible part inside the source, which is non-zero when the
       // destination is clipped on the left or top.
       var offsetLocation = new Rectangle(normalizedBounds.Left - destinationBounds.Left, normalizedBounds.Top - destinationBounds.Top, normalizedBounds.Width, normalizedBounds.Height);
-      if (destinationBounds.Width <= 0 || destinationBounds.Height <= 0)
+      if (normalizedBounds.Width <= 0 || normalizedBounds.Height <= 0)
       {
         return;
       }
