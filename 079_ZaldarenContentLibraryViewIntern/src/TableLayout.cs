@@ -62,7 +62,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
         {
             int lastRowIndex = table.RowCount - 1;
             // Needs at least one row. With no layers RowCount is 0 and the index would be -1.
-            return rowPositions[lastRowIndex] + GetLayersInRow(lastRowIndex).Select(layer => layer.Size.Height).Max() + RowSpacing;
+            return rowPositions[lastRowIndex] + GetLayersInRow(lastRowIndex).Select(layer => layer.Size.Height).DefaultIfEmpty().Max() + RowSpacing;
         }
 
         private IList<float> CalculateRowStartingPositions()
@@ -72,7 +72,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
             for (int row = 0; row < table.RowCount; row++)
             {
                 rowPositions[row] = position;
-                int maximumRowHeight = GetLayersInRow(row).Select(layer => layer.Size.Height).Max();
+                int maximumRowHeight = GetLayersInRow(row).Select(layer => layer.Size.Height).DefaultIfEmpty().Max();
                 position += maximumRowHeight + RowSpacing;
             }
 
