@@ -24,9 +24,9 @@ namespace Zaldaren.ContentLibrary.View.Internal
             int indexToSelect = selectedIndex + incrementIndexBy;
             var selectableLayers = table.Layers.Where(layer => layer.CanSelect).ToList();
             // Steps through cell indexes until it goes below 0 or past the highest selectable
-            // index. Indexes where no selectable layer starts are skipped. Max throws when nothing
-            // is selectable.
-            while (indexToSelect >= 0 && indexToSelect <= selectableLayers.Select(layer => layer.CellIndex).Max())
+            // index. Indexes where no selectable layer starts are skipped. The loop does not run
+            // when nothing is selectable.
+            while (indexToSelect >= 0 && indexToSelect <= selectableLayers.Select(layer => layer.CellIndex).DefaultIfEmpty(-1).Max())
             {
                 // Throws if two selectable layers share a cell index.
                 var layerToSelect = selectableLayers.SingleOrDefault(layer => layer.CellIndex == indexToSelect);
