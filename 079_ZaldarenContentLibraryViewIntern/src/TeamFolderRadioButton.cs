@@ -137,10 +137,20 @@ namespace Zaldaren.ContentLibrary.View.Internal
                 return;
             }
 
+            var previousText = Text;
             Text = newName;
             // Resume on the UI thread, since the code after this sets Text and invalidates the
             // control.
-            await teamFolderRadioButton.CommitRenameAsync(newName).ConfigureAwait(true);
+            try
+            {
+                await teamFolderRadioButton.CommitRenameAsync(newName).ConfigureAwait(true);
+            }
+            catch
+            {
+                Text = previousText;
+                Invalidate();
+                throw;
+            }
             // Force the Text property, since there is a lot of background swapping going on, and the team piece gets a generic name on creation
             if (!Text.Equals(teamFolderRadioButton.Text, StringComparison.CurrentCulture))
             {
