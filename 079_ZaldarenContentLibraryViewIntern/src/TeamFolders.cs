@@ -63,7 +63,7 @@ internal sealed class TeamFolders : BorderedPanel
         {
             // Handlers are detached before disposal so the discarded controls raise no further
             // events into this panel.
-            foreach (TeamFolderRadioButton teamFolderRadioButton in containerPanel.Controls)
+            foreach (TeamFolderRadioButton teamFolderRadioButton in containerPanel.Controls.Cast<TeamFolderRadioButton>().ToList())
             {
                 teamFolderRadioButton.NameChanged -= FolderNameChanged;
                 teamFolderRadioButton.DragOver -= RadioButtonDragOver;
