@@ -68,7 +68,10 @@ namespace Zaldaren.ContentLibrary.View.Characters
 
         private void UpdateHandler()
         {
-            Parent.Visible = tab.Visible;
+            if (Parent != null)
+            {
+                Parent.Visible = tab.Visible;
+            }
             Invalidate();
         }
 
