@@ -15,6 +15,8 @@ namespace Zaldaren.ContentLibrary.View.Internal
         private readonly IZoomLevel zoomLevel;
         private readonly ITabFocusManager tabFocusManager;
         private IContainer components;
+        private EventHandler updatedHandler;
+        private EventHandler enabledChangedHandler;
 
         public ZoomSlider(IZoomLevel zoomLevel, ITabFocusManager tabFocusManager)
         {
@@ -47,6 +49,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
                 Value = MathEx.Constrain((int)Math.Round(FromZoomLevel(zoomLevel.Value)), MinVal, MaxVal);
             };
 
+            updatedHandler = updated;
             zoomLevel.Updated += updated;
 
             EventHandler enabledChanged = null;
@@ -63,6 +66,7 @@ namespace Zaldaren.ContentLibrary.View.Internal
 
             // Set before subscribing so the initial state matches even if no event ever fires.
             Enabled = zoomLevel.Enabled;
+            enabledChangedHandler = enabledChanged;
             zoomLevel.EnabledChanged += enabledChanged;
         }
 
@@ -141,6 +145,12 @@ namespace Zaldaren.ContentLibrary.View.Internal
 
         protected override void Dispose(bool disposing)
         {
+            if ( disposing )
+            {
+                zoomLevel.Updated -= updatedHandler;
+                zoomLevel.EnabledChanged -= enabledChangedHandler;
+            }
+
             if ( disposing && components != null )
             {
                 components.Dispose();
