@@ -513,7 +513,7 @@ namespace Zaldaren.Configuration
     public const string NovaSecondaryButtonBackgroundPressed = "#808F9DA7";
     public const string MediaLibraryTabBorderBackground = "#E6EAED";
     public const string InfoColorLight = "#F1F0FF";
-    public const string IconRed = "#FFEB00";
+    public const string IconRed = "#FFEB0000";
     public const string WarningText = "#805400";
     public const string ControlHoverBackgroundBlue = "#F3F9FD";
     public const string Success = "#358201";
