@@ -107,32 +107,40 @@ internal sealed class ApiUriSettingsService : IApiUriSettingsService
             return state is DetailedApiLoggingState.On or DetailedApiLoggingState.TemporarilyOn;
         }
 
-        state = this.fileSystemDetailedApiLoggingParser.GetEnabledState(apiUriName);
-        if (state is null)
+        lock (this.apiLoggerStateCache)
         {
-            // A missing setting is not cached and is treated as off.
-            return false;
-        }
-
-        DetailedApiLoggingState? newState = state;
-        // On production channels, On lasts a single session. The first read in a session stores
-        // TemporarilyOn, and the next session's read stores Off. Calling SetLoggerEnabled(true)
-        // re-arms it.
-        if (ChannelIds.IsProductionChannel(this.channelInformation.ChannelId))
-        {
-            newState = state switch
+            if (this.apiLoggerStateCache.TryGetValue(apiUriName, out state) && state.HasValue)
             {
-                DetailedApiLoggingState.On => DetailedApiLoggingState.TemporarilyOn,
-                DetailedApiLoggingState.TemporarilyOn => DetailedApiLoggingState.Off,
-                DetailedApiLoggingState.Off => DetailedApiLoggingState.Off,
-                _ => DetailedApiLoggingState.Off,
-            };
-            // The state is persisted before it is cached, so a later process sees the advanced
-            // state even if this one exits early.
-            this.fileSystemDetailedApiLoggingParser.SetEnabledState(apiUriName, newState.Value);
-        }
+                return state is DetailedApiLoggingState.On or DetailedApiLoggingState.TemporarilyOn;
+            }
 
-        this.apiLoggerStateCache[apiUriName] = newState;
-        return newState is DetailedApiLoggingState.On or DetailedApiLoggingState.TemporarilyOn;
+            state = this.fileSystemDetailedApiLoggingParser.GetEnabledState(apiUriName);
+            if (state is null)
+            {
+                // A missing setting is not cached and is treated as off.
+                return false;
+            }
+
+            DetailedApiLoggingState? newState = state;
+            // On production channels, On lasts a single session. The first read in a session stores
+            // TemporarilyOn, and the next session's read stores Off. Calling SetLoggerEnabled(true)
+            // re-arms it.
+            if (ChannelIds.IsProductionChannel(this.channelInformation.ChannelId))
+            {
+                newState = state switch
+                {
+                    DetailedApiLoggingState.On => DetailedApiLoggingState.TemporarilyOn,
+                    DetailedApiLoggingState.TemporarilyOn => DetailedApiLoggingState.Off,
+                    DetailedApiLoggingState.Off => DetailedApiLoggingState.Off,
+                    _ => DetailedApiLoggingState.Off,
+                };
+                // The state is persisted before it is cached, so a later process sees the advanced
+                // state even if this one exits early.
+                this.fileSystemDetailedApiLoggingParser.SetEnabledState(apiUriName, newState.Value);
+            }
+
+            this.apiLoggerStateCache[apiUriName] = newState;
+            return newState is DetailedApiLoggingState.On or DetailedApiLoggingState.TemporarilyOn;
+        }
     }
 }
