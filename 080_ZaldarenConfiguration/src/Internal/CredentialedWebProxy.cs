@@ -16,8 +16,8 @@ internal sealed class CredentialedWebProxy(IWebProxy? inner, ICredentials? crede
     public ICredentials? Credentials { get; set; } = credentials;
 
     /// <inheritdoc />
-    public Uri? GetProxy(Uri? destination) => inner.GetProxy(destination);
+    public Uri? GetProxy(Uri? destination) => inner?.GetProxy(destination);
 
     /// <inheritdoc />
-    public bool IsBypassed(Uri? host) => inner.IsBypassed(host);
+    public bool IsBypassed(Uri? host) => inner?.IsBypassed(host) ?? true;
 }
