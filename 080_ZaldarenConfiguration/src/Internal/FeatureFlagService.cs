@@ -53,8 +53,8 @@ internal sealed class FeatureFlagService : IFeatureFlagService, IDisposable
 
         // A project change only raises FlagsChanged; project-scoped cache entries are rechecked
         // lazily against the epoch in IsEnabled.
-        projectScopeCoordinator.ProjectEpochChanged += (_, _) => { FlagsChanged?.Invoke(this, EventArgs.Empty); };
-        launchDarklyFeatureFlagRegistry.FlagsChanged += (_, _) => FlushFeatureCache();
+        projectScopeCoordinator.ProjectEpochChanged += OnProjectEpochChanged;
+        launchDarklyFeatureFlagRegistry.FlagsChanged += OnLaunchDarklyFlagsChanged;
         sharedLabsRegistry.StateChanged += OnSharedLabsStateChanged;
         // Early-access cleanup runs before the startup log below, so that the logged values
         // already reflect the cleaned registry.
@@ -69,8 +69,14 @@ internal sealed class FeatureFlagService : IFeatureFlagService, IDisposable
     public void Dispose()
     {
         sharedLabsRegistry.StateChanged -= OnSharedLabsStateChanged;
+        projectScopeCoordinator.ProjectEpochChanged -= OnProjectEpochChanged;
+        launchDarklyFeatureFlagRegistry.FlagsChanged -= OnLaunchDarklyFlagsChanged;
         cacheLock.Dispose();
     }
+
+    private void OnProjectEpochChanged(object sender, EventArgs e) { FlagsChanged?.Invoke(this, EventArgs.Empty); }
+
+    private void OnLaunchDarklyFlagsChanged(object sender, EventArgs e) { FlushFeatureCache(); }
 
     /// <summary>
     /// This method should only be used for reporting purposes
