@@ -67,6 +67,12 @@ internal sealed class FeaturePrerequisiteCriteria : IFeaturePrerequisiteCriteria
                 enabledFlagNames.Remove(flagName);
             }
         }
+
+        if (errors.Count > 0)
+        {
+            System.Diagnostics.Debug.Fail(
+                $"Feature flag '{flagName}' is off by default and evaluated to false, but is enabled for channel(s): {string.Join(", ", errors)}.");
+        }
     }
 
     private IDictionary<string, ISet<string>> enabledFlagsByChannel;
