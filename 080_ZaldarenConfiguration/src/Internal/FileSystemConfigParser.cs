@@ -103,13 +103,13 @@ internal abstract class FileSystemConfigParser
 
             var split = SplitByWhitespace(line, StringSplitOptions.RemoveEmptyEntries);
             // Only the second token is used, so values that contain whitespace are truncated. A
-            // duplicate key makes Add throw.
+            // duplicate key keeps the last value.
             if (split.Length < 2 || string.IsNullOrWhiteSpace(split[1]))
             {
                 continue;
             }
 
-            configValues.Add(split[0], split[1]);
+            configValues[split[0]] = split[1];
         }
     }
 
