@@ -240,7 +240,17 @@ else
     // holding serialized JSON. AsString on any other JSON kind does not yield that text, and a
     // null deserialization falls back to the default.
     var jsonValue = client.JsonVariation(flag.LaunchDarklyFlagName, LdValue.Of(flag.DefaultValue?.ToString()));
-    result = Newtonsoft.Json.JsonConvert.DeserializeObject<TValue>(jsonValue.AsString) ?? flag.DefaultValue;
+    try
+    {
+        result = jsonValue.AsString is { } jsonText
+            ? Newtonsoft.Json.JsonConvert.DeserializeObject<TValue>(jsonText) ?? flag.DefaultValue
+            : flag.DefaultValue;
+    }
+    catch (Newtonsoft.Json.JsonException)
+    {
+        logger.Warning("Failed to parse JSON value for variant flag {Flag}, using default", flag.FlagName);
+        result = flag.DefaultValue;
+    }
     variantFlagCache[flag.FlagName] = new VariantCacheEntry(result!, flag.SnapshotScope, projectEpoch, generation);
 }
 
