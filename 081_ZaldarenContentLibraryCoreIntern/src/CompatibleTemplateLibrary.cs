@@ -18,6 +18,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
     {
         private readonly ITemplateLibrary fullLibrary;
         private readonly Product product;
+        private readonly HashSet<string> compatibleIds = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         public event EventHandler<EventArgs<string>> Removed;
         public event EventHandler<EventArgs<string>> DownloadCreated;
         public event EventHandler<EventArgs<string, int>> DownloadProgressed;
@@ -29,9 +30,10 @@ namespace Zaldaren.ContentLibrary.Core.Internal
 
         /// <summary>
         /// Re-filtered and copied to a new list on every read, so a meta added to the full library
-        /// shows up on the next access without any cache to refresh.
+        /// shows up on the next access without any cache to refresh. The ids read are remembered
+        /// for the Unpublished check.
         /// </summary>
-        public IEnumerable<ITemplateMeta> Metas => fullLibrary.Metas.Where((meta) => meta.Product.Equals(product)).ToList();
+        public IEnumerable<ITemplateMeta> Metas => RememberCompatible(fullLibrary.Metas.Where((meta) => meta.Product.Equals(product)).ToList());
 
         public IEnumerable<IFilter> Filters => fullLibrary.Filters;
 
@@ -41,9 +43,10 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         {
             this.fullLibrary = fullLibrary;
             this.product = product;
-            // The ids arrive in events raised after the fact; a removed or unpublished template
-            // must still be in the full library's metas to pass the check, or its event is
-            // dropped.
+            _ = Metas;
+            // The ids arrive in events raised after the fact; a removed template must still be in
+            // the full library's metas to pass the check, or its event is dropped. An unpublished
+            // template is also matched against compatible ids seen earlier.
             fullLibrary.Removed += (object sender, EventArgs<string> args) => { if (IsCompatible(args.Value)) Removed?.Invoke(this, args); };
             fullLibrary.TypedDownloadCreated += (object sender, EventArgs<Download> args) =>
             {
@@ -71,7 +74,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal
                     DownloadCompleted?.Invoke(this, EventArgs.Create(args.Item1.PackageId, args.Item2));
                 }
             };
-            fullLibrary.Unpublished += (object sender, EventArgs<string> args) => { if (IsCompatible(args.Value)) Unpublished?.Invoke(this, args); };
+            fullLibrary.Unpublished += (object sender, EventArgs<string> args) => { if (WasCompatible(args.Value)) Unpublished?.Invoke(this, args); };
         }
 
         /// <summary>
@@ -103,5 +106,16 @@ namespace Zaldaren.ContentLibrary.Core.Internal
         /// full metas on each event, a linear scan per event.
         /// </summary>
         private bool IsCompatible(string templateId) => Metas.Any((meta) => meta.Id.Equals(templateId, StringComparison.OrdinalIgnoreCase));
+
+        private IEnumerable<ITemplateMeta> RememberCompatible(IEnumerable<ITemplateMeta> metas)
+        {
+            lock (compatibleIds) compatibleIds.UnionWith(metas.Select((meta) => meta.Id));
+            return metas;
+        }
+
+        private bool WasCompatible(string templateId)
+        {
+            lock (compatibleIds) return compatibleIds.Contains(templateId);
+        }
     }
 }
