@@ -55,7 +55,15 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                     if (_zfile != null) throw new InvalidOperationException("The character file is already open.");
                     // FileShare.ReadWrite lets other handles keep the file open for writing while
                     // it is read.
-                    _zfile = new ICSharpCode.SharpZipLib.Zip.ZipFile(File.Open(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+                    try
+                    {
+                        _zfile = new ICSharpCode.SharpZipLib.Zip.ZipFile(File.Open(Filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+                    }
+                    catch
+                    {
+                        _opencount--;
+                        throw;
+                    }
                     _zfile.Password = pwd;
                 }
             }
@@ -103,7 +111,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                 return result;
             }
 
-            var list3 = crops.FindAll(item => item.Pose.ToLowerInvariant().StartsWith(pose, StringComparison.Ordinal));
+            var list3 = crops.FindAll(item => item.Pose.ToLowerInvariant().StartsWith(pose.ToLowerInvariant(), StringComparison.Ordinal));
             if (list3.Count > 0) return list3[0];
             return result;
         }
@@ -225,7 +233,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
             {
                 using (var stream = zfile.GetInputStream(zipEntry))
                 {
-                    return JpegData.FromStream(new Cryptor(), stream).ToBitmap();
+                    return JpegData.FromStream(new Cryptor(), stream)?.ToBitmap();
                 }
             }
             return null;
@@ -528,16 +536,16 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                 Bitmap bitmap = sourceBitmap;
                 try
                 {
-                    if (bitmap.PixelFormat != PixelFormat.Format32bppPArgb)
+                    if (bitmap.PixelFormat != PixelFormat.Format32bppPArgb || bitmap.Width > maxSize || bitmap.Height > maxSize)
                     {
                         var width = (float)bitmap.Width;
                         var height = (float)bitmap.Height;
                         if (width > maxSize || height > maxSize)
                         {
-                            // Only non-premultiplied sources are redrawn, and they are scaled to
-                            // fit within maxSize with the aspect ratio kept. For example, 2000 ×
-                            // 1000 with a maxSize of 500 gives a factor of 0.25 and a 500 × 250
-                            // result. A bitmap that is already PArgb is never scaled.
+                            // Sources that are not premultiplied or exceed maxSize are redrawn,
+                            // and they are scaled to fit within maxSize with the aspect ratio
+                            // kept. For example, 2000 × 1000 with a maxSize of 500 gives a factor
+                            // of 0.25 and a 500 × 250 result.
                             float num = Math.Min(maxSize / width, maxSize / height);
                             width *= num;
                             height *= num;
@@ -588,7 +596,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
             }
             public static JpegData FromFile(ICryptor cryptor, string fileName)
             {
-                using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+                using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
                     return FromStream(cryptor, stream);
                 }
@@ -700,6 +708,7 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                     {
                         var cryptoStream = new System.Security.Cryptography.CryptoStream(memoryStream, rijndaelManaged.CreateDecryptor(), System.Security.Cryptography.CryptoStreamMode.Write);
                         cryptoStream.Write(data, 0, data.Length);
+                        cryptoStream.FlushFinalBlock();
                         return memoryStream.ToArray();
                     }
                 }
