@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Zaldaren.Diagnostics;
 using Zaldaren.ThreeSixty.Model;
 using Microsoft.Extensions.Logging;
@@ -85,7 +86,7 @@ namespace Zaldaren.ContentLibrary.Core
 				// right away, and no progress subscription is made.
 				if ( download.ExecuteTask.IsCompleted )
 				{
-					CreateDownloadCompletedHandler( packageMeta.Id, download )( this, EventArgs.Create( args.Value.ExecuteTask.Result ) );
+					CreateDownloadCompletedHandler( packageMeta.Id, download )( this, download.ExecuteTask.Status == TaskStatus.RanToCompletion ? EventArgs.Create( download.ExecuteTask.Result ) : null );
 					return;
 				}
 
