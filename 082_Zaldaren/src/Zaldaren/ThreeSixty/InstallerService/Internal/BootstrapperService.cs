@@ -40,6 +40,6 @@ internal sealed class BootstrapperService : IBootstrapperService, global::IBoots
    {
       installationCallback = newInstallationCallback;
       // Reset so the first report for a new callback is not dropped as a repeat.
-      lastReportedProgressPercent = 0;
+      lastReportedProgressPercent = int.MinValue;
    }
 }
