@@ -58,7 +58,7 @@ internal sealed class InstallerDetector : IInstallerDetector
 
          // Offset of the PE header, read as a little-endian 32-bit value at 0x3C.
          int newExecutableOffset = ReadMzInt(MzElfanewOffset);
-         if (!HasRemaining(newExecutableOffset, PeSignature.Length + PeHeaderLen))
+         if (newExecutableOffset < 0 || !HasRemaining(newExecutableOffset, PeSignature.Length + PeHeaderLen))
          {
             return false;
          }
@@ -81,7 +81,7 @@ internal sealed class InstallerDetector : IInstallerDetector
 
          // The counts are 16-bit signed values, so a negative count skips the loop and the result
          // is false.
-         if (!HasRemaining(sectionsArrayStart, sectionCount * SectionHeaderLen))
+         if (sectionsArrayStart < 0 || !HasRemaining(sectionsArrayStart, sectionCount * SectionHeaderLen))
          {
             return false;
          }
