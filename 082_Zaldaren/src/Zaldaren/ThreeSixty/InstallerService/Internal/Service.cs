@@ -276,10 +276,15 @@ internal sealed class Service : IJsonRpcService
 
             // The trusted set is copied at call time. It holds only what the last accepted
             // SetValidCertificates call stored, and it starts empty.
+            List<X509Certificate2> trustedCertificates;
+            lock (this.certificates)
+            {
+                trustedCertificates = this.certificates.ToList();
+            }
+
             var hasValidSignature = this.signedFileValidator.HasValidSignature(
                 filePath,
-                this.certificates
-                    .ToList()
+                trustedCertificates
                     .AsReadOnly());
 
             Logger.Information(
@@ -550,8 +555,11 @@ internal sealed class Service : IJsonRpcService
         var certsPem = serializer.Deserialize<List<string>>(Encoding.UTF8.GetString(messageBytes));
         // An accepted list fully replaces the old set. Duplicate certificates in the list collapse
         // into one entry.
-        this.certificates.Clear();
-        this.certificates.UnionWith(certsPem.Select(FromPem));
+        lock (this.certificates)
+        {
+            this.certificates.Clear();
+            this.certificates.UnionWith(certsPem.Select(FromPem));
+        }
     }
 
     private static string GetApiCertificate()
