@@ -207,26 +207,41 @@ internal sealed class SignedFileValidator : ISignedFileValidator
             throw new CryptographicException($"{Marshal.GetLastWin32Error()} returned by Crypt32.CryptQueryObject");
         }
 
-        // Get the length of the message
-        var dataLength = 0;
-        // The first call passes a null buffer, so only the required size is written to dataLength.
-        // The second call fills a buffer of that size.
-        if (!CryptMsgGetParam(hMsg, CMSG_ENCODED_MESSAGE, 0, null, ref dataLength))
+        try
         {
-            throw new CryptographicException($"{Marshal.GetLastWin32Error()} returned by Crypt32.CryptMsgGetParam (length)");
-        }
+            // Get the length of the message
+            var dataLength = 0;
+            // The first call passes a null buffer, so only the required size is written to dataLength.
+            // The second call fills a buffer of that size.
+            if (!CryptMsgGetParam(hMsg, CMSG_ENCODED_MESSAGE, 0, null, ref dataLength))
+            {
+                throw new CryptographicException($"{Marshal.GetLastWin32Error()} returned by Crypt32.CryptMsgGetParam (length)");
+            }
 
-        // Get the message
-        var pvData = new byte[dataLength];
-        if (!CryptMsgGetParam(hMsg, CMSG_ENCODED_MESSAGE, 0, pvData, ref dataLength))
+            // Get the message
+            var pvData = new byte[dataLength];
+            if (!CryptMsgGetParam(hMsg, CMSG_ENCODED_MESSAGE, 0, pvData, ref dataLength))
+            {
+                throw new CryptographicException($"{Marshal.GetLastWin32Error()} returned by Crypt32.CryptMsgGetParam (message)");
+            }
+
+            var result = new SignedCms();
+            result.Decode(pvData);
+
+            return result;
+        }
+        finally
         {
-            throw new CryptographicException($"{Marshal.GetLastWin32Error()} returned by Crypt32.CryptMsgGetParam (message)");
+            if (hMsg != IntPtr.Zero)
+            {
+                NativeMethods.CryptMsgClose(hMsg);
+            }
+
+            if (hStore != IntPtr.Zero)
+            {
+                NativeMethods.CertCloseStore(hStore, 0);
+            }
         }
-
-        var result = new SignedCms();
-        result.Decode(pvData);
-
-        return result;
     }
 
     private static DateTime ExtractUtcTimestamp(SignedCms signedMessage)
@@ -373,5 +388,13 @@ internal sealed class SignedFileValidator : ISignedFileValidator
             out IntPtr ppcCertContext,
             [In] IntPtr pbHashData,
             [In, Out] ref int pcbHashData);
+
+        [DllImport("crypt32.dll", EntryPoint = "CryptMsgClose", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool CryptMsgClose([In] IntPtr hCryptMsg);
+
+        [DllImport("crypt32.dll", EntryPoint = "CertCloseStore", SetLastError = true)]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool CertCloseStore([In] IntPtr hCertStore, [In] uint dwFlags);
     }
 }
