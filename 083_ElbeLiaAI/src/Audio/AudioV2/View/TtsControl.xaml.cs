@@ -18,18 +18,27 @@ public partial class TtsControl
         InitializeComponent();
 
         Loaded += (_, _) => MagicTextBox.FocusTextBox();
-        // Each new view model gets its own handler; a view model swapped out keeps the handler it
+        // Each new view model gets its own handler; a view model swapped out loses the handler it
         // was given.
-        DataContextChanged += (_, _) =>
+        DataContextChanged += (_, e) =>
         {
+            if (e.OldValue is IGenerableAiAudioService oldVm)
+            {
+                oldVm.FocusTextRequested -= OnFocusTextRequested;
+            }
             // Any other DataContext, including null, leaves focus requests unwired.
             if (DataContext is not IGenerableAiAudioService vm)
             {
                 return;
             }
 
-            vm.FocusTextRequested += (_, _) => MagicTextBox.FocusTextBox();
+            vm.FocusTextRequested += OnFocusTextRequested;
         };
+    }
+
+    private void OnFocusTextRequested(object sender, EventArgs e)
+    {
+        MagicTextBox.FocusTextBox();
     }
 
     private void VoicesComboBox_OnDropDownOpened(object sender, EventArgs e)
