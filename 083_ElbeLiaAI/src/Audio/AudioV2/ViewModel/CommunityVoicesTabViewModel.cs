@@ -308,6 +308,7 @@ internal sealed class CommunityVoicesTabViewModel : VoiceTabViewModel, IDisposab
             CommunityVoicesPage communityPage = await voicesManager.GetCommunityVoicesAsync(
                 CreateParameters(),
                 cts.Token);
+            cts.Token.ThrowIfCancellationRequested();
             // Page advances only on success, so a failed page is retried with the same index by
             // the next FetchMoreCommand.
             hasMore = communityPage.HasMore;
