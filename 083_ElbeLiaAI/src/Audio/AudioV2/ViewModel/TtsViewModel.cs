@@ -525,10 +525,12 @@ namespace ElbeLia.AI.Audio.AudioV2.ViewModel
             // If we are launched with text, it means the user select a project audio tts with markers to edit.
             // Set the text and clear the shape, because we have to overwrite all the shapes has the markers are no longer needed.
             if (!string.IsNullOrWhiteSpace(options.InitialText))
+            {
                 Text = (SelectedModel ?? TtsModel.Default).ResolveText(options.InitialText);
 
-            // When the text is specified, it means the user is building another language, so this is a new generation.
-            OnNew();
+                // When the text is specified, it means the user is building another language, so this is a new generation.
+                OnNew();
+            }
         }
 
         protected override async Task<List<GenerableAudio>> GenerateAsync(CancellationToken cancellationToken)
