@@ -162,7 +162,8 @@ internal abstract class GenerableAiAudioService : AiAudioService
         // IsGenerating is set before the attempt counter and request event, so CanGenerate reports
         // false while this run is in progress.
         this.IsGenerating = true;
-        this.cancellationTokenSource = new CancellationTokenSource();
+        var runTokenSource = new CancellationTokenSource();
+        this.cancellationTokenSource = runTokenSource;
         // The counter increases before TrackRequest, so the request and finish events of this run
         // carry the same attempt number (first run sends 1).
         this.generateAttempt++;
@@ -178,16 +179,19 @@ internal abstract class GenerableAiAudioService : AiAudioService
 
         // OnStopGenerating does not clear the source, so it is disposed here once GenerateAsync
         // returns, whether the run finished or was cancelled.
-        this.cancellationTokenSource?.Dispose();
-        this.cancellationTokenSource = null;
+        runTokenSource.Dispose();
+        if (ReferenceEquals(this.cancellationTokenSource, runTokenSource))
+        {
+            this.cancellationTokenSource = null;
 
-        this.IsGenerating = false;
+            this.IsGenerating = false;
+        }
     }
 
     private void OnStopGenerating()
     {
         // Cancel only signals the token; IsGenerating is cleared at once so the dialog reacts, and
-        // OnGenerateAsync later sets it false again and disposes the source.
+        // OnGenerateAsync later disposes the source and, unless a newer run started, sets it false again.
         this.cancellationTokenSource?.Cancel();
         this.IsGenerating = false;
         this.TrackCancel();
@@ -204,7 +208,8 @@ internal abstract class GenerableAiAudioService : AiAudioService
         }
 
         IsGenerating = true;
-        cancellationTokenSource = new CancellationTokenSource();
+        var retryTokenSource = new CancellationTokenSource();
+        cancellationTokenSource = retryTokenSource;
 
         // Capture the clip before awaiting; the user can change SelectedAudio while the retry
         // runs, and the reload below compares against this reference.
@@ -217,9 +222,12 @@ internal abstract class GenerableAiAudioService : AiAudioService
             AiAudioPlayer.Instance.Load(selectedAudio, true);
         }
 
-        cancellationTokenSource.Dispose();
-        cancellationTokenSource = null;
-        IsGenerating = false;
+        retryTokenSource.Dispose();
+        if (ReferenceEquals(cancellationTokenSource, retryTokenSource))
+        {
+            cancellationTokenSource = null;
+            IsGenerating = false;
+        }
     }
 
     private void Insert()
