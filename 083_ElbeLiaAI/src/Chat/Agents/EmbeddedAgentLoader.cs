@@ -13,6 +13,7 @@ internal static class EmbeddedAgentLoader
 {
     private static readonly ConcurrentDictionary<string, Agent> _agentCache = new();
     private static readonly ConcurrentDictionary<string, byte> _initializedAgents = new();
+    private static readonly object _initLock = new();
 
     public static Agent? Load(string resourceName, IContextProvider contextProvider)
     {
@@ -39,10 +40,19 @@ internal static class EmbeddedAgentLoader
 
     private static Agent EnsureInitialized(Agent agent, string resourceName, IContextProvider contextProvider)
     {
-        // TryAdd succeeds only for the first caller, so Initialize runs once per name even under
-        // concurrency. Later callers may get the agent before that first Initialize finishes.
-        if (_initializedAgents.TryAdd(resourceName, 0))
-            agent.Initialize(contextProvider);
+        // The name is marked only after Initialize completes, under a lock, so Initialize runs once
+        // per name even under concurrency and no caller gets the agent before it finishes.
+        if (_initializedAgents.ContainsKey(resourceName))
+            return agent;
+
+        lock (_initLock)
+        {
+            if (!_initializedAgents.ContainsKey(resourceName))
+            {
+                agent.Initialize(contextProvider);
+                _initializedAgents.TryAdd(resourceName, 0);
+            }
+        }
 
         return agent;
     }
