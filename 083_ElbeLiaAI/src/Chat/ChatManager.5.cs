@@ -459,6 +459,17 @@ namespace ElbeLia.AI.Chat
 
                             if (CurrentAgent == null)
                             {
+                                // The call that ran keeps its own result; the calls after it are
+                                // answered as not executed.
+                                TryAddToolResultMessage(chatSessionVersion, toolCall.Id,
+                                    tokenReplacer.ReplaceTokens(JsonHelper.SerializeToJson(result?.ToolResponse)),
+                                    toolChangedProjectState, out _, stateAfterToolCall);
+                                AddMessagesForToolError(
+                                    chatSessionVersion,
+                                    toolCall,
+                                    safeChatCompletion.ToolCalls,
+                                    toolChangedProjectState,
+                                    stateAfterToolCall);
                                 return null;
                             }
 
