@@ -244,6 +244,7 @@ internal sealed partial class ChatManager : IChatManager
         }
         catch (Exception ex)
         {
+            await jtf.SwitchToMainThreadAsync();
             // A tool message for this call id is added before rethrowing cancellation too, so the
             // synthetic tool call is never left without a response in history.
             AddMessagesForToolError(sessionVersion, toolCall, [toolCall], ChangedProject(stateBefore));
@@ -265,6 +266,7 @@ internal sealed partial class ChatManager : IChatManager
                 "A problem occurred while attempting to make the tool call. Retrying should initiate the operation again.");
         }
 
+        await jtf.SwitchToMainThreadAsync();
         // A null result serializes as a null response instead of throwing, and tokens are replaced
         // in the serialized text before it is stored.
         var responseJson = Utils.JsonHelper.SerializeToJson(result?.ToolResponse);
