@@ -30,10 +30,9 @@ internal sealed class AiInputChunk
         if (string.IsNullOrWhiteSpace(text))
             return;
 
-        // Duplicate text is stored once in the set but still adds its words again, so WordCount
-        // can exceed the word count of Content.
-        strings.Add(text);
-        WordCount += GetWordCount(text);
+        // Duplicate text is stored once in the set and its words are counted only once.
+        if (strings.Add(text))
+            WordCount += GetWordCount(text);
     }
 
     /// <summary>
