@@ -39,13 +39,13 @@ internal sealed class AiProjectData
         var inputs = new List<IAiSlideInput?>();
 
         // A null array throws here; unknown GUIDs are skipped, and slides that are not
-        // IAiSlideInput add a null entry.
+        // IAiSlideInput are skipped too.
         foreach (var guid in slideGuids!)
         {
             var slide = ProjectProvider.Current.GetSlide(guid);
 
-            if (slide is not null)
-                inputs.Add(slide as IAiSlideInput);
+            if (slide is IAiSlideInput aiSlide)
+                inputs.Add(aiSlide);
         }
 
         BuildInputs(inputs);
