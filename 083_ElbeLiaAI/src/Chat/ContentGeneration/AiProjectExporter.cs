@@ -201,8 +201,8 @@ internal sealed class AiProjectExporter(IStorylineContext storylineContext)
             var newWordCount = GetWordCount(raw);
 
             // A single text over 1000 words is never split; it becomes its own oversized chunk.
-            // When the first text overflows, an empty chunk is emitted before it.
-            if (currentWordCount + newWordCount > maxWordCount)
+            // When the first text overflows, no chunk is emitted before it.
+            if (currentChunk.Count > 0 && currentWordCount + newWordCount > maxWordCount)
             {
                 AddInput(currentChunk, outputInputs, inputCountProperty);
 
