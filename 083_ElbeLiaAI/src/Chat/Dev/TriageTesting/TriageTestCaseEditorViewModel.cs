@@ -355,7 +355,10 @@ internal sealed class TriageTestCaseEditorViewModel : NotifyPropertyChangedSourc
 
         // Compared case-insensitively so the same file reached by differently cased paths counts
         // as an in-place edit, not a move.
-        var sameSuite = string.Equals(SelectedSuite.FullPath, originalSuitePath, StringComparison.OrdinalIgnoreCase);
+        // When the original path is not among the choices, the suite matched by file name stands for it.
+        var sameSuite = string.Equals(SelectedSuite.FullPath, originalSuitePath, StringComparison.OrdinalIgnoreCase)
+            || (!SuiteChoices.Any(suite => string.Equals(suite.FullPath, originalSuitePath, StringComparison.OrdinalIgnoreCase))
+                && string.Equals(SelectedSuite.FileName, System.IO.Path.GetFileName(originalSuitePath), StringComparison.OrdinalIgnoreCase));
         TriageSuiteSaveResult saveResult;
 
         if (IsEditing && sameSuite)
