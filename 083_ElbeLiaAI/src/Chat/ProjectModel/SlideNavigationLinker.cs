@@ -54,7 +54,7 @@ internal static class SlideNavigationLinker
         // Distinct keeps the navigation trigger, which may also be among the exits, from being
         // added to the undo group twice.
         foreach (var trigger in Exits(last).Where(trigger => IsNextSlideJump(trigger.Data.Action, trigger.Data.ActionSubType))
-                                          .Append(last.NavigationTrigger)
+                                          .Concat(last.HasNavigationTrigger ? [last.NavigationTrigger] : [])
                                           .Distinct())
         {
             Retarget(trigger, target, undo);
