@@ -56,6 +56,8 @@ internal class TriggerTargetHelper
         data.SetStateOperator = StateOperators.Is;
         data.FrameStateGuid = TriggerDefaults.Frame.FrameStateGuid;
         data.MoveShapeGuid = System.Guid.Empty;
+        if (data.EmphasisAnimationData != null)
+            data.EmphasisAnimationData.ShapeGuid = System.Guid.Empty;
         data.SetFocusShapeGuid = System.Guid.Empty;
         data.PlayVideoGuid = System.Guid.Empty;
         data.PlaySoundGuid = System.Guid.Empty;
