@@ -281,7 +281,7 @@ internal static class AnimationCompleteTriggerHelper
 
     /// <summary>
     /// Leaves the existing AnimationGuid unchanged whenever the source shape or animation cannot be
-    /// resolved.
+    /// resolved; one that is not on the source shape is cleared when no default replaces it.
     /// </summary>
     internal static void Apply(ITriggerBase trigger, TriggerModel triggerModel, ISlideBase slideBase, ProjectModelHelper projectModelHelper)
     {
@@ -301,14 +301,19 @@ internal static class AnimationCompleteTriggerHelper
         }
 
         var animationId = triggerModel.AnimationId;
-        // A default is applied only when the trigger has no animation yet, so an omitted
-        // AnimationId never overwrites an earlier choice.
+        // A default is applied only when the trigger has no animation on the source shape yet, so
+        // an omitted AnimationId never overwrites an earlier choice that still holds there.
         if (string.IsNullOrEmpty(animationId))
         {
             // Preserve any existing valid AnimationGuid when LLM doesn't specify an explicit one.
             if (trigger.Data.AnimationGuid != Guid.Empty)
             {
-                return;
+                if (IsAnimationGuidOnShape(shape, trigger.Data.AnimationGuid))
+                {
+                    return;
+                }
+
+                trigger.Data.AnimationGuid = Guid.Empty;
             }
 
             animationId = TryGetDefaultAnimationId(shape);
