@@ -234,6 +234,7 @@ internal static class TimelineTriggerHelper
     private static void ApplySeekTimeType(ITriggerBase trigger, SeekTimelineDataModel model, ISlideBase timelineTarget)
     {
         ITargetTimeData seekData = trigger.Data.SeekTimelineData;
+        double previousRelativeTime = seekData.RelativeTime;
         ClearRelativeSeekTime(seekData);
 
         switch (model.SeekTimeType)
@@ -252,7 +253,7 @@ internal static class TimelineTriggerHelper
                         : seekData.TimeSeconds);
                 break;
             case SeekTimeType.Relative:
-                seekData.RelativeTime = model.SeekRelativeTimeSeconds ?? seekData.RelativeTime;
+                seekData.RelativeTime = model.SeekRelativeTimeSeconds ?? previousRelativeTime;
                 // A relative offset must be finite; NaN, meaning unset, or an infinity left from a
                 // begin or end seek falls back to 0.
                 if (double.IsNaN(seekData.RelativeTime) || double.IsInfinity(seekData.RelativeTime))
