@@ -67,6 +67,7 @@ internal class TriggerTargetHelper
         data.SetStateOperator = StateOperators.Assignment;
         data.FrameStateGuid = TriggerDefaults.Frame.FrameStateGuid;
         data.MoveShapeGuid = Guid.Empty;
+        if (data.EmphasisAnimationData != null) data.EmphasisAnimationData.ShapeGuid = Guid.Empty;
         data.MotionPathGuid = Guid.Empty;
         data.SetFocusShapeGuid = Guid.Empty;
         data.PlayVideoGuid = Guid.Empty;
