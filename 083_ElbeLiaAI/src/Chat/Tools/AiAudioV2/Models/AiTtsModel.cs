@@ -38,7 +38,7 @@ internal sealed record AiTtsModel(
 
         // A missing voice leaves the name and type null and marks the voice unavailable and not
         // favourited.
-        var voice = voicesManager.FindVoice(data);
+        var voice = voicesManager?.FindVoice(data);
         // A voice counts as available only if it was found, its type is not the default value, and
         // it has not expired at the given time.
         return new(
