@@ -87,9 +87,9 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
 
 		if (args.EmphasisAnimation is not null)
 		{
-			// True when no existing emphasis animation has the requested type, so the type is
-			// about to be added; this must be read before the properties are applied.
-			hasMatchingAnimationAlready = shape.Animations.EmphasisAnimations.All(a => a.EmphasisType != args.EmphasisAnimation.EmphasisType);
+			// True when an existing emphasis animation already has the requested type; this must
+			// be read before the properties are applied.
+			hasMatchingAnimationAlready = shape.Animations.EmphasisAnimations.Any(a => a.EmphasisType == args.EmphasisAnimation.EmphasisType);
 			ProjectModelHelper.SetEmphasisAnimationProperties(shape, [args.EmphasisAnimation]);
 		}
 
@@ -153,22 +153,24 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
 	}
 
 	/// <summary>
-	/// The trigger name is cleared before the trigger data is serialized onto the animation, so the
-	/// stored JSON never carries a name.
+	/// The trigger name is cleared while the trigger data is serialized onto the animation, so the
+	/// stored JSON never carries a name; the live trigger keeps its name.
 	/// </summary>
 	private void SetEmphasisTriggerData(IShapeEmphasisAnimation emphasisAnimation, ITriggerBase trigger)
 	{
 		trigger.Data.CustomActionData ??= new CustomActionData();
+		var triggerName = trigger.Data.TriggerName;
 		trigger.Data.TriggerName = string.Empty;
 
 		emphasisAnimation.AnimationGenerationData.EmphasisTriggerDataJson =
 			JsonConvert.SerializeObject(trigger.Data);
+		trigger.Data.TriggerName = triggerName;
 	}
 
     private ITriggerBase? FindTrigger(
         IShape shape,
         EmphasisAnimationArgs args,
-        bool newAnimation)
+        bool hasMatchingAnimationAlready)
     {
 		if (args.Trigger is null)
 			return null;
@@ -187,7 +189,7 @@ sealed class CreateOrUpdateEmphasisAnimationTool(
 
 		// The guid search runs only when the flag is set; otherwise null makes the caller create a
 		// new trigger.
-		if (newAnimation)
+		if (hasMatchingAnimationAlready)
 		{
 			IShapeEmphasisAnimation? emphasisAnimation = shape.Animations.EmphasisAnimations
 				.FirstOrDefault(a => a.EmphasisType == args.EmphasisAnimation?.EmphasisType);
