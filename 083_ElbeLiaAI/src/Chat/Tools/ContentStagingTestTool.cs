@@ -99,7 +99,7 @@ internal sealed class ContentStagingTestTool : AsyncToolBase<ContentStagingTestA
         {
             if (stagingId != Guid.Empty)
             {
-                await this.joinableTaskFactory.SwitchToMainThreadAsync(cancellationToken);
+                await this.joinableTaskFactory.SwitchToMainThreadAsync(CancellationToken.None);
                 TryDiscardStagingProject(stagingId);
             }
 
