@@ -503,14 +503,15 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended
                 // call.
                 using (IUndoGroup undoGroupRestore = UndoExtensions.UndoManager.BeginUndoGrouping(Resources.JsTriggerToolRestoreUndoAction))
                 {
+                    undoGroupRestore.Add(slide.Triggers);
                     RestoreTrigger(jsTriggerToolViewModel);
 
                     using (triggerOperations.BeginUpdate())
                     {
                         UpdateTrigger(trigger, args, undoGroupRestore);
-                        // No collection is passed as already tracked here. Every collection the
-                        // trigger leaves is therefore recorded in the restore group.
-                        ApplyTriggerSource(trigger, args, undoGroupRestore);
+                        // The slide's collection is passed as already tracked here. Every other
+                        // collection the trigger leaves is recorded in the restore group.
+                        ApplyTriggerSource(trigger, args, undoGroupRestore, slide.Triggers);
 
                         storylineContext.Project.NotifyTriggerChanged(trigger);
 
