@@ -95,12 +95,21 @@ namespace ElbeLia.AI.Chat.Tools.Documentation
             }
 
             var existingLength = messageBuilder.Length;
+            var tailStart = existingLength < StreamingSanitizeOverlapChars ? 0 : existingLength - StreamingSanitizeOverlapChars;
+            var previousTail = messageBuilder.ToString(tailStart, existingLength - tailStart);
             AppendStreamingUtmSanitized(messageBuilder, processed);
-            // Returns only the text after the previous length; when sanitizing shortened the
-            // overlap, the builder may not grow, and an empty string is returned.
-            return messageBuilder.Length <= existingLength
+            // Returns the text after the point where the builder first differs from its previous
+            // content; when sanitizing shortened the overlap, that point moves left accordingly.
+            var deltaStart = tailStart;
+            while (deltaStart < existingLength && deltaStart < messageBuilder.Length
+                   && messageBuilder[deltaStart] == previousTail[deltaStart - tailStart])
+            {
+                deltaStart++;
+            }
+
+            return messageBuilder.Length <= deltaStart
                 ? string.Empty
-                : messageBuilder.ToString(existingLength, messageBuilder.Length - existingLength);
+                : messageBuilder.ToString(deltaStart, messageBuilder.Length - deltaStart);
         }
 
         /// <summary>
@@ -113,9 +122,9 @@ namespace ElbeLia.AI.Chat.Tools.Documentation
                 return url?.Trim() ?? string.Empty;
             }
 
-            // Sanitizes before trimming, so "?utm_source=openai" at the very end is removed first
-            // and any punctuation left behind is then trimmed.
-            var trimmed = TrimTrailingUrlJunk(SanitizeFull(url.Trim()));
+            // Trims, sanitizes, then trims again, so "?utm_source=openai" followed by punctuation
+            // is removed and any punctuation left behind is then trimmed.
+            var trimmed = TrimTrailingUrlJunk(SanitizeFull(TrimTrailingUrlJunk(url.Trim())));
             return StripZaldarenSupportLocaleFromUrl(trimmed);
         }
 
