@@ -112,7 +112,14 @@ namespace ElbeLia.AI.Chat.Tools.Documentation
             {
                 if (!TryMatchPendingLink(pending.ToString(), out var label, out var url, out var wrapped, out var matchLength))
                 {
-                    return;
+                    if (!IsUnwrappedLinkAfterParenthesis())
+                    {
+                        return;
+                    }
+
+                    output.Append('(');
+                    pending.Remove(0, 1);
+                    continue;
                 }
 
                 var normalizedUrl = DocumentationCitationProcessor.NormalizeCitationUrl(url);
@@ -192,7 +199,36 @@ namespace ElbeLia.AI.Chat.Tools.Documentation
                 return false;
             }
 
-            return text[closeBracket + 1] != '(';
+            if (text[closeBracket + 1] != '(')
+            {
+                return true;
+            }
+
+            var targetStart = closeBracket + 2;
+            var closeParen = text.IndexOf(')', targetStart);
+            var target = closeParen < 0
+                ? text.Substring(targetStart)
+                : text.Substring(targetStart, closeParen - targetStart);
+            var isUrl = Regex.IsMatch(target, "^" + UrlCapture + "$");
+            if (closeParen >= 0)
+            {
+                return !isUrl;
+            }
+
+            return !isUrl
+                && !"http://".StartsWith(target, StringComparison.Ordinal)
+                && !"https://".StartsWith(target, StringComparison.Ordinal);
+        }
+
+        private bool IsUnwrappedLinkAfterParenthesis()
+        {
+            if (pending.Length < 2 || pending[0] != '(')
+            {
+                return false;
+            }
+
+            var match = PendingMarkdownLinkRegex.Match(pending.ToString(1, pending.Length - 1));
+            return match.Success && pending.Length > match.Length + 1 && pending[match.Length + 1] != ')';
         }
 
         private void FlushPendingAsLiteral()
