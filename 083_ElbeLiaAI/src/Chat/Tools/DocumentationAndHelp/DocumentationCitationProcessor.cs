@@ -98,18 +98,26 @@ internal static class DocumentationCitationProcessor
         }
 
         var priorLength = messageBuilder.Length;
+        var priorWindowStart = Math.Max(0, priorLength - StreamingSanitizeOverlapChars);
+        var priorTail = messageBuilder.ToString(priorWindowStart, priorLength - priorWindowStart);
         AppendStreamingUtmSanitized(messageBuilder, processed);
 
-        // Sanitizing can remove text from the overlap window, so the builder may not grow; nothing
-        // new is returned then.
-        if (messageBuilder.Length <= priorLength)
+        // Sanitizing can remove text from the overlap window, so the delta starts where the
+        // rebuilt text first differs from what was there before, or at the prior length.
+        var deltaStart = priorWindowStart;
+        while (deltaStart < priorLength && deltaStart < messageBuilder.Length
+            && messageBuilder[deltaStart] == priorTail[deltaStart - priorWindowStart])
+        {
+            deltaStart++;
+        }
+
+        if (messageBuilder.Length <= deltaStart)
         {
             return string.Empty;
         }
 
-        // The delta is only text past the prior length; edits inside the overlap window are not
-        // reflected in it.
-        return messageBuilder.ToString(priorLength, messageBuilder.Length - priorLength);
+        // Text removed inside the overlap window cannot be retracted through the delta.
+        return messageBuilder.ToString(deltaStart, messageBuilder.Length - deltaStart);
     }
 
     public static string NormalizeCitationUrl(string url)
@@ -119,9 +127,9 @@ internal static class DocumentationCitationProcessor
             return url?.Trim() ?? string.Empty;
         }
 
-        // UTM is removed before trailing punctuation is trimmed, so "?utm_source=openai" at the
-        // end goes first and a leftover "." or ")" is then stripped.
-        var normalized = TrimTrailingUrlJunk(SanitizeFull(url.Trim()));
+        // Trailing punctuation is trimmed before and after UTM removal, so "?utm_source=openai"
+        // followed by "." or ")" is removed and any leftover punctuation is then stripped.
+        var normalized = TrimTrailingUrlJunk(SanitizeFull(TrimTrailingUrlJunk(url.Trim())));
         return StripZaldarenSupportLocaleFromUrl(normalized);
     }
 
