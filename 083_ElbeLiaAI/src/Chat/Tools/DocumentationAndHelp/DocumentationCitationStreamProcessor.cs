@@ -112,8 +112,20 @@ internal sealed class DocumentationCitationStreamProcessor
     {
         while (pending.Length > 0)
         {
-            if (!TryMatchPendingLink(pending.ToString(), out var label, out var url, out var wrapped, out var matchLength))
+            var text = pending.ToString();
+            if (!TryMatchPendingLink(text, out var label, out var url, out var wrapped, out var matchLength))
             {
+                // "(" followed by a complete link and then something other than ")" is not a
+                // wrapped link; emit the "(" as text and match the link on its own.
+                if (text.Length > 1 && text[0] == '('
+                    && TryMatchPendingLink(text[1..], out _, out _, out _, out var innerLength)
+                    && text.Length > innerLength + 1)
+                {
+                    output.Append('(');
+                    pending.Remove(0, 1);
+                    continue;
+                }
+
                 return;
             }
 
