@@ -86,8 +86,11 @@ internal sealed class ShowMeHighlightSession : IDisposable {
         highlightWindow = null;
         window.RemoveHighlight(() => {
             window.Close();
-            // The hooks stay installed until the removal animation completes.
-            UninstallDismissHooks();
+            // The hooks stay installed until the removal animation completes, and longer if a new
+            // highlight window was opened meanwhile.
+            if (highlightWindow == null) {
+                UninstallDismissHooks();
+            }
         });
     }
 
