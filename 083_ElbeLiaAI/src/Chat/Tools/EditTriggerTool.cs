@@ -89,7 +89,7 @@ internal class EditTriggerTool : JqSlideToolBase<EditTriggerArgs, IReadOnlyList<
             totalUpdated > 0,
             new
             {
-                totalProcessed = totalUpdated,
+                totalProcessed = totalUpdated + failures.Count,
                 totalUpdated,
                 totalModified,
                 totalCreated,
