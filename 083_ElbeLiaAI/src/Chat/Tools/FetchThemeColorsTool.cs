@@ -26,7 +26,15 @@ internal sealed class FetchThemeColorsTool : SyncToolBase<SearchThemesArgs>
     {
         // Each hex string from the caller is parsed and converted to LAB once, so every theme
         // color is compared in the same color space.
-        var targetColors = args.SimilarToColors?.Select(ColorTranslator.FromHtml).Select(ColorConverter.ColorToLab).ToArray();
+        LAB[] targetColors;
+        try
+        {
+            targetColors = args.SimilarToColors?.Select(ColorTranslator.FromHtml).Select(ColorConverter.ColorToLab).ToArray();
+        }
+        catch (Exception e)
+        {
+            return ToolResult.Failure($"Failed to parse the requested colors, try again with valid hex or named colors. Hint at failure reason: {e.Message}");
+        }
         var targetNames = args.SimilarToNames;
         
         // This is null when there is no current provider or it has no custom colors. A null result
