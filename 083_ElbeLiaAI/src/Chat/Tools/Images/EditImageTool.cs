@@ -261,6 +261,7 @@ internal sealed class EditImageTool(
         using var cancellationTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
 
         var cancelled = false;
+        var completeMessage = "";
         var operationStopwatch = Stopwatch.StartNew();
         try
         {
@@ -289,7 +290,7 @@ internal sealed class EditImageTool(
             {
                 // A source that disappeared after validation ends the run here with the load error
                 // message.
-                progress.Complete(true, completeOnFailureMessage);
+                completeMessage = completeOnFailureMessage;
                 return;
             }
 
@@ -345,7 +346,11 @@ internal sealed class EditImageTool(
             // A TaskCanceledException while the caller's token is still not cancelled did not come
             // from the user. It is reported as a Timeout error so the run completes as failed, not
             // as cancelled.
-            if (e is TaskCanceledException && !cancellationToken.IsCancellationRequested)
+            if (e is SourceLoadException)
+            {
+                completeMessage = e.Message;
+            }
+            else if (e is TaskCanceledException && !cancellationToken.IsCancellationRequested)
             {
                 // Infrastructure timeout - not a user cancellation
                 Loggers.AiImages.LogWarning("Image edit operation timed out at infrastructure level after {DurationMs} ms. Request: {RequestPreview}..., Images: {ImageCount}",
@@ -374,7 +379,7 @@ internal sealed class EditImageTool(
             // the handler subscribed.
             if (!cancelled)
             {
-                progress.Complete(true, "");
+                progress.Complete(true, completeMessage);
                 if (retryHandler != null)
                 {
                     progress.RetryRequested -= retryHandler;
@@ -400,8 +405,7 @@ internal sealed class EditImageTool(
                 var loadResult = LoadImage(sourceItem);
                 if (loadResult.Error is { } loadError)
                 {
-                    progress.Complete(true, loadError);
-                    return;
+                    throw new SourceLoadException(loadError);
                 }
                 images.Add(loadResult);
             }
@@ -496,6 +500,8 @@ internal sealed class EditImageTool(
     /// </summary>
     private static readonly string[] AllowedAspectRatios =
         ["1:1", "3:2", "2:3", "3:4", "4:3", "4:5", "5:4", "9:16", "16:9", "21:9", "1:4", "4:1", "1:8", "8:1"];
+
+    private sealed class SourceLoadException(string message) : Exception(message);
 
     /// <summary>
     /// The implicit conversions let LoadImage return either an Image or an error string directly.
