@@ -54,7 +54,9 @@ namespace ElbeLia.AI.Chat.Tools.Images
             args.CurrentIterationId = CommonUtils.UniqueKey(Guid.NewGuid());
             // An edit of an earlier iteration inherits that chain's initial id; a first edit
             // starts its own chain with its own id.
-            args.InitialIterationId = editImageIterationService.GetIterationOrLast(args.IterationId)?.InitialIterationId ?? args.CurrentIterationId;
+            args.InitialIterationId = args.ImageSource == EditImageSource.PreviousIteration
+                ? editImageIterationService.GetIterationOrLast(args.IterationId)?.InitialIterationId ?? args.CurrentIterationId
+                : args.CurrentIterationId;
             if (args.ImageSource == EditImageSource.Attachment)
             {
                 // Takes only the first attachment of the most recent attachment set; it stays null
