@@ -230,6 +230,11 @@ internal sealed class JvValue : IDisposable
         // jv_invalid_get_msg consumes its argument, so it is given a copy; the returned message is
         // a new reference that has to be freed.
         JqNativeMethods.Jv msgJv = JqNativeMethods.GetInvalidMessage(JqNativeMethods.Copy(value));
+        if (JqNativeMethods.GetKind(msgJv) != JqNativeMethods.JvKind.String)
+        {
+            // A message that is not a string is dumped to compact JSON; DumpString consumes it.
+            msgJv = JqNativeMethods.DumpString(msgJv, JqNativeMethods.PrintCompactFlags);
+        }
         try
         {
             return JvToString(msgJv);
