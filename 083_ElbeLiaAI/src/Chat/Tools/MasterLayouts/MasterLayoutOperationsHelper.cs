@@ -478,7 +478,7 @@ internal sealed class MasterLayoutOperationsHelper
 
         // The neighbour is computed before removal, while the item's position in the strip is
         // still known.
-        var adjacentAfterDelete = GetAdjacentAfterDelete(master);
+        var adjacentAfterDelete = GetNavigationTargetAfterDeletes(new IBaseLayout[] { master });
         var title = GetUserFacingName(master);
         var itemId = master.UniqueKey;
         master.MasterSlides.Remove(master);
