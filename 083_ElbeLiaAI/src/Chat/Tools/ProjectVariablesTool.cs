@@ -458,8 +458,13 @@ internal sealed class ProjectVariablesTool(JoinableTaskFactory joinableTaskFacto
         }
 
         var isRandom = args.IsRandom == true;
-        // Bounds are required only when random is requested. The number-type rule that update
-        // enforces is not checked here.
+        // Bounds are required only when random is requested. As in update, random applies only
+        // to number variables.
+        if (isRandom && dataType != VariableDataType.Number)
+        {
+            return VariableCreateValidation.Fail("IsRandom applies only to number variables; set DataType to number.");
+        }
+
         if (isRandom && (args.RandomMin is null || args.RandomMax is null))
         {
             return VariableCreateValidation.Fail("When IsRandom is true, RandomMin and RandomMax are required.");
