@@ -77,9 +77,12 @@ internal static class QuizCreatedRowDetailBuilder
                 })
                 .ToList();
 
-            // The blank line sets the sources apart from the type line; if no type line was
-            // written, TrimEnd cannot remove this leading break.
-            lines.WriteLine();
+            // The blank line sets the sources apart from the type line and is written only
+            // when a type line was written.
+            if (!string.IsNullOrWhiteSpace(questionTypeDisplayName))
+            {
+                lines.WriteLine();
+            }
             lines.Write(ElbeLia.AI.Properties.Resources.QuizCreatedRowSourcesLabel);
             lines.Write(" ");
             lines.Write(string.Join(", ", slides.Select(slide =>
