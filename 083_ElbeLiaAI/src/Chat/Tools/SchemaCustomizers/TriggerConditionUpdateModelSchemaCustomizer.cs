@@ -33,12 +33,12 @@ internal sealed class TriggerConditionUpdateModelSchemaCustomizer : IToolArgsSch
         // property info matches none.
         if (context.PropertyInfo?.Name.Equals("TriggerConditionDataType", StringComparison.OrdinalIgnoreCase) ?? false)
         {
-            jsonObject.Insert(0, "enum", SupportedDataTypeNodes);
+            jsonObject.Insert(0, "enum", SupportedDataTypeNodes.DeepClone());
         }
 
         if (context.PropertyInfo?.Name.Equals("Operator", StringComparison.OrdinalIgnoreCase) ?? false)
         {
-            jsonObject.Insert(0, "enum", ConditionalOperatorNodes);
+            jsonObject.Insert(0, "enum", ConditionalOperatorNodes.DeepClone());
         }
 
         if (context.PropertyInfo?.Name.Equals("AndOr", StringComparison.OrdinalIgnoreCase) ?? false)
@@ -50,12 +50,12 @@ internal sealed class TriggerConditionUpdateModelSchemaCustomizer : IToolArgsSch
 
         if (context.PropertyInfo?.Name.Equals("ShapeStateOperator", StringComparison.OrdinalIgnoreCase) ?? false)
         {
-            jsonObject.Insert(0, "enum", ShapeStateOperatorNodes);
+            jsonObject.Insert(0, "enum", ShapeStateOperatorNodes.DeepClone());
         }
     }
 
     /// <summary>
-    /// Built once per type; the same array instances are reused across calls. Each holds names as
+    /// Built once per type; each call inserts a copy of these arrays. Each holds names as
     /// strings, so the schema accepts enum names rather than numbers.
     /// </summary>
     private static readonly JsonArray SupportedDataTypeNodes = new(TriggerConditionTypes.SupportedNames.Select(name => (JsonNode)JsonValue.Create(name)!).ToArray());
