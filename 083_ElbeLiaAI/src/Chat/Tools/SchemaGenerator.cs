@@ -158,6 +158,7 @@ internal class SchemaGenerator : ISchemaGenerator
                 // never overwrites a description already on the node.
                 if (propertyDescriptions?.TryGetValue(path, out var propertyDescription) ?? false)
                 {
+                    jsonObject.Remove("description");
                     AddDescription(jsonObject, propertyDescription);
                 }
                 // Check property attribute next
@@ -582,7 +583,7 @@ internal class SchemaGenerator : ISchemaGenerator
                 {
                     var propName = options.PropertyNamingPolicy?.ConvertName(prop.Name) ?? prop.Name;
                     propertiesObject.Remove(propName);
-                    requiredProperties?.Remove(propName);
+                    requiredProperties?.RemoveAll(node => node is JsonValue value && value.TryGetValue<string>(out var name) && name == propName);
                 }
             }
         }
