@@ -89,11 +89,12 @@ internal abstract class ShapeToolBase<T>(
                         100000 - (int)Math.Round(
                             100000 *
                             (v.GetValueOrDefault(100) / 100.0f));
-                    // Rebuilds the line color from the shape's current line color, so the new
-                    // transparency keeps the existing hue, including one set by the solid line
-                    // step just above.
+                    // Rebuilds the line color from the solid line color requested just above, or
+                    // from the shape's current line color when none is requested, so the new
+                    // transparency keeps that hue.
                     FormatterContext.LineColor = ThemeColor.FromColor(
-                        shape.Appearance.SolidLine.Color,
+                        ProjectModelHelper.GetThemeColor(model.Appearance?.SolidLine)
+                            ?? shape.Appearance.SolidLine.Color,
                         transparency);
                 });
 
