@@ -719,12 +719,17 @@ namespace ElbeLia.AI.Chat.Tools.SlideLayers
                     return pastedShapes;
                 }
 
-                // For several sources with a count mismatch, only the shape at the source's index
-                // is removed, and nothing is removed when that index is past the end of the pasted
-                // list.
+                // For several sources with a count mismatch, the shape at the source's index is
+                // removed, the last source also removes every extra shape after it, and nothing is
+                // removed when that index is past the end of the pasted list.
                 if (index >= pastedShapes.Count)
                 {
                     return Array.Empty<IShape>();
+                }
+
+                if (index == sources.Count - 1)
+                {
+                    return pastedShapes.Skip(index).ToList();
                 }
 
                 return new[] { pastedShapes[index] };
