@@ -36,7 +36,7 @@ internal sealed class UpdateSlideTool(Document document, JsonSerializerOptions j
             {
                 Message = $"Cannot update slide properties because the slide Id '{args.Id}' is not a number. Make sure to use the slide id as the new parent id",
             },
-                ActionType.SlideInsert,
+                ActionType.SlideUpdate,
                 SharedLocalizer.ToolHelp_GetProject_FriendlyGroupTitle,
                 [new SlidePropertiesModificationResultItem(false, args.Id.ToStringInvariant(), SharedLocalizer.ToolHelp_GetProject_FriendlyGroupTitle, GroupedResultsLocalizer.FriendlyShapeRequestDescription_ShapeNotFound(args.Id), ResponseType.NotFoundResponse)]);
             return result;
@@ -50,7 +50,7 @@ internal sealed class UpdateSlideTool(Document document, JsonSerializerOptions j
             {
                 Message = $"Cannot update slide properties because the project does not have a slide with Id {id}. Make sure to use the slide id as the new parent id",
             },
-                ActionType.SlideInsert,
+                ActionType.SlideUpdate,
                 SharedLocalizer.ToolHelp_GetProject_FriendlyGroupTitle,
                 [new SlidePropertiesModificationResultItem(false, id.ToStringInvariant(), SharedLocalizer.ToolHelp_GetProject_FriendlyGroupTitle, GroupedResultsLocalizer.FriendlyShapeRequestDescription_ShapeNotFound(id.ToStringInvariant()), ResponseType.NotFoundResponse)]);
             return result;
@@ -63,7 +63,7 @@ internal sealed class UpdateSlideTool(Document document, JsonSerializerOptions j
             // and the no-changes result below is returned.
             slide.DurationMilliseconds = durationMilliseconds;
 
-            // Only this path reports ActionType.SlideUpdate and carries the slide name into the
+            // Only this path reports a modified slide, carrying the slide name into the
             // row description.
             return new SlideManagementGroupedResult(
                 true,
@@ -81,7 +81,7 @@ internal sealed class UpdateSlideTool(Document document, JsonSerializerOptions j
         {
             Message = $"Successfully queried for slide properties with ID '{id}', but no changes were requested",
         },
-            ActionType.SlideInsert,
+            ActionType.SlideUpdate,
             SharedLocalizer.ToolHelp_GetProject_FriendlyGroupTitle,
             [new SlidePropertiesModificationResultItem(true, id.ToStringInvariant(), SharedLocalizer.ToolHelp_GetProject_FriendlyGroupTitle, GroupedResultsLocalizer.FriendlyShapeRequestDescription_ShapeFound(id.ToStringInvariant(), slide.Name), ResponseType.SuccessResponse)]);
         // A request with no properties still succeeds, so the model learns the slide exists but
