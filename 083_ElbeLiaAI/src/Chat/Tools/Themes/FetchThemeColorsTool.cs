@@ -24,9 +24,17 @@ internal sealed class FetchThemeColorsTool : SyncToolBase<FetchThemeColorsToolAr
 
     protected sealed override IToolResult Execute(string toolCallId, FetchThemeColorsToolArgs args, IUndoGroup undoGroup)
     {
-        // A malformed HTML color makes ColorTranslator throw here, outside the try below, so the
-        // exception escapes this tool instead of becoming a failure result.
-        LAB[] targetColors = args.SimilarToColors?.Select(ColorTranslator.FromHtml).Select(ColorConverter.ColorToLab).ToArray();
+        // A malformed HTML color makes ColorTranslator throw here; the exception is returned as a
+        // failure result.
+        LAB[] targetColors;
+        try
+        {
+            targetColors = args.SimilarToColors?.Select(ColorTranslator.FromHtml).Select(ColorConverter.ColorToLab).ToArray();
+        }
+        catch (Exception ex)
+        {
+            return ToolResult.Failure(string.Format(CultureInfo.InvariantCulture, "Invalid color in SimilarToColors, try again with valid HTML colors. Hint at failure reason: {0}", ex.Message));
+        }
         string[] targetNames = args.SimilarToNames;
         // Null only when there is no current provider or no custom colors; an empty filter result
         // is an empty array and still succeeds.
