@@ -94,7 +94,7 @@ namespace ElbeLia.AI.Chat.Tools {
     }
 
     /// <summary>
-    /// Any resolve failure, including an unregistered name, is swallowed and reported as null.
+    /// An unregistered name is reported as null; any other resolve failure is thrown to the caller.
     /// </summary>
     private static ITool ResolveToolName(string toolName) {
       try {
@@ -102,7 +102,7 @@ namespace ElbeLia.AI.Chat.Tools {
 
         return tool;
       }
-      catch {
+      catch (Autofac.Core.Registration.ComponentNotRegisteredException) {
         // ignored
       }
 
