@@ -155,6 +155,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
                 if (trigger != null)
                 {
                     // If we have the previous trigger in the stream, lets add it back to the slide
+                    undoGroup.Add(slide.Triggers);
                     if (!RestoreTrigger(lastBlock))
                     {
                         // RestoreTrigger returns false when the slide already contains the trigger
@@ -283,6 +284,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
                 activeBlockCoordinator.ActivateBlock(block, trigger.Guid, restoreUndoGroup);
 
                 // Add trigger back to slide
+                restoreUndoGroup.Add(projectModelHelper.GetSlideBaseFromId(block.SlideId, false).Triggers);
                 RestoreTrigger(block);
 
                 using var update = triggerOperations.BeginUpdate();
