@@ -173,6 +173,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
 
                 if (trigger is not null)
                 {
+                    undoGroup.Add(triggersCollection);
                     if (!RestoreTrigger(prevJsBlock))
                     {
                         return FailureWithStreamingCleanup(toolCallId,
@@ -192,7 +193,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
 
             // At least one non-empty state object ID, or a trigger source ID, must name the shape
             // to watch.
-            var hasStateObjectIds = args.StateObjectIds is { Length: > 0 };
+            var hasStateObjectIds = args.StateObjectIds?.Any(id => !string.IsNullOrWhiteSpace(id)) == true;
             if (!hasStateObjectIds && string.IsNullOrEmpty(args.TriggerSourceId))
             {
                 return FailureWithStreamingCleanup(toolCallId, "When event is OnStateChange, stateObjectIds or triggerSourceId is required to specify which shape(s) to watch for state changes.");
@@ -294,9 +295,9 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
 
         if (args.Event == TriggerEvents.OnStateChange)
         {
-            // Only the first state object ID becomes the source; the rest are stored through
-            // SetStateObjectIds.
-            var sourceId = args.StateObjectIds is { Length: > 0 } ? args.StateObjectIds[0] : args.TriggerSourceId;
+            // Only the first non-blank state object ID becomes the source; the rest are stored
+            // through SetStateObjectIds.
+            var sourceId = args.StateObjectIds?.FirstOrDefault(id => !string.IsNullOrWhiteSpace(id)) ?? args.TriggerSourceId;
             if (!string.IsNullOrEmpty(sourceId))
             {
                 projectModelHelper.SetTriggerSourceExtended(trigger, sourceId, OnChanged);
@@ -414,19 +415,21 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended : SyncToolBase
             string.Format(Resources.ChatPreviewSlideToolTipFormatString, GetRootSlideName(args.SlideId)),
             new Wpf.Command(() =>
             {
-                if (projectModelHelper.GetSlideBaseFromId(jsTriggerToolViewModel.SlideId) is null)
+                var restoreSlide = projectModelHelper.GetSlideBaseFromId(jsTriggerToolViewModel.SlideId);
+                if (restoreSlide is null)
                 {
                     FormsLib.MessageBoxEx.ShowWarning(Resources.TriggerNotFoundWarning);
                     return;
                 }
 
                 using var projectUndoGroup = UndoExtensions.UndoManager.BeginUndoGrouping(Resources.JsTriggerToolRestoreUndoAction);
+                projectUndoGroup.Add(restoreSlide.Triggers);
                 RestoreTrigger(jsTriggerToolViewModel);
 
                 using (triggerOperations.BeginUpdate())
                 {
                     UpdateTrigger(trigger, args, projectUndoGroup);
-                    ApplyTriggerSource(trigger, args, projectUndoGroup);
+                    ApplyTriggerSource(trigger, args, projectUndoGroup, restoreSlide.Triggers);
                     storylineContext.Project.NotifyTriggerChanged(trigger);
 
                     activeBlockCoordinator.ActivateBlock(jsTriggerToolViewModel, trigger.Guid, projectUndoGroup);
