@@ -161,7 +161,7 @@ def sl_set_transparency($shape; $pct; $mode):
   | (($shape.appearance?.gradientFill?.stops // [])) as $stops
   | ($fillType == "gradient" and (($stops | length) >= 2)) as $hasGradientStops
   | if ($mode == "picture") or ($mode == "auto" and ($shapeType | contains("picture"))) then
-      { id: $shape.id, picture: { opacity: $t } }
+      { id: $shape.id, picture: { opacity: (100 - $t) } }
     elif $mode == "line" then
       { id: $shape.id, appearance: { solidLineTransparency: $t } }
     elif $mode == "fill" or $mode == "auto" then
@@ -970,13 +970,13 @@ def sl_set_transparency($shape; $pct; $mode):
         {
             var newShape = ShapeFactory.Create(shapeType, primarySlideBase, GetInitializeAction(primarySlideBase, shapeType, creation));
 
-            if (ApplyUpdate(newShape, creation, title, description, isCreation: true) is null)
+            if (ApplyUpdate(newShape, creation, title, description, isCreation: true) is not { } created)
             {
                 failures.Add($"Unable to update newly created shape {newShape.UniqueKey}");
             }
             else
             {
-                results.Add(new ShapeToolResult(true, newShape.UniqueKey, title, description, ResponseType.Generation));
+                results.Add(created);
             }
         }
         catch (Exception ex)
@@ -1043,14 +1043,13 @@ def sl_set_transparency($shape; $pct; $mode):
 
         }
 
-        if (ApplyUpdate(newShape, creation, title, description, isCreation: true) is null)
+        if (ApplyUpdate(newShape, creation, title, description, isCreation: true) is not { } duplicated)
         {
             failures.Add($"Unable to update newly duplicated shape {newShape.UniqueKey}");
         }
         else
         {
-            results.Add(new ShapeToolResult(true, newShape.UniqueKey, title, description,
-                ResponseType.Generation));
+            results.Add(duplicated);
         }
     }
 
@@ -1212,6 +1211,7 @@ def sl_set_transparency($shape; $pct; $mode):
 
         // Track if layer was updated
         bool shapeChanged = false;
+        ShapeToolResult? roundedCornersFailure = null;
         // For a new shape, the old rectangle and rotation are held back and saved only after all
         // properties are set, so the move is recorded once at the end.
         RectangleF oldRect = RectangleF.Empty;
@@ -1299,7 +1299,7 @@ def sl_set_transparency($shape; $pct; $mode):
             }
             else
             {
-                return new ShapeToolResult(false, shape.UniqueKey, title, description, isCreation ? ResponseType.Generation : ResponseType.Update, "This shape does not support rounded corners");
+                roundedCornersFailure = new ShapeToolResult(false, shape.UniqueKey, title, description, isCreation ? ResponseType.Generation : ResponseType.Update, "This shape does not support rounded corners");
             }
         }
 
@@ -1391,7 +1391,7 @@ def sl_set_transparency($shape; $pct; $mode):
         }
 
         shape.MakeDirty(true);
-        return new ShapeToolResult(true, shape.UniqueKey, title, description, isCreation ? ResponseType.Generation : ResponseType.Update);
+        return roundedCornersFailure ?? new ShapeToolResult(true, shape.UniqueKey, title, description, isCreation ? ResponseType.Generation : ResponseType.Update);
     }
 
     private void SetTriggers(TriggerModel[]? triggerModels, IShape shape, bool isCreation)
