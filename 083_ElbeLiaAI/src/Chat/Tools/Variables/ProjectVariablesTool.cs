@@ -720,6 +720,9 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
 
         bool isRandom = args.IsRandom == true;
 
+        if( isRandom && dataType != VariableDataType.Number )
+            return VariableCreateValidation.Fail( "IsRandom applies only to number variables; set DataType to number." );
+
         // Both bounds are required when random, and equal bounds are accepted as a one-value
         // range.
         if( isRandom && (args.RandomMin is not { } || args.RandomMax is not { }) )
@@ -743,8 +746,8 @@ internal sealed class ProjectVariablesTool( JoinableTaskFactory joinableTaskFact
             valueText = Variable.GetRandomValueString( args.RandomMin.Value, args.RandomMax.Value );
 
         // Non-random variables store zero bounds.
-        int randomMin = args.RandomMin ?? 0;
-        int randomMax = args.RandomMax ?? 0;
+        int randomMin = isRandom ? args.RandomMin.Value : 0;
+        int randomMax = isRandom ? args.RandomMax.Value : 0;
 
         return VariableCreateValidation.Ok( trimmedName, dataType, isRandom, valueText, randomMin, randomMax );
     }
