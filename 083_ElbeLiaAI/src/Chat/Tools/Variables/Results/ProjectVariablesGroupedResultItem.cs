@@ -50,7 +50,7 @@ internal sealed class ProjectVariablesGroupedResultItem : ToolGroupedResultItem
             "ListUsages" => string.Format(
                 CultureInfo.CurrentCulture,
                 Resources.ProjectVariablesToolNoUsagesFormat,
-                response.Variable?.Name ?? string.Empty),
+                VariableMarkdownSanitizer.SanitizeForMarkdownInline(response.Variable?.Name ?? string.Empty)),
             _ => FormatVariableMarkdown(response.Variable)
         };
 
