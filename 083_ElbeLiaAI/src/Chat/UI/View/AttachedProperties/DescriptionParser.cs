@@ -202,7 +202,7 @@ namespace ElbeLia.AI.Chat.UI.View.AttachedProperties
             foreach (var known in (D.KnownColor[])Enum.GetValues(typeof(D.KnownColor)))
             {
                 var color = D.Color.FromKnownColor(known);
-                if (!map.ContainsKey(color.Name)) // First match wins
+                if (!color.IsSystemColor && !map.ContainsKey(color.Name)) // First match wins
                 {
                     map.Add(color.Name, color);
                 }
