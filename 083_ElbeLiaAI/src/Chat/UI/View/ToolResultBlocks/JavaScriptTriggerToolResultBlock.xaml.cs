@@ -2,6 +2,7 @@ using ICSharpCode.AvalonEdit;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ElbeLia.AI.Chat.UI.ViewModel.ToolResultBlocks;
@@ -20,25 +21,30 @@ namespace ElbeLia.AI.Chat.UI.View.ToolResultBlocks
         public JavaScriptTriggerToolResultBlock()
         {
             InitializeComponent();
-            DataContextChanged += (_, _) =>
+            DataContextChanged += (_, e) =>
             {
+                if (e.OldValue is JavaScriptTriggerToolResultBlockViewModel oldViewModel)
+                    oldViewModel.PropertyChanged -= ViewModel_OnPropertyChanged;
                 if (DataContext is JavaScriptTriggerToolResultBlockViewModel viewModel)
                 {
                     // Loads the current text at once, since a PropertyChanged raised before this
                     // handler attached would otherwise never reach the editor.
                     TextEditor.Text = viewModel.JavaScript;
                     TextEditor.ScrollToEnd();
-                    viewModel.PropertyChanged += (_, args) =>
-                    {
-                        if (args.PropertyName == nameof(JavaScriptTriggerToolResultBlockViewModel.JavaScript))
-                        {
-                            TextEditor.Text = viewModel.JavaScript;
-                            TextEditor.ScrollToEnd();
-                        }
-                    };
+                    viewModel.PropertyChanged += ViewModel_OnPropertyChanged;
                 }
             };
             AvalonEditHelper.InitializeForJavaScript(TextEditor);
+        }
+
+        private void ViewModel_OnPropertyChanged(object sender, PropertyChangedEventArgs args)
+        {
+            if (args.PropertyName == nameof(JavaScriptTriggerToolResultBlockViewModel.JavaScript)
+                && sender is JavaScriptTriggerToolResultBlockViewModel viewModel)
+            {
+                TextEditor.Text = viewModel.JavaScript;
+                TextEditor.ScrollToEnd();
+            }
         }
         /// <summary>
         /// Moves focus out of the editor on Tab or Escape instead of inserting a tab, so keyboard
