@@ -52,9 +52,9 @@ namespace ElbeLia.AI.Chat.UI.View.ToolResultBlocks
                 {
                     var allSelected = Children.First().Selected.GetValueOrDefault();
 
-                    // Compares the raw field, not the property, so a child that is itself a parent
-                    // is compared by its unused field rather than by its derived state.
-                    if (Children.Any(child => child.selected != allSelected))
+                    // Compares the property, not the raw field, so a child that is itself a parent
+                    // is compared by its derived state.
+                    if (Children.Any(child => child.Selected != allSelected))
                     {
                         return null;  // Indeterminate state
                     }
