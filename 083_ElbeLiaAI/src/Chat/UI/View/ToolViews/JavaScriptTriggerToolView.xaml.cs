@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -16,27 +17,35 @@ public partial class JavaScriptTriggerToolView : UserControl
 
         // The editor text is copied from the view model rather than bound, so it is set again on
         // each JavaScript change and scrolled to the end to show the latest output.
-        this.DataContextChanged += (_, _) =>
+        this.DataContextChanged += (_, e) =>
         {
+            if (e.OldValue is JavaScriptTriggerToolViewModel oldVm)
+            {
+                oldVm.PropertyChanged -= this.OnViewModelPropertyChanged;
+            }
+
             if (this.DataContext is JavaScriptTriggerToolViewModel vm)
             {
                 this.TextEditor.Text = vm.JavaScript;
                 this.TextEditor.ScrollToEnd();
 
-                vm.PropertyChanged += (_, args) =>
-                {
-                    if (args.PropertyName == nameof(JavaScriptTriggerToolViewModel.JavaScript))
-                    {
-                        this.TextEditor.Text = vm.JavaScript;
-                        this.TextEditor.ScrollToEnd();
-                    }
-                };
+                vm.PropertyChanged += this.OnViewModelPropertyChanged;
             }
         };
 
         // JavaScript highlighting is set up once in the constructor, independent of the
         // DataContext.
         AvalonEditHelper.InitializeForJavaScript(this.TextEditor);
+    }
+
+    private void OnViewModelPropertyChanged(object sender, PropertyChangedEventArgs args)
+    {
+        if (sender is JavaScriptTriggerToolViewModel vm &&
+            args.PropertyName == nameof(JavaScriptTriggerToolViewModel.JavaScript))
+        {
+            this.TextEditor.Text = vm.JavaScript;
+            this.TextEditor.ScrollToEnd();
+        }
     }
 
     /// <summary>
