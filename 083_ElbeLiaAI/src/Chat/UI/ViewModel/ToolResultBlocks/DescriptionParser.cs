@@ -196,7 +196,7 @@ static class DescriptionParser
         foreach (KnownColor knownColor in Enum.GetValues(typeof(KnownColor)))
         {
             var color = Color.FromKnownColor(knownColor);
-            if (!map.ContainsKey(color.Name))
+            if (!color.IsSystemColor && !map.ContainsKey(color.Name))
                 map.Add(color.Name, color);
         }
 
