@@ -44,9 +44,9 @@ internal class ProjectTreeNode : NotifyPropertyChangedSource
             if (Children.Any())
             {
                 var allSelected = Children.First().Selected ?? false;
-                // Compares the raw field of each child, not its aggregated Selected, so a child
-                // that is itself a parent (field stays false) counts as unselected here.
-                if (Children.Any(child => child.selected != allSelected))
+                // Compares the aggregated Selected of each child, so a child that is itself a
+                // parent contributes the state derived from its own children.
+                if (Children.Any(child => child.Selected != allSelected))
                 {
                     return null;
                 }
