@@ -22,7 +22,7 @@ public record CreateQuizWorkflowArgs(
 [Description("Base type with no special parameters, used for Numeric, Word_bank, fill_in_the_blank, and Auto. Use the specific Matching and Sequence drag-drop or drop-down types to control the interaction variant.")]
 public record Distribution(
     QuestionRequestTypes Type,
-    [RegularExpression(@"^(\d+|(100|[0-9]{1,2}%)|\*)$")]
+    [RegularExpression(@"^(\d+|((100|[0-9]{1,2})%)|\*)$")]
     [Description("Amount in percent(0-100%), numeric (5), or * which will assign all questions left")]
     string Amount,
     [Description("Special instructions for this question type.\r\nExamples:\r\n    Modifiers for questions, make this question Easy/Difficult, have 3 options, make the feedback long and descriptive")]
