@@ -52,7 +52,7 @@ internal static class QuestionEditRequestHelper
             .OrderByDescending(repair => repair.Finding.Severity)
             .ToArray();
         (ValidatorFinding Finding, UpdateGenericArg Edit)[] fallbackRepairs = blockingFindings
-            .Where(IsBlocking)
+            .Where(finding => finding.Severity >= QuizValidationSeverity.Blocker)
             .SelectMany(finding => (finding.RecommendedEdits ?? [])
                 .OfType<UpdateGenericArg>()
                 .Select(edit => (Finding: finding, Edit: edit)))
@@ -127,7 +127,7 @@ internal static class QuestionEditRequestHelper
 
     /// <summary>
     /// Unlike the filter in CreateValidationRepairs, this matches Blocker exactly, so a severity
-    /// above Blocker is not used for generic fallbacks.
+    /// above Blocker does not count as blocking here.
     /// </summary>
     internal static bool IsBlocking(ValidatorFinding finding)
         => finding.Confidence == QuizValidationConfidence.High
