@@ -179,8 +179,8 @@ internal sealed class QuizContextService
             return [slideBase.RootSlide?.UniqueKey ?? slideBase.UniqueKey];
         }
 
-        return projectModelHelper.GetShapeFromId(sourceId)?.Slide?.RootSlide?.UniqueKey is string rootSlideId
-            ? [rootSlideId]
+        return projectModelHelper.GetShapeFromId(sourceId)?.Slide is { } shapeSlide
+            ? [shapeSlide.RootSlide?.UniqueKey ?? shapeSlide.UniqueKey]
             : [];
     }
 
