@@ -53,7 +53,7 @@ internal sealed class WordBankQualityValidator : QuestionTypeQualityValidatorBas
         // gives "The cat sat on the cat"; one string per correct choice, in option order.
         return (question.TypedOptions ?? new List<Choice>())
             .Where(choice => choice?.Correct == true && !string.IsNullOrWhiteSpace(choice.Text))
-            .Select(choice => BlankPattern.Replace(question.QuestionText, choice.Text))
+            .Select(choice => BlankPattern.Replace(question.QuestionText, _ => choice.Text))
             .ToArray();
     }
 }
