@@ -101,14 +101,18 @@ public partial class AiMagicTextBox : UserControl
 
         if (scrollViewer != null)
         {
-            scrollViewer.PreviewMouseWheel += (_, eventArgs) =>
-            {
-                // Delta is usually 120 per notch, so each notch scrolls 12 units; handling the
-                // event replaces the default step.
-                scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset - eventArgs.Delta / 10.0);
-                eventArgs.Handled = true;
-            };
+            scrollViewer.PreviewMouseWheel -= OnScrollViewerPreviewMouseWheel;
+            scrollViewer.PreviewMouseWheel += OnScrollViewerPreviewMouseWheel;
         }
+    }
+
+    private void OnScrollViewerPreviewMouseWheel(object sender, MouseWheelEventArgs eventArgs)
+    {
+        var scrollViewer = (ScrollViewer)sender;
+        // Delta is usually 120 per notch, so each notch scrolls 12 units; handling the
+        // event replaces the default step.
+        scrollViewer.ScrollToVerticalOffset(scrollViewer.VerticalOffset - eventArgs.Delta / 10.0);
+        eventArgs.Handled = true;
     }
 
     #endregion
