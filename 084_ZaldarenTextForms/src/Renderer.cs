@@ -216,14 +216,13 @@ namespace Zaldaren.Text.Forms
                 return;
             }
             float targetWidth = caretLayout.Width;
-            // Shifting left by half the width and back by half inside the scale centers the caret
-            // on its layout position; the x scale of width/scale makes the caret width independent
-            // of zoom.
-            surface.Translate(new SizeF(caretLayout.Location.X - targetWidth / 2, caretLayout.Location.Y), () =>
+            // Shifting left by half the width inside the scale centers the caret on its layout
+            // position; the x scale of 1/scale makes the caret width independent of zoom.
+            surface.Translate(new SizeF(caretLayout.Location.X, caretLayout.Location.Y), () =>
             {
-                surface.ScaleXY(targetWidth / scale, 1, () =>
+                surface.ScaleXY(1 / scale, 1, () =>
                 {
-                    surface.Translate(new SizeF(targetWidth / 2, 0), () =>
+                    surface.Translate(new SizeF(-targetWidth / 2, 0), () =>
                     {
                         surface.PaintInvertRectangle(new Rectangle(0, 0, caretLayout.Width, caretLayout.Height));
                     });
