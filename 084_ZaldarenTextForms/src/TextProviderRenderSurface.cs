@@ -48,7 +48,8 @@ namespace Zaldaren.Text.Forms
             Matrix previousTransform = worldTransform.Clone();
             worldTransform.Translate(offset.Width, offset.Height);
             action();
-            worldTransform = previousTransform.Clone(); ;
+            worldTransform.Dispose();
+            worldTransform = previousTransform;
         }
 
         public void ScaleXY(float x, float y, Action action)
@@ -56,7 +57,8 @@ namespace Zaldaren.Text.Forms
             Matrix previousTransform = worldTransform.Clone();
             worldTransform.Scale(x, y);
             action();
-            worldTransform = previousTransform.Clone();;
+            worldTransform.Dispose();
+            worldTransform = previousTransform;
         }
 
         public void PaintText(Run run, Color color, SizeF offset)
