@@ -35,7 +35,7 @@ namespace Dalretro.Audio
                 headerSize = (int) BaseStream.Position + 8;//Add bytes before sampledata to begin => (16 bytes)
 
                 long available = Math.Max(0L, BaseStream.Length - headerSize);
-                long dataSize = Math.Min((long)CafUtil.ReverseBytes(size), available);
+                long dataSize = Math.Min(Math.Max(0L, (long)CafUtil.ReverseBytes(size) - 8), available);
 
                 return (int)Math.Min(dataSize, (long)int.MaxValue);
             }
@@ -200,7 +200,7 @@ namespace Dalretro.Audio
 
         public override byte[] ReadDataInBytes(int skipBytes)
         {
-            int len = GetLengthInBytes() - skipBytes;
+            int len = Math.Max(0, GetLengthInBytes() - skipBytes);
 
             return ReadDataInBytes(skipBytes, len);
         }
