@@ -166,7 +166,7 @@ namespace Dalretro.Audio
         public override byte[] ReadDataInBytes(int skipBytes, int readBytes)
         {
             long available = BaseStream.Length - headerSize - (long)skipBytes;
-            if (readBytes > available)
+            if (readBytes >= available)
             {
                 readBytes = (int)Math.Max(0L, available);
             }
