@@ -110,11 +110,12 @@ namespace Dalretro.Audio
                             mk[0].GetDisplayName(null, null, out string sMoniker);
                             DsName n = new DsName(GetFriendlyName(mk[0]), sMoniker);
                             sources.Add(n);
+                            Marshal.ReleaseComObject(mk[0]);
                         }
                         catch
                         {
-                            // The moniker is released only on failure; on success it is kept alive
-                            // through the DsName built from it.
+                            // The moniker is released here on failure; on success it is released
+                            // once its names have been read into the DsName.
                             Marshal.ReleaseComObject(mk[0]);
                             throw;
                         }
@@ -602,6 +603,9 @@ namespace Dalretro.Audio
 
             AudioCompressionManager.GetWaveFormat(mtol.pbFormat);
 
+            Marshal.FreeCoTaskMem(mtil.pbFormat);
+            Marshal.FreeCoTaskMem(mtol.pbFormat);
+
             // Null when the DMO lacks in-place support, so callers should check HasProcessInPlace
             // first.
             var dmoinplace = dmo as WinApi.IMediaObjectInPlace;
@@ -663,6 +667,8 @@ namespace Dalretro.Audio
             int offsetBytes = 0;
             int readBytes   = 4000;
 
+            try
+            {
             while (true)
             {
                 byte[] InputBuffer = wr.ReadDataInBytes(offsetBytes, readBytes);
@@ -692,9 +698,12 @@ namespace Dalretro.Audio
 
                 ww.WriteData(DataBuffer);
             }
-
-            wr.Close();
-            ww.Close();
+            }
+            finally
+            {
+                wr.Close();
+                ww.Close();
+            }
 
         }
 
@@ -731,16 +740,24 @@ namespace Dalretro.Audio
             mtil.bFixedSizeSamples = 1;
             mtil.lSampleSize = 150;
 
-            // 150 bytes covers the 64-byte format block; the memory stays referenced by
-            // mtil.pbFormat.
+            // 150 bytes covers the 64-byte format block; the memory is freed once the input type
+            // is set and read back.
             nint ip = Marshal.AllocHGlobal(150);
+            Marshal.Copy(new byte[150], 0, ip, 150);
             Marshal.StructureToPtr(wvin, ip, false);
 
             mtil.pbFormat = ip;
 
-            dmo.SetInputType(0, mtil, WinApi.DMOSetType.None);
+            try
+            {
+                dmo.SetInputType(0, mtil, WinApi.DMOSetType.None);
 
-            AudioCompressionManager.GetWaveFormat(mtil.pbFormat);
+                AudioCompressionManager.GetWaveFormat(mtil.pbFormat);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(ip);
+            }
 
             var mtol = new WinApi.AMMediaType();
 
