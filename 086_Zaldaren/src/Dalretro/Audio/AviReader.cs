@@ -45,6 +45,8 @@ namespace Dalretro.Audio
 
             if (res != 0)
             {
+                WinApi.AVIFileExit();
+                MmioHelper.mmioInstallIOProc(MmioHelper.mmioStringToFOURCC("MEY ", 16), null, 0x20000);
                 throw new AviReaderException("Can not open AVI stream");
             }
 
@@ -83,11 +85,11 @@ namespace Dalretro.Audio
                     byte[] buf = new byte[(int)lParam2];
 
                     BaseStream.Position = lpMMIOInfo.lDiskOffset;
-                    BaseStream.Read(buf, 0, (int)lParam2);
-                    Marshal.Copy(buf, 0, lParam1, (int)lParam2);
-                    lpMMIOInfo.lDiskOffset += (int)lParam2;
+                    int bytesRead = BaseStream.Read(buf, 0, (int)lParam2);
+                    Marshal.Copy(buf, 0, lParam1, bytesRead);
+                    lpMMIOInfo.lDiskOffset += bytesRead;
 
-                    return (IntPtr)lParam2;
+                    return (IntPtr)bytesRead;
 
                 case WinApi.MMIOM_SEEK:
 
@@ -102,8 +104,8 @@ namespace Dalretro.Audio
                             break;
 
                         case WinApi.SEEK_END:
-                            // End-relative seeking here is computed from Length minus 1.
-                            lpMMIOInfo.lDiskOffset = (int)BaseStream.Length - 1 - (int)lParam1;
+                            // End-relative seeking here is computed from Length plus the offset.
+                            lpMMIOInfo.lDiskOffset = (int)BaseStream.Length + (int)lParam1;
                             break;
                     }
                     return (IntPtr)lpMMIOInfo.lDiskOffset;
@@ -143,18 +145,22 @@ namespace Dalretro.Audio
 
         public override byte[] ReadData()
         {
-            int len = GetSamplesCount();
+            int len = GetLengthInBytes();
 
             return  ReadDataInBytes(0, len);
         }
 
         public override byte[] ReadData(int skipSeconds)
         {
-            int len = GetSamplesCount();
+            int len = GetLengthInBytes();
 
-            // The seconds are converted to a sample index, even though the name says bytes;
+            // The seconds are converted to a sample index, then to bytes by the sample size;
             // ReadDataInBytes divides this again by the sample size.
             int skipBytes = WinApi.AVIStreamTimeToSample(aviStream, skipSeconds * 1000);
+            if (_hasAudio)
+            {
+                skipBytes *= GetSampleSize();
+            }
 
             return ReadDataInBytes(skipBytes, len);
         }
@@ -163,6 +169,12 @@ namespace Dalretro.Audio
         {
             int skipBytes = WinApi.AVIStreamTimeToSample(aviStream, skipSeconds * 1000);
             int readBytes = WinApi.AVIStreamTimeToSample(aviStream, readSeconds * 1000);
+            if (_hasAudio)
+            {
+                int sampleSize = GetSampleSize();
+                skipBytes *= sampleSize;
+                readBytes *= sampleSize;
+            }
 
             return ReadDataInBytes(skipBytes, readBytes);
         }
@@ -273,6 +285,11 @@ namespace Dalretro.Audio
         /// </summary>
         public override void Close()
         {
+            if (waveFormat != IntPtr.Zero)
+            {
+                Marshal.FreeHGlobal(waveFormat);
+                waveFormat = IntPtr.Zero;
+            }
             WinApi.AVIFileRelease(haviFile);
             WinApi.AVIFileExit();
 
@@ -324,11 +341,11 @@ namespace Dalretro.Audio
                     byte[] buf = new byte[(int)lParam2];
 
                     BaseStream.Position = lpMMIOInfo.lDiskOffset;
-                    BaseStream.Read(buf, 0, (int)lParam2);
-                    Marshal.Copy(buf, 0, lParam1, (int)lParam2);
-                    lpMMIOInfo.lDiskOffset += (int)lParam2;
+                    int bytesRead = BaseStream.Read(buf, 0, (int)lParam2);
+                    Marshal.Copy(buf, 0, lParam1, bytesRead);
+                    lpMMIOInfo.lDiskOffset += bytesRead;
 
-                    return (IntPtr)lParam2;
+                    return (IntPtr)bytesRead;
 
                 case WinApi.MMIOM_SEEK:
 
@@ -343,7 +360,7 @@ namespace Dalretro.Audio
                             break;
 
                         case WinApi.SEEK_END:
-                            lpMMIOInfo.lDiskOffset = (int)BaseStream.Length - 1 - (int)lParam1;
+                            lpMMIOInfo.lDiskOffset = (int)BaseStream.Length + (int)lParam1;
                             break;
                     }
                     return (IntPtr)lpMMIOInfo.lDiskOffset;
