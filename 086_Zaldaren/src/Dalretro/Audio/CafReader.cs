@@ -89,11 +89,15 @@ namespace Dalretro.Audio
         {
             if (SeekData())
             {
-                // The data chunk begins with a 32-bit edit count, so headerSize points at it and
-                // those 4 bytes are counted as part of the data.
+                // The data chunk begins with a 32-bit edit count, so headerSize points past it and
+                // those 4 bytes are not counted as part of the data.
                 UInt64 size = CafUtil.ReverseBytes(ReadUInt64());
+                if (size >= 4)
+                {
+                    size -= 4;
+                }
 
-                headerSize = (int)BaseStream.Position; //provision for :mChunkSize
+                headerSize = (int)BaseStream.Position + 4; //provision for :mChunkSize
 
                 // The size is clamped to the bytes actually present, because a data chunk of
                 // unknown length can declare a larger size.
