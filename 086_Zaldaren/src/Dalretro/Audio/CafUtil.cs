@@ -69,11 +69,16 @@ namespace Dalretro.Audio
 
                 int size = Marshal.SizeOf(str);
                 IntPtr i = Marshal.AllocHGlobal(size);
+                try
+                {
+                    Marshal.Copy(arr, 0, i, size);
 
-                Marshal.Copy(arr, 0, i, size);
-
-                str = (CAFFileHeader) Marshal.PtrToStructure(i, str.GetType());
-                Marshal.FreeHGlobal(i);
+                    str = (CAFFileHeader) Marshal.PtrToStructure(i, str.GetType());
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(i);
+                }
 
                 return str;
             }
@@ -129,11 +134,16 @@ namespace Dalretro.Audio
 
                 int size = Marshal.SizeOf(str);
                 IntPtr i = Marshal.AllocHGlobal(size);
+                try
+                {
+                    Marshal.Copy(arr, 0, i, size);
 
-                Marshal.Copy(arr, 0, i, size);
-
-                str = (CAFAudioFormat) Marshal.PtrToStructure(i, str.GetType());
-                Marshal.FreeHGlobal(i);
+                    str = (CAFAudioFormat) Marshal.PtrToStructure(i, str.GetType());
+                }
+                finally
+                {
+                    Marshal.FreeHGlobal(i);
+                }
 
                 return str;
             }
