@@ -29,7 +29,7 @@ namespace Dalretro.Audio
 		{
 			CastBuffer cb = new CastBuffer();
 			cb.byteBuffer = buffer;
-			return cb.shortBuffer;
+			return ByteToShortArray(cb.byteBuffer);
 		}
 	}
 }
