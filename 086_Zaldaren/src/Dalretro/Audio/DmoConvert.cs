@@ -35,6 +35,11 @@ namespace Dalretro.Audio
         private static void ConvertDmo(string DmoId, string  fileName)
         {
             object o = CreateFilter(DmoId);
+            WaveReader wri = null;
+            WaveWriter wr = null;
+            WaveWriter wr1 = null;
+            try
+            {
             WinApi.IMediaObject mo = o as WinApi.IMediaObject;
             int inputStreamCount, inputStreamMax;
 
@@ -43,7 +48,7 @@ namespace Dalretro.Audio
             WinApi.AMMediaType AMTypeInput = new WinApi.AMMediaType();
             mo.GetInputType(0, 0, AMTypeInput);
 
-            WaveReader wri = new WaveReader(File.OpenRead(fileName));
+            wri = new WaveReader(File.OpenRead(fileName));
 
             IntPtr formatPtr = wri.ReadFormat();
 
@@ -75,8 +80,8 @@ namespace Dalretro.Audio
             int OutputMinSize, OutputMaxSize;
             mo.GetOutputSizeInfo(0, out OutputMinSize, out OutputMaxSize);
 
-            WaveWriter wr = new WaveWriter(File.Create(fileName + ".wav"), AudioCompressionManager.FormatBytes(AMTypeOutput.pbFormat));
-            WaveWriter wr1 = new WaveWriter(File.Create(fileName + "1.wav"), AudioCompressionManager.FormatBytes(AMTypeInput.pbFormat));
+            wr = new WaveWriter(File.Create(fileName + ".wav"), AudioCompressionManager.FormatBytes(AMTypeOutput.pbFormat));
+            wr1 = new WaveWriter(File.Create(fileName + "1.wav"), AudioCompressionManager.FormatBytes(AMTypeInput.pbFormat));
 
             int pos = 0;
             int data_size = inputFormat.nBlockAlign;
@@ -108,12 +113,15 @@ namespace Dalretro.Audio
                 MediaBuffer mb = new MediaBuffer(data.Length * 20);
                 mb.LoadData(data, data.Length);
 
-                // A nonzero result counts as a rejection. That block is logged, never retried, and
-                // no output is pulled for it.
+                // A nonzero result counts as a rejection while input remains. That block is logged,
+                // never retried, and no output is pulled for it.
                 int inputResult = mo.ProcessInput(0, mb, WinApi.DMOInputDataBuffer.None, 0, 0);
                 if (inputResult != 0)
                 {
-                    me++;
+                    if (kkk == 0)
+                    {
+                        me++;
+                    }
                     wr1.WriteData(data);
                     
                     continue;
@@ -135,10 +143,26 @@ namespace Dalretro.Audio
                 }
             }
             mo.FreeStreamingResources();
-
-            wri.Close();
-            wr.Close();
-            wr1.Close();
+            }
+            finally
+            {
+                if (wri != null)
+                {
+                    wri.Close();
+                }
+                if (wr != null)
+                {
+                    wr.Close();
+                }
+                if (wr1 != null)
+                {
+                    wr1.Close();
+                }
+                if (o != null)
+                {
+                    Marshal.ReleaseComObject(o);
+                }
+            }
         }
         #endregion
         #region Micorsoft 
