@@ -61,7 +61,7 @@ namespace Dalretro.Audio
                     break;
 
                 default:
-                    errString = "DsError.GetErrorText(hr)";
+                    errString = new System.ComponentModel.Win32Exception(hr).Message;
                     break;
             }
 
