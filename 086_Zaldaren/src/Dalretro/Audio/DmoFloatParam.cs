@@ -100,6 +100,7 @@ namespace Dalretro.Audio
             if (_initialzed)
             {
                 WinApi.MPData data = new WinApi.MPData();
+                data.vFloat = _value;
 
                 if (_pInfo.mopCaps != WinApi.MPCaps.Jump)
                 {
