@@ -120,16 +120,21 @@ namespace Dalretro.Audio
                 {
                     int i;
                     WinApi.DMOOutputDataBuffer output = new WinApi.DMOOutputDataBuffer();
-                    output.dwStatus = WinApi.DMOOutputDataBufferFlags.None;
-                    MediaBuffer outBuffer = new MediaBuffer(raw.Length * 20);
-                    output.pBuffer = outBuffer;
-                    mo.ProcessOutput(WinApi.DMOProcessOutput.None, 1, new WinApi.DMOOutputDataBuffer[] { output }, out i);
-                    if (outBuffer.Length > 0)
+                    MediaBuffer outBuffer;
+                    do
                     {
-                        byte[] outRaw = new byte[outBuffer.Length];
-                        outBuffer.RetrieveData(outRaw, 0);
-                        ww.WriteData(outRaw);
+                        output.dwStatus = WinApi.DMOOutputDataBufferFlags.None;
+                        outBuffer = new MediaBuffer(raw.Length * 20);
+                        output.pBuffer = outBuffer;
+                        mo.ProcessOutput(WinApi.DMOProcessOutput.None, 1, new WinApi.DMOOutputDataBuffer[] { output }, out i);
+                        if (outBuffer.Length > 0)
+                        {
+                            byte[] outRaw = new byte[outBuffer.Length];
+                            outBuffer.RetrieveData(outRaw, 0);
+                            ww.WriteData(outRaw);
+                        }
                     }
+                    while (outBuffer.Length > 0);
                 }
             }
             mo.FreeStreamingResources();
