@@ -36,7 +36,7 @@ namespace Dalretro.Audio
         {
             get
             {
-                return GetOutputMediaType(_mo);
+                return _outputMediaType;
             }
             set
             {
@@ -111,10 +111,10 @@ namespace Dalretro.Audio
         {
             WinApi.AMMediaType typeIn = new WinApi.AMMediaType();
             mo.GetInputType(0, 0, typeIn);
-            WaveFormat wfIn = AudioCompressionManager.GetWaveFormat(typeIn.pbFormat);
+            WaveFormat wfIn = AudioCompressionManager.GetWaveFormat(wr.ReadFormat());
             
             WinApi.AMMediaType typeOut = new WinApi.AMMediaType();
-            mo.GetOutputType(0, 0, typeOut);
+            mo.GetOutputCurrentType(0, typeOut);
             WaveFormat wfOut = AudioCompressionManager.GetWaveFormat(typeOut.pbFormat);
             
             
@@ -130,8 +130,8 @@ namespace Dalretro.Audio
 
                 // After the data runs out, zero-filled chunks keep being pushed so the encoder
                 // flushes its last frames. With no rejected inputs, two such chunks are sent,
-                // since the loop breaks when extrashots reaches 2. Each rejected ProcessInput, at
-                // any point, allows one more.
+                // since the loop breaks when extrashots reaches 2. Each rejected ProcessInput of
+                // audio data allows one more.
                 if (raw.Length == 0)
                 {
                     if (extrashots > maxextrashots+1) break;
@@ -145,26 +145,33 @@ namespace Dalretro.Audio
                 MediaBuffer buf = new MediaBuffer(raw.Length * 20);
                 buf.LoadData(raw, raw.Length);
                 int iRet = mo.ProcessInput(0, buf, WinApi.DMOInputDataBuffer.None, 0, 0);
-                // A rejected input is counted but not resubmitted, and reading carries on at the
-                // next offset.
-                if (iRet != 0)
+                // A rejected input of audio data is counted. When the encoder is not accepting,
+                // the same offset is read again once the pending output has been drained.
+                if (iRet != 0 && extrashots == 0)
                 {
                     maxextrashots += 1;
+                    if (iRet == DmoResults.E_NotAccepting)
+                    {
+                        pos -= bytes;
+                    }
                 }
-                else
                 {
                     int i;
-                    WinApi.DMOOutputDataBuffer output = new WinApi.DMOOutputDataBuffer();
-                    output.dwStatus = WinApi.DMOOutputDataBufferFlags.None;
-                    MediaBuffer outBuffer = new MediaBuffer(raw.Length * 20);
-                    output.pBuffer = outBuffer;
-                    iRet = mo.ProcessOutput(WinApi.DMOProcessOutput.None, 1, new WinApi.DMOOutputDataBuffer[] { output }, out i);
-                    if (outBuffer.Length > 0)
+                    MediaBuffer outBuffer;
+                    do
                     {
-                        byte[] outRaw = new byte[outBuffer.Length];
-                        outBuffer.RetrieveData(outRaw, 0);
-                        ww.WriteData(outRaw);
-                    }
+                        WinApi.DMOOutputDataBuffer output = new WinApi.DMOOutputDataBuffer();
+                        output.dwStatus = WinApi.DMOOutputDataBufferFlags.None;
+                        outBuffer = new MediaBuffer(raw.Length * 20);
+                        output.pBuffer = outBuffer;
+                        iRet = mo.ProcessOutput(WinApi.DMOProcessOutput.None, 1, new WinApi.DMOOutputDataBuffer[] { output }, out i);
+                        if (outBuffer.Length > 0)
+                        {
+                            byte[] outRaw = new byte[outBuffer.Length];
+                            outBuffer.RetrieveData(outRaw, 0);
+                            ww.WriteData(outRaw);
+                        }
+                    } while (outBuffer.Length > 0);
                 }
             }
             mo.FreeStreamingResources();
