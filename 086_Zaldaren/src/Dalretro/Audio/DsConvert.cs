@@ -46,9 +46,11 @@ namespace Dalretro.Audio
         /// </summary>
         public static void ToWma(string infile, string outfile, WmaProfile profile)
         {
+            WinApi.IGraphBuilder pGraph = null;
+            IntPtr fetched = IntPtr.Zero;
             try
             {
-                WinApi.IGraphBuilder pGraph = (WinApi.IGraphBuilder)new WinApi.FilterGraph();
+                pGraph = (WinApi.IGraphBuilder)new WinApi.FilterGraph();
                 BuildGraphWma(pGraph, infile, outfile, profile);
                 WinApi.IMediaControl pControl = (WinApi.IMediaControl)pGraph;
                 WinApi.IMediaEvent pEvent = (WinApi.IMediaEvent)pGraph;
@@ -57,6 +59,8 @@ namespace Dalretro.Audio
                 WinApi.EventCode ec;
                 // A timeout of -1 waits with no limit for the graph to finish.
                 DsConvert.checkHR(pEvent.WaitForCompletion(-1, out ec), "error while processing");
+                // Only EC_COMPLETE (0x01) means the whole stream was written.
+                if ((int)ec != 1) throw new System.Runtime.InteropServices.COMException("error while processing");
 
                 pControl.Stop();
 
@@ -65,7 +69,7 @@ namespace Dalretro.Audio
 
                 WinApi.IBaseFilter[] filter = new WinApi.IBaseFilter[1];
                 // These 4 bytes receive the count fetched by each Next call.
-                IntPtr fetched = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(4);
+                fetched = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(4);
 
                 // Filters are collected first and removed afterwards, so the graph does not change
                 // while it is being enumerated.
@@ -87,10 +91,14 @@ namespace Dalretro.Audio
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(bf);
                 }
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(pGraph);
+                pGraph = null;
                 System.Runtime.InteropServices.Marshal.FreeCoTaskMem(fetched);
+                fetched = IntPtr.Zero;
             }
             finally
             {
+                if (pGraph != null) ReleaseGraph(pGraph);
+                if (fetched != IntPtr.Zero) System.Runtime.InteropServices.Marshal.FreeCoTaskMem(fetched);
                 // This runs on success and on failure, so released COM wrappers are collected
                 // promptly.
                 GC.Collect();
@@ -101,6 +109,28 @@ namespace Dalretro.Audio
         {
             // Only negative HRESULTs throw. Success codes such as S_FALSE pass through.
             if (hr < 0) System.Runtime.InteropServices.Marshal.ThrowExceptionForHR(hr);
+        }
+
+        private static void ReleaseGraph(WinApi.IGraphBuilder pGraph)
+        {
+            ((WinApi.IMediaControl)pGraph).Stop();
+            WinApi.IEnumFilters ef;
+            if (pGraph.EnumFilters(out ef) >= 0)
+            {
+                WinApi.IBaseFilter[] filter = new WinApi.IBaseFilter[1];
+                List<WinApi.IBaseFilter> filters = new List<WinApi.IBaseFilter>();
+                while (ef.Next(1, filter, IntPtr.Zero) == 0 && filter[0] != null)
+                {
+                    filters.Add(filter[0]);
+                    filter[0] = null;
+                }
+                foreach (WinApi.IBaseFilter bf in filters)
+                {
+                    pGraph.RemoveFilter(bf);
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(bf);
+                }
+            }
+            System.Runtime.InteropServices.Marshal.ReleaseComObject(pGraph);
         }
 
         private static void BuildGraphWma(WinApi.IGraphBuilder pGraph, string infile, string outfile, WmaProfile profile)
