@@ -280,10 +280,11 @@ namespace Dalretro.Audio
             {
                 // Waits for any pending sample to finish before releasing; if that fails the
                 // objects are kept and the failure code is returned.
-                hr = CompletionStatus(0x00000004, -1);
+                hr = _pAudioSample == null ? 0 : CompletionStatus(0x00000004, -1);
                 if (WinApi.MSStatus.Succeed(hr))
                 {
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(_pAudioSample);
+                    if (_pAudioSample != null)
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(_pAudioSample);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(_pAudioData);
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(_pAudioStream);
                     _pAudioSample = null;
