@@ -213,6 +213,7 @@ namespace Dalretro.Audio
 		    set 
             { 
                 _MixerNo = value;
+                CloseMixer();
 
                 caps = new WinApi.MIXERCAPS();
                 WinApi.mixerGetDevCaps((uint)_MixerNo, ref caps, Helper.SizeOfMIXERCAPS);
@@ -220,12 +221,33 @@ namespace Dalretro.Audio
                 _callbackWindow = new MixerWindow();
                 _callbackWindow.ControlChange += new ControlChangeEventHandler(_callbackWindow_ControlChange);
                            
-                WinApi.mixerOpen(ref fMixerHandle, (uint)_MixerNo, _callbackWindow.Handle, IntPtr.Zero, 0x80010000u);
+                WinApi.mixerOpen(ref fMixerHandle, (uint)_MixerNo, _callbackWindow.Handle, IntPtr.Zero, 0x00010000u);
 
             
             }
 	    }
         #endregion
+
+        private void CloseMixer()
+        {
+            if (fMixerHandle != IntPtr.Zero)
+            {
+                WinApi.mixerClose(fMixerHandle);
+                fMixerHandle = IntPtr.Zero;
+            }
+            if (_callbackWindow != null)
+            {
+                _callbackWindow.Dispose();
+                _callbackWindow = null;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                CloseMixer();
+            base.Dispose(disposing);
+        }
 
         public string MixerName
         {
@@ -388,6 +410,7 @@ namespace Dalretro.Audio
             WinApi.MIXERCONTROLDETAILS mcd = GetMixerControlDetails(1);
             Marshal.WriteInt32(mcd.paDetails, value);
             WinApi.mixerSetControlDetails(this.MixerID, ref mcd, 0);
+            Marshal.FreeHGlobal(mcd.paDetails);
         }
 
         #endregion
@@ -397,7 +420,9 @@ namespace Dalretro.Audio
         {
             WinApi.MIXERCONTROLDETAILS mcd = GetMixerControlDetails(1);
             WinApi.mixerGetControlDetails(this.MixerID, ref mcd, 0);
-            return Marshal.ReadInt32(mcd.paDetails);
+            int result = Marshal.ReadInt32(mcd.paDetails);
+            Marshal.FreeHGlobal(mcd.paDetails);
+            return result;
         }
         #endregion
 
@@ -499,6 +524,7 @@ namespace Dalretro.Audio
                     // Each channel's value is one DWORD, so channel i is at offset i*4.
                     values[i] = Marshal.ReadInt32(mcd.paDetails, i * Helper.DWORD_Length);
                 }
+                Marshal.FreeHGlobal(mcd.paDetails);
                 return values;
             }
             set
@@ -515,6 +541,7 @@ namespace Dalretro.Audio
                             Marshal.WriteInt32(mcd.paDetails, i * Helper.DWORD_Length, value[i]);
                     }
                     WinApi.mixerSetControlDetails(this.MixerID, ref mcd, 0);
+                    Marshal.FreeHGlobal(mcd.paDetails);
                 }
             }
         }
@@ -618,7 +645,7 @@ namespace Dalretro.Audio
             {
                 if (mcs == null)
                 {
-                    mcs = new MixerControl[this._mxl.cControls];
+                    MixerControl[] result = new MixerControl[this._mxl.cControls];
                     if (_mxl.cControls > 0)
                     {
                         IntPtr pmxctrl = IntPtr.Zero;
@@ -630,19 +657,27 @@ namespace Dalretro.Audio
                         mlc.cControls = _mxl.cControls;
 
                         pmxctrl = Marshal.AllocHGlobal(cbmxctrl * _mxl.cControls);
-                        mlc.pamxctrl = pmxctrl;
-                        Mixer.CheckMixerError(WinApi.mixerGetLineControls(this._mixerID, ref mlc, 0));
-                        for (int i = 0; i < _mxl.cControls; i++)
+                        try
                         {
-                            // The controls come back as a packed array of cbmxctrl-sized
-                            // structures, so control i is at i*cbmxctrl.
-                            WinApi.MIXERCONTROL mc = (WinApi.MIXERCONTROL)Marshal.PtrToStructure(
-                                     pmxctrl + (cbmxctrl * i), Helper.typeOfMIXERCONTROL);
+                            mlc.pamxctrl = pmxctrl;
+                            Mixer.CheckMixerError(WinApi.mixerGetLineControls(this._mixerID, ref mlc, 0));
+                            for (int i = 0; i < _mxl.cControls; i++)
+                            {
+                                // The controls come back as a packed array of cbmxctrl-sized
+                                // structures, so control i is at i*cbmxctrl.
+                                WinApi.MIXERCONTROL mc = (WinApi.MIXERCONTROL)Marshal.PtrToStructure(
+                                         pmxctrl + (cbmxctrl * i), Helper.typeOfMIXERCONTROL);
 
-                            MixerControl ctl = this.CreateMixerControl(mc);
-                            mcs[i] = ctl;
+                                MixerControl ctl = this.CreateMixerControl(mc);
+                                result[i] = ctl;
+                            }
+                        }
+                        finally
+                        {
+                            Marshal.FreeHGlobal(pmxctrl);
                         }
                     }
+                    mcs = result;
                 }
                 return mcs;
             }
@@ -676,10 +711,17 @@ namespace Dalretro.Audio
             WinApi.MIXERCONTROLDETAILS mcd = GetMixerControlDetails();
             WinApi.mixerGetControlDetails(this.MixerID, ref mcd, 0);
 
-            for (int i = 0; i < (long)mcd.dummyUnionName.cMultipleItems; i++)
+            try
             {
-                if (Marshal.ReadInt32(mcd.paDetails, i * 4) != 0)
-                    return i;
+                for (int i = 0; i < (long)mcd.dummyUnionName.cMultipleItems; i++)
+                {
+                    if (Marshal.ReadInt32(mcd.paDetails, i * 4) != 0)
+                        return i;
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(mcd.paDetails);
             }
             return -1;
         }
@@ -737,6 +779,7 @@ namespace Dalretro.Audio
 
                         }
                     }
+                    Marshal.FreeHGlobal(mcd.paDetails);
                 }
 
                 return _lines;
@@ -768,6 +811,7 @@ namespace Dalretro.Audio
             }
 
             WinApi.mixerSetControlDetails(this.MixerID, ref mcd, 0x80000000u);
+            Marshal.FreeHGlobal(mcd.paDetails);
         }
         #endregion
 
