@@ -134,6 +134,7 @@ namespace Dalretro.Audio
                     // Consecutive blocks overlap by 3 bytes, so a 4-byte header split across a
                     // block boundary is still found.
                     prevPos += bytes.Length - 3;
+                    br.BaseStream.Seek(prevPos, SeekOrigin.Begin);
                 }
                 catch (Exception)
                 {
@@ -238,7 +239,7 @@ namespace Dalretro.Audio
                     (int)LSF, (int)Layer, (int)tmpBitrate2, (int)tmpSamplingRate2, (int)PaddingFlag);
                     // If the next frame starts beyond the buffer, it cannot be checked, so the
                     // candidate is accepted.
-                    if (frameSize < bytes.Length && !IsHeader(bytes, startIndex + frameSize))
+                    if (startIndex + frameSize + 2 < bytes.Length && !IsHeader(bytes, startIndex + frameSize))
                         return IntPtr.Zero;
                 }
                 catch
@@ -269,9 +270,9 @@ namespace Dalretro.Audio
 
         public override byte[] ReadData(int skipSeconds)
         {
-            // Skip offsets are absolute in the stream: seconds are converted to bytes, then _pos
-            // (the first frame) is added.
-            int skipBytes = AudioCompressionManager.Seconds2Bytes(AudioCompressionManager.GetWaveFormat(ReadFormat()), skipSeconds) + _pos;
+            // Skip offsets are relative to the first frame: seconds are converted to bytes, and
+            // ReadDataInBytes adds _pos (the first frame).
+            int skipBytes = AudioCompressionManager.Seconds2Bytes(AudioCompressionManager.GetWaveFormat(ReadFormat()), skipSeconds);
             return ReadDataInBytes(skipBytes);
         }
 
@@ -280,6 +281,8 @@ namespace Dalretro.Audio
             // The offset is moved forward to the next frame header so the returned data starts on
             // a frame boundary.
             skipBytes = GetFormatPos(1000, this, skipBytes + _pos) - _pos;
+            if (skipBytes + _pos < 0)
+                return Array.Empty<byte>();
                 this.BaseStream.Seek(skipBytes + _pos, SeekOrigin.Begin);
                 int count = (int)(this.BaseStream.Length - skipBytes - _pos);
                 return ReadBytes(count);
