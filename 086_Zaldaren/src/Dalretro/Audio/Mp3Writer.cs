@@ -89,6 +89,7 @@ namespace Dalretro.Audio
 				{					
 					BaseStream.Seek(-3L, SeekOrigin.Current);
 				}
+				int start = (int)BaseStream.Position;
 				byte[] buffer = ReadBytes(blockSize);
 				if (buffer.Length < 4)
 				{
@@ -98,7 +99,7 @@ namespace Dalretro.Audio
 				{
 					if (Mp3Reader.IsHeader(buffer, i) && !((Mp3Reader.GetMp3Format(buffer, i) == (System.IntPtr)0)))
 					{
-						_pos = num2 + i;
+						_pos = start + i;
 						return _pos;
 					}
 				}
