@@ -98,7 +98,7 @@ namespace Dalretro.Audio
 			for (int i = 0; i < hdrArr.Length; i++)
 			{
 				hdrArr[i] = new WinApi.WaveHdr();
-				hdlArr[i] = System.Runtime.InteropServices.GCHandle.Alloc(hdlArr[i], System.Runtime.InteropServices.GCHandleType.Pinned);
+				hdlArr[i] = System.Runtime.InteropServices.GCHandle.Alloc(hdrArr[i], System.Runtime.InteropServices.GCHandleType.Pinned);
 			}
 			_state = DeviceState.Closed;
 			_isConsole = isConsole;	
@@ -270,20 +270,23 @@ namespace Dalretro.Audio
 
 		private void AddBuffers()
 		{
-			// Data added before StartPlay, or while paused, waits in the queue.
-			if  (State != DeviceState.InProgress)
+			lock (this)
 			{
-				return;
-			}
-			//Buffer rellenado
-			for (int i = 0; i < hdrArr.Length; i++)
-			{
-				// A header is free when it is done or only prepared (WHDR_PREPARED, 2), as it is
-				// before its first write.
-				if ((hdrArr[i].dwFlags & WinApi.WAVEHDR_DONE) == WinApi.WAVEHDR_DONE || 
-					hdrArr[i].dwFlags == 2)
+				// Data added before StartPlay, or while paused, waits in the queue.
+				if  (State != DeviceState.InProgress)
 				{
-					WriteBuffer(i);
+					return;
+				}
+				//Buffer rellenado
+				for (int i = 0; i < hdrArr.Length; i++)
+				{
+					// A header is free when it is done or only prepared (WHDR_PREPARED, 2), as it is
+					// before its first write.
+					if ((hdrArr[i].dwFlags & WinApi.WAVEHDR_DONE) == WinApi.WAVEHDR_DONE || 
+						hdrArr[i].dwFlags == 2)
+					{
+						WriteBuffer(i);
+					}
 				}
 			}
 		}
@@ -374,7 +377,10 @@ namespace Dalretro.Audio
 			// sample width.
 			byte[] newData = AudioCompressionManager.Mix(AudioCompressionManager.GetWaveFormat(_Format).wBitsPerSample == 8, mixData);
 			
-			_queue.Enqueue(newData);		
+			lock (this)
+			{
+				_queue.Enqueue(newData);
+			}
 			AddBuffers();
 		}
 
@@ -392,7 +398,10 @@ namespace Dalretro.Audio
 
 			byte[] newData = !_convertToPcm ? data : ac.Convert(data);
 
-			_queue.Enqueue(newData);		
+			lock (this)
+			{
+				_queue.Enqueue(newData);
+			}
 			AddBuffers();
 		}
 
@@ -504,6 +513,7 @@ namespace Dalretro.Audio
 			for (int i = 0; i < hdrArr.Length; i++)
 			{
 				CheckOutError(WinApi.waveOutUnprepareHeader(hwo, hdrArr[i], Helper.SizeOfWaveHdr));
+				dataPtr[i].Free();
 			}
 			CheckOutError(WinApi.waveOutClose(hwo));
 
