@@ -32,7 +32,7 @@ namespace Dalretro.Audio {
 		/// </summary>
 		public override long WriteData(byte[] buffer, long position) {
 			if(buffer.Length == 0) return -1L;
-			Seek((int) position, SeekOrigin.Begin);
+			OutStream.Seek(position, SeekOrigin.Begin);
 			Write(buffer);
 			return OutStream.Position;
 		}
