@@ -823,7 +823,7 @@ namespace Dalretro.Audio
         }
 
         /// <summary>
-        /// Moves only the read offset and sets State to Paused, without reopening the player. A
+        /// Moves the read offset, closes an open player and sets State to Paused, without reopening it. A
         /// target at or past Duration is ignored.
         /// </summary>
         public void Forward(int ms)
@@ -831,6 +831,11 @@ namespace Dalretro.Audio
             int pos = position + ms;
             if (pos < Duration)
             {
+                if (play.State != DeviceState.NotOpened)
+                {
+                    play.ClosePlayer();
+                    ClearPosition();
+                }
                 readPosition = Milliseconds2Bytes(format, pos);
                 positionDelta = pos;
                 SetPosition(pos);
@@ -845,6 +850,11 @@ namespace Dalretro.Audio
         {
             int pos = position - ms;
             pos = pos > 0 ? pos : 0;
+            if (play.State != DeviceState.NotOpened)
+            {
+                play.ClosePlayer();
+                ClearPosition();
+            }
             readPosition = Milliseconds2Bytes(format, pos);
             positionDelta = pos;
             SetPosition(pos);
