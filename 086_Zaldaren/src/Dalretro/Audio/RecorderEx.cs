@@ -36,6 +36,7 @@ namespace Dalretro.Audio {
 		private AcmConverter _ac;
 		private RecorderWindow rw;
 		private WinApi.waveInProc m_BufferProc;
+		private GCHandle gcThis;
 
 		/// <summary>
 		/// While closed, the mixer is looked up for this component; once open, it is looked up by
@@ -189,6 +190,7 @@ namespace Dalretro.Audio {
 			if(_convertToPcm) {
 				if(_ac != null) {
 					_ac.Close();
+					_ac = null;
 				}
 			}
 		}
@@ -209,6 +211,7 @@ namespace Dalretro.Audio {
 			CheckInError(WinApi.waveInUnprepareHeader(hwi, wh3, Helper.SizeOfWaveHdr));
 			WaveData3.Free();
 			CheckInError(WinApi.waveInClose(hwi));
+			if(gcThis.IsAllocated) gcThis.Free();
 			hwi = IntPtr.Zero;
 			GC.SuppressFinalize(this);
 		}
@@ -255,11 +258,11 @@ namespace Dalretro.Audio {
 		}
 
 		/// <summary>
-		/// Full setup happens only from the Closed state. Every other state goes straight to
-		/// waveInStart.
+		/// Full setup happens from the Closed state or when no device is open. Every other state
+		/// goes straight to waveInStart.
 		/// </summary>
 		public void StartRecord() {
-			if(State == DeviceState.Closed) {
+			if(State == DeviceState.Closed || hwi == IntPtr.Zero) {
 				IntPtr fmt = _convertToPcm ? _pcmFormat : _Format;
 				if(_convertToPcm) {
 					if(_ac == null) {
@@ -274,7 +277,7 @@ namespace Dalretro.Audio {
 				if(_isConsole) {
 					// The delegate is kept in a field so it is not collected while the driver
 					// still holds a pointer to it.
-					GCHandle gcThis  = GCHandle.Alloc(this);
+					gcThis  = GCHandle.Alloc(this);
 					m_BufferProc = new WinApi.waveInProc(this.WaveInProc);
 					// RecorderID -1 cast to uint is the wave mapper ID. A specific ID adds
 					// WAVE_MAPPED so the mapper may convert to fmt on that device.
@@ -290,6 +293,12 @@ namespace Dalretro.Audio {
 						f));
 				}
 				else {
+					if(rw != null) {
+						rw.Close -= new EventHandler(rw_Close);
+						rw.Open -= new EventHandler(rw_Open);
+						rw.Data -= new WinApi.HeaderEventHandler(rw_Data);
+						rw.Dispose();
+					}
 					rw = new RecorderWindow();
 					rw.Close +=new EventHandler(rw_Close);
 					rw.Open +=new EventHandler(rw_Open);
