@@ -58,7 +58,8 @@ private void DrawIndicator(Graphics g, Rectangle rect, short[] buffer) {
 				int w = (j < _data.Length - 1) ? (scaleFactor * j) : rect.Width;
 				points[j] = new Point(w, h);
 			}
-			g.DrawLines(pen, points);
+			if(points.Length == 1) DrawLine(g, pen, rect.Width, points[0].Y);
+			else g.DrawLines(pen, points);
 		}
 	}
 }
