@@ -10,7 +10,8 @@ namespace Dalretro.Audio {
 		public VocReader(Stream input) : base(input) {
 			// When the header matches, the constructor consumes it and the first block from the
 			// input.
-			CheckHeader(this);
+			if(!CheckHeader(this))
+				throw new Exception("The input is not a Creative Voice File.");
 		}
 
 		/// <summary>
@@ -20,6 +21,7 @@ namespace Dalretro.Audio {
 		private static bool CheckHeader(BinaryReader br) {
 			byte[] header = System.Text.Encoding.ASCII.GetBytes("Creative Voice File");
 			byte[] fileHeader = br.ReadBytes(header.Length);
+			if(fileHeader.Length < header.Length) return false;
 			for(int i = 0; i < header.Length; i++) {
 				if(fileHeader[i] != header[i]) return false;
 			}
@@ -37,8 +39,8 @@ namespace Dalretro.Audio {
 		private static void Read8Type(BinaryReader br, int blockLength) {
 			if(blockLength != 4)
 				throw new Exception();
-			short packed = br.ReadInt16();
-			// packed is read signed, so the divisor runs from 32769 to 98304. For example, packed
+			ushort packed = br.ReadUInt16();
+			// packed is read unsigned, so the divisor runs from 1 to 65536. For example, packed
 			// 1000 gives 256000000 / 64536 = 3966.
 			long frequency = 256000000L / (65536L - packed);
 			byte flag = br.ReadByte();
@@ -89,7 +91,7 @@ namespace Dalretro.Audio {
 		/// </summary>
 		private static int Read3Bytes2Int(BinaryReader br) {
 			int bl = br.ReadByte() & 0xFF;
-			short sh = br.ReadInt16();
+			ushort sh = br.ReadUInt16();
 			return bl | (sh << 8);
 		}
 
