@@ -66,15 +66,15 @@ namespace Dalretro.Audio
             while ((cnt = read12(br, bitsPerSample, sound_buffer, BUFFER_SIZE)) > 0)
             {
                 int k = 0;
-                for (int i = 0; i < cnt / 2; i++)
+                for (int i = 0; i < (cnt + 1) / 2; i++)
                 {
                     coder_buffer[i] = (byte)(adpcm_encode(sound_buffer[k++], ref coder_stat) << 4);
-                    if (k > cnt)
+                    if (k >= cnt)
                         coder_buffer[i] |= (byte)(adpcm_encode(0, ref coder_stat));
                     else
                         coder_buffer[i] |= (byte)(adpcm_encode(sound_buffer[k++], ref coder_stat));
                 }
-                cnt = cnt / 2;
+                cnt = (cnt + 1) / 2;
                 bw.Write(coder_buffer, 0, cnt);
             }
         }
