@@ -148,7 +148,9 @@ namespace Zaldaren.Audio
                 base.OnMouseUp(e);
             }
             catch
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
