@@ -98,18 +98,18 @@ public sealed class AudioProperties : ModelItem<AudioAssetPropertiesModel>, IAud
     {
         base.LegacySetObjectData(info, context);
         this.bits = Serialization.GetUInt16(info, SerializationConstants.Bits, bits);
-        Serialization.GetBoolean(info, SerializationConstants.IsValid, Model.IsValid);
-        Serialization.GetString(info, SerializationConstants.Filename, Model.Filename);
-        Serialization.GetUInt32(info, SerializationConstants.FileSize, Model.FileSize);
-        Serialization.GetUInt16(info, SerializationConstants.Channels, Model.Channels);
-        Serialization.GetUInt32(info, SerializationConstants.SamplesPerSecond, Model.SamplesPerSecond);
-        Serialization.GetUInt32(info, SerializationConstants.DataSize, Model.DataSize);
-        Serialization.GetInt64(info, SerializationConstants.SampleCount, Model.SampleCount);
-        Serialization.GetUInt32(info, SerializationConstants.DataStartingPoint, Model.DataStartingPoint);
-        Serialization.GetBoolean(info, SerializationConstants.IsMp3, Model.IsMp3);
+        Model.IsValid = Serialization.GetBoolean(info, SerializationConstants.IsValid, Model.IsValid);
+        Model.Filename = Serialization.GetString(info, SerializationConstants.Filename, Model.Filename);
+        Model.FileSize = Serialization.GetUInt32(info, SerializationConstants.FileSize, Model.FileSize);
+        Model.Channels = Serialization.GetUInt16(info, SerializationConstants.Channels, Model.Channels);
+        Model.SamplesPerSecond = Serialization.GetUInt32(info, SerializationConstants.SamplesPerSecond, Model.SamplesPerSecond);
+        Model.DataSize = Serialization.GetUInt32(info, SerializationConstants.DataSize, Model.DataSize);
+        Model.SampleCount = Serialization.GetInt64(info, SerializationConstants.SampleCount, Model.SampleCount);
+        Model.DataStartingPoint = Serialization.GetUInt32(info, SerializationConstants.DataStartingPoint, Model.DataStartingPoint);
+        Model.IsMp3 = Serialization.GetBoolean(info, SerializationConstants.IsMp3, Model.IsMp3);
 
         // The original file key may be absent in older data, so it is read with the try variant.
-        Serialization.TryGetString(info, SerializationConstants.OriginalFile, Model.OriginalFile);
+        Model.OriginalFile = Serialization.TryGetString(info, SerializationConstants.OriginalFile, Model.OriginalFile);
     }
 
     public uint FileSize { get => Model.FileSize; set => Model.FileSize = value; }
