@@ -425,6 +425,9 @@ public sealed class AudioDefaultsSettings
 
             case EncodingBitrates.Br160Kbps:
                 return " --alt-preset cbr 160 --resample 44";
+
+            case EncodingBitrates.Br192Kbps:
+                return " --alt-preset cbr 192 --resample 44";
             default:
                 return string.Empty;
         }
