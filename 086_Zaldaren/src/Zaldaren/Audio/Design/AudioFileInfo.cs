@@ -41,7 +41,8 @@ public sealed class AudioFileInfo
                 return false;
             }
 
-            // Retries the read only if an earlier attempt failed on an existing file.
+            // Retries the read while no earlier attempt has succeeded, including one made before
+            // the file existed.
             if (!gotinfo)
             {
                 GetAudioInfo();
@@ -56,8 +57,8 @@ public sealed class AudioFileInfo
     {
         if (!System.IO.File.Exists(filename))
         {
-            // A missing file is marked as read so Valid does not retry until it exists.
-            gotinfo = true;
+            // A missing file is left unread so Valid retries once it exists.
+            gotinfo = false;
             return;
         }
 
