@@ -213,7 +213,7 @@ namespace Zaldaren.Audio.Design
                     // path, so the file is not held open by the image.
                     using (var fs = File.OpenRead(thumbnailpath))
                     {
-                        thumbnail = new Bitmap(fs);
+                        using (var img = new Bitmap(fs)) thumbnail = new Bitmap(img);
                     }
                 }
                 return thumbnail;
