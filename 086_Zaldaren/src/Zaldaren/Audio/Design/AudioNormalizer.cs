@@ -36,6 +36,7 @@ namespace Zaldaren.Audio.Design
         {
             var normalizeSucceeded = true;
             string tempFilePath = null;
+            var sourceMoved = false;
             try
             {
                 var gain = audioGainCalculator.CalculateGain(audioFilePath);
@@ -44,19 +45,33 @@ namespace Zaldaren.Audio.Design
                 {
                     tempFilePath = pathHelper.GetTempFileName(path.GetExtension(audioFilePath));
                     // The source is moved aside so the resampler can write its output to the
-                    // original path; if resampling fails the original file is left only at the
-                    // temporary path, which is still deleted below.
+                    // original path; if resampling fails the original file is moved back.
                     fileSystem.FileMove(audioFilePath, tempFilePath);
+                    sourceMoved = true;
                     audioResampler.Resample(tempFilePath, audioFilePath, gain.Value, bitrates);
                 }
             }
             catch
             {
                 normalizeSucceeded = false;
+                if (sourceMoved)
+                {
+                    var sourcePath = tempFilePath;
+                    // Keep the temporary copy whether or not it can be restored.
+                    tempFilePath = null;
+                    try
+                    {
+                        fileSystemCleaner.TryDeleteFile(audioFilePath);
+                        fileSystem.FileMove(sourcePath, audioFilePath);
+                    }
+                    catch
+                    {
+                    }
+                }
             }
             finally
             {
-                // Null means the file was never moved, so there is nothing to clean up.
+                // Null means there is no temporary copy to clean up.
                 if (tempFilePath != null)
                 {
                     fileSystemCleaner.TryDeleteFile(tempFilePath);
