@@ -86,10 +86,11 @@ public sealed class AudioSlide : IDisposable, IAudioSlide, ICloneable
             // thumbnail null and it is tried again on the next read.
             if (thumbnail == null && File.Exists(ThumbnailPath))
                 using (FileStream fs = File.OpenRead(ThumbnailPath))
+                using (Bitmap loaded = new Bitmap(fs))
                 {
-                    // The bitmap is built from a stream that the using block then closes; the
-                    // bitmap is kept and handed to callers.
-                    thumbnail = new Bitmap(fs);
+                    // The bitmap read from the stream is copied, so the kept bitmap handed to
+                    // callers does not depend on the stream the using block then closes.
+                    thumbnail = new Bitmap(loaded);
                 }
             return thumbnail;
         }
