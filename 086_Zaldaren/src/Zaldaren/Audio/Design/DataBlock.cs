@@ -218,14 +218,14 @@ public sealed class DataBlock
             // The ratio grows by NormalizePos / 255, so a value of 127 gives a ratio of about 1.5.
             ratio = 1.0f + (NormalizePos / 255);
 
-            return (short)(127 + ((v - 127) * ratio));
+            return (short)Math.Clamp(127 + ((v - 127) * ratio), 0f, 255f);
         }
 
         ratio = 1.0f + (NormalizeNeg / 127);
 
-        // Results here are not clamped, so a large ratio can push the value below 0 before the
-        // cast.
-        return (short)(127 - ((127 - v) * ratio));
+        // Results here are clamped to 0..255, so a large ratio cannot push the value below 0
+        // before the cast.
+        return (short)Math.Clamp(127 - ((127 - v) * ratio), 0f, 255f);
     }
 
 
