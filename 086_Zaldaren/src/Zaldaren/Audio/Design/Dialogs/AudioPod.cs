@@ -1031,9 +1031,10 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			fileDialog.FilterIndex = 1;
 			fileDialog.RestoreDirectory = true;
 			OnBeforeDialogOpened();
-			// If the dialog is cancelled, this returns before AfterDialogClosed is raised.
+			// If the dialog is cancelled, AfterDialogClosed is raised and this returns.
 			if (Zaldaren.Windows.Forms.VisualStyles.Dialog.ShowDialog(fileDialog) != DialogResult.OK)
 			{
+				OnAfterDialogClosed();
 				return;
 			}
 			LastDir = Path.GetDirectoryName(fileDialog.FileName);
@@ -1043,6 +1044,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			if (!audioFileInfo.Valid)
 			{
 				MessageBoxEx.ShowInformation(string.Format(Audio.Properties.Resources.XNotASupportedAudioFile, text));
+				OnAfterDialogClosed();
 				return;
 			}
 			OpenFile(text);
