@@ -95,6 +95,8 @@ public sealed class AudioRecordingSettings : BaseUserControl
 
     audiorecordingsettings.SetRecordingLineVolume(audiorecordingsettings.trackBarVolume.Value);
 
+    xml = AudioDefaultsSettings.XmlSettings;
+    defaultsettings = AudioDefaultsSettings.XmlSettingsDefault;
     result = true;
    }
   }
@@ -222,7 +224,11 @@ public sealed class AudioRecordingSettings : BaseUserControl
  private void InitMixer()
  {
   // Get the recording destination line.
-  var destinationLine = GetRecordingDestinationLine();
+  var selectedDevice = comboBoxRecordingDevice.SelectedItem as AudioDeviceItem;
+  // "Same as system" records from device 0, as the recorder does for that setting.
+  var destinationLine = selectedDevice == null
+   ? GetRecordingDestinationLine()
+   : GetRecordingDestinationLine(selectedDevice == sameAsSystem ? WaveRecorder.AudioRecordingDeviceNames.FirstOrDefault() : selectedDevice.Text);
   if (destinationLine == null) return;
 
   loading = true;
