@@ -45,6 +45,7 @@ namespace Zaldaren.Audio.Design.Dialogs
             {
                 disposed = false;
                 slidenotesdialog = new SlideNotesDialog(value) {Owner = owner};
+                slidenotesdialog.Owner.FormClosing -= owner_Closing;
                 slidenotesdialog.Owner.FormClosing += owner_Closing;
                 slidenotesdialog.StartPosition = FormStartPosition.Manual;
                 if (slidenotesdialogRect == Rectangle.Empty)
