@@ -36,7 +36,7 @@ public sealed class Id3TagV1Editor
         {
             // The identifier is split across two 30-character tag fields. For example, a
             // 32-character hash is stored as 15 characters in the title and 17 in the artist.
-            var hex = tag.Title[..15] + tag.Artist[..15];
+            var hex = tag.Title[..15] + tag.Artist[..17];
             if (FileHelper.IsLegalName(hex))
             {
                 //use title and artist as md5 hash
@@ -91,9 +91,9 @@ public sealed class Id3TagV1Editor
     {
         var id3 = new ID3TagV1();
         var tagData = ReadId3FromFile(filename);
-        // ASCII decoding keeps one character per byte, so the string offsets below match the byte
-        // offsets of the ID3v1 layout.
-        var strData = Encoding.ASCII.GetString(tagData);
+        // Latin-1 decoding keeps one character per byte with the same value, so the string offsets
+        // below match the byte offsets of the ID3v1 layout.
+        var strData = Encoding.Latin1.GetString(tagData);
         if (string.IsNullOrEmpty(strData))
         {
             id3.HaveTag = false;
@@ -121,12 +121,11 @@ public sealed class Id3TagV1Editor
     }
 
     /// <summary>
-    /// Parses one character as a digit. Any non-digit gives 0.
+    /// Returns the byte value of one character.
     /// </summary>
     private int GetIntTag(string dataString, int startPoint)
     {
-        var thisInt = 0;
-        int.TryParse(dataString.Substring(startPoint, 1), out thisInt);
+        var thisInt = (int)dataString[startPoint];
         return thisInt;
     }
 
@@ -138,7 +137,7 @@ public sealed class Id3TagV1Editor
     {
         var id3Data = new byte[128];
         Array.Clear(id3Data, 0, 128);
-        var fileStream = new FileStream(filename, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite);
+        var fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         try
         {
             if (fileStream.Length > 128)
