@@ -161,6 +161,9 @@ public sealed class MarkerCollection : CollectionBase
                 // the source list duplicates. The flag is restored even if the copy throws.
                 this.hasDefaultMarkers = false;
                 this.Clear();
+                this.playHead = null;
+                this.selectionStartMarker = null;
+                this.selectionEndMarker = null;
                 for (var i = 0; i < value.Count; i++)
                 {
                     if (value[i] == null)
