@@ -74,6 +74,7 @@ public sealed class WaveBuffer : IDisposable
         if (disposed == false)
         {
             IsPlaying = false;
+            lock (this)
             if (headerPtr != IntPtr.Zero)
             {
                 // Unprepare runs before either block is freed so WinMM no longer refers to the
