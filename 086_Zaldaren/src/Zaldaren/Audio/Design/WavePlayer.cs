@@ -182,12 +182,12 @@ namespace Zaldaren.Audio.Design
         //  this can be closed by call to closefile...
         private void OpenDevice()
         {
-            // An already open device is reset rather than reopened. A successful reset clears the
-            // handle, so the next Play opens the device afresh.
+            // An already open device is closed, after its buffers are freed, and opened again, so
+            // the current format and device are used.
             if (waveoutHandle != IntPtr.Zero)
             {
-                ResetDevice();
-                return;
+                FreeBuffers();
+                CloseDevice();
             }
 
             // Falls back to device 0 when the chosen device will not open. A failure there is not
@@ -207,8 +207,7 @@ namespace Zaldaren.Audio.Design
         {
             if (waveoutHandle == IntPtr.Zero)
                 return;
-            if (WinMmWrapper.Try(WinMmWrapper.waveOutReset(waveoutHandle)))
-                waveoutHandle = IntPtr.Zero;
+            WinMmWrapper.Try(WinMmWrapper.waveOutReset(waveoutHandle));
             GC.KeepAlive(this);
         }
 
@@ -284,7 +283,7 @@ namespace Zaldaren.Audio.Design
                         else if (currentdatablock != null && !ReferenceEquals(currentdatablock, todatablock))
                         {
                             // When the block chain continues, the loop moves to the next block
-                            // without writing a value in this slot.
+                            // and fills this slot from it.
                             currentdatablock = currentdatablock.Next;
                             if (currentdatablock != null)
                             {
@@ -292,6 +291,7 @@ namespace Zaldaren.Audio.Design
                                 // The seek offset is in bytes, so the sample start is doubled for
                                 // 16-bit data; the 8-bit branch below passes it unscaled.
                                 currentsourcefile.SeekFromDataStart(currentdatablock.SourceFileSampleStart * 2L);
+                                i--;
                             }
                         }
                         else
@@ -319,7 +319,7 @@ namespace Zaldaren.Audio.Design
                         {
                             currentdatablock = null;
                             currentsourcefile = null;
-                            Marshal.WriteByte(data, i, (byte)127); //silence...
+                            Marshal.WriteByte(data, i, (byte)128); //silence...
                         }
                         else if (currentdatablock != null && !ReferenceEquals(currentdatablock, todatablock))
                         {
@@ -328,13 +328,14 @@ namespace Zaldaren.Audio.Design
                             {
                                 currentsourcefile = currentdatablock.SourceFile;
                                 currentsourcefile.SeekFromDataStart(currentdatablock.SourceFileSampleStart);
+                                i--;
                             }
                         }
                         else
                         {
                             currentdatablock = null;
                             currentsourcefile = null;
-                            Marshal.WriteByte(data, i, (byte)127); //silence...
+                            Marshal.WriteByte(data, i, (byte)128); //silence...
                         }
                     }
                     else
@@ -364,9 +365,9 @@ namespace Zaldaren.Audio.Design
                 if (currentbuffer1 != null)
                 {
                     moredata = fillbuffercallBack(currentbuffer1.Data, currentbuffer1.Size);
-                    // A failed Play leaves the thread without resetting playing or raising the
-                    // done event.
-                    if (!currentbuffer1.Play()) return; //buffer exception handler.
+                    // A failed Play ends the loop, so playing is reset and the done event is
+                    // raised.
+                    if (!currentbuffer1.Play()) break; //buffer exception handler.
                 }
 
                 //keeps us out of an out of sync thread..... kills the app if we dont have
@@ -378,7 +379,7 @@ namespace Zaldaren.Audio.Design
                 if (moredata && currentbuffer2 != null)
                 {
                     moredata = fillbuffercallBack(currentbuffer2.Data, currentbuffer2.Size);
-                    if (!currentbuffer2.Play()) return;
+                    if (!currentbuffer2.Play()) break;
                 }
 
                 if (currentbuffer1 != null)
@@ -387,7 +388,7 @@ namespace Zaldaren.Audio.Design
                 if (moredata && currentbuffer3 != null)
                 {
                     moredata = fillbuffercallBack(currentbuffer3.Data, currentbuffer3.Size);
-                    if (!currentbuffer3.Play()) return;
+                    if (!currentbuffer3.Play()) break;
                 }
 
                 if (currentbuffer2 != null)
@@ -463,15 +464,15 @@ namespace Zaldaren.Audio.Design
             if (fromsample > 0)
             {
                 currentdatablock = workingfile.GetDataBlockFromSample((long)Math.Max(fromsample, 0));
-                currentsourcefile = currentdatablock.SourceFile;
+                currentsourcefile = currentdatablock?.SourceFile;
             }
+
+            if (currentdatablock == null || currentsourcefile == null)
+                return false;
 
             // The start position is relative to the block that holds fromsample; negative starts
             // are treated as 0.
             currentsourcefile.CurrentSample = currentdatablock.RelativeTo((long)Math.Max(fromsample, 0));
-
-            if (currentdatablock == null || currentsourcefile == null)
-                return false;
 
             // Buffers are created only after the device is open, because each one is prepared
             // against the current handle.
@@ -485,10 +486,10 @@ namespace Zaldaren.Audio.Design
             if (AudioHelper.IsVista)
                 playbackthread.Priority = ThreadPriority.AboveNormal; //it works without it, but not always?
 
+            // Set before Start, so the thread's clearing at the end is never overwritten.
+            playing = true;
             playbackthread.Start();
 
-            // Set after Start, so the thread may already have finished and cleared it.
-            playing = true;
             return true;
         }
 
