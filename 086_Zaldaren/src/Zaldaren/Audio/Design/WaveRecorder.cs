@@ -177,11 +177,13 @@ namespace Zaldaren.Audio.Design
                 if (!levelsOnly)
                 {
                     recordStream = new FileStream(recordAudioProperties.Filename, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.Read);
+                    recordStream.SetLength(44);
                     // Leaves room for the 44-byte wave header; sizes are written into it when
                     // recording stops.
                     recordStream.Seek(44, SeekOrigin.Begin);
                 }
 
+                Recording = true;
                 recordingTask = this.jtf
                     .RunAsync(RecordAsync);
 
@@ -376,8 +378,6 @@ namespace Zaldaren.Audio.Design
 
         private void RecordingThreadProc()
         {
-            Recording = true;
-
             // The first buffer is queued before the loop so one buffer is always with the device
             // while the other is saved.
             currentBuffer1.Record();
@@ -417,7 +417,8 @@ namespace Zaldaren.Audio.Design
                 //set datalength of the wave file...
                 recordStream.Seek(4, SeekOrigin.Begin);
                 Span<uint> length = [byteCount];
-                recordStream.Write(MemoryMarshal.AsBytes(length));
+                Span<uint> riffLength = [byteCount + 36];
+                recordStream.Write(MemoryMarshal.AsBytes(riffLength));
                 //length of the data chunk.
                 recordStream.Seek(40, SeekOrigin.Begin);
                 recordStream.Write(MemoryMarshal.AsBytes(length));
