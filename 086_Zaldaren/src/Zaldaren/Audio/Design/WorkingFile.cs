@@ -370,7 +370,7 @@ namespace Zaldaren.Audio.Design
             // Canonical RIFF/WAVE header with a 16-byte PCM fmt chunk; the fields below must be
             // written in exactly this order.
             binarywriter.Write(ConvertStringToByteArray("RIFF"));
-            binarywriter.Write(waveprops.DataSize);
+            binarywriter.Write(waveprops.DataSize + 36);
             binarywriter.Write(ConvertStringToByteArray("WAVE"));
             binarywriter.Write(ConvertStringToByteArray("fmt "));
 
@@ -566,7 +566,7 @@ namespace Zaldaren.Audio.Design
             long bufferpos = 0;
             long readsize = BUFF_SIZE;
 
-            long totalsamples = tosample;
+            long totalsamples = tosample - fromsample;
 
             DataBlock temp = this.GetDB(fromsample);
 
@@ -1080,12 +1080,15 @@ namespace Zaldaren.Audio.Design
                 return false;
             samplesadded = source.AudioProperties.SampleCount;
             DataBlock newdb = new DataBlock(source, 0, source.AudioProperties.SampleCount);
-            // Appending links after the last block. With no root this leaves the new block
-            // unlinked.
+            // Appending links after the last block. With no root the new block becomes the
+            // root.
             DataBlock lastdb = this.LastBlock;
             newdb.Previous = lastdb;
             if (lastdb != null)
                 lastdb.Next = newdb;
+
+            if (this.rootblock == null)
+                this.rootblock = newdb;
 
             return true;
         }
@@ -1152,7 +1155,7 @@ namespace Zaldaren.Audio.Design
                         fileiswav = WaveFile.IsWavFileType(filename);
 
                     // Filename has wav extension but is not a wavfile...
-                    if (fileiswav && (f != AudioDefaultsSettings.FileExtentionWav))
+                    if (!fileiswav && (f == AudioDefaultsSettings.FileExtentionWav))
                     {
                         Zaldaren.Windows.Forms.MessageBoxEx.ShowWarning(string.Format(Resources.MessageIsNotAValidFile, filename));
                         return false;
@@ -1658,11 +1661,11 @@ namespace Zaldaren.Audio.Design
             }
             else if (pasteatsample > this.SamplesCount)
             {
-                relative = temp.SamplesCount;
+                relative = temp.SourceFileSampleEnd;
             }
             else if (pasteatsample == this.SamplesCount)
             {
-                relative = pasteatsample;
+                relative = temp.SourceFileSampleEnd;
             }
 
             // The pasted blocks are fresh copies, so one copied set can be pasted more than once
@@ -3036,13 +3039,13 @@ namespace Zaldaren.Audio.Design
                             viewdata[viewpos] = this.currentblock.Normalized8BitValue(sfile.ReadInt8);
                             if (cn == 0)
                             {
-                                sfile.Step(tods - 2);
+                                sfile.Step(tods - 1);
                                 cn = 1;
 
                             }
                             else
                             {
-                                sfile.Step(fdt - 2);
+                                sfile.Step(fdt - 1);
                                 cn = 0;
 
                             }
