@@ -3391,6 +3391,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                                     }
                                 }
                             }
+                            return false;
                         }
                         finally
                         {
@@ -3427,8 +3428,8 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                     return true;
                 }
             }
-            // Files that are neither MP3 nor WAV, MP3s whose header cannot be read, and MP3s when
-            // convertwav is false all return true with filePath unchanged.
+            // Files that are neither MP3 nor WAV, and MP3s when convertwav is false, return true
+            // with filePath unchanged.
             return true;
         }
 
@@ -3519,6 +3520,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                     {
                         if (mp3file)
                         {
+                            bool resampled = false;
                             Mp3Header info = new Mp3Header();
                             try
                             {
@@ -3535,6 +3537,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                                         {
                                             Step();
                                             this.DoUpdateProgress(100);
+                                            resampled = true;
                                             AudioConversion.AddTempFile(temptempfile);
                                             if (conversion.InternalMp32Wav(temptempfile, pcmfilename, audioprops, null, statusmessage))
                                             {
@@ -3562,6 +3565,18 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                             finally
                             {
                                 info = null;
+                            }
+                            if (tempfilenames[i] == null)
+                            {
+                                tempfilenames[i] = string.Empty;
+                                this.invalidfiles.Add(filePath);
+                                Step();
+                                this.DoUpdateProgress(100);
+                                if (!resampled)
+                                {
+                                    Step();
+                                    this.DoUpdateProgress(100);
+                                }
                             }
                         }
                         else if (wavfile)
@@ -3672,6 +3687,26 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             CloseProgress();
         }
 
+        private void ExportAndCloseProgress() => CloseProgressAfter(Export);
+
+        private void ExportSlidesAndCloseProgress() => CloseProgressAfter(ExportSlides);
+
+        private void CloseProgressAfter(ThreadStart export)
+        {
+            try
+            {
+                export();
+            }
+            catch (Exception ex)
+            {
+                MessageBoxEx.ShowError(ex.Message, MessageBoxButtons.OK);
+            }
+            finally
+            {
+                CloseProgress();
+            }
+        }
+
         /// <summary>
         /// The export slides.
         /// </summary>
@@ -3732,7 +3767,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             this.exportwav = !exportAsMp3;
             editor.Stop();
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
-            Thread thread = new Thread(this.ExportSlides);
+            Thread thread = new Thread(this.ExportSlidesAndCloseProgress);
             thread.Priority = ThreadPriority.Highest;
             thread.Start();
             this.ShowProgress();
@@ -3749,7 +3784,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             exportwav = wav;
             editor.Stop();
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
-            Thread thread = new Thread(this.Export);
+            Thread thread = new Thread(this.ExportAndCloseProgress);
             thread.Priority = ThreadPriority.Highest;
             thread.Start();
             this.ShowProgress();
@@ -3809,10 +3844,23 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             return loadsuccess;
         }
 
+        private void EnsureProgressForm()
+        {
+            if (progressform == null)
+            {
+                progressform = new AudioProgressForm
+                {
+                    Size = new System.Drawing.Size(336, 277)
+                };
+                progressform.Shown += new EventHandler(this.progressform_Shown);
+            }
+        }
+
         public AudioEditorLoadResult AppendFile(string filePath)
         {
             filename = filePath;
             editor.Stop();
+            EnsureProgressForm();
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.AppendFile);
             thread.Priority = ThreadPriority.Highest;
