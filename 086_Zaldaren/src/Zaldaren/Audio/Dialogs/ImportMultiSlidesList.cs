@@ -437,7 +437,7 @@ namespace Zaldaren.Audio.Dialogs
         private bool StandaloneConvertFiles(List<AudioListItem> files, bool conversionCancellable)
         {
             AudioProgress.ConvertFiles(files, TempPath, conversionCancellable);
-            return true;
+            return files.All(file => String.IsNullOrEmpty(file.Mp3FilePath) || File.Exists(file.Mp3FilePath));
         }
 
         private void EditorOkButtonClick(object sender, System.EventArgs e)
@@ -467,8 +467,8 @@ namespace Zaldaren.Audio.Dialogs
                     if (slide != null)
                     {
                         AudioListItem audioListItem = this.GetAudioListItem(item.Index);
-                        // A path that is set but whose file was not produced is handled like a
-                        // removal, so the slide loses its audio and is marked as deleted.
+                        // An empty path marks a removal, so the slide loses its audio and is
+                        // marked as deleted.
                         if (!String.IsNullOrEmpty(item.PcmWaveFileName) && File.Exists(item.PcmWaveFileName))
                         {
                             // The slide and the matching caller item are both updated so the
@@ -527,6 +527,10 @@ namespace Zaldaren.Audio.Dialogs
                 using (var progress = new AudioProgress())
                 {
                     progress.ConvertFilesToPcmWave(audioListItems, frequency, TempPath, AudioStatusType.Saving);
+                    if (audioListItems.Any(item => !String.IsNullOrEmpty(item.PcmWaveFileName) && !File.Exists(item.PcmWaveFileName)))
+                    {
+                        return false;
+                    }
                 }
             }
             return true;
