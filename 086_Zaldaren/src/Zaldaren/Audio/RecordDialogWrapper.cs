@@ -109,11 +109,11 @@ namespace Zaldaren.Audio
                     recorderform.AudioPod.ClearRecordingTemp();
                     if (finalfiles != null && finalfiles.Count == 1)
                     {
-                        // A source path under tempFolder means the audio was recorded here rather
-                        // than imported, so a status label replaces the path as the displayed
-                        // original name.
+                        // A source path under the recording's folder means the audio was recorded
+                        // here rather than imported, so a status label replaces the path as the
+                        // displayed original name.
                         finalfiles[0].OriginalFileName = 
-                            recorderform.AudioPod.OriginalFileName.Contains(tempFolder, System.StringComparison.OrdinalIgnoreCase)
+                            recorderform.AudioPod.OriginalFileName.Contains(System.IO.Path.GetDirectoryName(props.Filename), System.StringComparison.OrdinalIgnoreCase)
                             ? Properties.Resources.StatusRecording
                             : recorderform.AudioPod.OriginalFileName;
                         audioListItem = new AudioListItem(finalfiles[0].PcmWaveFileName)
