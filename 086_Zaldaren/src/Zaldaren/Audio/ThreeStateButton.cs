@@ -129,14 +129,13 @@ namespace Zaldaren.Audio
 				// example, 132/3 gives 44 per frame. A narrower image is drawn whole.
 				int imagestrip = image.Width > 44 ? image.Width / this.StateCount : image.Width;
 				int imagestate = 0; //NORMAL
-				// The hover frame (index 1) and pressed frame (index 2) are used only when
-				// StateCount is at least 2. A pressed state with only two states reads past the
-				// strip.
+				// The hover frame (index 1) is used only when StateCount is at least 2, and the
+				// pressed frame (index 2) only when StateCount is at least 3.
 				if (this.IsMouseInControl && this.StateCount>=2) 
 					imagestate = imagestrip;
 				if (this.IsMouseDown || this.Down)
 				{
-					if (this.StateCount >= 2)
+					if (this.StateCount >= 3)
 						imagestate = imagestrip * 2;
 				}
 				// if we are in design mode, reset to NORMAL
@@ -245,6 +244,7 @@ namespace Zaldaren.Audio
 		/// </summary>
 		protected override void OnClick(EventArgs e)
 		{
+			base.OnClick(e);
 
 			// Pumps pending messages so the pressed frame can paint before the invalidate below;
 			// re-entrant events may run here.
