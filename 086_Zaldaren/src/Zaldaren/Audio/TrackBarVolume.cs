@@ -108,6 +108,7 @@ public sealed class TrackBarVolume : TrackBar
             // Paints the parent's background instead, and returning here keeps the native erase
             // from painting over it.
             ErasePaintBackground(m);
+            m.Result = (nint)1;
             return; //don't call base
         }
         else if (m.Msg == (int)Messages.WM_CAPTURECHANGED)
@@ -238,7 +239,7 @@ public sealed class TrackBarVolume : TrackBar
                                 for (int i = 0; i < ticks - 1; i++)
                                 {
                                     int y = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i * TickFrequency, 0);
-                                    if (tickLocation > -1)
+                                    if (y > -1)
                                         g.DrawLine(SystemPens.ControlDark, tickLocation, y, tickLocation + 2, y);
                                 }
 
@@ -319,7 +320,7 @@ public sealed class TrackBarVolume : TrackBar
                                         for (int i = 0; i < ticks - 1; i++)
                                         {
                                             int y = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i * TickFrequency, 0);
-                                            if (tickLocation > -1)
+                                            if (y > -1)
                                                 g.DrawLine(Pens.Black, tickLocation, y, tickLocation + 2, y);
                                         }
 
