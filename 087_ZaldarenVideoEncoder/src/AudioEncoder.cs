@@ -131,13 +131,12 @@ public sealed class AudioEncoder : FfmpegEncoderBase
                 }
 
                 var progressmatch = ProgressRegex.Match(e.Data);
-                if (progressmatch.Success)
+                if (progressmatch.Success && fileDuration > TimeSpan.Zero)
                 {
                     var timefromregex = TimeSpan.Parse(progressmatch.Groups["time"].Value, CultureInfo.InvariantCulture);
 
-                    // If no duration was found, fileDuration is zero. The division then gives
-                    // infinity or NaN, and the cast to short gives an undefined value. Example:
-                    // 30s of a 120s file gives 25.
+                    // If no duration was found, fileDuration is zero and no progress is reported.
+                    // Example: 30s of a 120s file gives 25.
                     short progressPercent = (short)Math.Round(timefromregex.TotalSeconds / fileDuration.TotalSeconds * 100.0);
                     NotifyProgress(progressPercent);
                 }
