@@ -50,26 +50,40 @@ public static class AudioVideoExtractor
                 });
         }
 
-        if (File.Exists(tempAudioPath))
+        try
         {
-            // FileShare.ReadWrite lets the read succeed even if another handle to the temp file is
-            // still open.
-            using (var fs = File.Open(tempAudioPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            if (File.Exists(tempAudioPath))
             {
-                //convert to byte[] for case data
-                try
+                // FileShare.ReadWrite lets the read succeed even if another handle to the temp file is
+                // still open.
+                using (var fs = File.Open(tempAudioPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    return fs.ToArray();
-                }
-                catch
-                {
-                    // Any read failure gives an empty array, the same as a missing output file, so
-                    // callers get no result rather than an exception.
-                    return [];
+                    //convert to byte[] for case data
+                    try
+                    {
+                        return fs.ToArray();
+                    }
+                    catch
+                    {
+                        // Any read failure gives an empty array, the same as a missing output file, so
+                        // callers get no result rather than an exception.
+                        return [];
+                    }
                 }
             }
-        }
 
-        return [];
+            return [];
+        }
+        finally
+        {
+            try
+            {
+                File.Delete(tempAudioPath);
+            }
+            catch (IOException)
+            {
+                // The temp file could not be removed; the extracted data is still returned.
+            }
+        }
     }
 }
