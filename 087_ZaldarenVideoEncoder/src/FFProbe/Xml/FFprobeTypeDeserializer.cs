@@ -64,14 +64,15 @@ namespace Zaldaren.Video.Encoder.FFProbe.Xml
         private static string RemoveInvalidXmlChars(string text)
         {
             // Each char for which XmlConvert.IsXmlChar is false, such as U+0001, is dropped before
-            // parsing, since the reader runs with CheckCharacters off.
-            return new string(text.Where(XmlConvert.IsXmlChar).ToArray());
+            // parsing unless it is part of a valid surrogate pair, since the reader runs with CheckCharacters off.
+            return new string(text.Where((c, i) => XmlConvert.IsXmlChar(c) || char.IsSurrogatePair(text, i) || (i > 0 && char.IsSurrogatePair(text, i - 1))).ToArray());
         }
 
         private static XmlReaderSettings MakeXmlReaderSettings(XmlSchemaSet schemaSet)
         {
             // We Initially Validate The Schema Within The XmlSchemaSet Itself.
             // This Is Because If Someone Uses Their Own Schema This Operation Will Throw.
+            schemaSet.ValidationEventHandler -= OnXmlSchemaSetValidationEventHandler;
             schemaSet.ValidationEventHandler += OnXmlSchemaSetValidationEventHandler;
 
             var readerSettings = new XmlReaderSettings
