@@ -34,17 +34,18 @@ namespace Zaldaren.Video.Encoder.Internal
                 // With items A, B, C that have tokens a, b, c, A gets (in, a), B gets (a, b) and C
                 // gets (b, out). A single item gets (in, out).
                 var currentToken = FilterChainStart;
+                var index = 0;
 
                 foreach (var filterChainItem in filterChainItems)
                 {
                     var previousToken = currentToken;
                     var nextToken = filterChainItem.FilterChainToken;
-                    if (filterChainItems.IndexOf(filterChainItem) != 0)
+                    if (index != 0)
                     {
                         builder.Append(", ");
                     }
 
-                    if (filterChainItems.IndexOf(filterChainItem) == filterChainItems.Count - 1)
+                    if (index == filterChainItems.Count - 1)
                     {
                         nextToken = FilterChainEnd;
                     }
@@ -54,6 +55,7 @@ namespace Zaldaren.Video.Encoder.Internal
                     }
 
                     builder.Append(filterChainItem.ToString(previousToken, nextToken));
+                    index++;
                 }
 
                 builder.Append('"');
