@@ -643,9 +643,19 @@ namespace Zaldaren.Video.Encoder
                     p.BeginErrorReadLine();
                     p.BeginOutputReadLine();
 
-                    // The wait is capped at 30 seconds. After that, the method goes on with
-                    // whatever image file exists.
-                    p.WaitForExit(30000);
+                    // The wait is capped at 30 seconds. After that, the encoder is stopped and the
+                    // method goes on with whatever image file exists.
+                    if (!p.WaitForExit(30000))
+                    {
+                        try
+                        {
+                            p.Kill();
+                            p.WaitForExit();
+                        }
+                        catch (Exception)
+                        {
+                        }
+                    }
                 }
                 finally
                 {
@@ -854,12 +864,15 @@ namespace Zaldaren.Video.Encoder
                         encodingprocess.BeginErrorReadLine();
                         encodingprocess.BeginOutputReadLine();
                         encodingprocess.WaitForExit();
+                        ExitCode = encodingprocess.ExitCode;
                     }
                 }
                 finally
                 {
                     encodingprocess.ErrorDataReceived -= encodingprocess_ErrorDataReceived;
                     encodingprocess.OutputDataReceived -= encodingprocess_OutputDataReceived;
+                    encodingprocess.Dispose();
+                    encodingprocess = null;
                 }
             }
             else
@@ -872,8 +885,10 @@ namespace Zaldaren.Video.Encoder
                 {
                     BatchProcesses.Clear();
 
+                    encodingduration = 0;
                     foreach (VideoChunk chunk in VideoChunks)
                     {
+                        encodingduration += chunk.Duration;
                         AddBatchProcessInfo(chunk.StartTime, chunk.Duration, false);
                     }
 
@@ -885,6 +900,7 @@ namespace Zaldaren.Video.Encoder
                             x.Process.BeginErrorReadLine();
                             x.Process.WaitForExit();
                         }
+                        x.Process.Dispose();
                     }
                     CombineBatchFiles(false);
                 }
@@ -951,12 +967,20 @@ namespace Zaldaren.Video.Encoder
                     AddBatchProcessInfo(chunk.StartTime, chunk.Duration, true);
                 }
                 // Unlike Encode, all chunk processes start at once and run in parallel. The last
-                // one to exit starts the combine.
-                foreach (var x in BatchProcesses)
+                // one to exit starts the combine. The lock holds back exit handlers until every
+                // chunk has been started.
+                lock (BatchProcesses)
                 {
-                    if (TryStartProcess(x.Process, 3))
+                    foreach (var x in BatchProcesses)
                     {
-                        x.Process.BeginErrorReadLine();
+                        if (TryStartProcess(x.Process, 3))
+                        {
+                            x.Process.BeginErrorReadLine();
+                        }
+                        else
+                        {
+                            encodeprocess_Exited(x.Process, EventArgs.Empty);
+                        }
                     }
                 }
             }
@@ -966,7 +990,7 @@ namespace Zaldaren.Video.Encoder
 
         /// <summary>
         /// Each chunk writes to its own GUID-named AVI in the temp folder, so parallel chunks never
-        /// share an output file. The asyncOp argument is not used here.
+        /// share an output file. With asyncOp set, the chunk's exit is handled by encodeprocess_Exited.
         /// </summary>
         private void AddBatchProcessInfo(int startTime, int duration, bool asyncOp)
         {
@@ -977,7 +1001,10 @@ namespace Zaldaren.Video.Encoder
             p.StartInfo.Arguments = GetFFmpegString(SourceFile, tempfile, FFCodec.AVI, TimeSpan.FromMilliseconds(duration), TimeSpan.FromMilliseconds(startTime));
 
             p.ErrorDataReceived += encodeprocess_ErrorDataReceived;
-            p.Exited += encodeprocess_Exited;
+            if (asyncOp)
+            {
+                p.Exited += encodeprocess_Exited;
+            }
 
             BatchProcesses.Add(new BatchProcessInfo(p, duration, tempfile));
         }
@@ -1155,27 +1182,30 @@ namespace Zaldaren.Video.Encoder
             }
             else
             {
-                var info = GetInfoForProcess(sender as Process);
-                if (info != null)
+                lock (BatchProcesses)
                 {
-                    info.Process.Dispose();
-                    info.Process = null;
-                }
-                // A chunk's Process is set to null once it has exited, so any non-null entry means
-                // a chunk is still running and combining must wait.
-                foreach (var x in BatchProcesses)
-                {
-                    if (x.Process != null)
+                    var info = GetInfoForProcess(sender as Process);
+                    if (info != null)
                     {
-                        //process has not exited yet
-                        return;
+                        info.Process.Dispose();
+                        info.Process = null;
                     }
-                }
-                // In the synchronous Encode path the caller runs CombineBatchFiles itself after
-                // waiting on every chunk, so combining here too would run it twice.
-                if (!synchronous)
-                {
-                    CombineBatchFiles(true);
+                    // A chunk's Process is set to null once it has exited, so any non-null entry means
+                    // a chunk is still running and combining must wait.
+                    foreach (var x in BatchProcesses)
+                    {
+                        if (x.Process != null)
+                        {
+                            //process has not exited yet
+                            return;
+                        }
+                    }
+                    // In the synchronous Encode path the caller runs CombineBatchFiles itself after
+                    // waiting on every chunk, so combining here too would run it twice.
+                    if (!synchronous)
+                    {
+                        CombineBatchFiles(true);
+                    }
                 }
             }
         }
@@ -1210,7 +1240,10 @@ namespace Zaldaren.Video.Encoder
                 var writer = new BinaryWriter(stream);
                 foreach (var x in BatchProcesses)
                 {
-                    writer.Write(File.ReadAllBytes(x.FileName));
+                    if (File.Exists(x.FileName))
+                    {
+                        writer.Write(File.ReadAllBytes(x.FileName));
+                    }
                 }
                 writer.Close();
                 stream.Close();
