@@ -38,8 +38,7 @@ public sealed class QuizmakerImportHelper : InfiniteLifetimeMarshalByRefObject
         {
             // Only the transition from zero to one unpacks, so nested or repeated opens do not
             // extract again.
-            this.openCount++;
-            if (this.openCount == 1)
+            if (this.openCount == 0)
             {
                 // Skips extraction when the executable is already in the target folder, so a
                 // folder unpacked by an earlier run is reused as is.
@@ -50,6 +49,7 @@ public sealed class QuizmakerImportHelper : InfiniteLifetimeMarshalByRefObject
                     Zaldaren.IO.Zip.UnZipFiles(zipFile, this.assemblypath);
                 }
             }
+            this.openCount++;
         }
     }
 
@@ -108,9 +108,11 @@ public sealed class QuizmakerImportHelper : InfiniteLifetimeMarshalByRefObject
                     storyFileType.InvokeMember("SaveToFile", BindingFlags.InvokeMethod, null, story1, [newFilePath]);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // just ignore silently
+                // report silently and signal failure to the caller
+                Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
+                return false;
             }
             finally
             {
@@ -121,7 +123,7 @@ public sealed class QuizmakerImportHelper : InfiniteLifetimeMarshalByRefObject
             }
         }
 
-        // Always returns true, even if the conversion failed silently.
+        // Reached only when the conversion did not throw.
         return true;
     }
 
@@ -181,9 +183,10 @@ public sealed class QuizmakerImportHelper : InfiniteLifetimeMarshalByRefObject
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // just ignore silently
+                // report silently and return null
+                Instances.ErrorReporter.SendSilentlyAsync(ex).Forget();
             }
             finally
             {
@@ -192,7 +195,7 @@ public sealed class QuizmakerImportHelper : InfiniteLifetimeMarshalByRefObject
             }
         }
 
-        // Null when loading or conversion failed, because exceptions are swallowed.
+        // Null when loading or conversion failed, because exceptions are reported and not rethrown.
         return retVal;
     }
 
