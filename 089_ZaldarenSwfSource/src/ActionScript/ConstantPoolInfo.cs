@@ -19,6 +19,7 @@ namespace Zaldaren.SwfSource.ActionScript
 		private Collection<NamespaceInfo> _namespaces = new Collection<NamespaceInfo>();
 		private Collection<NamespaceSet> _namespaceSets = new Collection<NamespaceSet>();
 		private Collection<Multiname> _multinames = new Collection<Multiname>();
+		private Collection<string> _parsedStrings = new Collection<string>();
 		
 		#endregion
 		
@@ -169,7 +170,7 @@ namespace Zaldaren.SwfSource.ActionScript
 			ASWriter.WriteU30( writer, (uint)( _strings.Count == 0 ? 0 : _strings.Count + 1 ) );
 			foreach( var s in _strings )
 			{
-				if( s.StartsWith( "file:" ) )
+				if( s.StartsWith( "file:" ) && !IsParsedString( s ) )
 				{
 					var fileName = s.Substring( 5 );
 					ASWriter.WriteFile( writer, fileName );
@@ -241,7 +242,9 @@ namespace Zaldaren.SwfSource.ActionScript
 			}
 			for( uint s = 0; s < itemCount; s++ )
 			{
-				_strings.Add( ASReader.ReadString( reader ) );
+				var parsed = ASReader.ReadString( reader );
+				_strings.Add( parsed );
+				_parsedStrings.Add( parsed );
 			}
 			// namespaces
 			itemCount = ASReader.ReadU30( reader );
@@ -280,5 +283,17 @@ namespace Zaldaren.SwfSource.ActionScript
 		}
 		
 		#endregion IBitStreamWriteable Members
+
+		private bool IsParsedString( string value )
+		{
+			foreach( var p in _parsedStrings )
+			{
+				if( object.ReferenceEquals( p, value ) )
+				{
+					return true;
+				}
+			}
+			return false;
+		}
 	}
 }
