@@ -1302,7 +1302,7 @@ namespace Zaldaren.SwfSource.ActionScript
 
     /// <summary>
     /// Base of all trait kinds: name index, kind byte, then kind-specific data. The Metadata
-    /// collection is never written or read here.
+    /// collection follows only when the metadata bit of the kind byte is set.
     /// </summary>
     public abstract class TraitsInfo : IBitStreamWriteable, IBitStreamReadable
     {
@@ -1339,6 +1339,14 @@ namespace Zaldaren.SwfSource.ActionScript
             // already be part of Kind.
             writer.Write((byte)Kind);
             WriteData(writer);
+            if (((byte)Kind & 0x40) != 0)
+            {
+                ASWriter.WriteU30(writer, (uint)_metadata.Count);
+                foreach (uint metadata in _metadata)
+                {
+                    ASWriter.WriteU30(writer, metadata);
+                }
+            }
         }
 
         /// <summary>
@@ -1350,6 +1358,7 @@ namespace Zaldaren.SwfSource.ActionScript
             Name = ASReader.ReadU30(reader);
             Kind = (TraitsKind)reader.ReadByte();
             ReadData(reader);
+            ReadMetadata(reader);
         }
 
         /// <summary>
@@ -1359,10 +1368,11 @@ namespace Zaldaren.SwfSource.ActionScript
         public static TraitsInfo ReadFrom(BitStreamReader reader)
         {
             uint name = ASReader.ReadU30(reader);
-            TraitsKind kind = (TraitsKind)reader.ReadByte();
+            byte kindByte = reader.ReadByte();
+            TraitsKind kind = (TraitsKind)kindByte;
             
             TraitsInfo result;
-            switch (kind)
+            switch ((TraitsKind)(kindByte & 0x0F))
             {
                 case TraitsKind.Slot:
                     result = new TraitsSlot();
@@ -1392,7 +1402,20 @@ namespace Zaldaren.SwfSource.ActionScript
             result.Name = name;
             result.Kind = kind;
             result.ReadData(reader);
+            result.ReadMetadata(reader);
             return result;
+        }
+
+        private void ReadMetadata(BitStreamReader reader)
+        {
+            if (((byte)Kind & 0x40) != 0)
+            {
+                uint metadataCount = ASReader.ReadU30(reader);
+                for (uint i = 0; i < metadataCount; i++)
+                {
+                    _metadata.Add(ASReader.ReadU30(reader));
+                }
+            }
         }
         #endregion
 
