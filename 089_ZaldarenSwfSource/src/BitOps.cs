@@ -25,9 +25,8 @@ namespace Zaldaren.SwfSource
 			// The integer part is floored, so for negative input the fraction stays non-negative:
 			// -1.25 gives w = -2 and a fraction of 0.75.
 			short w = (short)Math.Floor(f);
-			// The fraction is scaled by 255, not 256, and truncated, so 1.5 packs to 0x017F (1 <<
-			// 8 | 127) rather than 0x0180.
-			short v = (short)((f - w) * 255);
+			// The fraction is scaled by 256 and truncated, so 1.5 packs to 0x0180 (1 << 8 | 128).
+			short v = (short)((f - w) * 256);
 			// An integer part outside the signed 8-bit range loses its high bits when shifted into
 			// the 16-bit result.
 			return (short)((w << 8) | v);
@@ -44,9 +43,9 @@ namespace Zaldaren.SwfSource
 			// The integer part is floored, so a negative value keeps a non-negative fraction in
 			// the low 16 bits, which FromFixedBits adds back.
 			int w = (int)Math.Floor(f);
-			// The fraction is scaled by 65535, not 65536, so 0.5 packs to 32767 and reads back
+			// The fraction is scaled by 65536, so 0.5 packs to 32768 and reads back
 			// through FromFixedBits(int) as exactly 0.5.
-			int v = (int)((f - w) * 65535);
+			int v = (int)((f - w) * 65536);
 			return (w << 16) | v;
 		}
 
@@ -336,8 +335,8 @@ namespace Zaldaren.SwfSource
         public static float FromFixedBits(short i)
         {
             // The arithmetic right shift keeps the sign of the integer byte, and the low byte is
-            // read as a fraction over 255 to match ToFixedBits16.
-            return (float)(i >> 8) + (float)((i & 0xFF)) / 255;
+            // read as a fraction over 256 to match ToFixedBits16.
+            return (float)(i >> 8) + (float)((i & 0xFF)) / 256;
         }
 
         /// <summary>
@@ -348,8 +347,8 @@ namespace Zaldaren.SwfSource
         public static float FromFixedBits(int i)
         {
             // The arithmetic right shift keeps the sign of the integer half, and the low 16 bits
-            // are read as a fraction over 65535 to match ToFixedBits32.
-            return (float)(i >> 16) + (float)((i & 0xFFFF)) / 65535;
+            // are read as a fraction over 65536 to match ToFixedBits32.
+            return (float)(i >> 16) + (float)((i & 0xFFFF)) / 65536;
         }
 
         /// <summary>
