@@ -38,7 +38,7 @@ namespace Zaldaren.SwfSource
 		{
 			// A new byte is fetched only at a byte boundary. Mid-byte, the partly consumed byte is
 			// returned and the stream does not move.
-			if (bitOffset == 8)
+			if (bitOffset == 8 && !this._peaked)
 			{
 				pendingChar = (byte)stream.ReadByte();
 				lastPosition = stream.Position;
@@ -118,9 +118,9 @@ namespace Zaldaren.SwfSource
                 // byte-aligned.
                 stream.Read(chars, 0, chars.Length);
 				s = Encoding.UTF8.GetString(chars, 0, chars.Length);
-                if (nullTerminate)
-				    stream.ReadByte();
             }
+            if (nullTerminate)
+                stream.ReadByte();
             
             return s;
         }
