@@ -181,10 +181,8 @@ namespace Zaldaren.SwfSource
                     }
                 }
                 Stream.Write(bytes, 0, read);
-                // A short read is taken as the end of the source. Any carried bits stay pending
+                // Reading continues until the source returns no bytes. Any carried bits stay pending
                 // until the next write or Flush.
-                if (read < bytes.Length)
-                    break;
             }
         }
 
@@ -323,8 +321,9 @@ namespace Zaldaren.SwfSource
             // keep sign and mantissa and replace the exponent, so the fraction lies in [0.5, 1)
             double f64frac = BitConverter.Int64BitsToDouble( ( ( 0x800FFFFFL & f64bit ) | 0x3FE00000L ) << 32 );
 
-            // extract exponent, remove the bias that double has and offset it into the 5 bit range
-            int f16exp = ( ( f64bit & 0x7FF00000 ) >>  20 ) - 1022 + 16;
+            // extract exponent, remove the bias that double has and offset it into the 5 bit range;
+            // the exponent is that of the value as 1.m, one less than that of the fraction
+            int f16exp = ( ( f64bit & 0x7FF00000 ) >>  20 ) - 1023 + 16;
             // A value whose exponent is outside the 5-bit range, too large or too small, is
             // written as zero and no error is raised.
             if( f16exp < 0 || f16exp > 0x1F ) return f16bit; // values out of range are packed as zero
@@ -340,9 +339,9 @@ namespace Zaldaren.SwfSource
 
             // pack mantissa segment
             const int scale = 1 << 10;
-            // The fraction in [0.5, 1) times 1024 lands in [512, 1024). This includes the leading
-            // 1 bit, so it overlaps the lowest exponent bit.
-            f16bit |=  (int) ( f64frac * scale );
+            // The fraction in [0.5, 1) times 2048 lands in [1024, 2048). The leading 1 bit is
+            // masked off, leaving the 10 mantissa bits.
+            f16bit |=  (int) ( f64frac * scale * 2 ) & ( scale - 1 );
 
             return f16bit;
         }
