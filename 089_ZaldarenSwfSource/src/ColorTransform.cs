@@ -19,11 +19,13 @@ namespace Zaldaren.SwfSource
             // expects.
             writer.WriteBits((byte)(_add.IsEmpty ? 0 : 1), 1);
             writer.WriteBits((byte)(_multiply.IsEmpty ? 0 : 1), 1);
-            // All six values are written whatever the flags say, while Read consumes only the sets
-            // whose flag is on. A round trip matches only when both flags are set.
-            writer.WritePackedBits(new int[] {
-                    _multiply.R, _multiply.G, _multiply.B,
-                    _add.R, _add.G, _add.B}, 4);
+            // Only the value sets whose flag is on are written, multiply before add, matching
+            // what Read consumes.
+            int[] values = _add.IsEmpty
+                ? (_multiply.IsEmpty ? new int[0] : new int[] { _multiply.R, _multiply.G, _multiply.B })
+                : (_multiply.IsEmpty ? new int[] { _add.R, _add.G, _add.B }
+                    : new int[] { _multiply.R, _multiply.G, _multiply.B, _add.R, _add.G, _add.B });
+            writer.WritePackedBits(values, 4);
         }
 
         /// <summary>
@@ -44,11 +46,11 @@ namespace Zaldaren.SwfSource
             // read first.
             if (hasMultiply)
             {
-                // The component fields are read unsigned here, with no sign extension, though the
-                // writer packs them as signed.
-                r = (int)reader.ReadBits(bits);
-                g = (int)reader.ReadBits(bits);
-                b = (int)reader.ReadBits(bits);
+                // The component fields are read as signed values, matching how the writer packs
+                // them.
+                r = ReadSigned(reader, bits);
+                g = ReadSigned(reader, bits);
+                b = ReadSigned(reader, bits);
 
                 // This FromArgb overload takes only r, g and b, and the alpha read into a is never
                 // used.
@@ -56,13 +58,20 @@ namespace Zaldaren.SwfSource
             }
             if (hasAdd)
             {
-                r = (int)reader.ReadBits(bits);
-                g = (int)reader.ReadBits(bits);
-                b = (int)reader.ReadBits(bits);
+                r = ReadSigned(reader, bits);
+                g = ReadSigned(reader, bits);
+                b = ReadSigned(reader, bits);
 
                 Add = TransformColor.FromArgb(r, g, b);
             }
             reader.Align();
+        }
+
+        private static int ReadSigned(BitStreamReader reader, uint bits)
+        {
+            int value = (int)reader.ReadBits(bits);
+            int shift = 32 - (int)bits;
+            return (value << shift) >> shift;
         }
 
         /// <summary>
