@@ -61,6 +61,12 @@ internal sealed class JvValue : IDisposable
 
         // Take a copy of the invalid message so it does not otherwise get consumed.
         JqNativeMethods.Jv messageValue = JqNativeMethods.GetInvalidMessage(JqNativeMethods.Copy(this.value));
+        if (JqNativeMethods.GetKind(messageValue) != JqNativeMethods.JvKind.String)
+        {
+            // A message that is not a string is dumped to compact JSON; DumpString consumes it.
+            messageValue = JqNativeMethods.DumpString(messageValue, JqNativeMethods.PrintCompactFlags);
+        }
+
         try
         {
             return JvToString(messageValue);
