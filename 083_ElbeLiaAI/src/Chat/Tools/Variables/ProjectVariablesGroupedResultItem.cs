@@ -40,7 +40,7 @@ internal sealed class ProjectVariablesGroupedResultItem : ToolGroupedResultItem
             "ListUsages" => string.Format(
                 CultureInfo.CurrentCulture,
                 Resources.ProjectVariablesToolNoUsagesFormat,
-                payload.Variable?.Name ?? string.Empty),
+                VariableMarkdownSanitizer.SanitizeForMarkdownInline(payload.Variable?.Name ?? string.Empty)),
             _ => FormatVariableMarkdown(payload.Variable)
         };
 
