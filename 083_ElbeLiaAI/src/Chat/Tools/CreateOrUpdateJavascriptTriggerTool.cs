@@ -155,6 +155,11 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
                 block = this.streamingBlockService.GetAllBlocks()
                     .LastOrDefault(b => b.SlideId == args.SlideId && b.Trigger?.UniqueKey == args.Id);
                 trigger = block?.Trigger;
+                if (trigger is not null)
+                {
+                    undoGroup.Add(slide.Triggers);
+                }
+
                 if (trigger is not null && !RestoreTrigger(block))
                 {
                     return ToolResult.Failure($"You provided invalid arguments, you provided the trigger ID {args.Id} however the slide {args.SlideId} does not contain that trigger. Please update the request and try again");
@@ -263,6 +268,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
 
                 using IUndoGroup group = UndoExtensions.UndoManager.BeginUndoGrouping(Resources.JsTriggerToolRestoreUndoAction);
                 this.activeBlockCoordinator.ActivateBlock(block, trigger.Guid, group);
+                group.Add(this.projectModelHelper.GetSlideBaseFromId(block.SlideId).Triggers);
                 RestoreTrigger(block);
                 using (this.triggerOperations.BeginUpdate())
                 {
