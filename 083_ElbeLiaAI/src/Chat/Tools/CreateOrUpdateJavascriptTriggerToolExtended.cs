@@ -191,6 +191,10 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended
                 // updated.
                 var block = streamingBlockService.GetAllBlocks().LastOrDefault(b => b.SlideId == args.SlideId && ((ICollectionItem)b.Trigger)?.UniqueKey == args.Id);
                 trigger = block?.Trigger;
+                if (trigger is not null)
+                {
+                    undoGroup.Add(triggers);
+                }
 
                 if (trigger is not null && RestoreTrigger(block) == false)
                 {
@@ -212,7 +216,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended
 
             string[] stateObjectIds = args.StateObjectIds;
             bool hasStateWatchSource =
-                (stateObjectIds is { Length: > 0 }) || !string.IsNullOrEmpty(args.TriggerSourceId);
+                (stateObjectIds?.Any(id => !string.IsNullOrWhiteSpace(id)) == true) || !string.IsNullOrEmpty(args.TriggerSourceId);
             if (!hasStateWatchSource)
             {
                 return FailureWithStreamingCleanup(
@@ -340,10 +344,10 @@ internal sealed class CreateOrUpdateJavascriptTriggerToolExtended
 
         if (args.Event == "OnStateChange")
         {
-            // For state changes, the first entry of StateObjectIds is the trigger source.
-            // TriggerSourceId is used only when that array is null or empty. For example,
+            // For state changes, the first non-blank entry of StateObjectIds is the trigger source.
+            // TriggerSourceId is used only when that array has no such entry. For example,
             // ["s1","s2"] with TriggerSourceId "s3" gives the source "s1".
-            string primaryShapeId = args.StateObjectIds is { Length: > 0 } ? args.StateObjectIds[0] : args.TriggerSourceId;
+            string primaryShapeId = args.StateObjectIds?.FirstOrDefault(id => !string.IsNullOrWhiteSpace(id)) ?? args.TriggerSourceId;
             if (!string.IsNullOrEmpty(primaryShapeId))
                 projectModelHelper.SetTriggerSourceExtended(trigger, primaryShapeId, TrackOldCollection);
         }
