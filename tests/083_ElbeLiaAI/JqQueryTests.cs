@@ -47,5 +47,17 @@ namespace Zaldaren.Tests.AI
             Assert.Null(result);
             Assert.Contains("cannot be added", error.ToolResponse.ToString());
         }
+
+        // A query may raise an error whose value is not a string (here an object): the assistant gets that value
+        // as compact JSON in the failure.
+        [Fact]
+        public async Task AnErrorRaisedWithAnObjectComesBackAsItsJson()
+        {
+            var (result, error) = await JqQueryRunner.ExecuteAsync(
+                new JqEngine(Logger), Logger, "error({\"slide\": .slides[0].id})", ProjectModelJson, CancellationToken.None);
+
+            Assert.Null(result);
+            Assert.Contains("{\"slide\":\"6Xk1\"}", error.ToolResponse.ToString());
+        }
     }
 }
