@@ -195,6 +195,20 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // The assistant's variables tool draws a random value only for a number variable: a random text variable is
+        // refused and nothing is added to the story.
+        [Fact]
+        public void ACallOfTheVariablesToolRefusesARandomTextVariable()
+        {
+            InNewStory((helper, jtf, file, slides) =>
+            {
+                var create = jtf.Run(() => helper.CallToolAsync(Call(nameof(ProjectVariablesTool),
+                    "{\"Action\":\"Create\",\"Name\":\"Code\",\"DataType\":\"String\",\"IsRandom\":true,\"RandomMin\":1,\"RandomMax\":9}")));
+                Assert.False(create.IsSuccessful);
+                Assert.DoesNotContain(file.Story.Variables.AsReadOnly(), v => v.Name == "Code");
+            });
+        }
+
         // The assistant's quiz tool checks where the questions go before it writes any: a slide layer is refused
         // with the id of its slide, and a plan-mode call over a slide is accepted and adds nothing. (Building the
         // question slide itself sets text, which needs WPF's text services that Mono lacks.)
