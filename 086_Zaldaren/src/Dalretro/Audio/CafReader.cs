@@ -149,7 +149,7 @@ namespace Dalretro.Audio
 
         public override byte[] ReadDataInBytes(int skipBytes)
         {
-            int len = GetLengthInBytes() - skipBytes;
+            int len = Math.Max(0, GetLengthInBytes() - skipBytes);
 
             return ReadDataInBytes(skipBytes, len);
         }
