@@ -72,7 +72,7 @@ namespace Dalretro.Audio
 		public override byte[] ReadDataInBytes(int skipBytes)
 		{
 			// Reads from skipBytes to the end of the stream.
-			int count = GetLengthInBytes() - skipBytes;
+			int count = System.Math.Max(0, GetLengthInBytes() - skipBytes);
 			return ReadDataInBytes(skipBytes, count);
 		}
 
