@@ -59,6 +59,26 @@ namespace Zaldaren.Tests.AudioEditor
             return Enumerable.Range(0, data.Length / 2).Select(i => BitConverter.ToInt16(data, i * 2)).ToArray();
         }
 
+        /// <summary>The wave written by ffmpeg into another file, with the given output options.</summary>
+        private string Encode(string wave, string name, string options)
+        {
+            var output = Path.Combine(dir, name);
+            using var process = Process.Start(new ProcessStartInfo("ffmpeg",
+                $"-nostdin -loglevel error -y -i \"{wave}\" {options} \"{output}\"")
+            {
+                UseShellExecute = false,
+            });
+            process!.WaitForExit();
+            Assert.Equal(0, process.ExitCode);
+            return output;
+        }
+
+        private static byte[] WaveData(string wave)
+        {
+            using var reader = new WaveReader(File.OpenRead(wave));
+            return reader.ReadData();
+        }
+
         private static Editor Open(string wave)
         {
             var editor = new Editor();
@@ -140,6 +160,14 @@ namespace Zaldaren.Tests.AudioEditor
                 editor.Paste();
                 Assert.Equal(Rate * 2, editor.WorkingFile.SamplesCount);
             });
+        }
+
+        [Fact]
+        public void ACafFileGivesTheSamplesOfItsWave()
+        {
+            var tone = Tone(0.1);
+            using var reader = new CafReader(File.OpenRead(Encode(tone, "tone.caf", "-c:a pcm_s16le")));
+            Assert.Equal(WaveData(tone), reader.ReadData());
         }
     }
 }
