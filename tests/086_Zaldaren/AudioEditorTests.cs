@@ -169,5 +169,13 @@ namespace Zaldaren.Tests.AudioEditor
             using var reader = new CafReader(File.OpenRead(Encode(tone, "tone.caf", "-c:a pcm_s16le")));
             Assert.Equal(WaveData(tone), reader.ReadData());
         }
+
+        [Fact]
+        public void AnAiffFileWithAChunkAfterItsSoundGivesTheSamplesOfItsWave()
+        {
+            var tone = Tone(0.1);
+            using var reader = new AiffReader(File.OpenRead(Encode(tone, "tone.aiff", "-write_id3v2 1")));
+            Assert.Equal(WaveData(tone), reader.ReadData());
+        }
     }
 }
