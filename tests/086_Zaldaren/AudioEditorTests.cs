@@ -177,5 +177,13 @@ namespace Zaldaren.Tests.AudioEditor
             using var reader = new AiffReader(File.OpenRead(Encode(tone, "tone.aiff", "-write_id3v2 1")));
             Assert.Equal(WaveData(tone), reader.ReadData());
         }
+
+        [Fact]
+        public void AnMp3FileWithALongTagIsReadFromItsFirstFrame()
+        {
+            var mp3 = Encode(Tone(1), "tone.mp3", "-c:a libmp3lame -metadata title=" + new string('x', 3000));
+            using var reader = new Mp3Reader(File.OpenRead(mp3));
+            Assert.Equal(reader.GetLengthInBytes(), reader.ReadData().Length);
+        }
     }
 }
