@@ -3327,13 +3327,13 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                 bool wavfile = false;
                 /* Check if is wav file*/
                 string extension = Path.GetExtension(filePath).ToLowerInvariant();
-                // The WAV content is checked only for a .wav extension, so wavfile is never true
-                // with another extension and the branch below is not reached.
+                // The WAV content is checked only for a .wav extension; a .wav file that is not a
+                // wave file is rejected.
                 if (extension == AudioDefaultsSettings.FileExtentionWav)
                 {
                     wavfile = WaveFile.IsWavFileType(filePath);
                 }
-                if (wavfile && extension != AudioDefaultsSettings.FileExtentionWav)
+                if (!wavfile && extension == AudioDefaultsSettings.FileExtentionWav)
                 {
                     MessageBoxEx.ShowWarning(string.Format(Resources.MessageIsNotAValidFile, filePath));
                     return false;
@@ -3505,7 +3505,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                     {
                         wavfile = WaveFile.IsWavFileType(filePath);
                     }
-                    if (wavfile && extension != AudioDefaultsSettings.FileExtentionWav)
+                    if (!wavfile && extension == AudioDefaultsSettings.FileExtentionWav)
                     {
                         // Every outcome makes two steps so the progress bar always reaches the
                         // total; failed files get an empty entry and are listed in InvalidFiles.
