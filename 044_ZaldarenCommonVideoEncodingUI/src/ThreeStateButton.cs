@@ -161,7 +161,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 				// pressed look without a mouse press.
 				if ( IsMouseDown || Down ) 
 				{
-					if ( StateCount >= 2 ) 
+					if ( StateCount >= 3 ) 
 						yoffset = spriteWidth * 2 ;
 				}
 				// The designer always shows the first state, whatever the mouse is doing.
@@ -275,8 +275,9 @@ namespace Zaldaren.Common.Video.Encoding.UI
 		/// </summary>
 		protected override void OnClick(EventArgs e)
 		{
+			base.OnClick(e);
+
 			// Pending messages are pumped before repainting so the pressed state can clear first.
-			// No Click event is raised here because base.OnClick is not called.
 			Application.DoEvents();
 			Invalidate();
 		}
