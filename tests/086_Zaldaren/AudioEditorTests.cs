@@ -38,12 +38,12 @@ namespace Zaldaren.Tests.AudioEditor
                 throw new Exception("The editor failed.", error);
         }
 
-        /// <summary>A 16-bit mono 44.1 kHz tone, at half scale.</summary>
-        private string Tone(double seconds)
+        /// <summary>A 16-bit mono 44.1 kHz tone, at half scale (or another volume and codec).</summary>
+        private string Tone(double seconds, string volume = "0.5", string codec = "pcm_s16le")
         {
             var output = Path.Combine(dir, "tone.wav");
             using var process = Process.Start(new ProcessStartInfo("ffmpeg",
-                $"-nostdin -loglevel error -y -f lavfi -i sine=frequency=440:sample_rate={Rate}:duration={seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)} -af volume=0.5 -ac 1 -c:a pcm_s16le \"{output}\"")
+                $"-nostdin -loglevel error -y -f lavfi -i sine=frequency=440:sample_rate={Rate}:duration={seconds.ToString(System.Globalization.CultureInfo.InvariantCulture)} -af volume={volume} -ac 1 -c:a {codec} \"{output}\"")
             {
                 UseShellExecute = false,
             });
@@ -144,6 +144,28 @@ namespace Zaldaren.Tests.AudioEditor
                 editor.Undo();
                 Assert.Equal(Samples(tone).Max(), Samples(editor.SaveAsTemp(100)).Max());
             });
+        }
+
+        [Fact]
+        public void NormalizingAn8BitSoundClipsItsLoudestSamplesInsteadOfWrappingThem()
+        {
+            var tone = Tone(1, "7", "pcm_u8");
+            byte[] saved = null;
+            Ui(() =>
+            {
+                using var editor = Open(tone);
+                editor.DoNormalize();
+                using var reader = new WaveReader(File.OpenRead(editor.SaveAsTemp(100)));
+                saved = reader.ReadData();
+            });
+
+            byte[] original;
+            using (var reader = new WaveReader(File.OpenRead(tone)))
+                original = reader.ReadData();
+            Assert.Equal(original.Length, saved.Length);
+            Assert.Equal(255, saved.Max());
+            // Every sample above the middle stays at least as loud.
+            Assert.All(Enumerable.Range(0, original.Length).Where(i => original[i] > 128), i => Assert.InRange(saved[i], original[i], (byte)255));
         }
 
         [Fact]
