@@ -207,5 +207,27 @@ namespace Zaldaren.Tests.AudioEditor
             using var reader = new Mp3Reader(File.OpenRead(mp3));
             Assert.Equal(reader.GetLengthInBytes(), reader.ReadData().Length);
         }
+
+        [Fact]
+        public void AudioPastedAtTheEndFollowsASoundWhoseStartWasDeleted()
+        {
+            var tone = Tone(1);
+            string saved = null;
+            Ui(() =>
+            {
+                using var editor = Open(tone);
+                editor.SelectionStartSample = 0;
+                editor.SelectionEndSample = 1000;
+                editor.Delete();                        // the sound now starts 1000 samples into its file
+                editor.SelectAll();
+                editor.Copy();
+                editor.SelectionStartSample = editor.WorkingFile.SamplesCount;
+                editor.Paste();
+                saved = editor.SaveAsTemp(100);
+            });
+
+            var rest = Samples(tone).Skip(1000).ToArray();
+            Assert.Equal(rest.Concat(rest), Samples(saved));
+        }
     }
 }
