@@ -97,9 +97,19 @@ namespace Zaldaren.ContentLibrary.View.Internal
             }
 
             // The tile shows the new name before the commit finishes.
+            var previousText = Text;
             Text = newName;
             Invalidate();
-            await RenameableViewModel.CommitRenameAsync(newName).ConfigureAwait(true);
+            try
+            {
+                await RenameableViewModel.CommitRenameAsync(newName).ConfigureAwait(true);
+            }
+            catch
+            {
+                Text = previousText;
+                Invalidate();
+                throw;
+            }
         }
 
         public override string ToString()
