@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Xunit;
 using Zaldaren.ContentLibrary.Core.Internal;
+using Zaldaren.ContentLibrary.Core.Internal.Subscription;
 using Zaldaren.Model;
 using Zaldaren.ThreeSixty.Core.Internal;
 using IWorkspace = Zaldaren.ThreeSixty.Core.Internal.IWorkspace;
+using Zaldaren.ThreeSixty.Model;
 
 namespace Zaldaren.Tests.ContentLibrary
 {
@@ -82,12 +85,83 @@ namespace Zaldaren.Tests.ContentLibrary
             Assert.Empty(catalog.Metas);
         }
 
+        [Fact]
+        public async Task TemplateDroppedFromTheManifestIsReportedUnpublishedByTheCompatibleLibrary()
+        {
+            var persistence = CreatePersistence();
+            var library = new TemplateLibrary(new TemplateManifestDataProvider(persistence), null, null);
+            await persistence.SaveAsync(Manifest);
+            var compatible = new CompatibleTemplateLibrary(library, Product.Storyline);
+            var unpublished = new List<string>();
+            compatible.Unpublished += (_, args) => unpublished.Add(args.Value);
+
+            await persistence.SaveAsync(@"{ ""filters"": [], ""slide_filters"": [], ""templates"": [], " + Localizations + "}");
+
+            Assert.Equal("tpl-1", Assert.Single(unpublished));
+        }
+
+        [Fact]
+        public async Task DownloadThatFailedBeforeItWasReportedCompletesAsFailed()
+        {
+            var persistence = CreatePersistence();
+            var downloader = new Downloader();
+            var library = new TemplateLibrary(new TemplateManifestDataProvider(persistence), downloader, null);
+            await persistence.SaveAsync(Manifest);
+            library.Initialize();
+            var completed = new List<DownloadResultStatus>();
+            library.TypedDownloadCompleted += (_, args) => completed.Add(args.Item2);
+
+            var asset = new DownloadableAsset(new PersistencePathFactory().Create(new[] { "packages", "tpl-1" }), "0f343b0931126a20f133d67c2b018a3b", default, null);
+            downloader.Raise(new FailedDownload(asset));
+
+            Assert.Equal(DownloadResultStatus.Failed, Assert.Single(completed));
+        }
+
         public void Dispose()
         {
             if (Directory.Exists(contentFolder))
             {
                 Directory.Delete(contentFolder, true);
             }
+        }
+
+        private sealed class Downloader : IPackageDownloader<ITemplateMeta>
+        {
+            public event EventHandler<EventArgs<IAssetDownload>> AssetDownloadCreated;
+
+            public void Raise(IAssetDownload download) => AssetDownloadCreated?.Invoke(this, new EventArgs<IAssetDownload>(download));
+
+            public bool IsDownloading(ITemplateMeta packageMeta) => false;
+
+            public IAssetDownload Create(ITemplateMeta packageMeta) => null;
+
+            public IAssetDownload Create(ITemplateMeta packageMeta, AssetDownloadType assetDownloadType) => null;
+
+            public IAssetDownload Get(ITemplateMeta packageMeta) => null;
+        }
+
+        private sealed class FailedDownload : IAssetDownload
+        {
+            public FailedDownload(IDownloadableAsset asset)
+            {
+                Asset = asset;
+            }
+
+            public event EventHandler<EventArgs<int>> Progressed;
+
+            public event EventHandler<EventArgs<DownloadResult>> Completed;
+
+            public IDownloadableAsset Asset { get; }
+
+            public Task<DownloadResult> ExecuteTask { get; } = Task.FromException<DownloadResult>(new IOException("connection lost"));
+
+            public AssetDownloadType DownloadType => default;
+
+            public void Cancel()
+            {
+            }
+
+            public bool Equals(IAssetDownload other) => ReferenceEquals(this, other);
         }
 
         private sealed class Workspace : IWorkspace
