@@ -275,10 +275,10 @@ namespace Zaldaren.Text.Platform.DirectWrite
                 // Centres the caret on its x position and scales its width by 1/scale around that
                 // centre. For example, with width 2 and scale 2 the caret is drawn 1 unit wide in
                 // layout space, which becomes 2 device pixels after the surface transform.
-                m.Translate(caretRect.Location.X - offset.X - (caretRect.Width/2), 
+                m.Translate(caretRect.Location.X - offset.X, 
                     caretRect.Location.Y - offset.Y);
-                m.Scale(caretRect.Width / scale, 1);
-                m.Translate(caretRect.Width/2, 0);
+                m.Scale(1 / scale, 1);
+                m.Translate(-caretRect.Width/2, 0);
                 surface.Transform(m);
             }
                 
