@@ -985,14 +985,14 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource
     public sealed class BitOps
     {
         /// <summary>
-        /// Converts to 16.16 fixed point, scaling the fraction by 65535. For example, 1.5 gives i =
-        /// 1 and rem = 32767, so the result is 0x17FFF. Negative values round down with Floor, so
+        /// Converts to 16.16 fixed point, scaling the fraction by 65536. For example, 1.5 gives i =
+        /// 1 and rem = 32768, so the result is 0x18000. Negative values round down with Floor, so
         /// -0.5 gives i = -1 and a fraction of 0.5.
         /// </summary>
         public static int ToFixedBits32(float f)
         {
             int i = (int)Math.Floor(f);
-            int rem = (int)((f - i) * 65535);
+            int rem = (int)((f - i) * 65536);
             return (i << 16) | rem;
         }
 
@@ -1140,9 +1140,8 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource
 
         public static float FromFixedBits(int i)
         {
-            // The inverse of ToFixedBits32. It also divides by 65535, so 0x17FFF returns to
-            // roughly 1.49998.
-            return (float)(i >> 16) + ((float)(i & 0xFFFF) / 65535.0f);
+            // The inverse of ToFixedBits32. It divides by 65536, so 0x18000 returns to 1.5.
+            return (float)(i >> 16) + ((float)(i & 0xFFFF) / 65536.0f);
         }
 
         /// <summary>
