@@ -49,10 +49,10 @@ namespace Zaldaren.SwfSource
 
             if (hasMultiply)
             {
-                r = (int)reader.ReadBits(bits);
-                g = (int)reader.ReadBits(bits);
-                b = (int)reader.ReadBits(bits);
-                a = (int)reader.ReadBits(bits);
+                r = ReadSigned(reader, bits);
+                g = ReadSigned(reader, bits);
+                b = ReadSigned(reader, bits);
+                a = ReadSigned(reader, bits);
 
                 // Alpha is read last in the stream but passed first, following the argument order
                 // of FromArgb.
@@ -60,14 +60,21 @@ namespace Zaldaren.SwfSource
             }
             if (hasAdd)
             {
-                r = (int)reader.ReadBits(bits);
-                g = (int)reader.ReadBits(bits);
-                b = (int)reader.ReadBits(bits);
-                a = (int)reader.ReadBits(bits);
+                r = ReadSigned(reader, bits);
+                g = ReadSigned(reader, bits);
+                b = ReadSigned(reader, bits);
+                a = ReadSigned(reader, bits);
 
                 Add = TransformColor.FromArgb(a, r, g, b);
             }
             reader.Align();
+        }
+
+        private static int ReadSigned(BitStreamReader reader, uint bits)
+        {
+            int value = (int)reader.ReadBits(bits);
+            int shift = 32 - (int)bits;
+            return (value << shift) >> shift;
         }
     }
 }
