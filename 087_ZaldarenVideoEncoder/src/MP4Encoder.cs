@@ -213,12 +213,11 @@ namespace Zaldaren.Video.Encoder
                     //size=    1215kB time=00:00:54.15 bitrate= 183.6kbits/s 
                     var durationRx = new Regex(@"size=[ \t]+(?<size>[0-9]*)(?<sizeUnits>[a-zA-Z]+) time=(?:[ \t]+)?(?<time>[0-9]+:[0-9]+:[0-9\.]+) bitrate=[ \t]+(?<bitrate>[0-9\.]+)(?<bitrateUnits>[a-zA-Z]+/s)", RegexOptions.Compiled);
                     var audioMatch = durationRx.Match(e.Data);
-                    if (audioMatch.Success)
+                    if (audioMatch.Success && fileDuration > TimeSpan.Zero)
                     {
                         var currentduration = TimeSpan.Parse(audioMatch.Groups["time"].Value, CultureInfo.InvariantCulture);
                         // Progress is a percentage of the file's duration. Until the duration is
-                        // known fileDuration is zero, and the division gives Infinity or NaN,
-                        // which makes the short cast meaningless.
+                        // known fileDuration is zero and no progress is reported.
                         var progress = (short)Math.Round(currentduration.TotalSeconds / fileDuration.TotalSeconds * 100);
 
                         if (EncodingProgress != null)
