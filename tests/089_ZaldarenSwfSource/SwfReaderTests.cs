@@ -75,5 +75,25 @@ namespace Zaldaren.Tests.SwfSource
             // Stop is one byte; GotoFrame is three header bytes and a two-byte frame number.
             Assert.Equal(6, marker.GetOffset());
         }
+
+        [Fact]
+        public void ColourTransformWithOnlyAnAddPartReadsBackAsWritten()
+        {
+            var transform = new ColorTransform { Add = TransformColor.FromArgb(-10, 20, 30) };
+            using var stream = new MemoryStream();
+            var writer = new BitStreamWriter(stream);
+            writer.Write(transform);
+            writer.Flush();
+            stream.WriteByte(0x7A);
+
+            stream.Position = 0;
+            var reader = new BitStreamReader(stream);
+            var read = new ColorTransform();
+            reader.Read(read);
+
+            Assert.Equal(transform.Add, read.Add);
+            Assert.True(read.Multiply.IsEmpty);
+            Assert.Equal(0x7A, reader.ReadByte());
+        }
     }
 }
