@@ -95,5 +95,14 @@ namespace Zaldaren.Tests.SwfSource
             Assert.True(read.Multiply.IsEmpty);
             Assert.Equal(0x7A, reader.ReadByte());
         }
+
+        [Fact]
+        public void EmptyNullTerminatedStringLeavesTheNextStringInPlace()
+        {
+            var reader = new BitStreamReader(new MemoryStream(new byte[] { 0, (byte)'a', 0 }));
+
+            Assert.Equal(string.Empty, reader.ReadString());
+            Assert.Equal("a", reader.ReadString());
+        }
     }
 }
