@@ -104,5 +104,12 @@ namespace Zaldaren.Tests.SwfSource
             Assert.Equal(string.Empty, reader.ReadString());
             Assert.Equal("a", reader.ReadString());
         }
+
+        [Fact]
+        public void HalfPacksToHalfOfTheFixedPointUnit()
+        {
+            Assert.Equal(0x18000, BitOps.ToFixedBits32(1.5f));
+            Assert.Equal(1.5f, BitOps.FromFixedBits(0x18000));
+        }
     }
 }
