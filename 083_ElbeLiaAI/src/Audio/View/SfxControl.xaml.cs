@@ -16,13 +16,23 @@ public partial class SfxControl : UserControl
         // Focuses the prompt box as soon as the panel loads.
         Loaded += (_, _) => MagicTextBox.FocusTextBox();
 
-        DataContextChanged += (_, _) =>
+        DataContextChanged += (_, e) =>
         {
+            if (e.OldValue is IGenerableAiAudioService oldService)
+            {
+                oldService.FocusTextRequested -= OnFocusTextRequested;
+            }
+
             if (DataContext is IGenerableAiAudioService generableAiAudioService)
             {
-                // Subscribes on each DataContext change; earlier handlers are not removed.
-                generableAiAudioService.FocusTextRequested += (_, _) => MagicTextBox.FocusTextBox();
+                // Subscribes on each DataContext change; the previous view model's handler is removed.
+                generableAiAudioService.FocusTextRequested += OnFocusTextRequested;
             }
         };
+    }
+
+    private void OnFocusTextRequested(object sender, System.EventArgs e)
+    {
+        MagicTextBox.FocusTextBox();
     }
 }
