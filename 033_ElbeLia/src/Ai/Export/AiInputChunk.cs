@@ -39,8 +39,11 @@ internal sealed class AiInputChunk
         {
             return;
         }
-        strings.Add(text);
-        WordCount += GetWordCount(text);
+        // Duplicate text is stored once in the set and its words are counted only once.
+        if (strings.Add(text))
+        {
+            WordCount += GetWordCount(text);
+        }
     }
 
     private static int GetWordCount(string text)
