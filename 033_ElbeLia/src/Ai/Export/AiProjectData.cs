@@ -39,10 +39,10 @@ internal sealed class AiProjectData
         foreach (var slideGuid in slideGuids)
         {
             var slide = ProjectProvider.Current.GetSlide(slideGuid);
-            if (slide != null)
+            // A slide that does not implement IAiSlideInput is skipped.
+            if (slide is IAiSlideInput aiSlide)
             {
-                // A slide that does not implement IAiSlideInput is added as null here.
-                slides.Add(slide as IAiSlideInput);
+                slides.Add(aiSlide);
             }
         }
         BuildInputs(slides);
