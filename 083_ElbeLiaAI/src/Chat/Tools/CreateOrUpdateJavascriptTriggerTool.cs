@@ -260,7 +260,8 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
             {
                 // Restore gets its own undo group. It makes this block active, re-adds the trigger
                 // if it is missing, then reapplies the captured arguments.
-                if (this.projectModelHelper.GetSlideBaseFromId(block.SlideId) is null)
+                ISlideBase restoreSlide = this.projectModelHelper.GetSlideBaseFromId(block.SlideId);
+                if (restoreSlide is null)
                 {
                     MessageBoxEx.ShowWarning(Resources.TriggerNotFoundWarning);
                     return;
@@ -268,7 +269,7 @@ internal sealed class CreateOrUpdateJavascriptTriggerTool : SyncToolBase<CreateO
 
                 using IUndoGroup group = UndoExtensions.UndoManager.BeginUndoGrouping(Resources.JsTriggerToolRestoreUndoAction);
                 this.activeBlockCoordinator.ActivateBlock(block, trigger.Guid, group);
-                group.Add(this.projectModelHelper.GetSlideBaseFromId(block.SlideId).Triggers);
+                group.Add(restoreSlide.Triggers);
                 RestoreTrigger(block);
                 using (this.triggerOperations.BeginUpdate())
                 {
