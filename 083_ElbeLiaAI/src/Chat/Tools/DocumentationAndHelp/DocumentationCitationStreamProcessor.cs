@@ -205,7 +205,27 @@ internal sealed class DocumentationCitationStreamProcessor
             return false;
         }
 
-        return text[labelEnd + 1] != '(';
+        if (text[labelEnd + 1] != '(')
+        {
+            return true;
+        }
+
+        // A target that is not, and cannot become, an http(s) URL (a relative link, an anchor, an
+        // address with a space) is not a citation either.
+        var targetStart = labelEnd + 2;
+        var closeParen = text.IndexOf(')', targetStart);
+        var target = closeParen < 0
+            ? text.Substring(targetStart)
+            : text.Substring(targetStart, closeParen - targetStart);
+        var isUrl = Regex.IsMatch(target, "^" + UrlCapture + "$");
+        if (closeParen >= 0)
+        {
+            return !isUrl;
+        }
+
+        return !isUrl
+            && !"http://".StartsWith(target, StringComparison.Ordinal)
+            && !"https://".StartsWith(target, StringComparison.Ordinal);
     }
 
     private void FlushPendingAsLiteral()
