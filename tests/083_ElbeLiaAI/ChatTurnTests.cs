@@ -98,6 +98,48 @@ namespace Zaldaren.Tests.AI
             Assert.Null(history.ToNext());
         }
 
+        // A citation the answer writes inside parentheses, followed by more words before the closing one, is
+        // shown as its cleaned link at once instead of being held back.
+        [Fact]
+        public void ACitationInsideParenthesesWithMoreTextIsShownAsItsCleanedLink()
+        {
+            var citations = new ElbeLia.AI.Chat.Tools.DocumentationAndHelp.DocumentationCitationStreamProcessor();
+
+            var shown = citations.ProcessChunk("See ([Guide](https://helpdesk.example/articles/1?utm_source=openai) and its FAQ). Then");
+
+            Assert.Equal("See ([Guide](https://helpdesk.example/articles/1) and its FAQ). Then", shown);
+        }
+
+        // A bracketed label that points at a relative page is no citation: the answer goes on at once.
+        [Fact]
+        public void ALabelWithARelativeTargetIsShownAsText()
+        {
+            var citations = new ElbeLia.AI.Chat.Tools.DocumentationAndHelp.DocumentationCitationStreamProcessor();
+
+            Assert.Equal("See [setup](setup.html) first.", citations.ProcessChunk("See [setup](setup.html) first."));
+        }
+
+        // A cited URL that ends a sentence loses its tracking parameter as well as the full stop.
+        [Fact]
+        public void ACitedUrlEndingASentenceLosesItsTrackingParameter()
+        {
+            Assert.Equal(
+                "https://helpdesk.example/articles/1",
+                ElbeLia.AI.Chat.Tools.DocumentationAndHelp.DocumentationCitationProcessor.NormalizeCitationUrl("https://helpdesk.example/articles/1?utm_source=openai."));
+        }
+
+        // The chunk that closes a link whose tracking parameter came earlier still reaches the bubble.
+        [Fact]
+        public void TheChunkClosingALinkWithATrackingParameterIsShown()
+        {
+            var buffer = new System.Text.StringBuilder();
+            ElbeLia.AI.Chat.Tools.DocumentationAndHelp.DocumentationCitationProcessor.AppendStreamingUtmSanitizedDelta(buffer, "Read (https://helpdesk.example/a?utm_source=openai");
+
+            var shown = ElbeLia.AI.Chat.Tools.DocumentationAndHelp.DocumentationCitationProcessor.AppendStreamingUtmSanitizedDelta(buffer, ") next");
+
+            Assert.Equal(") next", shown);
+        }
+
         private void InNewStory(ScriptedModel model, Action<ILifetimeScope, JoinableTaskFactory, ElbeLia.StoryFile> test)
         {
             var saved = ContainerFactoryBase.Container;
