@@ -48,9 +48,9 @@ namespace Zaldaren.SwfSource
             {
                 // The component fields are read as signed values, matching how the writer packs
                 // them.
-                r = ReadSigned(reader, bits);
-                g = ReadSigned(reader, bits);
-                b = ReadSigned(reader, bits);
+                r = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                g = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                b = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
 
                 // This FromArgb overload takes only r, g and b, and the alpha read into a is never
                 // used.
@@ -58,20 +58,13 @@ namespace Zaldaren.SwfSource
             }
             if (hasAdd)
             {
-                r = ReadSigned(reader, bits);
-                g = ReadSigned(reader, bits);
-                b = ReadSigned(reader, bits);
+                r = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                g = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                b = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
 
                 Add = TransformColor.FromArgb(r, g, b);
             }
             reader.Align();
-        }
-
-        private static int ReadSigned(BitStreamReader reader, uint bits)
-        {
-            int value = (int)reader.ReadBits(bits);
-            int shift = 32 - (int)bits;
-            return (value << shift) >> shift;
         }
 
         /// <summary>

@@ -49,10 +49,10 @@ namespace Zaldaren.SwfSource
 
             if (hasMultiply)
             {
-                r = ReadSigned(reader, bits);
-                g = ReadSigned(reader, bits);
-                b = ReadSigned(reader, bits);
-                a = ReadSigned(reader, bits);
+                r = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                g = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                b = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                a = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
 
                 // Alpha is read last in the stream but passed first, following the argument order
                 // of FromArgb.
@@ -60,21 +60,14 @@ namespace Zaldaren.SwfSource
             }
             if (hasAdd)
             {
-                r = ReadSigned(reader, bits);
-                g = ReadSigned(reader, bits);
-                b = ReadSigned(reader, bits);
-                a = ReadSigned(reader, bits);
+                r = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                g = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                b = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
+                a = (int)BitOps.UnpackBits(reader.ReadBits(bits), bits);
 
                 Add = TransformColor.FromArgb(a, r, g, b);
             }
             reader.Align();
-        }
-
-        private static int ReadSigned(BitStreamReader reader, uint bits)
-        {
-            int value = (int)reader.ReadBits(bits);
-            int shift = 32 - (int)bits;
-            return (value << shift) >> shift;
         }
     }
 }

@@ -155,13 +155,10 @@ namespace Zaldaren.Tests.AudioEditor
             {
                 using var editor = Open(tone);
                 editor.DoNormalize();
-                using var reader = new WaveReader(File.OpenRead(editor.SaveAsTemp(100)));
-                saved = reader.ReadData();
+                saved = WaveData(editor.SaveAsTemp(100));
             });
 
-            byte[] original;
-            using (var reader = new WaveReader(File.OpenRead(tone)))
-                original = reader.ReadData();
+            var original = WaveData(tone);
             Assert.Equal(original.Length, saved.Length);
             Assert.Equal(255, saved.Max());
             // Every sample above the middle stays at least as loud.
