@@ -55,9 +55,9 @@ namespace Zaldaren.SwfSource
                 _scale = new PointF(_scale.X, 1);
             if (float.IsNaN(_scale.X))
                 _scale = new PointF(1, _scale.Y);
-            // PointF.IsEmpty is true only when both components are 0. A matrix scaled by exactly 1
-            // still writes its scale fields.
-            if (!_scale.IsEmpty)
+            // The scale fields are omitted only when the scale is exactly (1,1), since an absent
+            // scale reads back as 1.
+            if (_scale.X != 1 || _scale.Y != 1)
             {
                 writer.Write(true);
                 // The scale is stored as 16.16 fixed point, using the 5-bit width header that Read
