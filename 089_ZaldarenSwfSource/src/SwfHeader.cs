@@ -139,6 +139,8 @@ namespace Zaldaren.SwfSource
 			{
 				BitStreamWriter writer = new BitStreamWriter(mtemp);
 				header.Write(writer);
+				if (attributes != null)
+					writer.Write(attributes);
 				header.FileLength = (uint)mtemp.Position + (uint)data.Length;
 				writer = new BitStreamWriter(output);
 				
