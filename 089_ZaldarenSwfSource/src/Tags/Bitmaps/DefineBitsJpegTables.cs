@@ -26,7 +26,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 			}
 			var buffer = new byte[Length - 2];
 			stream.Align();
-			stream.Stream.Read(buffer, 0, buffer.Length);
+			StreamExtensions.ReadExactly(stream.Stream, buffer, 0, buffer.Length);
 			_jpegTablesData = buffer;
 		}
 
