@@ -117,7 +117,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 				throw new Exception("Invalid tag length");
 			}
 
-			uint jpegDataSize = reader.Context["tag"] is DefineBitsJpeg3 ? reader.ReadWord() :
+			uint jpegDataSize = reader.Context["tag"] is DefineBitsJpeg3 ? reader.ReadDWord() :
 			tagLength - 2;
 			if (jpegDataSize > tagLength - 2)
 			{
@@ -130,7 +130,7 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 			if (tag != null)
 			{
 				//Read Alpha Channel
-				alphaData = new byte[tag.Length - jpegDataSize - 2];
+				alphaData = new byte[tag.Length - jpegDataSize - 6];
 				reader.Stream.Read(alphaData, 0, alphaData.Length);
 			}
 		}
