@@ -47,10 +47,10 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 						for (int x = 0; x < size.Width; x++)
 						{
 							int bitmapPos = (x + y * scanline) * 2;
-							int r = data[bitmapPos] >> 2;
-							int g = ((data[bitmapPos] & 0x03) << 2) | data[bitmapPos + 1] >> 5;
-							int b = data[bitmapPos + 1] & 0xE0;
-							bmp.SetPixel(x, y, Color.FromArgb(0xFF, r, g, b));
+							int r = (data[bitmapPos] >> 2) & 0x1F;
+							int g = ((data[bitmapPos] & 0x03) << 3) | data[bitmapPos + 1] >> 5;
+							int b = data[bitmapPos + 1] & 0x1F;
+							bmp.SetPixel(x, y, Color.FromArgb(0xFF, (r << 3) | (r >> 2), (g << 3) | (g >> 2), (b << 3) | (b >> 2)));
 						}
 					}
 					break;
@@ -139,9 +139,10 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 					for (var i = 0; i < paletteSize; i++)
 					{
 						bool alpha = (reader.Context["tag"] is DefineBitsLossless2);
+						int pr = z.ReadByte(), pg = z.ReadByte(), pb = z.ReadByte();
 						palette[i] = alpha ?
-							Color.FromArgb(z.ReadByte(), z.ReadByte(), z.ReadByte(), z.ReadByte()) :
-							Color.FromArgb(z.ReadByte(), z.ReadByte(), z.ReadByte());
+							Color.FromArgb(z.ReadByte(), pr, pg, pb) :
+							Color.FromArgb(pr, pg, pb);
 					}
 				}
 
