@@ -66,8 +66,8 @@ namespace Zaldaren.SwfSource.Tags.Buttons
 				// Flush any remaining bits in the stream.
 				recordsStream.Flush();
 
-				// Write position of the actoin fields plus 1
-				stream.Write((ushort) (ms.Position + 1));
+				// Write offset from this field to the action fields (field, records and terminator), or 0 if there are none
+				stream.Write((ushort) (Actions.Count > 0 ? ms.Position + 3 : 0));
 
 				stream.Flush();
 
