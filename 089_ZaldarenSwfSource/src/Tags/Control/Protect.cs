@@ -61,11 +61,11 @@ namespace Zaldaren.SwfSource.Tags.Control
         {
             get
             {
-                // The length returned is the character count only.
-                if( string.IsNullOrEmpty( _md5Password ) )
+                // The length returned is the character count plus the terminator.
+                if( _md5Password == null )
                     return 0;
                 else
-                    return (uint)_md5Password.Length;
+                    return (uint)_md5Password.Length + 1;
             }
         }
 
