@@ -330,7 +330,7 @@ namespace Zaldaren.SwfSource.Tags.Display
 
             // Version 6 and later add a second 16 bits: 5 skipped bits, three more events, then 8
             // skipped bits, giving 32 in total.
-            if( (int)stream.Context[ "SwfVersion" ] >= 6 )
+            if( stream.Context[ "SwfVersion" ] == null || (int)stream.Context[ "SwfVersion" ] >= 6 )
             {
                 stream.ReadBits( 5 );
                 if( stream.ReadBit() ) evt |= ClipEvents.Construct;
