@@ -159,9 +159,9 @@ namespace Zaldaren.SwfSource.Tags.Fonts {
 		
 		public override uint Length {
 			get {
-				// 2 bytes of ID + 1 length byte + name + 1 flag byte + 2 bytes per glyph. With a
-				// 5-character name and 10 glyphs that is 3+5+1+20 = 29.
-				return (uint)(3 + this._name.Length + 1 + this._font.GlyphTable.Count * 2);
+				// 2 bytes of ID + 1 length byte + name + 1 flag byte + 2 bytes per glyph for Unicode,
+				// 1 otherwise. With a 5-character name and 10 Unicode glyphs that is 3+5+1+20 = 29.
+				return (uint)(3 + this._name.Length + 1 + this._font.GlyphTable.Count * (this._encoding == FontEncoding.Unicode ? 2 : 1));
 			}
 		}
 		#endregion

@@ -16,6 +16,7 @@ namespace Zaldaren.SwfSource.Tags.Fonts {
 		#region Constructors/Destructors
 		public DefineFontInfo2() : base(62) {
 			this.AutoCalcLength = true;
+			this.Encoding = FontEncoding.Unicode;
 		}
 		#endregion
 		
