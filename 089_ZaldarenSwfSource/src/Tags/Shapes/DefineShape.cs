@@ -175,8 +175,9 @@ namespace Zaldaren.SwfSource.Tags.Shapes
             UsesNonScalingStrokes = reader.ReadBit();
             UsesScalingStrokes = reader.ReadBit();
 
-            // Reading ends with an empty ShapeWithStyle; no shape records are parsed for this tag.
+            // The shape records follow the flags byte.
             this.Shape = new ShapeWithStyle();
+            reader.Read(this.Shape);
 
         }
     }
