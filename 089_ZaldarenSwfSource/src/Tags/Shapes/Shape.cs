@@ -116,12 +116,11 @@ namespace Zaldaren.SwfSource.Tags.Shapes
 
             writer.WriteBits(fillBits, 4);
             writer.WriteBits(lineBits, 4);
-            writer.Write(_records);
 
-            // These are cleared so that the first change record computes its own widths. The 4-bit
-            // fields written above are not reused for that.
-            writer.Context["fillBits"] = null;
-            writer.Context["lineBits"] = null;
+            // The change records size their style indices from the 4-bit widths written above.
+            writer.Context["fillBits"] = (int)fillBits;
+            writer.Context["lineBits"] = (int)lineBits;
+            writer.Write(_records);
         }
 
         /// <summary>
