@@ -77,7 +77,7 @@ namespace Zaldaren.SwfSource.Tags.Sounds
 			}
 			if(_loopCount > 0)
 			{
-				writer.Write(_loopCount);
+				writer.Write((ushort) _loopCount);
 			}
 			if(_envelopes.Count > 0)
 			{
@@ -111,7 +111,7 @@ namespace Zaldaren.SwfSource.Tags.Sounds
 			}
 			if(hasLoops)
 			{
-				_loopCount = reader.ReadDWord();
+				_loopCount = reader.ReadWord();
 			}
 			if(hasEnvelope)
 			{
