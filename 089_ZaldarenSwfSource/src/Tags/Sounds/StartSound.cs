@@ -6,6 +6,7 @@ namespace Zaldaren.SwfSource.Tags.Sounds
 	public sealed class StartSound : TagBase
 	{
         private DefineSound _sound; // id = characterID
+        private ushort _characterID;
         private SoundInfo _soundInfo = new SoundInfo();
 
 		public StartSound() : base(15)
@@ -27,14 +28,15 @@ namespace Zaldaren.SwfSource.Tags.Sounds
 
 		protected override void WriteContent(BitStreamWriter stream) 
 		{
-            // Sound must be set before writing, because only its character ID is written.
-            stream.Write(_sound.CharacterID);
+            // Only the character ID is written; the ID read earlier is kept when Sound is not set.
+            stream.Write(_sound != null ? _sound.CharacterID : _characterID);
             stream.Write(_soundInfo);
         }
 
 		protected override void ReadContent(BitStreamReader stream) 
         {
             ushort characterID = stream.ReadCharacterID();
+            _characterID = characterID;
             // This resolves to null when the ID is not in the context or is not a DefineSound.
             _sound = stream.Context[characterID] as DefineSound;
 
