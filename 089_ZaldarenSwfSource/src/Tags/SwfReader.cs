@@ -295,6 +295,13 @@ namespace Zaldaren.SwfSource.Tags
                         rem32[0] = s.ReadByte();
                         length = (uint)BitOps.FromByteArray(rem32);
 					}
+					// This is a little bit paranoid. I'm being safe in case there are bad swfs floating
+					// around that are out there that are broken.
+					if ((s.Stream.Position + length) > s.Stream.Length)
+					{
+						throw new SwfReaderException("Expected Stream Data Not Found");
+					}
+
 					// Create an in-memory stream containing the tag & data.
                     using (NativeMemoryStream ms = new NativeMemoryStream(length))
 					{
@@ -308,13 +315,6 @@ namespace Zaldaren.SwfSource.Tags
                             ms.WriteByte(rem32[0]);
                         }
 						
-						// This is a little bit paranoid. I'm being safe in case there are bad swfs floating
-						// around that are out there that are broken.
-						if ((s.Stream.Position + length) > s.Stream.Length)
-						{
-							throw new SwfReaderException("Expected Stream Data Not Found");
-						}
-
 						s.Align();
 						byte[] data = new byte[length];
                         s.Stream.Read(data, 0, (int)length);
@@ -334,7 +334,15 @@ namespace Zaldaren.SwfSource.Tags
 						}
 						else if ((System.Type)typeMap[type] == typeof(Tags.Sounds.SoundStreamBlock))
 						{
-							tag = ((Tags.Sounds.SoundStreamHead)s.Context["soundStream"]).CreateStreamBlock();
+							Tags.Sounds.SoundStreamHead streamHead = s.Context["soundStream"] as Tags.Sounds.SoundStreamHead;
+							if (streamHead != null)
+								tag = streamHead.CreateStreamBlock();
+							else
+							{
+								// no stream head yet, keep the block as raw data
+								tag = new UnknownTag();
+								success = false;
+							}
 						}
 						else
 						{
