@@ -25,7 +25,7 @@ namespace Zaldaren.SwfSource.Tags
 		{
 			_data = new byte[(int)base.Length];
 			stream.Align();
-			stream.Stream.Read(_data, 0, (int)base.Length);
+			stream.Stream.ReliableRead(_data, 0, (int)base.Length);
 		}
 
 		protected override void WriteContent(BitStreamWriter stream)
