@@ -53,7 +53,7 @@ namespace Zaldaren.SwfSource.Tags.Video.H263
     };
 
     /// <summary>
-    /// Index is (mode bit 1) | (cbpc &lt;&lt; 2); slots with length 0 have no code.
+    /// Index is (mode bits 1-2) | (cbpc &lt;&lt; 2); slots with length 0 have no code.
     /// </summary>
     private static CodeAndLength[] _cbpcModeIntraLookup =
     {
@@ -475,8 +475,7 @@ namespace Zaldaren.SwfSource.Tags.Video.H263
       	// Nonzero vectors take one more bit, with the sign as the low bit after the magnitude
       	// code.
       	len  = _motionVectorLookup[index].Length+1;
-      	if (sign == 1)
-      	  code |= (1<<len);
+      	code = (code<<1) | sign;
       }
       else
       {
@@ -486,8 +485,8 @@ namespace Zaldaren.SwfSource.Tags.Video.H263
 
     public void GetCbpcModeIntra(int cbpc, BlockMode mode, out int code, out int len)
     {
-      // Only bit 1 of mode and the low two bits of cbpc are used.
-      int lutIdx = (((int)mode & 0x02)>>1) | ((cbpc&0x03)<<2);
+      // Only bits 1 and 2 of mode and the low two bits of cbpc are used.
+      int lutIdx = (((int)mode >> 1) & 0x03) | ((cbpc&0x03)<<2);
       code = _cbpcModeIntraLookup[lutIdx].Code;
       len  = _cbpcModeIntraLookup[lutIdx].Length;
     }
