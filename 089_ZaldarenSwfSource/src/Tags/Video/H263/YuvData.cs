@@ -87,9 +87,10 @@ namespace Zaldaren.SwfSource.Tags.Video.H263
 
                         // The four chroma values are averaged with integer division, so the
                         // fraction is dropped. For example, 130+131+131+131 = 523, and 523/4 =
-                        // 130.
-                        int U = (uArray[0, 0] + uArray[0, 1] + uArray[1, 0] + uArray[1, 1]) / 4;
-                        int V = (vArray[0, 0] + vArray[0, 1] + vArray[1, 0] + vArray[1, 1]) / 4;
+                        // 130. uArray holds the red difference (Cr) and vArray the blue
+                        // difference (Cb), so U (Cb) averages vArray and V (Cr) uArray.
+                        int U = (vArray[0, 0] + vArray[0, 1] + vArray[1, 0] + vArray[1, 1]) / 4;
+                        int V = (uArray[0, 0] + uArray[0, 1] + uArray[1, 0] + uArray[1, 1]) / 4;
 
                         int yIndex = h / 2;
                         int xIndex = w / 2;
