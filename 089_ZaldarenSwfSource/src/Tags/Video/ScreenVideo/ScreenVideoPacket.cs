@@ -192,10 +192,11 @@ namespace Zaldaren.SwfSource.Tags.Video.ScreenVideo
 
             for(int i = 0 ; i < imageBlocks ; i++)
             {
-                // Each block is read into a new instance that is not added to ImageBlocks.
+                // Each block is read into a new instance that is added to ImageBlocks.
                 ImageBlock b = new ImageBlock();
 
                 reader.Read(b);
+                _imageBlocks.Add(b);
             }
         }
     }
