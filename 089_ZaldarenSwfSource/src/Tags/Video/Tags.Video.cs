@@ -316,7 +316,13 @@ namespace Zaldaren.SwfSource.Tags.Video.ScreenVideo
                 deflater.SetInput(Data, 0, Data.Length);
                 deflater.Finish();
                 byte[] buffer = new byte[Data.Length * 3 / 2]; // just to be safe
-                deflater.Deflate(buffer, 0, buffer.Length);
+                int written = 0;
+                while (!deflater.IsFinished)
+                {
+                    if (written == buffer.Length)
+                        Array.Resize(ref buffer, buffer.Length * 2);
+                    written += deflater.Deflate(buffer, written, buffer.Length - written);
+                }
                 int length = (int)deflater.TotalOut;
 
                 // Write out length and compressed data
@@ -334,6 +340,11 @@ namespace Zaldaren.SwfSource.Tags.Video.ScreenVideo
         public void Read(BitStreamReader reader)
         {
             int compressedLength = (ushort)reader.ReadBits(16);
+            if (compressedLength == 0)
+            {
+                Data = new byte[0];
+                return;
+            }
             int endOfBlock = (int)reader.Stream.Position + compressedLength;
 
             using (Zaldaren.IO.NativeMemoryStream decompressed = new NativeMemoryStream())
