@@ -196,7 +196,8 @@ namespace VidGrab
         #region Public events
         /// <summary>
         /// Add stores the handler in the private event first, then makes sure the engine calls back
-        /// into this control. Remove clears the engine callback, then drops the handler.
+        /// into this control. Remove drops the handler, then clears the engine callback once no
+        /// handler remains.
         /// </summary>
         public event EventHandler OnAudioDeviceSelected
         {
@@ -216,9 +217,10 @@ namespace VidGrab
             }
             remove
             {
-                // Passing null clears the engine's callback for this notification.
-                _SetOnAudioDeviceSelected(m_VideoGrabber, null);
                 OnAudioDeviceSelected_ -= value;
+                // Passing null clears the engine's callback for this notification.
+                if (OnAudioDeviceSelected_ == null)
+                    _SetOnAudioDeviceSelected(m_VideoGrabber, null);
             }
         }
 
@@ -235,8 +237,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnAudioPeak(m_VideoGrabber, null);
                 OnAudioPeak_ -= value;
+                if (OnAudioPeak_ == null)
+                    _SetOnAudioPeak(m_VideoGrabber, null);
             }
         }
 
@@ -253,8 +256,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnAuthenticationNeeded(m_VideoGrabber, null);
                 OnAuthenticationNeeded_ -= value;
+                if (OnAuthenticationNeeded_ == null)
+                    _SetOnAuthenticationNeeded(m_VideoGrabber, null);
             }
         }
 
@@ -271,8 +275,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnAVIDurationUpdated(m_VideoGrabber, null);
                 OnAVIDurationUpdated_ -= value;
+                if (OnAVIDurationUpdated_ == null)
+                    _SetOnAVIDurationUpdated(m_VideoGrabber, null);
             }
         }
 
@@ -289,8 +294,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
                 OnBacktimedFramesCountReached_ -= value;
+                if (OnBacktimedFramesCountReached_ == null)
+                    _SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
             }
         }
 
@@ -307,8 +313,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
                 OnBitmapsLoadingProgress_ -= value;
+                if (OnBitmapsLoadingProgress_ == null)
+                    _SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
             }
         }
 
@@ -329,8 +336,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnClick(m_VideoGrabber, null);
                 OnClick_ -= value;
+                if (OnClick_ == null)
+                    _SetOnClick(m_VideoGrabber, null);
             }
         }
         #endregion
