@@ -70,7 +70,7 @@ namespace VidGrab
         // one.
         _SetOnClientConnection(m_VideoGrabber, m_OnClientConnectionCb); 
       }
-      remove { _SetOnClientConnection(m_VideoGrabber, null); m_OnClientConnection-=value; }
+      remove { m_OnClientConnection-=value; if (null==m_OnClientConnection) _SetOnClientConnection(m_VideoGrabber, null); }
     }
 
     public new event OnColorKeyChangeEventHandler OnColorKeyChange
@@ -84,7 +84,7 @@ namespace VidGrab
         }        
         _SetOnColorKeyChange(m_VideoGrabber, m_OnColorKeyChangeCb); 
       }
-      remove { _SetOnColorKeyChange(m_VideoGrabber, null); m_OnColorKeyChange-=value; }
+      remove { m_OnColorKeyChange-=value; if (null==m_OnColorKeyChange) _SetOnColorKeyChange(m_VideoGrabber, null); }
     }
 
     public new event OnCopyPreallocDataCompletedEventHandler OnCopyPreallocDataCompleted
@@ -98,7 +98,7 @@ namespace VidGrab
         }
         _SetOnCopyPreallocDataCompleted(m_VideoGrabber, m_OnCopyPreallocDataCompletedCb);         
       }
-      remove { _SetOnCopyPreallocDataCompleted(m_VideoGrabber, null); m_OnCopyPreallocDataCompleted-=value; }
+      remove { m_OnCopyPreallocDataCompleted-=value; if (null==m_OnCopyPreallocDataCompleted) _SetOnCopyPreallocDataCompleted(m_VideoGrabber, null); }
     }
 
     public new event OnCopyPreallocDataProgressEventHandler OnCopyPreallocDataProgress
@@ -112,7 +112,7 @@ namespace VidGrab
         }
         _SetOnCopyPreallocDataProgress(m_VideoGrabber, m_OnCopyPreallocDataProgressCb);
       }
-      remove { _SetOnCopyPreallocDataProgress(m_VideoGrabber, null); m_OnCopyPreallocDataProgress-=value; }
+      remove { m_OnCopyPreallocDataProgress-=value; if (null==m_OnCopyPreallocDataProgress) _SetOnCopyPreallocDataProgress(m_VideoGrabber, null); }
     }
 
     public new event OnCopyPreallocDataStartedEventHandler OnCopyPreallocDataStarted
@@ -126,7 +126,7 @@ namespace VidGrab
         }
         _SetOnCopyPreallocDataStarted(m_VideoGrabber, m_OnCopyPreallocDataStartedCb); 
       }
-      remove { _SetOnCopyPreallocDataStarted(m_VideoGrabber, null); m_OnCopyPreallocDataStarted-=value; }
+      remove { m_OnCopyPreallocDataStarted-=value; if (null==m_OnCopyPreallocDataStarted) _SetOnCopyPreallocDataStarted(m_VideoGrabber, null); }
     }
 
     public new event OnCreatePreallocFileCompletedEventHandler OnCreatePreallocFileCompleted
@@ -140,7 +140,7 @@ namespace VidGrab
         }
         _SetOnCreatePreallocFileCompleted(m_VideoGrabber, m_OnCreatePreallocFileCompletedCb);  
       }
-      remove { _SetOnCreatePreallocFileCompleted(m_VideoGrabber, null); m_OnCreatePreallocFileCompleted-=value; }
+      remove { m_OnCreatePreallocFileCompleted-=value; if (null==m_OnCreatePreallocFileCompleted) _SetOnCreatePreallocFileCompleted(m_VideoGrabber, null); }
     }
 
     public new event OnCreatePreallocFileProgressEventHandler OnCreatePreallocFileProgress
@@ -154,7 +154,7 @@ namespace VidGrab
         }
         _SetOnCreatePreallocFileProgress(m_VideoGrabber, m_OnCreatePreallocFileProgressCb);
       }
-      remove { _SetOnCreatePreallocFileProgress(m_VideoGrabber, null); m_OnCreatePreallocFileProgress-=value; }
+      remove { m_OnCreatePreallocFileProgress-=value; if (null==m_OnCreatePreallocFileProgress) _SetOnCreatePreallocFileProgress(m_VideoGrabber, null); }
     }
 
     public new event OnCreatePreallocFileStartedEventHandler OnCreatePreallocFileStarted
@@ -168,7 +168,7 @@ namespace VidGrab
         }
         _SetOnCreatePreallocFileStarted(m_VideoGrabber, m_OnCreatePreallocFileStartedCb);   
       }
-      remove { _SetOnCreatePreallocFileStarted(m_VideoGrabber, null); m_OnCreatePreallocFileStarted-=value; }
+      remove { m_OnCreatePreallocFileStarted-=value; if (null==m_OnCreatePreallocFileStarted) _SetOnCreatePreallocFileStarted(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -186,7 +186,7 @@ namespace VidGrab
         }        
         _SetOnDblClick(m_VideoGrabber, m_OnDblClickCb); 
       }
-      remove { _SetOnDblClick(m_VideoGrabber, null); m_OnDblClick-=value; }
+      remove { m_OnDblClick-=value; if (null==m_OnDblClick) _SetOnDblClick(m_VideoGrabber, null); }
     }
 
     public event OnDeviceArrivalOrRemovalEventHandler OnDeviceArrivalOrRemoval
@@ -200,7 +200,7 @@ namespace VidGrab
         }  
         _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, m_OnDeviceArrivalOrRemovalCb);  
       }
-      remove { _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null); m_OnDeviceArrivalOrRemoval-=value; }
+      remove { m_OnDeviceArrivalOrRemoval-=value; if (null==m_OnDeviceArrivalOrRemoval) _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnDeviceLost
@@ -214,7 +214,7 @@ namespace VidGrab
         }        
         _SetOnDeviceLost(m_VideoGrabber, m_OnDeviceLostCb); 
       }
-      remove { _SetOnDeviceLost(m_VideoGrabber, null); m_OnDeviceLost-=value; }
+      remove { m_OnDeviceLost-=value; if (null==m_OnDeviceLost) _SetOnDeviceLost(m_VideoGrabber, null); }
     }
 
     public event OnDirectNetworkStreamingHostUrlEventHandler OnDirectNetworkStreamingHostUrl
@@ -228,7 +228,7 @@ namespace VidGrab
         }        
         _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, m_OnDirectNetworkStreamingHostUrlCb); 
       } 
-      remove { _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null); m_OnDirectNetworkStreamingHostUrl-=value; }      
+      remove { m_OnDirectNetworkStreamingHostUrl-=value; if (null==m_OnDirectNetworkStreamingHostUrl) _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null); }      
     }
 
     public event EventHandler OnDiskFull
@@ -242,7 +242,7 @@ namespace VidGrab
         }        
         _SetOnDiskFull(m_VideoGrabber, m_OnDiskFullCb); 
       }
-      remove { _SetOnDiskFull(m_VideoGrabber, null); m_OnDiskFull-=value; }
+      remove { m_OnDiskFull-=value; if (null==m_OnDiskFull) _SetOnDiskFull(m_VideoGrabber, null); }
     }
     
     /// <summary>
@@ -261,7 +261,7 @@ namespace VidGrab
         }        
         _SetOnDragDrop(m_VideoGrabber, m_OnDragDropCb);  
       }
-      remove { _SetOnDragDrop(m_VideoGrabber, null); m_OnDragDrop-=value; }
+      remove { m_OnDragDrop-=value; if (null==m_OnDragDrop) _SetOnDragDrop(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -279,7 +279,7 @@ namespace VidGrab
         }        
         _SetOnDragOver(m_VideoGrabber, m_OnDragOverCb); 
       }
-      remove { _SetOnDragOver(m_VideoGrabber, null); m_OnDragOver-=value; }
+      remove { m_OnDragOver-=value; if (null==m_OnDragOver) _SetOnDragOver(m_VideoGrabber, null); }
     }
 
     public event OnDVCommandCompletedEventHandler OnDVCommandCompleted
@@ -293,7 +293,7 @@ namespace VidGrab
         }        
         _SetOnDVCommandCompleted(m_VideoGrabber, m_OnDVCommandCompletedCb);        
       }
-      remove { _SetOnDVCommandCompleted(m_VideoGrabber, null); m_OnDVCommandCompleted-=value; }
+      remove { m_OnDVCommandCompleted-=value; if (null==m_OnDVCommandCompleted) _SetOnDVCommandCompleted(m_VideoGrabber, null); }
     }
 
     public event OnDVDiscontinuityEventHandler OnDVDiscontinuity
@@ -307,7 +307,7 @@ namespace VidGrab
         }        
         _SetOnDVDiscontinuity(m_VideoGrabber, m_OnDVDiscontinuityCb); 
       }
-      remove { _SetOnDVDiscontinuity(m_VideoGrabber, null); m_OnDVDiscontinuity-=value; }
+      remove { m_OnDVDiscontinuity-=value; if (null==m_OnDVDiscontinuity) _SetOnDVDiscontinuity(m_VideoGrabber, null); }
     }
 
     public event OnEnumerateWindowsEventHandler OnEnumerateWindows
@@ -321,7 +321,7 @@ namespace VidGrab
         }        
         _SetOnEnumerateWindows(m_VideoGrabber, m_OnEnumerateWindowsCb); 
       }
-      remove { _SetOnEnumerateWindows(m_VideoGrabber, null); m_OnEnumerateWindows-=value; }
+      remove { m_OnEnumerateWindows-=value; if (null==m_OnEnumerateWindows) _SetOnEnumerateWindows(m_VideoGrabber, null); }
     }
 
     public event OnFrameCaptureCompletedEventHandler OnFrameCaptureCompleted
@@ -335,7 +335,7 @@ namespace VidGrab
         }        
         _SetOnFrameCaptureCompleted(m_VideoGrabber, m_OnFrameCaptureCompletedCb); 
       }
-      remove { _SetOnFrameCaptureCompleted(m_VideoGrabber, null); m_OnFrameCaptureCompleted-=value; }
+      remove { m_OnFrameCaptureCompleted-=value; if (null==m_OnFrameCaptureCompleted) _SetOnFrameCaptureCompleted(m_VideoGrabber, null); }
     }
 
     public event OnFrameOverlayUsingDCEventHandler OnFrameOverlayUsingDC
@@ -349,7 +349,7 @@ namespace VidGrab
         }        
         _SetOnFrameOverlayUsingDC(m_VideoGrabber, m_OnFrameOverlayUsingDCCb);  
       }
-      remove { _SetOnFrameOverlayUsingDC(m_VideoGrabber, null); m_OnFrameOverlayUsingDC-=value; }
+      remove { m_OnFrameOverlayUsingDC-=value; if (null==m_OnFrameOverlayUsingDC) _SetOnFrameOverlayUsingDC(m_VideoGrabber, null); }
     }
 
     public event OnFrameOverlayUsingDIBEventHandler OnFrameOverlayUsingDIB
@@ -363,7 +363,7 @@ namespace VidGrab
         }        
         _SetOnFrameOverlayUsingDIB(m_VideoGrabber, m_OnFrameOverlayUsingDIBCb);
       }
-      remove { _SetOnFrameOverlayUsingDIB(m_VideoGrabber, null); m_OnFrameOverlayUsingDIB-=value; }
+      remove { m_OnFrameOverlayUsingDIB-=value; if (null==m_OnFrameOverlayUsingDIB) _SetOnFrameOverlayUsingDIB(m_VideoGrabber, null); }
     }
 
     public event OnFrameProgressEventHandler OnFrameProgress
@@ -377,7 +377,7 @@ namespace VidGrab
         }        
         _SetOnFrameProgress(m_VideoGrabber, m_OnFrameProgressCb); 
       }
-      remove { _SetOnFrameProgress(m_VideoGrabber, null); m_OnFrameProgress-=value; }
+      remove { m_OnFrameProgress-=value; if (null==m_OnFrameProgress) _SetOnFrameProgress(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnGraphBuilt
@@ -391,7 +391,7 @@ namespace VidGrab
         }        
         _SetOnGraphBuilt(m_VideoGrabber, m_OnGraphBuiltCb); 
       }
-      remove { _SetOnGraphBuilt(m_VideoGrabber, null); m_OnGraphBuilt-=value; }
+      remove { m_OnGraphBuilt-=value; if (null==m_OnGraphBuilt) _SetOnGraphBuilt(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnInactive
@@ -405,7 +405,7 @@ namespace VidGrab
         }
         _SetOnInactive(m_VideoGrabber, m_OnInactiveCb); 
       }
-      remove { _SetOnInactive(m_VideoGrabber, null); m_OnInactive-=value; }
+      remove { m_OnInactive-=value; if (null==m_OnInactive) _SetOnInactive(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -423,7 +423,7 @@ namespace VidGrab
         }        
         _SetOnKeyPress(m_VideoGrabber, m_OnKeyPressCb);
       }
-      remove { _SetOnKeyPress(m_VideoGrabber, null); m_OnKeyPress-=value; }
+      remove { m_OnKeyPress-=value; if (null==m_OnKeyPress) _SetOnKeyPress(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnLastCommandCompleted
@@ -437,7 +437,7 @@ namespace VidGrab
         }        
         _SetOnLastCommandCompleted(m_VideoGrabber, m_OnLastCommandCompletedCb); 
       }
-      remove { _SetOnLastCommandCompleted(m_VideoGrabber, null); m_OnLastCommandCompleted-=value; }
+      remove { m_OnLastCommandCompleted-=value; if (null==m_OnLastCommandCompleted) _SetOnLastCommandCompleted(m_VideoGrabber, null); }
     }
 
     public event OnLogEventHandler OnLog
@@ -451,7 +451,7 @@ namespace VidGrab
         }        
         _SetOnLog(m_VideoGrabber, m_OnLogCb); 
       }
-      remove { _SetOnLog(m_VideoGrabber, null); m_OnLog-=value; }
+      remove { m_OnLog-=value; if (null==m_OnLog) _SetOnLog(m_VideoGrabber, null); }
     }
 
     public event OnMotionDetectedEventHandler OnMotionDetected
@@ -465,7 +465,7 @@ namespace VidGrab
         }
         _SetOnMotionDetected(m_VideoGrabber, m_OnMotionDetectedCb);
       }
-      remove { _SetOnMotionDetected(m_VideoGrabber, null); m_OnMotionDetected-=value; }
+      remove { m_OnMotionDetected-=value; if (null==m_OnMotionDetected) _SetOnMotionDetected(m_VideoGrabber, null); }
     }
 
     public event OnMotionNotDetectedEventHandler OnMotionNotDetected
@@ -479,7 +479,7 @@ namespace VidGrab
         }
         _SetOnMotionNotDetected(m_VideoGrabber, m_OnMotionNotDetectedCb); 
       }
-      remove { _SetOnMotionNotDetected(m_VideoGrabber, null); m_OnMotionNotDetected-=value; }
+      remove { m_OnMotionNotDetected-=value; if (null==m_OnMotionNotDetected) _SetOnMotionNotDetected(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -497,7 +497,7 @@ namespace VidGrab
         }        
         _SetOnMouseDown(m_VideoGrabber, m_OnMouseDownCb);
       }
-      remove { _SetOnMouseDown(m_VideoGrabber, null); m_OnMouseDown-=value; }
+      remove { m_OnMouseDown-=value; if (null==m_OnMouseDown) _SetOnMouseDown(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -515,7 +515,7 @@ namespace VidGrab
         }        
         _SetOnMouseMove(m_VideoGrabber, m_OnMouseMoveCb);
       }
-      remove { _SetOnMouseMove(m_VideoGrabber, null); m_OnMouseMove-=value; }
+      remove { m_OnMouseMove-=value; if (null==m_OnMouseMove) _SetOnMouseMove(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -532,7 +532,7 @@ namespace VidGrab
         }        
         _SetOnMouseUp(m_VideoGrabber, m_OnMouseUpCb);
       }
-      remove { _SetOnMouseUp(m_VideoGrabber, null); m_OnMouseUp-=value; }
+      remove { m_OnMouseUp-=value; if (null==m_OnMouseUp) _SetOnMouseUp(m_VideoGrabber, null); }
     }
 
     /// <summary>
@@ -549,7 +549,7 @@ namespace VidGrab
         }        
         _SetOnMouseWheel(m_VideoGrabber, m_OnMouseWheelCb);
       }
-      remove { _SetOnMouseWheel(m_VideoGrabber, null); m_OnMouseWheel-=value; }
+      remove { m_OnMouseWheel-=value; if (null==m_OnMouseWheel) _SetOnMouseWheel(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnNoVideoDevices
@@ -563,7 +563,7 @@ namespace VidGrab
         }        
         _SetOnNoVideoDevices(m_VideoGrabber, m_OnNoVideoDevicesCb); 
       }
-      remove { _SetOnNoVideoDevices(m_VideoGrabber, null); m_OnNoVideoDevices-=value; }    
+      remove { m_OnNoVideoDevices-=value; if (null==m_OnNoVideoDevices) _SetOnNoVideoDevices(m_VideoGrabber, null); }    
     }
 
     public event OnPlayerBufferingDataEventHandler OnPlayerBufferingData
@@ -577,7 +577,7 @@ namespace VidGrab
         }        
         _SetOnPlayerBufferingData(m_VideoGrabber, m_OnPlayerBufferingDataCb); 
       }
-      remove { _SetOnPlayerBufferingData(m_VideoGrabber, null); m_OnPlayerBufferingData-=value; }
+      remove { m_OnPlayerBufferingData-=value; if (null==m_OnPlayerBufferingData) _SetOnPlayerBufferingData(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnPlayerEndOfPlaylist
@@ -591,7 +591,7 @@ namespace VidGrab
         }
         _SetOnPlayerEndOfPlaylist(m_VideoGrabber, m_OnPlayerEndOfPlaylistCb); 
       }
-      remove { _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null); m_OnPlayerEndOfPlaylist-=value; }
+      remove { m_OnPlayerEndOfPlaylist-=value; if (null==m_OnPlayerEndOfPlaylist) _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnPlayerEndOfStream
@@ -605,7 +605,7 @@ namespace VidGrab
         }
         _SetOnPlayerEndOfStream(m_VideoGrabber, m_OnPlayerEndOfStreamCb);        
       }
-      remove { _SetOnPlayerEndOfStream(m_VideoGrabber, null); m_OnPlayerEndOfStream-=value; }
+      remove { m_OnPlayerEndOfStream-=value; if (null==m_OnPlayerEndOfStream) _SetOnPlayerEndOfStream(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnPlayerOpened
@@ -619,7 +619,7 @@ namespace VidGrab
         }
         _SetOnPlayerOpened(m_VideoGrabber, m_OnPlayerOpenedCb); 
       }
-      remove { _SetOnPlayerOpened(m_VideoGrabber, null); m_OnPlayerOpened-=value; }
+      remove { m_OnPlayerOpened-=value; if (null==m_OnPlayerOpened) _SetOnPlayerOpened(m_VideoGrabber, null); }
     }
 
     public event OnPlayerStateChangedEventHandler OnPlayerStateChanged
@@ -633,7 +633,7 @@ namespace VidGrab
         }
         _SetOnPlayerStateChanged(m_VideoGrabber, m_OnPlayerStateChangedCb); 
       }
-      remove { _SetOnPlayerStateChanged(m_VideoGrabber, null); m_OnPlayerStateChanged-=value; }
+      remove { m_OnPlayerStateChanged-=value; if (null==m_OnPlayerStateChanged) _SetOnPlayerStateChanged(m_VideoGrabber, null); }
     }
 
     public event OnPlayerUpdateTrackbarPositionEventHandler OnPlayerUpdateTrackbarPosition
@@ -647,7 +647,7 @@ namespace VidGrab
         }
         _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, m_OnPlayerUpdateTrackbarPositionCb); 
       }
-      remove { _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null); m_OnPlayerUpdateTrackbarPosition-=value; }
+      remove { m_OnPlayerUpdateTrackbarPosition-=value; if (null==m_OnPlayerUpdateTrackbarPosition) _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnPreviewStarted
@@ -661,7 +661,7 @@ namespace VidGrab
         }
         _SetOnPreviewStarted(m_VideoGrabber, m_OnPreviewStartedCb); 
       }
-      remove { _SetOnPreviewStarted(m_VideoGrabber, null); m_OnPreviewStarted-=value; }
+      remove { m_OnPreviewStarted-=value; if (null==m_OnPreviewStarted) _SetOnPreviewStarted(m_VideoGrabber, null); }
     }
 
     public event OnRawAudioSampleEventHandler OnRawAudioSample
@@ -675,7 +675,7 @@ namespace VidGrab
         }        
         _SetOnRawAudioSample(m_VideoGrabber, m_OnRawAudioSampleCb);
       }
-      remove { _SetOnRawAudioSample(m_VideoGrabber, null); m_OnRawAudioSample-=value; }
+      remove { m_OnRawAudioSample-=value; if (null==m_OnRawAudioSample) _SetOnRawAudioSample(m_VideoGrabber, null); }
     }
 
     public event OnRawVideoSampleEventHandler OnRawVideoSample
@@ -689,7 +689,7 @@ namespace VidGrab
         }        
         _SetOnRawVideoSample(m_VideoGrabber, m_OnRawVideoSampleCb);
       }
-      remove { _SetOnRawVideoSample(m_VideoGrabber, null); m_OnRawVideoSample-=value; }
+      remove { m_OnRawVideoSample-=value; if (null==m_OnRawVideoSample) _SetOnRawVideoSample(m_VideoGrabber, null); }
     }
 
     public event OnRecordingCompletedEventHandler OnRecordingCompleted
@@ -703,7 +703,7 @@ namespace VidGrab
         }        
         _SetOnRecordingCompleted(m_VideoGrabber, m_OnRecordingCompletedCb);
       }
-      remove { _SetOnRecordingCompleted(m_VideoGrabber, null); m_OnRecordingCompleted-=value; }
+      remove { m_OnRecordingCompleted-=value; if (null==m_OnRecordingCompleted) _SetOnRecordingCompleted(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnRecordingPaused
@@ -717,7 +717,7 @@ namespace VidGrab
         }        
         _SetOnRecordingPaused(m_VideoGrabber, m_OnRecordingPausedCb);
       }
-      remove { _SetOnRecordingPaused(m_VideoGrabber, null); m_OnRecordingPaused-=value; }
+      remove { m_OnRecordingPaused-=value; if (null==m_OnRecordingPaused) _SetOnRecordingPaused(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnRecordingReadyToStart
@@ -731,7 +731,7 @@ namespace VidGrab
         }        
         _SetOnRecordingReadyToStart(m_VideoGrabber, m_OnRecordingReadyToStartCb); 
       }
-      remove { _SetOnRecordingReadyToStart(m_VideoGrabber, null); m_OnRecordingReadyToStart-=value; }
+      remove { m_OnRecordingReadyToStart-=value; if (null==m_OnRecordingReadyToStart) _SetOnRecordingReadyToStart(m_VideoGrabber, null); }
     }
 
     public event OnRecordingStartedEventHandler OnRecordingStarted
@@ -745,7 +745,7 @@ namespace VidGrab
         }        
         _SetOnRecordingStarted(m_VideoGrabber, m_OnRecordingStartedCb);  
       }
-      remove { _SetOnRecordingStarted(m_VideoGrabber, null); m_OnRecordingStarted-=value; }
+      remove { m_OnRecordingStarted-=value; if (null==m_OnRecordingStarted) _SetOnRecordingStarted(m_VideoGrabber, null); }
     }
 
     public event OnReencodingCompletedEventHandler OnReencodingCompleted
@@ -759,7 +759,7 @@ namespace VidGrab
         }        
         _SetOnReencodingCompleted(m_VideoGrabber, m_OnReencodingCompletedCb); 
       }
-      remove { _SetOnReencodingCompleted(m_VideoGrabber, null); m_OnReencodingCompleted-=value; }
+      remove { m_OnReencodingCompleted-=value; if (null==m_OnReencodingCompleted) _SetOnReencodingCompleted(m_VideoGrabber, null); }
     }
 
     public event OnReencodingProgressEventHandler OnReencodingProgress
@@ -773,7 +773,7 @@ namespace VidGrab
         }        
         _SetOnReencodingProgress(m_VideoGrabber, m_OnReencodingProgressCb); 
       }
-      remove { _SetOnReencodingProgress(m_VideoGrabber, null); m_OnReencodingProgress-=value; }
+      remove { m_OnReencodingProgress-=value; if (null==m_OnReencodingProgress) _SetOnReencodingProgress(m_VideoGrabber, null); }
     }
 
     public event OnReencodingStartedEventHandler OnReencodingStarted
@@ -787,7 +787,7 @@ namespace VidGrab
         }        
         _SetOnReencodingStarted(m_VideoGrabber, m_OnReencodingStartedCb); 
       }
-      remove { _SetOnReencodingStarted(m_VideoGrabber, null); m_OnReencodingStarted-=value; }
+      remove { m_OnReencodingStarted-=value; if (null==m_OnReencodingStarted) _SetOnReencodingStarted(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnReinitializing
@@ -801,7 +801,7 @@ namespace VidGrab
         }        
         _SetOnReinitializing(m_VideoGrabber, m_OnReinitializingCb); 
       }
-      remove { _SetOnReinitializing(m_VideoGrabber, null); m_OnReinitializing-=value; }
+      remove { m_OnReinitializing-=value; if (null==m_OnReinitializing) _SetOnReinitializing(m_VideoGrabber, null); }
     }
 
     public event OnResizeVideoEventHandler OnResizeVideo
@@ -815,7 +815,7 @@ namespace VidGrab
         }        
         _SetOnResizeVideo(m_VideoGrabber, m_OnResizeVideoCb); 
       }
-      remove { _SetOnResizeVideo(m_VideoGrabber, null); m_OnResizeVideo-=value; }
+      remove { m_OnResizeVideo-=value; if (null==m_OnResizeVideo) _SetOnResizeVideo(m_VideoGrabber, null); }
     }
 
     public event OnThirdPartyFilterConnectedEventHandler OnThirdPartyFilterConnected
@@ -829,7 +829,7 @@ namespace VidGrab
         }
         _SetOnThirdPartyFilterConnected(m_VideoGrabber, m_OnThirdPartyFilterConnectedCb);
       }
-      remove { _SetOnThirdPartyFilterConnected(m_VideoGrabber, null); m_OnThirdPartyFilterConnected-=value; }
+      remove { m_OnThirdPartyFilterConnected-=value; if (null==m_OnThirdPartyFilterConnected) _SetOnThirdPartyFilterConnected(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnTVChannelScanCompleted
@@ -843,7 +843,7 @@ namespace VidGrab
         }        
         _SetOnTVChannelScanCompleted(m_VideoGrabber, m_OnTVChannelScanCompletedCb); 
       }
-      remove { _SetOnTVChannelScanCompleted(m_VideoGrabber, null); m_OnTVChannelScanCompleted-=value; }
+      remove { m_OnTVChannelScanCompleted-=value; if (null==m_OnTVChannelScanCompleted) _SetOnTVChannelScanCompleted(m_VideoGrabber, null); }
     }
 
     public event OnTVChannelScanStartedEventHandler OnTVChannelScanStarted
@@ -857,7 +857,7 @@ namespace VidGrab
         }
         _SetOnTVChannelScanStarted(m_VideoGrabber, m_OnTVChannelScanStartedCb); 
       }
-      remove { _SetOnTVChannelScanStarted(m_VideoGrabber, null); m_OnTVChannelScanStarted-=value; }
+      remove { m_OnTVChannelScanStarted-=value; if (null==m_OnTVChannelScanStarted) _SetOnTVChannelScanStarted(m_VideoGrabber, null); }
     }
 
     public event OnTVChannelSelectedEventHandler OnTVChannelSelected
@@ -871,7 +871,7 @@ namespace VidGrab
         }        
         _SetOnTVChannelSelected(m_VideoGrabber, m_OnTVChannelSelectedCb); 
       }
-      remove { _SetOnTVChannelSelected(m_VideoGrabber, null); m_OnTVChannelSelected-=value; }
+      remove { m_OnTVChannelSelected-=value; if (null==m_OnTVChannelSelected) _SetOnTVChannelSelected(m_VideoGrabber, null); }
     }
 
     public event OnVideoCompressionSettingsEventHandler OnVideoCompressionSettings
@@ -885,7 +885,7 @@ namespace VidGrab
         }        
         _SetOnVideoCompressionSettings(m_VideoGrabber, m_OnVideoCompressionSettingsCb); 
       }
-      remove { _SetOnVideoCompressionSettings(m_VideoGrabber, null); m_OnVideoCompressionSettings-=value; }
+      remove { m_OnVideoCompressionSettings-=value; if (null==m_OnVideoCompressionSettings) _SetOnVideoCompressionSettings(m_VideoGrabber, null); }
     }
 
     public event EventHandler OnVideoDeviceSelected
@@ -899,7 +899,7 @@ namespace VidGrab
         }
         _SetOnVideoDeviceSelected(m_VideoGrabber, m_OnVideoDeviceSelectedCb); 
       }
-      remove { _SetOnVideoDeviceSelected(m_VideoGrabber, null); m_OnVideoDeviceSelected-=value; }
+      remove { m_OnVideoDeviceSelected-=value; if (null==m_OnVideoDeviceSelected) _SetOnVideoDeviceSelected(m_VideoGrabber, null); }
     }
 
     public event OnVideoFromBitmapsNextFrameNeededEventHandler OnVideoFromBitmapsNextFrameNeeded
@@ -913,7 +913,7 @@ namespace VidGrab
         }        
         _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, m_OnVideoFromBitmapsNextFrameNeededCb); 
       }
-      remove { _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null); m_OnVideoFromBitmapsNextFrameNeeded-=value; }
+      remove { m_OnVideoFromBitmapsNextFrameNeeded-=value; if (null==m_OnVideoFromBitmapsNextFrameNeeded) _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null); }
     }
   }
 }
