@@ -859,7 +859,7 @@ public partial class VideoGrabber: MarshalByRefObject, IDisposable
 		[In, MarshalAs(UnmanagedType.I4)] int Sender, 
 		TThirdPartyFilterList Location, 
 		[In, MarshalAs(UnmanagedType.I4)] int Index, 
-		[In, MarshalAs(UnmanagedType.IUnknown)] uint Intf);	
+		[In, MarshalAs(UnmanagedType.U4)] uint Intf);	
 	/// <summary>
 	/// DefaultQuality is the one 8-byte R8 argument in this list. Declaring it float or int would
 	/// shift every argument after it and unbalance the stdcall frame.
