@@ -12,7 +12,7 @@ namespace VidGrabNoForm
 		/// <summary>
 		/// Each public event below follows one pattern. The handler joins a private multicast
 		/// field, and the engine is given a single callback that stands for that event. The engine
-		/// is told on every add and cleared on every remove.
+		/// is told on every add and cleared on the remove that leaves no handler.
 		/// </summary>
 		public event EventHandler OnAudioDeviceSelected {
 			add {
@@ -30,13 +30,11 @@ namespace VidGrabNoForm
 				_SetOnAudioDeviceSelected(m_VideoGrabber, m_OnAudioDeviceSelectedCb);
 			}
 			remove {
-				// The engine is cleared before the handler leaves the list. Removing any one
-				// handler clears it, whatever other handlers are still subscribed. The engine then
-				// raises nothing for this event until the next add.
-				_SetOnAudioDeviceSelected(m_VideoGrabber, null);
-				// Removing a handler that was never added leaves the list unchanged, but the
-				// engine callback has already been cleared above.
+				// The handler leaves the list first. The engine is cleared only when no handler is
+				// left, so the remaining subscribers keep receiving the event.
 				a -= value;
+				if (a == null)
+					_SetOnAudioDeviceSelected(m_VideoGrabber, null);
 			}
 		}
 
@@ -48,8 +46,9 @@ namespace VidGrabNoForm
 				_SetOnAudioPeak(m_VideoGrabber, m_OnAudioPeakCb);
 			}
 			remove {
-				_SetOnAudioPeak(m_VideoGrabber, null);
 				b -= value;
+				if (b == null)
+					_SetOnAudioPeak(m_VideoGrabber, null);
 			}
 		}
 
@@ -61,8 +60,9 @@ namespace VidGrabNoForm
 				_SetOnAuthenticationNeeded(m_VideoGrabber, m_OnAuthenticationNeededCb);
 			}
 			remove {
-				_SetOnAuthenticationNeeded(m_VideoGrabber, null);
 				c -= value;
+				if (c == null)
+					_SetOnAuthenticationNeeded(m_VideoGrabber, null);
 			}
 		}
 
@@ -74,8 +74,9 @@ namespace VidGrabNoForm
 				_SetOnAVIDurationUpdated(m_VideoGrabber, m_OnAVIDurationUpdatedCb);
 			}
 			remove {
-				_SetOnAVIDurationUpdated(m_VideoGrabber, null);
 				d -= value;
+				if (d == null)
+					_SetOnAVIDurationUpdated(m_VideoGrabber, null);
 			}
 		}
 
@@ -87,8 +88,9 @@ namespace VidGrabNoForm
 				_SetOnBacktimedFramesCountReached(m_VideoGrabber, m_OnBacktimedFramesCountReachedCb);
 			}
 			remove {
-				_SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
 				f -= value;
+				if (f == null)
+					_SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
 			}
 		}
 
@@ -100,8 +102,9 @@ namespace VidGrabNoForm
 				_SetOnBitmapsLoadingProgress(m_VideoGrabber, m_OnBitmapsLoadingProgressCb);
 			}
 			remove {
-				_SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
 				g -= value;
+				if (g == null)
+					_SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
 			}
 		}
 
@@ -113,8 +116,9 @@ namespace VidGrabNoForm
 				_SetOnClientConnection(m_VideoGrabber, m_OnClientConnectionCb);
 			}
 			remove {
-				_SetOnClientConnection(m_VideoGrabber, null);
 				h -= value;
+				if (h == null)
+					_SetOnClientConnection(m_VideoGrabber, null);
 			}
 		}
 
@@ -126,8 +130,9 @@ namespace VidGrabNoForm
 				_SetOnColorKeyChange(m_VideoGrabber, m_OnColorKeyChangeCb);
 			}
 			remove {
-				_SetOnColorKeyChange(m_VideoGrabber, null);
 				i -= value;
+				if (i == null)
+					_SetOnColorKeyChange(m_VideoGrabber, null);
 			}
 		}
 
@@ -139,8 +144,9 @@ namespace VidGrabNoForm
 				_SetOnCopyPreallocDataCompleted(m_VideoGrabber, m_OnCopyPreallocDataCompletedCb);
 			}
 			remove {
-				_SetOnCopyPreallocDataCompleted(m_VideoGrabber, null);
 				j -= value;
+				if (j == null)
+					_SetOnCopyPreallocDataCompleted(m_VideoGrabber, null);
 			}
 		}
 
@@ -152,8 +158,9 @@ namespace VidGrabNoForm
 				_SetOnCopyPreallocDataProgress(m_VideoGrabber, m_OnCopyPreallocDataProgressCb);
 			}
 			remove {
-				_SetOnCopyPreallocDataProgress(m_VideoGrabber, null);
 				k -= value;
+				if (k == null)
+					_SetOnCopyPreallocDataProgress(m_VideoGrabber, null);
 			}
 		}
 
@@ -165,8 +172,9 @@ namespace VidGrabNoForm
 				_SetOnCopyPreallocDataStarted(m_VideoGrabber, m_OnCopyPreallocDataStartedCb);
 			}
 			remove {
-				_SetOnCopyPreallocDataStarted(m_VideoGrabber, null);
 				l -= value;
+				if (l == null)
+					_SetOnCopyPreallocDataStarted(m_VideoGrabber, null);
 			}
 		}
 
@@ -178,8 +186,9 @@ namespace VidGrabNoForm
 				_SetOnCreatePreallocFileCompleted(m_VideoGrabber, m_OnCreatePreallocFileCompletedCb);
 			}
 			remove {
-				_SetOnCreatePreallocFileCompleted(m_VideoGrabber, null);
 				m -= value;
+				if (m == null)
+					_SetOnCreatePreallocFileCompleted(m_VideoGrabber, null);
 			}
 		}
 
@@ -191,8 +200,9 @@ namespace VidGrabNoForm
 				_SetOnCreatePreallocFileProgress(m_VideoGrabber, m_OnCreatePreallocFileProgressCb);
 			}
 			remove {
-				_SetOnCreatePreallocFileProgress(m_VideoGrabber, null);
 				n -= value;
+				if (n == null)
+					_SetOnCreatePreallocFileProgress(m_VideoGrabber, null);
 			}
 		}
 
@@ -204,8 +214,9 @@ namespace VidGrabNoForm
 				_SetOnCreatePreallocFileStarted(m_VideoGrabber, m_OnCreatePreallocFileStartedCb);
 			}
 			remove {
-				_SetOnCreatePreallocFileStarted(m_VideoGrabber, null);
 				o -= value;
+				if (o == null)
+					_SetOnCreatePreallocFileStarted(m_VideoGrabber, null);
 			}
 		}
 
@@ -217,8 +228,9 @@ namespace VidGrabNoForm
 				_SetOnDblClick(m_VideoGrabber, m_OnDblClickCb);
 			}
 			remove {
-				_SetOnDblClick(m_VideoGrabber, null);
 				p -= value;
+				if (p == null)
+					_SetOnDblClick(m_VideoGrabber, null);
 			}
 		}
 
@@ -230,8 +242,9 @@ namespace VidGrabNoForm
 				_SetOnDeviceArrivalOrRemoval(m_VideoGrabber, m_OnDeviceArrivalOrRemovalCb);
 			}
 			remove {
-				_SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null);
 				q -= value;
+				if (q == null)
+					_SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null);
 			}
 		}
 
@@ -243,8 +256,9 @@ namespace VidGrabNoForm
 				_SetOnDeviceLost(m_VideoGrabber, m_OnDeviceLostCb);
 			}
 			remove {
-				_SetOnDeviceLost(m_VideoGrabber, null);
 				r -= value;
+				if (r == null)
+					_SetOnDeviceLost(m_VideoGrabber, null);
 			}
 		}
 
@@ -256,8 +270,9 @@ namespace VidGrabNoForm
 				_SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, m_OnDirectNetworkStreamingHostUrlCb);
 			}
 			remove {
-				_SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null);
 				s -= value;
+				if (s == null)
+					_SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null);
 			}
 		}
 
@@ -269,8 +284,9 @@ namespace VidGrabNoForm
 				_SetOnDiskFull(m_VideoGrabber, m_OnDiskFullCb);
 			}
 			remove {
-				_SetOnDiskFull(m_VideoGrabber, null);
 				t -= value;
+				if (t == null)
+					_SetOnDiskFull(m_VideoGrabber, null);
 			}
 		}
 
@@ -282,8 +298,9 @@ namespace VidGrabNoForm
 				_SetOnDVCommandCompleted(m_VideoGrabber, m_OnDVCommandCompletedCb);
 			}
 			remove {
-				_SetOnDVCommandCompleted(m_VideoGrabber, null);
 				u -= value;
+				if (u == null)
+					_SetOnDVCommandCompleted(m_VideoGrabber, null);
 			}
 		}
 
@@ -295,8 +312,9 @@ namespace VidGrabNoForm
 				_SetOnDVDiscontinuity(m_VideoGrabber, m_OnDVDiscontinuityCb);
 			}
 			remove {
-				_SetOnDVDiscontinuity(m_VideoGrabber, null);
 				v -= value;
+				if (v == null)
+					_SetOnDVDiscontinuity(m_VideoGrabber, null);
 			}
 		}
 
@@ -308,8 +326,9 @@ namespace VidGrabNoForm
 				_SetOnEnumerateWindows(m_VideoGrabber, m_OnEnumerateWindowsCb);
 			}
 			remove {
-				_SetOnEnumerateWindows(m_VideoGrabber, null);
 				w -= value;
+				if (w == null)
+					_SetOnEnumerateWindows(m_VideoGrabber, null);
 			}
 		}
 
@@ -321,8 +340,9 @@ namespace VidGrabNoForm
 				_SetOnFrameCaptureCompleted(m_VideoGrabber, m_OnFrameCaptureCompletedCb);
 			}
 			remove {
-				_SetOnFrameCaptureCompleted(m_VideoGrabber, null);
 				z -= value;
+				if (z == null)
+					_SetOnFrameCaptureCompleted(m_VideoGrabber, null);
 			}
 		}
 
@@ -334,8 +354,9 @@ namespace VidGrabNoForm
 				_SetOnFrameOverlayUsingDC(m_VideoGrabber, m_OnFrameOverlayUsingDCCb);
 			}
 			remove {
-				_SetOnFrameOverlayUsingDC(m_VideoGrabber, null);
 				aa -= value;
+				if (aa == null)
+					_SetOnFrameOverlayUsingDC(m_VideoGrabber, null);
 			}
 		}
 
@@ -347,8 +368,9 @@ namespace VidGrabNoForm
 				_SetOnFrameOverlayUsingDIB(m_VideoGrabber, m_OnFrameOverlayUsingDIBCb);
 			}
 			remove {
-				_SetOnFrameOverlayUsingDIB(m_VideoGrabber, null);
 				ab -= value;
+				if (ab == null)
+					_SetOnFrameOverlayUsingDIB(m_VideoGrabber, null);
 			}
 		}
 
@@ -360,8 +382,9 @@ namespace VidGrabNoForm
 				_SetOnFrameProgress(m_VideoGrabber, m_OnFrameProgressCb);
 			}
 			remove {
-				_SetOnFrameProgress(m_VideoGrabber, null);
 				ac -= value;
+				if (ac == null)
+					_SetOnFrameProgress(m_VideoGrabber, null);
 			}
 		}
 
@@ -373,8 +396,9 @@ namespace VidGrabNoForm
 				_SetOnGraphBuilt(m_VideoGrabber, m_OnGraphBuiltCb);
 			}
 			remove {
-				_SetOnGraphBuilt(m_VideoGrabber, null);
 				ad -= value;
+				if (ad == null)
+					_SetOnGraphBuilt(m_VideoGrabber, null);
 			}
 		}
 
@@ -386,8 +410,9 @@ namespace VidGrabNoForm
 				_SetOnInactive(m_VideoGrabber, m_OnInactiveCb);
 			}
 			remove {
-				_SetOnInactive(m_VideoGrabber, null);
 				ae -= value;
+				if (ae == null)
+					_SetOnInactive(m_VideoGrabber, null);
 			}
 		}
 
@@ -399,8 +424,9 @@ namespace VidGrabNoForm
 				_SetOnLastCommandCompleted(m_VideoGrabber, m_OnLastCommandCompletedCb);
 			}
 			remove {
-				_SetOnLastCommandCompleted(m_VideoGrabber, null);
 				af -= value;
+				if (af == null)
+					_SetOnLastCommandCompleted(m_VideoGrabber, null);
 			}
 		}
 
@@ -412,14 +438,16 @@ namespace VidGrabNoForm
 				_SetOnLog(m_VideoGrabber, m_OnLogCb);
 			}
 			remove {
-				_SetOnLog(m_VideoGrabber, null);
 				ag -= value;
+				if (ag == null)
+					_SetOnLog(m_VideoGrabber, null);
 			}
 		}
 
 		/// <summary>
 		/// The field ah is shared with the private OnMotionDetected_ event. Handlers added through
-		/// either one sit in the same list, and a removal here clears the engine callback for both.
+		/// either one sit in the same list, and a removal here that empties it clears the engine
+		/// callback for both.
 		/// </summary>
 		public event OnMotionDetectedEventHandler OnMotionDetected {
 			add {
@@ -429,8 +457,9 @@ namespace VidGrabNoForm
 				_SetOnMotionDetected(m_VideoGrabber, m_OnMotionDetectedCb);
 			}
 			remove {
-				_SetOnMotionDetected(m_VideoGrabber, null);
 				ah -= value;
+				if (ah == null)
+					_SetOnMotionDetected(m_VideoGrabber, null);
 			}
 		}
 
@@ -446,8 +475,9 @@ namespace VidGrabNoForm
 				_SetOnMotionNotDetected(m_VideoGrabber, m_OnMotionNotDetectedCb);
 			}
 			remove {
-				_SetOnMotionNotDetected(m_VideoGrabber, null);
 				ai -= value;
+				if (ai == null)
+					_SetOnMotionNotDetected(m_VideoGrabber, null);
 			}
 		}
 
@@ -462,8 +492,9 @@ namespace VidGrabNoForm
 				_SetOnMouseWheel(m_VideoGrabber, m_OnMouseWheelCb);
 			}
 			remove {
-				_SetOnMouseWheel(m_VideoGrabber, null);
 				aj -= value;
+				if (aj == null)
+					_SetOnMouseWheel(m_VideoGrabber, null);
 			}
 		}
 
@@ -479,8 +510,9 @@ namespace VidGrabNoForm
 				_SetOnNoVideoDevices(m_VideoGrabber, m_OnNoVideoDevicesCb);
 			}
 			remove {
-				_SetOnNoVideoDevices(m_VideoGrabber, null);
 				ak -= value;
+				if (ak == null)
+					_SetOnNoVideoDevices(m_VideoGrabber, null);
 			}
 		}
 
@@ -496,8 +528,9 @@ namespace VidGrabNoForm
 				_SetOnPlayerBufferingData(m_VideoGrabber, m_OnPlayerBufferingDataCb);
 			}
 			remove {
-				_SetOnPlayerBufferingData(m_VideoGrabber, null);
 				al -= value;
+				if (al == null)
+					_SetOnPlayerBufferingData(m_VideoGrabber, null);
 			}
 		}
 
@@ -513,8 +546,9 @@ namespace VidGrabNoForm
 				_SetOnPlayerEndOfPlaylist(m_VideoGrabber, m_OnPlayerEndOfPlaylistCb);
 			}
 			remove {
-				_SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
 				am -= value;
+				if (am == null)
+					_SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
 			}
 		}
 
@@ -530,8 +564,9 @@ namespace VidGrabNoForm
 				_SetOnPlayerEndOfStream(m_VideoGrabber, m_OnPlayerEndOfStreamCb);
 			}
 			remove {
-				_SetOnPlayerEndOfStream(m_VideoGrabber, null);
 				an -= value;
+				if (an == null)
+					_SetOnPlayerEndOfStream(m_VideoGrabber, null);
 			}
 		}
 
