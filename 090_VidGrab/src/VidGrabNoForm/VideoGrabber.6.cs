@@ -24,12 +24,12 @@ namespace VidGrabNoForm {
                 }
                 _SetOnPlayerOpened(m_VideoGrabber, m_OnPlayerOpenedCb);
             }
-            // Remove detaches the engine callback first, even when other subscribers remain. Those
-            // subscribers get nothing until a later add registers the callback again.
+            // Remove detaches the engine callback only once no subscribers remain. A later add
+            // registers the callback again.
             remove
             {
-                _SetOnPlayerOpened(m_VideoGrabber, null);
                 m_OnPlayerOpenedHandler -= value;
+                if (m_OnPlayerOpenedHandler == null) _SetOnPlayerOpened(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -49,8 +49,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnPlayerStateChanged(m_VideoGrabber, null);
                 m_OnPlayerStateChangedHandler -= value;
+                if (m_OnPlayerStateChangedHandler == null) _SetOnPlayerStateChanged(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -70,8 +70,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
                 m_OnPlayerUpdateTrackbarPositionHandler -= value;
+                if (m_OnPlayerUpdateTrackbarPositionHandler == null) _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnPreviewStarted
@@ -87,8 +87,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnPreviewStarted(m_VideoGrabber, null);
                 m_OnPreviewStartedHandler -= value;
+                if (m_OnPreviewStartedHandler == null) _SetOnPreviewStarted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -108,8 +108,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnRawAudioSample(m_VideoGrabber, null);
                 m_OnRawAudioSampleHandler -= value;
+                if (m_OnRawAudioSampleHandler == null) _SetOnRawAudioSample(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -129,8 +129,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnRawVideoSample(m_VideoGrabber, null);
                 m_OnRawVideoSampleHandler -= value;
+                if (m_OnRawVideoSampleHandler == null) _SetOnRawVideoSample(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -150,8 +150,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnRecordingCompleted(m_VideoGrabber, null);
                 m_OnRecordingCompletedHandler -= value;
+                if (m_OnRecordingCompletedHandler == null) _SetOnRecordingCompleted(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnRecordingPaused
@@ -167,8 +167,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnRecordingPaused(m_VideoGrabber, null);
                 m_OnRecordingPausedHandler -= value;
+                if (m_OnRecordingPausedHandler == null) _SetOnRecordingPaused(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnRecordingReadyToStart
@@ -184,8 +184,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnRecordingReadyToStart(m_VideoGrabber, null);
                 m_OnRecordingReadyToStartHandler -= value;
+                if (m_OnRecordingReadyToStartHandler == null) _SetOnRecordingReadyToStart(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -204,8 +204,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnRecordingStarted(m_VideoGrabber, null);
                 m_OnRecordingStartedHandler -= value;
+                if (m_OnRecordingStartedHandler == null) _SetOnRecordingStarted(m_VideoGrabber, null);
             }
         }
         public event OnReencodingCompletedEventHandler OnReencodingCompleted
@@ -221,8 +221,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnReencodingCompleted(m_VideoGrabber, null);
                 m_OnReencodingCompletedHandler -= value;
+                if (m_OnReencodingCompletedHandler == null) _SetOnReencodingCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -241,8 +241,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnReencodingProgress(m_VideoGrabber, null);
                 m_OnReencodingProgressHandler -= value;
+                if (m_OnReencodingProgressHandler == null) _SetOnReencodingProgress(m_VideoGrabber, null);
             }
         }
         public event OnReencodingStartedEventHandler OnReencodingStarted
@@ -258,8 +258,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnReencodingStarted(m_VideoGrabber, null);
                 m_OnReencodingStartedHandler -= value;
+                if (m_OnReencodingStartedHandler == null) _SetOnReencodingStarted(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnReinitializing
@@ -275,8 +275,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnReinitializing(m_VideoGrabber, null);
                 m_OnReinitializingHandler -= value;
+                if (m_OnReinitializingHandler == null) _SetOnReinitializing(m_VideoGrabber, null);
             }
         }
         public event OnResizeVideoEventHandler OnResizeVideo
@@ -292,8 +292,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnResizeVideo(m_VideoGrabber, null);
                 m_OnResizeVideoHandler -= value;
+                if (m_OnResizeVideoHandler == null) _SetOnResizeVideo(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -313,8 +313,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnThirdPartyFilterConnected(m_VideoGrabber, null);
                 m_OnThirdPartyFilterConnectedHandler -= value;
+                if (m_OnThirdPartyFilterConnectedHandler == null) _SetOnThirdPartyFilterConnected(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnTVChannelScanCompleted
@@ -330,8 +330,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnTVChannelScanCompleted(m_VideoGrabber, null);
                 m_OnTVChannelScanCompletedHandler -= value;
+                if (m_OnTVChannelScanCompletedHandler == null) _SetOnTVChannelScanCompleted(m_VideoGrabber, null);
             }
         }
         public event OnTVChannelScanStartedEventHandler OnTVChannelScanStarted
@@ -347,8 +347,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnTVChannelScanStarted(m_VideoGrabber, null);
                 m_OnTVChannelScanStartedHandler -= value;
+                if (m_OnTVChannelScanStartedHandler == null) _SetOnTVChannelScanStarted(m_VideoGrabber, null);
             }
         }
         public event OnTVChannelSelectedEventHandler OnTVChannelSelected
@@ -364,8 +364,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnTVChannelSelected(m_VideoGrabber, null);
                 m_OnTVChannelSelectedHandler -= value;
+                if (m_OnTVChannelSelectedHandler == null) _SetOnTVChannelSelected(m_VideoGrabber, null);
             }
         }
         public event OnVideoCompressionSettingsEventHandler OnVideoCompressionSettings
@@ -381,8 +381,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnVideoCompressionSettings(m_VideoGrabber, null);
                 m_OnVideoCompressionSettingsHandler -= value;
+                if (m_OnVideoCompressionSettingsHandler == null) _SetOnVideoCompressionSettings(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnVideoDeviceSelected
@@ -398,8 +398,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnVideoDeviceSelected(m_VideoGrabber, null);
                 m_OnVideoDeviceSelectedHandler -= value;
+                if (m_OnVideoDeviceSelectedHandler == null) _SetOnVideoDeviceSelected(m_VideoGrabber, null);
             }
         }
         public event OnVideoFromBitmapsNextFrameNeededEventHandler OnVideoFromBitmapsNextFrameNeeded
@@ -415,8 +415,8 @@ namespace VidGrabNoForm {
             }
             remove
             {
-                _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null);
                 m_OnVideoFromBitmapsNextFrameNeededHandler -= value;
+                if (m_OnVideoFromBitmapsNextFrameNeededHandler == null) _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null);
             }
         }
 
