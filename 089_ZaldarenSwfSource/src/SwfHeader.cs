@@ -177,7 +177,9 @@ namespace Zaldaren.SwfSource
 			{
 				BitStreamWriter fileAttrBitStreamWriter = new BitStreamWriter(fileAttrBlock);
 				header.Write(fileAttrBitStreamWriter);
-				header.FileLength = (uint)fileAttrBlock.Position + (uint)data.Length + (uint)(attributes == null ? 0 : 8);
+				if (attributes != null)
+					fileAttrBitStreamWriter.Write(attributes);
+				header.FileLength = (uint)fileAttrBlock.Position + (uint)data.Length;
 				header.Signature = new byte[] { (byte)'C', (byte)'W', (byte)'S' };
 
 				BitStreamWriter writer = new BitStreamWriter(output);
