@@ -124,14 +124,14 @@ namespace Zaldaren.SwfSource.Tags.Bitmaps
 				throw new Exception("Invalid JPEG data size");
 			}
 			data = new byte[jpegDataSize];
-			reader.Stream.Read(data, 0, data.Length);
+			StreamExtensions.ReadExactly(reader.Stream, data, 0, data.Length);
 
 			DefineBitsJpeg3 tag = reader.Context["tag"] as DefineBitsJpeg3;
 			if (tag != null)
 			{
 				//Read Alpha Channel
 				alphaData = new byte[tag.Length - jpegDataSize - 6];
-				reader.Stream.Read(alphaData, 0, alphaData.Length);
+				StreamExtensions.ReadExactly(reader.Stream, alphaData, 0, alphaData.Length);
 			}
 		}
 	}
