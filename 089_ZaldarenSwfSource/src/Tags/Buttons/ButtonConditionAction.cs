@@ -47,8 +47,10 @@ namespace Zaldaren.SwfSource.Tags.Buttons
                 actionArrayWriter.Write((byte)0);
                 actionArrayWriter.Flush();
 
-                // The size word counts the whole buffered record, flags and end byte included.
-                writer.Write((ushort)actionArray.Position);
+                // The size word is the offset from its own start to the next record, its two bytes
+                // included, or 0 for the button's last record.
+                var button = writer.Context["tag"] as DefineButton2;
+                writer.Write((ushort)(button != null && button.Actions.IndexOf(this) == button.Actions.Count - 1 ? 0 : actionArray.Position + 2));
                 // The writer is flushed before the raw copy so its pending bits are not written
                 // after the buffer.
                 writer.Flush();
