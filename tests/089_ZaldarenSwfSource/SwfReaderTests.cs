@@ -4,6 +4,8 @@ using Xunit;
 using Zaldaren.SwfSource;
 using Zaldaren.SwfSource.Tags;
 using Zaldaren.SwfSource.Tags.Actions;
+using Zaldaren.SwfSource.Tags.Bitmaps;
+using Zaldaren.SwfSource.Tags.Buttons;
 using Zaldaren.SwfSource.Tags.Control;
 using Zaldaren.SwfSource.Tags.Display;
 using Zaldaren.SwfSource.Tags.Shapes;
@@ -110,6 +112,130 @@ namespace Zaldaren.Tests.SwfSource
         {
             Assert.Equal(0x18000, BitOps.ToFixedBits32(1.5f));
             Assert.Equal(1.5f, BitOps.FromFixedBits(0x18000));
+        }
+
+        [Fact]
+        public void MatrixScaledToZeroReadsBackZeroScaled()
+        {
+            var matrix = new Matrix { Scale = new System.Drawing.PointF(0, 0), Translation = new System.Drawing.Point(40, -20) };
+            using var stream = new MemoryStream();
+            var writer = new BitStreamWriter(stream);
+            writer.Write(matrix);
+            writer.Flush();
+
+            stream.Position = 0;
+            var read = new Matrix();
+            new BitStreamReader(stream).Read(read);
+
+            Assert.Equal(new System.Drawing.PointF(0, 0), read.Scale);
+            Assert.Equal(matrix.Translation, read.Translation);
+        }
+
+        [Fact]
+        public void HeaderLengthCountsTheAttributesTag()
+        {
+            byte[] Movie(bool compressed)
+            {
+                var header = new SwfHeader(8, 0, new System.Drawing.Rectangle(0, 0, 8000, 6000), 30, 1);
+                using var body = new MemoryStream(new byte[] { 0x40, 0x00, 0x00, 0x00 });
+                using var file = new MemoryStream();
+                if (compressed)
+                    SwfHeader.WriteSwfCompressed(file, header, new Zaldaren.SwfSource.Tags.Control.FileAttributes { AS3 = true }, body);
+                else
+                    SwfHeader.WriteSwf(file, header, new Zaldaren.SwfSource.Tags.Control.FileAttributes { AS3 = true }, body);
+                return file.ToArray();
+            }
+            var plain = Movie(false);
+
+            // The length of a compressed movie is that of its uncompressed form.
+            foreach (var movie in new[] { plain, Movie(true) })
+            {
+                var tags = SwfTestMovies.ReadTags(movie, out var header);
+                Assert.Equal((uint)plain.Length, header.FileLength);
+                Assert.Equal(new[] { typeof(Zaldaren.SwfSource.Tags.Control.FileAttributes), typeof(ShowFrame), typeof(End) }, tags.Select(t => t.GetType()).ToArray());
+            }
+        }
+
+        [Fact]
+        public void Jpeg3ReadBackWritesTheSameJpeg()
+        {
+            using var bitmap = new System.Drawing.Bitmap(4, 4);
+            using (var g = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                g.Clear(System.Drawing.Color.FromArgb(200, 30, 60, 90));
+            }
+            byte[] Bytes(TagBase tag)
+            {
+                using var stream = new MemoryStream();
+                var writer = new BitStreamWriter(stream);
+                writer.Write(tag);
+                writer.Flush();
+                return stream.ToArray();
+            }
+            var written = Bytes(new DefineBitsJpeg3 { CharacterID = 1, Data = JpegBitmapData.FromBitmap(bitmap) });
+
+            var read = SwfTestMovies.ReadTags(SwfTestMovies.Write(new TagBase[] { new DefineBitsJpeg3 { CharacterID = 1, Data = JpegBitmapData.FromBitmap(bitmap) }, new End() }), out _)
+                .OfType<DefineBitsJpeg3>().Single();
+            var rewritten = Bytes(read);
+
+            // Long tag header (6), character ID (2), the 32-bit JPEG size (4), then the JPEG.
+            var jpegEnd = 12 + System.BitConverter.ToInt32(written, 8);
+            Assert.Equal(written.Skip(6).Take(jpegEnd - 6), rewritten.Skip(6).Take(jpegEnd - 6));
+        }
+
+        [Fact]
+        public void LosslessBitmapsShowTheirStoredColours()
+        {
+            System.Drawing.Color Pixel(DefineBitsLossless tag, byte format, byte[] paletteSize, byte[] inflated)
+            {
+                using var zipped = new MemoryStream();
+                using (var deflater = new ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream(zipped) { IsStreamOwner = false })
+                {
+                    deflater.Write(inflated, 0, inflated.Length);
+                }
+                // Character ID 1, the format, a width and height of 1.
+                var content = new byte[] { 1, 0, format, 1, 0, 1, 0 }.Concat(paletteSize).Concat(zipped.ToArray()).ToArray();
+                var bytes = System.BitConverter.GetBytes((ushort)((tag.Code << 6) | 0x3F)).Concat(System.BitConverter.GetBytes(content.Length)).Concat(content).ToArray();
+                new BitStreamReader(new MemoryStream(bytes)).Read(tag);
+                using var bitmap = tag.Data.ToBitmap();
+                return bitmap.GetPixel(0, 0);
+            }
+
+            // 0RRRRRGG GGGBBBBB: red 31, green 0, blue 16, the row padded to two pixels.
+            var pix15 = Pixel(new DefineBitsLossless(), 4, new byte[0], new byte[] { 0x7C, 0x10, 0, 0 });
+            // A one-colour palette stored red, green, blue, alpha, then the row padded to four bytes.
+            var paletted = Pixel(new DefineBitsLossless2(), 3, new byte[] { 0 }, new byte[] { 10, 20, 30, 255, 0, 0, 0, 0 });
+
+            Assert.Equal(System.Drawing.Color.FromArgb(255, 255, 0, 132).ToArgb(), pix15.ToArgb());
+            Assert.Equal(System.Drawing.Color.FromArgb(255, 10, 20, 30).ToArgb(), paletted.ToArgb());
+        }
+
+        [Fact]
+        public void ButtonActionsReadBackAsWritten()
+        {
+            var button = new DefineButton2();
+            foreach (var code in new[] { ActionCode.Play, ActionCode.Stop })
+            {
+                var condition = new ButtonConditionAction();
+                condition.Actions.Add(new SimpleActionRecord(code));
+                button.Actions.Add(condition);
+            }
+
+            var read = SwfTestMovies.ReadTags(SwfTestMovies.Write(new TagBase[] { button, new DefineButton2(), new End() }), out _)
+                .OfType<DefineButton2>().ToArray();
+
+            Assert.Equal(new[] { ActionCode.Play, ActionCode.Stop },
+                read[0].Actions.Cast<ButtonConditionAction>().Select(c => c.Actions.Cast<ActionRecord>().Single().Code).ToArray());
+            Assert.Empty(read[1].Actions);
+        }
+
+        [Fact]
+        public void PasswordOfAProtectedMovieLeavesTheNextTagsInPlace()
+        {
+            var tags = SwfTestMovies.ReadTags(SwfTestMovies.Write(new TagBase[] { new Protect { MD5Password = "$1$ab$cdef" }, new ShowFrame(), new End() }), out _);
+
+            Assert.Equal(new[] { typeof(Protect), typeof(ShowFrame), typeof(End) }, tags.Select(t => t.GetType()).ToArray());
+            Assert.Equal("$1$ab$cdef", ((Protect)tags[0]).MD5Password);
         }
     }
 }
