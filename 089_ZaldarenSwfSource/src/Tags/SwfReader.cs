@@ -317,7 +317,7 @@ namespace Zaldaren.SwfSource.Tags
 						
 						s.Align();
 						byte[] data = new byte[length];
-                        s.Stream.Read(data, 0, (int)length);
+                        s.Stream.ReliableRead(data, 0, (int)length);
 
 						ms.Write(data, 0, data.Length);
 						ms.Position = 0;
