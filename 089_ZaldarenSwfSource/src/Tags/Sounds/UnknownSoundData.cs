@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.IO;
 
 namespace Zaldaren.SwfSource.Tags.Sounds
 {
@@ -32,7 +33,7 @@ namespace Zaldaren.SwfSource.Tags.Sounds
             }
 
             _data = new byte[length];
-            reader.Stream.Read(_data, 0, _data.Length);
+            reader.Stream.ReliableRead(_data, 0, _data.Length);
 	    }
     }
 }
