@@ -1,4 +1,5 @@
 using System;
+using Zaldaren.IO;
 
 namespace Zaldaren.SwfSource.Tags.Sounds
 {
@@ -21,7 +22,7 @@ namespace Zaldaren.SwfSource.Tags.Sounds
             }
 
             _data = new byte[(int) Length];
-            stream.Stream.Read(_data, 0, _data.Length);
+            stream.Stream.ReliableRead(_data, 0, _data.Length);
         }
 
 	    protected override void WriteContent(BitStreamWriter stream)
