@@ -116,7 +116,7 @@ namespace Zaldaren.SwfSource
                 byte[] chars = new byte[length];
                 // This is a bulk read on the underlying stream, so it assumes the reader is
                 // byte-aligned.
-                stream.Read(chars, 0, chars.Length);
+                stream.ReliableRead(chars, 0, chars.Length);
 				s = Encoding.UTF8.GetString(chars, 0, chars.Length);
             }
             if (nullTerminate)
@@ -273,7 +273,7 @@ namespace Zaldaren.SwfSource
             if(_peaked)
                 throw new InvalidOperationException("Only read a byte array when no bytes have been peeked");
             
-            this.stream.Read(buffer, offset, count);
+            this.stream.ReliableRead(buffer, offset, count);
             this.lastPosition = stream.Position;
         }
 
