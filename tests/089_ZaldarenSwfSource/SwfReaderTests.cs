@@ -8,7 +8,10 @@ using Zaldaren.SwfSource.Tags.Bitmaps;
 using Zaldaren.SwfSource.Tags.Buttons;
 using Zaldaren.SwfSource.Tags.Control;
 using Zaldaren.SwfSource.Tags.Display;
+using Zaldaren.SwfSource.Tags.Fonts;
+using Zaldaren.SwfSource.Tags.Morphs;
 using Zaldaren.SwfSource.Tags.Shapes;
+using Zaldaren.SwfSource.Tags.Sounds;
 
 namespace Zaldaren.Tests.SwfSource
 {
@@ -236,6 +239,82 @@ namespace Zaldaren.Tests.SwfSource
 
             Assert.Equal(new[] { typeof(Protect), typeof(ShowFrame), typeof(End) }, tags.Select(t => t.GetType()).ToArray());
             Assert.Equal("$1$ab$cdef", ((Protect)tags[0]).MD5Password);
+        }
+
+        [Fact]
+        public void StartSoundReadAndWrittenBackKeepsItsSoundAndASixteenBitLoopCount()
+        {
+            var start = new StartSound { Sound = new DefineSound { CharacterID = 7 }, SoundInfo = { LoopCount = 2 } };
+            using var stream = new MemoryStream();
+            var writer = new BitStreamWriter(stream);
+            writer.Write(start);
+            writer.Flush();
+            var movie = SwfTestMovies.Write(new TagBase[] { start, new ShowFrame(), new End() });
+
+            // Code 15 with length 5: the sound ID, the flags (no multiple, loops) and the loop count.
+            Assert.Equal(new byte[] { 0xC5, 0x03, 7, 0, 0x14, 2, 0 }, stream.ToArray());
+            Assert.Equal(movie, SwfTestMovies.Write(SwfTestMovies.ReadTags(movie, out _)));
+        }
+
+        [Fact]
+        public void FontInfoWithByteCodesDeclaresTheLengthItWrites()
+        {
+            var font = new DefineFont { CharacterID = 1 };
+            font.GlyphTable.Add('a', new Glyph());
+            font.GlyphTable.Add('b', new Glyph());
+            var info = new DefineFontInfo { Font = font, Name = "Arial", Encoding = FontEncoding.Ansi };
+            using var stream = new MemoryStream();
+            var writer = new BitStreamWriter(stream);
+            writer.Write(info);
+            writer.Flush();
+            var bytes = stream.ToArray();
+
+            Assert.Equal((13 << 6) | (bytes.Length - 2), bytes[0] | (bytes[1] << 8));
+        }
+
+        [Fact]
+        public void DefineShape4ReadAndWrittenBackKeepsItsOutline()
+        {
+            var shape = new DefineShape4 { CharacterID = 1, Shape = SwfTestMovies.Square(1, System.Drawing.Color.Red).Shape };
+            var movie = SwfTestMovies.Write(new TagBase[] { shape, new ShowFrame(), new End() });
+
+            Assert.Equal(movie, SwfTestMovies.Write(SwfTestMovies.ReadTags(movie, out _)));
+        }
+
+        [Fact]
+        public void MorphShapeReadAndWrittenBackKeepsItsFillIndexWidth()
+        {
+            // A 20-twip square morphing into a 40-twip one, filled with the second of two fills, so
+            // the start edges carry 2-bit fill indices.
+            var tag = new byte[]
+            {
+                0xBB, 0x0B, 0x01, 0x00, 0x40, 0x01, 0x40, 0x01, 0x40, 0x40, 0x01, 0x40, 0x01, 0x40, 0x1F, 0x00,
+                0x00, 0x00, 0x02, 0x00, 0xFF, 0x00, 0x00, 0xFF, 0x00, 0x00, 0xFF, 0xFF, 0x00, 0x00, 0xFF, 0x00,
+                0xFF, 0x00, 0xFF, 0x00, 0xFF, 0x00, 0x21, 0x0C, 0x41, 0x68, 0x29, 0xA2, 0xA6, 0x85, 0x9A, 0x36,
+                0x00, 0x21, 0x04, 0x41, 0xA8, 0xA3, 0x55, 0x46, 0xA5, 0x8D, 0x5B, 0x00, 0x00,
+            };
+            var morph = new DefineMorphShape();
+            morph.Read(new BitStreamReader(new MemoryStream(tag)));
+            using var stream = new MemoryStream();
+            var writer = new BitStreamWriter(stream);
+            writer.Write(morph);
+            writer.Flush();
+
+            Assert.Equal(tag, stream.ToArray());
+        }
+
+        [Fact]
+        public void StreamBlockBeforeItsHeadIsKeptAsRawData()
+        {
+            // A sound stream block (code 19) of one byte, a frame and the end.
+            using var movie = new MemoryStream();
+            SwfHeader.WriteSwf(movie, new SwfHeader(8, 0, new System.Drawing.Rectangle(0, 0, 8000, 6000), 30, 1),
+                new byte[] { 0xC1, 0x04, 0xAA, 0x40, 0x00, 0x00, 0x00 });
+
+            var tags = SwfTestMovies.ReadTags(movie.ToArray(), out _);
+
+            Assert.Equal(new[] { typeof(UnknownTag), typeof(ShowFrame), typeof(End) }, tags.Select(t => t.GetType()).ToArray());
+            Assert.Equal(movie.ToArray(), SwfTestMovies.Write(tags));
         }
     }
 }
