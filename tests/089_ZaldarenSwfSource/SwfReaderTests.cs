@@ -12,6 +12,8 @@ using Zaldaren.SwfSource.Tags.Fonts;
 using Zaldaren.SwfSource.Tags.Morphs;
 using Zaldaren.SwfSource.Tags.Shapes;
 using Zaldaren.SwfSource.Tags.Sounds;
+using Zaldaren.SwfSource.Tags.Video;
+using Zaldaren.SwfSource.Tags.Video.ScreenVideo;
 
 namespace Zaldaren.Tests.SwfSource
 {
@@ -315,6 +317,44 @@ namespace Zaldaren.Tests.SwfSource
 
             Assert.Equal(new[] { typeof(UnknownTag), typeof(ShowFrame), typeof(End) }, tags.Select(t => t.GetType()).ToArray());
             Assert.Equal(movie.ToArray(), SwfTestMovies.Write(tags));
+        }
+
+        [Fact]
+        public void ScreenVideoFrameReadsBackEveryBlockWhole()
+        {
+            // 17 pixels with 16-pixel blocks: a full block and a one-pixel block, whose three
+            // bytes deflate to more than the one and a half times their size.
+            using var bitmap = new System.Drawing.Bitmap(17, 1);
+            bitmap.SetPixel(16, 0, System.Drawing.Color.Red);
+            var packet = ScreenVideoPacket.FromBitmap(null, bitmap, BlockSize.Size16, BlockSize.Size16);
+            var stream = new DefineVideoStream { CharacterID = 1, NumFrames = 1, Size = bitmap.Size, Codec = VideoCodec.ScreenVideo };
+            var movie = SwfTestMovies.Write(new TagBase[] { stream, new VideoFrame { Stream = stream, Packet = packet }, new ShowFrame(), new End() });
+
+            var read = (ScreenVideoPacket)SwfTestMovies.ReadTags(movie, out _).OfType<VideoFrame>().Single().Packet;
+
+            Assert.Equal(2, read.ImageBlocks.Count);
+            Assert.Equal(packet.ImageBlocks[0].Data, read.ImageBlocks[0].Data);
+            Assert.Equal(new byte[] { 0, 0, 255 }, read.ImageBlocks[1].Data);
+        }
+
+        [Fact]
+        public void UnchangedScreenVideoBlockLeavesTheNextBlockInPlace()
+        {
+            using var previous = new System.Drawing.Bitmap(32, 1);
+            using var current = new System.Drawing.Bitmap(32, 1);
+            current.SetPixel(20, 0, System.Drawing.Color.Red);
+            var packet = ScreenVideoPacket.FromBitmap(previous, current, BlockSize.Size16, BlockSize.Size16);
+            using var data = new MemoryStream();
+            var writer = new BitStreamWriter(data);
+            writer.Write(packet);
+            writer.Flush();
+
+            data.Position = 0;
+            var read = new ScreenVideoPacket();
+            new BitStreamReader(data).Read(read);
+
+            Assert.Empty(read.ImageBlocks[0].Data);
+            Assert.Equal(packet.ImageBlocks[1].Data, read.ImageBlocks[1].Data);
         }
     }
 }
