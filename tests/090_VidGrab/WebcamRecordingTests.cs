@@ -64,5 +64,24 @@ namespace Zaldaren.Tests.Webcam
                 File.Delete(file);
             }
         }
+
+        // The engine keeps raising an event for the handler that stays when another one is removed.
+        [Fact]
+        public void AHandlerLeftAfterAnotherIsRemovedIsStillRaised()
+        {
+            using var grabber = new VideoGrabber();
+            grabber.HoldRecording = true;
+            grabber.RecordingFileName = Path.Combine(Path.GetTempPath(), "webcam-" + Path.GetRandomFileName() + ".mp4");
+            int kept = 0, removed = 0;
+            EventHandler leaving = (sender, e) => removed++;
+            grabber.OnRecordingReadyToStart += (sender, e) => kept++;
+            grabber.OnRecordingReadyToStart += leaving;
+            grabber.OnRecordingReadyToStart -= leaving;
+
+            Assert.True(grabber.StartRecording());
+
+            Assert.Equal(1, kept);
+            Assert.Equal(0, removed);
+        }
     }
 }
