@@ -170,6 +170,7 @@ namespace Zaldaren.Windows.Forms.Spelling
 			}
 
             set {
+                this.text = value;
                 // Reloading the control resets the selection and scroll position, so both are read
                 // first and reapplied after. Redraw is off and events are suppressed so the reload
                 // neither flickers nor raises change notifications.
