@@ -97,10 +97,10 @@ namespace Zaldaren.Windows.Forms.Spelling
 			while(true) 
 			{
 				int prevIndex = previousText.Length + postfixSize - 1;
-				int currIndex = currentDocumentText.Length + minPostfixSelect + postfixSize - 1;
+				int currIndex = currentDocumentText.Length - minPostfixSelect + postfixSize - 1;
                             
 				if(prevIndex <= prefixSize) break;
-				if(currIndex - minPostfixSelect <= prefixSize) break; 
+				if(currIndex + minPrefixSelect <= prefixSize) break; 
 
 				// make sure the indices are within range
 				if(currIndex < 0) break;
@@ -117,10 +117,10 @@ namespace Zaldaren.Windows.Forms.Spelling
 			if(length < previousText.Length) 
 			{
 				// When text shrank, the postfix is limited so that old and new ranges do not
-				// overlap the prefix, for example a length of 5 with a prefix of 7 gives a postfix
+				// overlap the prefix, for example a length of 7 with a prefix of 5 gives a postfix
 				// of -2.
 				if(length + postfixSize < prefixSize) 
-					postfixSize = length - prefixSize;
+					postfixSize = prefixSize - length;
 			}
 			else if(length > previousText.Length && previousText.Length + postfixSize < prefixSize) 
 				postfixSize = prefixSize - previousText.Length;
