@@ -309,9 +309,9 @@ namespace Zaldaren.Windows.Forms.Spelling
         ITextRange ITextControl.FindText(string text, int startIndex, int endIndex, bool wholeWords, bool matchCase)
         {
             int indexToText = Find(text, startIndex, endIndex, GetRichTextBoxFinds(matchCase, wholeWords));
-            // Find gives -1 when there is no match, but a match exactly at startIndex also fails
-            // this test and returns null.
-            if (indexToText > startIndex)
+            // Find gives -1 when there is no match; a match exactly at startIndex is also
+            // accepted by this test.
+            if (indexToText >= startIndex)
             {
                 Select(indexToText, text.Length);
                 return new TextRange(this);
@@ -472,7 +472,7 @@ namespace Zaldaren.Windows.Forms.Spelling
             // start of the following line.
             if (lineIndex != GetLineFromCharIndex(charIndex + 1))
             {
-                endCharPos = new Point(Right, startCharPos.Y);
+                endCharPos = new Point(ClientSize.Width, startCharPos.Y);
             }
 
             return new Rectangle(startCharPos.X, startCharPos.Y, endCharPos.X - startCharPos.X, height);
