@@ -264,7 +264,7 @@ namespace Zaldaren.Windows.Forms.Spelling
                					? @"\qr"
                					: align == HorizontalAlign.Justify
                						? @"\qj"
-               						: @"\qr"
+               						: @"\ql"
                			, "<!palign>");
                 }
                 else {
