@@ -108,6 +108,8 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
                 Array.Sort(files);
                 StringList stringList = new StringList(files);
 
+                SplitWords = false;
+                SplitContractedWords = false;
                 // The medical and legal lists follow the language: the "a" set for 24941 and the
                 // "b" set for 25202, which matches the ssceam/sscebr pairing in the constructor.
                 if (value == 24941)
