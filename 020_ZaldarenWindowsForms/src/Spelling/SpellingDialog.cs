@@ -153,7 +153,9 @@ public sealed class SpellingDialog : BaseDialogForm {
         }
         // The block's range is set back to the values saved when it was loaded. Block is read
         // here, so in document mode blockindex must still be valid at this point.
-        Block.SetRange(blockstart, blockend);
+        if (document == null || blocks.Count > 0) {
+            Block.SetRange(blockstart, blockend);
+        }
         base.Dispose(disposing);
     }
 
@@ -823,11 +825,11 @@ public sealed class SpellingDialog : BaseDialogForm {
             e.Control || e.Alt) {
             return;
         }
-        // Escape while editing undoes the edit like Ignore Once. It then falls through with
-        // editing cleared by IgnoreOnce, and the check below starts a new edit.
+        // Escape while editing undoes the edit like Ignore Once, and no new edit is started.
         if (e.KeyData == Keys.Escape && editing) {
             IgnoreOnce();
             e.Handled = true;
+            return;
         }
         if (!editing) {
             lastcharindex = textPane.Document.Selection.Start;
