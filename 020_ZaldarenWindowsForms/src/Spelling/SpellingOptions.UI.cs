@@ -165,7 +165,10 @@ namespace Zaldaren.Windows.Forms.Spelling
             checkBoxHTML.Checked = false;
             // Defaults only change the controls; nothing is applied until OK. If the language
             // returned is not among the combo items, the selection does not change.
+            var previousLanguage = comboBoxLanguage.SelectedItem;
             comboBoxLanguage.SelectedItem = SpellChecker.GetLanguage(0x616d);
+            if (!Object.Equals(previousLanguage, comboBoxLanguage.SelectedItem))
+                modified = true;
         }
 
         private Boolean ValidateData()
@@ -190,7 +193,7 @@ namespace Zaldaren.Windows.Forms.Spelling
         private void comboBoxLanguage_SelectionChangeCommitted(Object sender, System.EventArgs e)
         {
             // SelectionChangeCommitted fires only for user selections, so the programmatic
-            // selection in Load and in Defaults does not mark the form modified.
+            // selection in Load does not mark the form modified; Defaults marks it itself.
             modified = true;
         }
 
