@@ -258,7 +258,7 @@ namespace Zaldaren.Windows.Forms.Spelling
                 var cf = CharFormat;
                 if ((cf.dwMask & CharFormatMask.UnderlineType) == 0)
                 {
-                    return Enums.TextUnderlineStyle.None;
+                    return null;
                 }
                 if ((cf.dwEffects & CharFormatEffect.Underline) == 0)
                 {
