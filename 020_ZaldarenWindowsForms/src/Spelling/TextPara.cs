@@ -174,11 +174,11 @@ namespace Zaldaren.Windows.Forms.Spelling
 
     public float? SpaceAfter
     {
-      get => richTextBox.SelectionSpacingBefore / 20f;
+      get => richTextBox.SelectionSpacingAfter / 20f;
       set
       {
         if(value.HasValue)
-          richTextBox.SelectionSpacingBefore = (int)(value.Value * 20);
+          richTextBox.SelectionSpacingAfter = (int)(value.Value * 20);
       }
     }
 
