@@ -116,10 +116,9 @@ namespace Zaldaren.Windows.Forms.Spelling
     public IEnumerable<Rectangle> Bounds => richTextBox.SelectionBounds;
 
     /// <summary>
-    /// Callers going through ITextRange get null here. The lookup above is reached only through the
-    /// class type.
+    /// Callers going through ITextRange get the same lookup as callers using the class type.
     /// </summary>
-    IHyperlink ITextRange.Hyperlink => null;
+    IHyperlink ITextRange.Hyperlink => Hyperlink;
 
 
     #endregion
