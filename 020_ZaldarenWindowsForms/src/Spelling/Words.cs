@@ -196,11 +196,12 @@ namespace Zaldaren.Windows.Forms.Spelling
 
     void buttonAdd_Click(object sender, EventArgs e)
     {
-      String word = textBoxWord.Text;
+      String word = textBoxWord.Text.Trim();
       addlist.Add(word);
       // The last action on a word wins: adding cancels a pending delete of the same word.
       deletelist.Remove(word);
       listBoxDictionary.SelectedIndex = listBoxDictionary.Items.Add(word);
+      CheckButtons();
     }
 
     void buttonDelete_Click(object sender, EventArgs e)
