@@ -524,7 +524,7 @@ namespace Zaldaren.Windows.Forms
             // Snaps to the next multiple of Increment above Value, e.g. Value 2.3 and Increment 1
             // give Floor(3.3)*1 = 3, not 3.3; a Value already on the grid moves up by one full
             // step.
-            double newvalue = (Math.Floor((Value + inc) / inc)) * inc;
+            double newvalue = (double)(Math.Floor(((decimal)Value + (decimal)inc) / (decimal)inc) * (decimal)inc);
             // Clamps to Maximum here so a step past the end lands on the bound instead of going
             // through the out-of-range tooltip in the Value setter.
             Value = newvalue <= Maximum ? newvalue : Maximum;
@@ -534,7 +534,7 @@ namespace Zaldaren.Windows.Forms
             double inc = Increment;
             // Snaps down the same way, e.g. Value 2.3 and Increment 1 give Floor(1.3)*1 = 1, so an
             // off-grid value can drop by more than one step.
-            double newvalue = (Math.Floor((Value - inc) / inc)) * inc;
+            double newvalue = (double)(Math.Floor(((decimal)Value - (decimal)inc) / (decimal)inc) * (decimal)inc);
             // Clamps to Minimum for the same reason as the up button.
             Value = newvalue >= Minimum ? newvalue : Minimum;
         }
