@@ -367,13 +367,8 @@ namespace Zaldaren.Windows.Forms
                     }
                     else
                     {
-                        int decimalpos = text.IndexOf(decimalsep, StringComparison.CurrentCulture);
-                        if (decimalpos != -1 && decimalpos ==
-                            text.Length - spinbuttonex.DecimalPlaces)
-                        {
-                            return text;
-                        }
-
+                        // The value decides the digits, so text typed with fewer decimals or
+                        // left over from before a spin shows the value in full.
                         text = value.ToString(format.PadRight(
                             spinbuttonex.DecimalPlaces + 2, '0'), CultureInfo.CurrentCulture);
                     }
