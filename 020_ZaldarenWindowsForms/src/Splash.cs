@@ -53,6 +53,7 @@ namespace Zaldaren.Windows.Forms
 
             form = new SplashForm(Zaldaren.Instances.ProductInformation, backgroundImage, initialStatusText);
             showevent.Reset();
+            closed = false;
             var splashThread = new Thread(
                 delegate (object a)
                 {
