@@ -85,7 +85,7 @@ internal sealed class SplashForm : Form, ISplashForm
 
         if (disposing)
         {
-            foreach (var window in borderEffectWindows)
+            foreach (var window in borderEffectWindows ?? Array.Empty<BorderEffectWindow>())
                 window.Dispose();
 
             // The form owns the image container passed to the constructor and disposes it along
