@@ -116,7 +116,7 @@ namespace Zaldaren.Windows.Forms
 		{
 			// LParam packs screen coordinates; they are converted to client coordinates before
 			// testing the gripper.
-			Point mousePoint = this.PointToClient(new Point(m.LParam.ToInt32()));
+			Point mousePoint = this.PointToClient(new Point(unchecked((int)m.LParam.ToInt64())));
 			if (this.GripperRect.Contains(mousePoint)) 
 				m.Result = new IntPtr(-1);
 		}
