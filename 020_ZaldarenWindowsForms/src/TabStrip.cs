@@ -167,12 +167,18 @@ namespace Zaldaren.Windows.Forms
 
         /// <summary>
         /// Docking is decided from every ancestor, so this also listens for the parent being
-        /// re-parented; each parent change adds one more handler.
+        /// re-parented; the handler follows the current parent.
         /// </summary>
         protected override void OnParentChanged(EventArgs e)
         {
             base.OnParentChanged(e);
 
+            if (subscribedparent != null)
+            {
+                subscribedparent.ParentChanged -= new EventHandler(Parent_ParentChanged);
+            }
+
+            subscribedparent = Parent;
             if (Parent != null)
             {
                 Parent.ParentChanged += new EventHandler(Parent_ParentChanged);
@@ -187,11 +193,11 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
-        /// dockedleft is only ever set to true here, so once the strip has sat under a left-docked
-        /// ancestor it stays marked as docked left.
+        /// dockedleft is recomputed here from the current chain of ancestors.
         /// </summary>
         private void CheckDocking()
         {
+            dockedleft = false;
             Control parent = Parent;
             while (parent != null)
             {
@@ -206,6 +212,7 @@ namespace Zaldaren.Windows.Forms
         }
 
         private bool dockedleft = false;
+        private Control subscribedparent;
         private Color colorbackgradienttop = Color.FromArgb(0xcd, 0xd0, 0xd7);
         private Color colorbackgradientbottom = Color.FromArgb(0xc0, 0xc4, 0xcf);
         private Color colorlightlines = Color.FromArgb(0xa6, 0xac, 0xb6);
@@ -237,6 +244,7 @@ namespace Zaldaren.Windows.Forms
             if ((Host != null) && Host.Displayed)
             {
                 PaintTabs(e.Graphics);
+                PaintArrow(e.Graphics);
             }
         }
 
@@ -254,7 +262,7 @@ namespace Zaldaren.Windows.Forms
 
         private void PaintClosedBG(Graphics g)
         {
-            g.FillRectangle(SystemBrushes.Control, Bounds);
+            g.FillRectangle(SystemBrushes.Control, ClientRectangle);
 
             PaintArrow(g);
         }
