@@ -77,7 +77,7 @@ namespace Zaldaren.Windows.Forms
 
                             // The figure is rebuilt without closing, so the outline has no edge
                             // along the top; only the fill uses the closed figure.
-                            gp.ClearMarkers();
+                            gp.Reset();
                             gp.AddLines(points);
 
                             using (Pen pen = new Pen(parent.ColorDarkLines))
