@@ -33,7 +33,7 @@ namespace Zaldaren.Windows.Forms
 		public ToolItem this[int index]
 		{
 			get { return (ToolItem) List[index]; } 
-			set { List[index] = value; }
+			set { List[index] = value; value.Toolbox = toolbox; }
 		}
 		public int IndexOf(ToolItem item)
 		{
