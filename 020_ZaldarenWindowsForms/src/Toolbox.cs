@@ -68,6 +68,7 @@ namespace Zaldaren.Windows.Forms
 			// ToolPanelSite is set.
 			toolPanel.Parent = ToolPanelSite;
 			toolPanel.Dock = DockStyle.Fill;
+			tools.Add(toolItem);
 		}
 
 		[Browsable(false)]
