@@ -230,7 +230,7 @@ public sealed class TrackBarEx : TrackBar
                                 g.DrawLine(SystemPens.ControlDark, rcClient.Left + rcT.Width / 2, y, rcClient.Left + rcT.Width / 2, y + 3);
                                 for (int i = 0; i < n - 1; i++)
                                 {
-                                    iPos = (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)(i * TickFrequency), IntPtr.Zero);
+                                    iPos = (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)i, IntPtr.Zero);
                                     if (iPos > -1)
                                     {
                                         g.DrawLine(SystemPens.ControlDark, iPos, y, iPos, y + 2);
@@ -247,7 +247,7 @@ public sealed class TrackBarEx : TrackBar
                                 g.DrawLine(SystemPens.ControlDark, x, rcClient.Top + rcT.Height / 2, x + 3, rcClient.Top + rcT.Height / 2);
                                 for (int i = 0; i < n - 1; i++)
                                 {
-                                    iPos = (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)(i * TickFrequency), IntPtr.Zero);
+                                    iPos = (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)i, IntPtr.Zero);
                                     if (iPos > -1)
                                     {
                                         g.DrawLine(SystemPens.ControlDark, x, iPos, x + 2, iPos);
@@ -343,7 +343,7 @@ public sealed class TrackBarEx : TrackBar
                                         for (int i = 0; i < n - 1; i++)
                                         {
                                             int iPos =
-                                                (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)(i * TickFrequency), IntPtr.Zero);
+                                                (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)i, IntPtr.Zero);
                                             if (iPos > -1)
                                             {
                                                 g.DrawLine(Pens.Black, iPos - 1, y, iPos - 1, y + 2);
@@ -359,7 +359,7 @@ public sealed class TrackBarEx : TrackBar
                                         for (int i = 0; i < n - 1; i++)
                                         {
                                             int iPos =
-                                                (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)(i * TickFrequency), IntPtr.Zero);
+                                                (int)(IntPtr)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, (IntPtr)i, IntPtr.Zero);
                                             if (iPos > -1)
                                             {
                                                 g.DrawLine(Pens.Black, x, iPos, x + 2, iPos);
