@@ -24,15 +24,21 @@ namespace Zaldaren.Windows.Forms.View
             }
 
             this.textBox = initialTextBox;
-            this.textBox.EnabledChanged += (_, _) => this.UpdateEnabled();
-            this.textBox.TextChanged += (_, _) => this.UpdateText();
-            this.textBox.VisibleChanged += (_, _) => this.UpdateVisible();
+            this.textBox.EnabledChanged += this.OnViewModelEnabledChanged;
+            this.textBox.TextChanged += this.OnViewModelTextChanged;
+            this.textBox.VisibleChanged += this.OnViewModelVisibleChanged;
             this.Enabled = this.textBox.Enabled;
             // Assigning Text here raises OnTextChanged, which writes the same text back to the
             // view model.
             this.Text = this.textBox.Text;
             this.Visible = this.textBox.Visible;
         }
+
+        private void OnViewModelEnabledChanged(object? sender, EventArgs e) => this.UpdateEnabled();
+
+        private void OnViewModelTextChanged(object? sender, EventArgs e) => this.UpdateText();
+
+        private void OnViewModelVisibleChanged(object? sender, EventArgs e) => this.UpdateVisible();
 
         private void UpdateEnabled()
         {
@@ -79,7 +85,10 @@ namespace Zaldaren.Windows.Forms.View
             base.OnTextChanged(e);
             // Every text change, including those from UpdateText and Initialize, is pushed to the
             // view model; textBox is null before Initialize.
-            this.textBox!.Text = this.Text;
+            if (this.textBox != null)
+            {
+                this.textBox.Text = this.Text;
+            }
         }
 
         protected override void Dispose(bool disposing)
@@ -87,6 +96,13 @@ namespace Zaldaren.Windows.Forms.View
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+
+            if (disposing && (this.textBox != null))
+            {
+                this.textBox.EnabledChanged -= this.OnViewModelEnabledChanged;
+                this.textBox.TextChanged -= this.OnViewModelTextChanged;
+                this.textBox.VisibleChanged -= this.OnViewModelVisibleChanged;
             }
 
             base.Dispose(disposing);
