@@ -260,16 +260,9 @@ namespace Zaldaren.Windows.Forms.VisualStyles
                     DrawRestoreGlyph(graphics, x, y, state);
                     break;
                 case CaptionButtonStyle.Close:
-                    // Tool windows have only a close button; it is drawn with the restore glyph
-                    // here.
-                    if (skin.IsToolWindow)
-                    {
-                        DrawRestoreGlyph(graphics, x, y, state);
-                    }
-                    else
-                    {
-                        DrawCloseGlyph(graphics, x, y, state);
-                    }
+                    // Tool windows have only a close button; it is drawn with the close glyph
+                    // too.
+                    DrawCloseGlyph(graphics, x, y, state);
                     break;
             }
         }
