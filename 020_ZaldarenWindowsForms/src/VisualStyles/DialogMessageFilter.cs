@@ -155,6 +155,8 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 						if(image != null) 
 						{
 							g.DrawImage(image, x, y, image.Width, image.Height);
+							if(nmTB.nmcd.dwItemSpec != Dialog.idcommand)
+								image.Dispose();
 						}
 
 						// Written back into the notification so the toolbar's own drawing uses
