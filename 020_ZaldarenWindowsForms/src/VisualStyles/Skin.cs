@@ -228,9 +228,10 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 							// function pointer to it. If it were collected, the next message would
 							// call into freed memory.
 							newWndProc = new Win32WndProc(WndProc);
-							oldWndProc = (IntPtr)user32.SetWindowLongW(
-								handle, Win32Constants.GWL_WNDPROC, newWndProc);
 						}
+
+						oldWndProc = (IntPtr)user32.SetWindowLongW(
+							handle, Win32Constants.GWL_WNDPROC, newWndProc);
 
 					GC.KeepAlive(this);
 				}
@@ -816,7 +817,10 @@ namespace Zaldaren.Windows.Forms.VisualStyles
                         using (Graphics g = Graphics.FromHwnd(Handle))
                         {
                             HRGN hRgn = r.GetHrgn(g);
-                            user32.SetWindowRgn(Handle, hRgn, user32.IsWindowVisible(Handle));
+                            // The window owns the region it is given, so it gets its own copy.
+                            HRGN windowRgn = gdi32.CreateRectRgn(0, 0, 0, 0);
+                            gdi32.CombineRgn(windowRgn, hRgn, windowRgn, RegionCombineMode.RGN_DIFF);
+                            user32.SetWindowRgn(Handle, windowRgn, user32.IsWindowVisible(Handle));
                             r.ReleaseHrgn(hRgn);
                         }
                     }
@@ -923,7 +927,7 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 
 				if(paint != null)
 				{
-					using (PaintEventArgs pe = new PaintEventArgs(g, (Rectangle)rect ))
+					using (PaintEventArgs pe = new PaintEventArgs(g, clipRect ))
 					{
 						OnPaint(pe);
 					}
