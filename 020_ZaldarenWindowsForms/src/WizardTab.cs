@@ -46,7 +46,7 @@ public abstract class WizardTab : BaseTab, IEnumerable
     public void SetPages(UserControl[]? controls)
     {
         // Null gives an empty page list and selects nothing.
-        if (controls == null)
+        if (controls == null || controls.Length == 0)
         {
             this.controls = new UserControl[0];
             return;
