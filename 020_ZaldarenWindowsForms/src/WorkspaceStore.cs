@@ -126,10 +126,10 @@ namespace Zaldaren.Windows.Forms
                 var snapshot = CreateSnapshot();
 
                 Loggers.Settings.LogInformation("Saving WorkspaceStore to fileNameToSave: {FileName}", fileNameToSave);
-                // GetDirectoryName gives an empty string for a bare file name, and this check then
-                // tries to create that directory.
+                // GetDirectoryName gives an empty string for a bare file name; no directory is
+                // created then.
                 var dir = Path.GetDirectoryName(fileNameToSave);
-                if (!Directory.Exists(dir))
+                if (!string.IsNullOrEmpty(dir) && !Directory.Exists(dir))
                     Directory.CreateDirectory(dir);
 
                 XmlSerializerFactory factory = new XmlSerializerFactory();
@@ -177,11 +177,13 @@ namespace Zaldaren.Windows.Forms
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Loggers.Settings.LogError(ex, "Loading WorkspaceStore failed for fileName: {FileName}", fileName);
                 workspaceStore = null;
             }
 
+            // An unreadable file is logged and replaced: the empty store stays bound to its path.
             if (workspaceStore == null)
             {
                 workspaceStore = new WorkspaceStore(fileName);
@@ -306,8 +308,7 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
-        /// Dispose saves to the bound file; a store created without a file name saves to an empty
-        /// path.
+        /// Dispose saves to the bound file; a store created without a file name is not saved.
         /// </summary>
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void Dispose()
@@ -322,7 +323,7 @@ namespace Zaldaren.Windows.Forms
             // objects may already be finalized there.
             if (!disposed)
             {
-                if (disposing)
+                if (disposing && !string.IsNullOrEmpty(filename))
                 {
                     Save();
                 }
