@@ -23,8 +23,8 @@ namespace Zaldaren.Windows.Forms
         }
 
         /// <summary>
-        /// The skip flag also suppresses element text written while it is still set from the last
-        /// attribute, until another attribute start resets it.
+        /// The skip flag suppresses the value text of a dropped attribute, until the end call of
+        /// that attribute resets it.
         /// </summary>
         public override void WriteString(string text)
         {
@@ -40,6 +40,7 @@ namespace Zaldaren.Windows.Forms
             {
                 base.WriteEndAttribute();
             }
+            skip = false;
         }
 
         public override void WriteQualifiedName(string localName, string ns)
