@@ -759,6 +759,7 @@ namespace Zaldaren.Windows.Forms
 			opentemplatelinklabel.Visible = this.ShowTemplates;
 			opentemplatelinklabel.Image = StockResources.GetSharedImage(StockImages.Folder16);
 			opentemplatelinklabel.Text = ResStrings.GetResourceString("browse");
+			opentemplatelinklabel.Click -= new EventHandler(opentemplatelinklabel_Click);
 			opentemplatelinklabel.Click += new EventHandler(opentemplatelinklabel_Click);
 			opentemplatelinklabel.Parent = this;
 			opentemplatelinklabel.Left = startpoint.X + templatesoffset.X;
@@ -1025,7 +1026,7 @@ namespace Zaldaren.Windows.Forms
 				!string.IsNullOrEmpty(defaultexttemplate))
 			{
 				openFileDialog.Filter = this.openfiltertemplates;
-				openFileDialog.DefaultExt = string.Format("*{0}", defaultexttemplate);
+				openFileDialog.DefaultExt = defaultexttemplate;
 				openFileDialog.FilterIndex = 1;
 			}
 			if (VisualStyles.Dialog.ShowDialog(openFileDialog, ref viewmode) == DialogResult.OK)
@@ -1190,7 +1191,7 @@ namespace Zaldaren.Windows.Forms
 			Array arrExt = DefaultextTemplate.Split(m_sep);
 			for (int i = 0; i < arrExt.Length; i++)
 			{
-				string ext = arrExt.GetValue(i).ToString();
+				string ext = arrExt.GetValue(i).ToString().TrimStart('*');
 				if (ext.CompareTo(extSelected) == 0)
 					return true;
 			}
@@ -1295,8 +1296,8 @@ namespace Zaldaren.Windows.Forms
 		}
 		private void ExtractSwf(bool gettrial)
 		{
-			Stream s = gettrial ? StockResources.GetSwfStream(StockSwfs.EvalEditionOfflineStartPageFlash) : StockResources.GetSwfStream(StockSwfs.OfflineStartPageFlash);
-			SetFlashStream(s);
+			using (Stream s = gettrial ? StockResources.GetSwfStream(StockSwfs.EvalEditionOfflineStartPageFlash) : StockResources.GetSwfStream(StockSwfs.OfflineStartPageFlash))
+				SetFlashStream(s);
 		}
 
 		/// <summary>
@@ -1628,6 +1629,8 @@ namespace Zaldaren.Windows.Forms
 				case StartPageApp.spQM:
 					la += "qm";
 					break;
+				case StartPageApp.spNM:
+					return "";
 			}
 			la += ApplicationVersionMajor + "/";
 			if (ApplicationVersionMinor < 10)
