@@ -151,8 +151,10 @@ namespace Zaldaren.EngageImport
 						out engageMajorVersion,
 						out engageMinorVersion);
 			}
-			catch (System.Exception)
+			catch (System.Exception exception)
 			{
+				errorDetails = exception.ToString();
+				return EngageImportResult.Failure;
 			}
 			finally
 			{
@@ -169,7 +171,7 @@ namespace Zaldaren.EngageImport
 				GC.Collect();
 			}
 
-			// Also reached when the helper throws, because the empty catch falls through to here.
+			// Not reached when the helper throws, because the catch returns Failure.
 			return EngageImportResult.Success;
 		}
 
@@ -208,6 +210,7 @@ namespace Zaldaren.EngageImport
 			}
 			catch (Exception)
 			{
+				return EngageEditResult.Failure;
 			}
 			finally
 			{
@@ -216,7 +219,7 @@ namespace Zaldaren.EngageImport
 				if (commandLineVoided)
 					RestoreCommandLine(oldCommandLine);
 			}
-			// Also reached when the helper throws, because the empty catch falls through to here.
+			// Not reached when the helper throws, because the catch returns Failure.
 			return EngageEditResult.Success;
 		}
 	}
