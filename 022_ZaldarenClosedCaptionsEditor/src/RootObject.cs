@@ -17,7 +17,7 @@ public class RootObject : MarkupExtension
     {
         // Returns null when the XAML context offers no root object provider, for example when the
         // extension is used outside XAML loading.
-        var target = serviceProvider.GetService(typeof(IRootObjectProvider)) as IRootObjectProvider;
+        var target = serviceProvider?.GetService(typeof(IRootObjectProvider)) as IRootObjectProvider;
         return target?.RootObject;
     }
 }
