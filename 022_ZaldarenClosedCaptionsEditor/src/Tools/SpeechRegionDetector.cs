@@ -182,15 +182,15 @@ internal sealed class SpeechRegionDetector : ISpeechRegionDetector
             var currentTimeSeconds = index * chunkDurationSeconds;
             var isSilent = energies[index] <= silenceThreshold;
 
-            // A start time of exactly 0 is treated as no start, so speech beginning in the very
-            // first frame does not open a region there.
-            var hasStartTime = startTimeSeconds is > 0;
+            // A start time of exactly 0 counts as a start, so speech beginning in the very
+            // first frame opens a region there.
+            var hasStartTime = startTimeSeconds.HasValue;
             // A region closes at the first silent frame or once it reaches 6 s; when it closes on
             // length, the next loud frame opens a new region.
             if (hasStartTime && (currentTimeSeconds - startTimeSeconds.Value >= MaxRegionSizeSeconds || isSilent))
             {
                 // Regions shorter than 0.2 s are dropped. A region still open at the last frame is
-                // never added.
+                // added after the loop.
                 if (currentTimeSeconds - startTimeSeconds.Value >= MinRegionSizeSeconds)
                     ranges.Add(new SpeechRegion(startTimeSeconds.Value, currentTimeSeconds));
 
@@ -200,6 +200,13 @@ internal sealed class SpeechRegionDetector : ISpeechRegionDetector
             {
                 startTimeSeconds = currentTimeSeconds;
             }
+        }
+
+        if (startTimeSeconds.HasValue)
+        {
+            var endTimeSeconds = energies.Count * chunkDurationSeconds;
+            if (endTimeSeconds - startTimeSeconds.Value >= MinRegionSizeSeconds)
+                ranges.Add(new SpeechRegion(startTimeSeconds.Value, endTimeSeconds));
         }
 
         return ranges;
