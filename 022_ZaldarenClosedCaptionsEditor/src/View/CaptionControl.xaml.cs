@@ -20,13 +20,37 @@ namespace Zaldaren.ClosedCaptionsEditor.View
                     var captionControl = (CaptionControl) d;
                     captionControl.CaptionPositionChanged();
 
+                    var oldEditor = e.OldValue as Editor;
+                    if (oldEditor != null)
+                    {
+                        oldEditor.TimelineCaptionsInvalidated -= captionControl.Editor_TimelineCaptionsInvalidated;
+                    }
+
+                    captionControl._zoomSubscription?.Dispose();
+                    captionControl._zoomSubscription = null;
+
                     var editor = captionControl.Editor;
-                    // These handlers are added each time Editor changes and are never removed, so
-                    // assigning the property twice makes every invalidation and zoom change
-                    // refresh the widths twice.
-                    editor.TimelineCaptionsInvalidated += (s, arg) => captionControl.CaptionPositionChanged();
-                    editor.TimelineView.WhenZoomChanged.Subscribe(zoom => captionControl.CaptionPositionChanged());
+                    if (editor == null)
+                    {
+                        return;
+                    }
+
+                    // The handlers on the previous editor are removed above before the new
+                    // editor's handlers are added.
+                    editor.TimelineCaptionsInvalidated += captionControl.Editor_TimelineCaptionsInvalidated;
+                    captionControl._zoomSubscription = editor.TimelineView.WhenZoomChanged.Subscribe(zoom => captionControl.CaptionPositionChanged());
                 }));
+
+        private IDisposable _zoomSubscription;
+
+        private IDisposable _editingChangingSubscription;
+
+        private IDisposable _editingChangedSubscription;
+
+        private void Editor_TimelineCaptionsInvalidated(object sender, System.EventArgs e)
+        {
+            CaptionPositionChanged();
+        }
 
         public static readonly DependencyProperty CaptionPositionCalculatorProperty = DependencyProperty.Register(
             nameof(CaptionPositionCalculator), typeof(CaptionPositionCalculator), typeof(CaptionControl),
@@ -54,7 +78,9 @@ namespace Zaldaren.ClosedCaptionsEditor.View
             // Captured once at load, so both subscriptions keep comparing against this caption
             // even if DataContext later changes.
             var caption = Caption;
-            Editor.CaptionStateManager.WhenEditingCaptionChanging.Subscribe(c =>
+            _editingChangingSubscription?.Dispose();
+            _editingChangedSubscription?.Dispose();
+            _editingChangingSubscription = Editor.CaptionStateManager.WhenEditingCaptionChanging.Subscribe(c =>
             {
                 if (c.PreviouslyEditing == caption)
                 {
@@ -64,7 +90,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
                 }
             });
 
-            Editor.CaptionStateManager.WhenEditingCaptionChanged.Subscribe(c =>
+            _editingChangedSubscription = Editor.CaptionStateManager.WhenEditingCaptionChanged.Subscribe(c =>
             {
                 if (c == caption)
                 {
