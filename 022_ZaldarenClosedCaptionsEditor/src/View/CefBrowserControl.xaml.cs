@@ -235,6 +235,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
             CefBrowser.ExecuteScriptAsync(script);
 
             IsPlaying = false;
+            SeekPosition = null;
         }
 
         public void Play()
@@ -249,7 +250,10 @@ namespace Zaldaren.ClosedCaptionsEditor.View
         {
             IsPlaying = false;
             IsStopped = false;
-            CefBrowser.ExecuteScriptAsync("window.video.pauseVideo();");
+            if (CefBrowser.IsBrowserInitialized && CefBrowser.IsDisposed == false)
+            {
+                CefBrowser.ExecuteScriptAsync("window.video.pauseVideo();");
+            }
         }
 
         public void Stop()
@@ -269,7 +273,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
                 SeekPosition = time;
             }
 
-            if (CefBrowser.IsBrowserInitialized)
+            if (CefBrowser.IsBrowserInitialized && CefBrowser.IsDisposed == false)
             {
                 // Invariant formatting keeps the decimal point a dot, e.g. 1.5 seconds gives
                 // seekVideo(1.5) under any culture.
