@@ -462,6 +462,7 @@ namespace Zaldaren.ClosedCaptionsEditor.View
 
                 await pageLoadedEvent.WaitAsync().ConfigureAwait(true);
                 cancellationToken.ThrowIfCancellationRequested();
+                videoLoadedEvent.Reset();
                 MediaPlayer.LoadVideo(CurrentMediaFilePath);
                 Task videoTask = videoLoadedEvent.WaitAsync();
 
