@@ -94,36 +94,52 @@ namespace Zaldaren.ClosedCaptionsEditor.View
             }
         }
 
+        private Editor? boundEditor;
+
         public RibbonTimelineNavigator()
         {
             InitializeComponent();
         }
 
+        private void OnMediaPlaybackPropertyChanged(object? sender, PropertyChangedEventArgs arg)
+        {
+            // Only a change of Value moves the timeline, so TimelinePosition is re-raised
+            // together with PlaybackValue.
+            if (arg.PropertyName == nameof(Editor.MediaPlayback.Value))
+            {
+                OnPropertyChanged(nameof(PlaybackValue));
+                OnPropertyChanged(nameof(TimelinePosition));
+            }
+        }
+
+        private void OnEditorPropertyChanged(object? sender, PropertyChangedEventArgs arg)
+        {
+            if (arg.PropertyName == nameof(Editor.IsPlaying))
+            {
+                OnPropertyChanged(nameof(IsPlaying));
+                // IsNotPlaying is derived, so it has to be raised alongside IsPlaying or
+                // bindings to it go stale.
+                OnPropertyChanged(nameof(IsNotPlaying));
+            }
+        }
+
         private void BindEditorEvents()
         {
-            // Handlers are added each time Editor is set and never removed, so assigning Editor
-            // twice leaves the first editor's handlers still raising change events here.
-            Editor!.MediaPlayback.PropertyChanged += (sender, arg) =>
+            // Handlers on the previously bound editor are removed before the new one is bound.
+            if (boundEditor is not null)
             {
-                // Only a change of Value moves the timeline, so TimelinePosition is re-raised
-                // together with PlaybackValue.
-                if (arg.PropertyName == nameof(Editor.MediaPlayback.Value))
-                {
-                    OnPropertyChanged(nameof(PlaybackValue));
-                    OnPropertyChanged(nameof(TimelinePosition));
-                }
-            };
+                boundEditor.MediaPlayback.PropertyChanged -= OnMediaPlaybackPropertyChanged;
+                boundEditor.PropertyChanged -= OnEditorPropertyChanged;
+            }
 
-            Editor!.PropertyChanged += (sender, arg) =>
+            boundEditor = Editor;
+            if (boundEditor is null)
             {
-                if (arg.PropertyName == nameof(Editor.IsPlaying))
-                {
-                    OnPropertyChanged(nameof(IsPlaying));
-                    // IsNotPlaying is derived, so it has to be raised alongside IsPlaying or
-                    // bindings to it go stale.
-                    OnPropertyChanged(nameof(IsNotPlaying));
-                }
-            };
+                return;
+            }
+
+            boundEditor.MediaPlayback.PropertyChanged += OnMediaPlaybackPropertyChanged;
+            boundEditor.PropertyChanged += OnEditorPropertyChanged;
 
             // The commands are only created once an editor is bound, so they stay null until then.
             SelectNextCaptionCommand = new ActionCommand(
