@@ -45,12 +45,34 @@ namespace Zaldaren.ClosedCaptionsEditor.View
 
                                     // Editor has to be set before CaptionPositionCalculator, since
                                     // it is used here without a null check.
-                                    var editor = overlay.Editor;
-                                    editor.TimelineCaptionsInvalidated += (s, arg) =>
-                                                        overlay.CaptionPositionChanged();
-
-                                    editor.TimelineView.WhenZoomChanged.Subscribe(zoom => overlay.CaptionPositionChanged());
+                                    overlay.AttachEditor();
                                 }));
+
+        private Editor? subscribedEditor;
+
+        private IDisposable? zoomSubscription;
+
+        private void AttachEditor()
+        {
+            DetachEditor();
+            if (CaptionPositionCalculator == null)
+                return;
+            var editor = Editor;
+            editor.TimelineCaptionsInvalidated += OnTimelineCaptionsInvalidated;
+            zoomSubscription = editor.TimelineView.WhenZoomChanged.Subscribe(zoom => CaptionPositionChanged());
+            subscribedEditor = editor;
+        }
+
+        private void DetachEditor()
+        {
+            if (subscribedEditor != null)
+                subscribedEditor.TimelineCaptionsInvalidated -= OnTimelineCaptionsInvalidated;
+            zoomSubscription?.Dispose();
+            zoomSubscription = null;
+            subscribedEditor = null;
+        }
+
+        private void OnTimelineCaptionsInvalidated(object? sender, System.EventArgs e) => CaptionPositionChanged();
 
         public Caption? Caption => DataContext as Caption;
 
@@ -68,6 +90,12 @@ namespace Zaldaren.ClosedCaptionsEditor.View
             // stays reachable through the Caption property.
             Grid.DataContext = this;
             OnPropertyChanged(nameof(Caption));
+            Loaded += (s, e) =>
+            {
+                AttachEditor();
+                CaptionPositionChanged();
+            };
+            Unloaded += (s, e) => DetachEditor();
         }
 
         private void CaptionPositionChanged()
