@@ -44,6 +44,8 @@ namespace Zaldaren.ClosedCaptionsEditor.ViewModel
                 {
                     captionCue.StartTime = value;
                     IsDirty = true;
+                    OnPropertyChanged(nameof(StartTime));
+                    OnPropertyChanged(nameof(MarkerDuration));
                 }
             }
         }
@@ -57,6 +59,8 @@ namespace Zaldaren.ClosedCaptionsEditor.ViewModel
                 {
                     captionCue.EndTime = value;
                     IsDirty = true;
+                    OnPropertyChanged(nameof(EndTime));
+                    OnPropertyChanged(nameof(MarkerDuration));
                 }
             }
         }
