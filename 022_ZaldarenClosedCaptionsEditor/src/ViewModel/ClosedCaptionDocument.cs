@@ -59,7 +59,7 @@ public sealed class ClosedCaptionDocument
             {
                 var clonedParagraph = new Paragraph { TextAlignment = TextAlignment.Center };
                 clonedParagraph.Inlines.AddRange(p.Inlines.Where(RunOrLineBreak).Select(CloneInline).ToList());
-                paragraphs[DisplayCulture] = (clonedParagraph, false);
+                paragraphs[DisplayCulture] = (clonedParagraph, true);
                 return clonedParagraph;
             }
 
@@ -474,8 +474,8 @@ public sealed class ClosedCaptionDocument
                 }
                 else if (paragraphs.TryGetValue(DisplayCulture, out (Paragraph Content, bool Cloned) paragraph))
                 {
-                    // The tuple is a copy, so this assignment does not change the stored entry.
-                    paragraph.Cloned = false;
+                    // Once the display culture is edited, its entry is stored as no longer cloned.
+                    paragraphs[DisplayCulture] = (paragraph.Content, false);
                 }
             }
         }
