@@ -170,7 +170,7 @@ namespace Zaldaren.ClosedCaptionsEditor.ViewModel
 
             whenPlayheadPositionChanged.OnNext(time);
 
-            var playheadCaption = timeline.PlayheadCaption;
+            var playheadCaption = timeline.GetCaptionAtTime(time);
 
             // In preview playback, pause when the caption ends to give the user a chance to
             // read their text before the next caption is piped.
