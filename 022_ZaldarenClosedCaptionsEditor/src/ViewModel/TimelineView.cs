@@ -176,11 +176,11 @@ namespace Zaldaren.ClosedCaptionsEditor.ViewModel
         {
             double pos = TimeToPosition(time);
 
-            // Pages one screen at a time until the time is on screen. It loops without end if
-            // clamping stops the scroll from moving, for example when the time lies beyond the
-            // content width.
+            // Pages one screen at a time until the time is on screen, or until clamping stops the
+            // scroll from moving, for example when the time lies beyond the content width.
             while (pos >= VisibleTimelineRight || pos < VisibleTimelineLeft)
             {
+                double previousLeft = VisibleTimelineLeft;
                 if (pos >= VisibleTimelineRight)
                 {
                     PageRight();
@@ -188,6 +188,10 @@ namespace Zaldaren.ClosedCaptionsEditor.ViewModel
                 else if (pos < VisibleTimelineLeft)
                 {
                     PageLeft();
+                }
+                if (VisibleTimelineLeft == previousLeft)
+                {
+                    break;
                 }
             }
         }
