@@ -440,7 +440,7 @@ internal static class ClrMdExtractor
 
         var localQueuesField = runtime.BaseClassLibrary
             .GetTypeByName("System.Threading.ThreadPoolWorkQueue+WorkStealingQueueList")
-            ?.GetStaticFieldByName("s_queues");
+            ?.GetStaticFieldByName("_queues");
         if (localQueuesField is null)
         {
             throw new InvalidDataException("The portable thread pool local queues are unavailable");
