@@ -42,7 +42,7 @@ internal sealed class ClrMdLiveProcessInspector : IProcessInspector
         // Attaching and walking stacks can block, so push it onto the thread pool rather than running
         // it on the caller's thread. The cancellation token bounds the wait, not the attach itself
         // (ClrMD has no cancellation mid-walk).
-        return Task.Run(() => Inspect(target.ProcessId!.Value), cancellationToken);
+        return Task.Run(() => Inspect(target.ProcessId!.Value), cancellationToken).WaitAsync(cancellationToken);
     }
 
     private InspectionResult Inspect(int processId)
