@@ -112,7 +112,7 @@ internal sealed class CompositeProcessInspector : IProcessInspector
         {
             return InspectionResult.Failed(inspector.Mechanism, InspectionOutcome.AccessDenied, exception.GetType().Name, timer.ElapsedMilliseconds);
         }
-        catch (Exception exception)
+        catch (Exception exception) when (exception is not OperationCanceledException || !cancellationToken.IsCancellationRequested)
         {
             logger.Debug(exception, "Inspector {Mechanism} threw", inspector.Mechanism);
             return InspectionResult.Failed(inspector.Mechanism, InspectionOutcome.Faulted, exception.GetType().Name, timer.ElapsedMilliseconds);
