@@ -87,7 +87,7 @@ namespace Zaldaren.ClosedCaptions
         }
 
         /// <summary>
-        /// Pops tags until it meets one the next run still uses. A null run at the end of the text
+        /// Pops tags until every open tag is one the next run still uses. A null run at the end of the text
         /// closes all of them.
         /// </summary>
         private static void CloseTags(Stack<ClosedCaptionTextFormattingTag> currentTagStack, ClosedCaptionFormattedTextRun? textRun, StringBuilder htmlStringBuilder)
@@ -96,7 +96,7 @@ namespace Zaldaren.ClosedCaptions
             {
                 var lastSetTag = currentTagStack.Peek();
 
-                if (textRun?.FormattingTags?.All(tag => tag.HtmlTagName != lastSetTag.HtmlTagName) ?? true)
+                if (currentTagStack.Any(openTag => textRun?.FormattingTags?.All(tag => tag.HtmlTagName != openTag.HtmlTagName) ?? true))
                 {
                     htmlStringBuilder.Append("</").Append(lastSetTag.HtmlTagName).Append('>');
                     currentTagStack.Pop();
