@@ -564,12 +564,17 @@ namespace Zaldaren.Collections.Generic
                 // mode.
                 return this.list!.GetEnumerator();
             }
+            else if (this.currentMode == ListMode.Single)
+            {
+                // With one item each enumeration gets its own enumerator, so enumerations of the
+                // same list never share position state.
+                return ((IEnumerable<T>)new T[] { this.item! }).GetEnumerator();
+            }
             else
             {
                 this.enumerated = false;
-                // For zero or one item the list is its own enumerator, so no enumerator object is
-                // allocated; the flag is cleared here so each new enumeration starts over, and
-                // every enumeration of the same list shares that one flag.
+                // For zero items the list is its own enumerator, so no enumerator object is
+                // allocated; there is no position state to share.
                 return this;
             }
         }
