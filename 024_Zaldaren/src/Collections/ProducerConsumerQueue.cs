@@ -32,7 +32,10 @@ namespace Zaldaren.Collections
 		/// </summary>
 		public void Clear()
 		{
-			queue.Clear();
+			lock(lockObject)
+			{
+				queue.Clear();
+			}
 		}
 
 		/// <summary>
