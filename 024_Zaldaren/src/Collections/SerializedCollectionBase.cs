@@ -292,6 +292,19 @@ namespace Zaldaren.Collections
 			if (updatecount==0) OnChanging();
 			base.OnSet (index, oldValue, newValue);
 		}
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			CollectionItem olditem = (CollectionItem)oldValue;
+			if (collectionindex[olditem.Guid] == olditem) collectionindex.Remove(olditem.Guid);
+			if (olditem.owner == this) olditem.owner = null;
+			olditem.NotifyRemoved();
+			CollectionItem item = (CollectionItem)newValue;
+			if ((item.owner != null) && (item.owner != this)) item.owner.InternalRemove(item);
+			item.owner = this;
+			collectionindex[item.Guid] = item;
+			item.NotifyAdded();
+			base.OnSetComplete (index, oldValue, newValue);
+		}
 		protected override void OnInsert(int index, object value)
 		{
 			MakeDirty();			
@@ -456,7 +469,7 @@ namespace Zaldaren.Collections
 			}
 			catch(Exception)
 			{
-				return new ArrayList();
+				throw;
 			}
 		}
 
