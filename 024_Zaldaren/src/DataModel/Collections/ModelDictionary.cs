@@ -167,7 +167,7 @@ namespace Zaldaren.DataModel.Collections
 
 		public bool Remove(KeyValuePair<TKey, TValue> item)
 		{
-			return Remove(item.Key);
+			return Contains(item) && Remove(item.Key);
 		}
 
 		#endregion
