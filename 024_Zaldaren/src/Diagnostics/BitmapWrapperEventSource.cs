@@ -30,9 +30,9 @@ namespace Zaldaren.Diagnostics
         [Event(AllocateBufferStartId, Level = EventLevel.Verbose)]
         public void AllocateBufferStart(long bufferSize, int bufferType, bool encoded)
         {
-            // The bool goes out as the text True or False through the long, int, string overload
-            // in the base EventSource, so the manifest field is a string, not a boolean.
-            WriteEvent(AllocateBufferStartId, bufferSize, bufferType, BoolToString(encoded));
+            // The bool goes out through the object array overload in the base EventSource,
+            // so the payload matches the boolean manifest field.
+            WriteEvent(AllocateBufferStartId, bufferSize, bufferType, encoded);
         }
 
         [Event(AllocateBufferStopId, Level = EventLevel.Verbose)]
