@@ -19,12 +19,12 @@ namespace Zaldaren.Diagnostics
         {
             get
             {
-                // Aggregate without a seed throws InvalidOperationException when no activity has a
-                // non-blank stack trace, including an empty list; otherwise traces are joined one
-                // per line.
+                // Returns an empty string when no activity has a non-blank stack trace, including an
+                // empty list; otherwise traces are joined one per line.
                 return activities
                     .Where(a => !string.IsNullOrWhiteSpace(a.StackTrace))
                     .Select(activity => activity.StackTrace)
+                    .DefaultIfEmpty(string.Empty)
                     .Aggregate((first, second) => first + Environment.NewLine + second);
             }
         }
@@ -44,9 +44,8 @@ namespace Zaldaren.Diagnostics
 
         public IActivityStopDeferral DeferStop()
         {
-            // Select is deferred, so DeferStop on the children runs only when Stop enumerates the
-            // result, and again on every Stop call.
-            return new CompositeActivityStopDeferral(activities.Select(a => a.DeferStop()));
+            // The children's deferrals are taken now, once, and reused by every Stop call.
+            return new CompositeActivityStopDeferral(activities.Select(a => a.DeferStop()).ToList());
         }
 
         private sealed class CompositeActivityStopDeferral : IActivityStopDeferral
