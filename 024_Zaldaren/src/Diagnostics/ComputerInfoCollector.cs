@@ -490,7 +490,7 @@ internal sealed class ComputerInfoCollector(IRegistry registry) : IComputerInfoC
         AppendProperty(sb, "CsPartOfDomain", () => cs.TryGetValue("PartOfDomain"));
         AppendProperty(sb, "CsPauseAfterReset", () => cs.TryGetValue("PauseAfterReset"));
         AppendProperty(sb, "CsPCSystemType", () => MapPcSystemType(cs.TryGetValue("PCSystemType")));
-        AppendProperty(sb, "CsPCSystemTypeEx", () => MapPcSystemType(cs.TryGetValue("PCSystemTypeEx")));
+        AppendProperty(sb, "CsPCSystemTypeEx", () => cs.TryGetValue("PCSystemTypeEx") is ushort typeEx ? MapPowerPlatformRole(typeEx) : string.Empty);
         AppendProperty(sb, "CsPowerManagementCapabilities", () => FormatArray(cs.TryGetValue("PowerManagementCapabilities")));
         AppendProperty(sb, "CsPowerManagementSupported", () => cs.TryGetValue("PowerManagementSupported"));
         AppendProperty(sb, "CsPowerOnPasswordStatus", () => MapHardwareSecurity(cs.TryGetValue("PowerOnPasswordStatus")));
