@@ -30,9 +30,9 @@ namespace Zaldaren.Diagnostics.Instrumentation
 
         public IActivityStopDeferral DeferStop()
         {
-            // Select is lazy: each inner DeferStop runs only when the returned deferral's Stop
-            // enumerates it, and again on every Stop call.
-            return new CompositeActivityStopDeferral(activities.Select(a => a.DeferStop()));
+            // Materialized here so each inner DeferStop runs once, when the composite deferral
+            // is created.
+            return new CompositeActivityStopDeferral(activities.Select(a => a?.DeferStop()).ToList());
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Zaldaren.Diagnostics.Instrumentation
         /// none, DefaultIfEmpty yields a single null, so the result is null.
         /// </summary>
         public string StackTrace => activities
-            .Where(a => !string.IsNullOrWhiteSpace(a.StackTrace))
+            .Where(a => a != null && !string.IsNullOrWhiteSpace(a.StackTrace))
             .Select(activity => activity.StackTrace)
             .DefaultIfEmpty()
             .Aggregate((first, second) => first + Environment.NewLine + second);
