@@ -205,7 +205,7 @@ namespace Zaldaren.Diagnostics
 					//figure out if we should log
 					if (!string.IsNullOrEmpty(conditionalproduct))
 					{
-						Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Zaldaren\" + conditionalproduct + @"\");
+						using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Zaldaren\" + conditionalproduct + @"\"))
 						if (key != null)
 						{
 							object val = key.GetValue("log");
@@ -262,6 +262,7 @@ namespace Zaldaren.Diagnostics
 			set
 			{
 				logfolder = value;
+				logfolderok = false;
 			}
 		}
 	}
