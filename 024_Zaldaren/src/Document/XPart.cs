@@ -227,7 +227,7 @@ public abstract class XPart : XPartContainer, IPart
     /// <summary>
     ///     This method indicates if the part has been loaded.
     /// </summary>
-    public bool Loaded => xdocument != null && dirty;
+    public bool Loaded => xdocument != null;
 
     /// <summary>
     ///     Creates a relationship between this part and another part. The relationship is defined as having an origin
