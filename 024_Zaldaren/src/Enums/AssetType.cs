@@ -199,11 +199,11 @@ public enum AssetType
     Obj,
 
     /// <summary>
-    /// The saved code and the Description text differ for this member. Any lookup by code and any
-    /// lookup by extension must each use their own string.
+    /// The saved code and the Description text are separate strings for this member. Any lookup by
+    /// code and any lookup by extension must each use their own string.
     /// </summary>
     [XmlEnum("gltf")]
-    [Description(".gtlf")]
+    [Description(".gltf")]
     Gltf,
 
     [XmlEnum("glb")]
