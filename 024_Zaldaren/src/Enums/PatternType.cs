@@ -152,7 +152,7 @@ namespace Zaldaren.Enums
         /// <summary>
         /// Narrow Horizontal
         /// </summary>
-        [XmlEnum("narHoz")]
+        [XmlEnum("narHorz")]
         NarrowHorizontal = 22,
 
         /// <summary>
