@@ -33,7 +33,7 @@ public static partial class ScratchFile
 
         ScratchInUse = true;
 
-        if (_scratch != null)
+        if (_scratch != null && _scratch.CanSeek)
         {
             // We're re-using an existing file stream. 
             // Reset the position/length
