@@ -219,7 +219,7 @@ namespace Zaldaren.IO
             if (stream == null)
                 throw new ArgumentNullException(nameof(stream));
 
-            if (stream is MemoryStream mem)
+            if (stream is MemoryStream mem && mem.Position == 0)
                 return mem.ToArray();
 
             // When the stream is seekable, its Length is used as a capacity hint so the buffer
