@@ -124,10 +124,17 @@ namespace Zaldaren.Internal
 
                     if (normalizedArg.StartsWith("/lms:"))
                     {
-                        // Lms is set before the file is read. If reading fails, Lms stays true
-                        // with LmsXml null and the remaining arguments are skipped.
-                        this.Lms = true;
-                        this.LmsXml = File.ReadAllText(arg.Substring("/lms:".Length).Replace("\"", ""));
+                        // Lms is set only after the file is read. If reading fails, the error is
+                        // written to the console and the remaining arguments are still parsed.
+                        try
+                        {
+                            this.LmsXml = File.ReadAllText(arg.Substring("/lms:".Length).Replace("\"", ""));
+                            this.Lms = true;
+                        }
+                        catch (Exception exc)
+                        {
+                            Console.WriteLine(exc);
+                        }
                     }
 
                     if (normalizedArg == "/tincan" || normalizedArg == "/xapi")
