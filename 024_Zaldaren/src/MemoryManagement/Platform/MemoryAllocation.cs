@@ -65,9 +65,9 @@ namespace Zaldaren.MemoryManagement.Platform
 
         public virtual unsafe void Read(byte[] destination, int destinationOffset, int count, int allocationOffset)
         {
-            // The stream length is the full size from the offset, so a read near the end can run
-            // past the buffer.
-            using (var ums = new System.IO.UnmanagedMemoryStream(((byte*)RawPtr) + allocationOffset, currentLength))
+            // The stream length is the size remaining after the offset, so a read stops at the end
+            // of the buffer.
+            using (var ums = new System.IO.UnmanagedMemoryStream(((byte*)RawPtr) + allocationOffset, currentLength - (uint)allocationOffset))
                 ums.Read(destination, destinationOffset, count);
         }
 
@@ -79,8 +79,8 @@ namespace Zaldaren.MemoryManagement.Platform
         {
             using (var ums = new System.IO.UnmanagedMemoryStream(
                 pointer: ((byte*)RawPtr) + allocationOffset,
-                length: currentLength,
-                capacity: currentLength,
+                length: currentLength - (uint)allocationOffset,
+                capacity: currentLength - (uint)allocationOffset,
                 access: System.IO.FileAccess.Write))
                 ums.Write(buffer, offset, count);
         }
@@ -93,15 +93,15 @@ namespace Zaldaren.MemoryManagement.Platform
         {
             using (var ums = new System.IO.UnmanagedMemoryStream(
                 pointer: ((byte*)RawPtr) + allocationOffset,
-                length: currentLength,
-                capacity: currentLength,
+                length: currentLength - (uint)allocationOffset,
+                capacity: currentLength - (uint)allocationOffset,
                 access: System.IO.FileAccess.Write))
             {
                 var buffer = new byte[count];
-                // Copies the whole source into a buffer of count bytes, so a source larger than
-                // count throws.
-                source.CopyTo(buffer);
-                ums.Write(buffer, offset, count);
+                // Copies count bytes of the source, starting at offset, into a buffer of count
+                // bytes.
+                source.Read(buffer, 0, count, offset);
+                ums.Write(buffer, 0, count);
             }
         }
 
