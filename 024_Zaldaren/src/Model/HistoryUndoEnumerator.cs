@@ -19,6 +19,7 @@ namespace Zaldaren.Model
             // A snapshot: Stack.ToArray lists items in pop order, most recently pushed first, and
             // later pushes are not seen. Items that are not IHistoryAction become null.
             var array = Array.ConvertAll(undoStack.ToArray(), item => item as IHistoryAction);
+            Array.Reverse(array);
             enumerator = array.GetEnumerator();
         }
 
