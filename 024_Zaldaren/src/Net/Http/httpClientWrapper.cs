@@ -57,7 +57,13 @@ namespace Zaldaren.Net.Http
                 // Neither download method throws. A TaskCanceledException, which is also how an
                 // HttpClient timeout surfaces, is reported as cancelled with no error. Any other
                 // failure is reported through Error, and an empty array is returned.
-                var result = await httpClient.GetByteArrayAsync(uri).ConfigureAwait(false);
+                byte[] result;
+                using (var response = await httpClient.GetAsync(uri, cancellationToken).ConfigureAwait(false))
+                {
+                    response.EnsureSuccessStatusCode();
+                    result = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+                }
+
                 DownloadDataCompleted?.Invoke(this, new DownloadDataCompletedEventArgs(result, null, false, uri));
                 return result;
             }
