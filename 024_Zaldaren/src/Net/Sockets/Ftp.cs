@@ -40,6 +40,8 @@ namespace Zaldaren.Net.Sockets
 
         private Socket socket;
 
+        private string pendingReply = string.Empty;
+
         #region Member Variables
         private Socket dataSocket = null;
         private int dataSockets = 0;
@@ -141,9 +143,10 @@ namespace Zaldaren.Net.Sockets
             // ep stays null only when every address failed or DNS returned none.
             if (ep == null)
             {
-                if (socket != null && socket.Connected)
+                if (socket != null)
                 {
                     socket.Close();
+                    socket = null;
                 }
                 if (lastException != null)
                 {
@@ -199,13 +202,15 @@ namespace Zaldaren.Net.Sockets
                 {
                     await SendCommandAsync("QUIT", token).ConfigureAwait(false);
                 }
-
-                CleanUp();
             }
             catch (Exception ex)
             {
                 // Best-effort close, but surface failures for diagnostics.
                 logger.Warning(ex, "Suppressed exception during disconnect from FTP server {Server}:{Port}", Server, Port);
+            }
+            finally
+            {
+                CleanUp();
             }
         }
 
@@ -256,13 +261,12 @@ namespace Zaldaren.Net.Sockets
                 }
             }
 
-            // Reading stops as soon as nothing is available after a 50 ms pause, so a listing that
-            // stalls for longer is cut short.
-            while (dataSocket.Available > 0)
+            // Reading goes on until the server closes the data connection at the end of the
+            // listing.
+            int count;
+            while ((count = await ReceiveAsync(dataSocket, localBytes, token).ConfigureAwait(false)) > 0)
             {
-                var count = await dataSocket.ReceiveAsync(new ArraySegment<byte>(localBytes), SocketFlags.None).ConfigureAwait(false);
                 sbFileList.Append(Encoding.ASCII.GetString(localBytes, 0, count));
-                await Task.Delay(50, token).ConfigureAwait(false);
             }
 
             CloseDataSocket();
@@ -510,25 +514,41 @@ namespace Zaldaren.Net.Sockets
         }
 
         /// <summary>
-        /// Receives with a blocking call until one read returns less than a full buffer; a 700-byte
-        /// reply arrives as 512 then 188 bytes.
+        /// Receives, waiting at most TimeoutSeconds for each read, until one read returns less than
+        /// a full buffer; a 700-byte reply arrives as 512 then 188 bytes.
         /// </summary>
         private async Task<string> ReadLineAsync(CancellationToken token)
         {
-            do
+            message += pendingReply;
+            pendingReply = string.Empty;
+            if (message.IndexOf('\n') < 0)
             {
-                bytes = socket.Receive(buffer);
-                message += Encoding.ASCII.GetString(buffer, 0, bytes);
+                do
+                {
+                    bytes = await ReceiveAsync(socket, buffer, token).ConfigureAwait(false);
+                    message += Encoding.ASCII.GetString(buffer, 0, bytes);
+                }
+                while (bytes >= buffer.Length);
             }
-            while (bytes >= buffer.Length);
 
             string[] msgarray = message.Split('\n');
 
-            // The reply ends in a newline, so the last split piece is empty and the piece before
-            // it is the final reply line, still ending in a carriage return.
+            // The reply line is the first complete line with a space after the code, or else the
+            // last complete line, still ending in a carriage return. Text after it belongs to the
+            // next reply and is kept for the next read.
+            int last = msgarray.Length - 2;
+            for (int i = 0; i < msgarray.Length - 1; i++)
+            {
+                if (msgarray[i].Length > 4 && msgarray[i][3] == ' ' && char.IsDigit(msgarray[i][0]))
+                {
+                    last = i;
+                    break;
+                }
+            }
+            pendingReply = last >= 0 ? string.Join("\n", msgarray, last + 1, msgarray.Length - last - 1) : string.Empty;
             if (message.Length > 2)
             {
-                message = msgarray[msgarray.Length - 2];
+                message = msgarray[last];
             }
             else
             {
@@ -545,6 +565,42 @@ namespace Zaldaren.Net.Sockets
             {
                 return message;
             }
+        }
+
+        /// <summary>
+        /// One receive, waiting at most TimeoutSeconds (0 waits without limit). A timeout or a
+        /// cancellation closes the socket, which ends the pending receive, and drops the session,
+        /// so the next command logs in again.
+        /// </summary>
+        private async Task<int> ReceiveAsync(Socket from, byte[] into, CancellationToken token)
+        {
+            var aborted = false;
+            var count = 0;
+            using (var cts = CancellationTokenSource.CreateLinkedTokenSource(token))
+            {
+                if (TimeoutSeconds > 0)
+                {
+                    cts.CancelAfter(TimeSpan.FromSeconds(TimeoutSeconds));
+                }
+                try
+                {
+                    using (cts.Token.Register(() => { aborted = true; from.Close(); }))
+                    {
+                        count = await from.ReceiveAsync(new ArraySegment<byte>(into), SocketFlags.None).ConfigureAwait(false);
+                    }
+                }
+                catch (Exception) when (aborted)
+                {
+                }
+            }
+            if (!aborted)
+            {
+                return count;
+            }
+            CloseDataSocket();
+            CleanUp();
+            token.ThrowIfCancellationRequested();
+            throw new FtpException("No reply from the server within the timeout.");
         }
 
         private async Task SendCommandAsync(string command, CancellationToken token)
@@ -639,6 +695,7 @@ namespace Zaldaren.Net.Sockets
                 socket = null;
             }
 
+            pendingReply = string.Empty;
             loggedIn = false;
         }
 
