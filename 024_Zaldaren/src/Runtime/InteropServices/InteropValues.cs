@@ -241,7 +241,7 @@ namespace Zaldaren.Runtime.InteropServices
         public short vt;
     }
 
-    [StructLayout(LayoutKind.Sequential)]
+    [StructLayout(LayoutKind.Sequential, Pack = 4)]
     public struct STATPROPSETSTG
     {
         public Guid fmtid;
