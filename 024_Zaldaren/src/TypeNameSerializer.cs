@@ -602,19 +602,31 @@ namespace Zaldaren
         public static string ToSerializedName(this SerializedTypeName source)
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append(string.Join("+", source.Names));
+            builder.Append(string.Join("+", source.Names.ConvertAll(EscapeName)));
 
             if (source.GenericArguments.Count > 0)
             {
                 builder.Append('[');
                 foreach (SerializedTypeName genericArgument in source.GenericArguments)
                 {
-                    builder.Append("[" + genericArgument.ToSerializedName() + ", " + genericArgument.Assembly + "]");
+                    builder.Append("[" + genericArgument.ToSerializedName() + (genericArgument.Assembly.Length > 0 ? ", " + genericArgument.Assembly : string.Empty) + "]");
                 }
                 builder.Append(']');
             }
 
             return builder.ToString();
+        }
+
+        private static string EscapeName(string name)
+        {
+            StringBuilder escaped = new StringBuilder(name.Length);
+            foreach (char ch in name)
+            {
+                if (ch is '&' or '\\' or '*' or '+' or ',' or '[' or ']')
+                    escaped.Append('\\');
+                escaped.Append(ch);
+            }
+            return escaped.ToString();
         }
     }
 }
