@@ -335,7 +335,10 @@ namespace Zaldaren.DataModel
             {
                 foreach (var attr in element.Attributes)
                 {
-                    TrySetFixedAttribute(attr);
+                    if (attr.HasValue)
+                    {
+                        TrySetFixedAttribute(attr);
+                    }
                 }
             }
         }
