@@ -17,8 +17,8 @@ namespace Zaldaren.DataModel
                 {
                     return null;
                 }
-                // Image.FromFile keeps the file open until the image is disposed.
-                return Image.FromFile(this.Text);
+                // The image is loaded from memory so the file is not held open.
+                return Image.FromStream(new MemoryStream(File.ReadAllBytes(this.Text)));
             }
             set
             {
