@@ -18,7 +18,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         }
 
         /// <summary>
-        /// Command can only be set here, since the property has no setter.
+        /// Creates the action with the given command and id.
         /// </summary>
         public bwActBackgroundAudioControl(eBackgroundAudioCommand command, string id)
             : base()
@@ -28,11 +28,12 @@ namespace Zaldaren.Bridgewater.Player.Actions.Media
         }
 
         /// <summary>
-        /// A get-only property, so the parameterless constructor leaves the enum default.
+        /// Settable so that the parameterless constructor path can restore the stored command.
         /// </summary>
         public eBackgroundAudioCommand Command
         {
             get;
+            set;
         }
 
         public string Id
