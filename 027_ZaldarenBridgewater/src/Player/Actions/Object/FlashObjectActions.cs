@@ -144,13 +144,13 @@ namespace Zaldaren.Bridgewater.Player.Actions.Object
         public override int GetHashCode()
         {
             // Throws when ObjectRef is null, which is the case after the parameterless constructor
-            // until the property is set. Segments contributes the list instance's hash, not the
-            // hash of its contents.
+            // until the property is set. Segments contributes only its count, which Equals also
+            // compares.
             return ObjectRef.GetHashCode() ^
                 Duration.GetHashCode() ^
                 EasingDirection.GetHashCode() ^
                 EasingType.GetHashCode() ^
-                Segments.GetHashCode()
+                Segments.Count.GetHashCode()
                 ;
         }
     }
