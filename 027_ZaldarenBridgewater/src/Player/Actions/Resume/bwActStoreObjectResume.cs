@@ -45,15 +45,15 @@ namespace Zaldaren.Bridgewater.Player.Actions.Resume
         
 
         /// <summary>
-        /// Equality compares only ObjectId. VariableId is ignored, so two stores for different
-        /// variables of the same object compare equal.
+        /// Equality compares ObjectId and VariableId, so two stores for different
+        /// variables of the same object compare unequal.
         /// </summary>
         public override bool Equals(object obj)
         {
             var act = obj as bwActStoreObjectResume;
             if (act == null || act.GetType() != obj.GetType())
                 return false;
-            return this.ObjectId == act.ObjectId;
+            return this.ObjectId == act.ObjectId && this.VariableId == act.VariableId;
         }
         /// <summary>
         /// Hashes ObjectId alone to match Equals. ObjectId must be non-null.
