@@ -49,10 +49,10 @@ namespace Zaldaren.Bridgewater.Player.Actions.Timeline
         }
 
         /// <summary>
-        /// Get-only, so it can be set only by the constructors.
+        /// Settable so that the serializers can restore it.
         /// </summary>
         [XmlAttribute(UseRelativeTimeAttributeName)]
-        public bool UseRelativeTime { get; }
+        public bool UseRelativeTime { get; set; }
 
         public bwActSeekTimeline() { } // for serializer
 
