@@ -121,7 +121,7 @@ namespace Zaldaren.Bridgewater.Player.Actions
 		public override bool Equals(object obj)
 		{
 			// The exact runtime types must match, so a subclass never equals its base.
-			if (!(obj is bwActDisplay obj2) || obj2.GetType() != obj.GetType())
+			if (!(obj is bwActDisplay obj2) || obj2.GetType() != GetType())
 			{
 				return false;
 			}
