@@ -33,7 +33,7 @@ namespace Zaldaren.Bridgewater.Player.Actions
 	    public override int GetHashCode()
 	    {
 	         // Includes the event name so equal actions hash alike; EventName must not be null.
-	         return base.GetHashCode() + EventName.GetHashCode();
+	         return GetType().GetHashCode() + EventName.GetHashCode();
 	    }
 
 	    [XmlAttribute("eventname")]
