@@ -196,9 +196,9 @@ namespace Zaldaren.Bridgewater.Player.Animations
         /// <returns>The hash code for the segment.</returns>
         public override int GetHashCode()
         {
-            // AnchorA and AnchorB are dereferenced without a check, so hashing a segment built by
-            // the default constructor, whose anchors are null, throws NullReferenceException.
-            int nHash = AnchorA.GetHashCode() ^ AnchorB.GetHashCode();
+            // AnchorA and AnchorB can be null for a segment built by the default constructor, so
+            // a null anchor contributes zero to the hash.
+            int nHash = (AnchorA != null ? AnchorA.GetHashCode() : 0) ^ (AnchorB != null ? AnchorB.GetHashCode() : 0);
             // The control points can be null for line and quadratic segments, so they are mixed
             // into the hash only when present.
             if (ControlA != null)
