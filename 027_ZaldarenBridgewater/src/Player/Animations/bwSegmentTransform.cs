@@ -154,8 +154,10 @@ namespace Zaldaren.Bridgewater.Player.Animations
             }
             set
             {
-                // SetValue also needs an existing object, so deserializing into an instance made
-                // by the default constructor throws NullReferenceException on the first attribute.
+                // SetValue needs an existing object, so one is created from the value when the
+                // field is still null, as it is after the default constructor.
+                if (m_XPos == null)
+                    m_XPos = new bwTypedNumber(value, eValueType.str);
                 m_XPos.SetValue(value);
             }
         }
@@ -173,6 +175,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
             }
             set
             {
+                if (m_YPos == null)
+                    m_YPos = new bwTypedNumber(value, eValueType.str);
                 m_YPos.SetValue(value);
             }
         }
@@ -190,6 +194,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
             }
             set
             {
+                if (m_DX == null)
+                    m_DX = new bwTypedNumber(value, eValueType.str);
                 m_DX.SetValue(value);
             }
         }
@@ -207,6 +213,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
             }
             set
             {
+                if (m_DY == null)
+                    m_DY = new bwTypedNumber(value, eValueType.str);
                 m_DY.SetValue(value);
             }
         }
@@ -224,6 +232,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
             }
             set
             {
+                if (m_MDX == null)
+                    m_MDX = new bwTypedNumber(value, eValueType.str);
                 m_MDX.SetValue(value);
             }
         }
@@ -241,6 +251,8 @@ namespace Zaldaren.Bridgewater.Player.Animations
             }
             set
             {
+                if (m_MDY == null)
+                    m_MDY = new bwTypedNumber(value, eValueType.str);
                 m_MDY.SetValue(value);
             }
         }
