@@ -73,7 +73,10 @@ namespace Zaldaren.Bridgewater.Player.Animations
 				m_strValue = strValue.Substring(1);
 			}
 			else
+			{
+				m_eType = eValueType.str;
 				m_strValue = strValue;
+			}
 		}
 	}
 }
