@@ -45,10 +45,10 @@ namespace Zaldaren.Bridgewater.Player.Animations
         [XmlEnum("wipe")]
         wipe,
         /// <summary>
-        /// Strips shares the XML name "strips" with strips, so reading "strips" yields strips, and
-        /// Strips is written out as "strips".
+        /// Strips has its own XML name "Strips", so reading "strips" yields strips, and
+        /// Strips is written out as "Strips".
         /// </summary>
-        [XmlEnum("strips")]
+        [XmlEnum("Strips")]
         Strips,
         [XmlEnum("square")]
         Square,
