@@ -95,9 +95,13 @@ namespace Zaldaren.Bridgewater.Player.Conditions
 
         public override int GetHashCode()
         {
-           // Reference-based, so groups that are Equals generally hash differently; keep that in
-           // mind before using groups as dictionary keys.
-           return base.GetHashCode();
+           // Order-independent combination of the statement hashes, matching Equals.
+           int hash = 0;
+           foreach (var statement in Statements)
+           {
+               unchecked { hash += statement == null ? 0 : statement.GetHashCode(); }
+           }
+           return hash;
         }
 	}
 }
