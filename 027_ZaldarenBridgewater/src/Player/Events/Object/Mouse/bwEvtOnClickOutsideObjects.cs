@@ -59,7 +59,8 @@ namespace Zaldaren.Bridgewater.Player.Events.Object.Mouse {
 				for (i = 0; i < Objects.Count; i++) {
 					// Each reference is looked up by its own Equals, in any order. Duplicates are
 					// not counted, the same as in the collision events.
-					if (tTest.Objects.Find(valueref => valueref.Equals(Objects[i])) == null) {
+					if (tTest.Objects.Find(valueref => valueref.Equals(Objects[i])) == null
+						|| Objects.Find(valueref => valueref.Equals(tTest.Objects[i])) == null) {
 						bResult = false;
 						break;
 					}
@@ -74,13 +75,14 @@ namespace Zaldaren.Bridgewater.Player.Events.Object.Mouse {
 		/// Gets the hash code for this object.
 		/// </summary>
 		public override int GetHashCode() {
-			// The base hash is mixed in even though Equals never calls the base, so two lists
-			// equal here can still hash differently.
-			int nHash = base.GetHashCode();
+			// Only the count and the objects take part, the same as in Equals.
+			int nHash = Objects.Count;
 
-			// XOR with the base hash code and all targets.
+			// XOR with the hash code of each distinct target.
 			for (int i = 0; i < Objects.Count; i++) {
-				nHash ^= Objects[i].GetHashCode();
+				if (Objects.FindIndex(valueref => valueref.Equals(Objects[i])) == i) {
+					nHash ^= Objects[i].GetHashCode();
+				}
 			}
 
 			return nHash;
