@@ -49,7 +49,7 @@ namespace Zaldaren.Bridgewater.Player.Events.Object.Slide {
 		/// Gets the millisecond marker for this event.
 		/// </summary>
 		[XmlAttribute("time")]
-		public int Time { get; }
+		public int Time { get; set; }
 
 		/// <summary>
 		/// Taken from http://msdn.microsoft.com/en-us/library/system.object.equals.aspx
