@@ -38,17 +38,19 @@ namespace Zaldaren.Bridgewater.Player.Events.Object {
 			// start event never equals an end event.
 			if (base.Equals(obj)) {
 				bwEvtCollisionBase tTest = obj as bwEvtCollisionBase;
+				List<string> lMine = Targets ?? new List<string>();
+				List<string> lTheirs = ((object)tTest != null ? tTest.Targets : null) ?? new List<string>();
 
-				// Targets must be non-null on both sides, since it is never initialised here.
-				if ((object)tTest != null && Targets.Count == tTest.Targets.Count) {
+				// A null target list is treated as empty, since it is never initialised here.
+				if ((object)tTest != null && lMine.Count == lTheirs.Count) {
 					bResult = true;
 
 					// Loop through the target list to find a match.
-					for (i = 0; i < Targets.Count; i++) {
-						// This is a membership test, not a positional one, so order is ignored.
-						// With duplicates, ["a","a"] equals ["a","b"] because both have two items
-						// and every "a" is found.
-						if (tTest.Targets.Find(str => str == Targets[i]) == null) {
+					for (i = 0; i < lMine.Count; i++) {
+						// Each target must occur the same number of times in both lists, so
+						// order is ignored but duplicates are counted.
+						string sTarget = lMine[i];
+						if (lTheirs.FindAll(str => str == sTarget).Count != lMine.FindAll(str => str == sTarget).Count) {
 							bResult = false;
 							break;
 						}
@@ -66,7 +68,7 @@ namespace Zaldaren.Bridgewater.Player.Events.Object {
 			int nHash = base.GetHashCode();
 
 			// XOR with the base hash code and all targets.
-			for (int i = 0; i < Targets.Count; i++) {
+			for (int i = 0; Targets != null && i < Targets.Count; i++) {
 				// XOR ignores order, and a pair of identical targets cancels out. For example,
 				// ["a","a"] hashes the same as [].
 				nHash ^= Targets[i].GetHashCode();
