@@ -1,4 +1,5 @@
 namespace Zaldaren.Bridgewater.Player.Events {
+	using System.Runtime.CompilerServices;
 	using System.Xml.Serialization;
 	using Zaldaren.Bridgewater.Player.Actions;
 	using Zaldaren.Bridgewater.Player.SlideMap;
@@ -112,7 +113,7 @@ namespace Zaldaren.Bridgewater.Player.Events {
 		/// Gets the hash code for this object.
 		/// </summary>
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			return GetType().GetHashCode() ^ (Tag == null ? 0 : RuntimeHelpers.GetHashCode(Tag));
 		}
 
 		/// <summary>
@@ -126,8 +127,15 @@ namespace Zaldaren.Bridgewater.Player.Events {
 		}
 
 		public virtual void Merge(bwEvent e) {
-			// Both this event and the other event must have a non-null action list here, since
-			// neither is checked.
+			// Either action list may be null, since lists are created lazily.
+			if (e.Actions == null) {
+				return;
+			}
+
+			if (m_lActions == null) {
+				m_lActions = new bwActionList();
+			}
+
 			Actions.Merge(e.Actions);
 		}
 
