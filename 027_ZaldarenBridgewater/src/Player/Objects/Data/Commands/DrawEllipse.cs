@@ -22,10 +22,8 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data.Commands
         public override string Path =>
             PathGeometry.CreateFromGeometry(
                     new EllipseGeometry(new Rect(
-                        this.X,
-                        this.Y,
-                        this.Width,
-                        this.Height)))
+                        new Point(this.X, this.Y),
+                        new Point(this.X + this.Width, this.Y + this.Height))))
                 .ToString(CultureInfo.InvariantCulture);
 
         /// <summary>
