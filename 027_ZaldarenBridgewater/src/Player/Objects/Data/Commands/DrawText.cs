@@ -112,14 +112,14 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data.Commands
             }
         }
         /// <summary>
-        /// Three digits once there are 4096 or more word indexes, otherwise two. This depends on
-        /// the count, not on the largest index.
+        /// Three digits once there are 4096 or more word indexes, or any index is 4096 or larger,
+        /// otherwise two.
         /// </summary>
         private int WordIndexSize
         {
             get
             {
-                if (WordIndexes != null && WordIndexes.Count >= 4096)
+                if (WordIndexes != null && (WordIndexes.Count >= 4096 || WordIndexes.Exists(i => i >= 4096)))
                     return 3;
                 else
                     return 2;
