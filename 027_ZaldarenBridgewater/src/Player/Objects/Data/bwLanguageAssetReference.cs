@@ -22,7 +22,8 @@ namespace Zaldaren.Bridgewater.Player.Objects.Data
 
     public override bool Equals(object obj)
     {
-      return (obj is bwLanguageAssetReference reference) && object.Equals(Asset, reference.Asset);
+      return ReferenceEquals(this, obj)
+        || ((obj is bwLanguageAssetReference reference) && !(Asset is null) && object.Equals(Asset, reference.Asset));
     }
 
     public override int GetHashCode()
