@@ -78,7 +78,7 @@ namespace Zaldaren.Bridgewater.Player.Objects.Media
         public void AddSlideMapAsset(bwSlideMapRef slideRef)
         {
             //only add the asset if it's presnet on the audio element
-            if (ShouldSerializeAssetId())
+            if (ShouldSerializeAssetId() && asset != null)
             {
                 slideRef.AddSlideAsset(Asset);
             }
