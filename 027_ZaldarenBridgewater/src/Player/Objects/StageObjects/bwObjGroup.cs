@@ -254,7 +254,6 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
                                     if (sr != null)
                                     {
                                         ev.Actions.Actions.Remove(sa);
-                                        break;
                                     }
                                 }
                             }
