@@ -91,8 +91,8 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
         public override int Depth
         {
             // A stored depth of zero means the depth comes from the children: with child depths 5,
-            // 3 and 9 the group reports 3. An existing but empty list throws in Min.
-            get => m_nDepth == 0 ? m_lObjects?.Objects.Min(a => a.Depth) ?? m_nDepth : m_nDepth;
+            // 3 and 9 the group reports 3. An existing but empty list falls back to the stored depth.
+            get => m_nDepth == 0 ? m_lObjects?.Objects.Select(a => a.Depth).DefaultIfEmpty(m_nDepth).Min() ?? m_nDepth : m_nDepth;
         }
 
         internal override int DepthIncrement
