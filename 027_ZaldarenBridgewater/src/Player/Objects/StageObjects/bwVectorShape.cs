@@ -488,19 +488,19 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
         {
             if (m_lTextLib != null)
             {
-                //During serialization rmeove the duplicate text data elements based on their path
+                //Duplicate text data elements based on their path are left out by the TextLib getter
                 //The path will be unqiue
-                this.m_lTextLib = m_lTextLib.Distinct(new bwTextDataPathComparer()).ToList();
+                return m_lTextLib.Count > 0;
             }
 
-            return ((m_lTextLib != null) && (m_lTextLib.Count > 0));
+            return false;
         }
 
         [XmlArray("textlib"),
          XmlArrayItem(typeof(bwTextData), ElementName = "textdata")]
         public List<bwTextData> TextLib
         {
-            get { return m_lTextLib; }
+            get { return m_lTextLib?.Distinct(new bwTextDataPathComparer()).ToList(); }
             set { m_lTextLib = value; }
         }
 
