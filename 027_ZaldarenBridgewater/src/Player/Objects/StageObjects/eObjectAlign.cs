@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
 {
     /// <summary>
-    /// right is set to 0, the same value as top, so these two members cannot be told apart by
+    /// Each member has its own value, so the members can be told apart by
     /// value.
     /// </summary>
     [JsonConverter(typeof(XmlEnumAttributeJsonConverter))]
@@ -22,10 +22,10 @@ namespace Zaldaren.Bridgewater.Player.Objects.StageObjects
         [Description("Left")]
         left,
         /// <summary>
-        /// Explicit 0 gives right the same value as top.
+        /// Right takes the next value after left.
         /// </summary>
         [XmlEnum("right")]
         [Description("Right")]
-        right = 0
+        right
     }
 }
