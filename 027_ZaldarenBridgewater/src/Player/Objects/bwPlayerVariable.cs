@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 
@@ -61,11 +62,11 @@ namespace Zaldaren.Bridgewater.Player.Objects
             {
                 case eVarType.num:
                     // A number value becomes an int if it parses as one, else a float, else the
-                    // raw string. Parsing uses the current culture, e.g. "1.5" may fail where the
-                    // decimal separator is a comma.
-                    if (int.TryParse(Value, out var intyValue))
+                    // raw string. Parsing uses the invariant culture, so the decimal separator
+                    // is always a dot.
+                    if (int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out var intyValue))
                         return intyValue;
-                    if (float.TryParse(Value, out var floatieValue))
+                    if (float.TryParse(Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var floatieValue))
                         return floatieValue;
                     break;
                 case eVarType.boolean:
