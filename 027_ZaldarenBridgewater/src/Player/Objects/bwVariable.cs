@@ -3,6 +3,7 @@ using Zaldaren.Bridgewater.Serialization.Json.Converters;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace Zaldaren.Bridgewater.Player.Objects
@@ -74,7 +75,7 @@ namespace Zaldaren.Bridgewater.Player.Objects
                         return intValue;
                     }
 
-                    if (float.TryParse(Value, out var floatValue))
+                    if (float.TryParse(Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var floatValue))
                     {
                         return floatValue;
                     }
