@@ -145,11 +145,16 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
             }
 
             var translatedColor = CssColorTranslator.TranslateColorWithRoundedAlpha(color.Fill);
+            if (!translatedColor.ColorStops.Any())
+            {
+                return;
+            }
+
             var variableName = CreateColorVariableName(colorGroup.Name, colorName);
 
             // Only the first and last stops of the gradient are kept, e.g.
             // "--cs-timer-duration-first" and "--cs-timer-duration-last"; a fill that translates
-            // to no stops makes First() throw.
+            // to no stops writes no variable.
             variableRule
                 .AddVariable(variableName + "-first", FormatHexColor(translatedColor.ColorStops.First().Color))
                 .AddVariable(variableName + "-last", FormatHexColor(translatedColor.ColorStops.Last().Color));
@@ -167,7 +172,7 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
             var focusRectSecondary = accessibilityGroup.Colors.SingleOrDefault(color => color.Name == "focus_rect_secondary");
             // Both focus colours must be present; with only one, no focus variable is written at
             // all.
-            if (focusRect is null || focusRectSecondary is null)
+            if (focusRect?.Fill is null || focusRectSecondary?.Fill is null)
             {
                 return;
             }
