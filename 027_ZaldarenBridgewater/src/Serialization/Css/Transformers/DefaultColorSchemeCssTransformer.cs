@@ -129,13 +129,19 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 				// and one for the last.
 				var firstLastChildDurationRules =
 					BuildFirstLastChildColorRules(colorScheme, colorGroup, "duration");
-				rules.Add(firstLastChildDurationRules.Item1);
-				rules.Add(firstLastChildDurationRules.Item2);
+				if (firstLastChildDurationRules.Item1 != null)
+				{
+					rules.Add(firstLastChildDurationRules.Item1);
+					rules.Add(firstLastChildDurationRules.Item2);
+				}
 
 				var firstLastChildElapsedRules =
 					BuildFirstLastChildColorRules(colorScheme, colorGroup, "elapsed");
-				rules.Add(firstLastChildElapsedRules.Item1);
-				rules.Add(firstLastChildElapsedRules.Item2);
+				if (firstLastChildElapsedRules.Item1 != null)
+				{
+					rules.Add(firstLastChildElapsedRules.Item1);
+					rules.Add(firstLastChildElapsedRules.Item2);
+				}
 
 				// Stroke colours go through FormatBorderColor, the same formatter used for
 				// border-color.
@@ -485,7 +491,7 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 					BuildColorRule(colorGroup, BuildSelectorString(colorScheme.Name, "checkbox.hover"), new DeclarationInfo("hover", "border-color", FormatBorderColor)),
 
 					BuildColorRule(colorGroup, BuildSelectorString(colorScheme.Name, colorGroup.Name, "box"),
-						new DeclarationInfo("bg", "color", FormatColor),
+						new DeclarationInfo("bg", "background", FormatColor),
 						new DeclarationInfo("border", "border-color", FormatBorderColor)),
 
 					BuildColorRule(colorGroup, BuildSelectorString(colorScheme.Name, colorGroup.Name, "box:checked::after"),
@@ -690,8 +696,8 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 			string colorEntryName)
 		{
 			// SingleOrDefault throws when the group lists two colours with this name. When the
-			// entry is missing, the method returns a pair of nulls, and the caller adds both items
-			// to its list as they are.
+			// entry is missing, the method returns a pair of nulls, and the caller adds neither
+			// item to its list.
 			var colorEntry = colorGroup.Colors.SingleOrDefault(c => c.Name == colorEntryName);
 			if (colorEntry == null)
 			{
