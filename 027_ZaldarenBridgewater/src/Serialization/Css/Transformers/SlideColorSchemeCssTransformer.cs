@@ -55,7 +55,7 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 
             var slideTextRule = BuildColorRule(colorGroup,
                 BuildSelectorString(colorScheme.Name, colorGroup.Name, "slide"),
-                new DeclarationInfo("slide_text", "border-color", FormatBorderColor, false));
+                new DeclarationInfo("slide_text", "color", FormatColor, false));
 
             // The pseudo-class is appended to the group name so hover and pressed backgrounds
             // target the same selector as the base rule.
