@@ -48,7 +48,7 @@ namespace Zaldaren.Bridgewater.Serialization.Json
                 {
                     X = -0.1f,
                     Y = -0.1f,
-                    Id = JsonSerializationIdHelper.GenerateIdFromNodeType(NodeType.Path),
+                    Id = JsonSerializationIdHelper.GenerateIdFromNodeType(NodeType.Rectangle),
                     Fill = fill,
                     Width = 1.2f,
                     Height = 1.2f
