@@ -113,7 +113,7 @@ namespace Zaldaren.Bridgewater.TinCan
       {
         return m_prefix ?? string.Empty;
       }
-      return m_eTinCanVersion == eTinCanVersion.v1_0 ? m_prefix + m_separator + result : result;
+      return m_eTinCanVersion == eTinCanVersion.v1_0 && m_prefix != null ? m_prefix + m_separator + result : result;
     }
     #endregion
     #region properties
