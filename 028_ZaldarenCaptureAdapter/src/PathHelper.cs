@@ -29,7 +29,7 @@ namespace Zaldaren.Capture.Adapter
         private static string GetTempFileName(string tempDir, string ext)
         {
             string fileName;
-            string result;
+            string result = null;
 
             // The lock serializes the shared Random, which is not thread-safe, and the directory
             // check.
@@ -55,6 +55,10 @@ namespace Zaldaren.Capture.Adapter
                     }
                     catch (IOException)
                     {
+                        if (!File.Exists(result))
+                        {
+                            throw;
+                        }
                     }
                 } while (true);
             }
