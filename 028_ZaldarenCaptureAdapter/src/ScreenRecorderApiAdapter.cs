@@ -356,13 +356,25 @@ namespace Zaldaren.Capture.Adapter
             const int numsamples = 44100;
             WinMmWrapper.WaveFormat format = new WinMmWrapper.WaveFormat(numsamples, numBits, numChannels);
             List<IntPtr> waveOutHandles = new List<IntPtr>();
-            for (int i = 0; i < devs; i++)
+            try
             {
-                int devnum = i;
-                IntPtr handle;
-                WinMmWrapper.Try(WinMmWrapper.waveOutOpen(out handle, new IntPtr(devnum), format, IntPtr.Zero,
-                    IntPtr.Zero, 0));
-                waveOutHandles.Add(handle);
+                for (int i = 0; i < devs; i++)
+                {
+                    int devnum = i;
+                    IntPtr handle;
+                    WinMmWrapper.Try(WinMmWrapper.waveOutOpen(out handle, new IntPtr(devnum), format, IntPtr.Zero,
+                        IntPtr.Zero, 0));
+                    waveOutHandles.Add(handle);
+                }
+            }
+            catch
+            {
+                foreach (var opened in waveOutHandles)
+                {
+                    WinMmWrapper.waveOutClose(opened);
+                }
+
+                throw;
             }
 
             return waveOutHandles;
