@@ -465,7 +465,7 @@ namespace Zaldaren.Capture.Adapter
                 var marker = new FBMarkerPropertiesClass();
                 markers.GetPropertiesByID(markerid, marker);
                 var frame = marker.Frame;
-                movie.DeleteFrames(frame, movie.Frames - 1);
+                movie.DeleteFrames(frame, movie.Frames - frame);
                 FloatingPointUnit.Reset();
             }
         }
@@ -651,6 +651,12 @@ namespace Zaldaren.Capture.Adapter
                 this.closed = true;
                 this.UnloadMovie();
                 this.editor.Close();
+                foreach (var disposable in bitmaps.OfType<IDisposable>())
+                {
+                    disposable.Dispose();
+                }
+                bitmaps.Clear();
+                returnedBitmaps.Clear();
             }
         }
         public async Task SetMousePointerVisibilityAsync(int startframe, int endframe, bool v)
