@@ -124,6 +124,7 @@ public static class MetafileShapeSource
             EmfPlusRecordType.EmfEndPath => true,
             EmfPlusRecordType.EmfCloseFigure => true,
             EmfPlusRecordType.EmfStrokeAndFillPath => true,
+            EmfPlusRecordType.EmfFillPath => true,
             EmfPlusRecordType.EmfPolyBezierTo16 => true,
             EmfPlusRecordType.EmfPolyPolyline16 => true,
             EmfPlusRecordType.EmfPolyPolygon16 => true,
