@@ -45,9 +45,9 @@ namespace Zaldaren.Drawing.Imaging.Shapes.Parsers
 
 			EmfPlusPenRecord record = penRecord.ObjectData as EmfPlusPenRecord;
 
-			// A null pen record also leaves here, so only solid-style pens reach the border; all
-			// others leave the shape unstroked.
-			if (record?.PenData.LineStyle != EmfPlusLineStyle.Solid)
+			// A null pen record leaves here and the shape stays unstroked; every line style
+			// reaches the border, with its dash type taken from the pen data.
+			if (record == null)
 			{
 				return;
 			}
