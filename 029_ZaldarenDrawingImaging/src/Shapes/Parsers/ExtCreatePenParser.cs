@@ -41,7 +41,7 @@ namespace Zaldaren.Drawing.Imaging.Shapes.Parsers
 		{
 			// Checks run in order and the first matching flag wins, so a style reported as solid
 			// skips the dash flags.
-			if (Record.PenRecord.PenStyle.HasSolid || Record.PenRecord.PenStyle.HasCosmetic || Record.PenRecord.PenStyle.HasInsideFrame)
+			if (Record.PenRecord.PenStyle.HasSolid || Record.PenRecord.PenStyle.HasInsideFrame)
 			{
 				return DashType.Solid;
 			}
