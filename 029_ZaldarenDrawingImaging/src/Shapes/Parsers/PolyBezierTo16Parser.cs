@@ -36,6 +36,7 @@ namespace Zaldaren.Drawing.Imaging.Shapes.Parsers
       // A path is started here if no BeginPath record has created one.
       metafileShapeContext.CurrentPath ??= new GraphicsPath();
       metafileShapeContext.CurrentPath.AddBeziers(points.ToArray());
+      metafileShapeContext.DrawLocation = points.Last();
     }
   }
 }
