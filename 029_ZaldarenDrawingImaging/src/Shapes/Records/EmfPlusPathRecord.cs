@@ -47,8 +47,7 @@ public class EmfPlusPathRecord
                 PathPointTypes = new List<EmfPlusPathPointType>();
                 for (int i = 0; i < PathPointCount; ++i)
                 {
-                    // Relative points are not read, so with that flag PathPoints stays empty while
-                    // the type loop still reads bytes from where the points begin.
+                    // Relative points are offsets from the previous point, the first from the origin.
                     if (!Flags.UsesEmfPlusPointR)
                     {
                         if (Flags.UsesEmfPlusPoint)
@@ -59,6 +58,11 @@ public class EmfPlusPathRecord
                         {
                             PathPoints.Add(RecordDataReaders.ReadEmfPlusPointF(reader));
                         }
+                    }
+                    else
+                    {
+                        var previous = PathPoints.Count > 0 ? PathPoints[PathPoints.Count - 1] : PointF.Empty;
+                        PathPoints.Add(ReadEmfPlusPointR(reader, previous));
                     }
                 }
 
@@ -71,5 +75,23 @@ public class EmfPlusPathRecord
                 }
             }
         }
+    }
+
+    private static PointF ReadEmfPlusPointR(BinaryReader reader, PointF previous)
+    {
+        int dx = ReadEmfPlusInteger(reader);
+        int dy = ReadEmfPlusInteger(reader);
+        return new PointF(previous.X + dx, previous.Y + dy);
+    }
+
+    private static int ReadEmfPlusInteger(BinaryReader reader)
+    {
+        byte first = reader.ReadByte();
+        if ((first & 0x80) == 0)
+        {
+            return (first & 0x40) != 0 ? first - 0x80 : first;
+        }
+        int value = ((first & 0x7F) << 8) | reader.ReadByte();
+        return (value & 0x4000) != 0 ? value - 0x8000 : value;
     }
 }
