@@ -42,9 +42,9 @@ public class WrappingTextProvider : InfiniteLifetimeMarshalByRefObject, ITextPro
         foreach (var rectangleRecord in this.textRecords.RectangleRecords)
             textRecords.RectangleRecords.Add(rectangleRecord);
 
-        // Dictionary-style Add throws when the target already holds the key.
+        // A key already held by the target is overwritten with the gathered record.
         foreach (var fontRecordId in this.textRecords.FontRecords.Keys)
-            textRecords.FontRecords.Add(fontRecordId, this.textRecords.FontRecords[fontRecordId]);
+            textRecords.FontRecords[fontRecordId] = this.textRecords.FontRecords[fontRecordId];
     }
 
     public void WrapProvider(ITextProvider provider)
