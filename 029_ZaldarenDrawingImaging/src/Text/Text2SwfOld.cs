@@ -324,9 +324,9 @@ namespace Zaldaren.Drawing.Imaging.Text
 
 						// string and spacing array must lie within the record data
 						long charCount = emr.emrtext.nChars;
-						// The string starts right after the fixed record header, so its offset is
-						// measured from the end of the structure rather than from offString.
-						int textOffset = Marshal.SizeOf(typeof(EMREXTTEXTOUTW));
+						// offString is relative to the start of the record, while data begins after
+						// the 8-byte EMR type and size header.
+						int textOffset = (int)emr.emrtext.offString - 8;
 						// offDx and offString are both record-relative, so their difference moves
 						// the spacing array relative to the string start; a spacing array placed
 						// before the string gives a negative offset and the run is skipped.
@@ -334,6 +334,7 @@ namespace Zaldaren.Drawing.Imaging.Text
 
 						// spacing
 						if( charCount > 0
+							&& textOffset >= 0
 							&& textOffset + charCount * 2L <= dataSize
 							&& dxOffset >= 0
 							&& dxOffset + charCount * 4L <= dataSize )
