@@ -42,8 +42,8 @@ namespace Zaldaren.Drawing
             }
 
             var renderTarget = new RenderTargetBitmap(
-                bitmapWidthAndHeight.RoundToInt(),
-                bitmapWidthAndHeight.RoundToInt(),
+                (bitmapWidthAndHeight * dpi / 96d).RoundToInt(),
+                (bitmapWidthAndHeight * dpi / 96d).RoundToInt(),
                 dpi,
                 dpi,
                 PixelFormats.Pbgra32);
