@@ -117,7 +117,16 @@ namespace Zaldaren.Drawing
         private BitmapWrapper(int width, int height, int stride, PixelFormat pixelFormat, BitmapStream decodedImageData)
         {
             this.backingStream = decodedImageData ?? new BitmapStream(stride, height);
-            this.WrappedImage = CreateScan0BackedBitmap(width, height, stride, pixelFormat, this.backingStream);
+            try
+            {
+                this.WrappedImage = CreateScan0BackedBitmap(width, height, stride, pixelFormat, this.backingStream);
+            }
+            catch
+            {
+                // We have to do this as the wrapped Bitmap will never be instantiated, so it won't be disposed.
+                this.backingStream.Dispose();
+                throw;
+            }
         }
 
         private BitmapWrapper(BitmapStream backingStream, bool useEmbeddedColorManagement)
@@ -125,7 +134,16 @@ namespace Zaldaren.Drawing
             this.backingStream = backingStream;
             try
             {
-                this.WrappedImage = (Bitmap)Image.FromStream(backingStream, useEmbeddedColorManagement);
+                var image = Image.FromStream(backingStream, useEmbeddedColorManagement);
+                try
+                {
+                    this.WrappedImage = (Bitmap)image;
+                }
+                catch
+                {
+                    image.Dispose();
+                    throw;
+                }
             }
             catch
             {
@@ -195,12 +213,12 @@ namespace Zaldaren.Drawing
                 throw new System.ComponentModel.Win32Exception(Marshal.GetLastWin32Error());
             }
 
-            return new BitmapWrapper(bitmapInfo.bmiHeader_biWidth, bitmapInfo.bmiHeader_biHeight, stride, bitmapInfo.GetPixelFormat(), decodedImageStream);
+            return new BitmapWrapper(bitmapInfo.bmiHeader_biWidth, Math.Abs(bitmapInfo.bmiHeader_biHeight), stride, bitmapInfo.GetPixelFormat(), decodedImageStream);
         }
 
         internal static BitmapWrapper MakeFromStream(Stream encodedStream, bool useEmbeddedColorManagement, bool imageOwnsStream)
         {
-            return new BitmapWrapper(encodedStream, false, imageOwnsStream);
+            return new BitmapWrapper(encodedStream, useEmbeddedColorManagement, imageOwnsStream);
         }
 
         private static BitmapWrapper MakeFromBackingStream(BitmapStream backingStream, bool useEmbeddedColorManagement)
