@@ -780,7 +780,8 @@ public static partial class DirectWrite
 
     private static ReadOnlyMemory<byte> RetrieveFontBytesFromDirectWrite(SharpDX.DirectWrite.FontFile fontFile)
     {
-        using SharpDX.DirectWrite.FontFileStream fileStream = fontFile?.Loader.CreateStreamFromKey(fontFile.GetReferenceKey());
+        using SharpDX.DirectWrite.FontFileLoader fontFileLoader = fontFile?.Loader;
+        using SharpDX.DirectWrite.FontFileStream fileStream = fontFileLoader?.CreateStreamFromKey(fontFile.GetReferenceKey());
         if (fileStream is null)
         {
             return null;
