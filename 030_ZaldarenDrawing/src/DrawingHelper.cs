@@ -619,7 +619,8 @@ namespace Zaldaren.Drawing
             {
                 if (control.Parent is Form)
                 {
-                    // can traverse up no further
+                    // add the location of the top-level control; can traverse up no further
+                    offset.Offset(control.Location);
                     break;
                 }
 
