@@ -152,7 +152,7 @@ namespace Zaldaren.Drawing
         /// <returns>Combined paths.</returns>
         public static GraphicsPath MergePaths(IEnumerable<GraphicsPath> paths, GeometryCombineMode combineMode)
         {
-            // With no input paths this stays null and is passed on as is to the conversion below.
+            // With no input paths this stays null and an empty path is returned.
             Geometry geometry = null;
             foreach (var graphicsPath in paths)
             {
@@ -162,7 +162,7 @@ namespace Zaldaren.Drawing
                 geometry = geometry == null ? geometryToCombine : Geometry.Combine(geometry, geometryToCombine, combineMode, null);
             }
 
-            return ConvertToGraphicsPath(geometry);
+            return geometry == null ? new GraphicsPath() : ConvertToGraphicsPath(geometry);
         }
 
         private static PathPointType Parse(byte pathType, out PathPointType flags)
