@@ -274,7 +274,12 @@ namespace Zaldaren.Drawing
                 enc.Save(stream);
                 stream.Seek(0, System.IO.SeekOrigin.Begin);
 
-                return Image.FromStream(stream);
+                using (var image = Image.FromStream(stream))
+                {
+                    // The copy detaches the result from the memory stream, which is disposed on
+                    // return.
+                    return new Bitmap(image);
+                }
             }
         }
 
@@ -514,7 +519,10 @@ namespace Zaldaren.Drawing
                     // https://stackoverflow.com/questions/16539953/net-device-already-in-use
                     // https://channel9.msdn.com/Forums/Coffeehouse/Obscure-GDI-Error-with-Unigraphics
                     //do it the slow way
-                    stream.SetLength(0); // reset
+                    if (stream.CanSeek)
+                    {
+                        stream.SetLength(0); // reset
+                    }
 
                     using (var tmpBmp = new Bitmap(image))
                     {
