@@ -99,6 +99,7 @@ namespace Zaldaren.Drawing
 
         public RectangleF GetBounds(ref GraphicsUnit pageUnit)
         {
+            ThrowIfDisposed();
             return WrappedImage.GetBounds(ref pageUnit);
         }
 
