@@ -185,7 +185,8 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
             throw new SerializationException($"Size of deserialized image ({image.Size}) does not match expected image size ({Roi.Size})");
         }
 
-        AllocateBuffer((Bitmap)image);
+        // The stored pixels are already premultiplied, so they are copied without premultiplying.
+        AllocateBuffer((Bitmap)image, premultiply: false);
     }
 
     protected override void DisposeManagedResources() => FreeBuffer();
@@ -972,14 +973,17 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
     /// <param name="srcRect"></param>
     public unsafe void Copy(BitmapPrimitive dstBitmap, Rectangle destRect, Rectangle srcRect)
     {
-        // Only the destination's top-left is clipped; the copied size comes from srcRect clipped
-        // to this bitmap.
+        // The destination's top-left is clipped; the copied size comes from srcRect clipped to
+        // this bitmap and to the remaining destination area.
         Rectangle rect = Rectangle.Intersect(destRect, dstBitmap.Roi);
 
         if (rect.Width <= 0 || rect.Height <= 0)
         {
             return;
         }
+
+        srcRect.Width = Math.Min(srcRect.Width, dstBitmap.Roi.Right - rect.Left);
+        srcRect.Height = Math.Min(srcRect.Height, dstBitmap.Roi.Bottom - rect.Top);
 
         byte* ptr = (byte*)dstBitmap.Buffer + ColorDepth * (dstBitmap.Roi.Width * rect.Top + rect.Left);
         Copy(ptr, dstBitmap.Stride, srcRect);
@@ -1189,7 +1193,7 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
         }
     }
 
-    private void AllocateBuffer(Bitmap b)
+    private void AllocateBuffer(Bitmap b, bool premultiply = true)
     {
         unsafe
         {
@@ -1212,7 +1216,10 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
 
             // Loaded pixels are stored premultiplied by alpha, which matches the default
             // premultiplied blend mode.
-            IntelPerformancePrimitives.ippiAlphaPremul_8u_AC4IR((byte*)Buffer, Stride, RoiSize);
+            if (premultiply)
+            {
+                IntelPerformancePrimitives.ippiAlphaPremul_8u_AC4IR((byte*)Buffer, Stride, RoiSize);
+            }
         }
     }
 
