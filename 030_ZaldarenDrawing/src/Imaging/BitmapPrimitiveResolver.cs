@@ -37,6 +37,11 @@ public sealed class BitmapPrimitiveResolver : IFormatterResolver {
         /// pixels as PNG bytes.
         /// </summary>
         public unsafe void Serialize(ref MessagePackWriter writer, BitmapPrimitive value, MessagePackSerializerOptions options) {
+            if (value is null) {
+                writer.WriteNil();
+                return;
+            }
+
             writer.WriteArrayHeader(SerializedFieldCount);
             var resolver = options.Resolver;
             resolver.GetFormatterWithVerify<Rectangle>().Serialize(ref writer, value.Roi, options);
@@ -50,6 +55,8 @@ public sealed class BitmapPrimitiveResolver : IFormatterResolver {
         }
 
         public BitmapPrimitive? Deserialize(ref MessagePackReader reader, MessagePackSerializerOptions options) {
+            if (reader.TryReadNil())
+                return null;
             // Each DepthStep must be matched by the Depth decrement in the finally block, even
             // when reading throws.
             options.Security.DepthStep(ref reader);
@@ -65,8 +72,10 @@ public sealed class BitmapPrimitiveResolver : IFormatterResolver {
                 var version = reader.ReadString();
                 // Data written under a different IppVersion is dropped (null) rather than loaded,
                 // so callers must treat null as a cache miss.
-                if (version is null || !version.Equals(IntelPerformancePrimitives.Version, StringComparison.Ordinal))
+                if (version is null || !version.Equals(IntelPerformancePrimitives.Version, StringComparison.Ordinal)) {
+                    reader.Skip();
                     return null;
+                }
 
                 var sequence = reader.ReadBytes();
                 if (sequence is null)
