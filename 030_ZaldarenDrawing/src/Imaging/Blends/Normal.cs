@@ -28,9 +28,9 @@ namespace Zaldaren.Drawing.Imaging.Blends
             // The abstract base for all blends. Every subclass receives the locked 32bpp pixels
             // through this wrapper.
             var bounds = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
-            // Locking as Format32bppRgb gives four bytes per pixel in every format the blends
+            // Locking as Format32bppArgb gives four bytes per pixel in every format the blends
             // read, whatever the bitmap's own format.
-            var bitmapData = bitmap.LockBits(bounds, ImageLockMode.ReadWrite, PixelFormat.Format32bppRgb);
+            var bitmapData = bitmap.LockBits(bounds, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
 
             try
             {
