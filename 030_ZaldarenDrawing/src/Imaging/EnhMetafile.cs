@@ -57,7 +57,7 @@ public sealed class EnhMetafile : DisposableBase {
         var vsBounds = Metafile.GetBounds(ref unit);
         // Only in-memory recordings are scaled by the screen DPI factor; file-backed bounds are
         // returned unscaled.
-        if (fileName is null) {
+        if (String.IsNullOrEmpty(fileName)) {
             var xScale = ScreenDpi.GetDpiXScaleFactor();
             var yScale = ScreenDpi.GetDpiYScaleFactor();
             vsBounds = new(vsBounds.Left * xScale, vsBounds.Top * yScale, vsBounds.Width * xScale, vsBounds.Height * yScale);
