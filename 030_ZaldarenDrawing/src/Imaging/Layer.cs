@@ -19,9 +19,9 @@ namespace Zaldaren.Drawing.Imaging
             // Keep only the closest snap line when locking aspect ratio or when only one snap point is allowed.
             if (ShouldLockAspectRatio(dragEdge) || !CanSnapToMultiplePoints)
             {
-                // Sorts by the signed DistanceToSnap and keeps one entry. The list is reassigned
+                // Sorts by the absolute DistanceToSnap and keeps one entry. The list is reassigned
                 // to a new one, so a List passed in by the caller is not changed.
-                proximities = proximities.OrderBy(proximity => proximity.DistanceToSnap).Take(1).ToList();
+                proximities = proximities.OrderBy(proximity => Math.Abs(proximity.DistanceToSnap)).Take(1).ToList();
             }
 
             // Normal aspect ratio snap
@@ -404,7 +404,7 @@ namespace Zaldaren.Drawing.Imaging
                               (!Rotated || !item.IsSelf || (draggedEdge.IsSizingCorner() && item.SnappedEdge.IsSameSide(apparentDragEdge)))) // Ignore previous positions if rotated has already passed them
                        .OrderBy(item => item.IsSelf)
                        .GroupBy(item => new { item.Orientation, item.SnappedEdge })
-                       .Select(group => group.OrderBy(item => item.DistanceToSnap).First());
+                       .Select(group => group.OrderBy(item => Math.Abs(item.DistanceToSnap)).First());
         }
     }
 }
