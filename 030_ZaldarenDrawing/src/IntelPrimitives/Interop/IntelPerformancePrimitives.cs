@@ -41,9 +41,14 @@ namespace Zaldaren.Drawing.IntelPrimitives.Interop
         [System.Security.SuppressUnmanagedCodeSecurity]
         public static extern unsafe IppStatus ippiResizeCubic_8u_C4R(IntPtr pSrc, int srcStep, IntPtr pDst, int dstStep, IppiPoint dstOffset, IppiSize dstSize, IppiBorderType border, IntPtr pBorderValue, IntPtr pSpec, IntPtr pBuffer);
 
-        [DllImport(Libname)]
+        [DllImport(Libname, EntryPoint = "ippiResizeCubicInit_8u")]
         [System.Security.SuppressUnmanagedCodeSecurity]
-        public static extern unsafe IppStatus ippiResizeCubicInit_8u(IppiSize srcSize, IppiSize dstSize, ref float valueB, ref float valueC, IntPtr pSpec, IntPtr pInitBuf);
+        private static extern IppStatus ippiResizeCubicInit_8uByValue(IppiSize srcSize, IppiSize dstSize, float valueB, float valueC, IntPtr pSpec, IntPtr pInitBuf);
+
+        public static unsafe IppStatus ippiResizeCubicInit_8u(IppiSize srcSize, IppiSize dstSize, ref float valueB, ref float valueC, IntPtr pSpec, IntPtr pInitBuf)
+        {
+            return ippiResizeCubicInit_8uByValue(srcSize, dstSize, valueB, valueC, pSpec, pInitBuf);
+        }
 
         [DllImport(Libname)]
         [System.Security.SuppressUnmanagedCodeSecurity]
