@@ -255,11 +255,19 @@ internal sealed class LogicalGeometry
                 ApplyStyles(rowStyleSizes, tableLayoutPanel.RowStyles, factor);
                 break;
             case ListView listView:
-                ApplyColumnWidths(factor, (index, width) => listView.Columns[index].Width = width);
+                // When the column count changed since the rebase, no column is touched rather
+                // than widths being written to the wrong index.
+                if (columnWidths?.Length == listView.Columns.Count)
+                {
+                    ApplyColumnWidths(factor, (index, width) => listView.Columns[index].Width = width);
+                }
                 break;
             case DataGridView dataGridView:
                 dataGridView.RowTemplate.Height = DpiContext.Scale(rowTemplateHeight, factor);
-                ApplyColumnWidths(factor, (index, width) => dataGridView.Columns[index].Width = width);
+                if (columnWidths?.Length == dataGridView.Columns.Count)
+                {
+                    ApplyColumnWidths(factor, (index, width) => dataGridView.Columns[index].Width = width);
+                }
                 break;
             case TreeView treeView:
                 if (itemHeight is not null)
