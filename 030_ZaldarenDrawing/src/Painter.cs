@@ -43,7 +43,7 @@ namespace Zaldaren.Drawing
 				float left = bounds.Left;
 				float distance = bounds.Height * 2 - 1;
 
-				for (float top = bounds.Bottom; top >= bounds.Top; --top)
+				for (float top = bounds.Bottom - 1; top >= bounds.Top; --top)
 				{
 					graphics.DrawLine(pen, left, top, left + distance - 1, top);
 
@@ -150,6 +150,7 @@ namespace Zaldaren.Drawing
 			// one step.
 			using (BufferedGraphics buffer = BufferedGraphicsManager.Current.Allocate(graphics, bounds))
 			{
+				buffer.Graphics.TranslateTransform(bounds.X, bounds.Y);
 				DrawComboBoxItem(buffer, text, font, bounds, image, state, imageRect, textRect, stringFormat, backColor);
 				buffer.Render();
 			}
