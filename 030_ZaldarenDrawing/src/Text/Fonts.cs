@@ -48,7 +48,7 @@ public class Fonts : IFonts
         try
         {
             var substitute = Fonts.Substitute(fontFamily);
-            return new GdiFont(substitute, emSize, fontStyle, gdiCharSet, FontQuality.ClearType);
+            return new GdiFont(substitute, ToPoints(substitute, emSize, unit), fontStyle, gdiCharSet, FontQuality.ClearType);
         }
         catch
         {
@@ -61,8 +61,16 @@ public class Fonts : IFonts
         fontFamily = Fonts.Substitute(fontFamily);
         // A Regular style goes through CreateDefaultFont, which returns null instead of throwing.
         return style != 0
-            ? new GdiFont(fontFamily, emSize, style, gdiCharSet, FontQuality.ClearType)
+            ? new GdiFont(fontFamily, ToPoints(fontFamily, emSize, unit), style, gdiCharSet, FontQuality.ClearType)
             : Fonts.CreateDefaultFont(fontFamily, emSize, unit, FontStyle.Regular, 1);
+    }
+
+    private static float ToPoints(string fontFamily, float emSize, GraphicsUnit unit)
+    {
+        if (unit == GraphicsUnit.Point)
+            return emSize;
+        using (var font = new Font(fontFamily, emSize, unit))
+            return font.SizeInPoints;
     }
 
     /// <summary>
