@@ -117,9 +117,10 @@ namespace Zaldaren.Wpf.Controls
         {
             var control = (ActionLabel)sender;
 
-            // A null or empty new value returns early, so the previous inlines stay on screen.
+            // A null or empty new value clears the previous inlines and returns early.
             if (!(e.NewValue is string newText) || string.IsNullOrEmpty(newText))
             {
+                control.textBlock.Inlines.Clear();
                 return;
             }
 
@@ -148,6 +149,7 @@ namespace Zaldaren.Wpf.Controls
             {
                 return;
             }
+            control.textBlock.Foreground = newForegroundColor;
 
             // Runs are recoloured in place rather than rebuilt, so the action buttons keep their
             // own brush.
