@@ -85,7 +85,7 @@ namespace Zaldaren.Wpf.Controls
                             // The URI path names a public property on the hyperlink's DataContext.
                             // If no such property exists, or it does not hold an ICommand, the
                             // click does nothing.
-                            var commandProperty = hyperlink.DataContext.GetType().GetProperty(commandName);
+                            var commandProperty = hyperlink.DataContext?.GetType().GetProperty(commandName);
                             if (commandProperty?.GetValue(hyperlink.DataContext) is ICommand command)
                             {
                                 // Uri.Query keeps its leading '?', so a command receives "?x=1"
