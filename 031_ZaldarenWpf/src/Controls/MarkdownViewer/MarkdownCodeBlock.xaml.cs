@@ -56,7 +56,7 @@ namespace Zaldaren.Wpf.Controls.MarkdownViewer
 
             // Allow focus to traverse out of the code editor: Tab and Escape move to the next
             // control, and Shift+Tab moves back.
-            if (e.Key == Key.Tab || e.Key == Key.Escape)
+            if ((e.Key == Key.Tab && e.KeyboardDevice.Modifiers != ModifierKeys.Shift) || e.Key == Key.Escape)
             {
                 var traversalRequest = new TraversalRequest(FocusNavigationDirection.Next);
                 editor.MoveFocus(traversalRequest);
