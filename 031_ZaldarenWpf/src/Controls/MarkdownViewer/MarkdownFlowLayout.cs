@@ -48,9 +48,9 @@ namespace Zaldaren.Wpf.Controls.MarkdownViewer
 				switch (block)
 				{
 					case Paragraph p:
-						// Paragraph width is the widest single inline, not the sum, unlike list
-						// items which sum their inlines.
-						maxBlockWidth = Math.Max(maxBlockWidth, p.Inlines.Select(inline => MeasureInlineWidth(inline, viewer)).Prepend(maxBlockWidth).Max());
+						// Paragraph width is the sum of its inlines, like list items which sum
+						// their inlines.
+						maxBlockWidth = Math.Max(maxBlockWidth, p.Inlines.Select(inline => MeasureInlineWidth(inline, viewer)).Sum());
 						break;
 					case List list:
 						maxBlockWidth = Math.Max(maxBlockWidth, MeasureListWidth(list, viewer));
