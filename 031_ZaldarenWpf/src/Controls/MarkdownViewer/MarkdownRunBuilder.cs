@@ -496,6 +496,7 @@ namespace Zaldaren.Wpf.Controls.MarkdownViewer {
                 HtmlInline html => html.Tag,
                 HtmlEntityInline entity => entity.Transcoded.ToString(),
                 LineBreakInline => "\n",
+                AutolinkInline autolink => autolink.Url,
                 ContainerInline container => string.Concat(EnumerateSiblings(container.FirstChild)
                     .Select(GetInlinePlainText)),
                 _ => string.Empty
