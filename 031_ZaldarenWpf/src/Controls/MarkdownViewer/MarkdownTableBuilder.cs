@@ -205,11 +205,19 @@ internal sealed class MarkdownTableBuilder
 
         foreach (TableRowGroup rowGroup in table.RowGroups)
         {
+            // Rows still taken in each column by cells from this or earlier rows.
+            var coveredRows = new int[columnCount];
             foreach (TableRow row in rowGroup.Rows)
             {
                 var columnIndex = 0;
                 foreach (TableCell tableCell in row.Cells)
                 {
+                    // Columns held by a cell spanning down from an earlier row are skipped.
+                    while (columnIndex < columnCount && coveredRows[columnIndex] > 0)
+                    {
+                        columnIndex++;
+                    }
+
                     // Cells past the last column are ignored rather than indexing past the arrays.
                     if (columnIndex >= columnCount)
                     {
@@ -251,7 +259,20 @@ internal sealed class MarkdownTableBuilder
                         }
                     }
 
+                    for (var offset = 0; offset < span; offset++)
+                    {
+                        coveredRows[columnIndex + offset] = Math.Max(1, tableCell.RowSpan);
+                    }
+
                     columnIndex += span;
+                }
+
+                for (var index = 0; index < columnCount; index++)
+                {
+                    if (coveredRows[index] > 0)
+                    {
+                        coveredRows[index]--;
+                    }
                 }
             }
         }
