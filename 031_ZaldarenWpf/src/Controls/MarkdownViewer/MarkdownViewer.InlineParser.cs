@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using static System.String;
@@ -124,21 +125,22 @@ internal sealed class MarkdownParser
                         : Empty
                 });
 
-                // Steps over the closing fence. The loop's own i++ then moves to the next line.
-                i++; // Skip ending ```
+                // i is left on the closing fence; the loop's own i++ steps over it to the next line.
             }
             else if (line.StartsWith(BlockQuoteStart, StringComparison.Ordinal))
             {
                 // Inline blockquote
                 var quoteLines = new List<string>();
-                // Consecutive ">" lines form one quote. Afterwards i is left on the first
-                // non-quote line, and the outer i++ skips it.
+                // Consecutive ">" lines form one quote. Afterwards i is stepped back so that the
+                // outer i++ lands on the first non-quote line.
                 for (; i < lines.Length && lines[i].StartsWith(BlockQuoteStart, StringComparison.Ordinal); i++)
                 {
                     // Drops the ">" and any spaces after it, so "> text" and ">text" give the same
                     // line.
                     quoteLines.Add(lines[i].Substring(1).TrimStart());
                 }
+
+                i--;
 
                 var content = Join(NewLine, quoteLines);
                 blocks.Add(new MarkdownBlock
@@ -162,9 +164,9 @@ internal sealed class MarkdownParser
                 MarkdownBlock? currentListItem = null;
                 var currentListItemIndent = 0;
 
-                // A paragraph block takes lines until a fence or quote starts. It leaves i on that
-                // line; the outer loop's i++ then moves past it, so that line is not parsed as a
-                // fence or quote.
+                // A paragraph block takes lines until a fence or quote starts. i is then stepped
+                // back so the outer loop's i++ lands on that line and it is parsed as a fence or
+                // quote.
                 while (i < lines.Length && !lines[i].StartsWith(CodeBlockStart, StringComparison.Ordinal) &&
                        !lines[i].StartsWith(BlockQuoteStart, StringComparison.Ordinal))
                 {
@@ -304,6 +306,7 @@ internal sealed class MarkdownParser
                     }
                 }
 
+                i--;
                 blocks.Add(block);
             }
         }
@@ -409,7 +412,16 @@ internal sealed class MarkdownParser
                 var b = Convert.ToInt32(match.Value.Substring(5, 2), 16);
                 return Color.FromArgb(a, r, g, b);
             }
-            // If we don't use ARGB setting, Color.FromArgb does not know how to convert none fully formed colors 3 or 4
+            // Short alpha form: each digit is doubled, same RGBA order as the full alpha form
+            if (match.Value.Length == 5)
+            {
+                var r = Convert.ToInt32(new string(match.Value[1], 2), 16);
+                var g = Convert.ToInt32(new string(match.Value[2], 2), 16);
+                var b = Convert.ToInt32(new string(match.Value[3], 2), 16);
+                var a = Convert.ToInt32(new string(match.Value[4], 2), 16);
+                return Color.FromArgb(a, r, g, b);
+            }
+            // If we don't use ARGB setting, Color.FromArgb does not know how to convert none fully formed colors of 3 digits
             return ColorTranslator.FromHtml(match.Value);
         }
 
@@ -425,7 +437,7 @@ internal sealed class MarkdownParser
 
             var aVal = 255;
             var aStr = match.Groups["a"].Value;
-            if (!IsNullOrEmpty(aStr) && float.TryParse(aStr, out var alpha))
+            if (!IsNullOrEmpty(aStr) && float.TryParse(aStr, NumberStyles.Float, CultureInfo.InvariantCulture, out var alpha))
             {
                 // Maps a fraction to a byte and truncates: 0.5 gives 127, and 1 gives 255.
                 aVal = (int)(alpha * 255);
@@ -446,7 +458,7 @@ internal sealed class MarkdownParser
 
             var aValue = 255;
             var aString = match.Groups["a"].Value;
-            if (!IsNullOrEmpty(aString) && float.TryParse(aString, out var alpha))
+            if (!IsNullOrEmpty(aString) && float.TryParse(aString, NumberStyles.Float, CultureInfo.InvariantCulture, out var alpha))
             {
                 aValue = (int)(alpha * 255);
             }
