@@ -24,10 +24,11 @@ public static class Extensions
 
 	public static ImageSource ToImageSource(this Icon icon)
 	{
-		// The stream is not rewound after saving and is not disposed, because the decoder keeps
+		// The stream is rewound after saving and is not disposed, because the decoder keeps
 		// reading from it.
 		var stream = new MemoryStream();
 		icon.Save(stream);
+		stream.Position = 0;
 
 		var decoder = new IconBitmapDecoder(
 			stream,
