@@ -44,6 +44,9 @@ public sealed class LoadingAnimation
 		{
 			width = value;
 			NotifyPropertyChanged();
+			NotifyPropertyChanged(nameof(LeftCenter));
+			NotifyPropertyChanged(nameof(MiddleCenter));
+			NotifyPropertyChanged(nameof(RightCenter));
 		}
 	}
 
@@ -54,6 +57,9 @@ public sealed class LoadingAnimation
 		{
 			height = value;
 			NotifyPropertyChanged();
+			NotifyPropertyChanged(nameof(LeftCenter));
+			NotifyPropertyChanged(nameof(MiddleCenter));
+			NotifyPropertyChanged(nameof(RightCenter));
 		}
 	}
 
