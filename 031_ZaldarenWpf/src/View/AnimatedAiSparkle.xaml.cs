@@ -29,12 +29,15 @@ public partial class AnimatedAiSparkle : UserControl
     private async void TheStoryboard_OnCompleted(object? sender, EventArgs e)
     {
         await Task.Delay(500).ConfigureAwait(true);
-        theStoryboard.Begin();
+        if (IsLoaded)
+        {
+            theStoryboard.Begin();
+        }
     }
 
     private void AnimatedAiSparkle_OnUnloaded(object sender, RoutedEventArgs e)
     {
-        // Stopping on unload prevents further loops, though a pending delay can still restart it.
+        // Stopping on unload prevents further loops; a pending delay only restarts it while loaded.
         theStoryboard.Stop();
     }
 }
