@@ -15,8 +15,8 @@ namespace Zaldaren.Wpf.View.AttachedProperties
                 new PropertyMetadata(false, new PropertyChangedCallback(IsMaximizeRestoreChanged)));
 
         public static readonly DependencyProperty DialogResultProperty =
-            DependencyProperty.RegisterAttached("DialogResult", typeof(bool), typeof(Button),
-                new UIPropertyMetadata(false, PropertyChangedCallback));
+            DependencyProperty.RegisterAttached("DialogResult", typeof(bool?), typeof(Button),
+                new UIPropertyMetadata(null, PropertyChangedCallback));
 
         public static readonly DependencyProperty CornerRadiusProperty =
             DependencyProperty.RegisterAttached("CornerRadius", typeof(CornerRadius), typeof(Button),
@@ -34,7 +34,7 @@ namespace Zaldaren.Wpf.View.AttachedProperties
 
         public static bool GetDialogResult(System.Windows.Controls.Button button)
         {
-            return (bool)button.GetValue(DialogResultProperty);
+            return (bool?)button.GetValue(DialogResultProperty) ?? false;
         }
 
         public static void SetDialogResult(System.Windows.Controls.Button button, bool value)
