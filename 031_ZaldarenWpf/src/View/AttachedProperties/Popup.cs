@@ -49,14 +49,14 @@ namespace Zaldaren.Wpf.View.AttachedProperties
             return (UIElement)element.GetValue(DropDownOnlyLeftTargetProperty);
         }
 
-        public static void SetDropDownOnly(DependencyObject element, UIElement value)
+        public static void SetDropDownOnly(DependencyObject element, bool value)
         {
             element.SetValue(DropDownOnlyProperty, value);
         }
 
-        public static UIElement GetDropDownOnly(DependencyObject element)
+        public static bool GetDropDownOnly(DependencyObject element)
         {
-            return (UIElement)element.GetValue(DropDownOnlyProperty);
+            return (bool)element.GetValue(DropDownOnlyProperty);
         }
 
         private static void PopupOnOpened(object sender, EventArgs e)
