@@ -19,8 +19,8 @@ namespace Zaldaren.Wpf.View.AttachedProperties
                 new PropertyMetadata(false, OnIsEnabledChanged));
 
         /// <summary>
-        /// A private flag that allows at most one attempt per control. After success or failure,
-        /// later changes never retry.
+        /// A private flag that allows at most one attempt per control. After failure, later changes
+        /// never retry; after success, only switching IsEnabled off allows another attempt.
         /// </summary>
         private static readonly DependencyProperty HasTriedProperty =
             DependencyProperty.RegisterAttached("HasTried", typeof(bool), typeof(SafeSpellCheck),
@@ -56,6 +56,12 @@ namespace Zaldaren.Wpf.View.AttachedProperties
             // Remove-then-add keeps exactly one subscription however often IsEnabled changes.
             textBox.IsEnabledChanged -= TextBox_IsEnabledChanged;
             textBox.IsEnabledChanged += TextBox_IsEnabledChanged;
+
+            if (!(bool)e.NewValue && SpellCheck.GetIsEnabled(textBox))
+            {
+                SpellCheck.SetIsEnabled(textBox, false);
+                SetHasTried(textBox, false);
+            }
 
             // A disabled control is skipped here and tried again once it becomes enabled.
             TryEnableSpellCheck(textBox);
