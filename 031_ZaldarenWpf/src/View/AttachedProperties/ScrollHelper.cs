@@ -71,7 +71,7 @@ public static class ScrollHelper
         if (e.NewValue is bool b && b)
         {
             scrollViewer.ScrollToTop();
-            SetAutoScrollToTop(obj, false);
+            obj.SetCurrentValue(AutoScrollToTopProperty, false);
         }
     }
 
@@ -83,7 +83,7 @@ public static class ScrollHelper
         }
 
         // Detaching Loaded here keeps a reload from adding a second ScrollChanged handler;
-        // Unloaded re-adds nothing, so the command stops firing after the first unload.
+        // Unloaded re-adds Loaded, so the handlers are wired again on the next load.
         scrollViewer.Loaded -= OnScrollViewerLoaded;
         scrollViewer.Unloaded += OnScrollViewerUnloaded;
         scrollViewer.ScrollChanged += OnScrollViewerScrollChanged;
@@ -120,6 +120,7 @@ public static class ScrollHelper
 
         scrollViewer.Unloaded -= OnScrollViewerUnloaded;
         scrollViewer.ScrollChanged -= OnScrollViewerScrollChanged;
+        scrollViewer.Loaded += OnScrollViewerLoaded;
     }
 
     public static readonly DependencyProperty ScrollOffsetProperty =
