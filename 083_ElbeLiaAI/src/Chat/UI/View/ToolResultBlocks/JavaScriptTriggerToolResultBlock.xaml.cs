@@ -55,15 +55,14 @@ namespace ElbeLia.AI.Chat.UI.View.ToolResultBlocks
             if (sender is not TextEditor textEditor)
                 return;
 
-            if (e.Key is Key.Tab or Key.Escape)
+            if ((e.Key is Key.Tab && e.KeyboardDevice.Modifiers != ModifierKeys.Shift) || e.Key is Key.Escape)
             {
                 TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Next);
                 textEditor.MoveFocus(request);
                 e.Handled = true;
             }
 
-            // Shift+Tab also matches the check above, so focus first moves next and is then moved
-            // back to the previous element.
+            // Shift+Tab moves focus back to the previous element.
             if (e.KeyboardDevice.Modifiers == ModifierKeys.Shift && e.Key == Key.Tab)
             {
                 TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Previous);
