@@ -59,15 +59,14 @@ public partial class JavaScriptTriggerToolView : UserControl
             return;
         }
 
-        if (e.Key is Key.Tab or Key.Escape)
+        if ((e.Key is Key.Tab && e.KeyboardDevice.Modifiers != ModifierKeys.Shift) || e.Key is Key.Escape)
         {
             TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Next);
             editor.MoveFocus(request);
             e.Handled = true;
         }
 
-        // Shift+Tab also matched the first branch, so this second MoveFocus to the previous
-        // element is the one that decides where focus lands.
+        // Shift+Tab moves focus back to the previous element.
         if (e.KeyboardDevice.Modifiers == ModifierKeys.Shift &&
             e.Key == Key.Tab)
         {
