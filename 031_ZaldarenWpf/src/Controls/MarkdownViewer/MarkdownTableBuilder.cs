@@ -77,6 +77,13 @@ internal sealed class MarkdownTableBuilder
                     continue;
                 }
 
+                // Grid table cells carry their column, which skips columns held by a cell spanning
+                // down from an earlier row.
+                if (cell.ColumnIndex >= 0)
+                {
+                    columnIndex = cell.ColumnIndex;
+                }
+
                 var columnSpan = Math.Max(1, cell.ColumnSpan);
                 var wpfCell = new AccessibleMarkdownTableCell
                 {
