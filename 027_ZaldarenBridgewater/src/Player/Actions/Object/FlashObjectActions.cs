@@ -741,7 +741,7 @@ namespace Zaldaren.Bridgewater.Player.Actions.Object
         {
             // Combines with + instead of ^. Overflow is allowed to wrap, since this is unchecked
             // arithmetic by default.
-            return base.GetHashCode() + ObjectRef.GetHashCode() + EventName.GetHashCode();
+            return GetType().GetHashCode() + ObjectRef.GetHashCode() + EventName.GetHashCode();
         }
 
 
