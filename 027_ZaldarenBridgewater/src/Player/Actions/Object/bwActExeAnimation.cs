@@ -80,8 +80,8 @@ namespace Zaldaren.Bridgewater.Player.Actions.Object
         public override int GetHashCode()
         {
             // Adds the hashes with unchecked integer overflow, which wraps around. It includes the
-            // base hash to stay consistent with Equals.
-            return base.GetHashCode() + this.ObjectRef.GetHashCode() + this.AnimationId.GetHashCode() + this.Reverse.GetHashCode();
+            // type hash to stay consistent with Equals.
+            return GetType().GetHashCode() + this.ObjectRef.GetHashCode() + this.AnimationId.GetHashCode() + this.Reverse.GetHashCode();
         }
     }
 }
