@@ -139,7 +139,7 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
             // Unlike the generic loop, this lookup assumes Colors is not null and each entry is
             // not null.
             var color = colorGroup.Colors.SingleOrDefault(entry => entry.Name == colorName);
-            if (color is null)
+            if (color?.Fill is null)
             {
                 return;
             }
@@ -220,7 +220,7 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
         {
             var menuGroup = colorScheme.ColorGroups.SingleOrDefault(group => group.Name == MenuGroupName);
             var rightShadowColor = menuGroup?.Colors.SingleOrDefault(color => color.Name == "right_shadow");
-            if (rightShadowColor is null)
+            if (rightShadowColor?.Fill is null)
             {
                 return;
             }
