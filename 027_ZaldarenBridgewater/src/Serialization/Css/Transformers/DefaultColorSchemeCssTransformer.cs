@@ -699,15 +699,19 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
 			// entry is missing, the method returns a pair of nulls, and the caller adds neither
 			// item to its list.
 			var colorEntry = colorGroup.Colors.SingleOrDefault(c => c.Name == colorEntryName);
-			if (colorEntry == null)
+			if (colorEntry?.Fill == null)
 			{
 				return (null, null);
 			}
 
 			// The entry's fill goes through the shared translator so the stop colours match the
-			// rest of the stylesheet. First() and Last() need at least one colour stop. With a
+			// rest of the stylesheet. A fill with no colour stop gives no rules. With a
 			// single stop, both rules get the same colour.
 			var translatedColor = CssColorTranslator.TranslateColor(colorEntry.Fill);
+			if (translatedColor.ColorStops.Count == 0)
+			{
+				return (null, null);
+			}
 
 			// The selector is keyed on the entry name, not the group name, so the rules target the
 			// "duration" and "elapsed" elements directly under the scheme. These rules are created
