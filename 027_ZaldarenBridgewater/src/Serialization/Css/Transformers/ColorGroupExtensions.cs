@@ -13,8 +13,9 @@ namespace Zaldaren.Bridgewater.Serialization.Css.Transformers
       // case-sensitive name.
       var color = colorGroup.Colors.SingleOrDefault(c => c.Name == colorName);
 
-      // A missing colour returns the default text unchanged, without the !important suffix.
-      if (color == null)
+      // A missing colour, or one with no fill, returns the default text unchanged, without the
+      // !important suffix.
+      if (color?.Fill == null)
         return defaultValue;
 
       TranslatedColor translated = CssColorTranslator.TranslateColor(color.Fill);
