@@ -40,5 +40,21 @@ namespace Zaldaren.Tests.Bridgewater
                 ".skipnav{border-color:rgba(255,0,0,0.5)}"
             }, css);
         }
+
+        [Fact]
+        public void TransformersSetCheckboxBackgroundAndSkipMissingTimerAndFocusFills()
+        {
+            var scheme = new Scheme("skin",
+                new Group("checkbox", new bwColor("bg", new bwFill("0x00FF00"))),
+                new Group("timer", new bwColor("elapsed", new bwFill("0x0000FF"))),
+                new Group("accessibility", new bwColor("focus_rect", null), new bwColor("focus_rect_secondary", new bwFill("0xFF0000"))));
+
+            var css = new DefaultColorSchemeCssTransformer().Transform(scheme).Select(rule => rule.ToString()).ToList();
+            var variables = new CssVariableTransformer().Transform(scheme).Select(rule => rule.ToString()).ToList();
+
+            Assert.Contains(css, rule => rule.StartsWith(".cs-skin .cs-checkbox .cs-box{background:#00ff00"));
+            Assert.Contains(css, rule => rule.StartsWith(".cs-skin .cs-elapsed stop:first-child"));
+            Assert.DoesNotContain("focus", Assert.Single(variables));
+        }
     }
 }

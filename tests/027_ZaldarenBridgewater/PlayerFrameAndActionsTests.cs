@@ -11,6 +11,11 @@ using Zaldaren.Bridgewater.Player;
 using Zaldaren.Bridgewater.Player.Actions;
 using Zaldaren.Bridgewater.Player.Actions.Browser;
 using Zaldaren.Bridgewater.Player.Actions.Frame;
+using Zaldaren.Bridgewater.Player.Actions.Media;
+using Zaldaren.Bridgewater.Player.Actions.Object;
+using Zaldaren.Bridgewater.Player.Actions.Resume;
+using Zaldaren.Bridgewater.Player.Actions.Timeline;
+using Zaldaren.Bridgewater.Player.Animations;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Vector;
 using Zaldaren.Bridgewater.Serialization.Css;
@@ -80,6 +85,41 @@ namespace Zaldaren.Tests.Bridgewater
             var read = XmlRoundTrip(group.Actions);
             Assert.IsType<bwActSetFrameColorScheme>(read.Actions[0]);
             Assert.Equal("http://example.com/", Assert.IsType<bwActOpenUrl>(read.Actions[1]).Url);
+        }
+
+        [Fact]
+        public void FlattenKeepsShowAndHideAndResumeStoresOfOneObject()
+        {
+            var list = new bwActionList();
+            list.Add(new bwActShow("box"));
+            list.Add(new bwActHide("box"));
+            list.Add(new bwActStoreObjectResume("box", "slide.a"));
+            list.Add(new bwActStoreObjectResume("box", "slide.b"));
+
+            list.Flatten();
+
+            Assert.Equal(new[] { typeof(bwActShow), typeof(bwActHide), typeof(bwActStoreObjectResume), typeof(bwActStoreObjectResume) },
+                list.Actions.Select(a => a.GetType()));
+        }
+
+        [Fact]
+        public void ActionAndTransformSettingsReadBackFromXml()
+        {
+            var list = new bwActionList();
+            list.Add(new bwActSeekTimeline(eValueType.str, "timeline", 500, true));
+            list.Add(new bwActBackgroundAudioControl(eBackgroundAudioCommand.Stop, "bg"));
+            var segment = new bwMatrixSegment();
+            segment.AddStartTransform(new bwRotationTransform(45, 2));
+
+            var read = XmlRoundTrip(list);
+            var rotation = XmlRoundTrip(segment).Start[0];
+
+            Assert.True(Assert.IsType<bwActSeekTimeline>(read.Actions[0]).UseRelativeTime);
+            Assert.Equal(eBackgroundAudioCommand.Stop, Assert.IsType<bwActBackgroundAudioControl>(read.Actions[1]).Command);
+            Assert.Equal(("45", "2"), (rotation.x, rotation.dx));
+            rotation.x = "#angle";
+            rotation.x = "90";
+            Assert.Equal("90", rotation.x);
         }
 
         [Fact]

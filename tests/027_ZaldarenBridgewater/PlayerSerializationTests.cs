@@ -7,6 +7,8 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 using Zaldaren.Bridgewater;
 using Zaldaren.Bridgewater.Frame;
+using Zaldaren.Bridgewater.Player.Objects;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Bridgewater.Serialization.Json;
 
 namespace Zaldaren.Tests.Bridgewater
@@ -62,6 +64,29 @@ namespace Zaldaren.Tests.Bridgewater
             {
                 Thread.CurrentThread.CurrentCulture = culture;
             }
+        }
+
+        [Fact]
+        public void NumberVariablesWriteDotDecimalValuesUnderAnyCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+
+                Assert.Equal(2.5f, new bwVariable("v", eVarType.num, "2.5").JsonValue);
+                Assert.Equal(2.5f, new bwPlayerVariable("p", eVarType.num, "2.5").JsonValue);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void RightAlignmentIsWrittenAsRight()
+        {
+            Assert.Equal("\"right\"", JsonConvert.SerializeObject(eObjectAlign.right));
         }
     }
 }

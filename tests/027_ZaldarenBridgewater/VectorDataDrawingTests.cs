@@ -3,6 +3,7 @@ using System.Linq;
 using Xunit;
 using Zaldaren.Bridgewater.Player.Objects.Data;
 using Zaldaren.Bridgewater.Player.Objects.Data.Commands;
+using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 
 namespace Zaldaren.Tests.Bridgewater
 {
@@ -31,6 +32,30 @@ namespace Zaldaren.Tests.Bridgewater
             Assert.StartsWith("01", vectorData.Path);
             Assert.EndsWith("3E", vectorData.Path);
             Assert.Equal((10, 20, 110, 91, 3), (vectorData.Left, vectorData.Top, vectorData.Right, vectorData.Bottom, vectorData.MaxLineWidth));
+        }
+
+        [Fact]
+        public void TextWritesThreeDigitWordIndexesOnceAnIndexNeedsThem()
+        {
+            var text = new DrawText { FontId = "f" };
+            text.AddWordIndex(5000);
+
+            // One word index ("001"), written with three digits ("3").
+            Assert.Contains("0013", text.ToString());
+        }
+
+        [Fact]
+        public void TextSharingAPathIsWrittenOnceAndStillFoundByEachLink()
+        {
+            var vectorText = new bwVectorData();
+            vectorText.DrawLine(0, 0, 10, 10);
+            var shape = new bwVectorShape();
+            var first = shape.AddTextData("a", null, (id, link, unit) => new bwTextData(id, link, unit) { VectorText = vectorText });
+            shape.AddTextData("b", null, (id, link, unit) => new bwTextData(id, link, unit) { VectorText = vectorText });
+
+            Assert.True(shape.ShouldSerializeTextLib());
+            Assert.Single(shape.TextLib);
+            Assert.Equal(first.Id, shape.GetTextId("b"));
         }
     }
 }
