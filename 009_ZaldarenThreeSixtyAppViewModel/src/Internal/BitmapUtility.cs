@@ -41,8 +41,8 @@ internal static class BitmapUtility
         }
 
         var renderTargetBitmap = new RenderTargetBitmap(
-            bitmapWidthAndHeight.RoundToInt(),
-            bitmapWidthAndHeight.RoundToInt(),
+            (bitmapWidthAndHeight * dpi / 96d).RoundToInt(),
+            (bitmapWidthAndHeight * dpi / 96d).RoundToInt(),
             dpi, dpi,
             PixelFormats.Pbgra32);
         renderTargetBitmap.Render(drawingVisual);
