@@ -127,11 +127,11 @@ public sealed class BitmapPrimitive : DisposableBase, ICloneable, ISerializable
     /// <summary>
     ///     Converts a <see cref="Bitmap" /> into a <see cref="BitmapPrimitive" />
     /// </summary>
-    public static BitmapPrimitive FromBitmap(Bitmap bitmap, Rectangle srcRect)
+    public static BitmapPrimitive FromBitmap(Bitmap bitmap, Rectangle srcRect, bool premultiply = true)
     {
         BitmapPrimitive bmp = new(srcRect);
 
-        bmp.AllocateBuffer(bitmap);
+        bmp.AllocateBuffer(bitmap, premultiply);
 
         return bmp;
     }

@@ -84,10 +84,11 @@ public sealed class BitmapPrimitiveResolver : IFormatterResolver {
                 using var stream = new System.IO.MemoryStream(sequence.Value.ToArray());
                 using var image = Image.FromStream(stream);
 
-                // Ensure that the resulting image dimensions are what we expect
+                // Ensure that the resulting image dimensions are what we expect; the stored
+                // pixels are already premultiplied (ToBitmap copies them as they are)
                 return roi.Size != image.Size
                     ? null
-                    : BitmapPrimitive.FromBitmap((Bitmap)image, roi);
+                    : BitmapPrimitive.FromBitmap((Bitmap)image, roi, premultiply: false);
             }
             finally {
                 reader.Depth--;
