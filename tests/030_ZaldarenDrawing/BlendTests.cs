@@ -1,5 +1,7 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Linq;
 using Xunit;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Drawing.Imaging.Blends;
@@ -29,6 +31,34 @@ namespace Zaldaren.Tests.Drawing
 
             Assert.Equal(bitmap.GetPixel(1, 0).ToArgb(), mirrored.GetPixel(0, 0).ToArgb());
             Assert.Equal(bitmap.GetPixel(0, 0).ToArgb(), mirrored.GetPixel(1, 0).ToArgb());
+        }
+
+        [Fact]
+        public void BlendKeepsTheAlphaOfAHalfTransparentPixel()
+        {
+            using var bitmap = new Bitmap(1, 1, PixelFormat.Format32bppArgb);
+            bitmap.SetPixel(0, 0, Color.FromArgb(128, 200, 100, 50));
+
+            new Multiply().Apply(bitmap, Color.White);
+
+            Assert.Equal(128, bitmap.GetPixel(0, 0).A);
+        }
+
+        // A 4x4 copy placed at (2, 2) of a 4x4 bitmap writes only the 2x2 that fits: nothing wraps
+        // into the next row or runs past the buffer.
+        [Fact]
+        public unsafe void CopyNearTheCornerWritesOnlyWhatFits()
+        {
+            var memory = new int[4 * 4 + 4];
+            using var source = BitmapPrimitive.FromRoi(new Rectangle(0, 0, 4, 4));
+            source.Clear(Color.Red);
+            fixed (int* bits = memory)
+            {
+                using var destination = BitmapPrimitive.FromBits((IntPtr)bits, new Rectangle(0, 0, 4, 4));
+                source.Copy(destination, new Rectangle(2, 2, 4, 4), source.Roi);
+            }
+
+            Assert.Equal(new[] { 10, 11, 14, 15 }, Enumerable.Range(0, memory.Length).Where(i => memory[i] != 0));
         }
     }
 }
