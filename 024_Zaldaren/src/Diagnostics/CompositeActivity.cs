@@ -22,7 +22,7 @@ namespace Zaldaren.Diagnostics
                 // Returns an empty string when no activity has a non-blank stack trace, including an
                 // empty list; otherwise traces are joined one per line.
                 return activities
-                    .Where(a => !string.IsNullOrWhiteSpace(a.StackTrace))
+                    .Where(a => a != null && !string.IsNullOrWhiteSpace(a.StackTrace))
                     .Select(activity => activity.StackTrace)
                     .DefaultIfEmpty(string.Empty)
                     .Aggregate((first, second) => first + Environment.NewLine + second);
@@ -45,7 +45,7 @@ namespace Zaldaren.Diagnostics
         public IActivityStopDeferral DeferStop()
         {
             // The children's deferrals are taken now, once, and reused by every Stop call.
-            return new CompositeActivityStopDeferral(activities.Select(a => a.DeferStop()).ToList());
+            return new CompositeActivityStopDeferral(activities.Select(a => a?.DeferStop()).ToList());
         }
 
         private sealed class CompositeActivityStopDeferral : IActivityStopDeferral
