@@ -41,7 +41,7 @@ namespace Zaldaren.Tests.Foundation
                 note.Load(package, null, relationship.TargetUri, relationship.Id, new Dictionary<Uri, IPart>());
 
                 Assert.Equal("two slides", note.Document.Root.Value);
-                Assert.False(note.Loaded);
+                Assert.True(note.Loaded);
                 var comment = Assert.IsType<CommentPart>(note.GetPartById("c1"));
                 Assert.Equal("looks fine", comment.Document.Root.Value);
                 Assert.Null(note.GetPartById("n1"));
