@@ -189,6 +189,8 @@ namespace Zaldaren.DataModel
 
             var guidSet = new HashSet<Guid>();
             AddMediaReferences(guidSet);
+            // Guid.Empty stands for no linked asset, as the writer's own mapping takes it.
+            guidSet.Remove(Guid.Empty);
 
             // Guids go through MediaReferenceKey here. CreateXElement instead uses the writer's
             // own mapping, so the two ways can give different strings for the same media.
