@@ -1,9 +1,13 @@
 using System.Linq;
 using System.Xml.Linq;
 using Xunit;
+using Zaldaren.DataModel.Design.Appearance.PictureFill;
 using Zaldaren.DataModel.Design.Guides;
+using Zaldaren.DataModel.Design.Media;
+using Zaldaren.DataModel.Design.Shapes;
 using Zaldaren.DataModel.Design.Slides;
 using Zaldaren.DataModel.Enums;
+using Zaldaren.DataModel.Storyline.Recording;
 
 namespace Zaldaren.Tests.DataModel
 {
@@ -60,6 +64,25 @@ namespace Zaldaren.Tests.DataModel
             var written = slide.CreateXElement();
             Assert.Equal("trans", (string)written.Attribute("backVis"));
             Assert.Equal("n", (string)written.Attribute("resetMode"));
+        }
+
+        [Fact]
+        public void CopyingFromAnElementKeepsWhatTheSourceLeavesUnset()
+        {
+            var font = new FontDescriptorModel { Name = "Arial", Size = 12f };
+            font.CopyFrom(new FontDescriptorModel { Name = "Tahoma" });
+
+            Assert.Equal("Tahoma", (string)font.Name);
+            Assert.Equal(12f, (float)font.Size);
+        }
+
+        [Fact]
+        public void ElementsWithNoLinkedMediaReferenceNone()
+        {
+            Assert.Empty(new PictureFillModel().GetAllMediaReferences());
+            Assert.Empty(new AudioAssetModel().GetAllMediaReferences());
+            Assert.Empty(new SoundPropertiesModel().GetAllMediaReferences());
+            Assert.Empty(new TextToSpeechPropertiesModel().GetAllMediaReferences());
         }
     }
 }
