@@ -69,6 +69,58 @@ namespace Zaldaren.Tests.DrawingImaging
                 Assert.IsType<MetafileImageModel>(shapes.BasicShapes[5]).Records.Select(r => r.RecordType).ToArray());
         }
 
+        [Fact]
+        public void DashedPensKeepTheirDashes()
+        {
+            var metafile = new RecordedMetafile();
+            metafile.Add(EmfPlusRecordType.Object, (3 << 8) | 1, w =>                          // 0: path object 1, a line
+            {
+                w.Write(0xDBC01002u); w.Write(2u); w.Write(0u);
+                w.Write(0f); w.Write(0f); w.Write(40f); w.Write(30f);
+                w.Write((byte)0); w.Write((byte)1);
+            });
+            metafile.Add(EmfPlusRecordType.Object, (2 << 8) | 2, w =>                          // 1: pen object 2, red, dashes 4,3
+            {
+                w.Write(0xDBC01002u); w.Write(0u);
+                w.Write(0x20u | 0x100u); w.Write(2u); w.Write(1f); w.Write(5); w.Write(2); w.Write(4f); w.Write(3f);
+                w.Write(0xDBC01002u); w.Write(0u); w.Write(new byte[] { 0, 0, 0xFF, 0xFF });
+            });
+            metafile.Add(EmfPlusRecordType.DrawPath, 1, w => w.Write(2u));                    // 2: path 1 drawn with pen 2
+            metafile.Add(EmfPlusRecordType.EmfExtCreatePen, 0, w =>                           // 3: cosmetic PS_DASH pen 3
+            {
+                foreach (var v in new uint[] { 3, 0, 0, 0, 0, 0x1, 1, 0, 0x0000FF, 0, 0 })
+                    w.Write(v);
+            });
+
+            var context = new MetafileShapeContext();
+            var shapes = new ModelShapes();
+            MetafileShapeParser.Parse(context, shapes, MetafileShapeSource.CreateRecords(metafile));
+
+            Assert.Equal(DashType.Dash, shapes.BasicShapes[0].Border!.DashType);
+            Assert.Equal(DashType.Dash, Assert.IsType<LineModel>(context.EmfObjectTable[3]).DashType);
+        }
+
+        [Fact]
+        public void ABezierRecordGoesOnFromWhereThePreviousOneEnded()
+        {
+            var metafile = new RecordedMetafile();
+            metafile.Add(EmfPlusRecordType.EmfMoveToEx, 0, w => { w.Write(0); w.Write(0); });
+            foreach (var points in new short[][] { new short[] { 10, 0, 20, 10, 30, 10 }, new short[] { 40, 10, 50, 0, 60, 0 } })
+                metafile.Add(EmfPlusRecordType.EmfPolyBezierTo16, 0, w =>
+                {
+                    w.Write(new byte[16]); w.Write(3u);
+                    foreach (var v in points)
+                        w.Write(v);
+                });
+
+            var context = new MetafileShapeContext();
+            MetafileShapeParser.Parse(context, new ModelShapes(), MetafileShapeSource.CreateRecords(metafile));
+
+            Assert.Equal(
+                new[] { new PointF(0, 0), new PointF(10, 0), new PointF(20, 10), new PointF(30, 10), new PointF(40, 10), new PointF(50, 0), new PointF(60, 0) },
+                context.CurrentPath!.PathPoints);
+        }
+
         private sealed class RecordedMetafile : IMetafileEnumerator
         {
             private readonly List<(EmfPlusRecordType Type, int Flags, byte[] Data)> records = new();
