@@ -153,8 +153,10 @@ public static class EngageImporter
 		{
 			return GetImporterHelperInDomain(appDomain).AutomateAndGenerate(interactionFile, ref engageOutputPath, product, versionMajor, versionMinor, handle, out propertiesXml, out errorDetails, out engageMajorVersion, out engageMinorVersion);
 		}
-		catch (Exception)
+		catch (Exception exception)
 		{
+			errorDetails = exception.ToString();
+			return EngageImportResult.Failure;
 		}
 		finally
 		{
