@@ -261,8 +261,13 @@ namespace Zaldaren.ClosedCaptionsEditor.View
             }
         }
 
+        private IDisposable zoomDisposable;
+        private IDisposable scrollDisposable;
+
         private void ObserveEditorEvents()
         {
+            zoomDisposable?.Dispose();
+            scrollDisposable?.Dispose();
             if (this.Editor == null)
             {
                 return;
@@ -270,12 +275,12 @@ namespace Zaldaren.ClosedCaptionsEditor.View
 
             // Zoom and scroll changes on the timeline close the pop-up, since its position is
             // taken from the selection.
-            var zoomDisposable = this.Editor.TimelineView.WhenZoomChanged.Subscribe(_ =>
+            zoomDisposable = this.Editor.TimelineView.WhenZoomChanged.Subscribe(_ =>
             {
                 Dispatcher.BeginInvoke(new Action(HideFormattingPopUp));
             });
 
-            var scrollDisposable = this.Editor.TimelineView.WhenScrollChanged.Subscribe(_ =>
+            scrollDisposable = this.Editor.TimelineView.WhenScrollChanged.Subscribe(_ =>
             {
                 Dispatcher.BeginInvoke(new Action(HideFormattingPopUp));
             });
