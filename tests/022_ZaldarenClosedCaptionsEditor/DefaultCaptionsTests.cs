@@ -24,13 +24,14 @@ namespace Zaldaren.Tests.ClosedCaptions
             }
         }
 
-        // 16 kHz mono 16-bit PCM, silent but for a loud tone from 1 s to 2 s, 3 s long.
-        private static byte[] WavWithToneFromOneToTwoSeconds()
+        // 16 kHz mono 16-bit PCM, 3 s long, silent but for a loud tone in the given whole seconds.
+        private static byte[] WavWithToneInSeconds(params int[] seconds)
         {
             const int rate = 16000;
             var samples = new short[3 * rate];
-            for (var i = rate; i < 2 * rate; i++)
-                samples[i] = (short)(i % 40 < 20 ? 12000 : -12000);
+            foreach (var second in seconds)
+                for (var i = second * rate; i < (second + 1) * rate; i++)
+                    samples[i] = (short)(i % 40 < 20 ? 12000 : -12000);
             var stream = new MemoryStream();
             var writer = new BinaryWriter(stream);
             writer.Write(0x46464952); writer.Write(36 + samples.Length * 2); writer.Write(0x45564157);
@@ -50,11 +51,23 @@ namespace Zaldaren.Tests.ClosedCaptions
         [Fact]
         public void SpeechInTheExtractedAudioBecomesOneEmptyCaptionOverIt()
         {
-            var caption = Assert.Single(Generate(WavWithToneFromOneToTwoSeconds()));
+            var caption = Assert.Single(Generate(WavWithToneInSeconds(1)));
 
             Assert.InRange(caption.StartTime.TotalSeconds, 0.95, 1.0);
             Assert.InRange(caption.EndTime.TotalSeconds, 2.0, 2.05);
             Assert.Equal(string.Empty, caption.Text);
+        }
+
+        // Speech from the first frame gets a cue from 0, and speech that lasts to the end of the
+        // analysed audio (93 frames of 32 ms) gets one too.
+        [Fact]
+        public void SpeechAtTheStartAndAtTheEndOfTheAudioGetsCues()
+        {
+            using var track = new AudioTrack("media.mp4", new FileExtractor(WavWithToneInSeconds(0, 2)));
+            var cues = new SpeechRegionDetector(track, NullLogger.Instance).DetectSpeechRegions();
+
+            Assert.Equal(new[] { (0.0, 1.024), (1.984, 2.976) },
+                         cues.Select(c => (Math.Round(c.StartTime.TotalSeconds, 3), Math.Round(c.EndTime.TotalSeconds, 3))));
         }
 
         [Fact]

@@ -95,6 +95,42 @@ namespace Zaldaren.Tests.Watchdog
             Assert.Equal("invalid-response", unpinned.Outcome);
         }
 
+        // The caller's cancellation while a mechanism runs ends the chain: the next one is not run.
+        [Fact]
+        public async Task CancellingTheCallerStopsTheInspectorChain()
+        {
+            var next = new Inspector(_ => Task.FromResult(InspectionResult.Failed("next", InspectionOutcome.Unavailable, "none")));
+            var composite = new CompositeProcessInspector(
+                new IProcessInspector[] { new Inspector(async token => { await Task.Delay(Timeout.Infinite, token); return null!; }), next },
+                new Serilog.LoggerConfiguration().CreateLogger());
+            using var caller = new CancellationTokenSource(100);
+
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => composite.InspectAsync(InspectionTarget.Live(1), caller.Token));
+            Assert.False(next.Ran);
+        }
+
+        private sealed class Inspector : IProcessInspector
+        {
+            private readonly Func<CancellationToken, Task<InspectionResult>> inspect;
+
+            public Inspector(Func<CancellationToken, Task<InspectionResult>> inspect)
+            {
+                this.inspect = inspect;
+            }
+
+            public bool Ran { get; private set; }
+
+            public string Mechanism => "test";
+
+            public bool CanInspect(InspectionTarget target) => true;
+
+            public Task<InspectionResult> InspectAsync(InspectionTarget target, CancellationToken cancellationToken)
+            {
+                Ran = true;
+                return inspect(cancellationToken);
+            }
+        }
+
         private static HttpResponseMessage NoRequest(HttpRequestMessage request) =>
             throw new InvalidOperationException("No request was expected");
 
