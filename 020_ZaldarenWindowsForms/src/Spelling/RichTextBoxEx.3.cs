@@ -98,9 +98,9 @@ namespace Zaldaren.Windows.Forms.Spelling
         public static void Print(IntPtr hwnd, Graphics g, Rectangle bounds)
         {
             // Pixels are scaled to twips, at 1440 per inch. At 96 pixels per inch each pixel is 15
-            // twips, so the factor is 14.4 * 96 / 96 = 14.4 on that display, and bounds.Right =
-            // 100 becomes 1440.
-            var pageSize = 14.4 * (96f / Twips.PixelsPerInchX);
+            // twips, so the factor is 15 * 96 / 96 = 15 on that display, and bounds.Right =
+            // 100 becomes 1500.
+            var pageSize = 15 * (96f / Twips.PixelsPerInchX);
 
             var rect = new RECT((int)(bounds.Left * pageSize), (int)(bounds.Top * pageSize), (int)(bounds.Right * pageSize), (int)(bounds.Bottom * pageSize));
             // rcPage is built from the clip bounds of the Graphics, while rc is built from the
