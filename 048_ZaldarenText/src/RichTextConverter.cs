@@ -168,7 +168,7 @@ namespace Zaldaren.Text
             // map straight to a word.
             if (a != HorizontalAlign.Left)
             {
-                retVal.Replace(a == HorizontalAlign.Justify ? @"\qj" : (a == HorizontalAlign.Center ? @"\qc" : @"\qr"), "<!palign>");
+                retVal.Replace(a == HorizontalAlign.Justify ? @"\qj" : (a == HorizontalAlign.Center ? @"\qc" : (a == HorizontalAlign.Right ? @"\qr" : @"\ql")), "<!palign>");
             }
             else
             {
