@@ -1134,7 +1134,7 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 		{
 			// Point(int) splits lParam into signed 16-bit screen coordinates, so points left of or
 			// above the primary monitor stay negative.
-			Point hit_p = new Point(m.LParam.ToInt32());
+			Point hit_p = new Point(unchecked((int)m.LParam.ToInt64()));
 			Point p = PointToWindow(hit_p);
 
 			m.Result = new IntPtr((int)CalcHitTest(p));
@@ -1331,7 +1331,7 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 
 		void WMNCMouseMove(ref Message m)
 		{
-			Point hit_p = new Point(m.LParam.ToInt32());
+			Point hit_p = new Point(unchecked((int)m.LParam.ToInt64()));
 			Point p = PointToWindow(hit_p);
 
 			foreach(CaptionButton button in captionbuttons)
@@ -1464,7 +1464,7 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 
 		void WMNCLButtonDown(ref Message m)
 		{
-			Point hit_p = new Point(m.LParam.ToInt32());
+			Point hit_p = new Point(unchecked((int)m.LParam.ToInt64()));
 			Point p = PointToWindow(hit_p);
 
 			int wParam = m.WParam.ToInt32();
@@ -1511,7 +1511,7 @@ namespace Zaldaren.Windows.Forms.VisualStyles
 
 		void WMNCLButtonUp(ref Message m)
 		{
-			Point hit_p = new Point(m.LParam.ToInt32());
+			Point hit_p = new Point(unchecked((int)m.LParam.ToInt64()));
 			Point p = PointToWindow(hit_p);
 
 			int wParam = m.WParam.ToInt32();
