@@ -34,9 +34,9 @@ public class CheckBox : MetroCheckBox
 
         // Handlers are attached before the initial copy so a change raised during the copy is not
         // lost.
-        this.checkBox.EnabledChanged += (sender, args) => this.SetEnabled();
-        this.checkBox.CheckedChanged += (sender, args) => this.SetChecked();
-        this.checkBox.VisibleChanged += (sender, args) => this.SetVisible();
+        this.checkBox.EnabledChanged += this.OnViewModelEnabledChanged;
+        this.checkBox.CheckedChanged += this.OnViewModelCheckedChanged;
+        this.checkBox.VisibleChanged += this.OnViewModelVisibleChanged;
 
         this.Enabled = this.checkBox.Enabled;
         // Setting Checked fires OnCheckedChanged, which writes the same value back to the view
@@ -45,6 +45,12 @@ public class CheckBox : MetroCheckBox
         this.Visible = this.checkBox.Visible;
         this.Text = this.checkBox.Text;
     }
+
+    private void OnViewModelEnabledChanged(object sender, EventArgs e) => this.SetEnabled();
+
+    private void OnViewModelCheckedChanged(object sender, EventArgs e) => this.SetChecked();
+
+    private void OnViewModelVisibleChanged(object sender, EventArgs e) => this.SetVisible();
 
     private void SetEnabled()
     {
@@ -98,6 +104,13 @@ public class CheckBox : MetroCheckBox
         if (disposing && this.components != null)
         {
             this.components.Dispose();
+        }
+
+        if (disposing && (this.checkBox != null))
+        {
+            this.checkBox.EnabledChanged -= this.OnViewModelEnabledChanged;
+            this.checkBox.CheckedChanged -= this.OnViewModelCheckedChanged;
+            this.checkBox.VisibleChanged -= this.OnViewModelVisibleChanged;
         }
 
         base.Dispose(disposing);
