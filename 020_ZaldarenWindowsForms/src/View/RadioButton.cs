@@ -27,9 +27,9 @@ namespace Zaldaren.Windows.Forms.View
             }
 
             this.radioButton = initialRadioButton;
-            this.radioButton.EnabledChanged += (_, _) => this.SetEnabled();
-            this.radioButton.CheckedChanged += (_, _) => this.SetChecked();
-            this.radioButton.VisibleChanged += (_, _) => this.SetVisible();
+            this.radioButton.EnabledChanged += this.OnViewModelEnabledChanged;
+            this.radioButton.CheckedChanged += this.OnViewModelCheckedChanged;
+            this.radioButton.VisibleChanged += this.OnViewModelVisibleChanged;
             this.Enabled = this.radioButton.Enabled;
             // radioButton is already assigned, so this raises OnCheckedChanged and writes the same
             // value back. Text is copied once and not tracked afterwards.
@@ -37,6 +37,12 @@ namespace Zaldaren.Windows.Forms.View
             this.Visible = this.radioButton.Visible;
             this.Text = this.radioButton.Text;
         }
+
+        private void OnViewModelEnabledChanged(object? sender, EventArgs e) => this.SetEnabled();
+
+        private void OnViewModelCheckedChanged(object? sender, EventArgs e) => this.SetChecked();
+
+        private void OnViewModelVisibleChanged(object? sender, EventArgs e) => this.SetVisible();
 
         private void SetEnabled()
         {
@@ -93,6 +99,13 @@ namespace Zaldaren.Windows.Forms.View
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+
+            if (disposing && (this.radioButton != null))
+            {
+                this.radioButton.EnabledChanged -= this.OnViewModelEnabledChanged;
+                this.radioButton.CheckedChanged -= this.OnViewModelCheckedChanged;
+                this.radioButton.VisibleChanged -= this.OnViewModelVisibleChanged;
             }
 
             base.Dispose(disposing);
