@@ -30,13 +30,17 @@ namespace Zaldaren.Windows.Forms.View
             }
 
             this.linkLabel = initialLinkLabel;
-            this.linkLabel.VisibleChanged += (_, _) => this.UpdateVisible();
-            this.linkLabel.TextChanged += (_, _) => this.UpdateText();
+            this.linkLabel.VisibleChanged += this.OnViewModelVisibleChanged;
+            this.linkLabel.TextChanged += this.OnViewModelTextChanged;
             this.Visible = initialLinkLabel.Visible;
             // The link text goes through LinkLabelInfo, not Text; UpdateText repeats the same call
             // on every change.
             new LinkLabelInfo(initialLinkLabel.Text, false, false).InitializeLink(this);
         }
+
+        private void OnViewModelVisibleChanged(object? sender, EventArgs e) => this.UpdateVisible();
+
+        private void OnViewModelTextChanged(object? sender, EventArgs e) => this.UpdateText();
 
         protected override bool ProcessDialogKey(Keys keyData)
         {
@@ -101,6 +105,12 @@ namespace Zaldaren.Windows.Forms.View
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+
+            if (disposing && (this.linkLabel != null))
+            {
+                this.linkLabel.VisibleChanged -= this.OnViewModelVisibleChanged;
+                this.linkLabel.TextChanged -= this.OnViewModelTextChanged;
             }
 
             base.Dispose(disposing);
