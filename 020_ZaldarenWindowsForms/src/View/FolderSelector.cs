@@ -37,15 +37,21 @@ namespace Zaldaren.Windows.Forms.View
         public void Initialize(IFolderSelector folderSelector)
         {
             this.folderSelector = folderSelector;
-            folderSelector.EnabledChanged += (_, _) => this.UpdateEnabled();
-            folderSelector.VisibleChanged += (_, _) => this.UpdateVisible();
-            folderSelector.TextChanged += (_, _) => this.UpdateText();
+            folderSelector.EnabledChanged += this.OnViewModelEnabledChanged;
+            folderSelector.VisibleChanged += this.OnViewModelVisibleChanged;
+            folderSelector.TextChanged += this.OnViewModelTextChanged;
             this.Enabled = folderSelector.Enabled;
             // Assigning Text here raises textbox_TextChanged, which writes the same value back to
             // the view model.
             this.Text = folderSelector.Text;
             this.Visible = folderSelector.Visible;
         }
+
+        private void OnViewModelEnabledChanged(object? sender, EventArgs e) => this.UpdateEnabled();
+
+        private void OnViewModelVisibleChanged(object? sender, EventArgs e) => this.UpdateVisible();
+
+        private void OnViewModelTextChanged(object? sender, EventArgs e) => this.UpdateText();
 
         private void UpdateEnabled()
         {
@@ -103,6 +109,13 @@ namespace Zaldaren.Windows.Forms.View
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
+            }
+
+            if (disposing && (this.folderSelector != null))
+            {
+                this.folderSelector.EnabledChanged -= this.OnViewModelEnabledChanged;
+                this.folderSelector.VisibleChanged -= this.OnViewModelVisibleChanged;
+                this.folderSelector.TextChanged -= this.OnViewModelTextChanged;
             }
 
             base.Dispose(disposing);
