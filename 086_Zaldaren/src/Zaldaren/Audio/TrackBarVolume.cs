@@ -222,7 +222,7 @@ public sealed class TrackBarVolume : TrackBar
                                     rcChannel.Left + rcThumb.Width / 2, tickLocation + 3);
                                 for (int i = 0; i < ticks - 1; i++)
                                 {
-                                    int x = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i * TickFrequency, 0);
+                                    int x = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i, 0);
                                     // TBM_GETTICPOS returns -1 for an index it has no tick for.
                                     if (x > -1)
                                         g.DrawLine(SystemPens.ControlDark, x, tickLocation, x, tickLocation + 2);
@@ -238,7 +238,7 @@ public sealed class TrackBarVolume : TrackBar
                                     tickLocation + 3, rcChannel.Top + rcThumb.Height / 2);
                                 for (int i = 0; i < ticks - 1; i++)
                                 {
-                                    int y = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i * TickFrequency, 0);
+                                    int y = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i, 0);
                                     if (y > -1)
                                         g.DrawLine(SystemPens.ControlDark, tickLocation, y, tickLocation + 2, y);
                                 }
@@ -306,7 +306,7 @@ public sealed class TrackBarVolume : TrackBar
                                         g.DrawLine(Pens.Black, rcChannel.Left + rcThumb.Width / 2 - 1, tickLocation, rcChannel.Left + rcThumb.Width / 2 - 1, tickLocation + 3);
                                         for (int i = 0; i < ticks - 1; i++)
                                         {
-                                            int x = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i * TickFrequency, 0);
+                                            int x = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i, 0);
                                             if (x > -1)
                                                 g.DrawLine(Pens.Black, x - 1, tickLocation, x - 1, tickLocation + 2);
                                         }
@@ -319,7 +319,7 @@ public sealed class TrackBarVolume : TrackBar
                                         g.DrawLine(Pens.Black, tickLocation, rcChannel.Top + rcThumb.Height / 2, tickLocation + 3, rcChannel.Top + rcThumb.Height / 2);
                                         for (int i = 0; i < ticks - 1; i++)
                                         {
-                                            int y = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i * TickFrequency, 0);
+                                            int y = (int)user32.SendMessage(Handle, Messages.TBM_GETTICPOS, i, 0);
                                             if (y > -1)
                                                 g.DrawLine(Pens.Black, tickLocation, y, tickLocation + 2, y);
                                         }
