@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Xml.Serialization;
 using Xunit;
 using Zaldaren.Windows.Forms;
 
@@ -60,6 +61,21 @@ namespace Zaldaren.Tests.WindowsForms
             store["Key"] = "value";
             Assert.True(store.Save());
             Assert.Equal("value", WorkspaceStore.LoadFromFile(FilePath)["Key"]);
+        }
+
+        public class Layout
+        {
+            public string Bounds = "10,20,800,600";
+        }
+
+        [Fact]
+        public void WorkspaceWriterKeepsTheTextAfterDroppedNamespaceDeclarations()
+        {
+            var text = new StringWriter();
+            using (var writer = new XmlWorkspaceWriter(text))
+                new XmlSerializer(typeof(Layout)).Serialize(writer, new Layout());
+
+            Assert.EndsWith("<Layout><Bounds>10,20,800,600</Bounds></Layout>", text.ToString());
         }
     }
 }
