@@ -71,5 +71,12 @@ namespace Zaldaren.Tests.WindowsForms
                 Splash.Closed -= closed.Set;
             }
         }
+
+        [Fact]
+        public void SplashShownAgainHidesAgain()
+        {
+            SplashShowsUpdatesItsStatusAndHides();
+            SplashShowsUpdatesItsStatusAndHides();
+        }
     }
 }
