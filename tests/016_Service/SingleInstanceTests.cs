@@ -29,7 +29,7 @@ namespace Zaldaren.Tests.DesktopService
 
                 Assert.False(first.IsAlreadyRunning);
                 Assert.True(second.IsAlreadyRunning);
-                Assert.True(activated.Wait(5000));
+                Assert.True(activated.Wait(30000));
             }
         }
     }

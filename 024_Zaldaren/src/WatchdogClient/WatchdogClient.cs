@@ -145,14 +145,17 @@ public sealed class WatchdogClient : IWatchdogClient
         if (isStarted)
         {
             Send(_ => channel.Proxy.ShutdownAsync(0), WatchdogConstants.ShutdownHandshakeTimeoutMs, "shutdown");
-            if (!processRunner.WaitForExit(WatchdogConstants.ProcessExitWaitMs))
-            {
-                logger.Warning("Watchdog did not exit after shutdown; killing it");
-                processRunner.Kill();
-            }
         }
 
+        // Closing the pipe wakes the Watchdog's wait at once; it then finds the shutdown call
+        // before it and exits, instead of at its next five-second check.
         channel.Dispose();
+        if (isStarted && !processRunner.WaitForExit(WatchdogConstants.ProcessExitWaitMs))
+        {
+            logger.Warning("Watchdog did not exit after shutdown; killing it");
+            processRunner.Kill();
+        }
+
         processRunner.Dispose();
         sendGate.Dispose();
     }
