@@ -20,10 +20,10 @@ public static class TextControl
                 PlaceholderTextChanged));
 
     /// <summary>
-    /// One adorner per wrapped control; lookups depend on the wrapper types' equality, since a new
-    /// wrapper is created on every change.
+    /// One adorner per control, keyed by the control itself, since a new wrapper is created on
+    /// every change.
     /// </summary>
-    private static readonly Dictionary<IPlaceholderTextControl, PlaceholderTextControlAdorner> TextControlAdorners =
+    private static readonly Dictionary<UIElement, PlaceholderTextControlAdorner> TextControlAdorners =
         new ();
 
     public static string GetPlaceholderText(DependencyObject element)
@@ -67,6 +67,10 @@ public static class TextControl
                 ? new PasswordBoxPlaceholderTextControl(passwordBox!)
                 : new TextBoxPlaceholderTextControl(textBox);
 
+        var element = (FrameworkElement)dependencyObject;
+        element.Loaded -= PlaceholderTextControlLoaded;
+        element.Unloaded -= PlaceholderTextControlUnloaded;
+
         // Null or empty text removes the adorner; a non-empty change while one exists leaves it in
         // place.
         if (string.IsNullOrEmpty((string)args.NewValue))
@@ -76,31 +80,61 @@ public static class TextControl
             return;
         }
 
+        element.Loaded += PlaceholderTextControlLoaded;
+        element.Unloaded += PlaceholderTextControlUnloaded;
         AddPlaceholderTextAdorner(textControl);
+    }
+
+    private static IPlaceholderTextControl? CreatePlaceholderTextControl(object sender)
+    {
+        return sender switch
+        {
+            TextBox textBox => new TextBoxPlaceholderTextControl(textBox),
+            PasswordBox passwordBox => new PasswordBoxPlaceholderTextControl(passwordBox),
+            _ => null
+        };
+    }
+
+    private static void PlaceholderTextControlLoaded(object sender, RoutedEventArgs e)
+    {
+        var textControl = CreatePlaceholderTextControl(sender);
+        if (textControl is not null && !string.IsNullOrEmpty(GetPlaceholderText((DependencyObject)sender)))
+        {
+            AddPlaceholderTextAdorner(textControl);
+        }
+    }
+
+    private static void PlaceholderTextControlUnloaded(object sender, RoutedEventArgs e)
+    {
+        var textControl = CreatePlaceholderTextControl(sender);
+        if (textControl is not null)
+        {
+            RemovePlaceholderTextAdorner(textControl);
+        }
     }
 
     private static void RemovePlaceholderTextAdorner(IPlaceholderTextControl textControl)
     {
-        if (!TextControlAdorners.ContainsKey(textControl))
+        if (!TextControlAdorners.ContainsKey(textControl.TextControl))
         {
             return;
         }
 
         // The adorner is disposed before its entry is dropped so it is not left attached with no
         // way to reach it.
-        TextControlAdorners[textControl]
+        TextControlAdorners[textControl.TextControl]
             .Dispose();
-        TextControlAdorners.Remove(textControl);
+        TextControlAdorners.Remove(textControl.TextControl);
     }
 
     private static void AddPlaceholderTextAdorner(IPlaceholderTextControl textControl)
     {
-        if (TextControlAdorners.ContainsKey(textControl))
+        if (TextControlAdorners.ContainsKey(textControl.TextControl))
         {
             return;
         }
 
-        TextControlAdorners.Add(textControl, new PlaceholderTextControlAdorner(textControl));
+        TextControlAdorners.Add(textControl.TextControl, new PlaceholderTextControlAdorner(textControl));
     }
 
     public static readonly DependencyProperty AutoScrollToEndProperty =
