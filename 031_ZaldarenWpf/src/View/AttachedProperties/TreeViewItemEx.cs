@@ -44,7 +44,7 @@ public static class TreeViewItemEx
     /// </summary>
     private static void TreeViewItemSelected(object sender, RoutedEventArgs e)
     {
-        if (sender is TreeViewItem treeViewItem)
+        if (sender is TreeViewItem treeViewItem && ReferenceEquals(treeViewItem, e.OriginalSource))
         {
             treeViewItem.BringIntoView();
         }
