@@ -48,6 +48,7 @@ public sealed class DraggedItemCoveringAdorner : Adorner
                 Effect = new DropShadowEffect { Opacity = 0.2 }
             }
         };
+        AddVisualChild(child);
     }
 
     public override GeneralTransform GetDesiredTransform(GeneralTransform transform)
