@@ -460,10 +460,12 @@ public sealed partial class ImageComparisonControl : UserControl
         // not lost.
         if (!canZoomOut && ZoomOutButton.IsKeyboardFocused)
         {
+            ZoomInButton.IsEnabled = canZoomIn;
             ZoomInButton.Focus();
         }
         else if (!canZoomIn && ZoomInButton.IsKeyboardFocused)
         {
+            ZoomOutButton.IsEnabled = canZoomOut;
             ZoomOutButton.Focus();
         }
 
