@@ -89,9 +89,10 @@ namespace Zaldaren.Wpf.View.Internal
             if ( !disposed )
             {
                 RemoveAdornerLayer();
-                // Only focus is unsubscribed, so a later visibility change can attach the adorner
-                // to a layer again.
+                // Focus and visibility are unsubscribed, so the adorner is not attached to a layer
+                // again.
                 placeholderTextControl.IsKeyboardFocusWithinChanged -= AdornedTextBox_IsKeyboardFocusWithinChanged;
+                placeholderTextControl.TextControl.IsVisibleChanged -= TextControl_IsVisibleChanged;
 
                 disposed = true;
             }
