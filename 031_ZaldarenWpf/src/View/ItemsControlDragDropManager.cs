@@ -196,6 +196,7 @@ namespace Zaldaren.Wpf.View
             {
                 canInitiateDrag = false;
                 hasDropped = false;
+                dropIndex = null;
                 itemBeingDraggedUpdated(itemBeingDragged);
             }
 
@@ -237,7 +238,7 @@ namespace Zaldaren.Wpf.View
                 // distance of 4 and an edge 2 away the box is 4 high.
                 var posToDragItem = itemsControl.TranslatePoint(mouseDownLocation, itemBeingDragged);
                 var heightOfRegion = Math.Abs(posToDragItem.Y);
-                var heightOfRegion1 = Math.Abs(bounds.Height - posToDragItem.Y);
+                var heightOfRegion1 = Math.Abs(itemBeingDragged.ActualHeight - posToDragItem.Y);
                 var nearestEdgeDistance = Math.Min(heightOfRegion, heightOfRegion1);
                 var width = SystemParameters.MinimumHorizontalDragDistance * 2;
                 var min = Math.Min(SystemParameters.MinimumVerticalDragDistance, nearestEdgeDistance);
