@@ -427,8 +427,8 @@ namespace Zaldaren.Wpf.View
             str += "0";
             double num2;
             // Handled = true swallows the keystroke. Only input that keeps the text parseable in
-            // the UI culture reaches the box.
-            e.Handled = !double.TryParse(str, NumberStyles.Float, Thread.CurrentThread.CurrentUICulture, out num2);
+            // the current culture reaches the box.
+            e.Handled = !double.TryParse(str, NumberStyles.Float, Thread.CurrentThread.CurrentCulture, out num2);
         }
 
         private static void InternalTextPropertyChanged(
@@ -453,7 +453,7 @@ namespace Zaldaren.Wpf.View
             // The typed text is measured in the TextBox's font so the postfix can sit just after
             // it.
             FormattedText text = new FormattedText(
-                control.InternalText,
+                control.InternalText ?? string.Empty,
                 CultureInfo.CurrentUICulture,
                 FlowDirection.LeftToRight,
                 new Typeface(control.TextBox.FontFamily, control.TextBox.FontStyle,
@@ -755,9 +755,9 @@ namespace Zaldaren.Wpf.View
 
         private static bool ValidateDecimalPlaces(object value)
         {
-            // Negative precision is rejected. Values above 15 pass this check but exceed what
+            // Negative precision is rejected, as are values above 15, which exceed what
             // Math.Round accepts.
-            return (int)value >= 0;
+            return (int)value >= 0 && (int)value <= DefaultDecimalPlaces;
         }
     }
 }
