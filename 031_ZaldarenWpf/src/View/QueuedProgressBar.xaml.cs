@@ -35,7 +35,7 @@ namespace Zaldaren.Wpf.View
             // 0.
             if (double.IsNaN(actualWidth) || actualWidth == 0)
             {
-                return 0;
+                return 0.0;
             }
             // The animated segment keeps a fixed width of 25 units, so the fraction shrinks as the
             // bar widens: at 200 wide it is 0.125.
