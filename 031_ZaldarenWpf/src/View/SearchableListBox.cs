@@ -21,7 +21,7 @@ namespace Zaldaren.Wpf.View
 
 		public static readonly RoutedEvent SearchTextChangedEvent =
 			EventManager.RegisterRoutedEvent("SearchTextChanged", RoutingStrategy.Bubble,
-											 typeof(TextChangedEventHandler), typeof(SearchableListBox));
+											 typeof(RoutedEventHandler), typeof(SearchableListBox));
 		public event RoutedEventHandler SearchTextChanged
 		{
 			add { AddHandler(SearchTextChangedEvent, value); }
@@ -83,6 +83,15 @@ namespace Zaldaren.Wpf.View
 			{
 				//Hook up search bar events
 				searchBar.TextChanged += InternalSearchTextChange;
+
+				if (SearchPrompt != null)
+				{
+					searchBar.SetValue(TextControl.PlaceholderTextProperty, SearchPrompt);
+				}
+				if (SearchPromptForeground != null)
+				{
+					searchBar.SetValue(TextControl.PlaceholderTextForegroundProperty, SearchPromptForeground);
+				}
 			}
 
 			//Get no items available textblock from template
@@ -99,6 +108,7 @@ namespace Zaldaren.Wpf.View
 			var col = (ItemsSource as INotifyCollectionChanged);
 			if (col != null)
 			{
+				col.CollectionChanged -= ResultsChanged;
 				col.CollectionChanged += ResultsChanged;
 			}
 
@@ -149,7 +159,7 @@ namespace Zaldaren.Wpf.View
 				return;
 			}
 
-			control.SetValue(NoItemsMessageProperty, args.NewValue);
+			control.SetCurrentValue(NoItemsMessageProperty, args.NewValue);
 		}
 
 		protected static void NoItemsForegroundChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
@@ -159,7 +169,7 @@ namespace Zaldaren.Wpf.View
 				return;
 			}
 
-			control.SetValue(NoItemsForegroundProperty, args.NewValue);
+			control.SetCurrentValue(NoItemsForegroundProperty, args.NewValue);
 		}
 
 		public event PropertyChangedEventHandler PropertyChanged;
