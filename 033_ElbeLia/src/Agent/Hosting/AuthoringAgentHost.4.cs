@@ -48,7 +48,7 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
         JToken? outlineToken = payload["outline"] ?? payload["Outline"] ?? payload["lineColor"] ?? payload["LineColor"];
         float? outlineWidth = null;
         {
-            JToken? wToken = payload["lineWeight"] ?? payload["LineWidth"];
+            JToken? wToken = payload["lineWeight"] ?? payload["LineWeight"] ?? payload["LineWidth"];
             if (wToken is not null && wToken.Type != JTokenType.Null)
             {
                 try
@@ -736,16 +736,16 @@ public sealed partial class AuthoringAgentHost : IAuthoringAgentHost
 
         try
         {
-            TransitionContext.SlideTransition = transition;
-
             string? optionId = GetString(payload, "optionId", "OptionId", "direction", "Direction");
+            Direction direction = default;
+            if (!string.IsNullOrWhiteSpace(optionId) && !Enum.TryParse(optionId, ignoreCase: true, out direction))
+            {
+                return AgentFailure("unknown_gallery_option");
+            }
+
+            TransitionContext.SlideTransition = transition;
             if (!string.IsNullOrWhiteSpace(optionId))
             {
-                if (!Enum.TryParse(optionId, ignoreCase: true, out Direction direction))
-                {
-                    return AgentFailure("unknown_gallery_option");
-                }
-
                 TransitionContext.SlideTransitionDirection = direction;
             }
 
