@@ -882,8 +882,13 @@ namespace ElbeLia.Agent.Hosting
                 if (segmentIndex == segments.Count - 1)
                 {
                     // The final segment must name a RibbonMenuItem. Any other widget with that
-                    // caption returns null here, and the search moves on to later siblings.
-                    return w as RibbonMenuItem;
+                    // caption is skipped here, and the search moves on to later siblings.
+                    if (w is RibbonMenuItem match)
+                    {
+                        return match;
+                    }
+
+                    continue;
                 }
 
                 if (w is Zaldaren.Ribbon.Items.Menuing.MenuItem { Items: { Count: > 0 } } sub)
