@@ -53,7 +53,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
             return;
         }
 
-        if (listenerTask is not null)
+        if (listenerTask is { IsCompleted: false })
         {
             return;
         }
@@ -82,9 +82,21 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
 
     private async Task RunServerAsync(CancellationToken cancellationToken)
     {
-        listener = new HttpListener();
-        listener.Prefixes.Add(ListenerPrefix);
-        listener.Start();
+        var httpListener = new HttpListener();
+        listener = httpListener;
+        httpListener.Prefixes.Add(ListenerPrefix);
+        try
+        {
+            httpListener.Start();
+        }
+        catch (Exception ex)
+        {
+            Logger.LogError(ex, "Authoring agent MCP transport failed to start at {Prefix}.", ListenerPrefix);
+            httpListener.Close();
+            return;
+        }
+
+        using var registration = cancellationToken.Register(httpListener.Close);
         Logger.LogInformation("Authoring agent MCP transport listening at {Prefix}{Route}.", ListenerPrefix, McpRoute);
         while (!cancellationToken.IsCancellationRequested)
         {
@@ -112,6 +124,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
 
     private async Task HandleRequestAsync(HttpListenerContext context, CancellationToken cancellationToken)
     {
+        JsonElement? requestId = null;
         try
         {
             if (!string.Equals(context.Request.Url?.AbsolutePath, McpRoute, StringComparison.OrdinalIgnoreCase))
@@ -155,6 +168,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
             }
 
             var id = idElement.Clone();
+            requestId = id;
             var method = root.GetProperty("method").GetString();
             object? result = await HandleJsonMethodAsync(method, root, cancellationToken).ConfigureAwait(false);
             await WriteSseResponseAsync(context.Response, id, result, cancellationToken).ConfigureAwait(false);
@@ -162,7 +176,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
         catch (Exception ex)
         {
             Logger.LogWarning(ex, "Authoring agent MCP request failed.");
-            await WriteSseErrorAsync(context.Response, ex, cancellationToken).ConfigureAwait(false);
+            await WriteSseErrorAsync(context.Response, requestId, ex, cancellationToken).ConfigureAwait(false);
         }
     }
 
@@ -263,7 +277,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
         await WriteSsePayloadAsync(response, json, cancellationToken).ConfigureAwait(false);
     }
 
-    private static async Task WriteSseErrorAsync(HttpListenerResponse response, Exception ex, CancellationToken cancellationToken)
+    private static async Task WriteSseErrorAsync(HttpListenerResponse response, JsonElement? id, Exception ex, CancellationToken cancellationToken)
     {
         var payload = new
         {
@@ -272,6 +286,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
                 code = -32603,
                 message = ex.Message
             },
+            id,
             jsonrpc = "2.0"
         };
         var json = JsonSerializer.Serialize(payload, JsonOptions);
