@@ -42,9 +42,10 @@ internal sealed class NamedPipeAuthoringAgentTransport : IAuthoringAgentTranspor
             return;
         }
 
-        // A second call is ignored while a listener exists; after Dispose the task is cleared but
-        // disposed stays set.
+        // A second call is ignored while a listener exists; after Dispose the task is cleared and
+        // a new call starts listening again.
         if (listenerTask != null) return;
+        disposed = false;
 
         var pipeName = AuthoringAgentPipeNaming.GetPipeNameForCurrentProcess();
         Logger.LogInformation("Authoring agent named pipe listening on {PipeName}", pipeName);
@@ -86,7 +87,7 @@ internal sealed class NamedPipeAuthoringAgentTransport : IAuthoringAgentTranspor
                 stream = null;
                 // Each client runs on its own task so the loop can immediately offer a new pipe
                 // instance.
-                Task.Run(() => HandleConnectionAsync(localStream), cancellationToken).Forget();
+                Task.Run(() => HandleConnectionAsync(localStream)).Forget();
             }
             catch (OperationCanceledException) when (cancellationToken.IsCancellationRequested)
             {
