@@ -287,7 +287,7 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
 
     protected override void ResetSettings()
     {
-        SelectedModel = defaultModel;
+        SelectedModel = defaultModel != null && !Models.Contains(defaultModel) ? Models.FirstOrDefault() : defaultModel;
         Stability = .5;
         Speed = 1;
         SimilarityBoost = 1;
@@ -389,6 +389,10 @@ internal class AiAudioTtsViewModel : GenerableAiAudioService
 
     private void Filter()
     {
+        if (items == null)
+        {
+            return;
+        }
         var comboItems = items.OfType<MyVoiceComboBoxItem>().ToList();
         foreach (var voice in comboItems)
         {
