@@ -221,8 +221,8 @@ internal class AiAudioVoicesViewModel : AiAudioService
         const double containerWidthIncreasePerColumn = 400;
 
         // Each started 400px beyond 1100px adds one column: 1100 or less gives 3, 1101 to 1500
-        // gives 4, 1501 to 1900 gives 5. There is no upper cap.
-        var increaseInNumberOfColumns = Math.Max(0, (int)Math.Ceiling((containerWidth - minimumContainerWidth) / containerWidthIncreasePerColumn));
+        // gives 4, 1501 and above gives 5. At most 2 columns are added.
+        var increaseInNumberOfColumns = Math.Min(2, Math.Max(0, (int)Math.Ceiling((containerWidth - minimumContainerWidth) / containerWidthIncreasePerColumn)));
         var totalNumberOfColumns = 3 + increaseInNumberOfColumns; // Always display at least 3 columns
         NumberOfColumns = totalNumberOfColumns;
     }
