@@ -53,8 +53,8 @@ internal sealed class AiImageEditMaskOutline
     /// </summary>
     public Point? FindNearestPoint(Point target, Rect area)
     {
-        // A point the mask already covers is its own nearest point, so the edge search is skipped.
-        if (Contains(target))
+        // A visible point the mask already covers is its own nearest point, so the edge search is skipped.
+        if (area.Contains(target) && Contains(target))
         {
             return target;
         }
