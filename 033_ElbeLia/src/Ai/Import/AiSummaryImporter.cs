@@ -79,7 +79,10 @@ internal sealed class
                 // Without a layout, or with no Body placeholders, items go into one
                 // numbered text box of at most 8 per slide.
                 if (layout == null || GetTextPlaceholderCount(layout) == 0)
+                {
                     AddContent(slide, res.Type, ref contentList, ref currentY);
+                    slideIndex++;
+                }
                 else
                     contentHasBeenAdded = AddContentToPlaceholders(slide, ref contentList, ref slideIndex, currentY,
                         conclusionContent);
@@ -123,7 +126,7 @@ internal sealed class
         // Every non-image placeholder left after filling is removed, so placeholders that no item
         // claimed do not show on the slide.
         foreach (var ph in slide.Shapes.OfType<IPlaceholder>()
-                     .Where(ph => ph.PlaceholderType != PlaceholderType.Image))
+                     .Where(ph => ph.PlaceholderType != PlaceholderType.Image).ToList())
             slide.Shapes.Remove(ph);
     }
 
@@ -182,7 +185,7 @@ internal sealed class
         var itemsForThisSlide = contentList.Take(maxItemsPerSlide).ToList();
         contentList = contentList.Skip(maxItemsPerSlide).ToList();
 
-        var shape = CreateTextBox(slide, PlaceholderType.Picture, currentY, null);
+        var shape = CreateTextBox(slide, PlaceholderType.Body, currentY, null);
         shape.Text = itemsForThisSlide.JoinNonEmptyWithNewLine();
 
         if (contentType == AiConnectSummaryResponseOutputType.List)
@@ -285,9 +288,9 @@ internal sealed class
 
             (var bullet, ITextBox textBox) = AddBulletItem(slide, textPh, contentList[processedCount], bulletIndex, currentY);
 
-            // An item that would end within 30 of the bottom is taken off again and left in
-            // contentList for the next slide.
-            if (!isHorizontal && textBox.Bottom > slide.Size.Height - BottomMargin)
+            // An item after the first that would end within 30 of the bottom is taken off again
+            // and left in contentList for the next slide.
+            if (!isHorizontal && processedCount > 0 && textBox.Bottom > slide.Size.Height - BottomMargin)
             {
                 slide.Shapes.Remove(textBox);
 
@@ -320,7 +323,7 @@ internal sealed class
         }
 
         // ApplyFinalLayout reads the first item, so it would fail if no item was placed.
-        if (!isHorizontal)
+        if (!isHorizontal && bulletsAndTextBoxes.Any())
             ApplyFinalLayout(titleBottom, tallestTextBoxHeight, slide, bulletsAndTextBoxes, conclusionTextBox);
 
         return conclusionTextBox != null;
