@@ -32,6 +32,10 @@ internal sealed class AiTextSummaryImporter(AiImportContext context) : AiImporte
             {
                 builder.Append("\n\n");
             }
+            else if (previousType.HasValue)
+            {
+                builder.Append("\n");
+            }
 
             // Append the content lines
             builder.Append(string.Join("\n", output.Content));
