@@ -17,6 +17,7 @@ namespace ElbeLia.Ai.SidePanel;
 internal class AiPanelDialog : MetroDialog
 {
     private static AiPanelDialog instance;
+    private static bool opening;
     private AiHostApi api;
     private System.ComponentModel.IContainer components;
     private PanelEx panelHost;
@@ -38,16 +39,25 @@ internal class AiPanelDialog : MetroDialog
     /// </summary>
     public static async Task<bool> ShowDialogModeAsync(SidePanelBase control, string title, AiHostApi api, Form parentWindow)
     {
-        // Only one dialog may exist at a time; the static field is the guard and also the target
-        // of CloseDialogMode.
-        if (instance != null)
+        // Only one dialog may exist at a time; the static fields are the guard and instance is also
+        // the target of CloseDialogMode.
+        if (instance != null || opening)
         {
             return false;
         }
 
         var aiConnectionHelper = ContainerFactoryBase.Container.Resolve<IAiConnectionHelper>();
-        var connected = await aiConnectionHelper.EnsureInternetConnectionAsync(false, true)
-            .ConfigureAwait(true);
+        bool connected;
+        opening = true;
+        try
+        {
+            connected = await aiConnectionHelper.EnsureInternetConnectionAsync(false, true)
+                .ConfigureAwait(true);
+        }
+        finally
+        {
+            opening = false;
+        }
 
         // With no connection no dialog is built, but the host API is still told the dialog closed
         // so it can reset its own state.
