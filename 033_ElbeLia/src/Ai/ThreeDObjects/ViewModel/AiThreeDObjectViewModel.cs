@@ -446,6 +446,7 @@ internal class AiThreeDObjectViewModel : NotifyPropertyChangedSource, IDisposabl
 			return;
 		}
 		IsLoading3D = true;
+		IThreeDObjectAsset previousAsset = GeneratedAsset;
 		// Setting PreviewLoaded to false also clears GeneratedAsset through its setter, which
 		// disables Insert while work runs; the asset itself is removed from the project only a few
 		// lines below.
@@ -455,9 +456,9 @@ internal class AiThreeDObjectViewModel : NotifyPropertyChangedSource, IDisposabl
 		{
 			// A model from an earlier run was already added to the project, so it is removed
 			// before a new one replaces it.
-			if (GeneratedAsset != null)
+			if (previousAsset != null)
 			{
-				ProjectProvider.Current.Assets.Remove(GeneratedAsset);
+				ProjectProvider.Current.Assets.Remove(previousAsset);
 			}
 			AiConnect3DObjectResponse response;
 			if (isImageTo3DSelected)
@@ -630,8 +631,10 @@ internal class AiThreeDObjectViewModel : NotifyPropertyChangedSource, IDisposabl
 				}
 			}
 		}
-		catch (Exception)
+		catch (Exception ex)
 		{
+			ErrorMessage = AiResources.AiImageGenerateError;
+			Loggers.Ai3DObjects.LogError(ex, "GenerateImagesAsync - request or image load failed");
 		}
 		finally
 		{
@@ -732,7 +735,7 @@ internal class AiThreeDObjectViewModel : NotifyPropertyChangedSource, IDisposabl
 			// after it in the same drop or selection are not added either.
 			if (!IsUniqueImage(file))
 			{
-				return;
+				break;
 			}
 			ImportedImages.Add(new ImportedImage(file.FullName));
 		}
