@@ -268,7 +268,18 @@ namespace ElbeLia.Ai.Unwatermark
             // server answer.
             Action action = isUnrecoverable
                 ? OpenLearnMore
-                : () => jtf.RunAsync(onRetry).Forget();
+                : () => jtf.RunAsync(async () =>
+                {
+                    try
+                    {
+                        await onRetry().ConfigureAwait(false);
+                    }
+                    catch (Exception exception)
+                    {
+                        logger.Error(exception, "Failed to retry AI watermark removal");
+                        Zaldaren.JoinableTaskExtensions.Forget(errorReporter.SendSilentlyAsync(exception));
+                    }
+                }).Forget();
 
             backgroundJob.Update(
                 BackgroundJobStatus.Failed,
