@@ -104,8 +104,8 @@ namespace ElbeLia.Ai.Writer.TextConversion
         /// </summary>
         private static void NormalizeNestedBlockNodes(HtmlNode node, string nestedBlockElementName)
         {
-            // The "//" path searches from the document root, not from the node that is passed in.
-            var nodesWithNestedBlocks = node.SelectNodes("//span[" + nestedBlockElementName + "]");
+            // The path searches the node that is passed in and its descendants only.
+            var nodesWithNestedBlocks = node.SelectNodes("descendant-or-self::span[" + nestedBlockElementName + "]");
             if (nodesWithNestedBlocks is null)
             {
                 return;
