@@ -76,7 +76,7 @@ namespace ElbeLia.Ai.Writer.TextConversion
                                 ListType = type
                             };
 
-            var indentSize = listStyle == ListStyles.NumberedAsArabic ? NumberedListIndent : BulletedListIndent;
+            var indentSize = baseListStyle == ListStyles.NumberedAsArabic ? NumberedListIndent : BulletedListIndent;
 
             // A positive font size replaces the fixed indent: 1.5× for bullets and 3× for numbers,
             // truncated. For example, font size 12 gives 18 and 36.
