@@ -340,6 +340,20 @@ internal partial class AiWriterWindow
         CefBrowser.MenuHandler = GetMenuHandler(CefBrowser);
         CefBrowser.KeyboardHandler = new CustomKeysHandler(
             (AiWriterWindowViewModel)DataContext);
+        EventHandler<FrameLoadEndEventArgs> onInitialLoadEnd = null;
+        onInitialLoadEnd = (_, args) =>
+        {
+            if (!args.Frame.IsMain)
+            {
+                return;
+            }
+
+            CefBrowser.FrameLoadEnd -= onInitialLoadEnd;
+            // Content that changed before the browser was ready was skipped by UpdateContent, so
+            // the saved initial content is written once the initial HTML has loaded.
+            UpdateContent(initialContent);
+        };
+        CefBrowser.FrameLoadEnd += onInitialLoadEnd;
         CefBrowser.LoadHtml(
             "<html><head><style> * {\r\n" +
             "color: black !important;\r\n" +
@@ -353,9 +367,6 @@ internal partial class AiWriterWindow
             "}\r\n" +
             "}</style></head><body></body></html>",
             encode: false);
-        // Content that changed before the browser was ready was skipped by UpdateContent, so the
-        // saved initial content is written here.
-        UpdateContent(initialContent);
     }
 
     private IContextMenuHandler GetMenuHandler(IWebBrowser chromiumWebBrowser) => new DisabledContextMenuHandler();
