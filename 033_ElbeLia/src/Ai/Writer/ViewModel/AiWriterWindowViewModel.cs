@@ -484,7 +484,7 @@ internal sealed class AiWriterWindowViewModel : NotifyPropertyChangedSource, IPr
     {
         string selectedText = textPane.Document.Selection.Text;
         int leadingWhitespace = selectedText.Length - selectedText.TrimStart().Length;
-        int trailingWhitespace = selectedText.Length - selectedText.TrimEnd().Length;
+        int trailingWhitespace = selectedText.TrimStart().Length - selectedText.Trim().Length;
         if (leadingWhitespace != 0 || trailingWhitespace != 0)
         {
             textPane.Select(textPane.Document.Selection.Start + leadingWhitespace, selectedText.Length - leadingWhitespace - trailingWhitespace);
