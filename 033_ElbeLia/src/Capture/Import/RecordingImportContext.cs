@@ -86,11 +86,10 @@ namespace ElbeLia.Capture.Import
         /// </summary>
         public void Begin()
         {
-            // When called off the UI thread only the story is created by marshalling; the
-            // remaining steps run solely on the UI-thread path.
+            // When called off the UI thread the whole method re-enters itself on the UI thread.
             if (ProgramState.MainForm.InvokeRequired)
             {
-                ProgramState.MainForm.Invoke(new EmptyParamHandler(CreateStoryContext));
+                ProgramState.MainForm.Invoke(new EmptyParamHandler(Begin));
             }
             else
             {
