@@ -81,7 +81,14 @@ public class AccessibilityCheckerCommand : BaseCommand, IAccessibilityCheckerCou
         {
             // Cancels a running count and waits for it so it does not keep reading a project that
             // is closing or being disposed.
-            cancellationTokenSource?.Cancel();
+            try
+            {
+                cancellationTokenSource?.Cancel();
+            }
+            catch (ObjectDisposedException)
+            {
+                // The calculation finished and released its source, so there is nothing to cancel.
+            }
             calculateAndUpdateTask?.Join();
         });
         // Clearing the flag on load and close lets each newly opened project trigger alt-text
