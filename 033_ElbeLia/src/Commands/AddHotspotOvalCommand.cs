@@ -37,9 +37,12 @@ public sealed class AddHotspotOvalCommand : BaseCommand
         var slide = ProjectProvider.CurrentSlideBase;
         if (slide != null)
         {
-            // This assumes a hotspot interaction exists; if there is none, hi is null and the
-            // Initialize and AddHotspotChoice calls fail.
+            // Nothing is inserted when there is no current hotspot interaction.
             var hi = AddHotspotChoiceCommand.GetCurrentHotspotInteraction();
+            if (hi == null)
+            {
+                return;
+            }
             // The undo group is handed to the stage through the event args rather than disposed
             // here, so it stays open for the stage to finish.
             e.UndoGroup = UndoManager.BeginUndoGrouping(Resources.InsertHotSpot);
