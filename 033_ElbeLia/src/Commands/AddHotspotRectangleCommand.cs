@@ -36,9 +36,12 @@ public sealed class AddHotspotRectangleCommand : BaseCommand
         var slide = ProjectProvider.CurrentSlideBase;
         if (slide != null)
         {
-            // This assumes a hotspot interaction exists on the slide; hi is not null-checked
-            // before it is used.
+            // Nothing is inserted when the slide has no hotspot interaction.
             var hi = AddHotspotChoiceCommand.GetCurrentHotspotInteraction();
+            if (hi == null)
+            {
+                return;
+            }
 
             // The undo group is stored on the event args rather than disposed here, so it stays
             // open while the stage completes the insert.
