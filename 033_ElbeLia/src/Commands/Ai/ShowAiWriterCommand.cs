@@ -155,8 +155,11 @@ internal class ShowAiWriterCommand : AsyncBaseCommand
 		if (!(await TryLaunchWriterChatAsync(WriterChatRequest.EditTextFromToolbar, values).ConfigureAwait(continueOnCapturedContext: true)))
 		{
 			string initialPrompt = ExtractInitialPrompt(values);
-			// Without a shape to anchor to, the window opens at the current mouse position.
-			await AiWriterWindow.ShowWindowAsync(MainForm.Handle, (Zaldaren.Text.Forms.TextPane)SlideView.InplaceEditor.Control, System.Windows.Forms.Cursor.Position, initialPrompt).ConfigureAwait(continueOnCapturedContext: true);
+			Zaldaren.Text.Forms.TextPane textPane = values?.OfType<Zaldaren.Text.Forms.TextPane>().FirstOrDefault() ?? (Zaldaren.Text.Forms.TextPane)SlideView.InplaceEditor.Control;
+			RectangleF? bounds = ExtractBounds(values);
+			// Without bounds to anchor to, the window opens at the current mouse position.
+			Point screenLocation = bounds.HasValue ? SlideView.Stage.PointToScreen(SlideView.Stage.StageToClient(Point.Round(new PointF(bounds.Value.X + bounds.Value.Width / 2f, bounds.Value.Y + bounds.Value.Height / 2f)))) : System.Windows.Forms.Cursor.Position;
+			await AiWriterWindow.ShowWindowAsync(MainForm.Handle, textPane, screenLocation, initialPrompt).ConfigureAwait(continueOnCapturedContext: true);
 		}
 	}
 
