@@ -60,11 +60,11 @@ namespace ElbeLia.Commands.FormViewCommands
                 {
                     foreach (IQuiz quiz in story.QuizManager.GetQuizzes())
                     {
-                        // A quiz whose result slide no longer resolves is skipped, so it adds
-                        // neither an item nor height.
+                        // A quiz whose result slide no longer resolves, or whose results are not
+                        // its questions, is skipped, so it adds neither an item nor height.
                         ISlide relatedSlide = StoryFile.CurrentProject.GetSlide(quiz.ResultSlideGuid);
 
-                        if (relatedSlide != null)
+                        if (relatedSlide != null && quiz.ResultsMode == QuizResultsMode.Questions)
                         {
                             RibbonResultSlideComboItem comboItem = new RibbonResultSlideComboItem(relatedSlide);
                             // Tracks the widest item text, but the size set below uses
