@@ -12,10 +12,20 @@ namespace ElbeLia.Commands
     /// </summary>
     public sealed class MousePathCurved : BaseCommand
     {
+        private bool _syncingCheck;
+
         internal MousePathCurved()
         {
             Events = Events | ProjectEvent.ShapeSelectionChanged;
-            Checked = true;
+            _syncingCheck = true;
+            try
+            {
+                Checked = true;
+            }
+            finally
+            {
+                _syncingCheck = false;
+            }
         }
 
         public override string Text => Properties.Resources.AndMousePathCurved;
@@ -37,6 +47,8 @@ namespace ElbeLia.Commands
         /// </summary>
         protected override void OnCheckChanged(EventArgs e)
         {
+            if (_syncingCheck)
+                return;
             Execute();
         }
 
