@@ -19,9 +19,9 @@ public sealed class RedoCommand : Zaldaren.Design.Commands.RedoCommand
 
         // The form view is notified before and after the base redo so that its controls match the
         // changed project.
-        FormView.Instance.NotifyBeforeUndoRedo(true);
+        FormView.Instance?.NotifyBeforeUndoRedo(true);
         base.OnExecute(values);
-        FormView.Instance.NotifyUndoRedo(true);
+        FormView.Instance?.NotifyUndoRedo(true);
     }
 
     protected override void OnUpdate()
