@@ -64,12 +64,12 @@ namespace ElbeLia.Commands
 
             if ((sound != null) && (shape != null))
             {
-                // Exactly one selected time layer is required, and the first layer context must be
+                // Exactly one selected time layer is required, and the selected layer context must be
                 // a sound layer.
                 var selected = shape.TimeLayerContexts.FindAll(item => item.Layer.Selected);
-                // AsReadOnly()[0] throws on an empty list, but that cannot happen here because the
+                // selected[0] throws on an empty list, but that cannot happen here because the
                 // count check runs first and the && stops evaluation.
-                Visible = selected.Count == 1 && shape.TimeLayerContexts.AsReadOnly()[0] is ISoundTimeLayerContext;
+                Visible = selected.Count == 1 && selected[0] is ISoundTimeLayerContext;
             }
             else
             {
