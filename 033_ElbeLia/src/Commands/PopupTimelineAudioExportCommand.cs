@@ -64,12 +64,12 @@ namespace ElbeLia.Commands
 
             if ((sound != null) && (shape != null))
             {
-                // Exactly one selected time layer is required, and the first layer context must be
+                // Exactly one selected time layer is required, and that selected layer context must be
                 // a sound layer.
                 var selected = shape.TimeLayerContexts.FindAll(item => item.Layer.Selected);
                 // Indexing [0] is reached only after the count check passes, so the list is never
                 // empty at that point.
-                Visible = selected.Count == 1 && shape.TimeLayerContexts.AsReadOnly()[0] is ISoundTimeLayerContext;
+                Visible = selected.Count == 1 && selected[0] is ISoundTimeLayerContext;
             }
             else
             {
