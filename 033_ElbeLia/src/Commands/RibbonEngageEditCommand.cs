@@ -40,8 +40,8 @@ namespace ElbeLia.Commands
 			// Does nothing unless exactly one Engage shape with an asset is selected.
 			if (shape != null && shape.EngageAsset != null)
 			{
-				// If no ".intr" file is found, fileName stays the unzip folder path and that path
-				// is what gets copied.
+				// If no ".intr" file is found, fileName stays the unzip folder path and nothing
+				// is exported.
 				string fileName = shape.EngageAsset.UnzipToTempFolder();
 
 				foreach (string file in Directory.GetFiles(fileName))
@@ -52,6 +52,8 @@ namespace ElbeLia.Commands
 						break;
 					}
 				}
+
+				if (!File.Exists(fileName)) return;
 
 				// Filter index 2 preselects the second filter entry; the title drops the mnemonic
 				// and any "...".
