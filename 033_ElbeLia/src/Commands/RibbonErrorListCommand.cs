@@ -28,7 +28,7 @@ namespace ElbeLia.Commands
 			Events |= ProjectEvent.CurrentProjectChanged;
 			// Closes the window when the project is switched, so it never lists another project's
 			// errors.
-			ProjectFile.CurrentProjectChanged += (_, _) => errorListViewWindow?.Close();
+			ProjectFile.CurrentProjectChanged += ProjectFileOnCurrentProjectChanged;
             // A language change re-runs the update, because visibility depends on the project's
             // languages.
             languagesChangedSubscription = Zaldaren.ApplicationDispatcher.Messages
@@ -44,6 +44,12 @@ namespace ElbeLia.Commands
         {
             base.Dispose(disposing);
             languagesChangedSubscription.Dispose();
+            ProjectFile.CurrentProjectChanged -= ProjectFileOnCurrentProjectChanged;
+        }
+
+        private void ProjectFileOnCurrentProjectChanged(object sender, EventArgs eventArgs)
+        {
+            errorListViewWindow?.Close();
         }
 
         public override IFeature Feature => Features.Localization;
