@@ -72,8 +72,6 @@ public class RibbonMyCapturesCommand : AsyncBaseCommand, IRibbonPopupCommand
     {
         Enabled = StoryFile.CurrentProject != null && !Locked && View != (int)ZaldarenView.Recording;
         Visible = true;
-        // This assignment overrides the computed value, so the command always ends up enabled.
-        Enabled = true;
     }
 
     public IRibbonPopup Popup
