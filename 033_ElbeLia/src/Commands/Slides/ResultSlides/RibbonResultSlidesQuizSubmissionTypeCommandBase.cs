@@ -76,7 +76,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
 
                     // The provider is passed in so the quiz can use it while switching. It is
                     // disposed when the outer using ends.
-                    quiz.SetQuizSubmissionType( QuizSubmissionType, submitTriggerProvider );
+                    quiz.SetQuizSubmissionType( quizSubmissionType, submitTriggerProvider );
                 }
             }
         }
