@@ -51,7 +51,7 @@ namespace ElbeLia.Commands.Slides.ResultSlides
                 return;
             }
 
-            using ( IUndoGroup group = UndoManager.BeginUndoGrouping( Shared.Properties.Resources.StartTimer ) )
+            using ( IUndoGroup group = UndoManager.BeginUndoGrouping( ElbeLia.Properties.Resources.TimerFormat ) )
             {
                 group.Add( playerData );
 
