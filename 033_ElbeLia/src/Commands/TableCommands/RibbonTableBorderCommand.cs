@@ -274,7 +274,10 @@ internal sealed class RibbonTableBorderCommand : RibbonTableFormatCommandBase, I
                 {
                     var table = TableCommandContext.TableShape;
                     if (table is null)
+                    {
+                        item.Checked = false;
                         continue;
+                    }
 
                     // With nothing selected, the whole table is used to judge which inside options
                     // make sense.
