@@ -33,9 +33,9 @@ namespace ElbeLia.Commands.TableCommands
 
         protected override void OnUpdate()
         {
-            // Enabled only while a slide is being edited and no more than one table shape is
-            // selected.
-            Enabled = (EditingSlide) && !TableCommandContext.MultipleTableShapesSelected;
+            // Enabled only while a slide is being edited and a table shape, and no more than one,
+            // is selected.
+            Enabled = (EditingSlide) && TableCommandContext.TableShape != null && !TableCommandContext.MultipleTableShapesSelected;
         }
 
         protected abstract void OnCommandExecute(params object[] values);
