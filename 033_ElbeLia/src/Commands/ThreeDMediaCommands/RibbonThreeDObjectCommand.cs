@@ -50,7 +50,7 @@ public sealed class RibbonThreeDObjectCommand : BaseCommand, IRibbonPopupCommand
 
     protected override void OnExecute(params object[] values)
     {
-        var openFileDialog = new OpenFileDialog
+        using var openFileDialog = new OpenFileDialog
         {
             Filter = @"Binary GL Transmission Format (*.glb)|*.glb", 
             Multiselect = false
@@ -117,19 +117,19 @@ public sealed class RibbonThreeDObjectCommand : BaseCommand, IRibbonPopupCommand
             process.StartInfo = startInfo;
             process.Start();
 
-            // Stdout is read to the end before stderr. A converter that fills the stderr pipe
-            // first can block here.
+            // Stderr is drained in the background while stdout is read to the end, so neither
+            // pipe can fill up and block the converter.
+            var errorTask = process.StandardError.ReadToEndAsync();
             string output = process.StandardOutput.ReadToEnd();
-            string error = process.StandardError.ReadToEnd();
+            string error = errorTask.Result;
 
             // Both streams are already at end of file here, so this only collects the exit state.
             process.WaitForExit();
 
             Loggers.Object3d.LogInformation("Assimp.exe output: " + output);
 
-            // Success is judged only by empty stderr. The exit code is not checked, so a converter
-            // that exits nonzero without writing to stderr is still treated as success.
-            if (!string.IsNullOrEmpty(error))
+            // Success requires both an empty stderr and a zero exit code.
+            if (!string.IsNullOrEmpty(error) || process.ExitCode != 0)
             {
                 MessageBox.Show("Failed to load model:\n " + filePath);
                 Loggers.Object3d.LogError("Error running assimp.exe: " + error);
