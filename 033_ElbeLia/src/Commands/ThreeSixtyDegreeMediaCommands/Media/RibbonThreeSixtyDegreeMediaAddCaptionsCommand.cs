@@ -125,8 +125,12 @@ public class RibbonThreeSixtyDegreeMediaAddCaptionsCommand : ThreeSixtyDegreeMed
             }
         }
 
-        // Assumes the captionable asset and its variants are not null, unlike the checks in the
-        // flag case above.
+        // Media without variants has no language assets to update, as in the flag case above.
+        if (media.CaptionableMediaAsset?.Asset?.Variants == null)
+        {
+            return;
+        }
+
         foreach (var assetForLanguage in media.CaptionableMediaAsset.Asset.Variants.AssetGuids)
         {
             if (BaseCommand.Project.Assets.FindAsset(assetForLanguage.Value) is
