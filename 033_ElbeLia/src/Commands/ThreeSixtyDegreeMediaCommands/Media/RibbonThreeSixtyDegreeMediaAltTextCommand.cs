@@ -142,6 +142,14 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
                             media.SetAltTextForLanguage(associatedLanguage, dialog.PreviewAltText);
                         }
                     }
+                    else if (associatedLanguage == null)
+                    {
+                        media.AltText = string.Empty;
+                    }
+                    else
+                    {
+                        media.SetAltTextForLanguage(associatedLanguage, string.Empty);
+                    }
 
                     // Unlike alt text, the description is always written, even when it matches the
                     // asset value.
@@ -156,7 +164,7 @@ namespace ElbeLia.Commands.ThreeSixtyDegreeMediaCommands.Media
 
                     // The asset's own alt text is updated only when this marker is its sole
                     // consumer, so shared assets stay unchanged for others.
-                    if (media.Asset.HasAltText && media.Asset.Consumers.Count == 1)
+                    if (associatedLanguage == null && media.Asset.HasAltText && media.Asset.Consumers.Count == 1)
                     {
                         if (media.Asset is IMutableAsset mutableMediaAsset)
                         {
