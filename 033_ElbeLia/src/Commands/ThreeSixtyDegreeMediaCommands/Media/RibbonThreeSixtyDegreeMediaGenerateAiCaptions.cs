@@ -99,5 +99,7 @@ public class RibbonThreeSixtyDegreeMediaGenerateAiCaptions : ThreeSixtyDegreeMed
         {
             aiGeneratorSubscription?.Dispose();
         }
+
+        base.Dispose(disposing);
     }
 }
