@@ -129,6 +129,8 @@ internal sealed class RibbonThreeSixtyDegreeMediaMarkerIconCommand : ThreeSixtyD
             foreach (var iconButtonKeyValuePair in customGalleryIcons)
             {
                 gallery.Items.Remove(iconButtonKeyValuePair.Value);
+                iconButtonKeyValuePair.Value.Activate -= OnIconGalleryButtonClicked;
+                iconButtonKeyValuePair.Value.Dispose();
             }
             customGalleryIcons.Clear();
         }
