@@ -41,8 +41,11 @@ public class TimeManagerPropertiesCommand : BaseCommand
         // handler finds nothing to release.
         if (_slideLayerPropertiesForm != null)
         {
+            _slideLayerPropertiesForm.Closed -= SlideLayerPropertiesFormOnClosed;
             _slideLayerPropertiesForm?.Dispose();
             _slideLayerPropertiesForm = null;
+            _presenter?.Dispose();
+            _presenter = null;
         }
         base.Dispose(disposing);
     }
