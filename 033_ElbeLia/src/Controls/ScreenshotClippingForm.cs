@@ -117,7 +117,11 @@ namespace ElbeLia.Controls
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
-            screenshot = screenshotClipper.ClipDesktopImage(CaptureBounds);
+            if (capturing == true && e.Button == MouseButtons.Left)
+            {
+                screenshot?.Dispose();
+                screenshot = screenshotClipper.ClipDesktopImage(CaptureBounds);
+            }
             base.OnMouseUp(e);
             if (capturing == true)
             {
