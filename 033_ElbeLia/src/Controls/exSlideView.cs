@@ -712,6 +712,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
 
                 try
                 {
+                    bool leavingForm = SlideViewMode == SlideViewMode.Form;
                     slideviewmode = value;
 
                     if (value == SlideViewMode.Form && FormViewControl is not null)
@@ -724,6 +725,18 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
                     }
                     else if (value == SlideViewMode.ThreeSixtyDegreeMediaEditor)
                     {
+                        if (leavingForm && FormViewControl is not null)
+                        {
+                            FormViewControl.Hide();
+                            Stage.Show();
+                            Stage.BringToFront();
+                            if (timelinewasminimized is { } wasMinimized)
+                            {
+                                TimelineMinimized = wasMinimized;
+                            }
+                            timelinewasminimized = null;
+                        }
+
                         if (threeSixtyDegreeMediaEditorUiPendingOperation == ThreeSixtyDegreeMediaEditorUiOperation.Setup)
                         {
                             SetupThreeSixtyDegreeMediaEditorUi();
@@ -742,6 +755,7 @@ public sealed class exSlideView : SlideView, ISlideCommandsProvider
                             {
                                 TimelineMinimized = timelineMinimized;
                             }
+                            timelinewasminimized = null;
                         }
                         
                         if (threeSixtyDegreeMediaEditorUiPendingOperation == ThreeSixtyDegreeMediaEditorUiOperation.Teardown)
