@@ -207,14 +207,17 @@ public sealed class CrashDetection : IDisposable
             {
                 logger.Information("Reading session file: {sessionFile}", sessionFile);
 
-                // If reading or parsing throws, the exception propagates out of TryDetect after
-                // the finally block deletes the file. The remaining files in the list aren't
-                // processed this run but stay on disk for the next start.
+                // If reading or parsing throws, the exception is logged and the finally block
+                // deletes the file. The remaining files in the list are still processed.
                 string sessionFileContents = File.ReadAllText(sessionFile);
                 (string sessionId, Version version) = ParseSessionFileContents(sessionFileContents);
 
                 SendAnalytics(sessionId, version);
                 logger.Information("Session crashed: {sessionData}", (sessionId, version));
+            }
+            catch (Exception exception)
+            {
+                logger.Error(exception, "Unable to read session file: {sessionFile}", sessionFile);
             }
             finally
             {
