@@ -27,6 +27,7 @@ namespace ElbeLia.Engagement
             Loaded += (_, _) =>
             {
                 ViewModel = (EngagementViewModel)DataContext;
+                hostApi?.Dispose();
                 hostApi = new EngagementHostApi(
                     CefBrowser,
                     ViewModel,
@@ -46,7 +47,7 @@ namespace ElbeLia.Engagement
         /// </summary>
         public void Dispose()
         {
-            hostApi.Dispose();
+            hostApi?.Dispose();
         }
 
         protected override void Initialize()
