@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Windows.Input;
@@ -174,7 +175,7 @@ internal sealed class EngagementViewModel : BrowserControlViewModelBase
         var updateJson = JsonSerializer.Serialize(new EngagementData
         {
             Name = _createEngagementData.Name,
-            DismissedAt = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ")
+            DismissedAt = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", CultureInfo.InvariantCulture)
         });
 
         _api
