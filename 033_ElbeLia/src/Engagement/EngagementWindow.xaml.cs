@@ -140,7 +140,7 @@ internal partial class EngagementWindow : IDisposable
             // Frame 2 skips this method and its direct caller, so it names the caller's caller.
             // Adding a wrapper layer moves the frame.
             var frame = new StackFrame(2);
-            var type = frame.GetMethod()?.DeclaringType?.ReflectedType;
+            var type = frame.GetMethod()?.DeclaringType;
 
             // Walks up to the outermost type so nested and compiler-generated classes report their
             // containing class.
