@@ -131,9 +131,9 @@ namespace ElbeLia.FontUsage
                 }
 
                 // A larger depth means more levels between focus and the stop, so the stop is a
-                // higher ancestor. The comparison keeps the largest depth.
+                // higher ancestor. The comparison keeps the smallest depth.
                 var depth = GetTreeDepth(stopObject, focusedElement);
-                if (depth > deepestDepth)
+                if (deepestIndex < 0 || depth < deepestDepth)
                 {
                     deepestDepth = depth;
                     deepestIndex = i;
