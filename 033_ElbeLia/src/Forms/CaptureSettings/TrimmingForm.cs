@@ -381,7 +381,7 @@ public sealed class TrimmingForm : BaseDialogForm
         IActionContainer container = (IActionContainer)comboBoxSelectSlide.SelectedItem;
         if (container != null)
         {
-            if (ActionData != container)
+            if (ActionContainer != container)
             {
                 ActionContainer = container;
                 var containers = container.GetActionContainers();
@@ -440,7 +440,7 @@ public sealed class TrimmingForm : BaseDialogForm
                 {
                     // Start and end frames only exist in animation mode, so Ctrl+Up/Down does
                     // nothing otherwise, but the key is still consumed.
-                    if (ActionContainer.ShowAnimation)
+                    if (ActionData.ShowAnimation)
                     {
                         radioButtonStartFrame.Checked = true;
                     }
@@ -454,7 +454,7 @@ public sealed class TrimmingForm : BaseDialogForm
             case Keys.Down:
                 if (ctrlKeyModifier)
                 {
-                    if (ActionContainer.ShowAnimation)
+                    if (ActionData.ShowAnimation)
                     {
                         radioButtonEndFrame.Checked = true;
                     }
