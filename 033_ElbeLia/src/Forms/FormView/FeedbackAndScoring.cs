@@ -175,10 +175,10 @@ namespace ElbeLia.Forms.FormView
 
                     if (scoringApplicable)
                     {
-                        // A graded freeform question shows the survey display panel next to the
-                        // scoring panel, and attempts are disabled for it. Other freeform score
-                        // types show the graded display panel instead.
-                        if (interaction.ScoreType == InteractionScoreType.Graded)
+                        // A freeform question that is not graded shows the survey display panel
+                        // next to the scoring panel, and attempts are disabled for it. A graded
+                        // freeform question shows the graded display panel instead.
+                        if (interaction.ScoreType != InteractionScoreType.Graded)
                         {
 
                             scoringAllowed = false;
