@@ -235,7 +235,10 @@ namespace ElbeLia.Forms.FormView
                 {
                     soundFile.FileName = filename;
                     if (string.IsNullOrEmpty(soundFile.FileName))
+                    {
                         audioControl.OriginalFileName = string.Empty;
+                        originalFileName = string.Empty;
+                    }
                     soundFile.OriginalFileName = originalFileName;
                 }
             }
@@ -495,11 +498,13 @@ namespace ElbeLia.Forms.FormView
         
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            // Enter presses OK unless focus is in the text box, where it inserts a line. It still
-            // falls through to the base handling afterwards.
-            if (keyData == Keys.Enter && !richTextBoxCorrect.ContainsFocus)
+            // Enter presses OK unless focus is in the text box, where it inserts a line, or on
+            // another button, which handles Enter itself. Once OK is pressed the key is consumed.
+            if (keyData == Keys.Enter && !richTextBoxCorrect.ContainsFocus &&
+                (okButton.ContainsFocus || !(ActiveControl is IButtonControl)))
             {
                 okButton.PerformClick();
+                return true;
             }
 
             if (keyData == (Keys.Control | Keys.I) && Zaldaren.Design.UI.Ribbon.FormatterContext.TextEditor != null)
