@@ -335,7 +335,7 @@ namespace ElbeLia.Forms.FormView
 
                     if (this.questioncontrol.MinimumSize.Height > this.Height - (FormView.padding * 2) - scrollheight)
                     {
-                        top = (this.Height - this.questioncontrol.MinimumSize.Height) / 2 - scrollheight;
+                        top = (this.Height - this.questioncontrol.MinimumSize.Height - scrollheight) / 2;
                         if (top < 0)
                         {
                             this.questioncontrol.Dock = DockStyle.Top;
