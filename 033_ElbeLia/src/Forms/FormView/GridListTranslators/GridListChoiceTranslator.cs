@@ -323,7 +323,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
         #region Public Properties
 
         // Used by dragdrop matching text
-        public string MatchingText => (string)glivMatchingText.Value;
+        public string MatchingText => glivMatchingText.Value as string;
 
         public bool Checked
         {
