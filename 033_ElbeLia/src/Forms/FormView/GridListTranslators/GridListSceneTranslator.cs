@@ -78,6 +78,11 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                         {
                             // Assumes every row is a GridListSlideTranslator. Subclasses must
                             // create rows derived from it.
+                            if (cnt >= items.Count)
+                            {
+                                rebuild = true;
+                                break;
+                            }
                             GridListSlideTranslator t = (GridListSlideTranslator)items[cnt];
                             t.ShowSlideNumbers = ShowSlideNumbers;
                             if (t.Slide != slide)
@@ -88,6 +93,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                             cnt++;
                         }
                     }
+                    rebuild = rebuild || cnt != items.Count;
                 }
 
 
