@@ -48,7 +48,7 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
         private bool thumbnaildirty = true;
 
         /// <summary>
-        /// Subscribes when a new slide is set. The old slide's handler is not removed here.
+        /// Subscribes when a new slide is set and removes the handler from the old slide.
         /// </summary>
         public ISlide Slide
         {
@@ -61,6 +61,10 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
             {
                 if (slide != value)
                 {
+                    if (slide != null)
+                    {
+                        slide.ThumbnailChanged -= SlideThumbnailChanged;
+                    }
                     slide = value;
                     if (slide != null)
                     {
@@ -320,10 +324,12 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                 if (displayimage == null || thumbnaildirty)
                 {
                     im = DisplayImage;
+                    bool pending = result != null;
                     GetThumbnail();
-                    // Cleared when the request is issued, not when it completes. A change that
-                    // arrives during the fetch marks the image dirty again.
-                    thumbnaildirty = false;
+                    // Cleared when the request is issued, not when it completes, and kept while an
+                    // earlier request is outstanding. A change that arrives during the fetch marks
+                    // the image dirty again.
+                    thumbnaildirty = thumbnaildirty && pending;
                 }
                 else
                 {
@@ -433,10 +439,14 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
         }
 
         /// <summary>
-        /// Disposes the thumbnail. The slide event handler stays attached.
+        /// Disposes the thumbnail and detaches the slide event handler.
         /// </summary>
         protected override void DisposeManagedResources()
         {
+            if (slide != null)
+            {
+                slide.ThumbnailChanged -= SlideThumbnailChanged;
+            }
             if (displayimage != null)
             {
                 displayimage.Dispose();
