@@ -361,6 +361,8 @@ internal sealed class HotspotInteractionPanel : Panel
         createmode = HotspotCreateMode.None;
         CommitCreateMode();
         CommitMoveResize();
+        creatingfreeform = false;
+        freeformpoints.Clear();
     }
 
     protected override void OnMouseDown(MouseEventArgs e)
@@ -512,6 +514,7 @@ internal sealed class HotspotInteractionPanel : Panel
                 // start itself.
                 if (freeformpoints.Count > 2 && IsCloseToStart(downpoint))
                 {
+                    creatingfreeform = false;
                     CommitCreateMode();
                 }
             }
@@ -547,9 +550,8 @@ internal sealed class HotspotInteractionPanel : Panel
 
         if (createmode != HotspotCreateMode.None)
         {
-            // Bounds is in parent coordinates but e.Location is client-relative, so the test only
-            // matches when the panel is placed at the parent's origin.
-            if (Bounds.Contains(e.Location))
+            // e.Location is client-relative, so it is tested against the client rectangle.
+            if (ClientRectangle.Contains(e.Location))
             {
                 if (downpoint != Point.Empty)
                 {
@@ -588,7 +590,7 @@ internal sealed class HotspotInteractionPanel : Panel
                     {
                         // Width must be worked out from the old X before X is moved. Swapping
                         // these two lines would compute the width from the new left edge.
-                        movesizerect.Width = rect.Right - e.X - dragpoint.X;
+                        movesizerect.Width = rect.Right - e.X + dragpoint.X;
                         movesizerect.X = e.X - dragpoint.X;
 
                         movesizerect.Height = rect.Bottom - e.Y - dragpoint.Y;
@@ -649,7 +651,7 @@ internal sealed class HotspotInteractionPanel : Panel
                 {
                     if (rotation == 0)
                     {
-                        movesizerect.Width = rect.Right - e.X - dragpoint.X;
+                        movesizerect.Width = rect.Right - e.X + dragpoint.X;
                         movesizerect.X = e.X - dragpoint.X;
                         movesizerect.Height = e.Y - (dragpoint.Y - rect.Height) - rect.Top;
                     }
@@ -1114,7 +1116,7 @@ internal sealed class HotspotInteractionPanel : Panel
                 // coordinates above short.MaxValue. The raw points are mapped from their own
                 // bounds onto rect, so the bounds of the drawn path match rect.
                 Rectangle finalBounds = GetFreeformRect(fullPointList);
-                using Matrix matrixScale = g.Transform;
+                using Matrix matrixScale = new();
                 // A straight horizontal or vertical freeform line has a zero-width or zero-height
                 // finalBounds, which makes this scale infinite. The outer try/catch then swallows
                 // whatever fails further on.
