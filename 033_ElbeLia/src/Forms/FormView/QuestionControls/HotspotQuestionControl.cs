@@ -37,6 +37,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         private bool isfreeform;
         private bool skipped;
         private bool updating;
+        private readonly object thumbLock = new object();
 
         private System.ComponentModel.IContainer components;
         private Zaldaren.Windows.Forms.Metro.MetroComboBox comboBoxSubmit;
@@ -631,6 +632,11 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
         private void wt_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                System.Diagnostics.Trace.TraceError(e.Error.ToString());
+            }
+
             ((System.ComponentModel.BackgroundWorker)sender).Dispose();
         }
 
@@ -643,17 +649,20 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// Regenerates the thumbnail on a BackgroundWorker thread. If a render is already running,
         /// the request is only flagged in skipped and replayed once the current render finishes, so
         /// overlapping requests collapse into a single extra render instead of stacking up. The
-        /// updating and skipped flags are plain fields with no lock around them.
+        /// updating flag is checked and set under a lock, so only one render runs at a time.
         /// </summary>
         private void UpdateThumbTask()
         {
-            if (this.updating)
+            lock (this.thumbLock)
             {
-                this.skipped = true;
-                return;
-            }
+                if (this.updating)
+                {
+                    this.skipped = true;
+                    return;
+                }
 
-            this.updating = true;
+                this.updating = true;
+            }
 
             try
             {
@@ -712,7 +721,10 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             }
             finally
             {
-                this.updating = false;
+                lock (this.thumbLock)
+                {
+                    this.updating = false;
+                }
             }
 
             // This runs after the finally block has cleared updating, so the recursive call can
