@@ -368,7 +368,10 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             {
                 // Clears the static reference so a disposed control is not reached through
                 // Instance.
-                Instance = null;
+                if (Instance == this)
+                {
+                    Instance = null;
+                }
                 menu?.Dispose();
                 menu = null;
                 imageMenu?.Dispose();
