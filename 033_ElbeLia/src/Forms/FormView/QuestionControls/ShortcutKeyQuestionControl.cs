@@ -53,8 +53,8 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         #region Public
 
         /// <summary>
-        /// Parameterless constructor leaves hotkey and label null, so OnLoad and Dispose would fail
-        /// on an instance made this way.
+        /// Parameterless constructor leaves hotkey and label null, so OnLoad would fail on an
+        /// instance made this way.
         /// </summary>
         public ShortcutKeyQuestionControl()
         {
@@ -139,8 +139,15 @@ namespace ElbeLia.Forms.FormView.QuestionControls
 
         private void DisposeControl()
         {
-            hotkey.Dispose();
-            label.Dispose();
+            if (hotkey != null)
+            {
+                hotkey.Dispose();
+            }
+
+            if (label != null)
+            {
+                label.Dispose();
+            }
         }
 
         protected override void Dispose(bool disposing)
