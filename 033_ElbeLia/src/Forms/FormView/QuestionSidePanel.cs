@@ -121,6 +121,11 @@ namespace ElbeLia.Forms.FormView
             }
 
             this.panelTop.Visible = true;
+            if (this.currentviewsupportsthumbnail)
+            {
+                this.panelThumbHost.Visible = true;
+            }
+
             this.UpdateToggleSelection();
         }
 
