@@ -87,6 +87,16 @@ public sealed class ThumbnailPanel : PanelEx
 
         if (slide is null)
         {
+            lock (SyncRoot)
+            {
+                if (Slide is not null)
+                {
+                    Slide.Cancel(thumbnailResult!);
+                    Slide = null;
+                    thumbnailResult = null;
+                }
+            }
+
             var oldValue = image;
             image = null;
             if (oldValue is not null)
@@ -154,7 +164,7 @@ public sealed class ThumbnailPanel : PanelEx
             // the Bitmap copy keeps the image alive after that.
             using (thumbnailProvider)
             {
-                if (IsDisposed)
+                if (IsDisposed || Slide is null)
                 {
                     return;
                 }
