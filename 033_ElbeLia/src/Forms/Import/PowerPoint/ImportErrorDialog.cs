@@ -97,6 +97,7 @@ namespace ElbeLia.Forms.Import.PowerPoint
 
         private void comboBoxEx1_SelectedIndexChanged(object sender, EventArgs e)
         {
+            textBoxErrors.ResetForeColor();
             switch (comboBoxErrorType.SelectedIndex)
             {
                 case 0:
