@@ -26,6 +26,11 @@ namespace ElbeLia.Forms.InsertSceneSlide
             this.InitializeComponent();
             this.learnMoreLabel.Visible = true;
             this.Text = Properties.Resources.LinkToSlide;
+            this.Disposed += (sender, e) =>
+            {
+                this.PreviewImage?.Dispose();
+                this.PreviewImage = null;
+            };
         }
 
         /// <summary>
@@ -205,7 +210,11 @@ namespace ElbeLia.Forms.InsertSceneSlide
                 using (IThumbnail thumbnail = thumbnailFactory.GetThumbnail(193, this.thumbnailId))
                 {
                     if (thumbnail?.Image != null)
+                    {
+                        Image previousImage = this.PreviewImage;
                         this.PreviewImage = new Bitmap(thumbnail.Image);
+                        previousImage?.Dispose();
+                    }
                 }
             }
             this.ItemTitle = this.listView.SelectedItem.ToString();
