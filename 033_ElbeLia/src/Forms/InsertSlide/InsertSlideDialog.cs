@@ -92,7 +92,10 @@ namespace ElbeLia.Forms.InsertSlide
                     }
 
                     //save 
-                    Workspace.InsertSlideDefaultTab = insertSlidesTabDialog.SelectedTab.Text;
+                    if (insertSlidesTabDialog.SelectedTab != null && !(insertSlidesTabDialog.SelectedTab.InsertSlideTab is DrawFromBankTab))
+                    {
+                        Workspace.InsertSlideDefaultTab = insertSlidesTabDialog.SelectedTab.Text;
+                    }
 
                     return insertSlidesTabDialog.SlideCreateInfo;
                 }
