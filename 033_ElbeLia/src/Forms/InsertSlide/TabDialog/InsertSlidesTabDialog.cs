@@ -221,11 +221,11 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog
                     break;
             }
 
-            e.Cancel = cancel;
+            e.Cancel = e.Cancel || cancel;
 
             // Position and screen are saved only on an actual close, so a vetoed close leaves the
             // previous remembered placement untouched.
-            if (!cancel)
+            if (!e.Cancel)
             {
                 // These statics are shared by every instance, so the next dialog opened in the
                 // same process reopens at this rectangle.
@@ -688,6 +688,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog
                         Control buttons = selectedtab.InsertSlideTab.Buttons;
                         buttons.Enabled = true;
                         buttons.Dock = DockStyle.Fill;
+                        buttons.Show();
                         buttons.BringToFront();
 
                         selectedtab.InsertSlideTab.Activated();
