@@ -126,6 +126,15 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
         /// </summary>
         protected virtual void DisposeProviderMap()
         {
+            // The template content is kept across dialog openings by TemplatesTab, so it is not
+            // disposed here.
+            foreach (var pair in ImporterMap)
+            {
+                pair.Value.ContinuationError -= ProcessContinuationError;
+                if (pair.Key != ImportFileType.Template && pair.Value != importStory && pair.Value != importPowerPoint)
+                    pair.Value.Dispose();
+            }
+
             if (importStory != null)
             {
                 importStory.Dispose();
@@ -524,6 +533,9 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                         }
                         else
                         {                           
+                            if (DisposeProjectInfo)
+                                info.Dispose();
+
                             FailureResponse response =
                                 ShowErrorsSynchronous(error, MessageBoxIcon.Error, false,
                                                       CancelAction == ImportCancelAction.RestartWizard);
