@@ -234,15 +234,15 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Import
         }
 
         /// <summary>
-        /// Showing the panel again re-checks every question. This discards any include choices the
-        /// user made before the panel was hidden.
+        /// Showing the panel again repaints the question grid. The include choices the user made
+        /// before the panel was hidden are kept.
         /// </summary>
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
             if (Visible && gridList.Visible && currentViewMode == ViewMode.GridList)
             {
-                GridListToggleItemSelection(true);
+                gridList.Invalidate();
             }
         }
 
