@@ -510,7 +510,8 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             if (disposing)
             {
                 // Clears the static reference so Instance does not return a disposed panel.
-                instance = null;
+                if (instance == this)
+                    instance = null;
             }
             base.Dispose(disposing);
         }
