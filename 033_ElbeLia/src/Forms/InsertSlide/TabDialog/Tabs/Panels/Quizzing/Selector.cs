@@ -122,8 +122,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
                 }
                 return this.hoveredTab;
             }
-            // Hover is only ever set to a listed tab, so the highlight stays after the mouse
-            // leaves all tabs.
+            // Hover is set to a listed tab, or cleared by null when the mouse leaves all tabs.
             set
             {
                 if (this.tabs == null)
@@ -134,7 +133,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
                 if (this.hoveredTab != value)
                 {
                     var tab = this.tabs.Find(item => item.CompareTo(value) == 0);
-                    if (tab != null)
+                    if (tab != null || value == null)
                     {
                         this.hoveredTab = tab;
                         Invalidate();
@@ -206,6 +205,12 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             var t = HitTest(e.Location);
             this.HoveredTab = t;
 
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            this.HoveredTab = null;
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
