@@ -176,7 +176,8 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Quizzing
             base.OnMouseUp(e);
 
             var t = HitTest(e.Location);
-            this.SelectedTab = t;
+            if (t != null)
+                this.SelectedTab = t;
         }
 
         protected override void OnMouseLeave(EventArgs e)
