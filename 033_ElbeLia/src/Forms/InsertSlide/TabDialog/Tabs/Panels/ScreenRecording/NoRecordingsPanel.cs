@@ -50,8 +50,8 @@ public sealed class NoRecordingsPanel : BaseTab
         // Rounded halves keep the panel centred. For example, a 500-wide host and a 300-wide panel
         // give a Left of 100.
         control.Left = (int)Math.Round((float)(size.Width - control.Width) / 2);
-        // Top adds this control's own Top, so the offset from the parent's origin is included.
-        control.Top = this.Top + (int)Math.Round((float)(size.Height - control.Height) / 2);
+        // Top is measured from this control's client area, so no outer offset is added.
+        control.Top = (int)Math.Round((float)(size.Height - control.Height) / 2);
     }
 
     /// <summary>
