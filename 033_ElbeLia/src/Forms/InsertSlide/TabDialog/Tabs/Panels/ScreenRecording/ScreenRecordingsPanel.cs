@@ -524,7 +524,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording
             
             RecordingImportContext context = null;
 
-            if (recording != null) context = new RecordingImportContext(Recording, createSceneSettings);
+            if (recording != null) context = new RecordingImportContext(recording, createSceneSettings);
             else if (screenRecorder != null) context = new RecordingImportContext(screenRecorder, createSceneSettings);
 
             if(context != null)
@@ -574,18 +574,21 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.ScreenRecording
                     GetViewSettings();
                     ViewOptionsForm viewOptionsForm = new ViewOptionsForm(ViewSettings);
                     viewOptionsForm.ShowDialog(this);
+                    viewOptionsForm.Dispose();
                     SetViewSettings();
                     break;
                 case RecordingMode.Try:
                     GetTrySettings();
                     TryOptionsForm tryOptionsForm = new TryOptionsForm(TrySettings);
                     tryOptionsForm.ShowDialog(this);
+                    tryOptionsForm.Dispose();
                     SetTrySettings();
                     break;
                 case RecordingMode.Test:
                     GetTestSettings();
                     TestOptionsForm testOptionsForm = new TestOptionsForm(TestSettings);
                     testOptionsForm.ShowDialog(this);
+                    testOptionsForm.Dispose();
                     SetTestSettings();
                     break;
             }
