@@ -105,7 +105,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates
         void CenterControl(Control control, Size size)
         {
             control.Left = (int)Math.Round((double)(size.Width - control.Width) / 2);
-            control.Top = this.Top + (int)Math.Round((double)(size.Height - control.Height) / 2);
+            control.Top = (int)Math.Round((double)(size.Height - control.Height) / 2);
         }
 
 
