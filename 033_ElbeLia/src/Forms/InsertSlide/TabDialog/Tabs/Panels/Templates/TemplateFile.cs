@@ -97,10 +97,15 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs.Panels.Templates
                 PackageEnvelope envelope = PackageEnvelope.OpenReadOnly(path);
                 if (envelope != null)
                 {
-                    SetThumbnail(envelope.Properties.Thumbnail);
-                    // Not inside using, so an exception in SetThumbnail leaves the envelope
-                    // undisposed.
-                    envelope.Dispose();
+                    try
+                    {
+                        SetThumbnail(envelope.Properties.Thumbnail);
+                    }
+                    finally
+                    {
+                        // Disposed even when SetThumbnail throws.
+                        envelope.Dispose();
+                    }
                 }
             }
             else
