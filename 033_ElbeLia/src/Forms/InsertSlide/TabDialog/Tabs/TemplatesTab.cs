@@ -78,10 +78,11 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
         bool dirtyviews;
 
         /// <summary>
-        /// Null means the list must be rebuilt. The watcher clears it whenever a template file is
-        /// created, deleted or renamed.
+        /// Null means the list must be rebuilt. The watcher marks it stale whenever a template file is
+        /// created, deleted or renamed, and it is cleared on the next GetTemplates call.
         /// </summary>
         static List<TemplateFile> templates;
+        static volatile bool templatesChanged;
 
         public TemplatesTab()
             : base(new TemplateMainPanel(), new ImportButtons(Properties.Resources.ImportedTemplateContentName), null, Properties.Resources.TemplatesTab)
@@ -139,18 +140,20 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 
         protected override void UpdateProviderMap(ImportFileType importFileType)
         {
-            // The content is created once and stays subscribed to ProcessContinuationError for as
-            // long as the state lives.
+            // The content is created once and is subscribed to the current instance's
+            // ProcessContinuationError until UnBind.
             if (!ImporterMap.ContainsKey(importFileType) || _importState == null)
             {
                 // if we don't have a state or content, create one
                 if (_importState == null)
                 {
                     ImportContent content = new ImportContent(ImportFileType.Template, new ImportStory(false, false));
-                    content.ContinuationError += ProcessContinuationError;
 
                     _importState = new ImportState(content);
                 }
+
+                _importState.Content.ContinuationError -= ProcessContinuationError;
+                _importState.Content.ContinuationError += ProcessContinuationError;
 
                 ImporterMap[ImportFileType.Template] = _importState.Content;
             }
@@ -336,6 +339,11 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
 
             ClearTemplates();
 
+            if (_importState != null && _importState.Content != null)
+            {
+                _importState.Content.ContinuationError -= ProcessContinuationError;
+            }
+
             TemplateFolderChanged -= TemplateFolder_Changed;
         }
 
@@ -371,7 +379,7 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
                 TemplateFolderChanged(watcher, EventArgs.Empty);
             }
 
-            ClearTemplates();
+            templatesChanged = true;
         }
 
         void TemplateFolder_Changed(object sender, EventArgs e)
@@ -400,6 +408,12 @@ namespace ElbeLia.Forms.InsertSlide.TabDialog.Tabs
         internal static IList<TemplateFile> GetTemplates()
         {
             InitializeWatcher();
+
+            if (templatesChanged)
+            {
+                templatesChanged = false;
+                ClearTemplates();
+            }
 
             if (templates == null)
             {
