@@ -80,6 +80,7 @@ namespace ElbeLia.Forms.ProjectSize
 				spinButtonHeight.Value = value.Height;
 				spinButtonWidth.Value = value.Width;
 				checkBoxLock.Checked = true;   // This is done so that the UI reflects the current project's aspect ratio.
+				SetLockedAspectRatio();
 				updatingDefault = false;
 			}
 		}
