@@ -147,7 +147,7 @@ namespace ElbeLia.Forms.ProjectSize
 		private void OkButton_Click(object sender, EventArgs e)
 		{
 			// Setting DialogResult to None keeps the form open when validation fails.
-			okButton.DialogResult = projectSizeControl.Validate() ? DialogResult.OK : DialogResult.None;
+			DialogResult = projectSizeControl.Validate() ? DialogResult.OK : DialogResult.None;
 		}
 		#endregion Event Handlers
 
