@@ -164,9 +164,10 @@ namespace ElbeLia.Forms.SidePanels
             lock (this)
             {
 
-                // A new request is made when there is no usable thumbnail, it was made at another
-                // size, or a pending request asked for another size.
-                if (_thumb == null || !_thumb.IsValid || _thumb.PreferredSize != maxSize || (_result != null && (int)_result.AsyncState != maxSize))
+                // A new request is made when there is no usable thumbnail or it was made at another
+                // size, unless a request for this size is pending, or when a pending request asked
+                // for another size.
+                if ((_result == null || (int)_result.AsyncState != maxSize) && (_thumb == null || !_thumb.IsValid || _thumb.PreferredSize != maxSize || _result != null))
                 {
 
                     IThumbnailFactory factory = this.master as IThumbnailFactory;
@@ -234,13 +235,28 @@ namespace ElbeLia.Forms.SidePanels
                     newThumb.Dispose();
                 }
             }
-            // The combo box is redrawn even for a discarded result; the repaint then draws from
-            // the cached thumbnail.
+            // The combo box is redrawn even for a discarded result, unless the item has been
+            // disposed; the repaint then draws from the cached thumbnail.
+            if (this.asyncstate == null)
+            {
+                return;
+            }
             owner.Redraw();
         }
 
         public void Dispose()
         {
+            this.master.ThumbnailChanged -= (new EventHandler(master_ThumbnailChanged));
+            lock (this)
+            {
+                var factory = this.master as IThumbnailFactory;
+                if (_result != null && factory != null)
+                {
+                    factory.Cancel(_result);
+                }
+                _result = null;
+                asyncstate = null;
+            }
             if (_thumb != null)
             {
                 _thumb.Dispose();
