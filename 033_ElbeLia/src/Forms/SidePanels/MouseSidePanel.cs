@@ -22,11 +22,11 @@ namespace ElbeLia.Forms.SidePanels
 
         public void SetMouse(IMouseCursorShape mouse)
         {
-            // The field is set before the boxes. When it is null, the CheckedChanged handlers see
-            // no shape and write nothing back while the boxes are cleared.
-            this.mouse = mouse;
+            // The field is cleared before the boxes and set after them, so the CheckedChanged
+            // handlers see no shape and write nothing back while the boxes are updated.
+            this.mouse = null;
 
-            if (this.mouse == null)
+            if (mouse == null)
             {
                 this.checkBoxDoublieMouseSize.Checked = false;
                 this.checkBoxStraightPointerPath.Checked = false;
@@ -40,6 +40,8 @@ namespace ElbeLia.Forms.SidePanels
                 this.checkBoxStraightPointerPath.Checked = !mouse.PathCurved;
                 this.checkBoxReduceSpeed.Checked = mouse.CursorAccelerated;
             }
+
+            this.mouse = mouse;
         }
 
 
