@@ -84,17 +84,17 @@ namespace ElbeLia.Forms.SidePanels
             if (item != null && item.Scene is IScene scene)
             {
                 IQuestionBankScene newScene = exSceneFactory.CreateQuestionBankScene(null);
-                scene.Scenes.Add(newScene);
 
-                // The name starts from CopyOfX. If any entry in scene.Scenes already has that
+                // The name starts from CopyOfX. If any question bank already has that
                 // name, ignoring case, CopyXofX is tried with i = 1, 2, … until no entry matches.
                 string newname = String.Format(Resources.CopyOfX, scene.Name);
                 int i = 1;
-                while (scene.Scenes.Any(scene => scene.Name.ToLower() == newname.ToLower()))
+                while (NameExists(newname))
                 {
                     newname = String.Format(Resources.CopyXofX, i++, scene.Name);
                 }
                 newScene.Name = newname;
+                this.Story.QuizManager.QuestionBanks.Add(newScene);
 
                 // Slides go across one at a time. For each one, the source scene and slide are
                 // made current for Copy, then the new bank is made current for Paste. Afterwards
