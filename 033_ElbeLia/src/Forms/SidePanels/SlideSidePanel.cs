@@ -110,8 +110,8 @@ namespace ElbeLia.Forms.SidePanels
         public bool SubHeaderTextVisible
         {
             get { return slidegrouplabel.Visible; }
-            // The setter ignores the value it is given and always hides the label.
-            set { slidegrouplabel.Visible = false; }
+            // The setter shows or hides the label according to the value it is given.
+            set { slidegrouplabel.Visible = value; }
         }
 
         [Browsable(false)]
@@ -858,6 +858,7 @@ namespace ElbeLia.Forms.SidePanels
         private void SetUIForQuizSlide(IStorylineSlideBase xslide)
         {
             slidegrouplabel.Text = string.Format(Resources.PropertiesForX, xslide.DisplayName);
+            labelSlideNavigation.Text = Resources.SlideNavigationAndGestures;
 
             panelSlideAdvance.Visible = true;
             panelQuestionBank.Visible = false;
