@@ -162,11 +162,10 @@ namespace ElbeLia.Forms.SlideNumbers
                 }
                 set
                 {
-                    // The new state depends only on whether the group is fully checked now: a
-                    // fully checked group becomes all excluded, a partial or empty group becomes
-                    // all included. The value passed in is ignored, so callers toggle by reading
-                    // CheckState first.
-                    var includeInCounts = CheckState != CheckState.Checked;
+                    // The value passed in decides the new state: Unchecked excludes every child,
+                    // any other state includes them all. Callers toggle by reading CheckState
+                    // first.
+                    var includeInCounts = value != CheckState.Unchecked;
                     foreach (var slideData in children)
                     {
                         slideData.IncludeInCounts = includeInCounts;
@@ -431,7 +430,7 @@ namespace ElbeLia.Forms.SlideNumbers
         {
             // Uses the panel's full size at (0, 0) rather than the clip rectangle's position,
             // since the clip may be only part of the panel.
-            var rectangle = new Rectangle(Point.Empty, e.ClipRectangle.Size);
+            var rectangle = new Rectangle(Point.Empty, bottomPanel.ClientSize);
 
             using (var brush = new SolidBrush(MetroTheme.ColorTable.WindowBottomPanelColor))
             {
@@ -637,7 +636,7 @@ namespace ElbeLia.Forms.SlideNumbers
             if (index != highlightedRow)
             {
                 slidesListBox.Invalidate(slidesListBox.GetItemRectangle(index));
-                if (highlightedRow >= 0)
+                if (highlightedRow >= 0 && highlightedRow < slidesListBox.Items.Count)
                 {
                     slidesListBox.Invalidate(slidesListBox.GetItemRectangle(highlightedRow));
                 }
