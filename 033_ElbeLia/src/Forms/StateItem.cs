@@ -79,10 +79,10 @@ namespace ElbeLia.Forms
         {
             lock (_thumblocker)
             {
-                // A new request is needed when there is no valid thumbnail, when the cached one
-                // has a different size, or when a pending request is for a different size.
-                if (_thumb is not { IsValid: true } || _thumb.PreferredSize != maxSize ||
-                    _result != null && (int)_result.AsyncState != maxSize)
+                // A new request is needed when a pending request is for a different size, or,
+                // with none pending, when there is no valid thumbnail or it has a different size.
+                if (_result != null ? (int)_result.AsyncState != maxSize :
+                    _thumb is not { IsValid: true } || _thumb.PreferredSize != maxSize)
                 {
                     var factory = Source;
                     if (factory != null)
