@@ -341,7 +341,7 @@ namespace ElbeLia.Forms
                         var previousStateName = shapeState.Name;
                         var shapeInitialState = shapeState.Shape.InitialState;
 
-                        shapeState.Name = description;
+                        shapeState.Name = ShapeStateNameTranslator.CreateFromLocalName(description).Name;
                         
                         if (shapeInitialState == previousStateName)
                         {
@@ -484,6 +484,13 @@ namespace ElbeLia.Forms
 
                 _subscription?.Dispose();
                 _subscription = null;
+
+                if (_shape != null)
+                {
+                    _shape.Restored -= shape_Restored;
+                    if (_shape.States != null)
+                        _shape.States.Inserted -= States_Inserted;
+                }
             }
             base.Dispose(disposing);
         }
@@ -610,10 +617,12 @@ namespace ElbeLia.Forms
             if (equal)
                 return;    // Already in order!
 
-            using (Shape.UndoManager.BeginUndoGrouping(Resources.ReorderStates, UndoGroupUndoRedo))
+            using (var undoGroup = Shape.UndoManager.BeginUndoGrouping(Resources.ReorderStates, UndoGroupUndoRedo))
             {
+                undoGroup.Add(Shape.States);
                 foreach (var state in sortedStates)
                 {
+                    undoGroup.Add(state.State);
                     state.State.Index = sortedStates.IndexOf(state);
                 }
             }
