@@ -163,6 +163,7 @@ public sealed class StatesTab : UserControl, ICommandControl
         // Ctrl is read before the modifiers are stripped below, because after stripping only the
         // bare key is left to compare against.
         var isctrl = (keyData & Keys.Control) == Keys.Control;
+        var originalKeyData = keyData;
 
         // Ctrl and Shift are removed so that Shift+Delete or Ctrl+Insert behave like the plain
         // keys. Only D and N test Ctrl, using the flag saved above.
@@ -248,7 +249,7 @@ public sealed class StatesTab : UserControl, ICommandControl
             }
         }
 
-        return base.ProcessDialogKey(keyData);
+        return base.ProcessDialogKey(originalKeyData);
     }
 
     internal void UpdateControls(IShapeState state)
@@ -943,6 +944,13 @@ public sealed class StatesTab : UserControl, ICommandControl
 
     protected override void Dispose(bool disposing)
     {
+        if (disposing)
+        {
+            ProjectFile.CurrentSlideChanged -= ProjectFile_CurrentSlideChanged;
+            if (BaseCommand.MainForm != null)
+                BaseCommand.MainForm.ViewChanging -= MainForm_ViewChanging;
+        }
+
         if (disposing && components != null)
             components.Dispose();
 
