@@ -533,7 +533,7 @@ namespace ElbeLia.Forms.ZoomPan
 
                     // Maps a zoom percent to a bar position. The regular range spans 250 points
                     // above 100 × MinZoomValue. With MinZoomValue 1, a zoom of 200 maps to (100 /
-                    // 250) × 9000 + 100 = 3700.
+                    // 250) × 9000 = 3600.
                     float optickzoomval = 1_000 / trackbartopregulartickval; // 250;
 
                     float xtrarange = 1_000 - optickzoomval; // 750;
@@ -545,14 +545,14 @@ namespace ElbeLia.Forms.ZoomPan
                         var rangerelval = trackbarvalue - regularmax;
 
 
-                        // Above the regular range each percent point is one bar step. With
-                        // MinZoomValue 1, a zoom of 400 maps to 9050.
-                        convertedtrackbarvalue = 9_000 + rangerelval;
+                        // Above the regular range the position follows the inverse of the
+                        // getter's top mapping. A zoom of 400 maps to 9500.
+                        convertedtrackbarvalue = trackbarmax - xtrarange * 100 / (trackbarvalue - optickzoomval);
                     }
                     else
                     {
 
-                        convertedtrackbarvalue = ((trackbarvalue - (100 * MinZoomValue)) / optickzoomval) * 9_000 + (100 * MinZoomValue);
+                        convertedtrackbarvalue = ((trackbarvalue - (100 * MinZoomValue)) / optickzoomval) * 9_000;
                     }
 
                     // The position is clamped to the bar's limits, because TrackBar.Value throws
@@ -728,8 +728,8 @@ namespace ElbeLia.Forms.ZoomPan
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             // Keys go to the thumbnail for nudging the region, unless the user is typing in the
-            // spinner.
-            if(!spinButtonZoomPct.ContainsFocus)
+            // spinner or the name box.
+            if(!spinButtonZoomPct.ContainsFocus && !textBoxName.ContainsFocus)
                 zoomThumb.NotifyCommandKey(keyData);
             return base.ProcessCmdKey(ref msg, keyData);
         }
