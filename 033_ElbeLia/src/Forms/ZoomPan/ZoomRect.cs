@@ -173,6 +173,10 @@ public sealed class ZoomRect
             localdragrect.Height = parent.GetProperAspectSize(localdragrect.Size, true).Height;
             parent.Cursor = Cursors.SizeNWSE;
         }
+        if (localdragrect.Width <= 0 || localdragrect.Height <= 0)
+        {
+            return;
+        }
         localdragrect = ValidateRect(localdragrect);
         // Only a real change is written back, so events and refreshes don't fire on moves that
         // change nothing.
