@@ -82,6 +82,7 @@ public sealed class ZoomThumb : PanelEx
                             graphics.DrawImage(value.Image, 0, 0, destImage.Width, destImage.Height);
                         }
                         slideimage = new SlideThumbnail(value.Slide, destImage, value.PreferredSize);
+                        value.Dispose();
                     }
                 }
                 Invalidate();
