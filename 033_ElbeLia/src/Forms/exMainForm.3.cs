@@ -515,7 +515,7 @@ public sealed partial class exMainForm : MainForm, IRecordingMainForm, ISynchron
         ExSlideView?.Commit(false, true);
         ExSlideView?.CancelPreview();
         // Closing in view 3 is cancelled and only closes the preview, so the window stays open.
-        e.Cancel = View == 3;
+        e.Cancel = e.Cancel || View == 3;
 
         if (View == 3)
         {
