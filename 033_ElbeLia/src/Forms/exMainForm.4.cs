@@ -129,9 +129,8 @@ namespace ElbeLia.Forms
                 XmlNode xn = xd.DocumentElement.SelectSingleNode("slideview");
                 if (xn != null)
                 {
-                    // Assumes the element has a text child; an empty slideview element would have
-                    // no FirstChild.
-                    string text = xn.FirstChild.Value;
+                    // An empty slideview element has no FirstChild and restores an empty state.
+                    string text = xn.FirstChild?.Value ?? string.Empty;
                     ExSlideView.SetState(text);
                 }
                 else
