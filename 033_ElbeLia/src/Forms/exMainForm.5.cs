@@ -229,8 +229,8 @@ namespace ElbeLia.Forms
 			}
 			else if (e.Widget is WeightGalleryButton && ((WeightGalleryButton) e.Widget).Popup is DialFaceOutlineRibbonPopup)
 			{
-				// A dial face outline weight is previewed with a SliderLivePreviewOperation.
-				e.Operation = new SliderLivePreviewOperation(e, FormatterContext.ShapesToFormat, ((WeightGalleryButton)e.Widget).Weight);
+				// A dial face outline weight is previewed with a DialFaceLivePreviewOperation.
+				e.Operation = new DialFaceLivePreviewOperation(e, FormatterContext.ShapesToFormat, ((WeightGalleryButton)e.Widget).Weight);
 			}
 			else if (e.Widget is TableQuickStyleGalleryButton)
 			{
