@@ -665,7 +665,7 @@ namespace ElbeLia.Forms
 						project.TextToSpeechShapesCount.ToString()
 					},
 					{"ai-sounds-count", project.AiSoundsCount.ToString()},
-					{"glossary-average-definition-length", (double)valueSliceOfTotalGlossaryLength / glossaryTerms.Count},
+					{"glossary-average-definition-length", glossaryTerms.Count == 0 ? 0d : (double)valueSliceOfTotalGlossaryLength / glossaryTerms.Count},
 					{"glossary-total-items", glossaryTerms.Count},
 					{"project-file-creation-time", ProgramState.StoryFile.Properties.Created.ToString()},
 					{
