@@ -310,7 +310,8 @@ namespace ElbeLia.Forms
                 // Painting is suspended for the whole switch, so the intermediate states of the
                 // several Configure calls are never drawn. The finally block resumes painting in
                 // the reverse order and then refreshes, even if the switch throws.
-                Stage.SuspendPainting();
+                var stage = Stage;
+                stage?.SuspendPainting();
                 TabControl.SuspendPainting();
                 Ribbon.SuspendPainting();
 
@@ -404,7 +405,7 @@ namespace ElbeLia.Forms
                 {
                     Ribbon.ResumePainting();
                     TabControl.ResumePainting();
-                    Stage.ResumePainting();
+                    stage?.ResumePainting();
                     Refresh();
                 }
             }
