@@ -48,8 +48,8 @@ namespace ElbeLia.Import.Common.Characters
                 var cr = picture.Picture.CropRectangle;
                 picture.Picture.CropRectangle = new RectangleF(
                     cr.Left + cr.Width * importSource.CropLeft, cr.Top + cr.Height * importSource.CropTop, 
-                    cr.Right - cr.Width * importSource.CropRight - cr.Width * importSource.CropLeft,
-                    cr.Bottom - cr.Height * importSource.CropBottom - cr.Height * importSource.CropTop
+                    cr.Width - cr.Width * importSource.CropRight - cr.Width * importSource.CropLeft,
+                    cr.Height - cr.Height * importSource.CropBottom - cr.Height * importSource.CropTop
                 );
             }
 
