@@ -343,6 +343,10 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 					engageVersionMinor = importResult.EngageMinorVersion;
 					resultProperties = new EngageAutomationPropertiesDeserializer().Read(encodedPropertiesXml);
 				}
+				else
+				{
+					FileHelper.TryDelete(importResultPath);
+				}
 
 				if (automationresult == EngageImportResult.Failure)
 				{
@@ -359,6 +363,11 @@ public sealed class EngageImporter : IImportProvider, IImportErrorProcessor
 
 				retry = true;
 			}
+		}
+
+		if (automationresult != EngageImportResult.Success)
+		{
+			DirectoryUtils.TryDeleteDirectory(tempFolder);
 		}
 	}
 
