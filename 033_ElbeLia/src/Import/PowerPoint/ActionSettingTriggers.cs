@@ -11,8 +11,8 @@ namespace ElbeLia.Import.PowerPoint
     internal static class ActionSettingTriggers
     {
         /// <summary>
-        /// Key equality uses only Id, not the subtype, so a slide index and a slide id with the
-        /// same number collide.
+        /// Key equality uses Id and the subtype, so a slide index and a slide id with the
+        /// same number stay distinct.
         /// </summary>
         private abstract class ActionSettingId
         {
@@ -24,12 +24,12 @@ namespace ElbeLia.Import.PowerPoint
             }
 
             /// <summary>
-            /// Matches any ActionSettingId subtype with an equal Id, e.g. index 3 equals slide id
-            /// 3.
+            /// Matches only the same ActionSettingId subtype with an equal Id, e.g. index 3 does
+            /// not equal slide id 3.
             /// </summary>
             public override bool Equals(object obj)
             {
-                return obj is ActionSettingId actionSettingId && Id == actionSettingId.Id;
+                return obj != null && obj.GetType() == GetType() && Id == ((ActionSettingId)obj).Id;
             }
 
             public override int GetHashCode()
@@ -39,7 +39,7 @@ namespace ElbeLia.Import.PowerPoint
 
             public override string ToString()
             {
-                return "{Id: {0}}";
+                return string.Format("{{Id: {0}}}", Id);
             }
         }
 
@@ -62,7 +62,7 @@ namespace ElbeLia.Import.PowerPoint
 
             public override string ToString()
             {
-                return "{slideId: {0}}";
+                return string.Format("{{slideId: {0}}}", Id);
             }
         }
 
