@@ -45,9 +45,9 @@ internal class WebEmailFileActionImport : ActionImport
 		{
 			var baseUri = new Uri(actionContext.OriginalPptxFilePathAndName, UriKind.Absolute);
 			// Relative targets are stored URL-encoded, for example a space as %20. They are
-			// decoded before being resolved against the presentation's own path, so that LocalPath
-			// points to the real file.
-			var relativeUri = System.Web.HttpUtility.UrlDecode(relationship.Uri.ToString());
+			// resolved against the presentation's own path as stored, and LocalPath decodes them
+			// once, so that it points to the real file.
+			var relativeUri = relationship.Uri.OriginalString;
 
 			uri = new Uri(baseUri, relativeUri);
 		}
