@@ -22,10 +22,10 @@ internal sealed class FlyEntranceExitNode : EntranceExitNode
             12 => Direction.FromBottomLeft,
             8 => Direction.FromLeft,
             9 => Direction.FromTopLeft,
-            1 => Direction.FromRight,
-            3 => Direction.FromTop,
-            2 => Direction.FromBottomRight,
-            6 => Direction.FromTopRight,
+            1 => Direction.FromTop,
+            3 => Direction.FromTopRight,
+            2 => Direction.FromRight,
+            6 => Direction.FromBottomRight,
             _ => PowerPointImportLog.AssertFailWithValue(Direction.FromBottom, "Unexpected direction preset"),
         };
     }
