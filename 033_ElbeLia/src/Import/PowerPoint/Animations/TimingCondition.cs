@@ -40,8 +40,7 @@ namespace ElbeLia.Import.PowerPoint.Animations
                     }
                     switch (triggerEvent)
                     {
-                        case TriggerEventValues.OnDoubleClick:
-                        case TriggerEventValues.OnMouseOver:
+                        case TriggerEventValues.OnClick:
                             // The event must come from a shape
                             var shapeIdString = condition.TargetElement?.ShapeTarget?.ShapeId?.Nullable();
                             if (long.TryParse(shapeIdString, out var tmpShapeId))
