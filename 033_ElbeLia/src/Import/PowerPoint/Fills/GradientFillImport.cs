@@ -89,6 +89,10 @@ internal abstract class GradientFillImport : FillImport
         {
             GradientStops = GradientStopImport.FromGradientStopList(gradientFill.GradientStopList);
         }
+        else
+        {
+            GradientStops = Array.Empty<GradientStopImport>();
+        }
         // If the attribute is absent, the gradient does not rotate with the shape.
         RotateWithShape = gradientFill.RotateWithShape.Nullable().GetValueOrDefault();
         var tileRectangle = gradientFill.GetFirstChild<DocumentFormat.OpenXml.Drawing.TileRectangle>();

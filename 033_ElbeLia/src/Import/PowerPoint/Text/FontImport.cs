@@ -343,7 +343,7 @@ internal class FontImport
     private static ColorImport WidestGradientColor(GradientFillImport gradientFillImport)
     {
         var gradientStops = gradientFillImport.GradientStops;
-        if (gradientStops == null)
+        if (gradientStops == null || gradientStops.Count == 0)
         {
             return new FallbackColorImport();
         }
