@@ -83,7 +83,7 @@ internal class MediaStore
         {
             var source = LinkedMediaSource(parentPart, partReference.LinkPartId);
             // Only local files can be keyed and copied; an online link yields no path.
-            if (source.OnlinePath != null)
+            if (source is null || source.OnlinePath != null)
             {
                 PowerPointImportLog.AssertFail("Cannot get linked media source");
                 return null;
@@ -152,7 +152,7 @@ internal class MediaStore
 
                 // Opens the linked file itself, not a copy, so nothing may be written through this
                 // stream.
-                return new FileStream(source.FilePath, FileMode.Open);
+                return new FileStream(source.FilePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             }
             catch
             {
