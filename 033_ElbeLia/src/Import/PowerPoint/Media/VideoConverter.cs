@@ -43,7 +43,7 @@ internal class VideoConverter
     {
         // Success is set only by the completion handler, so read it after ImportComplete has
         // fired.
-        importer.Import();
+        importer?.Import();
     }
 
     private void HandleImportInProgress(object sender, ImportInProgressEventArgs e)
