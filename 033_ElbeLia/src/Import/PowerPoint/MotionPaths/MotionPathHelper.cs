@@ -40,10 +40,10 @@ public static class MotionPathHelper
             case ShapeMotionAnimation.Lines:
                 return CreateLinePathBoundsFromVmlString(vmlString, targetSize);
             case ShapeMotionAnimation.Turns:
-                // A missing direction is logged and falls back to Right, so import continues
+                // A missing direction is logged and falls back to Down, so import continues
                 // instead of failing.
                 PowerPointImportLog.Assert(direction != null, "Direction not set");
-                return CreateTurnPathBoundsFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Right);
+                return CreateTurnPathBoundsFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Down);
             case ShapeMotionAnimation.Circle:
                 return CreateCirclePathBoundsFromVmlString(vmlString, targetSize);
             case ShapeMotionAnimation.Arcs:
@@ -73,8 +73,8 @@ public static class MotionPathHelper
                 return 0.0f;
             case ShapeMotionAnimation.Turns:
                 PowerPointImportLog.Assert(direction != null, "Direction not set");
-                // The fallback here is Down, while LocationFromVml falls back to Right for turns,
-                // so the two can disagree when no direction is given.
+                // The fallback here is Down, the same as LocationFromVml uses for turns,
+                // so the two agree when no direction is given.
                 return CreateTurnPathRotationFromVmlString(vmlString, targetSize, direction ?? MotionPathDirection.Down, calculatedBounds);
             case ShapeMotionAnimation.Circle:
                 return CreateCirclePathRotationFromVmlString(vmlString, targetSize, calculatedBounds);
