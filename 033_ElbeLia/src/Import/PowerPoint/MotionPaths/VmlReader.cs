@@ -2,6 +2,7 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 namespace ElbeLia.Import.PowerPoint.MotionPaths;
@@ -41,7 +42,7 @@ internal static class VmlReader
         {
             // Command letters and empty tokens fail to parse and are dropped, so only numbers go
             // into the pairs.
-            if (float.TryParse(point, out var value))
+            if (float.TryParse(point, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var value))
             {
                 floats.Add(value);
             }
@@ -79,7 +80,7 @@ internal static class VmlReader
         var segmentType = VmlSegmentType.Origin;
         foreach (var item in vmlData)
         {
-            if (float.TryParse(item, out var val))
+            if (float.TryParse(item, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out var val))
             {
                 points.Add(val);
             }
