@@ -275,6 +275,10 @@ namespace ElbeLia.Import.PowerPoint.ObjectModel
 
         public ThemeColor GetThemeColor(ISlideBase slideBase)
         {
+            if (GradientColorInfoBlends == null && ColorInfo == null)
+            {
+                return ThemeColor.FromColor(color);
+            }
             return  (GradientColorInfoBlends == null
                 ? ColorInfo.GetThemeColor(slideBase)
                 : GetDominantGradientColorInfoBlend().ColorInfo.GetThemeColor(slideBase));
