@@ -37,9 +37,9 @@ namespace ElbeLia.Import.PowerPoint.ObjectModel
         /// </summary>
         public GlowType GlowType
         {
-            // Reads the colour's theme type, so it expects a positive radius; with no radius
-            // GlowColorInfo stays null.
-            get { return PowerPointTypeConverter.GetGlowTypeFromOfficeGlowInfo(Radius, GlowColorInfo.ThemeColorType); }
+            // Reads the colour's theme type when a colour was read; with no radius
+            // GlowColorInfo stays null and a default theme type is passed.
+            get { return PowerPointTypeConverter.GetGlowTypeFromOfficeGlowInfo(Radius, GlowColorInfo != null ? GlowColorInfo.ThemeColorType : default); }
         }
 
         /// <summary>
