@@ -18,8 +18,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
 
         /// <summary>
         /// The first colour decides only when it is a preset colour. The second is consulted only
-        /// when the first is not a preset. A white preset as the second colour gives None, not
-        /// Light, which makes the result GrayScale.
+        /// when the first is not a preset. A white preset as the second colour gives Light.
         /// </summary>
         private ColorVariationType VariationType
         {
@@ -46,7 +45,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
                     }
                     else if (presetColorInfoTwo.BaseColor == Color.White)
                     {
-                        return ColorVariationType.None;
+                        return ColorVariationType.Light;
                     }
                 }
 
