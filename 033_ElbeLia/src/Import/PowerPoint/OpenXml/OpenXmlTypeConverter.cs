@@ -64,7 +64,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
                 if (parentNode != null)
                 {
                     var node = parentNode.SelectSingleNode(nodeName, namespaceManager);
-                    if (node != null)
+                    if (node != null && node.Attributes["val"] != null)
                         return GetPercentageFromSimplePercentageType(int.Parse(node.Attributes["val"].Value, CultureInfo.InvariantCulture));
                 }
             }
@@ -114,7 +114,7 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
                 if (parentNode != null)
                 {
                     var node = parentNode.SelectSingleNode(nodeName, namespaceManager);
-                    if (node != null)
+                    if (node != null && node.Attributes["val"] != null)
                         return GetAngleFromSimpleAngleType(int.Parse(node.Attributes["val"].Value, CultureInfo.InvariantCulture));
                 }
             }
