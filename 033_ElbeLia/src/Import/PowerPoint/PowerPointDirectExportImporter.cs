@@ -7,6 +7,7 @@ namespace ElbeLia.Import.PowerPoint
 
     using System;
     using System.IO;
+    using System.Text.RegularExpressions;
     using System.Xml;
     using ElbeLia.Import.Common.Interfaces;
     using ElbeLia.Import.Common;
@@ -147,7 +148,7 @@ namespace ElbeLia.Import.PowerPoint
             if (root != null)
             {
                 // Only text nodes are rewritten; attribute values are left as they are. The key is
-                // the last path segment, so a trailing separator would make it empty.
+                // the last path segment, ignoring any trailing separator.
                 this.FixXml(root.ChildNodes, directory, GetDirectoryKey(directory));
             }
 
@@ -181,8 +182,8 @@ namespace ElbeLia.Import.PowerPoint
 
         private static string GetDirectoryKey(string filename)
         {
-            // With a path ending in a separator, the last element is an empty string.
-            var split = filename.Split('/', '\\');
+            // Trailing separators are ignored so the last element is the directory name.
+            var split = filename.TrimEnd('/', '\\').Split('/', '\\');
             return split[split.Length - 1];
         }
 
@@ -221,26 +222,22 @@ namespace ElbeLia.Import.PowerPoint
                 return null;
             }
             
-            // Every occurrence of the key is replaced, including any that happen to sit inside an
-            // unrelated segment. For example, with the directory C:\New\Exp1, a key of Exp1 and a
-            // stored value of D:\Old\Exp1\img.png, the value becomes C:\New\Exp1\img.png.
-            if (pathToFix.Contains(directoryKey))
+            // The key is matched only as a whole path segment. For example, with the directory
+            // C:\New\Exp1, a key of Exp1 and a stored value of D:\Old\Exp1\img.png, the value
+            // becomes C:\New\Exp1\img.png.
+            var match = Regex.Match(pathToFix, @"(?<=^|[/\\])" + Regex.Escape(directoryKey) + @"(?=[/\\]|$)", RegexOptions.RightToLeft);
+            if (match.Success)
             {
-                pathToFix = pathToFix.Replace(directoryKey, "|");
-                // now path will end in / or whatever the separator is...
-
-                // ends with pipe
-                if (pathToFix.LastIndexOf('|') == pathToFix.Length - 1)
+                var rest = pathToFix.Substring(match.Index + match.Length);
+                if (rest.Length == 0)
                 {
                     // A path that ends with the key maps to the new directory itself.
                     return newDirectory;
                 }
 
-                // at a minimum will return the final file...
-                var split = pathToFix.Split('|');
-                // Only the text after the last occurrence of the key is kept. It still begins with
+                // Only the text after the last matching segment is kept. It still begins with
                 // its separator, so it is appended to newDirectory without adding another.
-                return newDirectory + split[split.Length - 1];
+                return newDirectory.TrimEnd('/', '\\') + rest;
             }
             return pathToFix;   
         }
