@@ -187,6 +187,7 @@ namespace ElbeLia.Import.PowerPoint
         /// <param name="powerPointFile">The name of the PowerPoint file to generate thumbnails for.</param>
         public ExportResult GenerateThumbnailInfo(string powerPointFile, out PowerPointExportInformation powerPointExportInformation)
         {
+            this.Canceled = false;
             try
             {
                 // Each call gets its own folder under the temp directory, named with a new GUID,
