@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using Zaldaren.Collections.Generic;
 using ElbeLia.Import.PowerPoint.OpenXml;
@@ -20,8 +21,15 @@ internal class PresentationSummary
     public PresentationSummary(string pptxFilePathAndName)
     {
         var openSettings = UriRelationshipErrorHandler.OpenSettings();
-        // Opened with write access, so a read-only or locked file makes this throw.
-        using var presentationDocument = PresentationDocument.Open(pptxFilePathAndName, true, openSettings);
+        // The package is read from a copy that is deleted when closed: repairing broken relationship
+        // addresses needs write access, and the user's presentation is only read.
+        using var workingCopy = new FileStream(Zaldaren.IO.PathHelper.GetTempFileName(), FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose);
+        using (var source = File.OpenRead(pptxFilePathAndName))
+        {
+            source.CopyTo(workingCopy);
+        }
+        workingCopy.Position = 0;
+        using var presentationDocument = PresentationDocument.Open(workingCopy, true, openSettings);
 
         if (presentationDocument.PresentationPart is null)
         {
