@@ -48,7 +48,7 @@ internal class GeometryContext
         if (transformlike != null && transformlike.IsSmartArtGraphicFrame)
         {
             PositionOwnOriginOwnUnits = new PointF(0, 0);
-            SizeParentUnits = parentContext.SizeParentUnits;
+            SizeParentUnits = parentContext.SizeOwnUnits;
             SizeOwnUnits = parentContext.SizeOwnUnits;
             return;
         }
