@@ -992,7 +992,7 @@ internal class ShapeImporter
         var height = float.Parse(arcTo.HeightRadius!.Nullable()!);
         var startAngle = OpenXml.OpenXmlTypes.DegreesFromAngle(int.Parse(arcTo.StartAngle!.Nullable()!));
         var sweepAngle = OpenXml.OpenXmlTypes.DegreesFromAngle(int.Parse(arcTo.SwingAngle!.Nullable()!));
-        graphicsPath.AddArc(startPoint.X, startPoint.Y, height, width, startAngle, sweepAngle);
+        graphicsPath.AddArc(startPoint.X, startPoint.Y, width, height, startAngle, sweepAngle);
         // GraphicsPath.AddArc adds no line from startPoint. The path's last point becomes the
         // current point for the next segment.
         return graphicsPath.PathPoints.Last();
@@ -1020,11 +1020,11 @@ internal class ShapeImporter
             throw new Exception("Unexpected quadratic bezier control point count");
         var controlPoint = scratch[0];
         var endPoint = scratch[1];
-        // Converts the quadratic control point into two cubic control points, each halfway along a
-        // leg. For start (0,0), control (10,10) and end (20,0), this yields cubic controls (5,5)
-        // and (15,5).
-        var controlPoint1 = PointBetween(startPoint, controlPoint, 0.5f);
-        var controlPoint2 = PointBetween(controlPoint, endPoint, 0.5f);
+        // Converts the quadratic control point into two cubic control points, each two-thirds of
+        // the way from an end point toward the control point. For start (0,0), control (10,10)
+        // and end (20,0), this yields cubic controls (6.67,6.67) and (13.33,6.67).
+        var controlPoint1 = PointBetween(startPoint, controlPoint, 2f / 3f);
+        var controlPoint2 = PointBetween(endPoint, controlPoint, 2f / 3f);
         graphicsPath.AddBezier(startPoint, controlPoint1, controlPoint2, endPoint);
         return endPoint;
     }
@@ -1113,7 +1113,7 @@ internal class ShapeImporter
             ShapeTypeValues.Diamond => typeof(Simple.Basic.DiamondShape),
             ShapeTypeValues.Parallelogram => typeof(Simple.Basic.ParallelogramShape),
             ShapeTypeValues.Trapezoid => typeof(Simple.Basic.TrapezoidShape),
-            ShapeTypeValues.NonIsoscelesTrapezoid => typeof(Simple.Basic.TriangleShape),
+            ShapeTypeValues.NonIsoscelesTrapezoid => typeof(Simple.Basic.TrapezoidShape),
             ShapeTypeValues.Pentagon => typeof(Simple.Basic.PolygonShape),
             ShapeTypeValues.Hexagon => typeof(Simple.Basic.PolygonShape),
             ShapeTypeValues.Heptagon => typeof(Simple.Basic.PolygonShape),
