@@ -52,7 +52,7 @@ namespace ElbeLia.Import.PowerPoint.Shapes
         public GraphicFrame AsGraphicFrame => Element as GraphicFrame;
 
         public bool IsGroupShape => Element is GroupShape or DocumentFormat.OpenXml.Office.Drawing.GroupShape;
-        public OpenXmlElement AsGroupShapeElement => Element as GroupShape;
+        public OpenXmlElement AsGroupShapeElement => (OpenXmlElement)AsBasicGroupShape ?? AsSmartArtGroupShape;
         private GroupShape AsBasicGroupShape => Element as GroupShape;
         private DocumentFormat.OpenXml.Office.Drawing.GroupShape AsSmartArtGroupShape => Element as DocumentFormat.OpenXml.Office.Drawing.GroupShape;
         
