@@ -22,7 +22,7 @@ namespace ElbeLia.Import.PowerPoint.Slides
     {
         public static TransitionImport? FromSlidelikePart(SlidelikePart? slidelikePart)
         {
-            if (slidelikePart?.AsSlidePart.Slide is not { } slide)
+            if (slidelikePart?.AsSlidePart?.Slide is not { } slide)
             {
                 return null;
             }
