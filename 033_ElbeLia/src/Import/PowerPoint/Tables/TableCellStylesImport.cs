@@ -120,9 +120,10 @@ namespace ElbeLia.Import.PowerPoint.Tables
 
 			if (tableStyleFlags.BandedColumns)
 			{
-				// Column banding ignores the first column flag, so column 1 always gets band 1 and
-				// column 0 gets band 2, unlike the row rule above.
-				var columnBandStyleImport = cellX % 2 == 1 ? VerticalBand1CellStyleImport : VerticalBand2CellStyleImport;
+				var firstColumnOffset = tableStyleFlags.FirstColumn ? 1 : 0;
+				// Column parity follows the same rule as rows: with the first column on, column 1
+				// gets band 1; with it off, column 0 gets band 1.
+				var columnBandStyleImport = cellX % 2 == firstColumnOffset ? VerticalBand1CellStyleImport : VerticalBand2CellStyleImport;
 				cellStyleImport = CellStyleImport.Inherited(cellStyleImport, columnBandStyleImport);
 			}
 
