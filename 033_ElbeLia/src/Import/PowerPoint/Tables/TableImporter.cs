@@ -147,18 +147,22 @@ internal sealed class TableImporter
             List<TableCellLocation> affectedTableCellLocations = TableCellLocations(storylineShape.Table, storylineCell);
 
             var leftBorderStyle = TableBorderStyleFromLineImport(cellStyleImport.LeftLineImport, colorMapImport);
-            // All four sides are set, even when the cell defines no line; a null line gives a
-            // default border style that overwrites what a neighbouring cell set earlier.
-            tableBorderManager.SetBorderStyle(TableBorders.Left, leftBorderStyle, false, affectedTableCellLocations);
+            // A side is set only when the cell defines a line for it, so a side with no line
+            // keeps what a neighbouring cell set earlier.
+            if (cellStyleImport.LeftLineImport is not null)
+                tableBorderManager.SetBorderStyle(TableBorders.Left, leftBorderStyle, false, affectedTableCellLocations);
 
             var rightBorderStyle = TableBorderStyleFromLineImport(cellStyleImport.RightLineImport, colorMapImport);
-            tableBorderManager.SetBorderStyle(TableBorders.Right, rightBorderStyle, false, affectedTableCellLocations);
+            if (cellStyleImport.RightLineImport is not null)
+                tableBorderManager.SetBorderStyle(TableBorders.Right, rightBorderStyle, false, affectedTableCellLocations);
 
             var bottomBorderStyle = TableBorderStyleFromLineImport(cellStyleImport.BottomLineImport, colorMapImport);
-            tableBorderManager.SetBorderStyle(TableBorders.Bottom, bottomBorderStyle, false, affectedTableCellLocations);
+            if (cellStyleImport.BottomLineImport is not null)
+                tableBorderManager.SetBorderStyle(TableBorders.Bottom, bottomBorderStyle, false, affectedTableCellLocations);
 
             var topBorderStyle = TableBorderStyleFromLineImport(cellStyleImport.TopLineImport, colorMapImport);
-            tableBorderManager.SetBorderStyle(TableBorders.Top, topBorderStyle, false, affectedTableCellLocations);
+            if (cellStyleImport.TopLineImport is not null)
+                tableBorderManager.SetBorderStyle(TableBorders.Top, topBorderStyle, false, affectedTableCellLocations);
         }
     }
 
