@@ -26,8 +26,9 @@ namespace ElbeLia.Import.PowerPoint
                     // The installed culture is cloned because its NumberFormat is read-only.
                     // Setting the decimal separator to "." makes "1.5" parse the same on every
                     // machine.
-                    ni = (NumberFormatInfo)System.Globalization.CultureInfo.InstalledUICulture.NumberFormat.Clone();
-                    ni.NumberDecimalSeparator = ".";
+                    var format = (NumberFormatInfo)System.Globalization.CultureInfo.InstalledUICulture.NumberFormat.Clone();
+                    format.NumberDecimalSeparator = ".";
+                    ni = format;
                 }
 
                 return ni;
