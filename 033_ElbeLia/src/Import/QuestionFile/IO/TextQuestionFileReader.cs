@@ -18,9 +18,10 @@ namespace ElbeLia.Import.QuestionFile.IO
 
 		public QuestionFileReaderResult ReadAllQuestions(string filePath)
 		{
-			// Reset so line numbers in results start at 1 on every call; importErrors is not
-			// cleared and keeps errors from earlier calls.
+			// Reset so line numbers in results start at 1 on every call; importErrors is
+			// cleared so only errors from this call are returned.
 			currentLineNumber = 0;
+			importErrors.Clear();
 			var questionList = new List<IList<ParsedQuestionItem>>();
 
 			// Encoding.Default applies only when the file has no byte order mark, since BOM
