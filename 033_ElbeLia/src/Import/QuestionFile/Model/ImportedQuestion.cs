@@ -384,7 +384,7 @@ namespace ElbeLia.Import.QuestionFile.Model
             {
                 // The missing-correct-answer message is skipped for questions with no answer
                 // lines, but the result is still invalid.
-                if (QuestionParsedLines.Count > 2)
+                if (Answers.Count > 0)
                 {
                     if (singleAnswer)
                         AddError(string.Format(Resources.QuestionsMustHaveOneCorrectAnswer, QuestionType), QuestionParsedLines[QuestionParsedLines.Count - 1]);
@@ -431,8 +431,8 @@ namespace ElbeLia.Import.QuestionFile.Model
         {
             foreach(var answer in Answers)
             {
-                // Blank answers produce no choice, which shifts the index pairing used in
-                // CreateFeedback.
+                // Blank answers produce no choice, so CreateFeedback pairs choices with the
+                // non-blank answers only.
                 if (string.IsNullOrEmpty(answer.AnswerText.Trim()) == false)
                 {
                     var choiceToAdd = interaction.AddChoice();
@@ -477,12 +477,13 @@ namespace ElbeLia.Import.QuestionFile.Model
             if (includedAnswerLevelFeedback)
             {
                 var choices = interaction.ChoiceShapes.AsReadOnly();
+                var choiceAnswers = Answers.Where(a => string.IsNullOrEmpty(a.AnswerText.Trim()) == false).ToList();
 
-                // Choices and Answers are matched by index, which assumes one choice per answer in
-                // the same order.
+                // Choices and non-blank answers are matched by index, which assumes one choice per
+                // non-blank answer in the same order.
                 for (var x = 0; x < choices.Count; x++)
                 {
-                    var answer = Answers[x];
+                    var answer = choiceAnswers[x];
                     var choice = choices[x];
                     if (string.IsNullOrEmpty(answer.ResponseText) == false)
                     {
@@ -493,7 +494,7 @@ namespace ElbeLia.Import.QuestionFile.Model
                 
                 for (var x = 0; x < choices.Count; x++)
                 {
-                    var answer = Answers[x];
+                    var answer = choiceAnswers[x];
                     var choice = choices[x];
                     if (string.IsNullOrEmpty(answer.ResponseText) == false)
                     {
