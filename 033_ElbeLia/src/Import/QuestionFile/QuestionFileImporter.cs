@@ -86,7 +86,6 @@ namespace ElbeLia.Import.QuestionFile
             var questionsToAdd = questionViewData.Questions.Where(q => q.Include).ToList();
             var questionImportCount = 0;
             var maxCount = questionsToAdd.Count;
-            int position = 0;
 
             using (new BatchOperation("Import Questions", targetScene.Project, true))
             {
@@ -134,7 +133,7 @@ namespace ElbeLia.Import.QuestionFile
                     // division avoids integer rounding to 0; maxCount is never 0 inside this loop.
                     var percentComplete = (int) ((++questionImportCount/(float) maxCount)*100);
                     progress.UpdateProgress(percentComplete);
-                    question.AddToQuestionGroup(targetScene, position++);
+                    question.AddToQuestionGroup(targetScene, currentPos);
                     currentPos++;
                 }
             }
@@ -164,6 +163,10 @@ namespace ElbeLia.Import.QuestionFile
             var description = new ImportErrorDescription();
             var result = (ImportQuestionsResults) errorState;
             ProcessErrorResult(result, description);
+            if (allowContinue && result != null && result.ImportStatus == ImportQuestionsResults.Status.OneOrMoreParsingErrors && result.ImportErrors.Any())
+            {
+                BuildParsingErrorMessage(result.ImportErrors, description, true);
+            }
             return description;
         }
 
