@@ -98,6 +98,7 @@ internal class QMPublishSettingsImporter
                 // The read pass must run before setting is turned on, or the fields would still be
                 // null when the write pass begins.
                 xd.LoadXml(xml);
+                setting = false;
                 ProcessXml(xd);
 
                 XmlDocument xd2 = new XmlDocument();
