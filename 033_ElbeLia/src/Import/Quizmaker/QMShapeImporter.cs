@@ -1856,7 +1856,7 @@ namespace ElbeLia.Import.Quizmaker
                 {
                     case (int)ButtonAppearance.Normal:
                         // The style chosen depends on whether the button is a placeholder.
-                        button.Style = button is IPlaceholder ? Zaldaren.Enums.ButtonStyle.Standard1 : Zaldaren.Enums.ButtonStyle.StandardPlaceholder;
+                        button.Style = button is IPlaceholder ? Zaldaren.Enums.ButtonStyle.StandardPlaceholder : Zaldaren.Enums.ButtonStyle.Standard1;
                         break;
 
                     case (int)ButtonAppearance.Standard1:
