@@ -69,8 +69,8 @@ namespace ElbeLia.Import.Quizmaker
                 //Allow import of non-Zaldaren objects
                 ProjectFile.ProjectRules = new QuizmakerProjectRules();
                 projectFileToImport.SuspendEvents();
-                // Any exception from loading or pasting is swallowed by the empty catch, so a
-                // failed import leaves the scene partly filled with no error shown.
+                // Any exception from loading or pasting is rethrown by the catch, so a failed
+                // import is reported to the caller.
                 projectFileToImport.LoadFromFile(projectFile);
 
                 var quizProject = projectFileToImport.Project;
@@ -154,6 +154,7 @@ namespace ElbeLia.Import.Quizmaker
             }
             catch (System.Exception)
             {
+                throw;
             }
             finally
             {
