@@ -211,8 +211,9 @@ namespace ElbeLia.Import.StoryLine
                         items = new List<IImportItem>();
 
                         currentTaskMaxProgressValue = newstoryfile.Project.Scenes.Sum(scene => scene.Slides.Count + 1);
-                        // This branch resets the overall counter, not currentTaskProgressValue, so
-                        // the task percentage continues from its earlier value.
+                        // This branch resets both the overall counter and currentTaskProgressValue,
+                        // so the task percentage starts from zero.
+                        currentTaskProgressValue = 0;
                         overallProgressValue = 0;
 
                         foreach (IScene scene in newstoryfile.Project.Scenes)
