@@ -190,6 +190,7 @@ internal abstract class BrowserControlBase : System.Windows.Controls.UserControl
             if (devTools == null)
             {
                 ResetChromium();
+                form.Dispose();
                 return;
             }
 
