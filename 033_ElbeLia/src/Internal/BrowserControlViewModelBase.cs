@@ -72,6 +72,7 @@ internal abstract class BrowserControlViewModelBase : NotifyPropertyChangedSourc
         jsAppDisconnected = false;
         NotifyPropertyChanged(nameof(ShowErrorMessage));
         IsLoading = true;
+        isAppReadyTimeout.Stop();
         isAppReadyTimeout.Start();
     }
 
