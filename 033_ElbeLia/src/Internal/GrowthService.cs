@@ -66,11 +66,10 @@ namespace ElbeLia.Internal
                         // default.
                         return jtf.Run(() => growth.GetIdentityAsync(parameters, CancellationToken.None));
                     }
-                    catch (TaskCanceledException ex)
+                    catch (Exception ex)
                     {
-                        // A cancelled fetch is reported and turned into null, which the next
-                        // filter drops, so the stream keeps running. Any other exception ends the
-                        // stream and reaches the error handler below.
+                        // A failed or cancelled fetch is reported and turned into null, which the
+                        // next filter drops, so the stream keeps running.
                         ErrorReporter.SendSilentlyAsync(ex).Forget();
                         return null;
                     }
