@@ -235,6 +235,7 @@ namespace ElbeLia.Internal
                 {
                     this._progressBarContext.PropertyChanged -= this.ProgressBarContext_PropertyChanged;
                     this._progressBarContext.Dispose();
+                    this.ProgressBarContext = null;
                 }
 
                 if (this._storylineProduct != null)
