@@ -50,7 +50,8 @@ namespace ElbeLia.Localization
 					// Bolding is applied by selecting each range in turn. The selection is reset
 					// to zero length afterwards so that no text stays highlighted.
 					this.richTextBoxEx1.Select(toBold.Item1, toBold.Item2);
-					this.richTextBoxEx1.SelectionFont = new System.Drawing.Font(this.richTextBoxEx1.Font, System.Drawing.FontStyle.Bold);
+					using (var boldFont = new System.Drawing.Font(this.richTextBoxEx1.Font, System.Drawing.FontStyle.Bold))
+						this.richTextBoxEx1.SelectionFont = boldFont;
 					this.richTextBoxEx1.Select(0, 0);
 				}
 			}
