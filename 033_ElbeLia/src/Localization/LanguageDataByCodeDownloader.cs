@@ -119,7 +119,23 @@ internal sealed class LanguageDataByCodeDownloader
         "Failed to load language metadata from {Url}",
         url);
 
-      // On failure this is the downloaded text if it was decoded, otherwise null.
+      // On failure this is the downloaded text if it was decoded, otherwise the cached copy if
+      // one can be read, otherwise null.
+      if (string.IsNullOrWhiteSpace(jsonString))
+      {
+        try
+        {
+          jsonString = new ContentDeliveryNetworkCache(url).ReadAsString();
+        }
+        catch (Exception cacheException)
+        {
+          Loggers.Translation.LogError(
+            cacheException,
+            "Failed to read cached language metadata for {Url}",
+            url);
+        }
+      }
+
       return jsonString;
     }
     finally
