@@ -111,7 +111,7 @@ namespace ElbeLia.Localization
                 return new RecentlyUsedLanguage()
                 {
                     name = parts[0].ToLowerInvariant(),
-                    usage = DateTime.Now.Subtract(TimeSpan.FromTicks(10L))
+                    usage = DateTime.UtcNow.Subtract(TimeSpan.FromTicks(10L))
                 };
             }
             // Throws on a non-numeric usage part; ticks are written by ToTextEntry.
