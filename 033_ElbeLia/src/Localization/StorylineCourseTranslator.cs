@@ -226,17 +226,23 @@ namespace ElbeLia.Localization
                                 // or completed.
                                 mediaTranslationActivity.Dispose();
 
-                                // A faulted or cancelled media task leaves mediaResults null and
-                                // shows no toast, even when the user moved the work to the
-                                // background.
-                                if (task.IsFaulted || task.IsCanceled)
+                                // A cancelled media task leaves mediaResults null and shows no toast.
+                                if (task.IsCanceled)
                                 {
                                     return;
                                 }
+
+                                // A faulted media task gives an empty result list, so mediaResults
+                                // is left null and the failure toast is shown when the user moved
+                                // the work to the background.
+                                if (task.IsFaulted)
+                                {
+                                    Loggers.Translation.LogError(task.Exception, "Media translation failed");
+                                }
                                 
-                                // Reading Result here never throws, because faulted and cancelled
-                                // tasks have already returned above.
-                                var mediaTranslationResults = task.Result;
+                                // Result is read only for a successfully completed task, so reading
+                                // it here never throws.
+                                var mediaTranslationResults = task.Status == TaskStatus.RanToCompletion ? task.Result : new List<MediaTranslationResult>();
                                 
                                 // A non-empty media result list replaces the one reported by
                                 // TranslateAsync only if the continuation runs before it returns;
