@@ -23,11 +23,11 @@ namespace ElbeLia.Localization
 
             // An unset flag converts to false, so a missing first value yields the all-languages
             // header.
-            string groupHeaderText = System.Convert.ToBoolean(value[0]) 
+            string groupHeaderText = value[0] is IConvertible && System.Convert.ToBoolean(value[0]) 
                 ? Resources.RecentlyUsed 
                 : Resources.AllLanguages;
 
-            var count = System.Convert.ToInt32(value[1]);
+            var count = value[1] is IConvertible ? System.Convert.ToInt32(value[1]) : 0;
 
             return $"{groupHeaderText} ({count})"; 
         }
