@@ -18,9 +18,9 @@ public sealed class UndoCommand : Zaldaren.Design.Commands.UndoCommand
         }
 
         // The false argument marks this as undo, where redo passes true.
-        FormView.Instance.NotifyBeforeUndoRedo(false);
+        FormView.Instance?.NotifyBeforeUndoRedo(false);
         base.OnExecute(values);
-        FormView.Instance.NotifyUndoRedo(false);
+        FormView.Instance?.NotifyUndoRedo(false);
     }
 
     protected override void OnUpdate()
