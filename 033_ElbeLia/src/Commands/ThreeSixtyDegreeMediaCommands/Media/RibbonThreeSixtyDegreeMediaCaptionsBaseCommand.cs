@@ -57,14 +57,13 @@ public abstract class RibbonThreeSixtyDegreeMediaCaptionsBaseCommand : ThreeSixt
             return true;
         }
     }    
-    /// <summary>
-    /// base.Dispose is not called here.
-    /// </summary>
     protected override void Dispose(bool disposing)
     {
         if (disposing)
         {
             aiGeneratorSubscription?.Dispose();
         }
+
+        base.Dispose(disposing);
     }
 }
