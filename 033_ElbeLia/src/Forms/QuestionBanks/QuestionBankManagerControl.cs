@@ -100,18 +100,18 @@ public sealed class QuestionBankManagerControl : BaseUserControl
             if (scene != null)
             {
                 var dupe = exSceneFactory.CreateQuestionBankScene(null);
-                scene.Scenes.Add(dupe);
 
-                // The first try uses the CopyOfX format. While any name in scene.Scenes matches
+                // The first try uses the CopyOfX format. While any question bank's name matches
                 // ignoring case, CopyXofX is tried with 1, 2, 3 and so on.
                 var newname = string.Format(Properties.Resources.CopyOfX, scene.Name);
                 var i = 1;
-                while (scene.Scenes.Any(x => x.Name.ToLower() == newname.ToLower()))
+                while (NameExists(newname))
                 {
                     newname = string.Format(Properties.Resources.CopyXofX, i++, scene.Name);
                 }
 
                 dupe.Name = newname;
+                Story.QuizManager.QuestionBanks.Add(dupe);
 
                 // copy all slides
                 foreach (var slide in scene.Slides)
