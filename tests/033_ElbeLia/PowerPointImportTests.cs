@@ -68,6 +68,39 @@ namespace Zaldaren.Tests.Import
             }
         }
 
+        // A presentation that another program holds open for reading still has its slides listed.
+        [Fact]
+        public void APresentationHeldOpenForReadingElsewhereHasItsSlidesListed()
+        {
+            var path = Path.Combine(fixture.LogsDirectory, "held " + Guid.NewGuid().ToString("N") + ".pptx");
+            WritePresentation(path, "Welcome");
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                using var viewData = new PowerPointImporter().FetchSlideSelectionInfo(path, null);
+                Assert.Equal(FetchSlidesResult.Success, viewData.Status);
+                Assert.Equal("Welcome", Assert.Single(viewData.Items).Name);
+            }
+        }
+
+        // A straight motion path's dotted decimals read the same on a machine whose culture writes
+        // decimals with a comma: half the slide's width and a quarter of its height.
+        [Fact]
+        public void ALinePathsDottedDecimalsAreReadAlikeInACommaCulture()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var bounds = ElbeLia.Import.PowerPoint.MotionPaths.MotionPathHelper.LocationFromVml(
+                    Zaldaren.Design.Animations.ShapeMotionAnimation.Lines, "M 0 0 L 0.5 0.25 E", new Size(960, 540));
+                Assert.Equal(new RectangleF(0, 0, 480, 135), bounds);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
         // The modules that the program's container factory and module register (those in the build; none
         // that need WPF at run time), over the product container.
         private void RegisterProgramModules(ContainerBuilder b)
