@@ -70,6 +70,27 @@ namespace Zaldaren.Tests.Import
             Assert.Contains(string.Format(ElbeLia.Properties.Resources.LineXError, 11, error), description.ErrorMessage);
         }
 
+        // A text question file with one good and one malformed question: the message offers to go
+        // on with the properly formatted questions, as the import allows it.
+        [Fact]
+        public void ATextQuestionFilesErrorOffersToContinueWithItsGoodQuestions()
+        {
+            var path = Path.Combine(fixture.LogsDirectory, "questions " + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(path, new[] { "MC", "10", "What is 2 + 2?", "*4", "5", "", "MC", "10", "Which is a colour?", "*Red", "*Blue" });
+            var importer = new QuestionFileImporter();
+            object errorState = null;
+            importer.ContinuationError += (_, e) =>
+            {
+                errorState = e.ErrorState;
+                e.Cancel = true;
+            };
+
+            importer.FetchSlideSelectionInfo(path, new Progress());
+
+            var description = importer.ProcessContinuationError(errorState, true);
+            Assert.Contains(ElbeLia.Properties.Resources.ContinueWithProperlyFormattedQuestions, description.ErrorMessage);
+        }
+
         internal sealed class Progress : IProgress
         {
             public bool Cancelled => false;
