@@ -319,7 +319,7 @@ namespace ElbeLia.Quiz
         /// </summary>
         public bool NameExists(string name)
         {
-            foreach (QuestionBankScene scene in Scenes)
+            foreach (QuestionBankScene scene in ((IStory)Project).QuizManager.QuestionBanks)
             {
                 if (scene != this)
                 {
