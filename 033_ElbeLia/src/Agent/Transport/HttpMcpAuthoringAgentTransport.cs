@@ -58,6 +58,7 @@ internal sealed class HttpMcpAuthoringAgentTransport : IAuthoringAgentTransport
             return;
         }
 
+        disposed = false;
         listenerCts = new CancellationTokenSource();
         var token = listenerCts.Token;
         listenerTask = Task.Run(() => RunServerAsync(token), CancellationToken.None);
