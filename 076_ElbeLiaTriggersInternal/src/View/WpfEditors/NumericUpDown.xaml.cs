@@ -144,9 +144,8 @@ internal sealed partial class NumericUpDown
 
         // simulate the next key for the TryParse to succeed
         proposedText += 0;
-        // Parsing uses the UI culture here, while ConvertAndNormalizeText uses the current
-        // culture, so the decimal separators of the two may not agree.
-        e.Handled = !double.TryParse(proposedText, System.Globalization.NumberStyles.Float, Thread.CurrentThread.CurrentUICulture, out _);
+        // Parsing uses the current culture, as ConvertAndNormalizeText does.
+        e.Handled = !double.TryParse(proposedText, System.Globalization.NumberStyles.Float, Thread.CurrentThread.CurrentCulture, out _);
     }
 
     private static void InternalTextPropertyChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
@@ -281,6 +280,6 @@ internal sealed partial class NumericUpDown
 
     private static bool ValidateDecimalPlaces(object value)
     {
-        return (int)value >= 0;
+        return (int)value >= 0 && (int)value <= DefaultDecimalPlaces;
     }
 }
