@@ -58,6 +58,7 @@ public sealed class DragAdorner : Adorner
             Margin = new Thickness(ItemHorizontalOffset, 0, 0, 0),
             Effect = new DropShadowEffect { ShadowDepth = 0, BlurRadius = 5, Opacity = 0.3 }
         };
+        AddVisualChild(child);
     }
 
     public void SetOffsets(double left, double top)
