@@ -31,5 +31,23 @@ namespace Zaldaren.Tests.AI
             Assert.Equal(ListType.Bullet, blocks["Terns"].Style.ListStyle?.ListType);
             Assert.True(blocks["They return in spring."].Style.ListStyle is null || blocks["They return in spring."].Style.ListStyle.ListType == ListType.None);
         }
+
+        // Each of two paragraphs holding a list has its list lifted out, the text around it kept.
+        [Fact]
+        public void ListsInsideTwoParagraphsAreEachLiftedOut()
+        {
+            var blocks = CreateBlocks("<span>Birds<ul><li>Geese</li></ul></span><span>Fish<ul><li>Trout</li></ul></span>");
+
+            Assert.Equal(new[] { "Birds", "Geese", "Fish", "Trout" }, blocks.Keys.ToArray());
+            Assert.Equal(ListType.Bullet, blocks["Trout"].Style.ListStyle?.ListType);
+        }
+
+        private static System.Collections.Generic.Dictionary<string, Zaldaren.Text.IBlock> CreateBlocks(string html)
+        {
+            var generator = NewlineAdjustingBlockGenerator.BuildWithNewlineBlockTermination(new AiWriterBlockGenerator());
+            return generator.CreateBlocks(HtmlHelper.GetHtmlDocument(html).DocumentNode, new Zaldaren.Text.Xml.BlockStyle())
+                .Where(block => block.Text.Trim().Length > 0)
+                .ToDictionary(block => block.Text.Trim());
+        }
     }
 }
