@@ -79,6 +79,27 @@ namespace Zaldaren.Tests.AI
             });
         }
 
+        // Generating again replaces the earlier model in the story rather than keeping both.
+        [Fact]
+        public void GeneratingAgainReplacesTheEarlierModel()
+        {
+            InNewStory(allowed: true, (viewModel, service, picture) =>
+            {
+                IThreeDObjectAsset previewed = null;
+                viewModel.PreviewModel += (_, asset) => previewed = asset;
+                viewModel.IsImageTo3DSelected = true;
+                viewModel.ImportedImages.Add(new ImportedImage(picture));
+
+                Generate3D(viewModel);
+                var first = previewed;
+                Generate3D(viewModel);
+
+                Assert.Equal(2, service.Models.Count);
+                Assert.NotSame(first, previewed);
+                Assert.Same(previewed, ProjectProvider.Current.Assets.OfType<IThreeDObjectAsset>().Single());
+            });
+        }
+
         // Without the AI subscription nothing is sent and no asset is made.
         [Fact]
         public void WithoutTheSubscriptionNothingIsSent()
