@@ -76,6 +76,47 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
+        // An orphaned session file left empty by the crash is dropped, and this session is still marked.
+        [Fact]
+        public void AnEmptyOrphanedSessionFileStillLeavesThisSessionMarked()
+        {
+            var savedSettings = FormsInstances.FileEnvironmentSettings;
+            var settings = new FileEnvironmentSettings(fixture.Container.Resolve<IProductInformation>());
+            Directory.CreateDirectory(settings.SharedLocalApplicationData);
+            string orphan = Path.Combine(settings.SharedLocalApplicationData, "~$storyline-session." + int.MaxValue);
+            File.WriteAllText(orphan, "");
+            string own;
+            using (var process = Process.GetCurrentProcess())
+            {
+                own = Path.Combine(settings.SharedLocalApplicationData, "~$storyline-session." + process.Id);
+            }
+
+            FormsInstances.FileEnvironmentSettings = settings;
+            try
+            {
+                using (var scope = fixture.Container.BeginLifetimeScope(b =>
+                {
+                    b.RegisterType<CrashDetection>().AsSelf().SingleInstance();
+                    b.RegisterType<Zaldaren.Doubles.Diagnostics.DebuggerWrapper>().As<Zaldaren.Doubles.Diagnostics.IDebugger>().SingleInstance();
+                }))
+                {
+                    using (var crashDetection = scope.Resolve<CrashDetection>())
+                    {
+                        crashDetection.TryDetect();
+
+                        Assert.False(File.Exists(orphan));
+                        Assert.True(File.Exists(own));
+                    }
+                }
+            }
+            finally
+            {
+                File.Delete(orphan);
+                File.Delete(own);
+                FormsInstances.FileEnvironmentSettings = savedSettings;
+            }
+        }
+
         private sealed class RecordingAnalytics : ILegacyAnalytics
         {
             public List<KeyValuePair<string, IDictionary<string, object>>> Events { get; } = new();
