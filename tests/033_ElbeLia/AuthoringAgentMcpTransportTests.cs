@@ -44,6 +44,24 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
+        // A call that fails is answered with an error under the request's id.
+        [Fact]
+        public async Task AFailedCallIsAnsweredUnderItsRequestId()
+        {
+            using (var transport = new HttpMcpAuthoringAgentTransport(
+                       new MinimalFeatureService(new HashSet<string> { Features.AuthoringAgentAutomation.FeatureName }),
+                       new IAuthoringAgentMcpTool[] { new GetEditorSnapshotMcpTool(new SnapshotHost()) }))
+            {
+                transport.TryStart();
+
+                var body = await PostWhenListeningAsync(
+                    "{\"jsonrpc\":\"2.0\",\"id\":9,\"method\":\"tools/call\",\"params\":{\"name\":\"storyline_no_such_tool\",\"arguments\":{}}}");
+
+                Assert.Contains("\"error\"", body);
+                Assert.Contains("\"id\":9", body);
+            }
+        }
+
         [Fact]
         public void WithTheFeatureOffNothingListens()
         {
