@@ -593,13 +593,13 @@ internal sealed class HotspotInteractionPanel : Panel
                         movesizerect.Width = rect.Right - e.X + dragpoint.X;
                         movesizerect.X = e.X - dragpoint.X;
 
-                        movesizerect.Height = rect.Bottom - e.Y - dragpoint.Y;
+                        movesizerect.Height = rect.Bottom - e.Y + dragpoint.Y;
                         movesizerect.Y = e.Y - dragpoint.Y;
                     }
                     else
                     {
-                        movesizerect.Width = rect.Right - transformedMouseloc.X - transformeddragpoint.X;
-                        movesizerect.Height = rect.Bottom - transformedMouseloc.Y - transformeddragpoint.Y;
+                        movesizerect.Width = rect.Right - transformedMouseloc.X + transformeddragpoint.X;
+                        movesizerect.Height = rect.Bottom - transformedMouseloc.Y + transformeddragpoint.Y;
 
                         Point rectCenterPoint = rect.CenterPt();
                         Point movesizerectCenterPoint = movesizerect.CenterPt();
@@ -627,13 +627,13 @@ internal sealed class HotspotInteractionPanel : Panel
                         // 160 gives 160 - (98 - 100) - 50 = 112.
                         movesizerect.Width = e.X - (dragpoint.X - rect.Width) - rect.Left;
 
-                        movesizerect.Height = rect.Bottom - e.Y - dragpoint.Y;
+                        movesizerect.Height = rect.Bottom - e.Y + dragpoint.Y;
                         movesizerect.Y = e.Y - dragpoint.Y;
                     }
                     else
                     {
                         movesizerect.Width = transformedMouseloc.X - (transformeddragpoint.X - rect.Width) - rect.Left;
-                        movesizerect.Height = rect.Bottom - transformedMouseloc.Y - transformeddragpoint.Y;
+                        movesizerect.Height = rect.Bottom - transformedMouseloc.Y + transformeddragpoint.Y;
 
                         Point rectCenterPoint = rect.CenterPt();
                         Point movesizerectCenterPoint = movesizerect.CenterPt();
@@ -657,7 +657,7 @@ internal sealed class HotspotInteractionPanel : Panel
                     }
                     else
                     {
-                        movesizerect.Width = rect.Right - transformedMouseloc.X - transformeddragpoint.X;
+                        movesizerect.Width = rect.Right - transformedMouseloc.X + transformeddragpoint.X;
                         movesizerect.X = transformedMouseloc.X - dragpoint.X;
                         movesizerect.Height = transformedMouseloc.Y - (transformeddragpoint.Y - rect.Height) - rect.Top;
 
