@@ -96,6 +96,8 @@ public sealed class TranslateCourseDialogViewModel : TranslationSettingsBaseView
             aiCaptionBannerDismissed = value;
             NotifyPropertyChanged(nameof(AiCaptionBannerDismissed));
             NotifyPropertyChanged(nameof(IsAiCaptionBannerShowing));
+            NotifyPropertyChanged(nameof(PromptToCaptionMediaMessageShowing));
+            NotifyPropertyChanged(nameof(UncaptionedMediaInformationalMessageShowing));
         }
     }
 
