@@ -60,8 +60,8 @@ namespace ElbeLia.Localization
         private List<Zaldaren.Translation.ITranslatableLanguageItem> translatableLanguages;
 
         /// <summary>
-        /// Built once on first use and never rebuilt, so a later populate does not change the
-        /// right-to-left lookups.
+        /// Built on first use and rebuilt after each successful populate, so the right-to-left
+        /// lookups follow the current map.
         /// </summary>
         private List<Zaldaren.Translation.ITranslatableLanguageItem> TranslatableLanguages =>
             translatableLanguages ?? (translatableLanguages = 
@@ -298,6 +298,7 @@ namespace ElbeLia.Localization
                 return false;
             }
 
+            translatableLanguages = null;
             return true;
         }
 
