@@ -20,6 +20,8 @@ namespace ElbeLia.Localization
 
         private bool runningInBackground;
 
+        private bool cancelRequested;
+
         public string Message { get => this.viewModel.Text; set => this.viewModel.Text = value; }
 
         public string DialogTitle { get => this.viewModel.Title; set => this.viewModel.Title = value; }
@@ -85,8 +87,8 @@ namespace ElbeLia.Localization
                         this.viewModel.Title = value.WaitMessage;
                     }
 
-                    this.viewModel.IsCancelEnabled = value.IsCancelable;
-                    this.viewModel.IsRunnableInBackgroundEnabled = value.IsRunnableInBackground;
+                    this.viewModel.IsCancelEnabled = value.IsCancelable && !this.cancelRequested && !this.runningInBackground;
+                    this.viewModel.IsRunnableInBackgroundEnabled = value.IsRunnableInBackground && !this.runningInBackground;
                     this.viewModel.ProgressValue = value.CurrentStep;
                     // A total of zero or less falls back to 100, so the bar never gets a maximum
                     // of zero.
@@ -115,6 +117,7 @@ namespace ElbeLia.Localization
                 // Disabling cancel first means repeated close attempts raise DialogCanceled only
                 // once.
                 this.viewModel.IsCancelEnabled = false;
+                this.cancelRequested = true;
                 this.DialogCanceled?.Invoke(this, EventArgs.Empty);
             }
         }
