@@ -135,9 +135,24 @@ namespace ElbeLia.Localization
 			issuesLabel.LinkClicked += this.IssuesLabel_LinkClicked;
 			// -1 shows the searching text until the count task completes.
 			this.UpdateIssuesLabel(issuesLabel, -1);
-			// The continuation may run off the UI thread, so the label update is marshalled to the
-			// dialog's thread.
-			issuesCount.ContinueWith(task => this.InvokeIfRequired(() => this.UpdateIssuesLabel(issuesLabel, task.Result))).ConfigureAwait(true);
+			// The continuation runs on the dialog's thread and skips the label once the dialog is
+			// disposed.
+			issuesCount.ContinueWith(task =>
+				{
+					if (task.Status != TaskStatus.RanToCompletion)
+					{
+						var ignored = task.Exception;
+						if (!this.IsDisposed && !issuesLabel.IsDisposed)
+						{
+							issuesLabel.Hide();
+						}
+						return;
+					}
+					if (!this.IsDisposed && !issuesLabel.IsDisposed)
+					{
+						this.UpdateIssuesLabel(issuesLabel, task.Result);
+					}
+				}, TaskScheduler.FromCurrentSynchronizationContext()).ConfigureAwait(true);
 		}
 
 		private void UpdateIssuesLabel(MetroLinkLabel issuesLabel, int issueCount)
