@@ -401,8 +401,9 @@ namespace ElbeLia.Localization
             // The same asset can arrive from more than one source; Distinct below removes repeats.
             var collectionMediaAssetsWithAnyCaptions = shapes
                 .SelectMany<IShape, IClosedCaptionedAudio>(shape => shape.GetCaptionableAudio())
-                .Where(audio => !string.IsNullOrWhiteSpace(audio.CaptionableMediaAsset.Asset.GetSynthesizedTextForLanguage(language))
-                                || audio.GetClosedCaptionsAssetForLanguage(language).Item2)
+                .Where(audio => audio.CaptionableMediaAsset.Asset != null
+                                && (!string.IsNullOrWhiteSpace(audio.CaptionableMediaAsset.Asset.GetSynthesizedTextForLanguage(language))
+                                    || audio.GetClosedCaptionsAssetForLanguage(language).Item2))
                 .Select(audio => audio.CaptionableMediaAsset.Asset);
 
             var slidesMediaAssetsWithAccessibilityCaptions = shapes
