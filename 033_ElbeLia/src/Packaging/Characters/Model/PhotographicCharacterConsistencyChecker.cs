@@ -87,10 +87,9 @@ namespace ElbeLia.Packaging.Characters.Model
 
                         // And a list of extra files that exist in the directory that aren't in the meta file.
                         string[] filePaths = fileSystem.DirectoryGetFiles(directoryPath, Wildcard + FileExtension, SearchOption.TopDirectoryOnly);
-                        // Matching is a case-insensitive substring test on the full path, so a
-                        // file counts as listed if any metadata name appears anywhere in its path,
-                        // including the folder part.
-                        extraFilesList.AddRange(filePaths.Where(filePath => !metaItems.Any(metaItem => filePath.ToLowerInvariant().Contains(metaItem.FilePath.ToLowerInvariant()))).Select(Path.GetFileNameWithoutExtension));
+                        // Matching is a case-insensitive comparison of the file name without its
+                        // extension against each metadata name.
+                        extraFilesList.AddRange(filePaths.Where(filePath => !metaItems.Any(metaItem => string.Equals(Path.GetFileNameWithoutExtension(filePath), metaItem.FilePath, StringComparison.OrdinalIgnoreCase))).Select(Path.GetFileNameWithoutExtension));
 
                         // Pose grouping is left to the raw poses factory; only its full crop paths
                         // and their derived torso and headshot paths are checked here.
