@@ -29,8 +29,12 @@ namespace ElbeLia.Packaging.Characters.Model
                         // Our meta file format is FileName, FileType, FrameRate, PixelHeight, PixelWidth, so anything we care about is up to the first comman.
                         string[] fileContents = streamReader.ReadLine().Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries);
 
-                        // An empty array throws here; the catch below then ends reading and
-                        // returns only the items added before that line.
+                        // Blank lines carry no entry and are skipped.
+                        if (fileContents.Length == 0)
+                        {
+                            continue;
+                        }
+
                         string fileName = fileContents[0];
 
                         // There's only one case, but if we find a file name that matches FILENAME, readsomething else. Also, use that to filter invalid files.
@@ -43,10 +47,11 @@ namespace ElbeLia.Packaging.Characters.Model
             }
             catch (Exception)
             {
+                metaItems.Clear();
             }
 
-            // Any read or parse failure yields a partial or empty list, which the checker reports
-            // as a corrupted metadata file when empty.
+            // Any read or parse failure yields an empty list, which the checker reports
+            // as a corrupted metadata file.
             return metaItems;
         }
     }
