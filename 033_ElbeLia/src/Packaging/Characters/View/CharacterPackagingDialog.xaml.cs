@@ -17,8 +17,8 @@ internal sealed partial class CharacterPackagingDialog
         IDispatchedDialog dispatchedDialog)
     {
         ViewModel = viewModel;
-        // The handle is read from the window before InitializeComponent and before the window is
-        // shown, so it may be zero; dialogs owned through it would then have no owner.
+        // The handle is read from the window each time it is requested, so dialogs owned through
+        // it get the native window once the window has been shown.
         viewModel.SetWindowOwner(new WpfWin32Window(this));
         // Warnings and errors raised by the view model are shown by the dispatched dialog with
         // this window as owner.
@@ -34,8 +34,10 @@ internal sealed partial class CharacterPackagingDialog
     /// </summary>
     private sealed class WpfWin32Window : IWin32Window
     {
-        public WpfWin32Window(Window wpfWindow) => Handle = new WindowInteropHelper(wpfWindow).Handle;
+        private readonly WindowInteropHelper interopHelper;
 
-        public nint Handle { get; }
+        public WpfWin32Window(Window wpfWindow) => interopHelper = new WindowInteropHelper(wpfWindow);
+
+        public nint Handle => interopHelper.Handle;
     }
 }
