@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Media;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Zaldaren;
@@ -282,6 +283,10 @@ namespace ElbeLia.Packaging.Characters.ViewModel
                         {
                             await PackagePhotographicAsync(progressObserver, inputDirectoryPath, outputDirectoryPath)
                                 .ConfigureAwait(true);
+                            if (selectedConfiguration == null)
+                            {
+                                return;
+                            }
                             break;
                         }
                     default:
@@ -293,9 +298,8 @@ namespace ElbeLia.Packaging.Characters.ViewModel
                         }
                 }
                 
-                // Also reached when PackagePhotographicAsync returns early because the selection
-                // was cancelled, or after it has shown a locked-file error, so success is reported
-                // in those cases too.
+                // Reached only when packaging completed. A cancelled selection returns above and a
+                // locked-file error is rethrown to the catch below.
                 StatusText = SuccessMessage;
                 ProgressValue = 0;
                 SystemSounds.Asterisk.Play();
@@ -371,10 +375,12 @@ namespace ElbeLia.Packaging.Characters.ViewModel
                     catch (UnauthorizedAccessException)
                     {
                         MessageBoxEx.ShowError(LockedThumbnailsMessage);
+                        throw;
                     }
                     catch (System.IO.IOException)
                     {
                         MessageBoxEx.ShowError(LockedThumbnailsMessage);
+                        throw;
                     }
                 }
         }
@@ -405,13 +411,13 @@ namespace ElbeLia.Packaging.Characters.ViewModel
                 return Task.FromResult(false);
             }
 
-            // Decryption runs on a thread-pool thread. LogDecryptionMessage is therefore called
-            // off the UI thread, adds to an unsynchronised list and raises PropertyChanged from
-            // that thread.
+            // Decryption runs on a thread-pool thread. Each log message is passed back to the
+            // calling context, so the list and PropertyChanged are touched on the UI thread.
+            SynchronizationContext uiContext = SynchronizationContext.Current ?? new SynchronizationContext();
             return Task.Run(() =>
             {
                 PhotographicCharacterDecryptor decryptor = new PhotographicCharacterDecryptor(new CryptorFactory(), new PackagingFactory(new CryptorFactory()).CreatePhotographicCharacterCryptorFactory(), new ZipStreamContainerFactory());
-                decryptor.Decrypt(Directories.Decrypt, LogDecryptionMessage);
+                decryptor.Decrypt(Directories.Decrypt, message => uiContext.Send(_ => LogDecryptionMessage(message), null));
             });
         }
 
