@@ -37,9 +37,9 @@ namespace ElbeLia.Packaging.Characters.ViewModel
             get { return input; }
             set
             {
-                // input starts as string.Empty, so this never sees null on its left side. A null
-                // value is treated as a change.
-                if (!input.Equals(value))
+                // string.Equals accepts null on either side. A null value differs from any
+                // non-null input.
+                if (!string.Equals(input, value))
                 {
                     input = value;
                     if (!pathHelper.IsValidFilePath(input) || !fileSystem.DirectoryExists(input))
