@@ -340,14 +340,14 @@ namespace ElbeLia.Packaging.Templates.ViewModel
         }
 
         /// <summary>
-        /// Formatting is deferred until flush. The message must be a valid format string for its
-        /// args, or string.Format throws during the flush.
+        /// Formatting is deferred until flush. When args are given, the message must be a valid
+        /// format string for them, or string.Format throws during the flush.
         /// </summary>
         private void ReportError(string message, params object[] args)
         {
             postProcessingMessages.Add(() =>
             {
-                string formattedMessage = string.Format(message, args);
+                string formattedMessage = args == null || args.Length == 0 ? message : string.Format(message, args);
                 Loggers.TemplatePackager.LogError("{PackagingError}", string.Format(Resources.Error, formattedMessage));
                 Error?.Invoke(this, formattedMessage);
             });
@@ -357,7 +357,7 @@ namespace ElbeLia.Packaging.Templates.ViewModel
         {
             postProcessingMessages.Add(() =>
             {
-                string formattedMessage = string.Format(message, args);
+                string formattedMessage = args == null || args.Length == 0 ? message : string.Format(message, args);
                 Loggers.TemplatePackager.LogInformation("{PackagingInformation}", formattedMessage);
                 Information?.Invoke(this, formattedMessage);
             });
