@@ -35,8 +35,9 @@ namespace ElbeLia.Presenters
         /// Stays a lazy query over the array built in SetSelectedSlides, so each Count() or First()
         /// re-enumerates it.
         /// </summary>
-        private IEnumerable<ISubSlideProperties> selectedSlides;
+        private IEnumerable<ISubSlideProperties> selectedSlides = Enumerable.Empty<ISubSlideProperties>();
         private readonly ISlideLayerPropertiesView view;
+        private readonly ISlideLayerSelection slideLayerSelection;
         private readonly IDisposable slideChangedSub;
         private readonly Lazy<IUndoManagerProvider> undoManagerProvider;
 
@@ -131,6 +132,7 @@ namespace ElbeLia.Presenters
         {
             this.view = view;
             this.undoManagerProvider = undoManagerProvider;
+            this.slideLayerSelection = slideLayerSelection;
 
             view.RequestResetModeChange += ViewOnRequestResetModeChange;
             view.RequestSeekModeChange += ViewOnRequestSeekModeChange;
@@ -187,6 +189,7 @@ namespace ElbeLia.Presenters
         protected override void DisposeManagedResources()
         {
             slideChangedSub?.Dispose();
+            slideLayerSelection.SelectionChanged -= SelectedTimeManagerChanged;
             view.RequestHideAllDuringExtendedTimeChange -= ViewOnRequestHideAllDuringExtendedTimeChange;
             view.RequestStopOtherSubSlidesChange -= ViewOnRequestStopOtherSubSlidesChange;
             view.RequestPauseMainTimelineChange -= ViewOnRequestPauseMainTimelineChange;
