@@ -322,7 +322,7 @@ namespace ElbeLia.Publish
                                 // for per-language subfolders, so the move can land.
                                 FileHelper.TryDelete(outputFile);
                                 Directory.CreateDirectory(Path.GetDirectoryName(outputFile));
-                                FileHelper.TryMove(finalFile, outputFile);
+                                File.Move(finalFile, outputFile);
                                 // Captions are named after outputFile, so this runs only after the
                                 // video has reached its final place.
                                 PublishClosedCaptionsFile(projectPublishData, tempVideoFile, outputFile);
