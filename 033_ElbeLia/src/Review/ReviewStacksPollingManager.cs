@@ -38,10 +38,11 @@ public class ReviewStacksPollingManager : IDisposable
         IObservable<Unit> reviewUpdatesApplied = messageDispatcher.GetObservable<ChangesApplied>()
             .Select(_ => Unit.Default);
 
-        // Generate emits its first value at once and then one every 180 seconds, so the first
+        // StartWith emits a first value at once and Generate then one every 180 seconds, so the first
         // fetch does not wait for the first interval. The merged message streams trigger extra
         // fetches between ticks.
         getStacksSubscription = Observable.Generate(Unit.Default, _ => true, _ => _, _ => _, _ => TimeSpan.FromSeconds(180))
+            .StartWith(Unit.Default)
             .Merge(projectSavedDoneSync)
                 .Merge(reviewUpdatesApplied)
                 .Merge(pendingChangesRequested)
