@@ -63,14 +63,14 @@ namespace ElbeLia.ReviewComments
         }
 
         /// <summary>
-        /// Only two subscriptions are disposed here; slideNamesSubscription is disposed in
-        /// DisposeSubscriptions.
+        /// All three subscriptions are disposed here; DisposeSubscriptions also disposes them.
         /// </summary>
         public override void JsAppDisconnected()
         {
             base.JsAppDisconnected();
             projectIdSubscription?.Dispose();
             slideIdSubscription?.Dispose();
+            slideNamesSubscription?.Dispose();
         }
 
         public void InsertText(string text)
