@@ -24,7 +24,9 @@ namespace ElbeLia.Ribbon.Popups
 
       protected override Size MeasureContent()
       {
-         return Image.Size;
+         var image = Image;
+         // With no image the base measurement is used, matching the drawing.
+         return image != null ? image.Size : base.MeasureContent();
       }
 
       protected override void DrawBackground(RenderingContext context)
