@@ -66,14 +66,14 @@ namespace ElbeLia.Ribbon.Popups
       }
 
       /// <summary>
-      /// Only the Disposing handler is detached here. The size handler stays attached to the old
-      /// project.
+      /// Both the Disposing handler and the size handler are detached from the old project here.
       /// </summary>
       private void project_Disposing(object sender, EventArgs e)
       {
          if (project != null)
          {
             project.Disposing -= project_Disposing;
+            project.ProjectSizeChanged -= project_SizeChanged;
             project = null;
          }
          // Gallery is set in CreateItems. It is still null here if the context never created
