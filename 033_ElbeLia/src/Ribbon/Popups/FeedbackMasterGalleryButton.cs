@@ -89,7 +89,7 @@ namespace ElbeLia.Ribbon.Popups
 
          // The preview may be at most 81 px high (125 - 28 - 16) and 200 px wide.
          var maxHeightPreview = HEIGHT - GALLERY_NAME_HEIGHT - MARGIN;
-         var imageRect = new Rectangle(default, Image.Size);
+         var imageRect = new Rectangle(default, Image?.Size ?? new Size(PREVIEW_WIDTH, maxHeightPreview));
          imageRect = DrawingHelper.ShrinkRectangleToFit(
             new Rectangle(0, 0, PREVIEW_WIDTH, maxHeightPreview), imageRect);
 
@@ -224,10 +224,10 @@ namespace ElbeLia.Ribbon.Popups
 
       protected override void DrawContent(RenderingContext context, DrawState state)
       {
-         // Both variables receive HighQualityBicubic, so the mode restored afterwards is that same
-         // value.
-         var oldInterpolationMode = context.Graphics.InterpolationMode =
-            InterpolationMode.HighQualityBicubic;
+         // The previous mode is saved before switching to HighQualityBicubic and restored
+         // afterwards.
+         var oldInterpolationMode = context.Graphics.InterpolationMode;
+         context.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
          base.DrawContent(context, state);
          context.Graphics.InterpolationMode = oldInterpolationMode;
       }
