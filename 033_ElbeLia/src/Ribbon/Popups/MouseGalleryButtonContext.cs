@@ -109,7 +109,7 @@ namespace ElbeLia.Ribbon.Popups
 
                     // Add recording cursors, excluding any cursor from recordings that is the same as the current themes
                     List<ICursorImageInfo> currentThemeCursors = StoryFile.CurrentProject.CursorContext.GetThemedCursors();
-                    int recordingCount = 0;
+                    int recordingCount = 1;
                     foreach (ElbeLia.Capture.Interfaces.IRecording recording in StoryFile.CurrentProject.Recordings)
                     {
                         if (recording.Cursors.Count > 0)
