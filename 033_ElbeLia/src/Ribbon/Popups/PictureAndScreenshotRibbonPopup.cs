@@ -61,5 +61,14 @@ namespace ElbeLia.Ribbon.Popups
             // screenshot popup.
             screenshotPopup.PopulateGallery();
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                screenshotPopup?.Dispose();
+            }
+            base.Dispose(disposing);
+        }
     }
 }
