@@ -123,8 +123,8 @@ public sealed class RecordingsGalleryButton : RibbonGalleryButton<RecordingPopup
         if (inUse)
         {
             using var inUseIcon = StockResources.GetImage(StockImages.Check);
-            // Fixed x of 16, centred vertically on the drawn thumbnail or placeholder.
-            var iconBounds = new RectangleF(16f, r.Top + (r.Height - inUseIcon.Height) / 2, inUseIcon.Width, inUseIcon.Height);
+            // 16 pixels in from the tile's left edge, centred vertically on the drawn thumbnail or placeholder.
+            var iconBounds = new RectangleF(bounds.Left + 16f, r.Top + (r.Height - inUseIcon.Height) / 2, inUseIcon.Width, inUseIcon.Height);
             g.DrawImage(inUseIcon, iconBounds);
         }
     }
