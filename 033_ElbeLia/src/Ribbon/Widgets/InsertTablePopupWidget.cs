@@ -83,11 +83,11 @@ namespace ElbeLia.Ribbon.Widgets
 
         protected override Size MeasureContent()
         {
-            // For example, 5 columns with a 4 px margin give 5*20 + (5-2)*4 = 112 px. The height
+            // For example, 5 columns with a 4 px margin give 5*20 + (5-1)*4 = 116 px. The height
             // adds Font.Size for the size caption.
             SizeF size =
-                new SizeF(columnCount * CellDimension + (columnCount - CellBorderWidth) * Margin.Left,
-                    rowCount * CellDimension + (rowCount - CellBorderWidth) * Margin.Top + Font.Size);
+                new SizeF(columnCount * CellDimension + (columnCount <= 1 ? 0 : columnCount - 1) * Margin.Left,
+                    rowCount * CellDimension + (rowCount <= 1 ? 0 : rowCount - 1) * Margin.Top + Font.Size);
 
             return size.ToSize();
         }
