@@ -20,7 +20,7 @@ namespace ElbeLia.Ribbon.Widgets
         [EditorBrowsable(EditorBrowsableState.Advanced)]
         private void OnMarkerAnimationSelected(MarkerAnimationSelectedEventArgs e)
         {
-            MarkerAnimationSelected?.Invoke(null, e);
+            MarkerAnimationSelected?.Invoke(this, e);
         }
 
         private void NotifyMarkerAnimationSelected(Zaldaren.Enums.MarkerAnimation animation)
