@@ -33,22 +33,22 @@ namespace ElbeLia.Ribbon.Widgets
         {
             ClearItems();
 
-            Dictionary<int, FeedbackMasterThemeGalleryButton> lookup = new Dictionary<int, FeedbackMasterThemeGalleryButton>();
+            Dictionary<Tuple<object, object>, FeedbackMasterThemeGalleryButton> lookup = new Dictionary<Tuple<object, object>, FeedbackMasterThemeGalleryButton>();
 
             foreach (var slide in project.GetAllScenes().SelectMany(scene => scene.Slides)) {
-                // Slides are grouped by a combined hash of colours and fonts, so combinations
-                // whose hashes collide share one button.
-                int hashCode = slide.Colors.GetHashCode() * 397 ^ slide.Fonts.GetHashCode();
+                // Slides are grouped by their colours and fonts, so only equal combinations
+                // share one button.
+                var themeKey = Tuple.Create<object, object>(slide.Colors, slide.Fonts);
                 
                 FeedbackMasterThemeGalleryButton button;
-                if (lookup.TryGetValue(hashCode, out button))
+                if (lookup.TryGetValue(themeKey, out button))
                 {
                     button.AddSlide(slide);
 
                 }
                 else
                 {
-                    lookup.Add(hashCode, new FeedbackMasterThemeGalleryButton(this, slide));
+                    lookup.Add(themeKey, new FeedbackMasterThemeGalleryButton(this, slide));
                 }
             }
 
