@@ -351,7 +351,8 @@ namespace ElbeLia.ScreenRecorder2
                     // If the outer token caused the wake-up, this throws with that token and is
                     // handled as a cancellation; otherwise it is a timeout and is logged as a
                     // session failure.
-                    connectionTimeoutCts.Token.ThrowIfCancellationRequested();
+                    cancellationToken.ThrowIfCancellationRequested();
+                    throw new TimeoutException("Screen Recorder 2 did not connect to the pipe within the connection timeout.");
                 }
 
                 await connectTask.ConfigureAwait(false);
