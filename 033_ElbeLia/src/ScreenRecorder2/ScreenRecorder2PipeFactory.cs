@@ -13,9 +13,10 @@ internal static class ScreenRecorder2PipeFactory
         var pipeSecurity = new PipeSecurity();
         using (var identity = WindowsIdentity.GetCurrent())
         {
-            // A process token has no user SID in rare cases; the fallback is the world SID, which
-            // then opens the pipe to every account.
-            var currentSid = identity.User ?? new SecurityIdentifier(WellKnownSidType.WorldSid, null);
+            // A process token has no user SID in rare cases; the fallback is the token's owner SID,
+            // and with neither the pipe is not created.
+            var currentSid = identity.User ?? identity.Owner
+                ?? throw new System.InvalidOperationException("The process token has no user or owner SID.");
 
             // SetAccessRule replaces any rule for the same SID, so a single full-control allow
             // entry is the whole ACL.
