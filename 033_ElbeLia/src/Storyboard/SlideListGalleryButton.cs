@@ -27,6 +27,8 @@ public sealed class SlideListGalleryButton : SlideListGalleryBaseButton
     private readonly Guid thumbnailid = Guid.NewGuid();
     private IAsyncResult _result;
     private IThumbnail _thumb;
+    private IThumbnail _staleThumb;
+    private bool _disposed;
     /// <summary>
     /// Guards _thumb and _result between the UI thread and the thumbnail callback.
     /// </summary>
@@ -50,6 +52,12 @@ public sealed class SlideListGalleryButton : SlideListGalleryBaseButton
         get {
             lock(_thumblocker)
             {
+                // A replaced thumbnail is released here, once the previous draw has finished with it.
+                if(_staleThumb != null)
+                {
+                    _staleThumb.Dispose();
+                    _staleThumb = null;
+                }
                 int width = 108 - Padding.Horizontal;
                 // A new thumbnail is requested when none exists, it has gone invalid, or the tile
                 // width changed since it was made.
@@ -87,14 +95,22 @@ public sealed class SlideListGalleryButton : SlideListGalleryBaseButton
             IThumbnailFactory thumbnailProvider = Slide;
             if(thumbnailProvider != null)
             {
-                // The new thumbnail is swapped in before the old one is disposed, so a reader
-                // under the lock never sees a disposed image; the redraw then picks it up.
+                // The new thumbnail is swapped in and the old one is kept until the next Image read,
+                // so an image still being drawn is never disposed; the redraw then picks it up.
                 IThumbnail thumb = thumbnailProvider.EndGetThumbnail(asyncResult);
-                IThumbnail oldThumb = _thumb;
-                _thumb = thumb;
-                if(oldThumb != null)
-                    oldThumb.Dispose();
-                InvalidateDrawing();
+                if(_disposed)
+                {
+                    if(thumb != null)
+                        thumb.Dispose();
+                }
+                else
+                {
+                    if(_staleThumb != null)
+                        _staleThumb.Dispose();
+                    _staleThumb = _thumb;
+                    _thumb = thumb;
+                    InvalidateDrawing();
+                }
             }
             // Cleared even without a provider, so a later Image read may start a new request.
             _result = null;
@@ -103,10 +119,25 @@ public sealed class SlideListGalleryButton : SlideListGalleryBaseButton
 
     protected override void Dispose(bool disposing)
     {
-        if(disposing && _thumb != null)
+        if(disposing)
         {
-            _thumb.Dispose();
-            _thumb = null;
+            lock(_thumblocker)
+            {
+                _disposed = true;
+                var thumbnailProvider = Slide;
+                if(_result != null && thumbnailProvider != null)
+                    thumbnailProvider.Cancel(_result);
+                if(_thumb != null)
+                {
+                    _thumb.Dispose();
+                    _thumb = null;
+                }
+                if(_staleThumb != null)
+                {
+                    _staleThumb.Dispose();
+                    _staleThumb = null;
+                }
+            }
         }
 
         base.Dispose(disposing);
