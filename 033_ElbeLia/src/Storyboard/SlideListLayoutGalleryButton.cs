@@ -26,6 +26,8 @@ public sealed class SlideListLayoutGalleryButton : SlideListGalleryBaseButton
     private IAsyncResult _result;
     private IThumbnail _thumb;
     private readonly object _thumblocker = new object();
+    private IThumbnail _oldThumb;
+    private bool _disposed;
 
     public SlideListLayoutGalleryButton(SlideListPopup popup, ILayout layout)
     {
@@ -56,6 +58,11 @@ public sealed class SlideListLayoutGalleryButton : SlideListGalleryBaseButton
         {
             lock(_thumblocker)
             {
+                if(_oldThumb != null)
+                {
+                    _oldThumb.Dispose();
+                    _oldThumb = null;
+                }
                 int width = 108 - Padding.Horizontal;
                 // The thumbnail rules are the same as for slide buttons: rebuild when missing,
                 // invalid or sized for another width, with one request at a time.
@@ -89,15 +96,24 @@ public sealed class SlideListLayoutGalleryButton : SlideListGalleryBaseButton
         lock(_thumblocker)
         {
             var thumbnailProvider = Layout;
-            if(thumbnailProvider != null)
+            if(_disposed)
             {
-                // The replacement is stored before the old thumbnail is disposed, then the tile is
-                // redrawn.
+                // A request that finishes after Dispose is released at once.
+                thumbnailProvider?.EndGetThumbnail(asyncResult)?.Dispose();
+            }
+            else if(thumbnailProvider != null)
+            {
+                // The replacement is stored and the old thumbnail is kept until the next image read,
+                // then the tile is redrawn.
                 IThumbnail thumb = thumbnailProvider.EndGetThumbnail(asyncResult);
                 IThumbnail oldThumb = _thumb;
                 _thumb = thumb;
                 if(oldThumb != null)
-                    oldThumb.Dispose();
+                {
+                    if(_oldThumb != null)
+                        _oldThumb.Dispose();
+                    _oldThumb = oldThumb;
+                }
                 InvalidateDrawing();
             }
             // Always cleared so the next Image read can request again.
@@ -112,10 +128,28 @@ public sealed class SlideListLayoutGalleryButton : SlideListGalleryBaseButton
 
     protected override void Dispose(bool disposing)
     {
-        if(disposing && _thumb != null)
+        if(disposing)
         {
-            _thumb.Dispose();
-            _thumb = null;
+            lock(_thumblocker)
+            {
+                _disposed = true;
+                var thumbnailProvider = Layout;
+                if(_result != null && thumbnailProvider != null)
+                {
+                    thumbnailProvider.Cancel(_result);
+                    _result = null;
+                }
+                if(_thumb != null)
+                {
+                    _thumb.Dispose();
+                    _thumb = null;
+                }
+                if(_oldThumb != null)
+                {
+                    _oldThumb.Dispose();
+                    _oldThumb = null;
+                }
+            }
         }
 
         base.Dispose(disposing);
