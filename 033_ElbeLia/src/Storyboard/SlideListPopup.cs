@@ -213,7 +213,7 @@ public class SlideListPopup : RibbonPopup
     {
         int i = 0;
         // Non-XML files are skipped. A file that fails to load or lacks a slide-template node
-        // throws out of this loop.
+        // is skipped as well.
         foreach(string filename in Directory.GetFiles(StoryBoard.TemplatesDirectory))
         {
             if(filename.EndsWithIgnoreCase(".xml"))
@@ -223,6 +223,8 @@ public class SlideListPopup : RibbonPopup
                 {
                     doc.Load(filename);
                     XmlNode node = doc.SelectSingleNode("slide-template");
+                    if(node == null)
+                        continue;
                     string name = node.GetAttribute("name");
                     string description = node.GetAttribute("description");
                     var button = new TemplateSlideGalleryButton(this, name, description, filename);
@@ -234,6 +236,9 @@ public class SlideListPopup : RibbonPopup
                         Gallery.Items.Add(new RibbonPopupHeading(Properties.Resources.PopupHeadingSavedSlideTemplates));
                     }
                     Gallery.Items.Add(button);
+                }
+                catch(XmlException)
+                {
                 }
                 finally
                 {
