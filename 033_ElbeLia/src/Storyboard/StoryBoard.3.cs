@@ -49,9 +49,9 @@ namespace ElbeLia.Storyboard
                 // Single click
                 if (DragItem != null && !dragStarted)
                 {
-                    ClearDragItem(true);
-                    AfterMouseUp();
                     CheckControlShiftAfterMouseUp(e);
+                    AfterMouseUp();
+                    ClearDragItem(true);
                     return;
                 }
                 // Move objects
@@ -139,6 +139,9 @@ namespace ElbeLia.Storyboard
                 // Any failure still clears the drag state so the next mouse down does not start
                 // from a stale drag.
                 ClearDragItem(true);
+                AfterMouseUp();
+                InvalidateSB();
+                throw;
             }
         }
 
