@@ -166,7 +166,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard
 
             SetCurrentSlide(slide);
 
-            SlideSelectionChanged.Invoke(slide, EventArgs.Empty);
+            SlideSelectionChanged?.Invoke(slide, EventArgs.Empty);
         }
     }
 
@@ -1141,9 +1141,8 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard
 
         foreach (IStoryBoardItem target in slideitems)
         {
-            // Items being dragged are never candidates, so dragitems must be non-null whenever
-            // this is called.
-            if (dragitems.IndexOf(target) != -1)
+            // Items being dragged are never candidates.
+            if (dragitems != null && dragitems.IndexOf(target) != -1)
             {
                 continue;
             }
