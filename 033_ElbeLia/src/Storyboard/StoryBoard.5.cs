@@ -55,9 +55,9 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard
         //Zoom out while items are bigger than the visible area
         while(itemsrect.Height > vheight && Zoom > 70)
         {
-            // This clamp compares against minzoompercent but sets 70. Both the loop guard and the
+            // This clamp compares against 70 and sets 70. Both the loop guard and the
             // clamp use these values as written.
-            if(Zoom - 10 < minzoompercent)
+            if(Zoom - 10 < 70)
             {
                 Zoom = 70;
                 break;
