@@ -407,13 +407,13 @@ public abstract class StoryBoardItemBase : DisposableBase
             {
                 text_Box.Text = DisplayName;
                 // The loop stops before the last line, so a name whose only text is on its final
-                // line falls through to the raw text. Whenever any earlier line is non-empty, line
-                // 0 is returned, even if line 0 itself is blank.
+                // line falls through to the raw text. Otherwise the first non-empty line is
+                // returned.
                 for (var i = 0; i < text_Box.Lines.Length - 1; i++)
                 {
                     if (text_Box.Lines[i].Length > 0)
                     {
-                        return text_Box.Lines[0];
+                        return text_Box.Lines[i];
                     }
                 }
             }
@@ -820,7 +820,7 @@ public abstract class StoryBoardItemBase : DisposableBase
         }
 
         // For a slide, the scene used for comparison is its parent scene. current is null if that
-        // parent is not found, and is then dereferenced in the Internal and External cases.
+        // parent is not found, and then no resolved target counts as internal.
         IStoryBoardItem current = IsScene == false ? storyboard.FindItemByGuid(ParentGuid) : (IStoryBoardItem)this;
 
         foreach (var trigger in triggers.Where(a => a.Data.Enabled && Navigates(a.Data.Action)))
@@ -841,7 +841,7 @@ public abstract class StoryBoardItemBase : DisposableBase
                         // An unresolved target, where actionslide is null, is still counted as
                         // internal. In the External branch, an unresolved target is likewise
                         // counted as external.
-                        if (actionslide != null && actionslide.Guid != current.Guid)
+                        if (actionslide != null && actionslide.Guid != current?.Guid)
                         {
                             continue;
                         }
@@ -855,7 +855,7 @@ public abstract class StoryBoardItemBase : DisposableBase
                             action = storyboard.FindItemByGuid(action.ParentGuid);
                         }
 
-                        if (action != null && action.Guid == current.Guid)
+                        if (action != null && action.Guid == current?.Guid)
                         {
                             continue;
                         }
