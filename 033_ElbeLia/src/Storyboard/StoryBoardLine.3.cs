@@ -288,7 +288,9 @@ public sealed partial class StoryBoardLine : CollectionItem, INonSerializable
             || this.ItemsInPath(bendp1, bendp2).Count != 0
             || this.ItemsInPath(bendp2, dictinationpointlocation).Count != 0)
         {
-            // This rejection returns without RemoveTriedPoint, so both points stay reserved.
+            // This rejection hands both reserved points back so later lines can reuse them.
+            this.RemoveTriedPoint(fromitem, sourcepoint);
+            this.RemoveTriedPoint(toitem, destinationpoint);
             return false;
         }
         graphicspath.AddLine(sourcepointlocation, bendp1);
