@@ -1084,7 +1084,7 @@ namespace ElbeLia.Storyboard
             Point secondpoint = new(topoint.X + storyboard.ZoomedSpacing, mainpoint.Y);
             Point thirdpoint = new(secondpoint.X, topoint.Y);
 
-            if (ItemsInPath(mainpoint, secondpoint).Count > 0)
+            if (ItemsInPath(frompoint, mainpoint).Count > 0)
             {
                 return false;
             }
@@ -1094,7 +1094,7 @@ namespace ElbeLia.Storyboard
                 return false;
             }
 
-            if (ItemsInPath(secondpoint, topoint).Count > 0)
+            if (ItemsInPath(secondpoint, thirdpoint).Count > 0)
             {
                 return false;
             }
