@@ -994,6 +994,13 @@ public sealed partial class StoryBoardLine : CollectionItem, INonSerializable
             point1.Y -= storyboard.HalfZoomedSpacing;
         }
 
+        if (ItemsInPath(fromPoint, point1).Count != 0)
+        {
+            RemoveTriedPoint(fromitem, fromPoint1);
+            RemoveTriedPoint(toitem, toPoint1);
+            return false;
+        }
+
         var point2 = new Point(itemsRect.Right + fromPoint1.Width * storyboard.HalfZoomedSpacing +
                                storyboard.ZoomedSpacing, point1.Y);
         if (ItemsInPath(point1, point2).Count != 0)
@@ -1013,7 +1020,7 @@ public sealed partial class StoryBoardLine : CollectionItem, INonSerializable
 
         graphicspath.AddLine(fromPoint, point1);
         // The path join draws the run from point1 to point2 that was checked above. The route's
-        // first vertical leg from fromPoint to point1 is not checked.
+        // first vertical leg from fromPoint to point1 was checked as well.
         graphicspath.AddLine(point2, point3);
         graphicspath.AddLine(point3, toPoint);
         DrawPath(graphics);
