@@ -78,10 +78,11 @@ namespace ElbeLia.Storyboard
 		private bool TryDrawRightAbove(Graphics graphics)
 		{
 			// A slide's scene is looked up through ParentGuid, while a scene is its own scene.
-			// FindItemByGuid may return null here, and only the equality test below guards against
-			// that.
+			// FindItemByGuid may return null here, so a missing target scene is rejected before
+			// use.
 			IStoryBoardItem fromSceneItem = fromitem.IsScene ? fromitem : storyboard.FindItemByGuid(fromitem.ParentGuid);
 			IStoryBoardItem toSceneItem = toitem.IsScene ? toitem : storyboard.FindItemByGuid(toitem.ParentGuid);
+			if (toSceneItem is null) return false;
 			Rectangle fromRect = Rectangle.Empty;
 			Rectangle toRect = Rectangle.Empty;
 			Point fromRightPt = Point.Empty;
@@ -390,14 +391,14 @@ namespace ElbeLia.Storyboard
 			// middle
 			Point pointMiddle = new Point(toLeftBottomPt.X - storyboard.ZoomedSpacing, toLeftBottomPt.Y);
 			// If the lane point falls inside the source's own scene, that scene is not treated as
-			// an obstacle. The lane is only pushed out when it lies exactly on the scene's right
+			// an obstacle. The lane is only pushed out when it lies exactly on the scene's left
 			// edge.
 			IStoryBoardItem itemAtPoint = GetItemAtPoint(pointMiddle);
 			if (itemAtPoint is not null && itemAtPoint.IsScene && itemAtPoint.Guid == fromitem.ParentGuid)
 			{
-				// Direction is easy to get wrong here: the comparison is with Right, but the shift
+				// Direction is easy to get wrong here: the comparison is with Left, and the shift
 				// is leftward.
-				if (itemAtPoint.Right == pointMiddle.X) pointMiddle.X -= storyboard.ZoomedSpacing;
+				if (itemAtPoint.Left == pointMiddle.X) pointMiddle.X -= storyboard.ZoomedSpacing;
 				itemAtPoint = null;
 			}
 			if (IsCloseToBoundry(pointMiddle)) pointMiddle.X -= storyboard.HalfZoomedSpacing;
@@ -431,11 +432,11 @@ namespace ElbeLia.Storyboard
 			Point arrowToPoint = toLeftBottomPt;
 
 			// With shortlines, only a HalfZoomedSpacing stub is drawn, but the full route was
-			// still checked above. The stub starts at a left-side point yet runs to the right, and
+			// still checked above. The stub starts at a left-side point and runs to the left, and
 			// its arrow points left.
 			if (shortlines)
 			{
-				arrowToPoint = new Point(fromLeftTopPt.X + storyboard.HalfZoomedSpacing, fromLeftTopPt.Y);
+				arrowToPoint = new Point(fromLeftTopPt.X - storyboard.HalfZoomedSpacing, fromLeftTopPt.Y);
 				graphicspath.AddLine(fromLeftTopPt, arrowToPoint);
 			}
 			else
@@ -481,9 +482,15 @@ namespace ElbeLia.Storyboard
 
 			Point pointMiddle = pointmiddlebottom;
 
-			// sceneItem is dereferenced with no null check. A slide whose ParentGuid finds nothing
-			// throws here instead of returning false.
+			// A slide whose ParentGuid finds nothing cannot be routed, so the reserved points are
+			// released and false is returned.
 			IStoryBoardItem sceneItem = fromitem.IsScene ? fromitem : storyboard.FindItemByGuid(fromitem.ParentGuid);
+			if (sceneItem is null)
+			{
+				RemoveTriedPoint(fromitem, fromBottomLeftRect);
+				RemoveTriedPoint(toitem, toLeftTopRect);
+				return false;
+			}
 
 
 			// The lane X sits left of the source's scene, with the same Width-based spacing as the
