@@ -638,9 +638,9 @@ namespace ElbeLia.Storyboard
             {
                 case StoryBoardQuadrant.Above:
                     nextpoint = GetNextUnusedPoint(fromitem, StoryBoardUsedPointSide.Top);
-                    // Width holds the step count from GetNextUnusedPoint. For example, 2 steps at
-                    // a HalfZoomedSpacing of 10 shift the stub 20 pixels along the edge.
-                    p1 = new Point(nextpoint.Left + (nextpoint.Width * storyboard.HalfZoomedSpacing), nextpoint.Top);
+                    // The Location from GetNextUnusedPoint is already the stepped point, so the
+                    // stub starts there without further shifting.
+                    p1 = new Point(nextpoint.Left, nextpoint.Top);
                     p2 = new Point(p1.X, p1.Y - storyboard.ZoomedSpacing);
                     arrowdir = StoryBoardArrowDirection.Up;
                     break;
@@ -648,7 +648,7 @@ namespace ElbeLia.Storyboard
                 case StoryBoardQuadrant.Right:
                 case StoryBoardQuadrant.RightBelow:
                     nextpoint = GetNextUnusedPoint(fromitem, StoryBoardUsedPointSide.RightCenter);
-                    p1 = new Point(nextpoint.Left, nextpoint.Top + (nextpoint.Width * storyboard.HalfZoomedSpacing));
+                    p1 = new Point(nextpoint.Left, nextpoint.Top);
                     p2 = new Point(p1.X + storyboard.ZoomedSpacing, p1.Y);
                     arrowdir = StoryBoardArrowDirection.ToRight;
                     break;
@@ -656,7 +656,7 @@ namespace ElbeLia.Storyboard
                 case StoryBoardQuadrant.Left:
                 case StoryBoardQuadrant.LeftBelow:
                     nextpoint = GetNextUnusedPoint(fromitem, StoryBoardUsedPointSide.LeftCenter);
-                    p1 = new Point(nextpoint.Left, nextpoint.Top + (nextpoint.Width * storyboard.HalfZoomedSpacing));
+                    p1 = new Point(nextpoint.Left, nextpoint.Top);
                     p2 = new Point(p1.X - storyboard.ZoomedSpacing, p1.Y);
                     arrowdir = StoryBoardArrowDirection.ToLeft;
                     break;
