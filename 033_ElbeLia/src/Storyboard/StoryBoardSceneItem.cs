@@ -26,7 +26,7 @@ namespace ElbeLia.Storyboard
 			var rect =
 				Rectangle.Inflate(ClientRectangle, storyboard.ZoomedSpacing, storyboard.ZoomedSpacing);
 			rect.Offset(storyboard.ZoomedSpacing, storyboard.ZoomedSpacing);
-			Left = rect.Top;
+			Left = rect.Left;
 			Top = rect.Top;
 			Width = rect.Width;
 			Height = rect.Height + 25;
