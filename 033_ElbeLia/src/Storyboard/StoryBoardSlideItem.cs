@@ -331,6 +331,10 @@ namespace ElbeLia.Storyboard
 
         public override void UpdateSize()
         {
+            if (slide?.Scene == null)
+            {
+                return;
+            }
             IStoryBoardItem parent = storyboard.FindItemByGuid(slide.Scene.Guid);
             if (parent != null)
             {
@@ -509,6 +513,8 @@ namespace ElbeLia.Storyboard
             }
             storyboard = null;
             invalidateThumbNailSubscription.Dispose();
+            disabledStar?.Dispose();
+            disabledStar = null;
             ClearUsedPoints();
             usedpoints = null;
         }
