@@ -53,21 +53,21 @@ namespace ElbeLia.TeamMedia.BrowserCommands
 
             // A single medium gets a save dialog with a file type filter; any other count,
             // including zero, goes through the folder flow.
-            if (media.Count == 1)
+            try
             {
-                ExportSingle(media[0]);
-            }
-            else
-            {
-                try
+                if (media.Count == 1)
+                {
+                    ExportSingle(media[0]);
+                }
+                else
                 {
                     ExportMultiple(media);
                 }
-                catch (OperationCanceledException)
-                {
-                    //user cancelled the export
-                    return Task.FromResult(false);
-                }
+            }
+            catch (OperationCanceledException)
+            {
+                //user cancelled the export
+                return Task.FromResult(false);
             }
 
             return Task.FromResult(true);
@@ -125,6 +125,10 @@ namespace ElbeLia.TeamMedia.BrowserCommands
                             // file is collected and the rest still copy.
                             File.Copy(downloadedFilePath, destinationFilePath, true);
                             filesToSelect.Add(destinationFilePath);
+                        }
+                        catch (OperationCanceledException)
+                        {
+                            break;
                         }
                         catch (Exception ex)
                         {
