@@ -78,6 +78,17 @@ namespace ElbeLia.TeamMedia
                 indeterminateTimer.Tick -= OnIndeterminateTimerTick;
                 StopIndeterminateProgress();
             };
+
+            // Reattaches the tick handler on load and resumes the animation when still indeterminate.
+            Loaded += (_, _) =>
+            {
+                indeterminateTimer.Tick -= OnIndeterminateTimerTick;
+                indeterminateTimer.Tick += OnIndeterminateTimerTick;
+                if (IsIndeterminate && !indeterminateTimer.IsEnabled)
+                {
+                    StartIndeterminateProgress();
+                }
+            };
         }
 
         public double Value
