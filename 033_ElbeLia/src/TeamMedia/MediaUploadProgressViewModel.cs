@@ -173,13 +173,17 @@ public sealed class MediaUploadProgressViewModel : NotifyPropertyChangedSource
       .ForEach(upload => upload.Cancel());
 
     NotifyUploadProgress();
-    NotifyStatusChanged();
+    if (!isFinished)
+      NotifyStatusChanged();
   }
 
   internal void NotifyUploadProgress()
   {
     // Canceled uploads are excluded from both sums. For example, 30 of 120 bytes gives 25.
-    var progressPercentage = (int)((double)UploadedBytes / TotalBytes * 100);
+    var totalBytes = TotalBytes;
+    if (totalBytes == 0)
+      return;
+    var progressPercentage = (int)((double)UploadedBytes / totalBytes * 100);
     if (toast != null)
       toast.Progress = progressPercentage;
   }
