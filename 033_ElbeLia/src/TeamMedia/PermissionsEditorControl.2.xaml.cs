@@ -15,12 +15,20 @@ namespace ElbeLia.TeamMedia
             InitializeComponent();
 
             // The handler is attached on Loaded because DataContext comes from a binding and may
-            // not be set during construction. Each Loaded event adds another handler.
+            // not be set during construction. The handler is removed again on Unloaded.
             Loaded += (_, _) =>
             {
                 if (Model != null)
                 {
+                    Model.PropertyChanged -= ClearHighlightOnFilterTextChanged;
                     Model.PropertyChanged += ClearHighlightOnFilterTextChanged;
+                }
+            };
+            Unloaded += (_, _) =>
+            {
+                if (Model != null)
+                {
+                    Model.PropertyChanged -= ClearHighlightOnFilterTextChanged;
                 }
             };
         }
