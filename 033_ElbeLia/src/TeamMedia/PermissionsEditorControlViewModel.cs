@@ -91,6 +91,7 @@ namespace ElbeLia.TeamMedia
             {
                 NotifyPropertyChanged(nameof(HasChanges));
                 RefreshPermissionlessUsersView();
+                NotifyPropertyChanged(nameof(IsPermissionlessUsersViewEmpty));
             };
 
             // The separator shows only when both groups and users pass the filter, since it
