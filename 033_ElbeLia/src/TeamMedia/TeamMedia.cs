@@ -178,15 +178,15 @@ namespace ElbeLia.TeamMedia
 
         /// <summary>
         /// Starts validation, records it in the queue so other callers and progress reports can see
-        /// it, then awaits the result. The queue entry is written after the task is created, so a
-        /// validation that fails very quickly may try to update its state before the entry exists;
-        /// the entry then keeps the Processing state.
+        /// it, then awaits the result. The queue entry is written before the validation starts, so
+        /// a validation that fails very quickly still finds the entry when it updates its state.
         /// </summary>
         public async Task<string> ValidateMediaFileAsync(Guid batchId, string mediumId, string filePath, Func<CancellationToken, Task<IImageContainer>> validationTask, CancellationToken cancellationToken)
         {
             ThrowIfDisabled();
 
-            var task = ValidateMediaFileAsync(mediumId, validationTask, cancellationToken);
+            var startValidation = new Task<Task<string>>(() => ValidateMediaFileAsync(mediumId, validationTask, cancellationToken));
+            var task = startValidation.Unwrap();
 
             // Order is the queue size at insert time, so it gives a rough arrival order for
             // progress listing. Entries removed by CleanupProgressAsync shrink the count, so two
@@ -198,6 +198,8 @@ namespace ElbeLia.TeamMedia
                 order: validationQueue.Count,
                 task: task,
                 MediumProcessingState.Processing);
+
+            startValidation.RunSynchronously();
 
             return await task
                 .ConfigureAwait(continueOnCapturedContext: false);
