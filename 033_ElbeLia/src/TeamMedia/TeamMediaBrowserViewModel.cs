@@ -801,7 +801,7 @@ namespace ElbeLia.TeamMedia
         private void MaintainDeletedHierarchy()
         {
             var deletedRoot = rootFolders[FolderType.Deleted];
-            foreach (var deletedHierarchyFolder in deletedRoot.Subfolders.Traverse(model => model.Subfolders))
+            foreach (var deletedHierarchyFolder in deletedRoot.Subfolders.Traverse(model => model.Subfolders).ToArray())
             {
                 if (!deletedHierarchyFolder.IsOwnedByCurrentUser)
                 {
@@ -1117,7 +1117,7 @@ namespace ElbeLia.TeamMedia
                 lookups.Add((descendant, descendant.ParentFolder));
                 descendant.ParentFolder = null;
 
-                foreach (FolderViewModel sub in descendant.Subfolders)
+                foreach (FolderViewModel sub in descendant.Subfolders.ToList())
                 {
                     lookups.Add((sub, sub.ParentFolder));
                     sub.ParentFolder = possibleParent;
