@@ -31,6 +31,7 @@ namespace ElbeLia.TeamMedia
         private bool canClose;
         private IToastNotificationDetailsWindow? detailsWindow;
         private Task? autoCloseTask;
+        private bool isClosed;
 
         private readonly IToastNotifications parent;
         private readonly Dispatcher dispatcher;
@@ -212,6 +213,7 @@ namespace ElbeLia.TeamMedia
         {
             detailsWindow?.Close();
             detailsWindow = null;
+            isClosed = true;
             parent.Remove(this);
             OnClosed();
         }
@@ -244,7 +246,13 @@ namespace ElbeLia.TeamMedia
                 await Task.Delay(autoCloseIn - elapsed).ConfigureAwait(true);
                 elapsed = stopWatch.Elapsed;
             }
-            dispatcher.Invoke(Close);
+            dispatcher.Invoke(() =>
+            {
+                if (!isClosed)
+                {
+                    Close();
+                }
+            });
         }
 
         private void OnClosed() => Closed?.Invoke(this, EventArgs.Empty);
