@@ -24,10 +24,10 @@ internal sealed class AddTeamSlidesViewModel : IAddTeamSlidesViewModel, IDisposa
     public event EventHandler? IsValidChanged;
 
     /// <summary>
-    /// &amp;&amp; binds tighter than ||, so replacing is valid on its own; creating needs both a
-    /// non-blank name and folder text.
+    /// Replacing needs a picked project; creating needs both a non-blank name and folder text.
     /// </summary>
-    public bool IsValid => ReplaceExistingTemplateRadioButton.Checked ||
+    public bool IsValid => ReplaceExistingTemplateRadioButton.Checked ?
+                           !string.IsNullOrWhiteSpace(ExistingTeamSlidesTemplatesComboBox.Text) :
                            !string.IsNullOrWhiteSpace(NewTemplateNameTextBox.Text) &&
                            !string.IsNullOrWhiteSpace(ExistingTeamSlidesFoldersComboBox.Text);
 
@@ -107,10 +107,9 @@ internal sealed class AddTeamSlidesViewModel : IAddTeamSlidesViewModel, IDisposa
                             OrderBy(comboBoxItem => comboBoxItem.Description, nameComparer)))
         ];
 
-        // Enabled when any non-archived project exists, even if none belongs to this user, in
-        // which case the list may be empty.
+        // Enabled only when the user has a non-archived project to replace.
         ReplaceExistingTemplateRadioButton = new RadioButton(
-            teamSlidesManifest.Templates.Any(template => !template.Archived),
+            comboBoxTemplateItems.Length > 0,
             teamTemplateExists,
             Properties.Resources.AndReplaceAnExistingProject);
 
@@ -118,12 +117,12 @@ internal sealed class AddTeamSlidesViewModel : IAddTeamSlidesViewModel, IDisposa
             ReplaceExistingTemplateRadioButton,
             comboBoxTemplateItems);
 
-        // Each input that IsValid reads raises IsValidChanged; the replace project combo box is
-        // not watched because IsValid never reads it.
+        // Each input that IsValid reads raises IsValidChanged.
         CreateNewTemplateRadioButton.CheckedChanged += (_, _) => this.OnIsValidChanged();
         NewTemplateNameTextBox.TextChanged += (_, _) => this.OnIsValidChanged();
         ExistingTeamSlidesFoldersComboBox.TextChanged += (_, _) => this.OnIsValidChanged();
         ReplaceExistingTemplateRadioButton.CheckedChanged += (_, _) => this.OnIsValidChanged();
+        ExistingTeamSlidesTemplatesComboBox.TextChanged += (_, _) => this.OnIsValidChanged();
     }
 
     /// <summary>
