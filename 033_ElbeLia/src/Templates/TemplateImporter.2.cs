@@ -57,10 +57,10 @@ namespace ElbeLia.Templates
                 var slideMeta = scenePosition < templateScenes.Count ? templateScenes[scenePosition] : null;
                 var templateItem = viewData.Items.FirstOrDefault()?.Name ?? string.Empty;
                 // The slide name comes from the selected view item whose summary Guid equals the
-                // template slide's FourThreeId; an unparsable or null id yields no match and an
-                // empty name.
+                // template slide's import id for the current aspect ratio; an unparsable or null id
+                // yields no match and an empty name.
                 var slideItem = importItems.FirstOrDefault(viewImportItem =>
-                    System.Guid.TryParse(slideMeta?.FourThreeId, out var slideMetaId)
+                    System.Guid.TryParse(slideMeta?.GetImportSlideId(importContext.AspectRatio), out var slideMetaId)
                     && slideMetaId == (((ImportViewItem)viewImportItem).Tag as SlideSummary)?.Guid)?.Name ?? string.Empty;
                 slide.ContentLibraryTemplateId = this.importContext.TemplateMeta.Id;
                 ContentLibraryAnalyticsHelper.AddAnalyticsProperties(slide, templateItem, slideItem);
