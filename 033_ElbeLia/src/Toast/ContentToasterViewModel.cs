@@ -45,12 +45,16 @@ namespace ElbeLia.Toast
             // OnDismiss is captured before the slide-out, because a newer toast may replace Toast
             // during the delay.
             var onDismiss = this.Toast?.OnDismiss;
+            var dismissed = this.Toast;
             this.toaster.GoDown();
             // Waiting MoveDuration lets the slide-out finish before the content is cleared, so the
             // toast does not blank while still visible.
             await Task.Delay(ContentToaster.MoveDuration).ConfigureAwait(true);
             onDismiss?.Invoke();
-            this.Toast = null;
+            if (this.Toast == dismissed)
+            {
+                this.Toast = null;
+            }
         }
 
         private async Task DismissAutomaticallyAsync()
