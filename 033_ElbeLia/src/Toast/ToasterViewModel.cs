@@ -53,11 +53,15 @@ namespace ElbeLia.Toast
 
         private async Task DismissAsync()
         {
+            var dismissed = this.Toast;
             this.toaster.GoDown();
             await Task.Delay(Toaster.MoveDuration).ConfigureAwait(true);
             // Toast is cleared only after the slide-out so the content stays visible while it
             // leaves.
-            this.Toast = null;
+            if (this.Toast == dismissed)
+            {
+                this.Toast = null;
+            }
         }
 
         private async Task DismissAutomaticallyAsync()
