@@ -84,7 +84,23 @@ namespace Zaldaren.ThreeSixty.App.View.AttachedProperties
 
 		private static void MenuUnloaded(object sender, RoutedEventArgs e)
 		{
-			RemoveMenu(sender as ChevronMenu);
+			var menu = sender as ChevronMenu;
+			RemoveMenu(menu);
+			if (menu != null)
+			{
+				menu.Loaded -= MenuLoaded;
+				menu.Loaded += MenuLoaded;
+			}
+		}
+
+		private static void MenuLoaded(object sender, RoutedEventArgs e)
+		{
+			var menu = sender as ChevronMenu;
+			if (menu == null)
+				return;
+
+			menu.Loaded -= MenuLoaded;
+			AddMenu(menu, menu.GetValue(ExclusiveVisibilityContainerProperty) as Control);
 		}
 
 		private static void HitTestContainerMouseMove(object sender, System.Windows.Input.MouseEventArgs e)
