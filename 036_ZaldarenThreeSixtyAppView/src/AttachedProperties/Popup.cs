@@ -33,16 +33,18 @@ namespace Zaldaren.ThreeSixty.App.View.AttachedProperties
 				throw new InvalidOperationException(
 					"SwitchFocusToElementWhenNotVisible attached property can only be attached to a Popup instance");
 
-			// A handler is added on every change of the value and none is ever removed, so each
-			// past value keeps a subscription; each handler reads the value captured with its own
-			// change.
-			popup.Closed += (sender, eventArgs) =>
-			{
-				var uiElement = (UIElement)args.NewValue;
-				// Skips the focus move if the popup was reopened before Closed was handled.
-				if (!popup.IsOpen)
-					FocusManager.SetFocusedElement(FocusManager.GetFocusScope(uiElement), uiElement);
-			};
+			// A single handler stays subscribed per popup; it reads the current value when Closed is raised.
+			popup.Closed -= PopupClosed;
+			popup.Closed += PopupClosed;
+		}
+
+		private static void PopupClosed(object sender, EventArgs eventArgs)
+		{
+			var popup = (InternalPopup)sender;
+			var uiElement = GetSwitchFocusToElementWhenClosed(popup);
+			// Skips the focus move if the popup was reopened before Closed was handled.
+			if (uiElement != null && !popup.IsOpen)
+				FocusManager.SetFocusedElement(FocusManager.GetFocusScope(uiElement), uiElement);
 		}
 	}
 }
