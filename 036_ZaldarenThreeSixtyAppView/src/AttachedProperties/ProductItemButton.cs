@@ -78,7 +78,7 @@ namespace Zaldaren.ThreeSixty.App.View.AttachedProperties
 				var uiElement = (UIElement)args.NewValue;
 				// Focus moves only when the hidden button held focus, so hiding an unfocused
 				// button leaves focus where it is.
-				if (!buttonBase.IsVisible && buttonBase.IsFocused)
+				if (uiElement != null && !buttonBase.IsVisible && buttonBase.IsFocused)
 					FocusManager.SetFocusedElement(FocusManager.GetFocusScope(uiElement), uiElement);
 			};
 		}
