@@ -88,6 +88,7 @@ namespace Zaldaren.CloudProjects
             // The bundle counts as local only when its hash matches the baseline and a canonical
             // hash is recorded, since that stored hash is returned instead of being recomputed.
             var isBundleLocal = localIdentity is not null &&
+                                File.Exists(filePath) &&
                                 manifest.StructureBundle is not null &&
                                 localIdentity.Manifest.StructureBundle?.Sha256 == manifest.StructureBundle.Sha256 &&
                                 !string.IsNullOrEmpty(localIdentity.StructureCanonicalHash);
