@@ -24,7 +24,11 @@ internal static class CloudProjectFileLock
     {
         // An empty directory name means the lock file sits in the current directory, and creating
         // that directory is then skipped.
-        Directory.CreateDirectory(Path.GetDirectoryName(lockFilePath) ?? string.Empty);
+        var directory = Path.GetDirectoryName(lockFilePath);
+        if (!string.IsNullOrEmpty(directory))
+        {
+            Directory.CreateDirectory(directory);
+        }
         try
         {
             // Sharing nothing makes the open stream itself the lock; any other open of the file
