@@ -20,10 +20,10 @@ public static class CloudProjectFiles
     {
         try
         {
-            // Allowing others to read, write and delete means the open fails only when another
-            // handle refuses to share with a reader.
+            // Allowing others to read and delete but not write means the open fails when another
+            // handle holds the file for writing or refuses to share with a reader.
             using var _ = new FileStream(filePath, FileMode.Open, FileAccess.Read,
-                FileShare.ReadWrite | FileShare.Delete);
+                FileShare.Read | FileShare.Delete);
             return false;
         }
         catch (Exception exception) when (exception is FileNotFoundException or DirectoryNotFoundException)
