@@ -153,7 +153,7 @@ public sealed class ProjectOutbox(string directory)
                 try
                 {
                     // Re-probe the CLAIMED path: a reuse that marked the blob after the scan keeps it.
-                    if (!reallyShipped && File.GetLastWriteTimeUtc(claimed) > cutoff)
+                    if (File.GetLastWriteTimeUtc(claimed) > (reallyShipped ? file.LastWriteTimeUtc : cutoff))
                     {
                         // MoveIntoPlace drops the claimed copy if another blob has taken the name
                         // meanwhile.
