@@ -31,13 +31,14 @@ namespace Zaldaren.Text.Platform.DirectWrite
         /// </summary>
         private static System.Drawing.FontStyle GetFontStyle(this DW.Font font)
         {
+            var weightStyle = font.Weight >= DW.FontWeight.Bold ? System.Drawing.FontStyle.Bold : System.Drawing.FontStyle.Regular;
             switch (font.Style)
             {
                 case DW.FontStyle.Normal:
-                    return System.Drawing.FontStyle.Regular;
+                    return System.Drawing.FontStyle.Regular | weightStyle;
                 case DW.FontStyle.Oblique:
                 case DW.FontStyle.Italic:
-                    return System.Drawing.FontStyle.Italic;
+                    return System.Drawing.FontStyle.Italic | weightStyle;
                 default:
                     throw new ArgumentOutOfRangeException($"{font.Style}");
             }
