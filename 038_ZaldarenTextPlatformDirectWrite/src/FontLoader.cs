@@ -41,6 +41,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 
 		private readonly Factory factory;
 		private FontCollection fontCollection;
+		private readonly object collectionLock = new object();
 		private readonly ConcurrentDictionary<MappedFontKey, LayoutFont> mapped;
 		private readonly ConcurrentDictionary<Thread, object> multiLanguageDictionary;
 
@@ -126,7 +127,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 				// Nothing could be saved, so the retry against the private collection would give
 				// the same result as before.
 				if (!SaveGdiFont(gdiFont))
-					return null;
+					return Zaldaren.Drawing.DirectWrite.DirectWrite.GetMatchingFont(gdiFont.FullName, gdiFont.Style, null);
 
 				// also save the other available styles from this font family,
 				// so DWrite has a better chance at finding a match
@@ -155,6 +156,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 		public Font GetFontFromFontFace(FontFace fontFace)
 		{
 			using (var sysFonts = factory.GetSystemFontCollection(false))
+			lock (collectionLock)
 			{
 				// System fonts are tried first; a face from a saved font file resolves only in the
 				// private collection, and a failed lookup moves on to the next collection.
@@ -243,14 +245,15 @@ namespace Zaldaren.Text.Platform.DirectWrite
 			using (var gdiInterop = factory.GdiInterop)
 			{
 				gdiInterop.ToLogFont(font, logFont);
+				font?.Dispose();
 
 				// A negative lfHeight asks GDI for character height rather than cell height; for
 				// example 12 pt at 96 DPI is 16 px, so lfHeight is -16.
 				logFont.lfHeight = -(int) DeviceIndependentUnit.Convert((double) layoutFont.FontSize).FromPoints().ToPixels();
 				logFont.lfItalic = (byte) (layoutFont.FontStyle != FontStyle.Normal ? 1 : 0);
-				// GDI is only given 400 or 700, so every weight other than Normal or Regular
+				// GDI is only given 400 or 700, so every weight above Regular
 				// becomes bold.
-				logFont.lfWeight = layoutFont.FontWeight == FontWeight.Normal || layoutFont.FontWeight == FontWeight.Regular ? 400 : 700;
+				logFont.lfWeight = layoutFont.FontWeight <= FontWeight.Regular ? 400 : 700;
 				logFont.lfStrikeOut = 0;
 				logFont.lfUnderline = 0;
 			}
@@ -309,14 +312,19 @@ namespace Zaldaren.Text.Platform.DirectWrite
 					origFont.FontSize, origFont.FontWeight,
 					((FontFace) origFont.FontFace).Simulations);
 
-				// The factory can run more than once when threads race, and a losing result keeps
-				// the reference it took.
-				return mapped.GetOrAdd(key, _ =>
+				// The factory can run more than once when threads race, and a losing result gives
+				// back the reference it took.
+				LayoutFont created = null;
+				var result = mapped.GetOrAdd(key, _ =>
 				{
 					var layoutFont = CreateSubstitute(origFont, origLogFont, mappedFont.lfFaceName, mappedFont.lfCharSet, out var intendedName);
 					layoutFont?.AdjustReferenceCount(1);
+					created = layoutFont;
 					return layoutFont;
 				});
+				if (created != null && !ReferenceEquals(created, result))
+					created.AdjustReferenceCount(-1);
+				return result;
 			}
 			finally
 			{
@@ -326,7 +334,8 @@ namespace Zaldaren.Text.Platform.DirectWrite
 
 		private Font FindFont(LOGFONT logFont)
 		{
-			return FindFont(GdiFont.FromLogFont(logFont));
+			using (var gdiFont = GdiFont.FromLogFont(logFont))
+				return FindFont(gdiFont);
 		}
 
 		private void EnsureInitialCollection()
@@ -407,25 +416,31 @@ namespace Zaldaren.Text.Platform.DirectWrite
 
 		private void CreateFontCollection()
 		{
-			fontCollection?.Dispose();
-			fontCollection = null;
-
-			// The counter is bumped so the new collection gets a key DirectWrite has not cached
-			// yet.
-			Interlocked.Add(ref collectionId, 1);
-			using (var data = new DataBuffer(4))
+			lock (collectionLock)
 			{
-				data.Set(0, collectionId);
-				fontCollection = new FontCollection(factory, this, data);
+				fontCollection?.Dispose();
+				fontCollection = null;
+
+				// The counter is bumped so the new collection gets a key DirectWrite has not cached
+				// yet.
+				Interlocked.Add(ref collectionId, 1);
+				using (var data = new DataBuffer(4))
+				{
+					data.Set(0, collectionId);
+					fontCollection = new FontCollection(factory, this, data);
+				}
 			}
 		}
 
 		private Font FindMatchingFont(GdiFont gdiFont)
 		{
-			if (fontCollection == null)
-				return null;
+			lock (collectionLock)
+			{
+				if (fontCollection == null)
+					return null;
 
-			return Zaldaren.Drawing.DirectWrite.DirectWrite.GetMatchingFont(gdiFont.Name, gdiFont.Style, fontCollection);
+				return Zaldaren.Drawing.DirectWrite.DirectWrite.GetMatchingFont(gdiFont.Name, gdiFont.Style, fontCollection);
+			}
 		}
 
 		private LayoutFont CreateSubstitute(LayoutFont origFont, LOGFONT origLogFont, string mappedFaceName, byte mappedCharSet, out string faceName)
@@ -597,7 +612,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 						// find hypothetical 'oblique' implementation in existing fonts
 						using (var family = origMatchedFont.FontFamily)
 						{
-							var oblique = family.GetFirstMatchingFont(FontWeight.Regular, origMatchedFont.Stretch, FontStyle.Oblique);
+							using (var oblique = family.GetFirstMatchingFont(FontWeight.Regular, origMatchedFont.Stretch, FontStyle.Oblique))
 							using (var obliqueFace = CreateFontFace(oblique, FontSimulations.Bold))
 							{
 								newMatchedFont.Dispose();
