@@ -20,7 +20,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
 
 		public int Count => rangeEnd - rangeBegin;
 
-		public char[] GlyphsAsArray => Glyphs.Select(Convert.ToChar).ToArray();
+		public char[] GlyphsAsArray => Glyphs.Select(g => unchecked((char)(ushort)g)).ToArray();
 
 		public SubArray<short> Glyphs => new SubArray<short>(data.Glyphs, Offset, Count);
 
