@@ -29,6 +29,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
         private bool contentValid = false;
         private int charCount;
         private ITextAnalysis analysis;
+        private string analyzedText;
         private bool wrap = true;
         private bool disposed;
         private readonly IDocument document;
@@ -224,6 +225,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
                 return new EmptyScriptAnalysis();
             }
             this.Analysis = new ScriptAnalysis(text, baseFlowDirection, this.directWriteFactory);
+            this.analyzedText = text;
             return this.Analysis;
         }
 
@@ -291,7 +293,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             {
                 return this.endCaret;
             }
-            return block.Block.HomeCaret(lineIndex);
+            return block.Block.HomeCaret(lineIndex) + block.ContentOffset;
         }
 
         /// <summary>Get the caret at the end of the line.</summary>
@@ -309,7 +311,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             {
                 return this.endCaret;
             }
-            return block.Block.EndCaret(lineIndex);
+            return block.Block.EndCaret(lineIndex) + block.ContentOffset;
         }
 
         /// <summary>Get the caret on the previous line at a desired indent position.</summary>
@@ -482,10 +484,12 @@ namespace Zaldaren.Text.Platform.DirectWrite
             {
                 return;
             }
-            // The script analysis is built from the full document text only when none exists yet.
-            if (this.Analysis == null)
+            // The script analysis is built from the full document text when none exists yet or the
+            // text has changed since; an analysis an editor made for the current text is kept.
+            var text = this.document.Content.Text;
+            if (this.Analysis == null || this.analyzedText != text)
             {
-                this.Analyze(this.document.Content.Text, this.document.ThemeStyle.FlowDirection.Value);
+                this.Analyze(text, this.document.ThemeStyle.FlowDirection.Value);
             }
             this.LoadContent(this.document.Content, this.document.ThemeStyle);
             this.contentValid = true;
@@ -658,6 +662,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
         private void LoadContent(IContent content, IBlockStyle baseBlockStyle)
         {
             this.ClearBlocks();
+            this.ClearMarkerScriptAnalyses();
             int offset = 0;
             int paragraphIndex = 0;
             foreach (var item in content.Blocks.Numbered())
@@ -725,7 +730,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
         private ITextAnalysis CreateMarkerScriptAnalysis(string text, FlowDirection baseFlowDirection)
         {
             var markerAnalysis = new ScriptAnalysis(text, baseFlowDirection, this.directWriteFactory);
-            // Marker analyses are kept here so they can be disposed together with the layout.
+            // Marker analyses are kept here so they can be disposed on reload or with the layout.
             this.markerScriptAnalyses.Add(markerAnalysis);
             return markerAnalysis;
         }
