@@ -412,7 +412,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
                             // The shadow is drawn first at the shadow offset, and the offset is
                             // undone before the main glyphs so they stay in place.
                             drawingOffset += run.Style.Shadow.Offset;
-                            renderSurface.DrawGlyphRun(drawingOffset.Width, baseY, run.GlyphRun, run.GetGlyphRunDescription(), color, run.Style.Font.GdiFontName, string.Empty);
+                            renderSurface.DrawGlyphRun(drawingOffset.Width, baseY + run.Style.Shadow.Offset.Height, run.GlyphRun, run.GetGlyphRunDescription(), color, run.Style.Font.GdiFontName, string.Empty);
                             drawingOffset -= run.Style.Shadow.Offset;
                         }
 
