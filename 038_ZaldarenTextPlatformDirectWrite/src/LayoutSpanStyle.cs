@@ -93,11 +93,11 @@ namespace Zaldaren.Text.Platform.DirectWrite
             }
 
             this.ForegroundColor = colorFactory.GetColor(source.ForegroundColor.Value);
-            // With a dark boxed background the text takes the dark box color instead of the plain
+            // With a dark boxed background the text takes the light box color instead of the plain
             // foreground.
-            if (source.BoxedStyle.GetValueOrDefault().HasFlag(BoxedStyle.DarkBack))
+            if (source.BoxedStyle.GetValueOrDefault().HasFlag(BoxedStyle.DarkBack) && source.BoxedLightColor.HasValue)
             {
-                this.ForegroundColor = colorFactory.GetColor(source.BoxedDarkColor.Value);
+                this.ForegroundColor = colorFactory.GetColor(source.BoxedLightColor.Value);
             }
 
             this.BackgroundColor = colorFactory.GetColor(source.BackgroundColor.Value);
