@@ -45,7 +45,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
         public float YOffset => Image == null ? RenderFont.YOffset : 0.0f;
         public float FullAscent => Image?.Image.Height ?? RenderFont.FullAscent;
         public float FullDescent => Image == null ? RenderFont.FullDescent : 0.0f;
-        public float FullHeight => Image == null ? RenderFont.FullHeight : 0.0f;
+        public float FullHeight => Image?.Image.Height ?? RenderFont.FullHeight;
         public float JustifiedWidth { get; private set; }
 
         public float TrailingWhitespaceWidth
@@ -56,9 +56,9 @@ namespace Zaldaren.Text.Platform.DirectWrite
                     return 0.0f;
 
                 var width = 0.0f;
-                // Walks back from the last glyph while the character at the same index is
-                // whitespace. Glyph and character indices are treated as aligned here.
-                for (var i = Glyphs.Count - 1; 0 <= i && Chars.IsWhiteSpace(i); i--)
+                // Walks back from the last glyph while the character that glyph maps to is
+                // whitespace.
+                for (var i = Glyphs.Count - 1; 0 <= i && Chars.IsWhiteSpace(Glyphs.SafeToCharIndex(i, Chars)); i--)
                     width += Glyphs.Advances[i];
                 return width;
             }
@@ -202,7 +202,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
                 var glyphEditIndex = glyphIndex + 1 < Glyphs.Count ? Glyphs.SafeToCharIndex(glyphIndex + 1, Chars) : Chars.Count;
                 // Clamped to at least 1 so that the divisor is never zero.
                 var compositeCharWidth = Math.Max(1, glyphEditIndex - Glyphs.SafeToCharIndex(glyphIndex, Chars));
-                xPosition += (caretPosition.EditIndex - Glyphs.SafeToCharIndex(glyphIndex, Chars)) * Glyphs.Advances[glyphIndex] / compositeCharWidth;
+                xPosition += (rtl ? -1 : 1) * (caretPosition.EditIndex - Glyphs.SafeToCharIndex(glyphIndex, Chars)) * Glyphs.Advances[glyphIndex] / compositeCharWidth;
             }
 
             return xPosition;
@@ -269,9 +269,9 @@ namespace Zaldaren.Text.Platform.DirectWrite
             get
             {
                 // Get actual Font from Glyph Run FontFace
-                using (var newFont = fontLoader.GetFontFromFontFace(glyphRun.FontFace))
+                using (var newFont = fontLoader.GetFontFromFontFace(GlyphRun.FontFace))
                 {
-                    return fontLoader.CalculateActualFontFamilyName(glyphRun, newFont, Style.Font.GdiFontName);
+                    return fontLoader.CalculateActualFontFamilyName(GlyphRun, newFont, Style.Font.GdiFontName);
                 }
             }
         }
