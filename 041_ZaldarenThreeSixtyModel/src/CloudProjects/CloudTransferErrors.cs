@@ -68,7 +68,7 @@ namespace Zaldaren.ThreeSixty.Model.CloudProjects
                 // Only an answer that never came; one that arrived as an HTTP error still reached the service.
                 HttpRequestException request => request.StatusCode is null,
                 System.Net.Sockets.SocketException => true,
-                RemoteInvocationException => true,
+                RemoteInvocationException => false,
                 _ => false
             };
         }
