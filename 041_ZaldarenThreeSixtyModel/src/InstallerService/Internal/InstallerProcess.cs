@@ -305,8 +305,8 @@ namespace Zaldaren.ThreeSixty.Model.InstallerService.Internal
         }
 
         /// <summary>
-        /// Only the first client stores the process and queries diagnostics; later clients only
-        /// raise the count.
+        /// Only the first client, or one that launched a new process, stores the process and
+        /// queries diagnostics; later clients only raise the count.
         /// </summary>
         private async Task AddClientAsync(IProcess newProcess = null)
         {
@@ -314,7 +314,7 @@ namespace Zaldaren.ThreeSixty.Model.InstallerService.Internal
             ClientCount++;
             LogClientCount();
 
-            if (!isFirstClient)
+            if (!isFirstClient && newProcess == null)
             {
                 return;
             }
