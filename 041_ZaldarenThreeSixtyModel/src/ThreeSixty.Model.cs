@@ -519,7 +519,7 @@ namespace Zaldaren.ThreeSixty.Model
 
         [FileNameComponents("papers")]
         [FileNameComponents("holdingpapers")]
-        [ResourceKey("PoseHoldingFolder")]
+        [ResourceKey("PoseHoldingPapers")]
         HoldingPapers,
         [NativeIllustratedCharacterPerspective(IllustratedCharacterPerspective.Front)]
         [NativeIllustratedCharacterPerspective(IllustratedCharacterPerspective.Left)]
