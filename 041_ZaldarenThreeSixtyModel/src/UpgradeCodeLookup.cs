@@ -66,9 +66,10 @@ public static class UpgradeCodeLookup
                 ProductChannel.Dev => Guid.Parse(StorylineWixUpgradeCodes.Storyline360X64DevPackageUpgradeCode),
                 ProductChannel.Beta => Guid.Parse(StorylineWixUpgradeCodes.Storyline360X64BetaPackageUpgradeCode),
                 ProductChannel.Stable => Guid.Parse(StorylineWixUpgradeCodes.Storyline360X64StablePackageUpgradeCode),
+                ProductChannel.Perpetual => Guid.Empty,
                 _ => throw new ArgumentOutOfRangeException(nameof(channel), channel, null)
             },
-            _ => throw new ArgumentOutOfRangeException(nameof(family), family, null)
+            _ => throw new ArgumentOutOfRangeException(nameof(architecture), architecture, null)
         },
 
         ProductFamily.Studio360 => channel switch
