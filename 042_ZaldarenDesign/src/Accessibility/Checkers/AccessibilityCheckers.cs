@@ -190,9 +190,9 @@ public static class AccessibilityCheckers
                 // 6) Check whether a shape's content uses only valid style keys.
                 bool hasValidStyles = allTextBoxes.Any(s =>
                 {
-                    // PlainText is parsed as the serialized text document here, so the same string
-                    // that decides visibility above also supplies the style data.
-                    var xDoc = Serializer.LoadDocument(s.PlainText);
+                    // The serialized text state is parsed here to supply the style data, while
+                    // PlainText above only decides visibility.
+                    var xDoc = Serializer.LoadDocument(s.Text);
                     var content = xDoc.Content;
                     if (content is null)
                         return false; // Shape has no content? That counts as a missing-style scenario.
