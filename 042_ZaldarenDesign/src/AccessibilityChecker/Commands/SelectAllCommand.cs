@@ -10,7 +10,7 @@ public sealed class SelectAllCommand : BaseErrorListCommand
         // The editable text box is looked up by its template part name; if it is not found,
         // nothing is selected.
         if (parameter is ComboBox comboBox
-            && comboBox.FindName("PART_EditableTextBox") is TextBox textBox)
+            && comboBox.Template?.FindName("PART_EditableTextBox", comboBox) is TextBox textBox)
         {
             textBox.SelectAll();
         }
