@@ -32,6 +32,8 @@ namespace Zaldaren.Design.AccessibilityChecker
         CancellationTokenSource underlyingCts;
         int activeCallerCount;
         List<IPotentialIssue> cachedIssues;
+        int cacheGeneration;
+        int runGeneration;
         int suspendCount;
         bool dirtyWhileSuspended;
         bool suspendedForProjectLoad;
@@ -134,6 +136,7 @@ namespace Zaldaren.Design.AccessibilityChecker
             CancellationTokenRegistration registration = default;
             bool canceledViaCancellationToken = false;
             bool isNewOperation;
+            int generationAtStart;
 
             lock (taskLock)
             {
@@ -150,6 +153,7 @@ namespace Zaldaren.Design.AccessibilityChecker
                     // The shared run gets its own token source so one caller cancelling cannot
                     // stop the work other callers still wait on.
                     underlyingCts = new CancellationTokenSource();
+                    runGeneration = cacheGeneration;
                     activeCallerCount = 1;
                     isNewOperation = true;
 
@@ -170,6 +174,7 @@ namespace Zaldaren.Design.AccessibilityChecker
                 }
 
                 taskToJoin = potentialIssuesTask;
+                generationAtStart = runGeneration;
 
                 if (cancellationToken.CanBeCanceled)
                 {
@@ -189,10 +194,13 @@ namespace Zaldaren.Design.AccessibilityChecker
                                 underlyingCts.Cancel();
 
                                 // Waits while still holding the lock until the cancelled run
-                                // stops, so the finally block cannot dispose the token source
-                                // while the work still uses it.
+                                // stops, so the token source is not disposed while the work
+                                // still uses it.
                                 try { taskToJoin.Join(); }
                                 catch (OperationCanceledException) { }
+                                potentialIssuesTask = null;
+                                underlyingCts.Dispose();
+                                underlyingCts = null;
                             }
                         }
                     });
@@ -206,9 +214,12 @@ namespace Zaldaren.Design.AccessibilityChecker
 
                 lock (taskLock)
                 {
-                    // If an invalidation arrives during the run, this still stores the now-stale
-                    // result, because nothing here checks for invalidation after the run started.
-                    cachedIssues = result;
+                    // The result is cached only if no invalidation arrived since the run started;
+                    // otherwise the next call starts a fresh run.
+                    if (cacheGeneration == generationAtStart)
+                    {
+                        cachedIssues = result;
+                    }
                     logger.Debug("Cached {IssueCount} issues", result.Count);
                 }
 
@@ -320,6 +331,7 @@ namespace Zaldaren.Design.AccessibilityChecker
         {
             lock (taskLock)
             {
+                cacheGeneration++;
                 // While suspended the cache is still dropped so callers get fresh results, but the
                 // notification is held back and sent once on resume.
                 if (IsSuspended)
