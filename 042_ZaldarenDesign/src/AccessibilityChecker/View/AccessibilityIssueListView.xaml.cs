@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -19,6 +20,8 @@ namespace Zaldaren.Design.AccessibilityChecker.View
         private AccessibilityIssueListViewModel viewModel;
 
         private AccessibilityIssueListViewModelState state;
+
+        private readonly ConditionalWeakTable<AccessibilityIssueListViewModel, object> focusSubscriptions = new();
 
         public AccessibilityIssueListView()
         {
@@ -339,13 +342,24 @@ namespace Zaldaren.Design.AccessibilityChecker.View
 
         private void AccessibilityIssueListView_OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            viewModel = DataContext as AccessibilityIssueListViewModel;
             if (ViewModel == null)
                 return;
 
-            // This handler is added each time the data context changes, and the view model is
-            // cached on first access, so a later data context is not picked up.
-            ViewModel.FocusRequested += (s, tuple) =>
+            // This handler is added once per view model and acts only while that view model is
+            // the current data context.
+            if (focusSubscriptions.TryGetValue(ViewModel, out _))
             {
+                this.LoadSettings();
+                return;
+            }
+
+            focusSubscriptions.Add(ViewModel, new object());
+            var subscribedViewModel = ViewModel;
+            subscribedViewModel.FocusRequested += (s, tuple) =>
+            {
+                if (!ReferenceEquals(subscribedViewModel, viewModel))
+                    return;
                 // A null group key means focus goes to the filter button instead of to a group
                 // header.
                 if (tuple.Item1 == null)
