@@ -131,7 +131,10 @@ public sealed class ColorContrastPreview : ToggleButton
         // otherwise the base key handling runs.
         if (e.Key == Key.Space && this.CanZoom)
         {
-            this.OnClick();
+            if (!e.IsRepeat)
+            {
+                this.OnClick();
+            }
             e.Handled = true;
             return;
         }
