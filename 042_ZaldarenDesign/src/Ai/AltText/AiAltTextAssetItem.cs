@@ -56,7 +56,7 @@ namespace Zaldaren.Design.Ai.AltText
                 return;
             }
 
-            using Image thumbnailImage = (Image)ThumbnailImage?.Clone();
+            using Image thumbnailImage = asset is VideoAsset ? ThumbnailImage : (Image)ThumbnailImage?.Clone();
             if (thumbnailImage == null)
             {
                 return;
