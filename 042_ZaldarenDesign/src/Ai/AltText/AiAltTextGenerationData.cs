@@ -46,7 +46,7 @@ namespace Zaldaren.Design.Ai.AltText
 
             // A null OriginalText yields an element with no attribute, since XAttribute rejects
             // null values.
-            element.Add(new XAttribute(OriginalTextAttribute, OriginalText));
+            element.SetAttributeValue(OriginalTextAttribute, OriginalText);
 
             return element;
         }
