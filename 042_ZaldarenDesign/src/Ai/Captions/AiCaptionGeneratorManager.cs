@@ -342,6 +342,8 @@ public class AiCaptionGeneratorManager : IAiCaptionGeneratorManager, IDisposable
             {
                 NotifyTranscribeOnlyStartFailed(options);
                 shouldStart = false;
+                generator.StatusChanged -= HandleGeneratorStatusChanged;
+                generator.Dispose();
             }
         }
 
