@@ -60,7 +60,7 @@ public static class AiCaptionsHelper
         try
         {
             var mediaInfo = MediaInfoReader.ReadMediaInfo(asset.WorkingFilename);
-            if (!mediaInfo.HasAudio)
+            if (mediaInfo is { Success: true, HasAudio: false })
             {
                 // Bulk validation passes false so that many files do not each open a dialog.
                 if (showMessageBox)
