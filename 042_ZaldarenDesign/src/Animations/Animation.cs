@@ -246,10 +246,11 @@ namespace Zaldaren.Design.Animations
                 return true;
             }
 
-            if ((o = entry.GetValue("animationGenerationData")) is not null)
+            if (entry.Name == "animationGenerationData")
             {
+                o = entry.Value;
                 // The data is kept as its JSON string, the same form GetObjectData writes.
-                this.AnimationGenerationData = new AiAnimationGenerationData((string)o);
+                this.AnimationGenerationData = o is null ? null : new AiAnimationGenerationData((string)o);
                 return true;
             }
 
