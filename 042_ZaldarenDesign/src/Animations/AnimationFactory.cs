@@ -9,12 +9,13 @@ namespace Zaldaren.Design.Animations
     {
         /// <summary>
         /// The kind must map to a class that implements IShapeDirectionAnimation. For None, or for
-        /// a kind whose class does not, the cast below gives null and setting Direction throws.
+        /// a kind whose class does not, the cast below gives null and null is returned.
         /// </summary>
         public IShapeDirectionAnimation CreateAnimationWithDirection(ShapeAnimation shapeAnimation, Enums.Direction direction, bool exit = false)
         {
             IShapeDirectionAnimation a = CreateAnimation<IShapeDirectionAnimation>(shapeAnimation, exit);
-            a.Direction = direction;
+            if (a != null)
+                a.Direction = direction;
             return a;
         }
 
