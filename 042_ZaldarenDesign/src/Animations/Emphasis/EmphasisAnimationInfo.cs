@@ -263,6 +263,16 @@ public class EmphasisAnimationInfo
             [EmphasisAmount.High] = EmphasisAmountStrings.Build(Resources.EmphasisAmountLarger, Resources.EmphasisGrowAmountLargerToolTip),
             [EmphasisAmount.Restore] = EmphasisAmountStrings.Build(Resources.EmphasisGrowShrinkAmountRestore, Resources.EmphasisGrowAmountRestoreToolTip)
         };
+
+        /// <summary>
+        /// Same entries as the grow map, without Restore.
+        /// </summary>
+        public static readonly Dictionary<EmphasisAmount, EmphasisAmountStrings> TiltAndGrowAmountMap = new()
+        {
+            [EmphasisAmount.Low] = EmphasisAmountStrings.Build(Resources.EmphasisAmountMedium, Resources.EmphasisGrowAmountMediumToolTip),
+            [EmphasisAmount.Medium] = EmphasisAmountStrings.Build(Resources.EmphasisAmountLarge, Resources.EmphasisGrowAmountLargeToolTip),
+            [EmphasisAmount.High] = EmphasisAmountStrings.Build(Resources.EmphasisAmountLarger, Resources.EmphasisGrowAmountLargerToolTip)
+        };
     }
 
     /// <summary>
@@ -414,7 +424,7 @@ public class EmphasisAnimationInfo
         HasTeeterOptions = true,
         DirectionPropertyName = DirectionProperties.TiltAndGrowDirection,
         RequiredManifests = NewAnimationManifests,
-        AmountTextMap = EmphasisAmountMaps.GrowAmountMap,
+        AmountTextMap = EmphasisAmountMaps.TiltAndGrowAmountMap,
         CanRestore = false,
         IsReversible = true,
         AnalyticsCountProperty = "emphasize-tilt-and-grow-trigger-count",
