@@ -52,12 +52,15 @@ namespace Zaldaren.Design.Animations
         }
 
         /// <summary>
-        /// Only the base constructor runs here, so the four path fields stay at their defaults
-        /// unless the base copies them.
+        /// Copies the base settings and the four path fields from other.
         /// </summary>
         public MotionPathAnimation(MotionPathAnimation other, CopyOptions copyOptions)
             : base(other, copyOptions)
         {
+            autoReverse = other.autoReverse;
+            reversePath = other.reversePath;
+            orientShapeToPath = other.orientShapeToPath;
+            vmlPath = other.vmlPath;
         }
 
         /// <summary>
