@@ -74,7 +74,7 @@ namespace Zaldaren.Design.Animations
         /// </summary>
         private void ShapeOwnerChanging(object sender, OwnerChangeEventArgs e)
         {
-            var slide = sender as ISlide;
+            var slide = (sender as IShape)?.Slide;
             if (slide != null)
             {
                 slide.Shapes.Changed -= ShapesChanged;
@@ -83,7 +83,8 @@ namespace Zaldaren.Design.Animations
 
         private void ShapeOwnerChanged(object sender, OwnerChangeEventArgs e)
         {
-            var slide = sender as ISlide;
+            hasMotionPaths = null;
+            var slide = (sender as IShape)?.Slide;
             if (slide != null)
             {
                 slide.Shapes.Changed += ShapesChanged;
