@@ -41,7 +41,7 @@ public sealed class SplitAnimation : MaskAnimation, IShapeSplitAnimation
     Direction IDirectionAnimation.Direction => (Direction)SplitDirection;
 
     /// <inheritdoc cref="MaskAnimation.MaskType"/>
-    public override MaskType MaskType => MaskType.Diamond;
+    public override MaskType MaskType => MaskType.Split;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="SplitAnimation"/> class.
