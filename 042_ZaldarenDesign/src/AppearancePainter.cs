@@ -201,10 +201,10 @@ namespace Zaldaren.Design
             var cap = new CustomLineCap(null, forPath);
             cap.SetStrokeCaps(LineCap.Round, LineCap.Round);
 
-            // The base inset is 2 for width 2 and 1 otherwise.
+            // The base inset is 2 for width 2, 3 for widths 3 and 5, and 1 otherwise.
             cap.BaseInset = (float)(FloatingPointHelper.Equal(width, 2.0f) ? 2 : 1);
 
-            if (FloatingPointHelper.Equal(width, 3.0f) && FloatingPointHelper.Equal(width, 5.0f))
+            if (FloatingPointHelper.Equal(width, 3.0f) || FloatingPointHelper.Equal(width, 5.0f))
                 cap.BaseInset = 3;
             return cap;
         }
@@ -282,7 +282,7 @@ namespace Zaldaren.Design
                     }
                 }
 
-                BitmapData bSrc = img.LockBits(rect, ImageLockMode.ReadOnly, img.PixelFormat);
+                BitmapData bSrc = img.LockBits(rect, ImageLockMode.ReadWrite, img.PixelFormat);
                 BitmapData bDest = newBmp.LockBits(rect, ImageLockMode.ReadOnly, newBmp.PixelFormat);
                 try
                 {
@@ -557,7 +557,7 @@ namespace Zaldaren.Design
             // the source must be at least as large as blurBmp.
             Rectangle rect = new Rectangle(new Point(0, 0), blurBmp.Size);
             BitmapData bDest = blurBmp.LockBits(rect, ImageLockMode.ReadOnly, blurBmp.PixelFormat);
-            BitmapData bSrc = source.LockBits(rect, ImageLockMode.ReadOnly, source.PixelFormat);
+            BitmapData bSrc = source.LockBits(rect, ImageLockMode.ReadWrite, source.PixelFormat);
             try
             {
                 uint* dest = (uint*)bDest.Scan0;
