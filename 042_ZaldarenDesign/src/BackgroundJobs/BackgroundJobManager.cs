@@ -109,6 +109,19 @@ internal class BackgroundJobManager : IBackgroundJobManager
     {
         // Publishes on a thread-pool thread so the caller never runs subscriber code while
         // registering, deregistering or changing status.
-        Task.Run(() => jobsChangedSubject.OnNext(new BackgroundJobsChangedEventArgs())).Forget();
+        var observer = jobsChangedObserver;
+        if (observer == null)
+            return;
+        Task.Run(() =>
+        {
+            try
+            {
+                observer.OnNext(new BackgroundJobsChangedEventArgs());
+            }
+            catch (ObjectDisposedException)
+            {
+                // The manager was disposed after this notification was queued; nothing to publish.
+            }
+        }).Forget();
     }
 }
