@@ -192,7 +192,11 @@ namespace Zaldaren.Design.BulkOperation
             bulkOperation.NotifyComplete += onComplete;
             // Subscription happens before registration so that a completion raised as soon as the
             // operation is added is not missed.
-            _ = bulkOperations.TryAdd(operationName, bulkOperation);
+            if (!bulkOperations.TryAdd(operationName, bulkOperation))
+            {
+                bulkOperation.NotifyComplete -= onComplete;
+                return;
+            }
 
             CancellationTokenRegistration cancellationRegistration = default;
             if (waitForCompletion && cancellationToken.CanBeCanceled)
