@@ -51,10 +51,11 @@ namespace Zaldaren.Design
             set
             {
                 // Setting a name back to itself deletes the entry instead of storing an identity
-                // pair, and no change message is dispatched in that case.
+                // pair, and a change message is dispatched only if an entry was actually removed.
                 if (key == value)
                 {
-                    _ = map.Remove(key);
+                    if (map.Remove(key))
+                        Zaldaren.ApplicationDispatcher.Messages.Dispatch(new Messages.CharacterNameChanged(key));
                     return;
                 }
                 map[key] = value;
