@@ -59,8 +59,8 @@ namespace Zaldaren.Design.Characters
         
         static float GetHorizontalOffset(RectangleF oldShapeBounds, RectangleF oldImageBounds, RectangleF newShapeBounds, RectangleF newImageBounds)
         {
-            // When either image has no left margin, no horizontal shift is applied.
-            if ((newImageBounds.X == 0) || (oldImageBounds.X == 0))
+            // When neither image has a left margin, no horizontal shift is applied.
+            if ((newImageBounds.X == 0) && (oldImageBounds.X == 0))
             {
                 return 0;
             }
