@@ -38,9 +38,8 @@ public abstract class ChangeCharacterCommand : AsyncBaseCommand
             // The old character is added before the change so undo can restore it.
             undoGroup.Add(characterToChange);
             var changer = new CharacterConfigurationChanger(ThreeSixty.Facade.Factory.CharacterFactory);
-            // Note that the change is made on the ribbon's selected shape, which may differ from
-            // the shape added above.
-            changer.Change(undoGroup, Design.UI.Ribbon.FormatterContext.CharacterShape, characterToChangeConfiguration, ContentLibrary.View.Factory.CharacterUsages);
+            // The change is made on the same shape that was added above.
+            changer.Change(undoGroup, characterToChange, characterToChangeConfiguration, ContentLibrary.View.Factory.CharacterUsages);
         }
 
         NotifyShapeSelectionChanged();
