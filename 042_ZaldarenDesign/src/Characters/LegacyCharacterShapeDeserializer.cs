@@ -139,8 +139,9 @@ internal sealed class LegacyCharacterShapeDeserializer : IDeserializer<ICharacte
                 string perspectiveString = deserializationContext.GetElement(XmlIllustratedPerspectiveSerializationName).Value;
                 IllustratedCharacterPerspective perspective = string.IsNullOrEmpty(perspectiveString)
                     ? poseTuple.Item2 : GetPerspective(perspectiveString);
-                // Unlike the binary path, the default pose flag is taken as stored, without
-                // checking it against the expression's partner.
+                // As in the binary path, the default pose flag is honoured only when the stored
+                // pose really is the expression's partner.
+                useDefaultPose = useDefaultPose && expression.GetPartner() == poseTuple.Item1;
                 return characterShapeConfigurationFactory.Create(characterShape, mappedCharacterId,
                     characterFactory.Library.IsPublished(mappedCharacterId)
                         ? characterFactory.IllustratedCharacterFactory.GetName(mappedCharacterId)
