@@ -30,7 +30,7 @@ namespace Zaldaren.Design.Characters.UI
         /// </summary>
         private bool isDisposing;
         /// <summary>
-        /// Never reset after the first render, so each button starts at most one background render.
+        /// Cleared once the rendered image is assigned, so each button runs at most one background render at a time.
         /// </summary>
         private Task<Image> imageTask;
         private readonly Image workingImage;
@@ -167,7 +167,7 @@ namespace Zaldaren.Design.Characters.UI
         protected override void DrawHighlight(Zaldaren.Ribbon.Rendering.RenderingContext renderingContext, Rectangle bounds, double highlightOpacity, double pushOpacity)
         {
             // Overriding this prevents a highlight being applied before the Image has been set.
-            if (Image != null)
+            if (base.Image != null)
             {
                 base.DrawHighlight(renderingContext, bounds, highlightOpacity, pushOpacity);
             }
@@ -203,6 +203,7 @@ namespace Zaldaren.Design.Characters.UI
                     return bitmap.ShrinkToBitmap(new Size(ContentDimensionPixels, ContentDimensionPixels));
                 }))
                 .ConfigureAwait(true);
+            this.imageTask = null;
         }
 
         /// <summary>
