@@ -224,7 +224,7 @@ public sealed class ChildCollection : ArrangedElementCollection<IShape>, IChildC
         }
         else
         {
-            switch (shape?.UndoManager.IsUndoingOrRedoing)
+            switch (shape?.UndoManager?.IsUndoingOrRedoing)
             {
                 case true:
                     foreach (var guid in Guids)
