@@ -55,21 +55,25 @@ namespace Zaldaren.Design
             if (!video.HasAsset)
                 return;
 
+            if (chromiumVideoPlayer != null && stage.Controls.Contains(chromiumVideoPlayer))
+                HidePreview();
+
             currentVideo = video;
             var painter = VideoControlsPainter;
             var controlData = painter.GetBrowserControlData(stage);
 
 
             chromiumVideoPlayer = new ChromiumVideoPlayer(controlData, video.Volume / 100d, true);
+            var player = chromiumVideoPlayer;
             chromiumVideoPlayer.PlaybackStateChanged += (sender, args) =>
             {
                 // Stopping removes the player from the stage before subscribers receive the
                 // Stopped state.
-                if (chromiumVideoPlayer.PlaybackState == PlaybackState.Stopped)
+                if (player.PlaybackState == PlaybackState.Stopped && player == chromiumVideoPlayer)
                     HidePreview();
                 foreach (var observer in observers.Values)
                 {
-                    observer.OnNext(chromiumVideoPlayer.PlaybackState);
+                    observer.OnNext(player.PlaybackState);
                 }
             };
 
@@ -103,14 +107,14 @@ namespace Zaldaren.Design
             JoinableTaskExtensions.Forget(Task.Run(async () =>
             {
                 var asset = video.Asset;
-                await chromiumVideoPlayer.OpenFileAsync(asset.WorkingFilename).ConfigureAwait(false);
+                await player.OpenFileAsync(asset.WorkingFilename).ConfigureAwait(false);
 
                 await Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>().SwitchToMainThreadAsync();
 
 
                 video.Previewing = true;
                 IsPreviewing = true;
-                await chromiumVideoPlayer.PlayAsync().ConfigureAwait(false);
+                await player.PlayAsync().ConfigureAwait(false);
             }));
         }
 
