@@ -226,8 +226,9 @@ internal sealed class ClipboardSnapshot
                 continue;
             }
 
-            if (value is IDisposable)
+            if (value is IDisposable disposable)
             {
+                disposable.Dispose();
                 // Managed COM wrappers can own native handles; a snapshot must not
                 // expose disposable clipboard data that callers could dispose later.
                 throw new ClipboardSnapshotDataException(
