@@ -193,8 +193,8 @@ public sealed class ClipboardAssets : IDisposable, IXSerializable
             var assetsElement = new XElement(SerializationConstants.Assets);
             foreach (var kvp in Assets)
             {
-                // The name passed in for this element is also passed on to each asset element.
-                var assetElement = kvp.Key.CreateXElement(writer, name);
+                // Each asset element keeps its own type name so it can be read back.
+                var assetElement = kvp.Key.CreateXElement(writer, null);
                 if (assetElement != null)
                 {
                     // Only stored paths are written. The media bytes themselves are not part of
