@@ -118,7 +118,7 @@ public class ClipboardExtraData : IDisposable, IDeserializationCallback, IXSeria
                         newElement = new XElement(SerializationConstants.ExtraDataKey, parameterGuid);
                         break;
                     case IXSerializable iXSerializable:
-                        newElement = iXSerializable.CreateXElement(writer, name);
+                        newElement = iXSerializable.CreateXElement(writer, null);
                         break;
                     default:
                         continue;
