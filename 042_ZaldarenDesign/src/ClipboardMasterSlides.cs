@@ -111,10 +111,10 @@ namespace Zaldaren.Design
                             var restoredLayout = restoredLayouts[i];
                             layoutMatches[masterLayout.Guid] = restoredLayout.Guid;
                             layoutMatches[masterLayout.InternalGuid] = restoredLayout.InternalGuid;
-                            // ImportInternalGuid maps to the restored layout's Guid, not its
-                            // InternalGuid, unlike the branch that adds a copy, which maps it to
-                            // the new InternalGuid.
-                            layoutMatches[masterLayout.ImportInternalGuid] = restoredLayout.Guid;
+                            // ImportInternalGuid maps to the restored layout's InternalGuid, as
+                            // in the branch that adds a copy, which maps it to the new
+                            // InternalGuid.
+                            layoutMatches[masterLayout.ImportInternalGuid] = restoredLayout.InternalGuid;
                         }
 
                         // Text styles the existing master lacks are merged into it, so pasted
