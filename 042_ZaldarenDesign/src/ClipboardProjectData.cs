@@ -139,8 +139,8 @@ public sealed class ClipboardProjectData : IClipboardProjectData
     }
 
     /// <summary>
-    /// The override name is passed down to every child, so a custom name renames the parts too, and
-    /// ReadXElement looks for the default child names.
+    /// The override name applies only to the outer element; the parts keep their default names,
+    /// which ReadXElement looks for.
     /// </summary>
     public XElement CreateXElement(IXWriter writer, XName? name = null)
     {
@@ -150,10 +150,10 @@ public sealed class ClipboardProjectData : IClipboardProjectData
             new XAttribute(SerializationConstants.UseNewAutofitDefaults, UseNewAutofitDefaults),
             new XAttribute(SerializationConstants.UseNewFontScaling, UseNewFontScaling));
 
-        element.Add(Assets.CreateXElement(writer, name));
-        element.Add(MasterSlides.CreateXElement(writer, name));
-        element.Add(Variables.CreateXElement(writer, name));
-        element.Add(ExtraData.CreateXElement(writer, name));
+        element.Add(Assets.CreateXElement(writer, null));
+        element.Add(MasterSlides.CreateXElement(writer, null));
+        element.Add(Variables.CreateXElement(writer, null));
+        element.Add(ExtraData.CreateXElement(writer, null));
         return element;
     }
 
