@@ -143,7 +143,7 @@ public sealed class ClipboardVariables : IDisposable, IDeserializationCallback
             var clipboardVariables = new XElement("variables");
             foreach (var keyValuePair in Variables)
             {
-                var variableElement = keyValuePair.Key.CreateXElement(writer, name);
+                var variableElement = keyValuePair.Key.CreateXElement(writer, null);
                 variableElement.Add(new XAttribute(SerializationConstants.ClipboardVariableName, keyValuePair.Value));
                 clipboardVariables.Add(variableElement);
             }
