@@ -95,10 +95,9 @@ namespace Zaldaren.Design.ClosedCaptions
                         ClearFormatFlags(node, formatFlags);
                 }
 
-                // A non-format element with children appends its whole InnerText after its
-                // children were already processed. Any non-format element with children therefore
-                // adds its text a second time.
-                ExtractNodeText(node, textFormats, formatFlags);
+                // A node with children has its text added through its children only.
+                if (!node.HasChildNodes)
+                    ExtractNodeText(node, textFormats, formatFlags);
             }
         }
 
@@ -141,14 +140,20 @@ namespace Zaldaren.Design.ClosedCaptions
             // A flag that is already On or Locked is left alone. A nested duplicate tag therefore
             // cannot downgrade a Locked flag.
             if (node.Name == BoldFormatTagName && formatFlags[ClosedCaptionsTextFormat.Bold] == FormatFlag.Off)
+            {
                 formatFlags[ClosedCaptionsTextFormat.Bold] = node.Closed ? FormatFlag.On : FormatFlag.Locked;
+                return true;
+            }
 
             if (node.Name == ItalicFormatTagName && formatFlags[ClosedCaptionsTextFormat.Italic] == FormatFlag.Off)
+            {
                 formatFlags[ClosedCaptionsTextFormat.Italic] = node.Closed ? FormatFlag.On : FormatFlag.Locked;
+                return true;
+            }
 
-            // True for any b or i element, even when the flag was already set, so the caller
-            // always runs ClearFormatFlags afterwards.
-            return true;
+            // False when the flag was already set, so only the tag that set it runs
+            // ClearFormatFlags afterwards.
+            return false;
         }
 
         private static bool IsFormatTag(HtmlNode node)
