@@ -67,6 +67,10 @@ namespace Zaldaren.Design.ClosedCaptions
                     }).ConfigureAwait(true);
                 }
             }
+            catch (Exception ex)
+            {
+                logger.LogError(ex, "Closed captions editor process failed.");
+            }
             finally
             {
                 // Also true when Launch threw or the window handle was never reported, not only
@@ -100,8 +104,7 @@ namespace Zaldaren.Design.ClosedCaptions
         }
 
         /// <summary>
-        /// base.Dispose is not called here, so only the editor process is released by this
-        /// override.
+        /// Releases the editor process and then the form's own resources through base.Dispose.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -109,6 +112,8 @@ namespace Zaldaren.Design.ClosedCaptions
             {
                 closedCaptionsEditorProcess?.Dispose();
             }
+
+            base.Dispose(disposing);
         }
 
         #region Helpers
