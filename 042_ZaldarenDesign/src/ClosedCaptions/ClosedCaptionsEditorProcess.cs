@@ -43,6 +43,7 @@ namespace Zaldaren.Design.ClosedCaptions
         {
             this.TryKill();
             this.editorProcess?.Dispose();
+            this.windowHandleResetEvent?.Dispose();
             this.HasStarted = false;
         }
 
