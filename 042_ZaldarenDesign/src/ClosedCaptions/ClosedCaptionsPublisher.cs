@@ -190,7 +190,7 @@ public sealed class ClosedCaptionsPublisher
             multipleCaptions.Captions.Add(new MultipleCaptionsData
             {
                 LanguageCode = language.Name,
-                Data = ClosedCaptionUri.EscapeUriString(fileContents)
+                Data = fileContents is null ? null : ClosedCaptionUri.EscapeUriString(fileContents)
             });
         }
 
