@@ -18,7 +18,7 @@ public sealed class ClosedCaptionsExportFileNameProvider : IClosedCaptionsExport
 
         if (!string.IsNullOrWhiteSpace(target.Language?.Name))
         {
-            baseFileName += $" - {target.Language.Name}";
+            baseFileName += $" - {FileHelper.MakeLegalFileName(target.Language.Name, "-")}";
         }
 
         // Falls back to "Captions" when everything came out blank.
