@@ -153,8 +153,14 @@ namespace Zaldaren.Design.ColorPalettes
 
                 // The old file is removed only after the new content is fully written; on any
                 // failure the temp file is cleared and the old file stays.
-                FileHelper.TryDelete(path);
-                File.Move(tempPath, path);
+                if (File.Exists(path))
+                {
+                    File.Replace(tempPath, path, null);
+                }
+                else
+                {
+                    File.Move(tempPath, path);
+                }
             }
             catch (Exception)
             {
