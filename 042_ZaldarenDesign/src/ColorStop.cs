@@ -61,11 +61,11 @@ public sealed class ColorStop
 
     public override bool Equals(object? obj)
     {
-        // Two distinct stops are equal when their position and colour strings hash the same, which
-        // follows from the hash built in GetHashCode.
-        if (obj is ColorStop && obj != this)
+        // Two distinct stops are equal when their position and colour are the same, which keeps
+        // them consistent with the hash built in GetHashCode.
+        if (obj is ColorStop other && obj != this)
         {
-            return GetHashCode().Equals(obj.GetHashCode());
+            return other.Position == Position && other.Color == Color;
         }
 
         if (obj is IGradientStop stop)
