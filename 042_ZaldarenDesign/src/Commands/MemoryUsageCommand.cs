@@ -33,6 +33,7 @@ namespace Zaldaren.Design.Commands
 				// The Process is fetched once and reused, so each Text read queries the same
 				// instance; it is released in Dispose.
 				currentProcess = currentProcess ?? Process.GetCurrentProcess();
+				currentProcess.Refresh();
 				// Private bytes divided by 1024, e.g. 52428800 shows as "51,200 K".
 				return (currentProcess.PrivateMemorySize64 / 1024).ToString("N0") + " K";
 			}
