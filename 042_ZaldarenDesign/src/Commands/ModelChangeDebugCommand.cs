@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Zaldaren.Configuration;
 using Zaldaren.Runtime.Serialization;
 using Zaldaren.DataModel;
@@ -25,7 +26,7 @@ namespace Zaldaren.Design.Commands
         {
             // Excludes interfaces, abstract types, INonSerializable types and types whose names
             // contain "Experiment".
-            var serializableTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(x => x.GetTypes()).Where(x => typeof(IXElementCreator).IsAssignableFrom(x) && !typeof(INonSerializable).IsAssignableFrom(x) && !x.IsInterface && !x.IsAbstract && !x.Name.Contains("Experiment")).ToList();
+            var serializableTypes = AppDomain.CurrentDomain.GetAssemblies().SelectMany(x => GetLoadableTypes(x)).Where(x => typeof(IXElementCreator).IsAssignableFrom(x) && !typeof(INonSerializable).IsAssignableFrom(x) && !x.IsInterface && !x.IsAbstract && !x.Name.Contains("Experiment")).ToList();
             // Old and new models are told apart only by whether the full type name contains
             // "DataModel".
             var oldModels = serializableTypes.Where(t => !t.FullName.Contains("DataModel") && !typeof(IModelElementProvider).IsAssignableFrom(t));
@@ -34,6 +35,18 @@ namespace Zaldaren.Design.Commands
             // Chooses old model types that have no new model type with the same simple name.
             foreach (var oldType in oldModels.Where(oldType => newModels.FirstOrDefault(x => x.Name == oldType.Name) == null))
             {
+            }
+        }
+
+        private static Type[] GetLoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException ex)
+            {
+                return ex.Types.Where(t => t != null).ToArray();
             }
         }
     }
