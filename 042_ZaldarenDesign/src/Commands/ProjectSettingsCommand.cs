@@ -13,7 +13,7 @@ namespace Zaldaren.Design.Commands
         internal ProjectSettingsCommand()
         {
             Shortcut = Shortcut.None;
-            Events = ProjectEvent.None;
+            Events = ProjectEvent.CurrentProjectChanged;
         }
 
         public override string Text => Properties.Resources.ProjectSettingsCommandText;
