@@ -129,6 +129,7 @@ public class RibbonFindTextCommand : BaseCommand
         if (ProjectProvider.Current.Guid != projguid && FindDialog.IsShowing)
         {
             FindDialog.SetProvider(new ProjectFindTextProvider(ProjectProvider.Current));
+            projguid = ProjectProvider.Current.Guid;
         }
 
         // The dialog is hidden in views without find support and shown again when one of them
