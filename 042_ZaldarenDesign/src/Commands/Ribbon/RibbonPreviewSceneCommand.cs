@@ -53,7 +53,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 			
 			// A scene with no slides has nothing to play, so the command is disabled even when the
 			// other checks pass.
-			if (Enabled && ProjectProvider.CurrentSlide != null)
+			if (Enabled && (ProjectProvider.CurrentScene != null || ProjectProvider.CurrentSlide != null))
 			{
 				var scene = ProjectProvider.CurrentScene ?? ProjectProvider.CurrentSlide.Scene;
 				Enabled = Enabled && scene.Slides.Count > 0;
