@@ -19,8 +19,8 @@ namespace Zaldaren.Design.Commands.Ribbon
 		public override string ToolTipTitle => Resources.RibbonSaveAndReturnCommandToolTipTitle;
 
 		/// <summary>
-		/// Returns true when there is no project. When saving, the project counts as saved after
-		/// the attempt and is then closed and disposed.
+		/// Returns true when there is no project. When saving, the project is closed and disposed
+		/// only if no unsaved changes remain after the attempt.
 		/// </summary>
 		public static bool SaveAndReturn( bool save )
 		{
@@ -42,7 +42,7 @@ namespace Zaldaren.Design.Commands.Ribbon
 					{
 						Command.GetCommand( "Save" ).Execute();
 					}
-					saved = true;
+					saved = !ProjectFile.Current.IsDirty;
 				}
 
 				// Slide pages close before the project is disposed, then the current project is
@@ -72,6 +72,10 @@ namespace Zaldaren.Design.Commands.Ribbon
 				if ( SaveAndReturn( true ) )
 				{
 					MainForm?.Close();
+				}
+				else if ( MainForm != null )
+				{
+					MainForm.Enabled = true;
 				}
 			}
 		}
