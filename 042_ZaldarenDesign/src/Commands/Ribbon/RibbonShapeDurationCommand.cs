@@ -53,7 +53,7 @@ public sealed class RibbonShapeDurationCommand : BaseCommand, IRibbonWidgetComma
         float timing = FormatterContext.ShapeDuration / 1000f;
         // If the duration is zero or negative, the first shape's own Duration is shown. With no
         // shapes, 0 is shown.
-        this.Spinner.Value = timing > 0 ? timing : FormatterContext.Shapes.Count > 0 ? FormatterContext.Shapes[0].Duration : 0;
+        this.Spinner.Value = timing > 0 ? timing : FormatterContext.Shapes.Count > 0 ? FormatterContext.Shapes[0].Duration / 1000f : 0;
         // A ShapeDuration of -1 divides to exactly -0.001f. Only that value marks the spinner
         // indeterminate.
         this.Spinner.Indeterminate = timing == -0.001f;
