@@ -117,10 +117,10 @@ public class RibbonShapeEffectsCommand : RibbonShapeBaseCommand, IRibbonPopupCom
             this.Enabled =
                 ProjectProvider.CurrentSlide is not null &&
                 FormatterContext.ShapesToFormat.Count > 0 &&
-                (this.SupportsEffect(VisualEffect.Glow) != Enums.BoolState.True ||
-                this.SupportsEffect(VisualEffect.Reflection) != Enums.BoolState.True ||
-                this.SupportsEffect(VisualEffect.Shadow) != Enums.BoolState.True ||
-                this.SupportsEffect(VisualEffect.SoftEdges) != Enums.BoolState.True);
+                (this.SupportsEffect(VisualEffect.Glow) == Enums.BoolState.True ||
+                this.SupportsEffect(VisualEffect.Reflection) == Enums.BoolState.True ||
+                this.SupportsEffect(VisualEffect.Shadow) == Enums.BoolState.True ||
+                this.SupportsEffect(VisualEffect.SoftEdges) == Enums.BoolState.True);
         }
         else
         {
