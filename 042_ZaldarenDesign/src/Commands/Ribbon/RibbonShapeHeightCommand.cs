@@ -98,6 +98,7 @@ public class RibbonShapeHeightCommand : RibbonSpinnerCommand
         if (!disposing)
             return;
 
+        ProjectFile.ShapeMoved -= ProjectFile_ShapeMoved;
         updateSubscription?.Dispose();
         updateSubscription = null;
     }
