@@ -95,6 +95,8 @@ public abstract class RibbonShapeLocationBaseCommand : BaseCommand, IRibbonWidge
         if (!disposing)
             return;
 
+        ProjectFile.ShapeMoved -= OnProjectFileShapeMoved;
+
         spinner?.Dispose();
         spinner = null;
 
