@@ -99,7 +99,7 @@ public sealed class RibbonShapeMotionPathAnimation : RibbonAnimationBase, IRibbo
             foreach (IShape shapeToAnimate in state.ShapesToAnimate)
                 e.Shape = ShapeFactory.CreateShape<ICustomMotionPath>(shape =>
                 {
-                    shape.Initialize(shapeToAnimate, state.CustomPathType, e.Points, state.SelectedShapes.Contains(shape));
+                    shape.Initialize(shapeToAnimate, state.CustomPathType, e.Points, state.SelectedShapes.Contains(shapeToAnimate));
                 });
         }
     }
