@@ -160,7 +160,7 @@ public sealed class RibbonShapeMotionPathName : RibbonAnimationBase, IRibbonWidg
             {
                 if (this.Validate(motionPath))
                 {
-                    ((IShape)motionPath).TypeName = this.TextBox.TextBoxText;
+                    ((IShape)motionPath).Name = this.TextBox.TextBoxText;
                 }
                 else
                 {
