@@ -58,9 +58,9 @@ namespace Zaldaren.Design.Commands.Ribbon
                 // The write is grouped as a single undo step labelled StartTime.
                 using (UndoManager.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.StartTime))
                 {
-                    // Seconds are converted back to whole milliseconds, truncated toward zero,
+                    // Seconds are converted back to whole milliseconds, rounded to the nearest,
                     // e.g. 2.5 becomes 2500.
-                    UI.Ribbon.FormatterContext.ShapeStartTime=((int) (Spinner.Value*1000.0));
+                    UI.Ribbon.FormatterContext.ShapeStartTime=((int) Math.Round(Spinner.Value*1000.0));
                 }
                 // Redraws the timeline so it shows the new start.
                 SlideView.Timeline.Invalidate(true);
@@ -99,6 +99,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             base.Dispose(disposing);
             if (disposing)
             {
+                ProjectFile.ShapeTimeChanged -= ProjectFile_ShapeTimeChanged;
                 if (spinner != null)
                 {
                     spinner.Dispose();
