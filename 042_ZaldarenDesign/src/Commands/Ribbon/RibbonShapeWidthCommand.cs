@@ -99,6 +99,7 @@ namespace Zaldaren.Design.Commands.Ribbon
             {
                 return;
             }
+            ProjectFile.ShapeMoved -= ProjectFile_ShapeMoved;
             // Ends the throttled subscription so no further Update is posted.
             if (updateSubscription != null)
             {
