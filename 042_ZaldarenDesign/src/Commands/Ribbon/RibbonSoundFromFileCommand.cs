@@ -25,6 +25,7 @@ namespace Zaldaren.Design.Commands.Ribbon
     public class RibbonSoundFromFileCommand : BaseCommand, IShapeAddCommand
 	{
         private ClosedCaptionsFileService closedCaptionsFileService;
+        private IProject closedCaptionsFileServiceProject;
 		private ISound[] lastclips;
 
 		protected RibbonSoundFromFileCommand()
@@ -39,14 +40,24 @@ namespace Zaldaren.Design.Commands.Ribbon
 		protected virtual bool AllowMultiSelect => true;
 
 	    /// <summary>
-	    /// Created lazily on first use, bound to the project current at that moment.
+	    /// Created lazily on first use and recreated whenever the current project changes.
 	    /// </summary>
-	    protected ClosedCaptionsFileService ClosedCaptionsFileService => closedCaptionsFileService ??
-	                                                                     (closedCaptionsFileService = 
-	                                                                         new ClosedCaptionsFileService(
-	                                                                             Project,
-	                                                                             new PathWrapper(), 
-	                                                                             new FileSystemWrapper()));
+	    protected ClosedCaptionsFileService ClosedCaptionsFileService
+	    {
+	        get
+	        {
+	            if (closedCaptionsFileService == null || !ReferenceEquals(closedCaptionsFileServiceProject, Project))
+	            {
+	                closedCaptionsFileServiceProject = Project;
+	                closedCaptionsFileService = new ClosedCaptionsFileService(
+	                    Project,
+	                    new PathWrapper(),
+	                    new FileSystemWrapper());
+	            }
+
+	            return closedCaptionsFileService;
+	        }
+	    }
 
 	    public static bool Browse(ref string[] files)
 		{
