@@ -167,6 +167,7 @@ public class RibbonSoundRecordCommand : BaseCommand, IShapeAddCommand
 
     IList<IShape> IShapeAddCommand.Add()
     {
-        return new List<IShape> { (IShape)AddSound() }.AsReadOnly();
+        ISound? sound = AddSound();
+        return (sound is null ? new List<IShape>() : new List<IShape> { (IShape)sound }).AsReadOnly();
     }
 }
