@@ -23,7 +23,7 @@ public class RibbonTabOrderCommand : BaseCommand
 
     protected override void OnExecute(params object?[] values)
     {
-        TabOrderDialog tabOrderDialog = new();
+        using TabOrderDialog tabOrderDialog = new();
         tabOrderDialog.LoadTabOrder(ProjectProvider.CurrentSlide);
         tabOrderDialog.ShowDialog();
         // Tab order edits can change the accessibility alt-text checkbox state, so it is refreshed
