@@ -25,7 +25,7 @@ public sealed class RibbonThemesCommand : BaseCommand, IRibbonPopupCommand
     {
         Enabled = false;
         Visible = true;
-        Image = Resources.StockResources.GetSharedImage(Resources.StockImages.Theme);
+        Image = new Bitmap(Resources.StockResources.GetSharedImage(Resources.StockImages.Theme));
         Events = ProjectEvent.CurrentSlideChanged;
         QuickAccessKey = "H";
     }
