@@ -25,14 +25,14 @@ namespace Zaldaren.Design.Commands.Ribbon
             // Null, empty or unparsable text counts as false, so the first toggle sets the
             // variable to True.
             if(Project != null)
-                Project.Variables.AccessibleTextVariable.Value = ((!System.Convert.ToBoolean(Project?.Variables?.AccessibleTextVariable?.Value?.ToLower()))).ToString();
+                Project.Variables.AccessibleTextVariable.Value = ((!(bool.TryParse(Project?.Variables?.AccessibleTextVariable?.Value?.ToLower(), out var accessible) && accessible))).ToString();
         }
 
         protected override void OnUpdate()
         {
             // Hidden and disabled unless the project uses the new autofit defaults.
             this.Visible = this.Enabled = Project != null && Project.UseNewAutofitDefaults;
-            this.Checked = System.Convert.ToBoolean(Project?.Variables?.AccessibleTextVariable?.Value?.ToLower());
+            this.Checked = bool.TryParse(Project?.Variables?.AccessibleTextVariable?.Value?.ToLower(), out var accessible) && accessible;
         }
     }
 }
