@@ -440,6 +440,23 @@ namespace Zaldaren.Design.Commands.Ribbon
             get { return button ?? (button = new RibbonZoomFitButton {Command = this, Padding = new(0)}); }
         }
 
+        /// <summary>
+        /// Called when being disposed.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+
+            if (disposing)
+            {
+                if (button != null)
+                {
+                    button.Dispose();
+                    button = null;
+                }
+            }
+        }
+
 
         #endregion
     }
