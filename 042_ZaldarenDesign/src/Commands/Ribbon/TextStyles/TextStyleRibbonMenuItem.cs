@@ -141,7 +141,7 @@ public class TextStyleRibbonMenuItem : RibbonMenuItem
         if (FormatterContext.EditingNotes && defaultNotesForeColor.HasValue)
             return defaultNotesForeColor.Value;
 
-        return ProjectProvider.CurrentThemeColorScheme != ThemeColorScheme.Light
+        return ProjectProvider.CurrentThemeColorScheme != ThemeColorScheme.Dark
             ? ProjectProvider.CurrentThemeColors.Dark1 : ProjectProvider.CurrentThemeColors.Light1;
     }
 
