@@ -82,7 +82,7 @@ namespace Zaldaren.Design.Commands
                     // shown as 49.
                     if (name.Length > 50)
                     {
-                        name = string.Format(name.Substring(0, 49));
+                        name = name.Substring(0, 49);
                     }
                     return name;
                 }
