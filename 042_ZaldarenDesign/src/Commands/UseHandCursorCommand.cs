@@ -53,6 +53,7 @@ namespace Zaldaren.Design.Commands
             Enabled = false;
             if (ProjectProvider.CurrentSlide == null)
             {
+                Visible = false;
                 return;
             }
             var sel = Zaldaren.Design.UI.Ribbon.FormatterContext.Shapes;
