@@ -20,6 +20,7 @@ namespace Zaldaren.Design.Commands
 			get
 			{
 				currentProcess = currentProcess ?? Process.GetCurrentProcess();
+				currentProcess.Refresh();
 				long workingSet64 = currentProcess.WorkingSet64;
 				// A negative value is read as a 32-bit count that wrapped, so 2^32 is added back:
 				// -1073741824 becomes 3221225472.
