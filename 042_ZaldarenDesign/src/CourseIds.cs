@@ -33,7 +33,7 @@ public sealed class CourseIds : ICourseIds
             // still written when nothing was stored.
             if (Id != value)
             {
-                propertyStore.SetString(prop, value.Trim(), "");
+                propertyStore.SetString(prop, value?.Trim() ?? "", "");
             }
         }
     }
@@ -127,7 +127,7 @@ public sealed class CourseIds : ICourseIds
             var primaryLanguage = project.Languages.PrimaryLanguage;
             foreach (var value in values)
             {
-                var courseId = value.Value.Trim();
+                var courseId = value.Value?.Trim();
                 // A null key is treated like the primary language and sets Id.
                 if (value.Key is null || value.Key.Equals(primaryLanguage))
                 {
@@ -152,8 +152,8 @@ public sealed class CourseIds : ICourseIds
 
     public ICourseIds Clone()
     {
-        // The wrapper is handed the live variant dictionary, not a copy.
-        return new CourseIdsWrapper(Id, variantCourseIds, project, defaultValueFunc);
+        // The wrapper is handed a copy of the variant dictionary, not the live store.
+        return new CourseIdsWrapper(Id, new Dictionary<string, string?>(variantCourseIds), project, defaultValueFunc);
     }
 
     public CourseIds(IProject project, ICourseIds? courseIds, PropertyStore propertyStore, PropertyStore.Descriptor prop, PropertyStore.Descriptor variantProp, Func<string?, string?> defaultValueFunc)
