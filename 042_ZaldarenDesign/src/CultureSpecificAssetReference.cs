@@ -139,7 +139,7 @@ public sealed class CultureSpecificAssetReference : IAssetReference, ISerializab
             return false;
         }
         // When there is no project, every language is treated as primary and counts as present.
-        if (language is not null && !(Assets?.Project?.Languages?.IsPrimary(language) ?? false))
+        if (language is not null && !(Assets?.Project?.Languages?.IsPrimary(language) ?? true))
         {
             return PrimaryAsset!.Variants.HasVariantForLanguage(language);
         }
