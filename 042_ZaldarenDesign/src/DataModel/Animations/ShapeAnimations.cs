@@ -76,18 +76,22 @@ namespace Zaldaren.Design.DataModel.Animations
         /// </summary>
         private void ShapeOwnerChanging(object sender, OwnerChangeEventArgs e)
         {
-            if (sender is ISlide slide)
+            var slide = (sender as IShape)?.Slide;
+            if (slide != null)
             {
                 slide.Shapes.Changed -= ShapesChanged;
             }
+            hasMotionPaths = null;
         }
 
         private void ShapeOwnerChanged(object sender, OwnerChangeEventArgs e)
         {
-            if (sender is ISlide slide)
+            var slide = (sender as IShape)?.Slide;
+            if (slide != null)
             {
                 slide.Shapes.Changed += ShapesChanged;
             }
+            hasMotionPaths = null;
         }
 
         /// <summary>
@@ -1258,33 +1262,34 @@ namespace Zaldaren.Design.DataModel.Animations
         /// <param name="element">The target element.</param>
         public void WriteToElement(XElement element)
         {
-            // The model is rebuilt from copies of the current animations so that the written XML
+            // A copy of the model is rebuilt from copies of the current animations so that the written XML
             // never shares nodes with the live objects. Emphasis animations are written only when
             // the list is not empty.
-            Model.RemoveAllChildren();
+            var model = Model.Clone<ShapeAnimationsModel>(true);
+            model.RemoveAllChildren();
 
             if (entranceAnimation is IModelElementProvider provider)
             {
                 var entrance = new ShapeEntranceAnimationModel();
                 entrance.AppendChild(provider.Model.Clone(true));
-                Model.Entrance = entrance;
+                model.Entrance = entrance;
             }
 
             if (exitAnimation is IModelElementProvider exitProvider)
             {
                 var exit = new ShapeExitAnimationModel();
                 exit.AppendChild(exitProvider.Model.Clone(true));
-                Model.Exit = exit;
+                model.Exit = exit;
             }
 
             // The null-conditional also skips the case where the emphasis list was never read, so
             // it was never created.
             if (emphasisAnimations?.Any() == true)
             {
-                Model.EmphasisisAnimations = ((EmphasisAnimations)emphasisAnimations).Model.Clone<EmphasisAnimationsModel>(true);
+                model.EmphasisisAnimations = ((EmphasisAnimations)emphasisAnimations).Model.Clone<EmphasisAnimationsModel>(true);
             }
 
-            element.Add(Model.CreateXElement());
+            element.Add(model.CreateXElement());
         }
         #endregion
 
