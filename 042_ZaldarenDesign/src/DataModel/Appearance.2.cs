@@ -128,7 +128,7 @@ namespace Zaldaren.Design.DataModel
                 {
                     var type = value;
                     int spread = Model.Glow.Spread;
-                    ThemeColor? color = glowColor;
+                    ThemeColor? color = glowColor ?? new ThemeColor(Model.Glow.Color);
                     // A preset glow type replaces the current spread and color with the preset's
                     // values. Only Custom keeps the spread in the model and the cached glowColor.
                     if (type != GlowType.Custom)
@@ -641,7 +641,7 @@ namespace Zaldaren.Design.DataModel
             }
             set
             {
-                Format3D = value as Format3D;
+                SetFormat3D(value);
             }
         }
 
