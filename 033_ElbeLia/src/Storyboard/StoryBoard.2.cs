@@ -627,7 +627,7 @@ namespace ElbeLia.Storyboard
             }
             else
             {
-                SlideSelectionChanged(slide, EventArgs.Empty);
+                SlideSelectionChanged?.Invoke(slide, EventArgs.Empty);
             }
         }
 
