@@ -94,6 +94,7 @@ namespace ElbeLia.Forms.SidePanels
 
         private IAsyncResult _result;
         private IThumbnail _thumb;
+        private IThumbnail _staleThumb;
         private object asyncstate;
         private readonly Guid thumbnailid = Guid.NewGuid();
 
@@ -163,6 +164,9 @@ namespace ElbeLia.Forms.SidePanels
 
             lock (this)
             {
+                // A replaced thumbnail is released here, once the previous draw has finished with it.
+                _staleThumb?.Dispose();
+                _staleThumb = null;
 
                 // A new request is made when there is no usable thumbnail or it was made at another
                 // size, unless a request for this size is pending, or when a pending request asked
@@ -215,12 +219,11 @@ namespace ElbeLia.Forms.SidePanels
                 {
                     lock (this)
                     {
-                        var oldThumb = _thumb;
+                        // The old thumbnail may still be drawn outside the lock, so it is kept until
+                        // the next read.
+                        _staleThumb?.Dispose();
+                        _staleThumb = _thumb;
                         _thumb = newThumb;
-                        if (oldThumb != null)
-                        {
-                            oldThumb.Dispose();
-                        }
                         if (cashedthumbnail != null)
                         {
                             cashedthumbnail.Dispose();
@@ -262,6 +265,8 @@ namespace ElbeLia.Forms.SidePanels
                 _thumb.Dispose();
                 _thumb = null;
             }
+            _staleThumb?.Dispose();
+            _staleThumb = null;
         }
     }
 }
