@@ -89,6 +89,36 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
+        // The consistency check of a photographic delivery: a blank line in the metadata file doesn't end its list,
+        // and a pose file whose name only contains a listed name is reported as extra.
+        [Fact]
+        public async Task APhotographicConsistencyCheckReadsPastBlankLinesAndReportsUnlistedPoses()
+        {
+            var delivery = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "Maria");
+            Directory.CreateDirectory(delivery);
+            try
+            {
+                SavePng(Path.Combine(delivery, "maria01a.png"), 20, 30);
+                SavePng(Path.Combine(delivery, "maria01b.png"), 20, 12);
+                SavePng(Path.Combine(delivery, "maria01c.png"), 10, 10);
+                File.WriteAllLines(Path.Combine(delivery, "maria.csv"), new[] { "FileName,FileType", "maria01a,png", "", "maria01b,png", "maria01c,png" });
+                var checker = new PhotographicCharacterConsistencyChecker(new FileSystemWrapper(), new PhotographicCharacterMetaItemFactory(), new RawPhotographicCharacterPosesFactory());
+
+                var check = await checker.CheckAsync(delivery);
+                Assert.True(check.Item1 && check.Item2, check.Item3);
+
+                SavePng(Path.Combine(delivery, "maria01b2.png"), 20, 12);
+                check = await checker.CheckAsync(delivery);
+                Assert.True(check.Item1, check.Item3);
+                Assert.False(check.Item2, check.Item3);
+                Assert.Contains("maria01b2", check.Item3);
+            }
+            finally
+            {
+                Directory.Delete(Path.GetDirectoryName(delivery), true);
+            }
+        }
+
         private static void SavePng(string path, int width, int height)
         {
             using (var bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb))
