@@ -70,9 +70,13 @@ namespace ElbeLia.Toast
             // Elapsed is raised off the UI thread, so this switches to the main thread before
             // touching the view.
             await this.jtf.SwitchToMainThreadAsync();
+            var dismissed = this.Toast;
             this.toaster.GoDown();
             await Task.Delay(Toaster.MoveDuration).ConfigureAwait(true);
-            this.Toast = null;
+            if (this.Toast == dismissed)
+            {
+                this.Toast = null;
+            }
         }
 
         private async Task ShowToastAsync()
