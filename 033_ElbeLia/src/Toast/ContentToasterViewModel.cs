@@ -60,6 +60,7 @@ namespace ElbeLia.Toast
         private async Task DismissAutomaticallyAsync()
         {
             var onDismiss = this.Toast?.OnDismiss;
+            var dismissed = this.Toast;
             this.timer.Stop();
             // Timer Elapsed fires on a thread-pool thread, so the animation has to be moved onto
             // the UI thread first.
@@ -67,7 +68,10 @@ namespace ElbeLia.Toast
             this.toaster.GoDown();
             await Task.Delay(ContentToaster.MoveDuration).ConfigureAwait(true);
             onDismiss?.Invoke();
-            this.Toast = null;
+            if (this.Toast == dismissed)
+            {
+                this.Toast = null;
+            }
         }
 
         private async Task ShowToastAsync()
