@@ -72,15 +72,19 @@ namespace Zaldaren.ThreeSixty.App.View.AttachedProperties
 				throw new InvalidOperationException(
 					"SwitchFocusToElementWhenNotVisible attached property can only be attached to a ButtonBase instance");
 
-			// Like Popup, each value change adds another handler bound to that change's value.
-			buttonBase.IsVisibleChanged += (sender, eventArgs) =>
-			{
-				var uiElement = (UIElement)args.NewValue;
-				// Focus moves only when the hidden button held focus, so hiding an unfocused
-				// button leaves focus where it is.
-				if (uiElement != null && !buttonBase.IsVisible && buttonBase.IsFocused)
-					FocusManager.SetFocusedElement(FocusManager.GetFocusScope(uiElement), uiElement);
-			};
+			// Like Popup, a single handler stays subscribed per button; it reads the current value.
+			buttonBase.IsVisibleChanged -= ButtonIsVisibleChanged;
+			buttonBase.IsVisibleChanged += ButtonIsVisibleChanged;
+		}
+
+		private static void ButtonIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs eventArgs)
+		{
+			var buttonBase = (ButtonBase)sender;
+			var uiElement = GetSwitchFocusToElementWhenNotVisible(buttonBase);
+			// Focus moves only when the hidden button held focus, so hiding an unfocused
+			// button leaves focus where it is.
+			if (uiElement != null && !buttonBase.IsVisible && buttonBase.IsFocused)
+				FocusManager.SetFocusedElement(FocusManager.GetFocusScope(uiElement), uiElement);
 		}
 
 		private static void ControlLoaded(object sender, RoutedEventArgs e)
