@@ -51,6 +51,7 @@ namespace Zaldaren.Text.Platform.DirectWrite
             // caller's matrix. The retry below reuses that matrix, so it must not run UpdateLayout
             // a second time.
             UpdateLayout(transform);
+            using var initialTransform = transform.Clone();
             try
             {
                 Paint(hdc, transform, renderPass, scrollOffset, renderTargetManager.RenderTarget);
@@ -62,9 +63,11 @@ namespace Zaldaren.Text.Platform.DirectWrite
                 if (e.HResult != unchecked((int) D2DerrRecreateTarget)) 
                     throw;
 
-                // Retries exactly once with a fresh target. A second failure of any kind
-                // propagates to the caller.
+                // Retries exactly once with a fresh target, from the matrix as it was before the
+                // failed pass scrolled it. A second failure of any kind propagates to the caller.
                 renderTargetManager.RecreateRenderTarget();
+                transform.Reset();
+                transform.Multiply(initialTransform);
                 Paint(hdc, transform, renderPass, scrollOffset, renderTargetManager.RenderTarget);
             }
         }
@@ -138,9 +141,6 @@ namespace Zaldaren.Text.Platform.DirectWrite
             {
                 Paint(surface, transform, renderPass, renderBounds, null);
             }
-            // This overload disposes the caller's Graphics once painting is done, so the caller
-            // must not use it afterwards.
-            graphics.Dispose();
         }
 
         /// <summary>
