@@ -144,6 +144,7 @@ namespace ElbeLia.Storyboard
 		{
 			IStoryBoardItem fromSceneItem = fromitem.IsScene ? fromitem : storyboard.FindItemByGuid(fromitem.ParentGuid);
 			IStoryBoardItem toSceneItem = toitem.IsScene ? toitem : storyboard.FindItemByGuid(toitem.ParentGuid);
+			if (toSceneItem is null) return false;
 			Rectangle fromRect = Rectangle.Empty;
 			Rectangle toRect = Rectangle.Empty;
 			Point fromLeftPt = Point.Empty;
