@@ -1548,6 +1548,8 @@ namespace Zaldaren.Design.Accessibility.Checkers
             // loop forever.
             while (parent != null && hops < MaxParentChainDepth)
             {
+                // Only the parent's own fill counts, then the shapes behind the parent; the
+                // parent's children sit at or above the shape being resolved.
                 var parentBackground = GetBackgroundFromCandidateShape(
                     parent,
                     drawingTheme,
@@ -1555,7 +1557,16 @@ namespace Zaldaren.Design.Accessibility.Checkers
                     foregroundShapeForGradientSampling,
                     searchBounds,
                     foregroundAnchor,
-                    samplePointOverride);
+                    samplePointOverride,
+                    searchChildren: false)
+                    ?? GetBackgroundFromCandidates(
+                        GetShapesBehindInSameContainer(parent, searchBounds),
+                        drawingTheme,
+                        foregroundBlended,
+                        foregroundShapeForGradientSampling,
+                        searchBounds,
+                        foregroundAnchor,
+                        samplePointOverride);
                 if (parentBackground.HasValue)
                 {
                     Color resolved = parentBackground.Value;
@@ -2031,7 +2042,8 @@ namespace Zaldaren.Design.Accessibility.Checkers
             System.Nullable<PointF> foregroundAnchor,
             System.Nullable<PointF> samplePointOverride,
             int candidateDepth = 0,
-            ISet<IShape> compositingShapes = null)
+            ISet<IShape> compositingShapes = null,
+            bool searchChildren = true)
         {
             // The depth cap limits group nesting. Shapes already being composited are skipped to
             // avoid recursion through themselves.
@@ -2098,7 +2110,7 @@ namespace Zaldaren.Design.Accessibility.Checkers
             }
 
             // Empty groups are not resolved because they render no backdrop.
-            if (candidate is Zaldaren.Design.Shapes.IGroup && candidate.HasChildren)
+            if (searchChildren && candidate is Zaldaren.Design.Shapes.IGroup && candidate.HasChildren)
             {
                 var childCandidates = candidate.Children.AsReadOnly()
                     .Where(child => child.Location.IntersectsWith(searchBounds))
