@@ -15,7 +15,7 @@ public sealed class SelectAllCommand : BaseErrorListCommand
         if (parameter is ComboBox comboBox)
         {
             // ReSharper disable once PossibleNullReferenceException
-            if (comboBox.FindName("PART_EditableTextBox") is TextBox textBox)
+            if (comboBox.Template?.FindName("PART_EditableTextBox", comboBox) is TextBox textBox)
             {
                 textBox.SelectAll();
             }
