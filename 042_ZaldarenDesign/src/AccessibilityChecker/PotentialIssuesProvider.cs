@@ -356,6 +356,7 @@ namespace Zaldaren.Design.AccessibilityChecker
             lock (taskLock)
             {
                 logger.Debug("Clearing issues cache");
+                cacheGeneration++;
                 cachedIssues = null;
             }
         }
