@@ -232,9 +232,8 @@ namespace Zaldaren.Design
 
                 foreach (var m in MasterSlides)
                 {
-                    // The child master element is written under the same name override as its
-                    // parent element.
-                    var masterSlideElement = m.Key.CreateXElement(writer, name) as XElement;
+                    // The child master element keeps its own name so it can be read back.
+                    var masterSlideElement = m.Key.CreateXElement(writer, null) as XElement;
                     masterSlideElement!.Add(new XAttribute(SerializationConstants.ClipboardMasterSlidesGuid, m.Value));
                     masterSlidesElement.Add(masterSlideElement);
                 }
