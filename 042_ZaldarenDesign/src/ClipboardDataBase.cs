@@ -83,7 +83,7 @@ public abstract class ClipboardDataBase :
 
     public override XElement CreateXElement(IXWriter writer, XName name = null)
     {
-        var element =  new XElement(XName, ProjectData.CreateXElement(writer, name));
+        var element =  new XElement(XName, ProjectData.CreateXElement(writer, null));
         // The feature names element is written only when there are names. When it is absent on
         // read, ManifestFeatureNames keeps its current value.
         if (ManifestFeatureNames?.Any() ?? false)
