@@ -123,6 +123,13 @@ namespace Zaldaren.Tests.ThreeSixtyModel
             Assert.Throws<ArgumentOutOfRangeException>(() => UpgradeCodeLookup.Lookup((ProductFamily)999, ProductChannel.Stable));
         }
 
+        /// <remarks>The perpetual channel has no 64-bit package, so it has no upgrade code there.</remarks>
+        [Fact]
+        public void AChannelWithoutA64BitPackageHasNoUpgradeCode()
+        {
+            Assert.Equal(Guid.Empty, UpgradeCodeLookup.Lookup(ProductFamily.Storyline360, ProductChannel.Perpetual, Architecture.X64));
+        }
+
         private static T Nothing<T>() where T : class => new ProxyGenerator().CreateInterfaceProxyWithoutTarget<T>(new Returning(null));
 
         /// <summary>Answers every call with the given value, or the default of the member's type.</summary>
