@@ -90,9 +90,9 @@ public sealed class RibbonShapeDurationCommand : BaseCommand, IRibbonWidgetComma
         {
             using (UndoManager.BeginUndoGrouping(Properties.Resources.Duration))
             {
-                // Seconds are converted back to milliseconds, e.g. 2.5 becomes 2500. The cast
-                // truncates instead of rounding.
-                FormatterContext.ShapeDuration = (int)(this.Spinner.Value * 1000);
+                // Seconds are converted back to milliseconds, rounded to the nearest, e.g. 2.5
+                // becomes 2500.
+                FormatterContext.ShapeDuration = (int)Math.Round(this.Spinner.Value * 1000);
             }
             // Redraws the timeline so shape bars show the new length.
             SlideView.Timeline.Invalidate(true);
