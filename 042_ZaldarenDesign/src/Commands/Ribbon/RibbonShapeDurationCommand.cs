@@ -105,6 +105,11 @@ public sealed class RibbonShapeDurationCommand : BaseCommand, IRibbonWidgetComma
     {
         base.Dispose(disposing);
 
+        if (disposing)
+        {
+            ProjectFile.ShapeTimeChanged -= this.ProjectFile_ShapeTimeChanged;
+        }
+
         // The spinner is created lazily, so it may not exist yet.
         if (disposing && this.spinner is not null)
         {
