@@ -58,5 +58,14 @@ namespace Zaldaren.Design.Commands.Ribbon
             Checked = Enabled && UI.Ribbon.FormatterContext.ShapePause == BoolState.False;
             Image = StockResources.GetSharedImage(Checked ? StockImages.Pause : StockImages.Unpin);
         }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            if (disposing)
+            {
+                ProjectFile.ShapeTimeChanged -= ProjectFile_ShapeTimeChanged;
+            }
+        }
     }
 }
