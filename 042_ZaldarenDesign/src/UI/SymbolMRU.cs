@@ -22,9 +22,9 @@ public struct SymbolMRU
     public override int GetHashCode() => $"{Symbol}:{FontName}".GetHashCode();
 
     /// <summary>
-    /// Equality compares hash codes only, so entries whose text hashes collide also count as equal.
+    /// Equality compares the symbol and the font name, so entries whose text hashes collide stay apart.
     /// </summary>
-    public override bool Equals(object obj) => obj is SymbolMRU ? GetHashCode().Equals(obj.GetHashCode()) : base.Equals(obj);
+    public override bool Equals(object obj) => obj is SymbolMRU other ? Symbol == other.Symbol && FontName == other.FontName : base.Equals(obj);
 
     public SymbolMRU(char Symbol, string fontName)
     {
