@@ -1105,37 +1105,16 @@ namespace Zaldaren.Design.Accessibility.Checkers
             {
                 // Only the parent's own fill counts here. Its children are not searched, because
                 // siblings behind were checked above and the rest sit at or above this shape.
-                var parentShape = currentShape.Parent;
-                var parentBounds = GetPaintBounds(
-                    parentShape,
-                    Zaldaren.Drawing.Imaging.PaintState.Default);
-                System.Nullable<Color> parentBackground = default;
-                if (parentShape.Appearance != null &&
-                    ContainsAnchor(parentBounds, backgroundContext.LocalAnchor))
-                {
-                    var parentFill = GetSolidOrGradientFillBackground(
-                        parentShape.Appearance,
-                        ResolveOwnerDrawingTheme(parentShape, parentShape.Slide, drawingTheme),
-                        foregroundBlended,
-                        foregroundShapeForGradientSampling,
-                        parentShape,
-                        gradientBoundsOverride: parentBounds,
-                        samplePointOverride: backgroundContext.LocalAnchor);
-                    if (parentFill.HasValue)
-                    {
-                        parentBackground = CompositeShapeColorOverBackdrop(
-                            parentFill.Value,
-                            parentShape,
-                            drawingTheme,
-                            foregroundBlended,
-                            foregroundShapeForGradientSampling,
-                            BackgroundContext.For(
-                                parentShape,
-                                backgroundContext.LocalSearchBounds,
-                                backgroundContext.LocalAnchor),
-                            compositingShapes);
-                    }
-                }
+                var parentBackground = GetBackgroundFromCandidateShape(
+                    currentShape.Parent,
+                    drawingTheme,
+                    foregroundBlended,
+                    foregroundShapeForGradientSampling,
+                    backgroundContext.LocalSearchBounds,
+                    backgroundContext.LocalAnchor,
+                    default,
+                    compositingShapes: compositingShapes,
+                    searchChildren: false);
                 if (parentBackground.HasValue)
                 {
                     return parentBackground.Value;
