@@ -401,7 +401,7 @@ namespace Zaldaren.Design.DataModel
 				if (quickStyle != value)
 				{
 					// value is used in delegates below and must be stored in a variable to capture null reference at that point in time
-					(IQuickStyle quickStyle, Guid guid) clone = (value, value.Guid);
+					(IQuickStyle quickStyle, Guid guid) clone = (value, value != null ? value.Guid : AppearanceModel.Defaults.QuickStyleGuid);
 					this.RegisterUndoAction<(IQuickStyle quickStyle, Guid guid)>(undoValue =>
 					{
 						this.quickStyle = undoValue.quickStyle;
@@ -466,7 +466,7 @@ namespace Zaldaren.Design.DataModel
 					if (value is IModelElementProvider ws)
 						RegisterUndoAction<TModel>(RestoreModel, CloneModel, ws.Model.Clone<TModel>(true));
 
-					BackgroundStyleGuid = (backgroundStyle != null) ? backgroundStyle.Guid : AppearanceModel.Defaults.BackgroundStyleGuid;
+					BackgroundStyleGuid = (value != null) ? value.Guid : AppearanceModel.Defaults.BackgroundStyleGuid;
 					backgroundStyle = value;
 					if (value != null)
 					{
