@@ -472,7 +472,7 @@ namespace Zaldaren.Design.DataModel
                                 }
                             }
 
-                            PatternFill.Paint(g, pathToUse, rotation, scale, e.DrawingTheme, e.Alpha);
+                            PatternFill.Paint(g, pathToUse, rotation, scale, e.DrawingTheme, alpha);
                         }
 
                         // The offscreen graphics are released and g is set back before the
