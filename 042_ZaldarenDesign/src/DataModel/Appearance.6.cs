@@ -213,15 +213,15 @@ public abstract partial class Appearance<TModel> : ModelDisposableItem<TModel>, 
 
     public void ResetPictureFormat()
     {
-        // Both the redo value and the undo getter build a fresh default model, so undoing this
-        // leaves the defaults in place.
+        // The redo value builds a fresh default model, while the undo getter clones the current
+        // model, so undoing this brings back the previous formatting.
         RegisterUndoAction<(TModel model, FillType FillType, LineType LineType)>(
             r => { 
                 ModelFillType = r.FillType;
                 ModelLineType = r.LineType;
                 CopyModelFrom(r.model); 
                 ChangeAndClearCache(true); },
-            () => (CreateModel(), FillType.None, LineType.None),
+            () => (Model.Clone<TModel>(true), ModelFillType, ModelLineType),
             (CreateModel(), FillType.None, LineType.None),
             nameof(ResetPictureFormat));
     }
