@@ -436,6 +436,7 @@ namespace Zaldaren.Design.DataModel
 
         void SetSolidFill(ISolid value)
         {
+            if (this.Model.SolidFill == null) this.Model.SolidFill = new SolidFillModel();
             if (value is Solid solid)
             {
                 this.Model.SolidFill.CopyFrom(solid.Model);
@@ -511,6 +512,7 @@ namespace Zaldaren.Design.DataModel
         IPictureFill IAppearance.PictureFill => this.PictureFill;
         void SetPictureFill(IPictureFill value)
         {
+            if (this.Model.PictureFill == null) this.Model.PictureFill = new PictureFillModel();
             if (value is PictureFill pictureFill)
             {
                 Model.PictureFill.CopyFrom(pictureFill.Model);
