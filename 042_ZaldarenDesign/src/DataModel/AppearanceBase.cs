@@ -196,10 +196,10 @@ namespace Zaldaren.Design.DataModel
                                                             clipRect.Y, MatrixOrder.Append);
                                                 break;
                                             case C:
-                                                // Right alignment subtracts the unscaled bitmap
-                                                // width, not the scaled width used for centring.
+                                                // Right alignment subtracts the scaled picture
+                                                // width, the same width used for centring.
                                                 brush.TranslateTransform(
-                                                     clipRect.Right - mod.Width,
+                                                     clipRect.Right - pictureWidth,
                                                      clipRect.Y, MatrixOrder.Append);
                                                 break;
                                             case D:
@@ -214,7 +214,7 @@ namespace Zaldaren.Design.DataModel
                                                 break;
                                             case F:
                                                 brush.TranslateTransform(
-                                                    clipRect.Right - mod.Width,
+                                                    clipRect.Right - pictureWidth,
                                                       yTop, MatrixOrder.Append);
                                                 break;
                                             case G:
@@ -229,7 +229,7 @@ namespace Zaldaren.Design.DataModel
                                                 break;
                                             case I:
                                                 brush.TranslateTransform(
-                                                    clipRect.Right - mod.Width,
+                                                    clipRect.Right - pictureWidth,
                                                     clipRect.Bottom, MatrixOrder.Append);
                                                 break;
                                         }
@@ -238,9 +238,11 @@ namespace Zaldaren.Design.DataModel
                                         {
                                             // Brush.Transform returns a copy, so the rotated
                                             // matrix must be assigned back to take effect.
-                                            var transform = brush.Transform;
-                                            transform.RotateAt(-rotation, clipRect.Center(), MatrixOrder.Append);
-                                            brush.Transform = transform;
+                                            using (var transform = brush.Transform)
+                                            {
+                                                transform.RotateAt(-rotation, clipRect.Center(), MatrixOrder.Append);
+                                                brush.Transform = transform;
+                                            }
                                         }
 
                                         g.FillPath(brush, path);
