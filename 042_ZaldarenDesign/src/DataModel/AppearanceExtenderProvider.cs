@@ -193,8 +193,8 @@ namespace Zaldaren.Design.DataModel
         public virtual void Restore(IHistoryState state)
         {
             // Matches Save: a state taken from the slide's appearance has to be restored there.
-            // Appearance is not null-checked here.
-            if (Appearance.Callback is ISlideBase slide && slide.Appearance is {} slideAppearance && !slideAppearance.Equals(Appearance))
+            // Appearance may be null here.
+            if (Appearance?.Callback is ISlideBase slide && slide.Appearance is {} slideAppearance && !slideAppearance.Equals(Appearance))
             {
                 slideAppearance.Restore(state);
                 return;
