@@ -198,7 +198,7 @@ namespace Zaldaren.Design.DataModel.Assets
 
                 // The SVG is written as a JSON string literal, so quotes and line breaks in the
                 // markup cannot break the script call.
-                File.WriteAllText(filename, "window.globalProvideSvgData('" + publishedSvgId + "', " + JsonConvert.SerializeObject(svg.ToString(SaveOptions.DisableFormatting)) + ");");
+                File.WriteAllText(filename, "window.globalProvideSvgData(" + JsonConvert.SerializeObject(publishedSvgId) + ", " + JsonConvert.SerializeObject(svg.ToString(SaveOptions.DisableFormatting)) + ");");
 
                 service.AddFile(filename);
             }
