@@ -37,8 +37,7 @@ namespace Zaldaren.Design.DataModel.BackgroundAudio
 
 		public BackgroundPlaylists Playlists
 		{
-			// Created lazily on first access, so ShouldSerialize is false until Playlists has been
-			// read and holds items.
+			// Created lazily on first access.
 			get { return playlists ?? (playlists = new BackgroundPlaylists(Model.Playlists)); }
 		}
 
@@ -96,7 +95,7 @@ namespace Zaldaren.Design.DataModel.BackgroundAudio
 
 		private bool ShouldSerialize()
 		{
-			return playlists?.Count > 0;
+			return Playlists.Count > 0;
 		}
 	}
 }
