@@ -138,9 +138,9 @@ namespace Zaldaren.Design.DataModel.Clipboard
                         var newLayout = currentMaster.Layouts[i];
                         matches[oldLayout.Guid] = newLayout.Guid;
                         matches[oldLayout.InternalGuid] = newLayout.InternalGuid;
-                        // An import Guid maps to the public layout Guid here, while the unmatched
-                        // branch maps it to the internal Guid.
-                        matches[oldLayout.ImportInternalGuid] = newLayout.Guid;
+                        // An import Guid maps to the internal layout Guid here, as in the unmatched
+                        // branch.
+                        matches[oldLayout.ImportInternalGuid] = newLayout.InternalGuid;
                     }
 
                     // A reused master gains any text styles the pasted content needs that it
