@@ -81,7 +81,7 @@ namespace Zaldaren.Design.DataModel.Clipboard
             {
                 // Reached only on the reformat path, where MasterSlides was just read from the
                 // data object; that read may still yield null.
-                MasterSlides.Restore(project, UseNewAutofitDefaults, UseNewFontScaling);
+                MasterSlides?.Restore(project, UseNewAutofitDefaults, UseNewFontScaling);
             }
 
             // Passes the asset remapping so extra data can point at the restored assets.
