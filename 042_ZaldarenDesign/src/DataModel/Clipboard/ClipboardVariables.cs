@@ -65,10 +65,10 @@ namespace Zaldaren.Design.DataModel.Clipboard
             {
                 // A provider's own course wins over the passed one, so items from several courses
                 // resolve against the right variable list.
-                project = cc.Project ?? project;
+                var sourceProject = cc.Project ?? project;
                 foreach (var variableGuid in cc.GetVariableGuids())
                 {
-                    var variable = project.Variables.Find(variableGuid);
+                    var variable = sourceProject.Variables.Find(variableGuid);
                     if (variable != null)
                     {
                         // A variable referenced by many items is stored once.
