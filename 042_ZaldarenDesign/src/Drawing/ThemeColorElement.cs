@@ -52,6 +52,12 @@ namespace Zaldaren.Design.Drawing
 
         protected ThemeColorElement(XmlReader reader)
         {
+            // WriteToXml writes an empty element; the caller's next Read steps past it.
+            if (reader.IsEmptyElement)
+            {
+                return;
+            }
+
             reader.Read();
 
             while (!reader.EOF)

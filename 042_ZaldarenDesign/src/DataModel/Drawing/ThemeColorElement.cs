@@ -64,6 +64,11 @@ namespace Zaldaren.Design.DataModel.Drawing
         {
             // Reads past the start element and then consumes nodes until its matching end element,
             // leaving the reader after this element. Any content inside is discarded.
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return;
+            }
             reader.Read();
             while (!reader.EOF)
             {
