@@ -54,6 +54,8 @@ namespace Zaldaren.Design.DataModel.Drawing
                     // XmlConvert throws FormatException or OverflowException on non-integer text.
                     Value = XmlConvert.ToInt32(reader.Value);
                     reader.Skip();
+                    if (reader.NodeType == XmlNodeType.EndElement)
+                        reader.Skip();
                     break;
                 }
                 reader.Read();
