@@ -117,7 +117,7 @@ namespace Zaldaren.Design.DataModel
             get
             {
                 //If in table cell context, BevelBottom settings - 3D form can inherit from default appearance.
-                return Model.Bevel.Bottom == BevelType.Angle ? GetDefaultAppearance(AppearanceDefault.Effect)?.Format3D.BevelBottom ?? BevelType.Angle : Model.Bevel.Bottom;
+                return Model.Bevel.Bottom == BevelType.Custom ? GetDefaultAppearance(AppearanceDefault.Effect)?.Format3D.BevelBottom ?? BevelType.Angle : Model.Bevel.Bottom;
             }
             set
             {
