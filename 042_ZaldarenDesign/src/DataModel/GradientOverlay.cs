@@ -585,13 +585,13 @@ namespace Zaldaren.Design.DataModel
 				    var middleShineColor = Color.FromArgb((c1.A + c2.A) / 2, (c1.R + c2.R) / 2, (c1.G + c2.G) / 2,
 					    (c1.B + c2.B) / 2);
 
-				    stopPottions[1] = shineColor1;
-				    opacity[1] = shineAlpha1;
-				    colors[1] = 0;
+				    stopPottions[0] = shineColor1;
+				    opacity[0] = shineAlpha1;
+				    colors[0] = 0;
 
-				    stopPottions[0] = shineColor2;
-				    opacity[0] = shineAlpha2;
-				    colors[0] = 127;
+				    stopPottions[1] = shineColor2;
+				    opacity[1] = shineAlpha2;
+				    colors[1] = 127;
 
 				    stopPottions[2] = middleShineColor.ToRgb();
 				    opacity[2] = (int)Math.Round(middleShineColor.A / 255.0f * 100);
