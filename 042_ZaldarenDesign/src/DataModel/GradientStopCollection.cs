@@ -235,7 +235,10 @@ namespace Zaldaren.Design.DataModel
             {
                 ((IHistoryData)slide.Appearance).Restore(state);
             }
-            base.Restore(state);
+            else
+            {
+                base.Restore(state);
+            }
             // After restoring, the gradient is notified with restore set so it can refresh from
             // the restored stops.
             Change(true);
