@@ -350,9 +350,9 @@ namespace Zaldaren.Design.DataModel.Publish.Player
                     return SubmitButton;
                 case "finish":
                     return FinishButton;
-                // The "submitall" key returns PreviousButton's state, not SubmitAllButton's.
+                // The "submitall" key returns SubmitAllButton's state.
                 case "submitall":
-                    return PreviousButton;
+                    return SubmitAllButton;
                 case "seekbar":
                     return SeekBar;
                 case "logo":
