@@ -64,7 +64,7 @@ namespace Zaldaren.Design.DataModel.Publish
 
             totalValue = SlidesViewedUnit switch
             {
-                SlidesViewedUnit.Percent => (int)Math.Ceiling(total * (SlidesViewedNumber / 100)), // when using percent, always round up
+                SlidesViewedUnit.Percent => (int)Math.Ceiling(total * SlidesViewedNumber / 100), // when using percent, always round up
                 SlidesViewedUnit.Slides => (int)Math.Min(SlidesViewedNumber, total),
                 _ => throw new ArgumentOutOfRangeException()
             };
