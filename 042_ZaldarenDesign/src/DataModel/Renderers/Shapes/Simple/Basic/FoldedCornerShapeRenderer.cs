@@ -190,7 +190,7 @@ public sealed class FoldedCornerShapeRenderer : DrawingShapeRenderer<Artic.Folde
         // Draw path
         using (var path = new GraphicsPath()) {
             // A corner of zero or less draws a plain rectangle and no fold.
-            if (Model.Corner <= 0) {
+            if (this.GetCorner(normalized) <= 0) {
                 path.AddRectangle(normalized);
             }
             else {
@@ -224,7 +224,7 @@ public sealed class FoldedCornerShapeRenderer : DrawingShapeRenderer<Artic.Folde
         vectorData.EndPath();
 
         // Draw shadow path
-        if (Model.Corner > 0)
+        if (this.GetCorner(normalized) > 0)
         {
             using var path = new GraphicsPath();
 
@@ -316,7 +316,7 @@ public sealed class FoldedCornerShapeRenderer : DrawingShapeRenderer<Artic.Folde
         var cornerPixels = this.GetCornerInPixels(normalized);
 
         // Draw main editPath
-        if (Model.Corner <= 0) {
+        if (this.GetCorner(normalized) <= 0) {
             path.AddRectangle(normalized);
         }
         else {
@@ -344,7 +344,7 @@ public sealed class FoldedCornerShapeRenderer : DrawingShapeRenderer<Artic.Folde
         this.FillAndOutlinePath(e, path, normalized);
 
         // Draw shadow editPath
-        if (Model.Corner > 0)
+        if (this.GetCorner(normalized) > 0)
         {
             using var shadowPath = new GraphicsPath();
             
