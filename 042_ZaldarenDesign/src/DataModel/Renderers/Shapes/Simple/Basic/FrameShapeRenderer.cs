@@ -312,8 +312,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Basic
         }
 
         /// <summary>
-        /// Only left and right are set, rounded up to whole pixels; top and bottom keep what the
-        /// caller passed in.
+        /// All four sides are set to the frame width, rounded up to whole pixels.
         /// </summary>
         public override IMargins GetMargins(RectangleF bounds, IMargins margins)
         {
@@ -321,6 +320,8 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Basic
             int frameWidth = (int)Math.Ceiling(GetFrameWidthPixels(bounds));
             margins.Left = frameWidth;
             margins.Right = frameWidth;
+            margins.Top = frameWidth;
+            margins.Bottom = frameWidth;
             return margins;
         }
 
