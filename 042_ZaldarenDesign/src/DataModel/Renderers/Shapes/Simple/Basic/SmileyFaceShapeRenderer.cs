@@ -157,8 +157,8 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Basic
             var bounds = e.Bounds;
             // Shrinks the bounds by one pixel before anything is drawn, and writes them back to e
             // so later steps use the same size.
-            bounds.Width--;
-            bounds.Height--;
+            bounds.Width -= Math.Sign(bounds.Width);
+            bounds.Height -= Math.Sign(bounds.Height);
             e.Bounds = bounds;
             var r = e.Bounds.NormalizeRectangle();
             var offset = GetOffset(r);
