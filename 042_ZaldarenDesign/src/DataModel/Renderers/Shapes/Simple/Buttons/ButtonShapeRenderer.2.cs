@@ -247,10 +247,10 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
 							PictogramAlign pictogramAlign = buttonShape.PictogramAlign;
 							HorizontalAlignment contentAlignment = pictogramMetrics.ContentAlignment;
 							IMargins textMargins = textShape.GetTextMargins();
-							// A centred icon is centred on its own only when there is no plain
-							// text and the text is not hidden; otherwise the Center bit falls
+							// A centred icon is centred on its own when there is no plain
+							// text or the text is hidden; otherwise the Center bit falls
 							// through to the Right/LeftBeforeText/RightAfterText checks.
-							if ((pictogramAlign & PictogramAlign.Center) > PictogramAlign.Left && string.IsNullOrEmpty(textShape.PlainText) && !textShape.HideText)
+							if ((pictogramAlign & PictogramAlign.Center) > PictogramAlign.Left && (string.IsNullOrEmpty(textShape.PlainText) || textShape.HideText))
 							{
 								pictogramLeft = contentBounds.Left + (contentBounds.Width - (float)pictogramSize) / 2f;
 							}
