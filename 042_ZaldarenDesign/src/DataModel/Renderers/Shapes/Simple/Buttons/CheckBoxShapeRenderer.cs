@@ -45,7 +45,8 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
             r.Height++;
 
 
-            path.AddPath(DrawingHelper.GetRoundedPath(r, 20), true);
+            using (var rounded = DrawingHelper.GetRoundedPath(r, 20))
+                path.AddPath(rounded, true);
 
         }
         /// <summary>
@@ -428,7 +429,10 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
             // Thumbnails show only the shape fill. The check box, the review marker and the path
             // update are all skipped.
             if (e.Contains(PaintState.Thumbnail))
+            {
+                p.Dispose();
                 return;
+            }
 
             // Later assignments override earlier ones. The appearance from the default shape of
             // the tagged state replaces the shape's own, and a metafile appearance replaces both.
