@@ -482,6 +482,7 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
             // A shape-only pass stops here and does not store the path.
             if (e.Contains(PaintState.Shape))
             {
+                shapePath.Dispose();
                 return;
             }
 
