@@ -55,12 +55,14 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Callouts
 
                 float rx = bounds.Width / normalizeRect.Width;
                 float ry = bounds.Height / normalizeRect.Height;
-                Matrix Mtx = new Matrix(rx, 0, 0, ry, 0, 0);
+                using (Matrix Mtx = new Matrix(rx, 0, 0, ry, 0, 0))
+                {
                 // The translation is divided by the scale factors because the matrix applies the
                 // scale after the translation. Bounds.Left therefore ends up as the offset after
                 // scaling.
                 Mtx.Translate(bounds.Left / rx, bounds.Top / ry);
                 path.Transform(Mtx);
+                }
             }
         }
 
