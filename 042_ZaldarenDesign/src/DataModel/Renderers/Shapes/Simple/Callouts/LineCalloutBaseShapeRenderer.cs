@@ -77,7 +77,7 @@ public abstract class LineCalloutBaseShapeRenderer<TModel> : CalloutBaseShapeRen
             {
                 this.RegisterUndo(oldValue =>
                         {
-                            oldPointValue.Value = value;
+                            oldPointValue.Value = oldValue;
                             MakeDirty();
                         },
                         () => oldPointValue.Value, value, Resources.ResizeObject);
