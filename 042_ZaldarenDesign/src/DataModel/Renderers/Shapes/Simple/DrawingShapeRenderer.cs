@@ -306,8 +306,9 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple
                 return true;
             }
             // A saved vertexSet entry is consumed here.
-            if (entry.GetBoolean(c, SerializationConstants.VertexSet, Model.VertexSet))
+            if (entry.Name == SerializationConstants.VertexSet)
             {
+                Model.VertexSet = c.ToBoolean(entry.Value);
                 return true;
             }
             return false;
