@@ -138,11 +138,10 @@ namespace Zaldaren.Design.DataModel.Scenes
         public virtual void Cut(params IScene[] scene)
         {
             Copy(scene);
-            // Removes through Project.Scenes, not through this collection, so cutting from any
-            // other Scenes instance removes from the project's main scene list and leaves this one
-            // unchanged. The clipboard is filled first, so the scenes are copied before they are
+            // Removes through this collection, so the scenes leave the collection they were cut
+            // from. The clipboard is filled first, so the scenes are copied before they are
             // removed.
-            foreach (IScene item in scene) this.Project.Scenes.Remove(item);
+            foreach (IScene item in scene) this.Remove(item);
         }
         /// <summary>
         /// Copies this instance.
