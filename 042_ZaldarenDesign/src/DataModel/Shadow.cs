@@ -140,10 +140,10 @@ namespace Zaldaren.Design.DataModel
                     float newAngle = Angle;
                     float newDistance = Distance;
 
-                    // Visible and None keep the current mode and values. Any other preset loads
+                    // Visible, Outside and None keep the current mode and values. Any other preset loads
                     // that preset's mode, colour, size, blur, angle and distance, so picking a
                     // preset overwrites the user's custom values.
-                    if (newValue != ShadowPreset.Visible && newValue != ShadowPreset.None)
+                    if (newValue != ShadowPreset.Visible && newValue != ShadowPreset.None && newValue != ShadowPreset.Outside)
                     {
                         newPresetMode = newValue;
                         var shadowPreset = newValue.GetShadowPreset();
@@ -253,9 +253,9 @@ namespace Zaldaren.Design.DataModel
 
             set
             {
-                // This compares against the cached colour, not Model.Color, so a colour that has
-                // not been cached yet counts as empty.
-                if (!Equals(color ?? ThemeColor.Empty, value))
+                // This compares against the cached colour, or Model.Color when nothing has been
+                // cached yet.
+                if (!Equals(color ?? new ThemeColor(Model.Color), value))
                 {
 
                 this.RegisterUndo(oldValue =>
@@ -525,10 +525,12 @@ namespace Zaldaren.Design.DataModel
             Blur = XmlConvert.ToSingle(reader[XmlConstants.Blur]);
             Angle = XmlConvert.ToSingle(reader[XmlConstants.Angle]);
             Distance = XmlConvert.ToSingle(reader[XmlConstants.Distance]);
-            // The colour is first reset to empty through the undoable setter, then filled in by
-            // ThemeColor.ReadXml from the same element's attributes.
+            // The colour is first reset to empty through the undoable setter, then read by
+            // ThemeColor.ReadXml from the same element's attributes and set through that setter.
             Color = ThemeColor.Empty;
-            Color.ReadXml(reader);
+            var readColor = new ThemeColor(ThemeColor.Empty.Model.Clone<ThemeColorModel>(true));
+            readColor.ReadXml(reader);
+            Color = readColor;
         }
 
         public void CopyFrom(Shadow source)
