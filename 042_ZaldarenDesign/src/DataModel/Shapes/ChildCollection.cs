@@ -122,7 +122,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 			}
 
 			// Duplicates are refused by guid; adding a shape already present changes nothing.
-			if (IndexOf(item) == -1)
+			if (item != null && IndexOf(item) == -1)
 			{
 				// Appending always puts the new item at the current end of the model list.
 				var index = Count;
@@ -161,8 +161,8 @@ namespace Zaldaren.Design.DataModel.Shapes
 				OnChangeComplete(CollectionChangeReason.Remove, item);
 			}
 
-			// Returns true even when the item was not found.
-			return true;
+			// Returns false when the item was not found.
+			return index > -1;
 		}
 
 		/// <inheritdoc/>
