@@ -306,6 +306,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
                     textElement.UseDeviceFont = false;
                     textElement.VAlign = vAlign;
                 }
+                data.TextData = textElement;
             }
             else
             {
