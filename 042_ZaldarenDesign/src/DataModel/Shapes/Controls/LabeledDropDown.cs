@@ -502,7 +502,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
                     // handles issue where margintop is set for a control in a panel
                     if (value > this.Height)
                     {
-                        this.Location = new RectangleF(this.Location.Location, new SizeF(this.Width, value));
+                        this.Location = new RectangleF(this.Location.Location, new SizeF(this.Width, Math.Max(value + (2 * topbottomdropdownmargins), this.MinimumSize.Height)));
                     }
                     else
                     {
