@@ -143,7 +143,7 @@ public abstract class Panel<TModel> : ScrollableControl<TModel>, IPlayerContaine
             var locInScrollParent = ImagingHelper.NormalizeRectangle(child.LocationInScrollableParent);
             locInScrollParent = ImagingHelper.RotateRectangle(locInScrollParent, child.Rotation);
             maxY = locInScrollParent.Bottom > maxY ? locInScrollParent.Bottom : maxY;
-            maxWidth = (int)locInScrollParent.Width > maxWidth ? (int)(child.Width) : maxWidth;
+            maxWidth = (int)locInScrollParent.Right > maxWidth ? (int)locInScrollParent.Right : maxWidth;
         }
         var contentHeight = (int)(maxY + AutoScrollMargin.Height);
         area.ContentHeight = contentHeight;
