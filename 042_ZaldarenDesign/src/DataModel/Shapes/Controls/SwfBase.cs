@@ -184,9 +184,10 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
 
                 // The cache is valid only while the slide layout has the same version and object
                 // as when it was painted, and the scale is still 1.
-                if (this.layoutversion == (this.Slide.Layout).Version)
+                var currentlayout = this.Slide?.Layout;
+                if (currentlayout != null && this.layoutversion == (currentlayout).Version)
                 {
-                    if (this.layout == null || ReferenceEquals(this.layout, this.Slide.Layout))
+                    if (this.layout == null || ReferenceEquals(this.layout, currentlayout))
                     {
                         return FloatingPointHelper.Equal(this.scale, 1, 0.00001);
                     }
