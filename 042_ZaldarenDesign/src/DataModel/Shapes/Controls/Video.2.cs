@@ -522,6 +522,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             if (Model.VideoAssetGuid == replacementAssetInfo.OldAsset.Guid)
                 {
                 Model.VideoAssetGuid = replacementAssetInfo.NewAsset.Guid;
+                _videoasset = null;
                 }
             if (OriginalThumbnailAssetGuid == replacementAssetInfo.OldAsset.Guid)
                 {
@@ -1609,6 +1610,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             if (ThumbnailType != ThumbnailType.Custom &&
                 Asset.AssetType != AssetType.FlvEmbeddedSWFPlayer)
                 {
+                ReleaseThumbInfo();
                 thumbfile = Asset.SaveAssetToTempFile();
                 if (File.Exists(thumbfile))
                     {
@@ -1646,9 +1648,22 @@ namespace Zaldaren.Design.DataModel.Shapes.Controls
             {
             SetThumbnail(e.Thumbnail);
             MakeDirty(true);
-            thumbinfo.ThumbnailReady -= thumbinfo_ThumbnailReady;
-            thumbinfo.Dispose();
-            thumbinfo = null;
+            ReleaseThumbInfo();
+            }
+
+        private void ReleaseThumbInfo()
+            {
+            if (thumbinfo != null)
+                {
+                thumbinfo.ThumbnailReady -= thumbinfo_ThumbnailReady;
+                thumbinfo.Dispose();
+                thumbinfo = null;
+                }
+            if (!string.IsNullOrEmpty(thumbfile) && File.Exists(thumbfile))
+                {
+                File.Delete(thumbfile);
+                }
+            thumbfile = string.Empty;
             }
 
         #endregion
