@@ -134,9 +134,9 @@ namespace Zaldaren.Design.DataModel.Shapes
 			Model.DragReturn
 				= info.GetBoolean(SerializationConstants.DragReturn, false);
 
-			// The stored value is read as eObjectAlign and assigned to a DragDropAlign property.
+			// The stored value is read as eObjectAlign and converted to DragDropAlign.
 			Model.Align
-				= info.GetValue(SerializationConstants.Align, eObjectAlign.None);
+				= (DragDropAlign)info.GetValue(SerializationConstants.Align, eObjectAlign.None);
 		}
 
 		/// <summary>
