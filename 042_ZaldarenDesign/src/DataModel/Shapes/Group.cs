@@ -294,11 +294,14 @@ public sealed class Group : Container<GroupShapeModel>, IGroup
             {
                 var bounds = child.Location;
                 // A child with no stored ratio falls back to the overall scale of the group. That
-                // fallback treats the scale factor as its offset fraction too, so such a child's
-                // position is a guess.
+                // fallback keeps the child's offset as its fraction of the group's previous bounds.
                 var offsetRatio = childLocationRatios.ContainsKey(child.UniqueKey)
                     ? childLocationRatios[child.UniqueKey]
-                    : fallbackOffsetRatio;
+                    : fallbackOffsetRatio with
+                    {
+                        XRatio = (bounds.X - previousLeft) / oldLocation.Width,
+                        YRatio = (bounds.Y - previousTop) / oldLocation.Height
+                    };
                 // Each child is placed from its stored fraction of the group's width and height.
                 // For example, XRatio 0.25 in a new group 200 wide at left 100 gives X = 150.
                 bounds.X = originalLeft + (newLocation.Width * offsetRatio.XRatio);
