@@ -125,6 +125,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 		public void ResetDefaultTextStyle()
 		{
 			Model.TextStyleKey = null;
+			defaultTextStyleRef = null;
 		}
 
 		public void ResetDefaultFontSize()
@@ -267,7 +268,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 			get
 			{
 				// The ref is built lazily from the stored key and cached. ResetDefaultTextStyle
-				// clears only the key, not this cache.
+				// clears both the key and this cache.
 				if (defaultTextStyleRef  == null &&  string.IsNullOrEmpty(Model.TextStyleKey) == false )
 				{
 					defaultTextStyleRef = new TextStyleRef(Model.TextStyleKey);
@@ -296,7 +297,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 				{
 					AddHistory(Properties.Resources.ApplyTextStyleCommandTransactionName);
 
-					if (ShouldCheckMatchingBaseProperty && BaseProperties.DefaultTextStyle.Equals(value))
+					if (ShouldCheckMatchingBaseProperty && Equals(BaseProperties.DefaultTextStyle, value))
 					{
 						ResetDefaultTextStyle();
 						return;
@@ -502,10 +503,9 @@ namespace Zaldaren.Design.DataModel.Shapes
 			{
 				if (Model.CapitalizationType != value)
 				{
-					// Reset happens whenever "the theme is all upper" agrees with "the value is
-					// All". With no theme span style, any value other than All resets too.
+					// Reset happens when the theme is all upper and the value is All.
 					if ((ShouldCheckMatchingBaseProperty && value.Equals(BaseProperties.DefaultCapitalizationType)) ||
-					    (PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.AllUpper) == (value == CapitalizationType.All))
+					    (PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.AllUpper && value == CapitalizationType.All))
 					{
 						ResetDefaultCapitalizationType();
 						return;
@@ -543,8 +543,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 			set
 			{
 				// The comparison is against the cached color, not the model. Setting a new color
-				// only updates the cache and never writes Model.ForeColor, while OnModelChanged
-				// clears the cache.
+				// writes Model.ForeColor and clears the cache, as OnModelChanged also does.
 				if (defaultForeColor != value)
 				{
 					AddHistory(FontColorTransactionName);
@@ -563,7 +562,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 						return;
 					}
 
-					defaultForeColor = value;
+					SetDefaultForeColor(value);
 				}
 			}
 		}
