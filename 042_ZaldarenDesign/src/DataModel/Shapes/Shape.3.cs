@@ -580,7 +580,7 @@ namespace Zaldaren.Design.DataModel.Shapes
                     stateObjectData.ImageData.Asset.Html5Url = GetHtml5Url(e.Service, stateObjectData.Html5Data);
                     stateObjectData.ImageData.Asset.MobileXOffset = stateObjectData.Html5Data.XPos;
                     stateObjectData.ImageData.Asset.MobileYOffset = stateObjectData.Html5Data.YPos;
-                    stateObjectData.ImageData.Asset.FileSize = FileHelper.GetFileSizeSafe(e.Filename).GetValueOrDefault();
+                    stateObjectData.ImageData.Asset.FileSize = FileHelper.GetFileSizeSafe(Path.Combine(e.Service.ContentFolder, e.Filename)).GetValueOrDefault();
                 }
             }
 
