@@ -203,7 +203,7 @@ namespace Zaldaren.Design.DataModel.Shapes
                     // through CreateRendererInstance.
                     UndoExtensions.RegisterUndo(this, oldValue =>
                     {
-                        this.renderer = value;
+                        this.renderer = oldValue;
                         if(this.renderer == null)
                         {
                             // Clearing the renderer also clears the model's renderer element, so
@@ -214,7 +214,7 @@ namespace Zaldaren.Design.DataModel.Shapes
                         }
                         else
                         {
-                            IModelElementProvider em = value as IModelElementProvider;
+                            IModelElementProvider em = oldValue as IModelElementProvider;
                             if (em != null)
                             {
                                 Model.Renderer.RemoveAllChildren();
