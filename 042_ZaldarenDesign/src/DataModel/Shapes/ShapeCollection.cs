@@ -339,7 +339,7 @@ namespace Zaldaren.Design.DataModel.Shapes
             {
                 foreach (var shape in shapes)
                 {
-                    if (placeHolder.PlaceholderType == PlaceholderType.None && shape.GetType().IsSubclassOf(typeof(IShape)) && !shape.Interactive)
+                    if (placeHolder.PlaceholderType == PlaceholderType.None && typeof(IShape).IsAssignableFrom(shape.GetType()) && !shape.Interactive)
                     {
                         return shape;
                     }
