@@ -141,6 +141,8 @@ namespace Zaldaren.Design.DataModel.Shapes
 
 		public static bool operator ==(ShapePadding p1, ShapePadding p2)
 		{
+			if ((object) p1 == null || (object) p2 == null)
+				return (object) p1 == (object) p2;
 			return p1.Left == p2.Left && p1.Top == p2.Top && p1.Right == p2.Right && p1.Bottom == p2.Bottom;
 		}
 
