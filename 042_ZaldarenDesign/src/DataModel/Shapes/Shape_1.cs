@@ -249,8 +249,8 @@ namespace Zaldaren.Design.DataModel.Shapes
             base.OnOwnerChanging(e);
 
             // Usage counts are decremented before the owner changes and incremented again after
-            // it. A Move skips the increment, so only a removal, not a move, lowers the count.
-            if (Assets != null)
+            // it. A Move skips both, so only a removal, not a move, lowers the count.
+            if (e.Reason != OwnerChangeReason.Move && Assets != null)
             {
                 AssetUsageCountCalculator calculator = new AssetUsageCountCalculator();
                 calculator.DecrementUsageCountsForAssetUser(this);
@@ -576,9 +576,9 @@ namespace Zaldaren.Design.DataModel.Shapes
 
         protected virtual void SetTextCore(string value)
         {
-            // SetTextCore compares against the effective text, including inherited text, so
+            // SetTextCore compares against the raw stored text, not inherited text, so
             // writing an identical value does not mark the shape dirty.
-            if (EditingContextText != value)
+            if (EditingContextState.Text != value)
             {
                 EditingContextState.Text = value;
                 MakeDirty(true);
