@@ -81,7 +81,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
         public override bool ShouldApplyTransparentFill(VectorDataArgs e)
         {
             // An icon forces a transparent fill, but only for vectored shapes.
-            return IsVectored && (base.ShouldApplyTransparentFill(e) || this.Pictogram != Pictogram.None);
+            return base.ShouldApplyTransparentFill(e) || (IsVectored && this.Pictogram != Pictogram.None);
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
                 {
                     //should be calculated using the textbound width because textbound includes textwindow offset
 
-                    return editor.Control.GetNaturalHeight((int)this.TextBounds.Height);
+                    return editor.Control.GetNaturalHeight((int)this.TextBounds.Width);
                 }
 
                 // Return natural width
@@ -1423,7 +1423,7 @@ namespace Zaldaren.Design.DataModel.Shapes.Simple.Buttons
             {
                 // Delete states the placeholder doesnt have
 
-                foreach (IShapeState shapeState in this.States)
+                foreach (IShapeState shapeState in this.States.Cast<IShapeState>().ToList())
                 {
                     if (placeholder.States.Find(state => state.Name == shapeState.Name) == null)
                     {
