@@ -332,6 +332,7 @@ namespace Zaldaren.Design.DataModel.Shapes
                         // stay at whatever size the other autofit mode left.
                         if (DrawAutofit== Autofit.ShapeToFitText)
                         {
+                            ClearResizeToFitTextCache();
                             ResizeToFitText();
                         }
 
