@@ -278,9 +278,9 @@ namespace Zaldaren.Design.DataModel.Shapes
                     destination.Name = source.Name;
                 }
             }
-            // The style side is a bool that is true when the style has no shadow. It is never
+            // The style side is a bool that is true when the style has a shadow. It is never
             // null, so Shadow is always compared against the style.
-            if (ShouldCopySourceProperty(destination.Shadow, source.Shadow, font?.Shadow == Zaldaren.DataModel.Enums.TextStyleShadowStyle.None))
+            if (ShouldCopySourceProperty(destination.Shadow, source.Shadow, font?.Shadow == Zaldaren.DataModel.Enums.TextStyleShadowStyle.Default))
             {
                 destination.Shadow = source.Shadow;
             }
@@ -536,16 +536,15 @@ namespace Zaldaren.Design.DataModel.Shapes
                             else
                             {
 
-                                // The value is written from the captured value, not from oldValue,
-                                // unlike WrapText. Undo therefore depends on how RegisterUndo
-                                // feeds values back here.
-                                Model.ScrollOnOverflow = value ? Zaldaren.DataModel.Enums.BoolState.True : Zaldaren.DataModel.Enums.BoolState.False;
+                                // The value is written from oldValue, as in WrapText, so undo
+                                // restores the value RegisterUndo feeds back here.
+                                Model.ScrollOnOverflow = oldValue;
                             }
                         }
                         else
                         {
                             Model.ScrollOnOverflow = Zaldaren.DataModel.Enums.BoolState.DefaultValue;
-                            editingContextShape.ScrollOnOverflow = value;
+                            editingContextShape.ScrollOnOverflow = oldValue == Zaldaren.DataModel.Enums.BoolState.True;
                         }
 
                         MakeDirty(raisepaintevent: true);
