@@ -97,13 +97,13 @@ namespace Zaldaren.Design.DataModel.Shapes
             {
                 // The "+major" and "+minor" references are replaced with the source's own font
                 // names when these differ from this shape's, so kept formatting shows the source
-                // fonts rather than this theme's. If TextBaseFormat is null the comparison
-                // differs, and the dereference inside the branch then throws.
-                if (e.TextBaseFormat?.MajorFontName != MajorFontName)
+                // fonts rather than this theme's. If TextBaseFormat is null no replacement is
+                // made.
+                if (e.TextBaseFormat != null && e.TextBaseFormat.MajorFontName != MajorFontName)
                     Model.Text = (ShapeTextModel)DocumentStateHelper.ReplaceFontFace(Model.Text, "+major",
                         e.TextBaseFormat.MajorFontName, true);
 
-                if (e.TextBaseFormat?.MinorFontName != MinorFontName)
+                if (e.TextBaseFormat != null && e.TextBaseFormat.MinorFontName != MinorFontName)
                     Model.Text = (ShapeTextModel)DocumentStateHelper.ReplaceFontFace(Model.Text, "+minor",
                         e.TextBaseFormat.MinorFontName, true);
 
