@@ -301,7 +301,7 @@ namespace Zaldaren.Design.DataModel.Shapes
                         // We also need to add a simple text version for Variable text and search data
                         var records = new TextRecords();
                         // The Document should know its exact metrics when rendering
-                        editor.Control.LayoutBounds = LayoutBounds;
+                        editor.Control.LayoutBounds = layoutBounds;
                         (editor.Control as ITextProvider)?.ProvideText(records);
 
                         // The records give a plain text version of the laid out text for variable
