@@ -279,8 +279,8 @@ namespace Zaldaren.Design.DataModel.Shapes
         {
             var model = base.CreateModelForCopy(context);
             ((TextBoxBaseShapeModel)model).Autofit = this.Autofit;
-            ((TextBoxBaseShapeModel)model).TextShadow = this.TextShadow ? BoolState.False : BoolState.True;
-            ((TextBoxBaseShapeModel)model).WrapText = this.WrapText ? BoolState.False : BoolState.True;
+            ((TextBoxBaseShapeModel)model).TextShadow = this.TextShadow ? BoolState.True : BoolState.False;
+            ((TextBoxBaseShapeModel)model).WrapText = this.WrapText ? BoolState.True : BoolState.False;
             ((TextBoxBaseShapeModel)model).TextMargins.Left = this.TextMarginLeft;
             ((TextBoxBaseShapeModel)model).TextMargins.Top = this.TextMarginTop;
             ((TextBoxBaseShapeModel)model).TextMargins.Right = this.TextMarginRight;
