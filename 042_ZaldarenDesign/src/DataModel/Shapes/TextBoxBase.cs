@@ -746,7 +746,10 @@ namespace Zaldaren.Design.DataModel.Shapes
                                                                              }
                                                                          }
                                                                          else
+                                                                         {
+                                                                             Model.TextDirection = unchecked((Zaldaren.DataModel.Enums.TextDirection)(-1));
                                                                              editingContext.TextDirection = oldValue;
+                                                                         }
 
                                                                          MakeDirty(true);
                                                                          OnTextDirectionChange(EventArgs.Empty);
