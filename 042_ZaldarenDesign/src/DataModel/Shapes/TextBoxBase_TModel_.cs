@@ -201,8 +201,8 @@ namespace Zaldaren.Design.DataModel.Shapes
         }
 
         /// <summary>
-        /// Returns the new plain text, not RTF; the loaded formatting lives only inside the
-        /// temporary editor, which is disposed before the method returns.
+        /// Returns the loaded formatting with its characters replaced by the new plain text, as
+        /// document state taken from the temporary editor before it is disposed.
         /// </summary>
         public static string ReplacePlainText(string originalRtf, string newPlainText)
         {
@@ -210,7 +210,9 @@ namespace Zaldaren.Design.DataModel.Shapes
             using(var control = new TextEditor())
             {
                 control.LoadRtfOrState(originalRtf);
-                control.Control.Document.Text = result = newPlainText;
+                control.Control.SelectAll();
+                control.Control.Document.Selection.Text = newPlainText;
+                result = control.Control.Document.State;
             }
 
             return result;
