@@ -108,9 +108,9 @@ namespace Zaldaren.Design.DataModel.Shapes
             get { return Model.TextToSpeechProperties.SynthesizedText; }
             set
             {
-                // A change in letter case only does not count as a change, so the text is not
+                // Only identical text does not count as a change, so the text is not
                 // marked dirty and the audio is not treated as stale.
-                if (string.Compare(Model.TextToSpeechProperties.SynthesizedText, value, StringComparison.OrdinalIgnoreCase) == 0)
+                if (string.Compare(Model.TextToSpeechProperties.SynthesizedText, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
