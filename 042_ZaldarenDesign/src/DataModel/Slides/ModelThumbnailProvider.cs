@@ -34,7 +34,7 @@ internal sealed class  ModelThumbnailProvider : ModelDisposableItem<ThumbnailMod
 
     public int PreferredSize => Model.PreferredSize;
 
-    public bool IsValid => version == Source.ThumbnailVersion;
+    public bool IsValid => Source == null || version == Source.ThumbnailVersion;
 
     public Image Image => Model.Thumbnail;
 
