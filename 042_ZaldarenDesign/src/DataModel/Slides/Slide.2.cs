@@ -694,7 +694,7 @@ namespace Zaldaren.Design.DataModel.Slides
 
         private Guid? GetDefaultMasterGuidToSerialize()
         {
-            Guid? result = HasSubSlides ? SubSlides[0].MasterSlide.Guid : Model.DefaultFeedbackMasterGuid.Value;
+            Guid? result = HasSubSlides ? SubSlides[0].MasterSlide.Guid : Model.DefaultFeedbackMasterGuid?.HasValue == true ? Model.DefaultFeedbackMasterGuid.Value : null;
             return result;
         }
 
@@ -870,7 +870,7 @@ namespace Zaldaren.Design.DataModel.Slides
 
         public override bool Hidden
         {
-            get => GetState(STATE_HIDDEN) && this.Scene != null && !this.Scene.Hidden;
+            get => GetState(STATE_HIDDEN);
             set => SetState(STATE_HIDDEN, value);
         }
 
