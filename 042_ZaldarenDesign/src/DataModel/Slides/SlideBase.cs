@@ -321,7 +321,7 @@ namespace Zaldaren.Design.DataModel.Slides
         var e = new ShapeEventArgs(shapes);
         OnShapeAdded(e);
       }
-      ApplicationDispatcher.Messages.Dispatch(new SlideBaseMessages.ShapeAdded(this, Shapes.ToList()));
+      ApplicationDispatcher.Messages.Dispatch(new SlideBaseMessages.ShapeAdded(this, shapes.ToList()));
     }
 
     public virtual void OnShapeAdded(ShapeEventArgs e)
@@ -934,7 +934,7 @@ namespace Zaldaren.Design.DataModel.Slides
           this.RegisterUndo(
               delegate (ThemeColorScheme undoValue)
               {
-                Model.ColorScheme = value;
+                Model.ColorScheme = undoValue;
                 if (!LivePreviewing)
                 {
                   ClearThumbnail();
@@ -1259,8 +1259,8 @@ namespace Zaldaren.Design.DataModel.Slides
           using (IUndoGroup undoGroup = UndoManager.BeginUndoGrouping(Design.Properties.Resources.SlideLayout))
           {
             ITextStyles oldTextStyles = TextStyles;
-            ClearLayout();
             undoGroup.Add<IBaseLayout>(this, oldValue => Layout = oldValue, layout);
+            ClearLayout();
             layout = value;
             if (layout != null)
             {
@@ -1373,7 +1373,7 @@ namespace Zaldaren.Design.DataModel.Slides
         //Insert placeholders at bottom
         for (int i = placeholdersToAdd.Count - 1; i >= 0; i--)
         {
-          placeholdersToAdd[i].BringToFront();
+          placeholdersToAdd[i].SendToBack();
         }
 
         if (this is ISubSlide subSlide)
@@ -1625,7 +1625,7 @@ namespace Zaldaren.Design.DataModel.Slides
     public virtual IReadOnlyList<IShape> GetShapes(bool includeLayout)
     {
       var shapes = new List<IShape>(Shapes.AsReadOnly().ToArray());
-      if (includeLayout)
+      if (includeLayout && Layout != null)
       {
         shapes.AddRange(Layout.GetShapes(includeLayout));
       }
@@ -4056,7 +4056,10 @@ namespace Zaldaren.Design.DataModel.Slides
           using (NativeMemoryStream ms = new NativeMemoryStream())
           {
             bitmap.SaveAsJpg(ms, 75L);
-            model.Thumbnail = new Bitmap(Image.FromStream(ms));
+            using (Image decoded = Image.FromStream(ms))
+            {
+              model.Thumbnail = new Bitmap(decoded);
+            }
           }
           ModelThumbnailProvider provider = new ModelThumbnailProvider(this, model);
           if (title)
