@@ -300,7 +300,7 @@ namespace Zaldaren.Design.DataModel.Slides
             if (list.Count > 0)
             {
                 FileContext fileContext = context.Context as FileContext;
-                if (fileContext != null && this.UseEnvelope )
+                if (fileContext != null && this.UseEnvelope && fileContext.Envelope != null)
                 {
                     PackageEnvelope env = fileContext.Envelope;
                     if (env != null)
