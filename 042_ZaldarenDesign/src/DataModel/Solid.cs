@@ -89,9 +89,9 @@ namespace Zaldaren.Design.DataModel
             }
             set
             {
-                // Compares against the cached wrapper, not the model, so setting an equal colour
-                // registers no undo step and marks nothing changed.
-                if (!object.Equals(color, value))
+                // Compares against the cached wrapper, or a wrapper of the model when none is
+                // cached, so setting an equal colour registers no undo step and marks nothing changed.
+                if (!object.Equals(color ?? new ThemeColor(Model.Color), value))
                 {
                     // The undo action copies into the existing model and clears the cache, so both
                     // redo and undo restore the value and the wrapper together.
