@@ -54,7 +54,7 @@ namespace Zaldaren.Design.DataModel.TextStyles
                 if (!value.Equals(DecorationColor))
                 {
                     Model.DecorationColor = ((ThemeColor)value).Model.Clone<TextStyleHyperlinkStyleDecorationColorModel>(true);
-                    decorationColor = (ThemeColor)value;
+                    decorationColor = null;
                     IsModified = true;
                 }
             }
