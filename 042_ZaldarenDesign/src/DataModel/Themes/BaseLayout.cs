@@ -551,17 +551,16 @@ namespace Zaldaren.Design.DataModel.Themes
 
 
         /// <summary>
-        /// Removes the slide from the set, then decrements UseCount and returns the count read back
-        /// under the lock.
+        /// Removes the slide from the set and decrements UseCount only if it was registered (a null
+        /// slide always decrements), then returns the count read back under the lock.
         /// </summary>
         public virtual int Release(ISlideBase slide = null)
         {
             int value;
             lock (sliderefs)
             {
-                if (slide != null)
-                    sliderefs.Remove(slide);
-                value = --UseCount;
+                if (slide == null || sliderefs.Remove(slide))
+                    value = --UseCount;
                 value = UseCount;
             }
 
