@@ -123,8 +123,7 @@ namespace Zaldaren.Design.DataModel.Themes
                         finally
                         {
                             // Committing in finally ends the update even when Add throws; the
-                            // caught exception is then only logged, so a failed save leaves the
-                            // archive without an error for the caller.
+                            // caught exception is then logged and passed on to the caller.
                             zfile.CommitUpdate();
                         }
                     }
@@ -132,6 +131,7 @@ namespace Zaldaren.Design.DataModel.Themes
                 catch (Exception err)
                 {
                     Loggers.Themes.LogInformation(err.Message);
+                    throw;
                 }
             }
         }
@@ -169,6 +169,7 @@ namespace Zaldaren.Design.DataModel.Themes
             catch (Exception err)
             {
                 Loggers.Themes.LogInformation(err.Message);
+                throw;
             }
         }
 
