@@ -172,7 +172,8 @@ namespace Zaldaren.Design.DataModel.Themes
                 }
                 catch (System.Exception ex)
                 {
-                    Loggers.Themes.LogInformation(ex.Message);
+                    Loggers.Themes.LogError(ex, ex.Message);
+                    throw;
                 }
             }
         }
