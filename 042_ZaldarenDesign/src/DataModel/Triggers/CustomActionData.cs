@@ -138,13 +138,13 @@ namespace Zaldaren.Design.DataModel.Triggers
 
         protected override void LegacySetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.GetString(SerializationConstants.EnumName, Model.EnumName);
+            Model.EnumName = info.GetString(SerializationConstants.EnumName, Model.EnumName);
 
-            info.GetString(SerializationConstants.StringData, Model.StringData);
+            Model.StringData = info.GetString(SerializationConstants.StringData, Model.StringData);
 
             Model.Guid = info.GetValue(SerializationConstants.Guid, Guid.Empty);
 
-            info.GetBoolean(SerializationConstants.BoolData, Model.BoolData);
+            Model.BoolData = info.GetBoolean(SerializationConstants.BoolData, Model.BoolData);
         }
 
         /// <summary>
