@@ -33,14 +33,14 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         /// <summary>
-        /// The getter reads CustomActionData without a null check while the setter creates it on
-        /// demand; an instance built from a model that lacks it throws on read.
+        /// The getter treats a missing CustomActionData as empty while the setter creates it on
+        /// demand.
         /// </summary>
         public string LinkText
         {
             get
             {
-                if (this.Data.CustomActionData.IsEmpty)
+                if (this.Data.CustomActionData == null || this.Data.CustomActionData.IsEmpty)
                 {
                     return string.Empty;
                 }
