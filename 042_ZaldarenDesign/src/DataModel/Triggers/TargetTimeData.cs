@@ -145,13 +145,12 @@ namespace Zaldaren.Design.DataModel.Triggers
         }
 
         /// <summary>
-        /// The hash uses exact RelativeTime, so two values equal within tolerance but not identical
-        /// can give different hashes.
+        /// The hash leaves out RelativeTime, since equality compares it within a tolerance.
         /// </summary>
         public override int GetHashCode() =>
-            ((((((this.Target.GetHashCode() * 397 ^ this.TimeSeconds.GetHashCode()) * 397 ^ this.CuePoint) * 397
+            (((((this.Target.GetHashCode() * 397 ^ this.TimeSeconds.GetHashCode()) * 397 ^ this.CuePoint) * 397
                 ^ this.UseVariableReference.GetHashCode()) * 397 ^ this.UseRelativeTime.GetHashCode()) * 397 ^
-            this.RelativeTime.GetHashCode()) * 397 ^ this.ModifyPlaybackState.GetHashCode()) * 397 ^ this.PlaybackState.GetHashCode();
+            this.ModifyPlaybackState.GetHashCode()) * 397 ^ this.PlaybackState.GetHashCode();
 
         #endregion
 
