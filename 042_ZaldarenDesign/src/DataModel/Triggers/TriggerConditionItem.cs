@@ -503,6 +503,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             // Fields are rewritten directly from the snapshot, then the project is notified so
             // views of the trigger refresh.
             SetObjectData(state.Info, context);
+            shapeStateLocalName = string.Empty;
             ProjectFile.Current.NotifyTriggerChanged(Trigger);
         }
 
