@@ -198,6 +198,7 @@ namespace Zaldaren.Design.DataModel.Triggers
             Model.Verb = reader.GetAttributeAsEnum<XApiVerb>("Verb");
             Model.AdvancedJson = reader.GetAttribute("AdvancedJson");
             Model.AdvancedDisplayName = reader.GetAttribute("AdvancedDisplayName");
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)
