@@ -33,11 +33,11 @@ public static class DataModelExtensions
             return true;
         }
         var Delta = Math.Abs(leftValue - rightValue);
-        // float.MinValue is the most negative float, so this branch runs only when one side is
-        // zero.
-        if (leftValue == 0 || rightValue == 0 || Delta < float.MinValue)
+        // When one side is zero or the difference is tiny, a relative difference is meaningless,
+        // so the absolute difference is compared instead.
+        if (leftValue == 0 || rightValue == 0 || Delta < float.Epsilon)
         {
-            return Delta < epsilon * float.MinValue;
+            return Delta < epsilon;
         }
         var AbsX = Math.Abs(leftValue);
         var AbsY = Math.Abs(rightValue);
