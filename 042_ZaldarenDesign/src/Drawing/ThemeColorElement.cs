@@ -67,6 +67,8 @@ namespace Zaldaren.Design.Drawing
                     reader.Skip();
                     return;
                 }
+
+                reader.Skip();
             }
         }
 
