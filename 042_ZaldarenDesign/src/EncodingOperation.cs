@@ -112,11 +112,22 @@ namespace Zaldaren.Design
                 }
             }
 
+            if (this.cancelled)
+            {
+                return false;
+            }
+
             this.encodingProcess = ffmpegEncoder.BeginEncode(VideoEncodeReason.Preview, outputFile, ffmpegSettings.ToString(), mediaInfoContainer.Duration.TotalMilliseconds, null);
 
             if (this.encodingProcess == null)
             {
                 throw new InvalidOperationException("Could not create instance of ffmpeg for encoding.");
+            }
+
+            if (this.cancelled)
+            {
+                this.encodingProcess.SafeKill(false);
+                return false;
             }
 
             // Signalled only by the progress handler at 100 percent; without that report this call
