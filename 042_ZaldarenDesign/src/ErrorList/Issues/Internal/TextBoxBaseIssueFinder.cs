@@ -117,9 +117,18 @@ internal sealed class TextBoxBaseIssueFinder : IXSerializable
 
             // Issue codes already raised for the primary language are collected here. The same
             // code is then not reported again for every other language.
-            var primaryIssueCodes = preTranslationState != null
-                ? this.GetIssuesForLanguage(cancellationToken, primaryLanguage).Where(issue => issue != null).Select(issue => issue.Code).ToList()
+            var primaryIssues = preTranslationState != null
+                ? this.GetIssuesForLanguage(cancellationToken, primaryLanguage).Where(issue => issue != null).ToList()
                 : [];
+
+            foreach (var issue in primaryIssues)
+            {
+                cancellationToken.ThrowIfCancellationRequested();
+
+                yield return issue;
+            }
+
+            var primaryIssueCodes = primaryIssues.Select(issue => issue.Code).ToList();
 
             cancellationToken.ThrowIfCancellationRequested();
 
