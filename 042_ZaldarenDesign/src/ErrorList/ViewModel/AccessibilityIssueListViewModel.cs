@@ -574,9 +574,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                 }
                 else
                 {
-                    // This inserts the current search text, not the selected item, when the
-                    // selection is not yet in the history.
-                    SearchStrings.Insert(0, searchString);
+                    // This inserts the selected item when it is not yet in the history.
+                    SearchStrings.Insert(0, selectedSearchItem);
                 }
             }
         }
@@ -1035,8 +1034,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             // top, so the trim removes from the end of the kept range.
             while (SearchStrings.Count > MaxSearchStringCount)
             {
-                // With 21 entries this removes index 19, the second to last, rather than the last.
-                SearchStrings.RemoveAt(MaxSearchStringCount - 1);
+                // With 21 entries this removes index 20, the last and oldest entry.
+                SearchStrings.RemoveAt(MaxSearchStringCount);
             }
         }
         
@@ -1236,9 +1235,17 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             cancellationTokenSource = new CancellationTokenSource();
             joinableTaskFactory.RunAsync(async () =>
             {
-                // Incremental reports pass CancellationToken.None, so ClearIssues cannot cancel
-                // them through cancellationTokenSource.
-                await ReportIssuesAsync(CancellationToken.None).ConfigureAwait(false);
+                // Incremental reports pass the token of cancellationTokenSource, so ClearIssues
+                // can cancel them.
+                try
+                {
+                    await ReportIssuesAsync(cancellationTokenSource.Token).ConfigureAwait(false);
+                }
+                catch (OperationCanceledException)
+                {
+                    reportingIssues = false;
+                    return;
+                }
                 // reportingIssues is cleared only after the diff has been applied, so overlapping
                 // timer ticks cannot start a second report.
                 reportingIssues = false;
@@ -1435,7 +1442,14 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             cancellationTokenSource = new CancellationTokenSource();
             joinableTaskFactory.RunAsync(async () =>
             {
-                await LoadIssuesAsync(cancellationTokenSource.Token).ConfigureAwait(false);
+                try
+                {
+                    await LoadIssuesAsync(cancellationTokenSource.Token).ConfigureAwait(false);
+                }
+                catch (AggregateException exception)
+                {
+                    Zaldaren.Instances.ErrorReporter.SendSilentlyAsync(exception).Forget();
+                }
                 // Completion state is set on the dispatcher thread after every provider's batch,
                 // queued at ApplicationIdle, has been added, because this continuation runs off
                 // the UI thread after ConfigureAwait(false).
@@ -1781,10 +1795,10 @@ namespace Zaldaren.Design.ErrorList.ViewModel
         /// <returns>True if the issue is to be visible; otherwise, false.</returns>
         private bool FilterAccessibilityIssue(AccessibilityIssueViewModel issue)
         {
-            // Whitespace is removed from the searched value but not from SearchString, so a search
-            // term containing spaces never matches.
+            // Whitespace is removed from both the searched value and SearchString, so spacing
+            // differences do not affect a match.
             bool ContainsSearchString(string value) =>
-                StringExtensions.Contains(StringDisplayHelper.RemoveWhitespace(value), SearchString, StringComparison.CurrentCultureIgnoreCase);
+                StringExtensions.Contains(StringDisplayHelper.RemoveWhitespace(value), StringDisplayHelper.RemoveWhitespace(SearchString), StringComparison.CurrentCultureIgnoreCase);
             switch (Scope)
             {
                 case ErrorListScope.Scene:
