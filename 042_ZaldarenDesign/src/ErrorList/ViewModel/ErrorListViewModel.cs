@@ -430,7 +430,17 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
             {
                 foreach (var issue in issues)
                 {
-                    Issues.Add(new IssueViewModel(issue, this));
+                    if (issue is IssueViewModel issueVM)
+                    {
+                        if (!Issues.Contains(issueVM))
+                        {
+                            Issues.Add(issueVM);
+                        }
+                    }
+                    else
+                    {
+                        Issues.Add(new IssueViewModel(issue, this));
+                    }
                 }
             }
         }
@@ -677,12 +687,20 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
         IsLoading = true;
         ShowStatus = true;
         var joinableTaskFactory = Zaldaren.Configuration.ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
-        cancellationTokenSource = new CancellationTokenSource();
+        var tokenSource = new CancellationTokenSource();
+        cancellationTokenSource = tokenSource;
         _ = joinableTaskFactory.RunAsync(async () =>
         {
             // ConfigureAwait(false) leaves the UI thread, so the rest of the UI work is posted
             // back through the dispatcher.
-            await LoadIssuesAsync(cancellationTokenSource.Token).ConfigureAwait(false);
+            try
+            {
+                await LoadIssuesAsync(tokenSource.Token).ConfigureAwait(false);
+            }
+            catch (AggregateException)
+            {
+                // Provider failures still let the load finish below.
+            }
          
             await dispatcher.BeginInvoke(() =>
             {
@@ -696,9 +714,13 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
 
                 ApplicationDispatcher.Messages.Dispatch(new Messages.IssuesLoaded());
                 LogAnalytics();
+
+                if (cancellationTokenSource == tokenSource)
+                {
+                    cancellationTokenSource = null;
+                }
+                tokenSource.Dispose();
             });
-            cancellationTokenSource?.Dispose();
-            cancellationTokenSource = null;
         });
     }
 
@@ -728,6 +750,10 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
                     var issues = provider.GetIssues(cancellationToken).ToList();
                     dispatcher.BeginInvoke(DispatcherPriority.Render, (IList<IPotentialIssue> issueList) =>
                     {
+                        if (cancellationToken.IsCancellationRequested)
+                        {
+                            return;
+                        }
                         if (issueList != null && issueList.Count() > 0)
                         {
                             ReportIssues(provider, issueList);
@@ -761,8 +787,8 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
 
     private void ClearIssues()
     {
-        // Cancels the running load, if any; results it has already posted before this still arrive
-        // on the dispatcher.
+        // Cancels the running load, if any; results it has already posted before this are dropped
+        // when they arrive on the dispatcher.
         cancellationTokenSource?.Cancel(false);
         Issues.Clear();
         BulkSelection.Clear();
@@ -1014,7 +1040,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
         // The history holds at most MaxSearchStringCount terms, newest first.
         while (SearchStrings.Count > MaxSearchStringCount)
         {
-            SearchStrings.RemoveAt(MaxSearchStringCount - 1);
+            SearchStrings.RemoveAt(SearchStrings.Count - 1);
         }
     }
 
@@ -1037,7 +1063,7 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
             }
             else
             {
-                SearchStrings.Insert(0, searchString);
+                SearchStrings.Insert(0, selectedSearchItem);
             }
         }
     }
@@ -1115,9 +1141,9 @@ public sealed class ErrorListViewModel : global::NotifyPropertyChangedSource, IE
     {
         bool ContainsSearchString(string value)
         {
-            // A null or blank field counts as a match, so an issue with no shape name passes any
-            // search on that field. Whitespace is removed from the field before matching.
-            return string.IsNullOrWhiteSpace(value) || value.RemoveWhitespace().Contains(SearchString, StringComparison.CurrentCultureIgnoreCase);
+            // A null or blank field never matches. Whitespace is removed from both the field and
+            // the search text before matching.
+            return !string.IsNullOrWhiteSpace(value) && value.RemoveWhitespace().Contains(SearchString.RemoveWhitespace(), StringComparison.CurrentCultureIgnoreCase);
         }
 
         if (obj is not IssueViewModel issue)
