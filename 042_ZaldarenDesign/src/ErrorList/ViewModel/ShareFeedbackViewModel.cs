@@ -151,6 +151,10 @@ public class ShareFeedbackViewModel : NewBadgeCalloutViewModel
         // layout has run.
         standardForm.BeginInvoke(() =>
         {
+            if (HostWindow is null)
+            {
+                return;
+            }
             var screen = System.Windows.Forms.Screen.FromHandle(Owner.Handle);
             // The popup starts to the right, with its bottom-right corner on the anchor point. If
             // it then sits above the working area it moves to Top, and if it sits past the left
