@@ -188,15 +188,14 @@ namespace Zaldaren.Design.Experiments
 
         public static bool operator ==(AppearanceExperiment experiment, IAppearance appearance)
         {
-            // A null left side gives false for both == and !=. So `null == x` and `null != x` are
-            // both false.
-            if (ReferenceEquals(experiment, null)) return false;
+            // A null left side equals only a null right side.
+            if (ReferenceEquals(experiment, null)) return ReferenceEquals(appearance, null);
             return experiment.Equals(appearance);
         }
 
         public static bool operator !=(AppearanceExperiment experiment, IAppearance appearance)
         {
-            if (ReferenceEquals(experiment, null)) return false;
+            if (ReferenceEquals(experiment, null)) return !ReferenceEquals(appearance, null);
             return !experiment.Equals(appearance);
         }
         #endregion
@@ -879,7 +878,7 @@ namespace Zaldaren.Design.Experiments
 				// a null value throws on the cast call. The element name passed is used as it
 				// stands.
 				this.Candidate.LineStyle = new DataModel.LineStyle(
-					new Zaldaren.DataModel.Design.Appearance.LineStyle.LineStyleModel(((IXElementCreator)value).CreateXElement(null, "GradientFill")), null);
+					new Zaldaren.DataModel.Design.Appearance.LineStyle.LineStyleModel(((IXElementCreator)value).CreateXElement(null, "LineStyle")), null);
 			}
 		}
 		private ILineStyle lineStyle;
