@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Animations;
@@ -178,8 +179,24 @@ namespace Zaldaren.Design.Experiments
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            ((ISerializable) (Control as IHistoryData))?.GetObjectData(info, context);
+            var controlInfo = new SerializationInfo(info.ObjectType, new FormatterConverter());
+            ((ISerializable) (Control as IHistoryData))?.GetObjectData(controlInfo, context);
+            info.FullTypeName = controlInfo.FullTypeName;
+            info.AssemblyName = controlInfo.AssemblyName;
             ((ISerializable) (Candidate as IHistoryData))?.GetObjectData(info, context);
+            var candidateNames = new HashSet<string>();
+            foreach (SerializationEntry entry in info)
+            {
+                candidateNames.Add(entry.Name);
+            }
+
+            foreach (SerializationEntry entry in controlInfo)
+            {
+                if (!candidateNames.Contains(entry.Name))
+                {
+                    info.AddValue(entry.Name, entry.Value, entry.ObjectType);
+                }
+            }
         }
 
         /// <summary>
