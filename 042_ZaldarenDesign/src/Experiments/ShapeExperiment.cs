@@ -102,7 +102,12 @@ namespace Zaldaren.Design.Experiments
 
             void RemoveKnownEmptyChildListNode(XElement node)
             {
-                node.Element("childLst")?.Remove();
+                var childLst = node.Element("childLst");
+
+                if (childLst != null && !childLst.HasElements)
+                {
+                    childLst.Remove();
+                }
             }
 
             void PrependAlphaValue(XAttribute colorAttribute)
