@@ -56,9 +56,9 @@ public static class GenerationDataExtensions
 
         var languageAsset = asset.Variants.GetAssetForLanguage(language);
 
-        // A variant's own text is returned as is, so unlike the other paths this one can return
-        // null.
-        return languageAsset?.GenerationData?.GetSynthesizedText();
+        // A variant's own text is returned, falling back to an empty string like the other
+        // paths.
+        return languageAsset?.GenerationData?.GetSynthesizedText() ?? string.Empty;
     }
 
     /// <summary>
