@@ -407,9 +407,9 @@ namespace Zaldaren.Design
                     var mergeColor2 = ChannelBlend_Overlay(c2, Color.FromArgb(128, 128, 128));
                     MergeColors(blendColor, 0.24f, ref mergeColor1, ref mergeColor2, true);
                     var color1 = mergeColor1.ToRgb();
-                    var alpha1 = (int)(mergeColor1.A / 255.0f).Round() * 100;
+                    var alpha1 = (int)(mergeColor1.A / 255.0f * 100).Round();
                     var color2 = mergeColor2.ToRgb();
-                    var alpha2 = (int)(mergeColor2.A / 255.0f).Round() * 100;
+                    var alpha2 = (int)(mergeColor2.A / 255.0f * 100).Round();
                     // cMid averages all four channels of c1 and c2, including alpha.
                     var cMid = Color.FromArgb((c1.A + c2.A) / 2, (c1.R + c2.R) / 2, (c1.G + c2.G) / 2, (c1.B + c2.B) / 2);
                     // typical glass (two gradient fills at the top and bottom)
