@@ -124,12 +124,14 @@ public static class GradientPresets
 			document.Load(file);
 
 			var node = document.DocumentElement.FirstChild;
-			// Reading stops at the first sibling that isn't a "preset" element, so any preset
-			// after it is never loaded.
-			while (node != null && node.Name == "preset")
+			// Siblings that aren't "preset" elements are skipped.
+			while (node != null)
 			{
-				var preset = new GradientPreset(node);
-				Presets.Add(preset);
+				if (node.Name == "preset")
+				{
+					var preset = new GradientPreset(node);
+					Presets.Add(preset);
+				}
 				node = node.NextSibling;
 			}
 		}
