@@ -336,6 +336,8 @@ public sealed class GradientStopCollection : HistoryCollectionBase<IGradientStop
 			if (!parent.Appearance.Equals(Gradient?.Appearance))
 			{
 				((IHistoryData)parent.Appearance).Restore(state);
+				Change(true);
+				return;
 			}
 		}
 		base.Restore(state);
