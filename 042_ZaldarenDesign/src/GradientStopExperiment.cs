@@ -99,8 +99,8 @@ namespace Zaldaren.Design
                 return true;
             if (obj is IGradientStop b)
             {
-                // Unlike the typed overload, a match with either wrapped stop is enough here.
-                return Control.Equals(b) || Candidate.Equals(b);
+                // As in the typed overload, the plain stop must equal both wrapped stops.
+                return Control.Equals(b) && Candidate.Equals(b);
             }
             return false;
         }
