@@ -459,9 +459,9 @@ public abstract partial class Shape
             // that a later publish can restore them without repainting.
             PublishBackingStoreItem cacheItem = new(stateFilename) { Bounds = hotZoneBounds };
 
-            // The hot target is looked for in the parent of the content folder, but a cache hit
-            // restores it into the content folder itself.
-            String hotTargetFilename = Path.Combine(Path.GetDirectoryName(service.ContentFolder), linkId + ".swf");
+            // The hot target is looked for in the content folder, where a cache hit also
+            // restores it.
+            String hotTargetFilename = Path.Combine(service.ContentFolder, linkId + ".swf");
 
             if (File.Exists(hotTargetFilename))
             {
