@@ -910,7 +910,7 @@ internal static class ImagePublisher
                     {
                         maskBuilder.Append(runLength.ToString("X"));
                         maskBuilder.Append(runOpaque ? "X" : "O");
-                        runLength = 0;
+                        runLength = 1;
                     }
 
                     runOpaque = opaque;
