@@ -78,7 +78,7 @@ namespace Zaldaren.Design
             {
                 var layouts = new XElement(SerializationConstants.Layouts);
                 foreach (var layout in Layouts)
-                    layouts.Add(layout.CreateXElement(writer, name));
+                    layouts.Add(layout.CreateXElement(writer, null));
                 xElement.Add(layouts);
             }
             return xElement;
