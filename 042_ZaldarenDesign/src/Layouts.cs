@@ -103,6 +103,8 @@ namespace Zaldaren.Design
             // Removal happens only after the copy, so the serialized data still contains every
             // layout.
             Copy(layouts);
+            if (layouts == null)
+                return;
             foreach (var layout in layouts)
                 layout.Layouts.Remove(layout);
         }
