@@ -369,10 +369,21 @@ namespace Zaldaren.Design
                     }
                 }
 
-                // The formatted image must be a Bitmap here; an animated or metafile source left
-                // unformatted makes bitmap null and this throws.
+                // The formatted image is usually a Bitmap, but may be the metafile itself, so
+                // the size is read from the image.
                 var bitmap = formattedImage as Bitmap;
-                imageSize = bitmap.Size;
+                imageSize = formattedImage.Size;
+                if (formattedImage != image)
+                {
+                    if (bitmap != null)
+                        bitmap.SaveAsJpg(html, jpegQuality);
+                    else
+                        formattedImage.Save(html);
+                }
+                else if (!File.Exists(html))
+                {
+                    formattedImage.Save(html);
+                }
                 var item = new PublishBackingStoreItem(html)
                 {
                     Bounds = new RectangleF(PointF.Empty, imageSize)
