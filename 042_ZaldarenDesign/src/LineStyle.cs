@@ -46,7 +46,7 @@ namespace Zaldaren.Design
             arrowendtype = copyDefaults ? other.ArrowEndType : other.arrowendtype;
             arrowendsize = copyDefaults ? other.ArrowEndSize : other.arrowendsize;
             arrowHeadScale = copyDefaults ? other.ArrowHeadScale : other.arrowHeadScale;
-            lineWidthScale = copyDefaults ? other.LineWidthScale : other.lineWidthScale;
+            lineWidthScale = copyDefaults ? 1f : other.lineWidthScale;
         }
 
         public LineStyle(XElement xelement, IXContext context) : base(xelement, context)
@@ -514,7 +514,7 @@ namespace Zaldaren.Design
             info.AddValue("arrowendtype", copyDefaults ? ArrowEndType : arrowendtype);
             info.AddValue("arrowendsize", copyDefaults ? ArrowEndSize : arrowendsize);
             info.AddValue("arrowHeadScale", copyDefaults ? ArrowHeadScale : arrowHeadScale);
-            info.AddValue("lineWidthScale", copyDefaults ? LineWidthScale : lineWidthScale);
+            info.AddValue("lineWidthScale", copyDefaults ? 1f : lineWidthScale);
         }
 
         public override void SetObjectData(SerializationInfo info, StreamingContext context)
