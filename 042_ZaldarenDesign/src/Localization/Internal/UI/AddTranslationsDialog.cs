@@ -117,7 +117,7 @@ public sealed partial class AddTranslationsDialog : BaseDialogForm
     private void dataGridView_CellClick(object sender, DataGridViewCellEventArgs e)
     {
         // A click on the read-only language cell moves editing to the text cell of the same row.
-        if (e.ColumnIndex == LanguageColumn.Index)
+        if (e.ColumnIndex == LanguageColumn.Index && e.RowIndex >= 0)
         {
             dataGridView.CurrentCell = dataGridView[TextColumn.Index, e.RowIndex];
             dataGridView.BeginEdit(true);
