@@ -40,8 +40,9 @@ namespace Zaldaren.Design.Localization
                 instance.BeginInvoke(new Action(() =>
                 {
                     var owner = Owner;
-                    // The owner can disappear between queueing and running.
-                    if (owner == null)
+                    var host = HostWindow;
+                    // The owner or host window can disappear between queueing and running.
+                    if (owner == null || host == null)
                         return;
 
                     var screen = Screen.FromHandle(owner.Handle);
@@ -51,11 +52,11 @@ namespace Zaldaren.Design.Localization
                     var desiredY = loc.Y + Offset.Y;
 
                     // Clamp to visible/usable screen area (Working area excludes the taskbar)
-                    desiredX = Math.Max(screen.WorkingArea.Left, Math.Min(desiredX, (int)(screen.WorkingArea.Right - HostWindow.ActualWidth)));
-                    desiredY = Math.Max(screen.WorkingArea.Top, Math.Min(desiredY, (int)(screen.WorkingArea.Bottom - HostWindow.ActualHeight)));
+                    desiredX = Math.Max(screen.WorkingArea.Left, Math.Min(desiredX, (int)(screen.WorkingArea.Right - host.ActualWidth)));
+                    desiredY = Math.Max(screen.WorkingArea.Top, Math.Min(desiredY, (int)(screen.WorkingArea.Bottom - host.ActualHeight)));
 
-                    HostWindow.Left = desiredX;
-                    HostWindow.Top = desiredY;
+                    host.Left = desiredX;
+                    host.Top = desiredY;
                 }));
             }
         }
