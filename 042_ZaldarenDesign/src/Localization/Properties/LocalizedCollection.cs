@@ -98,7 +98,7 @@ public sealed class LocalizedCollection<T> : LocalizedProperty<T>, IDeserializat
     {
         if (serializedValues is not null)
         {
-            SetValues(serializedValues);
+            base.SetValues(serializedValues);
             serializedValues = null;
         }
     }
