@@ -47,8 +47,11 @@ public abstract class LocalizedProperty<T> : ILocalizedProperty<T>, IXmlSerializ
     protected LocalizedProperty(LocalizedProperty<T> other, CopyOptions copyOptions)
     {
         // Copies through ObjectCloner rather than sharing the source dictionary, so edits to the
-        // copy are meant not to reach the original.
-        this.values = ObjectCloner.CloneMember(other.values, copyOptions, null);
+        // copy are meant not to reach the original. A null source leaves the values empty.
+        if (other is not null)
+        {
+            this.values = ObjectCloner.CloneMember(other.values, copyOptions, null);
+        }
     }
 
     /// <summary>

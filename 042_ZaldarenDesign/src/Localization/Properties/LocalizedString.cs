@@ -47,7 +47,10 @@ public sealed class LocalizedString : LocalizedProperty<string>, ILocalizedStrin
     public LocalizedString(LocalizedString? other, CopyOptions copyOptions)
         : base(other, copyOptions)
     {
-        sourceCheckSums = ObjectCloner.CloneMember(other.sourceCheckSums, copyOptions);
+        if (other is not null)
+        {
+            sourceCheckSums = ObjectCloner.CloneMember(other.sourceCheckSums, copyOptions);
+        }
     }
 
     public LocalizedString(XElement xelement, IXContext context)
