@@ -115,7 +115,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
                 RatingFactor = LocalizationCsatRatingFactor.None;
 
             rating = value;
-            NotifyPropertiesChanged(nameof(RatingFactor), nameof(ShowSatisfactionReasoning), nameof(ShowSurveyFactors), nameof(IsFeedbackProvided), nameof(SurveyComplete));
+            NotifyPropertiesChanged(nameof(Rating), nameof(RatingFactor), nameof(ShowSatisfactionReasoning), nameof(ShowSurveyFactors), nameof(IsFeedbackProvided), nameof(SurveyComplete));
         }
     }
 
@@ -303,7 +303,7 @@ public sealed class LocalizationCsatSurveyViewModel : NotifyPropertyChangedSourc
     {
         Zaldaren.Instances.Analytics.Track("post-publish-action-executed", new Dictionary<string, object> { { "post-publish-action", "View" } });
         var projectOutputFolderPath = PublishArgs.OutputFolder;
-        var languageFolder = Path.Combine(projectOutputFolderPath, language.Name);
+        var languageFolder = Path.Combine(projectOutputFolderPath, language.Name) + Path.DirectorySeparatorChar;
         var filesToView = Files.Where(file => file.StartsWith(languageFolder, StringComparison.OrdinalIgnoreCase)).ToList();
         if (!filesToView.Any())
             filesToView = Files.Where(file => Path.GetFileNameWithoutExtension(file).EndsWith("_" + language.Name, StringComparison.OrdinalIgnoreCase)).ToList();
