@@ -43,8 +43,8 @@ namespace Zaldaren.Design.Localization.ViewModel
                 instance.BeginInvoke(new Action(() =>
                 {
                     var owner = Owner;
-                    // Owner may be gone by the time the queued action runs.
-                    if (owner == null)
+                    // Owner or host window may be gone by the time the queued action runs.
+                    if (owner == null || !HasCalloutHostInstance)
                         return;
 
                     var screen = Screen.FromHandle(owner.Handle);
