@@ -72,7 +72,7 @@ namespace Zaldaren.Design.Localization.ViewModel
                 instance.BeginInvoke(new Action(() =>
                 {
                     var owner = Owner;
-                    if (owner == null)
+                    if (owner == null || !HasCalloutHostInstance)
                         return;
 
                     var screen = Screen.FromHandle(owner.Handle);
