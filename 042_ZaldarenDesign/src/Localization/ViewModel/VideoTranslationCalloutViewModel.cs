@@ -59,7 +59,7 @@ internal class VideoTranslationCalloutViewModel(
             hostForm.BeginInvoke(() =>
             {
                 var form = Owner;
-                if (form is null)
+                if (form is null || HostWindow is null)
                 {
                     return;
                 }
