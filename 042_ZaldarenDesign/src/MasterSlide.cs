@@ -675,7 +675,7 @@ namespace Zaldaren.Design
             get
             {
                 var count = 0;
-                foreach (var proj in Project?.GetAllScenes().EmptyIfNull())
+                foreach (var proj in (Project?.GetAllScenes()).EmptyIfNull())
                 {
                     foreach (var slide in proj.Slides.EmptyIfNull())
                     {
