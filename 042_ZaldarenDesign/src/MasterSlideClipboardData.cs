@@ -89,7 +89,7 @@ public sealed class MasterSlideClipboardData : ClipboardDataBase, IMasterSlideCl
 
             foreach (var slide in MasterSlides)
             {
-                slides.Add(slide.CreateXElement(writer, name));
+                slides.Add(slide.CreateXElement(writer, null));
             }
 
             root.Add(slides);
