@@ -23,12 +23,12 @@ public sealed class PlayerBackgroundColorService : IPlayerBackgroundColorService
     /// <param name="playerDataProvider">Provider from which the active player data is retrieved.</param>
     public PlayerBackgroundColorService(IPlayerDataProvider playerDataProvider)
     {
-        // With a null provider SlideBackgroundColors keeps its default value, whose colors are
-        // both Color.Empty, not the theme fallback.
+        // With a null provider SlideBackgroundColors falls back to the theme color, like every
+        // other fallback path.
+        SlideBackgroundColors = GetSlideBackgroundColors(playerDataProvider?.PlayerData);
         if (playerDataProvider != null)
         {
             notesPanelColor = GetNotesPanelColor(playerDataProvider.PlayerData);
-            SlideBackgroundColors = GetSlideBackgroundColors(playerDataProvider.PlayerData);
         }
     }
 
