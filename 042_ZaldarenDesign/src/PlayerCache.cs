@@ -22,8 +22,7 @@ namespace Zaldaren.Design
         {
             CacheManager = CacheManagerFactory.Create(backingStore, maximumElementsInCacheBeforeScavenging, numberToRemoveWhenScavenging, expirationPollFrequencyInSeconds);
 
-            // The handler is not removed in Dispose, so an out-of-memory notification after
-            // disposal calls Flush on a null manager, which the catch in Flush swallows.
+            // The handler is removed again in Dispose.
             OutOfMemoryExceptionNotificationProvider.OnOutOfMemoryException += OutOfMemoryNotification;
         }
 
@@ -34,6 +33,7 @@ namespace Zaldaren.Design
 
         public void Dispose()
         {
+            OutOfMemoryExceptionNotificationProvider.OnOutOfMemoryException -= OutOfMemoryNotification;
             CacheManager?.Dispose();
             CacheManager = null;
         }
