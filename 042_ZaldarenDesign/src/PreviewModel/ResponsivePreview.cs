@@ -176,7 +176,9 @@ sealed class ResponsivePreview : IResponsivePreview
             {
                 // Rebases each path by swapping the preview folder prefix for the bootstrap root,
                 // case-insensitively, and overwrites existing files.
-                File.Copy(file, file.Replace(project.PreviewFolder, BootstrapAssetRootEnvOverride ?? DefaultBootstrapAssetRoot, StringComparison.OrdinalIgnoreCase), true);
+                var target = file.Replace(project.PreviewFolder, BootstrapAssetRootEnvOverride ?? DefaultBootstrapAssetRoot, StringComparison.OrdinalIgnoreCase);
+                Directory.CreateDirectory(Path.GetDirectoryName(target)!);
+                File.Copy(file, target, true);
             }
         }
     }
