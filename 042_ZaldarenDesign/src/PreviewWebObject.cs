@@ -52,16 +52,21 @@ public sealed class PreviewWebObject : WebBrowser, IMessageFilter
             screen.Exclude(new RectangleF(0, height - playbarHeight - lineOverlap, width, lineOverlap));
             using var graphics = Graphics.FromHwnd(Handle);
             var handle = screen.GetHrgn(graphics);
+            var owned = false;
             try
             {
-                user32.SetWindowRgn(Handle, handle, true);
                 user32.InvalidateRgn(Handle, handle, true);
+                user32.SetWindowRgn(Handle, handle, true);
+                owned = true;
             }
             finally
             {
-                // ReleaseHrgn runs only after SetWindowRgn has taken the handle, which the window
-                // then uses for its region.
-                screen.ReleaseHrgn(handle);
+                // ReleaseHrgn runs only if SetWindowRgn has not taken the handle; once taken, the
+                // window uses it for its region and the system owns it.
+                if (!owned)
+                {
+                    screen.ReleaseHrgn(handle);
+                }
             }
         }
     }
