@@ -75,13 +75,19 @@ public sealed class PreviewWorkItem : IAsyncResult
 
     internal void CallBack()
     {
-        // Exceptions from the invoked method propagate out of CallBack, leaving the event unset
-        // and Completed false.
-        MethodReturnedValue = method.DynamicInvoke(args);
-        // The wait handle is signaled before Completed is set, so a woken waiter may briefly still
-        // see IsCompleted as false.
-        completedEvent.Set();
-        Completed = true;
+        // Exceptions from the invoked method propagate out of CallBack, but the event is still set
+        // and Completed is true.
+        try
+        {
+            MethodReturnedValue = method.DynamicInvoke(args);
+        }
+        finally
+        {
+            // Completed is set before the wait handle is signaled, so a woken waiter sees
+            // IsCompleted as true.
+            Completed = true;
+            completedEvent.Set();
+        }
         if (callback != null)
         {
             // The callback runs on the thread that calls CallBack, after the result is stored.
