@@ -189,10 +189,9 @@ namespace Zaldaren.Design
 
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // A bag never touched stores null here, so the deserializing constructor leaves bag
-            // null and the next access builds it from the table, which is null after
-            // deserialization, giving an empty bag.
-            info.AddValue("bag", bag?.ToDictionary(x => x.Key, x => x.Value));
+            // The dictionary is built here if not yet accessed, so a bag constructed from a table
+            // stores that table's entries.
+            info.AddValue("bag", Bag.ToDictionary(x => x.Key, x => x.Value));
         }
 
         #endregion serialization
