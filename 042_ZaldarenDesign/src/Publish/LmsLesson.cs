@@ -84,6 +84,13 @@ public sealed class LmsLesson
 			this.id = value;
 		}
 	}
+	/// <summary>
+	/// XmlSerializer convention: an empty identifier is left out of the XML.
+	/// </summary>
+	public bool ShouldSerializeIdentifier()
+	{
+		return !string.IsNullOrEmpty(id);
+	}
 	public string GetIdentifierForLanguage(ILanguage language)
 	{
 		if (string.IsNullOrEmpty(this.id))
