@@ -240,7 +240,8 @@ public partial class LmsLrsTarget
     {
         base.UpdateParts();
         Zaldaren.Player.PlayerParts mask = Zaldaren.Player.PlayerParts.Lms | Zaldaren.Player.PlayerParts.Report |  Zaldaren.Player.PlayerParts.ItemsToCompleteCount |
-                                             Zaldaren.Player.PlayerParts.ScormUseExerciseVersion | Zaldaren.Player.PlayerParts.Cmi5; 
+                                             Zaldaren.Player.PlayerParts.ScormUseExerciseVersion | Zaldaren.Player.PlayerParts.Cmi5 |
+                                             Zaldaren.Player.PlayerParts.TinCanPublishing; 
         
         if (this.Target is LmsLrsTargetContext c)
         {
@@ -259,8 +260,8 @@ public partial class LmsLrsTarget
                     {
                         c.Parts |= Zaldaren.Player.PlayerParts.TinCanPublishing;
                         
-                        //remove the SCORM specific parts
-                        c.Parts &= ~(Zaldaren.Player.PlayerParts.ScormUseExerciseVersion);
+                        //remove the SCORM specific parts and the Cmi5 specific parts
+                        c.Parts &= ~(Zaldaren.Player.PlayerParts.ScormUseExerciseVersion | Zaldaren.Player.PlayerParts.Cmi5);
                         return;
                     }
                 case LmsType.Cmi5:
