@@ -208,16 +208,16 @@ public sealed class LmsMetadataControl : BaseUserControl
             throw new ArgumentNullException(nameof(lmsData));
         }
 
-        // The text boxes are filled after the standard is selected, so any value the selection
-        // handler wrote into them is replaced here.
-        Lms = lmsData.Lms;
-        ScormEdition = lmsData.ScormEdition;
-        
         // The identifier sets are cloned, so edits in this panel do not reach lmsData until
         // GetState copies them back.
         courseIdentifiers = lmsData.Course.Identifiers.Clone();
         cmi5CourseIris = lmsData.Course.Cmi5CourseIris.Clone();
         cmi5AssignableUnitIris = lmsData.Course.Cmi5AssignableUnitIris.Clone();
+        
+        // The text boxes are filled after the standard is selected, so any value the selection
+        // handler wrote into them is replaced here.
+        Lms = lmsData.Lms;
+        ScormEdition = lmsData.ScormEdition;
         
         textBoxCourseTitle.Text = lmsData.Course.Title;
         textBoxDescription.Text = lmsData.Course.Description;
@@ -388,9 +388,9 @@ public sealed class LmsMetadataControl : BaseUserControl
 
         // Final height
         base.Height = this.comboBoxReporting.Bottom + 5;
-        // Tin Can hides the reporting combo, so its visible content ends at the launch address.
-        // The height above still uses the combo.
-        OnBottomOfBoundsChanged(lms == LmsType.TinCan ? textBoxLaunchUrl.Bottom : this.comboBoxReporting.Bottom);
+        // Tin Can and cmi5 hide the reporting combo, so their visible content ends at the launch
+        // address. The height above still uses the combo.
+        OnBottomOfBoundsChanged(lms == LmsType.TinCan || lms == LmsType.Cmi5 ? textBoxLaunchUrl.Bottom : this.comboBoxReporting.Bottom);
     }
 
     /// <summary>
