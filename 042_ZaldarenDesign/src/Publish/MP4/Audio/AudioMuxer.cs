@@ -79,8 +79,9 @@ public class AudioMuxer : IDisposable
     private string GetTempFileName()
     {
         string path = Path.GetTempFileName();
-        // Only the renamed path is tracked. The empty file that Path.GetTempFileName creates is
-        // never added to tempFiles.
+        // Both the renamed path and the empty file that Path.GetTempFileName creates are added to
+        // tempFiles.
+        tempFiles.Add(path);
         string tempPath = Path.ChangeExtension(path, "mp3");
 
         tempFiles.Add(tempPath);
@@ -388,9 +389,10 @@ public class AudioMuxer : IDisposable
 
     private string CreateSilence(long durationMs, string baseAudioPath)
     {
-        // The silence file sits next to the source file, not in tempFiles, so Dispose does not
-        // remove it.
+        // The silence file sits next to the source file and is added to tempFiles, so Dispose
+        // removes it.
         string silentPath = FileHelper.GetUniqueFileName(AppendFilenameChangeExtension(baseAudioPath, "_silent", ".mp3"));
+        tempFiles.Add(silentPath);
         ffmpeg.CreateSilence(durationMs, silentPath);
         return silentPath;
     }
@@ -405,6 +407,7 @@ public class AudioMuxer : IDisposable
 
         // Convert the audio to MP3
         audioPath = FileHelper.GetUniqueFileName(AppendFilenameChangeExtension(block.WorkingFilename, "_audio", ".mp3"));
+        tempFiles.Add(audioPath);
         ffmpeg.ExtractVideoAudio(block.WorkingFilename, block.DurationMs, audioPath);
         return File.Exists(audioPath);
     }
