@@ -93,6 +93,7 @@ public class OpenXmlWordDoc : IDisposable
         var footerPart = MainDocumentPart.FooterParts.FirstOrDefault() ??
                          MainDocumentPart.AddNewPart<FooterPart>();
 
+        footerPart.Footer ??= new Footer();
         footerPart.Footer.AppendChild(new Paragraph(new Run(new Text(footer))));
     }
 
