@@ -60,7 +60,7 @@ internal static class ClassicPlayerEolWarning
         {
             var checkDoNotAskAgain = false;
             var useModern = MessageBoxEx.Show(
-                owner: Form.ActiveForm,
+                owner: parentWindow ?? Form.ActiveForm,
                 message: changingToClassic
                     ? Resources.ClassicPlayerWarningTextKeepModern
                     : Resources.ClassicPlayerWarningTextSwitchToModern,
