@@ -60,7 +60,7 @@ internal sealed class CsvPlayerGlossaryTermImporter : IPlayerGlossaryTermImporte
                 }
             }
         }
-        catch (BadDataException)
+        catch (Exception e) when (e is BadDataException || e is ReaderException)
         {
             importResult.StatusCode = PlayerGlossaryImportStatusCode.BadData;
         }
@@ -114,7 +114,7 @@ internal sealed class CsvPlayerGlossaryTermImporter : IPlayerGlossaryTermImporte
         csvReader.Read();
         csvReader.ReadHeader();
 
-        List<string> headers = csvReader.HeaderRecord.ToList();
+        List<string> headers = csvReader.HeaderRecord?.ToList();
 
         if (headers == null || headers.Count == 0)
             return null;
