@@ -211,12 +211,12 @@ namespace Zaldaren.Design.Publish.Player;
         /// <summary>
         /// Tries an exact language code first, then a code that starts with the request (for
         /// example "fr" matches "fr-FR"), then English, then the first table. A null language code
-        /// throws in the prefix step, and an empty table list throws at the end.
+        /// skips the prefix step, and an empty table list throws at the end.
         /// </summary>
         public PlayerStringTable? GetStringTable(string? defaultLanguage)
         {
             return StringTables.Tables.FirstOrDefault(table => String.Compare(table.LanguageCode, defaultLanguage, StringComparison.OrdinalIgnoreCase) == 0)
-                   ?? StringTables.Tables.FirstOrDefault(table => table.LanguageCode.StartsWith(defaultLanguage, StringComparison.OrdinalIgnoreCase))
+                   ?? StringTables.Tables.FirstOrDefault(table => defaultLanguage != null && table.LanguageCode.StartsWith(defaultLanguage, StringComparison.OrdinalIgnoreCase))
                    ?? StringTables.Tables.FirstOrDefault(table => String.Compare(table.LanguageCode, ZaldarenCultureCodeInfo.GetCode(Zaldaren.Windows.Forms.ZaldarenCultureCode.English), StringComparison.OrdinalIgnoreCase) == 0)
                    ?? StringTables.Tables[0];
         }
