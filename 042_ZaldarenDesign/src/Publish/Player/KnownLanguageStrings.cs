@@ -37,11 +37,11 @@ namespace Zaldaren.Design.Publish.Player
         {
             if (strings == null)
             {
-                // Add throws if two strings share an Id.
+                // If two strings share an Id, the later one overwrites the earlier one.
                 strings = new Dictionary<string, KnownString>(Count, StringComparer.Ordinal);
                 foreach (var str in this)
                 {
-                    strings.Add(str.Id, str);
+                    strings[str.Id] = str;
                 }
                 
             }
