@@ -243,6 +243,10 @@ namespace Zaldaren.Design.Publish.Player
                     using (FileStream stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
                     {
                         scheme = LoadFromStream(stream);
+                        if (scheme == null)
+                        {
+                            return null;
+                        }
                         scheme.Filename = fileName;
 
                         if (defaultColorScheme != null)
