@@ -56,8 +56,12 @@ public sealed class PlayerControl : IPlayerControl
     {
         get
         {
+            if (Controls == null)
+            {
+                // A control with no child list has no controls to return.
+                return null;
+            }
             List<IPlayerControl> controls = [];
-            // Throws when Controls is null, as it is for a control with no child list.
             foreach (PlayerControl control in Controls)
             {
                 controls.Add(control);
@@ -66,11 +70,15 @@ public sealed class PlayerControl : IPlayerControl
         }
         set
         {
+            Controls ??= new PlayerControls();
             Controls.Clear();
             foreach (IPlayerControl control in value)
             {
-                // Non-PlayerControl items are added as null entries.
-                Controls.Add(control as PlayerControl);
+                // Only PlayerControl items can be stored in the child list.
+                if (control is PlayerControl playerControl)
+                {
+                    Controls.Add(playerControl);
+                }
             }
         }
     }
