@@ -24,13 +24,16 @@ namespace Zaldaren.Design.Publish.Player
 		public List<PlayerControlOptionItem> Options { get; set; }
 
         /// <summary>
-        /// Filters Options down to the option lists, so it throws if Options is null; the result is
+        /// Filters Options down to the option lists, so it is empty if Options is null; the result is
         /// a new list, and adding to it does not change Options.
         /// </summary>
         [XmlIgnore]
         public List<PlayerOptionList> OptionLists {
             get {
                 var lists = new List<PlayerOptionList>();
+                if (Options == null) {
+                    return lists;
+                }
                 foreach (var option in Options) {
                     if (option is PlayerOptionList) {
                         lists.Add(option as PlayerOptionList);
@@ -58,9 +61,9 @@ namespace Zaldaren.Design.Publish.Player
 
 	    public PlayerOptionList GetOptionListByName(string name)
 	    {
-	        // Unlike GetOptionByName this does not guard against a null Options list. Names match
+	        // Like GetOptionByName this returns null when the Options list is null. Names match
 	        // ordinally, so case matters.
-	        return Options.Find(option => option is PlayerOptionList && string.Equals(option.Name, name, StringComparison.Ordinal)) as PlayerOptionList;
+	        return Options?.Find(option => option is PlayerOptionList && string.Equals(option.Name, name, StringComparison.Ordinal)) as PlayerOptionList;
 	    }
 
         public PlayerControlOption GetOptionByName(string name)
