@@ -142,7 +142,7 @@ namespace Zaldaren.Design.Publish.Player
 
 	    public PlayerControlOptionGroup GetOptionGroupByName(string name)
 	    {
-	        return OptionsGroups.Find(group => string.Equals(group.Name, name, StringComparison.Ordinal));
+	        return OptionsGroups?.Find(group => string.Equals(group.Name, name, StringComparison.Ordinal));
 	    }
 
 	    public PlayerControlCustomListItem GetCustomListItemByName(PlayerOptionList tabslist, string name)
