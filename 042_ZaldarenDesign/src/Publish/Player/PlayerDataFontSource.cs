@@ -41,8 +41,8 @@ namespace Zaldaren.Design.Publish.Player
         {
             // An undo group is opened only when one of the two fonts matches, so a replace with no
             // match leaves no empty undo entry.
-            if (this.playerData.FontName.Equals(oldFontName, StringComparison.OrdinalIgnoreCase) ||
-                this.playerData.ClosedCaptionsFontName.Equals(oldFontName, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(this.playerData.FontName, oldFontName, StringComparison.OrdinalIgnoreCase) ||
+                string.Equals(this.playerData.ClosedCaptionsFontName, oldFontName, StringComparison.OrdinalIgnoreCase))
             {
                 using (var transaction = this.undoManager.BeginUndoGrouping(Resources.ReplaceFontTransactionName))
                 {
@@ -50,12 +50,12 @@ namespace Zaldaren.Design.Publish.Player
                     // restores the fonts from before the replacement.
                     transaction.Add(this.playerData);
 
-                    if (this.playerData.FontName.Equals(oldFontName, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(this.playerData.FontName, oldFontName, StringComparison.OrdinalIgnoreCase))
                     {
                         this.playerData.FontName = newFontName;
                     }
 
-                    if (this.playerData.ClosedCaptionsFontName.Equals(oldFontName, StringComparison.OrdinalIgnoreCase))
+                    if (string.Equals(this.playerData.ClosedCaptionsFontName, oldFontName, StringComparison.OrdinalIgnoreCase))
                     {
                         this.playerData.ClosedCaptionsFontName = newFontName;
                     }
