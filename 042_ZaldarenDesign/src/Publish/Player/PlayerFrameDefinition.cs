@@ -146,9 +146,9 @@ namespace Zaldaren.Design.Publish.Player
         {
             string directory = Path.GetDirectoryName(fileName);
 
-            // A bare file name has an empty directory; creating the directory is skipped only when
-            // it already exists.
-            if (directory != null && !Directory.Exists(directory))
+            // A bare file name has an empty directory; creating the directory is skipped when
+            // it is empty or already exists.
+            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
             {
                 Directory.CreateDirectory(directory);
             }
