@@ -79,13 +79,18 @@ namespace Zaldaren.Design.Publish.Player
                         // folder.
                         if (!ContainsFrameWithFileName(fileInfo.FullName))
                         {
+                            _frames.RemoveAll(frame => string.Compare(frame.Filename, fileInfo.FullName, StringComparison.OrdinalIgnoreCase) == 0);
                             IPlayerFrameDefinition playerFrameDefinition = InternalLoadFromFile(fileInfo.FullName);
                             // The first frame found with a given name wins, compared
                             // case-insensitively. A later file with the same name is dropped, and
-                            // its unpacked folder is never removed.
+                            // its unpacked folder is removed.
                             if (playerFrameDefinition != null && !ContainsFrame(playerFrameDefinition.Name))
                             {
                                 _frames.Add(playerFrameDefinition);
+                            }
+                            else if (playerFrameDefinition != null)
+                            {
+                                DirectoryUtils.TryDeleteDirectory(playerFrameDefinition.Folder);
                             }
                         }
                     }
@@ -117,13 +122,14 @@ namespace Zaldaren.Design.Publish.Player
 
         /// <summary>
         /// Unpacks the archive into a fresh temp folder and reads frame_def.xml from it. It returns
-        /// null on any failure, and the unpacked folder is left behind.
+        /// null on any failure, and the unpacked folder is then deleted.
         /// </summary>
         private static IPlayerFrameDefinition InternalLoadFromFile(string fileName)
         {
+            string folder = null;
             try
             {
-                string folder = PathHelper.GetTempFolder().FullName;
+                folder = PathHelper.GetTempFolder().FullName;
                 Zip.UnZipFiles(fileName, folder);
 
                 var playerFrameDefinition = PlayerFrameDefinition.LoadFromFile(Path.Combine(folder, "frame_def.xml"));
@@ -135,11 +141,19 @@ namespace Zaldaren.Design.Publish.Player
                     playerFrameDefinition.Name = Path.GetFileNameWithoutExtension(fileName);
                     playerFrameDefinition.Folder = folder;
                 }
+                else
+                {
+                    DirectoryUtils.TryDeleteDirectory(folder);
+                }
                 return playerFrameDefinition;
             }
             catch (Exception ex)
             {
                 Loggers.Player.LogCritical(ex, "Failed to load player frame from file {FileName}", fileName);
+                if (folder != null)
+                {
+                    DirectoryUtils.TryDeleteDirectory(folder);
+                }
             }
             return null;
         }
