@@ -469,13 +469,17 @@ namespace Zaldaren.Design.Publish.Player
             if (reader.IsStartElement(XmlSerializationConstants.Triggers))
             {
                 List<ITriggerBase> list = [];
+                bool triggersEmpty = reader.IsEmptyElement;
                 reader.ReadStartElement(XmlSerializationConstants.Triggers);
                 while (reader.IsStartElement(XmlSerializationConstants.Trigger))
                 {
                     XmlSerializer serializer = new XmlSerializer(typeof(Trigger));
                     list.Add((ITriggerBase)serializer.Deserialize(reader));
                 }
-                reader.ReadEndElement();
+                if (!triggersEmpty)
+                {
+                    reader.ReadEndElement();
+                }
                 // Triggers stay unchanged when the element is absent.
                 TriggersList = list.ToArray();
             }
