@@ -65,8 +65,8 @@ public abstract class PlayerImageBase : IHistoryData, ISerializable, IAssetUser,
             return true;
         }
 
-        // Any two player images compare equal, whatever asset they point at.
-        return obj is PlayerImageBase;
+        // Two player images compare equal when they point at the same asset.
+        return obj is PlayerImageBase other && AssetGuid == other.AssetGuid;
     }
 
     public override int GetHashCode() => AssetGuid.GetHashCode();
