@@ -28,7 +28,7 @@ namespace Zaldaren.Design.Publish.Player
         }
 
         /// <summary>
-        /// Any two PlayerLogo instances compare equal regardless of asset, while the hash uses
+        /// Two PlayerLogo instances compare equal when their AssetGuid matches, and the hash uses
         /// AssetGuid.
         /// </summary>
         public override bool Equals(object obj)
@@ -36,7 +36,7 @@ namespace Zaldaren.Design.Publish.Player
             if (obj == null) return false;
             if (ReferenceEquals(this, obj)) return true;
 
-            return obj is PlayerLogo;
+            return obj is PlayerLogo other && other.AssetGuid == this.AssetGuid;
         }
 
         public override int GetHashCode()
