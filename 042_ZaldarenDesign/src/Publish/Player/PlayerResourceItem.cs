@@ -525,7 +525,10 @@ namespace Zaldaren.Design.Publish.Player {
 			}
 			else
 			{
-				url = Path.GetFileName( newFile );
+				if (assetguid != Guid.Empty)
+				{
+					url = Path.GetFileName( newFile );
+				}
 				// Each call writes the icon under a new random name, so repeated exports add
 				// separate files.
 				iconimage = Path.Combine( folder, CommonUtils.GetUniqueKey( Guid.NewGuid() ) + ".png" );
