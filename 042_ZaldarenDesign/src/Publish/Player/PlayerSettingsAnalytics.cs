@@ -175,6 +175,9 @@ public sealed class PlayerSettingsAnalytics : IXmlSerializable
 
         // Get the hash code attribute.
         int.TryParse(reader.GetAttribute("hashCode"), out hashCode);
+
+        // Move past this element.
+        reader.Skip();
     }
 
     /// <summary>
