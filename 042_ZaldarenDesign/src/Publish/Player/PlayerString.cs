@@ -188,13 +188,13 @@ public sealed class PlayerString : IPlayerString, IGenericTextBlockClient, IHist
     private static KnownProducts GetProducts(string products)
     {
         KnownProducts knownProducts = KnownProducts.Unknown;
-        // Entries are not trimmed, so " B" after a ", " separator does not match "B".
+        // Entries are trimmed, so " B" after a ", " separator matches "B".
         var productList = new List<string>(products.Split(','));
         foreach (string product in productList)
         {
             foreach (KnownProducts productEnum in Enum.GetValues(typeof(KnownProducts)))
             {
-                if (product.Equals(CommonUtils.GetDescriptionAttribute(productEnum), StringComparison.OrdinalIgnoreCase))
+                if (product.Trim().Equals(CommonUtils.GetDescriptionAttribute(productEnum), StringComparison.OrdinalIgnoreCase))
                 {
                     knownProducts |= productEnum;
                 }
