@@ -300,7 +300,7 @@ namespace Zaldaren.Design.Publish.Player
         {
             this.Name = Zaldaren.Runtime.Serialization.Serialization.GetString(info, "name", this.Name);
             // Strings are only kept aside here. OnDeserialization loads them into the collections,
-            // and Restore never calls it, so history restore leaves the string content unchanged.
+            // and Restore calls it right after this, so history restore also brings back the strings.
             this.languageCode = Zaldaren.Runtime.Serialization.Serialization.TryGetString(info, "languagecode", this.languageCode);
             var strings = Zaldaren.Runtime.Serialization.Serialization.TryGetValue(info, "strings", typeof(List<PlayerString>)) as List<PlayerString>;
             if (strings != null)
@@ -521,6 +521,7 @@ namespace Zaldaren.Design.Publish.Player
         {
             var streamingContext = new StreamingContext(StreamingContextStates.Other, state);
             this.SetObjectData(state.Info, streamingContext);
+            this.OnDeserialization(this);
         }
 
         /// <summary>
