@@ -66,7 +66,7 @@ public sealed class PlayerStrings : IPlayerStrings
     {
         string dir = Path.GetDirectoryName(fileName);
         // Creates a missing target folder; a bare file name has an empty directory and is skipped.
-        if (dir != null && !Directory.Exists(dir))
+        if (!String.IsNullOrEmpty(dir) && !Directory.Exists(dir))
             Directory.CreateDirectory(dir);
 
         XmlSerializerFactory sFactory = new XmlSerializerFactory();
