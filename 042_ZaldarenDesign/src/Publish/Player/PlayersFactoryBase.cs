@@ -188,7 +188,8 @@ public sealed class PlayersFactoryBase<T> : IPlayersFactory where T : class, IPl
         // Falls back to the saved file, or to the default template's file if that path is gone.
         if (data == null)
         {
-            data = PlayerLoader.LoadPlayer(File.Exists(path) ? path : DefaultPlayerInternal.FileName, this.project, false);
+            path = File.Exists(path) ? path : DefaultPlayerInternal.FileName;
+            data = PlayerLoader.LoadPlayer(path, this.project, false);
         }
 
         // The reloaded data is unmodified and now inherits from the file it came from; assigning
