@@ -39,7 +39,7 @@ public sealed class SlidesViewedTrackingData : ISlidesViewedTrackingData {
         // Percentages round up: 50% of 7 slides is ceil(3.5) = 4. A slide count is capped at the
         // total and cast to int, which truncates, so 2.9 becomes 2.
         var requiredSlides = SlidesViewedUnit switch {
-            SlidesViewedUnit.Percentage => (int)Math.Ceiling(totalSlideCount * (SlidesViewedNumber / 100d)),
+            SlidesViewedUnit.Percentage => (int)Math.Ceiling(totalSlideCount * SlidesViewedNumber / 100d),
             SlidesViewedUnit.Count => (int)Math.Min(SlidesViewedNumber, totalSlideCount),
             _ => throw new ArgumentOutOfRangeException()
         };
