@@ -301,6 +301,8 @@ public class FrameShapeRenderer : DrawingShapeRenderer, IFrameShapeRenderer
         int width = (int)Math.Ceiling(GetFrameWidthPixels(bounds));
         margins.Left = width;
         margins.Right = width;
+        margins.Top = width;
+        margins.Bottom = width;
         return margins;
     }
 
