@@ -85,7 +85,8 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
         var r = bounds.NormalizeRectangle();
         r.Width++;
         r.Height++;
-        path.AddPath(DrawingHelper.GetRoundedPath(r, 20), true);
+        using (var rounded = DrawingHelper.GetRoundedPath(r, 20))
+            path.AddPath(rounded, true);
     }
 
     private static void SetRoundedPath(bwVectorData v, RectangleF bounds, int radius = 5)
