@@ -60,7 +60,8 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
         // and a radius of 20.
         r.Width += 1;
         r.Height += 1;
-        path.AddPath(r.GetRoundedPath(20), true);
+        using (var rounded = r.GetRoundedPath(20))
+            path.AddPath(rounded, true);
     }
 
     public override void AddVectorData(VectorDataArgs e)
@@ -422,6 +423,7 @@ public sealed class RadioButtonShapeRenderer : CheckedButtonShapeRenderer
         // transformed nor stored.
         if (e.Contains(PaintState.Thumbnail))
         {
+            path.Dispose();
             return;
         }
 

@@ -70,7 +70,8 @@ namespace Zaldaren.Design.DataModel.Renderers.Shapes.Simple.Buttons
             rect.Width++;
             rect.Height++;
 
-            path.AddPath(DrawingHelper.GetRoundedPath(rect, 20), true);
+            using (var rounded = DrawingHelper.GetRoundedPath(rect, 20))
+                path.AddPath(rounded, true);
         }
 
         /// <summary>
