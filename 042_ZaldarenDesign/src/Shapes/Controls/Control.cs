@@ -309,6 +309,7 @@ public abstract class Control : SWFBase
                     textData.UseDeviceFont = false;
                     textData.VAlign = horizontalAlign;
                 }
+                data.TextData = textData;
             }
             else
             {
