@@ -166,10 +166,10 @@ namespace Zaldaren.Design.Shapes.Controls
                 rect = ImagingHelper.RotateRectangle(rect, child.Rotation);
                 if (rect.Bottom > maxY)
                     maxY = rect.Bottom;
-                // The test uses the rotated width, but the stored value is the child's unrotated
-                // Width.
-                if ((int)rect.Width > maxWidth)
-                    maxWidth = (int)child.Width;
+                // The content width is the rightmost edge of the rotated rectangles, as the
+                // height is the lowest bottom edge.
+                if ((int)rect.Right > maxWidth)
+                    maxWidth = (int)rect.Right;
             }
 
             // Example: a lowest child bottom of 300 with a margin height of 20 gives a content
