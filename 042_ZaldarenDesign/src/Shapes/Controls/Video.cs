@@ -699,7 +699,10 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
         base.ReplaceAsset(replacementAssetInfo);
 
         if (videoassetguid == replacementAssetInfo.OldAsset.Guid)
+        {
             videoassetguid = replacementAssetInfo.NewAsset.Guid;
+            _videoasset = null;
+        }
 
         if (OriginalThumbnailAssetGuid == replacementAssetInfo.OldAsset.Guid)
             OriginalThumbnailAsset = replacementAssetInfo.NewAsset;
