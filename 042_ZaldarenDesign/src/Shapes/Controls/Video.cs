@@ -2275,7 +2275,12 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     public void UpdateThumbnail()
     {
         if (Asset is { AssetType: not AssetType.Jpeg } && ThumbnailType != ThumbnailType.Custom)
+        {
+            // The copy made by the previous call is deleted before a new one is saved.
+            if (File.Exists(thumbfile))
+                File.Delete(thumbfile);
             thumbfile = Asset.SaveAssetToTempFile();
+        }
 
         if (Layer is VideoLayer videoLayer && videoLayer.ShowPosterFrame is false)
             videoLayer.UpdateBackgroundFromPlayheadTime(ProjectFile.TimelineService.CurrentTime, true);
