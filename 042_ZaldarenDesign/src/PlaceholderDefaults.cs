@@ -265,7 +265,7 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults, IHistoryData
 
                 // When the chosen style equals the inherited one, the local override is cleared
                 // instead of stored, so later changes to the base still come through.
-                if (ShouldCheckMatchingBaseProperty && BaseProperties.DefaultTextStyle.Equals(value))
+                if (ShouldCheckMatchingBaseProperty && Equals(BaseProperties.DefaultTextStyle, value))
                 {
                     ResetDefaultTextStyle();
                     return;
