@@ -483,11 +483,10 @@ internal sealed class PlaceholderDefaults : IPlaceholderDefaults, IHistoryData
         {
             if (this.defaultCapType != value)
             {
-                // No history is recorded for capitalisation changes. Because == is
-                // left-associative, a missing theme style compares null with the ALL test and can
-                // still reset.
+                // No history is recorded for capitalisation changes. All caps over an all-upper
+                // theme style resets, as a value matching the base does.
                 if (ShouldCheckMatchingBaseProperty && BaseProperties.DefaultCapitalizationType.Equals(value) ||
-                    PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.Upper == (value == CapitalizationType.AllCaps))
+                    PlaceholderThemeBaseSpanStyle?.DisplayCase == TextCase.Upper && value == CapitalizationType.AllCaps)
                 {
                     ResetDefaultCapitalizationType();
                     return;
