@@ -604,15 +604,20 @@ namespace Zaldaren.Design.Shapes
             {
                 AudioAPI.SaveAsTempFile();
                 AudioAPI.Play();
+                AudioAPI.Playing -= this.asset_Playing;
                 AudioAPI.Playing += this.asset_Playing;
+                AudioAPI.Stopped -= this.asset_Stopped;
                 AudioAPI.Stopped += this.asset_Stopped;
+                AudioAPI.OnAudioApiEvent -= AudioAPI_OnAudioApiEvent;
                 AudioAPI.OnAudioApiEvent += AudioAPI_OnAudioApiEvent;
             }
             else
             {
                 if(this.Asset is IAudioAsset asset)
                 {
+                    asset.Playing -= this.asset_Playing;
                     asset.Playing += this.asset_Playing;
+                    asset.Stopped -= this.asset_Stopped;
                     asset.Stopped += this.asset_Stopped;
                     asset.Play(this.Volume);
                 }
