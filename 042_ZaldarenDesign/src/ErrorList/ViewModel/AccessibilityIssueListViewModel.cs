@@ -1495,6 +1495,11 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                         // large project loads.
                         dispatcher.Invoke((IList<IPotentialIssue> loadedIssues) =>
                         {
+                            // A batch queued before ClearIssues cancelled this load is dropped.
+                            if (cancellationToken.IsCancellationRequested)
+                            {
+                                return;
+                            }
                             if (loadedIssues == null || loadedIssues.Count() <= 0)
                             {
                                 return;
