@@ -1439,7 +1439,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
             ShowStatus = true;
             InitializeCollectionView();
             var joinableTaskFactory = ContainerFactoryBase.Container.Resolve<JoinableTaskFactory>();
-            cancellationTokenSource = new CancellationTokenSource();
+            var tokenSource = new CancellationTokenSource();
+            cancellationTokenSource = tokenSource;
             joinableTaskFactory.RunAsync(async () =>
             {
                 try
@@ -1461,9 +1462,13 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                     // full load.
                     initialLoadComplete = true;
                     RefreshIssues();
+                    // A newer load's token source is left in place.
+                    if (cancellationTokenSource == tokenSource)
+                    {
+                        cancellationTokenSource = null;
+                    }
+                    tokenSource.Dispose();
                 });
-                cancellationTokenSource?.Dispose();
-                cancellationTokenSource = null;
                 UpdateCommandCount();
             });
         }
