@@ -197,6 +197,40 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The LMS / LRS target switched from cmi5 to xAPI sets the player parts of xAPI alone, as its
+        // panel sets them before each publish.
+        [Fact]
+        public void AnLmsTargetSwitchedFromCmi5ToXApiPublishesXApiAlone()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
+                target.LmsData.Lms = LmsType.Cmi5;
+                target.UI.UpdateParts();
+                target.LmsData.Lms = LmsType.TinCan;
+                target.UI.UpdateParts();
+
+                Assert.Equal(PlayerParts.Tincan, target.Parts & (PlayerParts.Tincan | PlayerParts.Cmi5));
+            });
+        }
+
+        // A lesson identifier left empty follows the course's name, also once the LMS settings are
+        // written and read back as the target stores them and the course is then renamed.
+        [Fact]
+        public void AnEmptyLessonIdentifierFollowsTheRenamedCourseAfterTheSettingsAreReadBack()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var story = file.Story;
+                story.ReportingName = "Fire Safety";
+                var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
+                var loaded = LmsLrsData.FromXml(story, target.LmsData.ToXml());
+                story.ReportingName = "Fire Safety Basics";
+
+                Assert.Equal("Fire Safety Basics", loaded.Lesson.Identifier);
+            });
+        }
+
         // The Web target's publish of a story with a video, on a writer of the target's settings:
         // the video's player objects as the program's video publisher makes them (set by the
         // program's module; the video file copied into the HTML5 folder), then the launch page and
