@@ -222,12 +222,13 @@ namespace Zaldaren.Tests.Design
             WithPublishTargets((file, targets, output) =>
             {
                 var story = file.Story;
-                story.ReportingName = "Fire Safety";
+                story.Title = "Fire Safety";
                 var target = targets.Targets.OfType<LmsLrsTargetContext>().Single();
                 var loaded = LmsLrsData.FromXml(story, target.LmsData.ToXml());
-                story.ReportingName = "Fire Safety Basics";
+                story.Title = "Fire Safety Basics";
 
-                Assert.Equal("Fire Safety Basics", loaded.Lesson.Identifier);
+                Assert.Contains("Fire Safety Basics", story.ReportingName);
+                Assert.Equal(story.ReportingName, loaded.Lesson.Identifier);
             });
         }
 
