@@ -299,7 +299,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
         }
 
         if (ShouldCopySourceProperty(destination.Shadow, source.Shadow,
-                spanStyle?.Shadow == TextStyleShadowStyle.None))
+                spanStyle?.Shadow == TextStyleShadowStyle.Default))
         {
             destination.Shadow = source.Shadow;
         }
