@@ -725,6 +725,7 @@ namespace Zaldaren.Design.Shapes
                 }
                 else
                 {
+                    textDirection = (TextDirection)(-1);
                     editor.TextDirection = value;
                 }
 
