@@ -781,8 +781,10 @@ namespace Zaldaren.Design.Shapes
             using (var textEditor = new TextEditor())
             {
                 textEditor.LoadRtfOrState(originalRtf);
-                // The assignment expression returns newPlainText itself, not the updated document.
-                return textEditor.Control.Document.Text = newPlainText;
+                // The new text replaces the whole selection, so it keeps the loaded formatting.
+                textEditor.Control.SelectAll();
+                textEditor.Control.Document.Selection.Text = newPlainText;
+                return textEditor.Control.Document.State;
             }
         }
 
