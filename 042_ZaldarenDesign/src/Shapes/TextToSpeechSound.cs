@@ -47,9 +47,9 @@ namespace Zaldaren.Design.Shapes
             get => TextToSpeechSoundProperties.SynthesizedText;
             set
             {
-                // The comparison ignores case, so changing only letter case neither stores the new
-                // text nor marks the shape dirty.
-                if (string.Compare(SynthesizedText, value, StringComparison.OrdinalIgnoreCase) == 0)
+                // Only identical text is not a change; a change in letter case is stored and marks
+                // the shape dirty.
+                if (string.Compare(SynthesizedText, value, StringComparison.Ordinal) == 0)
                 {
                     return;
                 }
