@@ -112,6 +112,7 @@ namespace Zaldaren.Design.DataModel.Triggers
         {
             Model.ShapeGuid = reader.GetAttributeAsGuid("ShapeGuid");
             Model.EmphasisAnimationGuid = reader.GetAttributeAsGuid("EmphasisAnimationGuid");
+            reader.Skip();
         }
 
         public void WriteXml(XmlWriter writer)
