@@ -204,7 +204,7 @@ namespace Zaldaren.Design.Publish.Player
             string folder = Path.GetDirectoryName(fileName);
             // A missing target folder is created first, because XmlTextWriter cannot create
             // directories.
-            if (folder != null && !Directory.Exists(folder))
+            if (!string.IsNullOrEmpty(folder) && !Directory.Exists(folder))
             {
                 Directory.CreateDirectory(folder);
             }
