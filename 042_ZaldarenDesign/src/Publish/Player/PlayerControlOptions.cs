@@ -115,7 +115,7 @@ namespace Zaldaren.Design.Publish.Player
 	        // Searches every group in order and returns the first plain option with this name, so
 	        // a name used in two groups always resolves to the earlier group.
 	        return OptionsGroups
-	            .SelectMany(group => group.Options)
+	            .SelectMany(group => group.Options ?? Enumerable.Empty<PlayerControlOptionItem>())
 	            .OfType<PlayerControlOption>()
 	            .FirstOrDefault(option => string.Equals(option.Name, optionName, StringComparison.Ordinal));
 	    }
