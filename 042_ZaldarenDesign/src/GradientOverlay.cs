@@ -413,14 +413,14 @@ namespace Zaldaren.Design
                     // cMid averages all four channels of c1 and c2, including alpha.
                     var cMid = Color.FromArgb((c1.A + c2.A) / 2, (c1.R + c2.R) / 2, (c1.G + c2.G) / 2, (c1.B + c2.B) / 2);
                     // typical glass (two gradient fills at the top and bottom)
-                    colors[1] = color1;
-                    pcts[1] = alpha1;
-                    locs[1] = 0;
-                    colors[0] = color2;
-                    pcts[0] = alpha2;
-                    // Stops 0 and 2 share location 127, so the color jumps there instead of
+                    colors[0] = color1;
+                    pcts[0] = alpha1;
+                    locs[0] = 0;
+                    colors[1] = color2;
+                    pcts[1] = alpha2;
+                    // Stops 1 and 2 share location 127, so the color jumps there instead of
                     // fading.
-                    locs[0] = 127;
+                    locs[1] = 127;
                     colors[2] = cMid.ToRgb();
                     pcts[2] = (int)(cMid.A / 255.0f * 100).Round();
                     locs[2] = 127;
