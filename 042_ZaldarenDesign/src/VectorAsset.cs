@@ -208,9 +208,9 @@ sealed class VectorAsset : Asset, IVectorAsset
             svg.Root.Add(g);
             svg.DocumentType?.Remove();
             svg.DescendantNodes().OfType<XComment>().Remove();
-            // The markup is JSON-encoded so quotes and line breaks stay valid inside the script
+            // The id and markup are JSON-encoded so quotes and line breaks stay valid inside the script
             // string.
-            File.WriteAllText(jsFullFileName, $"window.globalProvideSvgData('{dynamicSvgRootIdentifier}', {Newtonsoft.Json.JsonConvert.SerializeObject(svg.ToString(SaveOptions.DisableFormatting))});");
+            File.WriteAllText(jsFullFileName, $"window.globalProvideSvgData({Newtonsoft.Json.JsonConvert.SerializeObject(dynamicSvgRootIdentifier)}, {Newtonsoft.Json.JsonConvert.SerializeObject(svg.ToString(SaveOptions.DisableFormatting))});");
 
             service.AddFile(jsFullFileName);
         }
