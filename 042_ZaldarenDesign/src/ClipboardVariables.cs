@@ -68,10 +68,10 @@ public sealed class ClipboardVariables : IDisposable, IDeserializationCallback
 
         foreach (var projectProvider in projectDataProviders)
         {
-            project = projectProvider.Project ?? project;
+            var sourceProject = projectProvider.Project ?? project;
             foreach (var variableGuid in projectProvider.GetVariableGuids())
             {
-                var variable = project.Variables.Find(variableGuid);
+                var variable = sourceProject.Variables.Find(variableGuid);
                 if (variable != null && !Variables.ContainsKey(variable))
                 {
                     Variables.Add(variable, variable.Name);
