@@ -232,6 +232,31 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The run-length mask an HTML5 publish gives a picture covers each of its pixels: a row of
+        // two clear and two opaque pixels is two runs of two.
+        [Fact]
+        public void APicturesMaskCountsEveryPixelOfEachRun()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            try
+            {
+                using (var bitmap = new System.Drawing.Bitmap(4, 2))
+                {
+                    using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                    {
+                        graphics.FillRectangle(System.Drawing.Brushes.Red, 2, 0, 2, 2);
+                    }
+                    bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                }
+
+                Assert.Equal("2O2X2O2X", ImagePublisher.GetRLEMask(path));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
         // The Web target's publish of a story with a video, on a writer of the target's settings:
         // the video's player objects as the program's video publisher makes them (set by the
         // program's module; the video file copied into the HTML5 folder), then the launch page and
