@@ -176,14 +176,21 @@ namespace Zaldaren.Tests.InstallerService
                         await Task.Delay(100);
                     }
 
-                    try
+                    // The log line comes just before the loop starts, so on a busy machine the
+                    // exit can still come first and be lost: it is asked again while the process runs.
+                    do
                     {
-                        await application.ExitAsync();
+                        try
+                        {
+                            await application.ExitAsync();
+                        }
+                        catch (ConnectionLostException)
+                        {
+                            // The process may end before its answer is written.
+                            break;
+                        }
                     }
-                    catch (ConnectionLostException)
-                    {
-                        // The process may end before its answer is written.
-                    }
+                    while (!service.Process.WaitForExit(2000) && DateTime.UtcNow < deadline);
                 }
 
                 Assert.True(service.Process.WaitForExit(30000));
