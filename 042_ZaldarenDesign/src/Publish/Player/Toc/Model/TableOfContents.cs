@@ -289,7 +289,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
                         && slideToSceneGuidMap != null
                         && slideToSceneGuidMap.TryGetValue(owningTocSlideEntry.Slide.Guid, out var sceneGuidEstimateBasedOnSlideGuidMap)
                         ? sceneGuidEstimateBasedOnSlideGuidMap
-                        : (owningTocSlideEntry.Slide as IShapeContainer)?.Scene.Guid) is {} owningSceneGuid
+                        : (owningTocSlideEntry.Slide as IShapeContainer)?.Scene?.Guid) is {} owningSceneGuid
                     && entriesByReference.TryGetValue(owningSceneGuid, out var owningSceneTocEntryObj))
                 {
                     if (owningSceneTocEntryObj.Entries?.ContainsMatchingReferenceItem(owningTocSlideEntry) == false)
@@ -392,6 +392,12 @@ namespace Zaldaren.Design.Publish.Player.Toc.Model
 
         public void SyncTocToProject()
         {
+            if (this.Entries == null)
+            {
+                GetToc();
+                return;
+            }
+
             this.Entries = SyncTocToProject(GetTocOrder(), this.Entries, force: true);
         }
 
