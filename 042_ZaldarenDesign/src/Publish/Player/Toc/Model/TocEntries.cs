@@ -230,7 +230,7 @@ public sealed class TocEntries
         }
         else
         {
-            ForEach(entry => entry.Entries.RemoveEntry(toRemove));
+            ForEach(entry => entry.Entries?.RemoveEntry(toRemove));
         }
     }
 
@@ -402,7 +402,7 @@ public sealed class TocEntries
             {
                 // clone and empty nested entries list
                 var clone = (ITocEntry)((ICloneable)entry).Clone();
-                clone.Entries.Clear();
+                clone.Entries?.Clear();
                 entries.Add(clone);
             }
         }
