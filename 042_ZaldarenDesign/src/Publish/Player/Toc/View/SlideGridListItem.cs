@@ -39,7 +39,7 @@ namespace Zaldaren.Design.Publish.Player.Toc.View
         public SlideGridListItem(ISlide slide)
         {
             this.slide = slide;
-            // The handler is never detached, so the slide keeps this item alive while it lives.
+            // The handler is detached on dispose, so the slide keeps this item alive until then.
             slide.ThumbnailChanged += this.slide_ThumbnailChanged;
             glivText = new GridListItemValue(dataIDSlideText);
         }
@@ -108,8 +108,11 @@ namespace Zaldaren.Design.Publish.Player.Toc.View
                 if (this.displayimage == null || thumbnaildirty)
                 {
                     image = DisplayImage;
-                    this.GetThumbnail();
-                    thumbnaildirty = false;
+                    if (this._result == null)
+                    {
+                        thumbnaildirty = false;
+                        this.GetThumbnail();
+                    }
                 }
                 else
                 {
@@ -245,6 +248,8 @@ namespace Zaldaren.Design.Publish.Player.Toc.View
 
         protected override void DisposeManagedResources()
         {
+            if (null != slide)
+                slide.ThumbnailChanged -= this.slide_ThumbnailChanged;
             if (null != displayimage)
                 displayimage.Dispose();
         }
