@@ -68,12 +68,13 @@ public class TocTreeViewPanel : UserControl
     }
 
     /// <summary>
-    /// The border is recomputed on each visibility change; base.OnVisibleChanged is not called, so
-    /// VisibleChanged handlers are not raised.
+    /// The border is recomputed on each visibility change, before VisibleChanged handlers are
+    /// raised.
     /// </summary>
     protected override void OnVisibleChanged(EventArgs e)
     {
         UpdateBorderColor();
+        base.OnVisibleChanged(e);
     }
 
     void treeViewInstance_MouseLeave(object sender, EventArgs e)
