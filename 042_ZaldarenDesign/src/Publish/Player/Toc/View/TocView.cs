@@ -357,8 +357,8 @@ public class TocView : UserControl, IBasePlayerPropertiesTab, ITocView
         tooltip.SetToolTip(buttonDelete, Resources.DeleteHeading);
         tooltip.SetToolTip(buttonInsertFromProject,Resources.InsertFromProject );
         tooltip.SetToolTip(buttonReset, Resources.ResetFromStory);
-        tooltip.SetToolTip(buttonPromote, Resources.Demote);
-        tooltip.SetToolTip(buttonDemote, Resources.Promote);
+        tooltip.SetToolTip(buttonPromote, Resources.Promote);
+        tooltip.SetToolTip(buttonDemote, Resources.Demote);
         tooltip.SetToolTip(buttonOptions, Resources.AdditionalOptions);
     }
 
@@ -710,7 +710,7 @@ public class TocView : UserControl, IBasePlayerPropertiesTab, ITocView
 
     private async void buttonOptions_Click(object sender, EventArgs e)
     {
-        var dialog = CreateAdditionalOptionsDialogInstance();
+        using var dialog = CreateAdditionalOptionsDialogInstance();
         MenuFlow previousFlow = playerData.MenuFlow;
         DialogResult result = dialog.ShowDialog();
         if (result == DialogResult.OK)
