@@ -419,12 +419,13 @@ namespace Zaldaren.Design.Publish
             catch (Exception ex)
             {
                 ErrorReporter.SendSilentlyAsync(ex).Forget();
-                dictionary.Add("__AUTHOR_ID__", string.Empty);
-                dictionary.Add("__COURSE_ID_HASH__", string.Empty);
-                dictionary.Add("__PUBLISH_SOURCE__", string.Empty);
-                dictionary.Add("__PLAYER_VERSION__", string.Empty);
-                dictionary.Add("__PRODUCT_CHANNEL__", string.Empty);
-                dictionary.Add(TokenSuppressAnalytics, bool.TrueString.ToLowerInvariant());
+                dictionary["__AUTHOR_ID__"] = string.Empty;
+                dictionary["__COURSE_ID_HASH__"] = string.Empty;
+                dictionary["__PUBLISH_SOURCE__"] = string.Empty;
+                dictionary["__PLAYER_VERSION__"] = string.Empty;
+                dictionary["__PRODUCT_CHANNEL__"] = string.Empty;
+                dictionary[TokenSuppressAnalytics] = bool.TrueString.ToLowerInvariant();
+                dictionary["__PUBLISH_TIMESTAMP__"] = string.Empty;
             }
         }
 
