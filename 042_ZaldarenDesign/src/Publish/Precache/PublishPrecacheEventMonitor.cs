@@ -62,6 +62,12 @@ internal sealed partial class PublishPrecacheEventMonitor : IDisposable
         {
             BackgroundJobManager.AbandonProjectJobs -= OnAbandonProjectJobs;
         }
+
+        JoinableTaskFactory.Run(async () =>
+        {
+            await JoinableTaskFactory.SwitchToMainThreadAsync();
+            UntrackAll();
+        });
     }
 
     private void EnqueueEvent(IPrecacheEvent precacheEvent)
