@@ -57,8 +57,8 @@ public static class PublishExceptionClassifier
                 _ => null
             };
 
-            // May be null when the message holds no quoted text; the match keeps its quotes, e.g.
-            // 'C:\a.txt'.
+            // May be null when the message holds no quoted text; the surrounding quotes are removed,
+            // e.g. C:\a.txt.
             var path = ParsePath(ex.Message);
 
             var lockingMessage = string.Empty;
@@ -112,6 +112,6 @@ public static class PublishExceptionClassifier
         var match = Regex.Match(exceptionMessage, PathRegEx);
         return !match.Success
             ? null
-            : match.Value;
+            : match.Groups[1].Value;
     }
 }
