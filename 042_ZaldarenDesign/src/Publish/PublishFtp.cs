@@ -288,6 +288,7 @@ namespace Zaldaren.Design.Publish
 			}
 			catch (Exception ex)
 			{
+				ftp.Dispose();
 				Windows.Forms.MessageBoxEx.ShowError(ex.Message);
 				return null;
 			}
@@ -586,7 +587,7 @@ namespace Zaldaren.Design.Publish
 			// through the flag, not through the form closing.
 			if (uploading && !cancelled)
 			{
-				e.Cancel = false;
+				e.Cancel = true;
 				CheckCancel();
 			}
 		}
