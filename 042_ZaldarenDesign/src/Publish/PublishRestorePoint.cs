@@ -33,6 +33,8 @@ namespace Zaldaren.Design.Publish
                     lang => lang, 
                     lang => this.playerData.GetTitleForLanguage(lang, true)
 				);
+            } else {
+                this.localizedTitles = null;
             }
         }
 
