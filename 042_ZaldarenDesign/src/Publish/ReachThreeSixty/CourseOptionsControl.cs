@@ -110,18 +110,21 @@ namespace Zaldaren.Design.Publish.ReachThreeSixty {
                 reachData.CourseDueDate.Date = wpfDatePicker.DisplayDateStart ?? DateTime.Today;
             }
             wpfDatePicker.SelectedDate = reachData.CourseDueDate.Date;
-            // This handler is added on every Initialize call and is never removed, so calling
-            // Initialize more than once runs it more than once. A cleared selection (null) keeps
-            // the previous stored date rather than storing null.
-            wpfDatePicker.SelectedDateChanged += (_, _) => {
-                if (reachData == null) {
-                    return;
-                }
-                reachData.CourseDueDate.Date = wpfDatePicker.SelectedDate ?? reachData.CourseDueDate.Date;
-            };
+            // The handler is detached before it is attached, so calling Initialize more than once
+            // still runs it only once. A cleared selection (null) keeps the previous stored date
+            // rather than storing null.
+            wpfDatePicker.SelectedDateChanged -= WpfDatePickerOnSelectedDateChanged;
+            wpfDatePicker.SelectedDateChanged += WpfDatePickerOnSelectedDateChanged;
             datePickerHost.Visible = UiStringToDueType(comboBoxDueDateType.Text) == CourseDueType.Specific;
             datePickerHost.Enabled = reachData.CourseDueDateEnabled;
             textBoxCourseNotesForAdmin.Text = reachData.NotesForAdmin;
+        }
+
+        private void WpfDatePickerOnSelectedDateChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e) {
+            if (reachData == null) {
+                return;
+            }
+            reachData.CourseDueDate.Date = wpfDatePicker.SelectedDate ?? reachData.CourseDueDate.Date;
         }
 
         /// <summary>
@@ -305,7 +308,9 @@ namespace Zaldaren.Design.Publish.ReachThreeSixty {
             // stays Relative even when the checkbox is cleared, so a stored Relative type does not
             // by itself mean a due date is enabled.
             if (reachData.CourseDueDate.DueType is CourseDueType.Specific or CourseDueType.None) {
-                comboBoxDueDateType.Text = ReachDataDueDateAsComboBoxString(reachData.CourseDueDate.DueType, comboBoxDueDateType.Text);
+                if (reachData.CourseDueDate.DueType != CourseDueType.None) {
+                    comboBoxDueDateType.Text = ReachDataDueDateAsComboBoxString(reachData.CourseDueDate.DueType, comboBoxDueDateType.Text);
+                }
                 reachData.CourseDueDate.DueType = checkBoxCourseDueDate.Checked
                     ? UiStringToDueType(comboBoxDueDateType.Text)
                     : CourseDueType.None;
