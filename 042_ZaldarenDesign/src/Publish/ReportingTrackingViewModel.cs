@@ -209,9 +209,9 @@ using ICommand = System.Windows.Input.ICommand;
 
         public string CourseDuration
         {
-            // A zero duration is shown as an empty box. The format drops days, so 1.02:03:04
-            // displays as 02:03:04.
-            get => this.courseDuration == default ? string.Empty : courseDuration.ToString(@"hh\:mm\:ss");
+            // A zero duration is shown as an empty box. Whole days are shown only when present,
+            // as in 1.02:03:04.
+            get => this.courseDuration == default ? string.Empty : courseDuration.ToString(courseDuration.Days != 0 ? @"d\.hh\:mm\:ss" : @"hh\:mm\:ss");
             set
             {
                 // Blank input resets the duration to zero. Unparsable input keeps the previous
