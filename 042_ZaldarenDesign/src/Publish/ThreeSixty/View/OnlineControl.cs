@@ -7,6 +7,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
     internal sealed partial class OnlineControl : UserControl
     {
         private bool showingTooltip;
+        private bool localItemHandlerAttached;
         public OnlineControl()
         {
             InitializeComponent();
@@ -30,6 +31,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
 
             // Choosing a local folder clears and disables the backup check box; leaving that
             // choice enables it again.
+            if (!localItemHandlerAttached)
             radioButtonLocalItem.CheckedChanged += (_, _) =>
             {
                 if (radioButtonLocalItem.Checked)
@@ -42,6 +44,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
                     checkBoxReviewBackup.Enabled = true;
                 }
             };
+            localItemHandlerAttached = true;
 
             // Multi-language projects show a single label instead of the three options; the hidden
             // radio button still carries the choice.
@@ -73,6 +76,7 @@ namespace Zaldaren.Design.Publish.ThreeSixty.View
 
                 // A disabled check box gets no mouse events, so the parent tracks the pointer to
                 // show why the backup is unavailable.
+                MouseMove -= OnlineControlMouseMove;
                 MouseMove += OnlineControlMouseMove;
             }
         }
