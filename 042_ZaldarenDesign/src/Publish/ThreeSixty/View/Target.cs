@@ -12,6 +12,8 @@ public partial class Target : PublishMobileTarget
     private const string TargetName = "LandaraTarget";
     private const int FlashDisclaimerOffset = 40;
     private readonly SynchronizationContext? synchronizationContext;
+    private readonly int labelMobileOnlineTop;
+    private readonly int labelLanguagesOnlineLeft;
 
     public override string LegacyAudioCompressionPrefix => "a360_";
 
@@ -29,6 +31,8 @@ public partial class Target : PublishMobileTarget
     public Target(Windows.Forms.Publishing.IPublishTarget target) : base(target)
     {
         InitializeComponent();
+        labelMobileOnlineTop = labelMobile.Top + 150;
+        labelLanguagesOnlineLeft = labelLanguages.Left - 1;
 
         Name = AccessibleName = TargetName;
         labelLocation.Text = Zaldaren.Design.Properties.Resources.Publish;
@@ -84,9 +88,9 @@ public partial class Target : PublishMobileTarget
         else if (onlineTargetContext != null)
         {
             labelLocation.Show();
-            // This adds 150 on every update with an online context, so repeated updates move the
-            // mobile label further down each time.
-            labelMobile.Top += 150;
+            // The mobile label is placed 150 below its initial position on every update with an
+            // online context.
+            labelMobile.Top = labelMobileOnlineTop;
 
             onlineControl.Initialize(onlineTargetContext);
             // The online control fills the width and the height between the location label and the
@@ -119,7 +123,7 @@ public partial class Target : PublishMobileTarget
                 radioButtonSinglePackage.Parent = onlineControl;
                 radioButtonMultiplePackages.Parent = onlineControl;
                 labelLanguages.Top = 90;
-                labelLanguages.Left -= 1;
+                labelLanguages.Left = labelLanguagesOnlineLeft;
                 comboBoxLanguages.Left = labelLanguages.Left + 4;
                 comboBoxLanguages.Top = labelLanguages.Bottom;
                 comboBoxLanguages.Width = 338;
@@ -130,8 +134,8 @@ public partial class Target : PublishMobileTarget
                 labelProperties.Top = comboBoxLanguages.Bottom + 20;
                 onlineControl.Height = 240;
 
-                // Each update adds another handler; the handler only sets a value, so duplicates
-                // repeat that work without other effect.
+                // The handler is removed before it is added so that it is attached only once.
+                comboBoxLanguages.ItemCheck -= ComboBoxLanguagesItemCheck;
                 comboBoxLanguages.ItemCheck += ComboBoxLanguagesItemCheck;
 
             }
