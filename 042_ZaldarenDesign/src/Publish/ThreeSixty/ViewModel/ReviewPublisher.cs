@@ -114,6 +114,13 @@ internal sealed class ReviewPublisher
                         {
                             stackId = new Guid(stackResult.Ok.Id);
                         }
+                        else
+                        {
+                            this.logger.Error(stackResult.Error, "Failed to create stack for Review project {ReviewProjectId}", reviewProjectId);
+                            ReportError(stackResult.Error, publishArguments);
+                            publishArguments.Success = false;
+                            return null;
+                        }
                     }
                     // 2. Generate the translation files
                     var translationsOutput = Path.Combine(publishArguments.OutputFolder, "translations");
