@@ -260,9 +260,9 @@ namespace Zaldaren.Design.Publish
             get
             {
                 // A zero duration shows as an empty box. Because of that, an entered "00:00:00"
-                // reads back as blank. The hh format wraps at 24 hours, so a 1.02:00:00 duration
-                // displays as "02:00:00".
-                if (courseDuration != default(TimeSpan)) return courseDuration.ToString(@"hh\:mm\:ss");
+                // reads back as blank. A duration of a day or more keeps its day part, so a
+                // 1.02:00:00 duration displays as "1.02:00:00".
+                if (courseDuration != default(TimeSpan)) return courseDuration.ToString(courseDuration.Days > 0 ? @"d\.hh\:mm\:ss" : @"hh\:mm\:ss");
                 return string.Empty;
             }
 
