@@ -402,7 +402,7 @@ public static class RandomWordGenerator
             // Return the full updated XML document
             return doc.ToString();
         }
-        catch (Exception)
+        catch (Exception ex) when (ex is not InvalidOperationException)
         {
             // If XML parsing fails, return the original DocumentState
             return documentState;
@@ -444,7 +444,7 @@ public static class RandomWordGenerator
             // Return the updated XML
             return doc.ToString();
         }
-        catch (Exception)
+        catch (Exception ex) when (ex is not InvalidOperationException)
         {
             // If XML parsing fails, return the original captions XML
             return captionsXml;
