@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Globalization;
+
 using Zaldaren.IO;
 
 using Serilog;
@@ -45,7 +47,7 @@ public class ReachPublisher : IReachPublisher
                 ? reachData.CourseDueDate.DueType
                 : CourseDueType.None,
             DueDate = reachData.CourseDueDateEnabled && reachData.CourseDueDate.DueType == CourseDueType.Specific
-                ? reachData.CourseDueDate.Date.ToString("yyyy-MM-dd")
+                ? reachData.CourseDueDate.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)
                 : null,
             DueDays = reachData.CourseDueDateEnabled && reachData.CourseDueDate.DueType == CourseDueType.Relative
                 ? reachData.CourseDueDate.Days
@@ -177,9 +179,9 @@ public class ReachPublisher : IReachPublisher
 
                 admins.AddRange(adminProfiles.Results);
 
-                // If a page comes back empty while Total is still higher, the count never grows
-                // and the loop does not end.
-                getMoreAdmins = admins.Count < adminProfiles.Total;
+                // An empty page ends paging even if Total is still higher, since the count would
+                // never grow.
+                getMoreAdmins = adminProfiles.Results.Any() && admins.Count < adminProfiles.Total;
             }
 
             return admins;
