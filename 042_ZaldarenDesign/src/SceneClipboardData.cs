@@ -89,7 +89,7 @@ namespace Zaldaren.Design
 				var elements = new XElement(SerializationConstants.Scenes);
 				foreach (var scene in Scenes)
 				{
-					elements.Add(scene.CreateXElement(writer, name));
+					elements.Add(scene.CreateXElement(writer));
 				}
 				xelement.Add(elements);
 			}
