@@ -332,7 +332,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
                     rootStateVariableName = RestoreStateKeyBase + "_" + shape.UniqueKey + ResumeVariableName;
 
-                    if (slideObject.FindVariable(rootStateVariableName) != null)
+                    if (slideObject.FindVariable(rootStateVariableName) == null)
                     {
                         continue;
                     }
