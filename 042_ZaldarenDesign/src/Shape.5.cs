@@ -454,7 +454,7 @@ public abstract partial class Shape
         {
             if (Location.Right != value)
             {
-                UserDefinedSize = true;
+                UserDefinedLocation = true;
 
                 var loc = this.Location;
                 // The width is kept, so setting Right moves the shape rather than resizing it.
@@ -470,7 +470,7 @@ public abstract partial class Shape
         {
             if (Location.Bottom != value)
             {
-                UserDefinedSize = true;
+                UserDefinedLocation = true;
 
                 var loc = Location;
                 // The height is kept, so setting Bottom moves the shape.
