@@ -1150,7 +1150,7 @@ namespace Zaldaren.Design
                 if (this.Parent == null)
                 {
                     var shapesOnSlide = this.ShapesOnSlide;
-                    var newIndex = shapesOnSlide.Count - 1;
+                    var newIndex = this.Shapes.Count - 1;
 
                     if (value < shapesOnSlide.Count)
                     {
