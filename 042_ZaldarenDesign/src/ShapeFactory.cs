@@ -349,7 +349,7 @@ namespace Zaldaren.Design
             {
                 using (context = new Zaldaren.Design.Document.EmptyStreamingContext(false))
                 {
-                    // Continue below
+                    return Create(xelement, context);
                 }
             }
 
