@@ -478,7 +478,7 @@ namespace Zaldaren.Design.Shapes.AiAvatars
                 // The placeholder being replaced is recorded against the job. Only the first call
                 // records it, which the TrySet name implies, so later swaps still compare against
                 // the original placeholder.
-                Guid jobId = GetLanguageMedia(targetLanguage)?.GenerationJobId ?? Guid.Empty;
+                Guid jobId = GetEffectiveLanguageMedia(targetLanguage)?.GenerationJobId ?? Guid.Empty;
                 if (jobId != Guid.Empty)
                 {
                     IAsset previousPoster = GetThumbnailAssetForLanguage(targetLanguage);
