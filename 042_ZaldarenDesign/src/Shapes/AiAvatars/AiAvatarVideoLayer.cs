@@ -607,7 +607,7 @@ internal sealed class AiAvatarVideoLayer : VideoLayer, IAiAvatarHotspotHost
 
     private float GetStageScale()
     {
-        var matrix = StageContext?.Matrix;
+        using var matrix = StageContext?.Matrix;
         // Non-positive or missing scale is treated as 1, so decoration sizes never collapse to
         // zero or flip.
         return matrix is not null && matrix.GetScale() > 0f ? matrix.GetScale() : 1f;
