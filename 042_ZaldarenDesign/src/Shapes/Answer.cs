@@ -412,7 +412,7 @@ public sealed class Answer : HistoryCollectionItem, IAnswerItem, IAnswer, IChoic
         {
             using (var editor = new TextEditor())
             {
-                editor.LoadRtfOrState(Text);
+                editor.LoadRtfOrState(((ITranslationTextUnit)this).SourceDocument);
                 return editor.Control.Document.FlattenState(FlattenStateOptions.FlattenInline | FlattenStateOptions.FlattenParagraph, TextStyleFactoryProvider.Instance);
             }
         }
