@@ -212,9 +212,9 @@ public sealed class AnswerCollection : CollectionBase
         else
         {
             Remove(answer);
-            // After Remove the next item slides to index, so inserting at index puts the answer
+            // After Remove the next item slides to index, so inserting at index + 1 puts the answer
             // after it.
-            InnerList.Insert(index, answer);
+            InnerList.Insert(index + 1, answer);
         }
     }
 }
