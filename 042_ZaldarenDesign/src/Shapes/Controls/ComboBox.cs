@@ -213,9 +213,8 @@ public class ComboBox : ListControl, IComboBoxShape, IChoice
     {
         base.ReadXElement(xelement, context);
 
-        // The explicit bool cast throws if the attribute is missing, so every saved combo must
-        // carry "shuffle".
-        includeInShuffle = (bool)xelement.Attribute("shuffle");
+        // A combo saved without "shuffle" keeps the default of true.
+        includeInShuffle = (bool?)xelement.Attribute("shuffle") ?? true;
     }
       
 
