@@ -104,6 +104,10 @@ public sealed class ComboBoxSequence : ComboBox, IComboBoxSequenceShape, IChoice
                 if (this.PlayerTemplateString != this.cachedtext)
                 {
                     UpdateRtf(this.PlayerTemplateString, base.GetTextCore(text, drawingTheme));
+                    if (this.PlayerTemplateString == this.cachedtext)
+                    {
+                        text = this.EditingContextText;
+                    }
                 }
                 // The value returned is taken after any UpdateRtf call, so it already reflects the
                 // rebuilt Text.
