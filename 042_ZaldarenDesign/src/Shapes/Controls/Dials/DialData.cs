@@ -572,6 +572,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
 
             UpdateVariableReference();
             // Hooking again after a prior hook would attach the handler twice.
+            UnhookVariable();
             HookVariable();
         }
 
@@ -663,6 +664,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
         public void OnDeserializationComplete(object sender)
         {
             EnsureVariableExists();
+            UnhookVariable();
             HookVariable();
         }
 
@@ -727,7 +729,7 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
             if (varUseListForVariable.Count == 0 ||
                 (varUseListForVariable.Count == 1 && varUseListForVariable[0].RefObjectGuid == shape.Guid))
             {
-                variables.Remove(variable);
+                variables.Remove(typeVariable);
             }
         }
 
@@ -822,7 +824,9 @@ namespace Zaldaren.Design.Shapes.Controls.Dials
 
             // Re-resolves when the held variable no longer matches the stored guid; the result may
             // be null.
+            UnhookVariable();
             variable = Project?.Variables?.Find(variableGuid);
+            HookVariable();
         }
 
         private void OnValueChanged(EventArgs e)
