@@ -316,7 +316,7 @@ namespace Zaldaren.Design.Shapes.Controls
           DropDown.Height = value;
           if (value > Height)
           {
-            Location = new RectangleF(Location.Location, new SizeF(Width, value));
+            Location = new RectangleF(Location.Location, new SizeF(Width, value + 2.0f * topbottomdropdownmargins));
           }
           else
           {
