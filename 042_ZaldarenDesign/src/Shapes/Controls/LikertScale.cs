@@ -476,6 +476,11 @@ public sealed class LikertScale : Shape, ILikertScaleShape
                 min.Left = Left;
                 max.Left = (Right) - max.Width;
             }
+
+            if (height > Height)
+            {
+                Height = height;
+            }
         }
     }
 
