@@ -358,8 +358,8 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
 
     /// <summary>
     /// Alignment bounds are one pixel taller, plus 30 when the player controls are shown. The
-    /// setter takes off 1 and 31. So a 200-high shape with controls aligns as 231 tall, and setting
-    /// 231 gives back 199, not 200.
+    /// setter takes off 1 and 30. So a 200-high shape with controls aligns as 231 tall, and setting
+    /// 231 gives back 200.
     /// </summary>
     public override RectangleF LocationToAlign
     {
@@ -377,7 +377,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
             var location = value;
             location.Height--;
             if (ShowControls)
-                location.Height -= 31;
+                location.Height -= 30;
             Location = location;
         }
     }
@@ -1532,8 +1532,7 @@ public class Video : Control, IVideoShape, ISerializable, IWebObjectPreview, IAs
     {
         lock (ThumbnailLocker)
         {
-            if (value != null)
-                OriginalThumbnailAsset = Assets.CreateAsset(value);
+            OriginalThumbnailAsset = value == null ? null : Assets.CreateAsset(value);
         }
     }
 
