@@ -331,6 +331,7 @@ namespace Zaldaren.Design.Shapes.Controls
             using (var image = video.GetThumbnail())
             {
                 Image thumbnail = image?.Image;
+                Image transientThumbnail = null;
                 if (thumbnail == null)
                 {
                     thumbnail = GetScreenshotFromMovie(0);
@@ -338,8 +339,11 @@ namespace Zaldaren.Design.Shapes.Controls
                     // is transient for the display language.
                     if (video is not Video { UsesTransientPosterForDisplayLanguage: true })
                         video.SetThumbnail(thumbnail);
+                    else
+                        transientThumbnail = thumbnail;
                 }
 
+                using (transientThumbnail)
                 if (thumbnail is Bitmap bitmap)
                 {
                     frame = BitmapPrimitive.FromBitmap(bitmap);
