@@ -214,7 +214,7 @@ internal sealed class ModernVideoControlsPainter : IVideoControlsPainter
             var timer = new RectangleF(
                 (int)(playButtonRect.Right + controlMargin),
                 playButtonRect.Top,
-                volumeButton.Left - controlHorizontalPadding * 2,
+                volumeButton.Left - playBar.Left - controlHorizontalPadding * 2,
                 playButtonRect.Height);
             PaintElapsedTime(layout, timer, elapsedTimeFont, iconColor, g);
 
