@@ -149,7 +149,7 @@ public sealed class Group : Container, IGroup
     /// </summary>
     protected override void DisposeManagedResources()
     {
-        foreach (var child in GetAllChildren())
+        foreach (var child in GetAllChildren(true))
         {
             child.Rotated -= ChildShapeRotated;
         }
@@ -460,7 +460,7 @@ public sealed class Group : Container, IGroup
 
         // Undo and redo restore the children's own recorded positions, so laying them out again
         // here would overwrite those positions.
-        if (UndoManager.IsUndoingOrRedoing) return;
+        if (UndoManager != null && UndoManager.IsUndoingOrRedoing) return;
 
         if (IsLayoutSuspended) return;
 
