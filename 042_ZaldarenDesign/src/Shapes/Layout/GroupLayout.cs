@@ -47,7 +47,7 @@ internal sealed class GroupLayout : LayoutEngine
 
             // Returns true only when the bounds changed. An empty result is never applied to the
             // container.
-            return oldBounds != newBounds;
+            return !newBounds.IsEmpty && oldBounds != newBounds;
         }
 
         return false;
