@@ -2410,6 +2410,7 @@ namespace Zaldaren.Design.Shapes
             descriptionBounds = other.descriptionBounds;
             panelBounds = other.panelBounds;
             mediaPosition = other.mediaPosition;
+            mediaBounds = other.mediaBounds;
             mediaSize = other.mediaSize;
             url = other.url;
             closedCaptionsAssetGuid = other.closedCaptionsAssetGuid;
@@ -2845,6 +2846,7 @@ namespace Zaldaren.Design.Shapes
 			if (closedCaptionsAssetGuid == replacementAssetInfo.OldAsset.Guid)
 			{
 				closedCaptionsAssetGuid = replacementAssetInfo.NewAsset.Guid;
+				closedCaptionsAsset = null;
 			}
 		}
 
