@@ -1279,7 +1279,7 @@ namespace Zaldaren.Design.Shapes
                                 using (StringFormat sf = new StringFormat(StringFormat.GenericDefault) { LineAlignment = StringAlignment.Center })
                                 {
                                     var titleBounds = marker.TotalTitleBounds;
-                                    marker.TitleBox.DefaultFont.DrawString(g, Properties.Resources.ClickToAddTitle, c, titleBounds, StringFormat.GenericDefault);
+                                    marker.TitleBox.DefaultFont.DrawString(g, Properties.Resources.ClickToAddTitle, c, titleBounds, sf);
                                 }
                             }
                             else
