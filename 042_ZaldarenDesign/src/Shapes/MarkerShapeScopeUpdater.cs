@@ -129,7 +129,7 @@ internal static class MarkerShapeScopeUpdater
 
         if (currentPath.StartsWith(PlayerUtils.BuildPath("_this", string.Empty), StringComparison.Ordinal))
         {
-            return currentPath.Replace("_this", "_parent", StringComparison.Ordinal);
+            return "_parent" + currentPath.Substring("_this".Length);
         }
 
         return currentPath;
