@@ -207,7 +207,6 @@ public class MathEquation : VectorGraphic, IMathEquation
         {
             //Replace default asset, 
             Asset = Slide.Project.Assets.CreateVectorAsset(file.Path, null);
-            Markup = svgText;
             return this;
         }
     }
