@@ -174,14 +174,14 @@ public sealed class ArcMotionPath : DirectionMotionPath, IArcMotionPath
     /// <returns>location of endpoint handle.</returns>
     public override PointF GetHandleLocation(MotionPathEndpointType motionPathEndpointType)
     {
-        // Handles sit at the top corners of the unrotated bounds whatever the direction. Only
+        // Handles sit at the path's start and end points, turned with the path's rotation. Only
         // Start and End are valid.
         switch (motionPathEndpointType)
         {
             case MotionPathEndpointType.Start:
-                return Location.Location;
+                return ImagingHelper.RotatePoint(GetStartPoint(Location), ImagingHelper.CenterPt(Location), Rotation);
             case MotionPathEndpointType.End:
-                return Location.TopRight();
+                return ImagingHelper.RotatePoint(GetEndPoint(Location), ImagingHelper.CenterPt(Location), Rotation);
             default:
                 throw new NotSupportedException();
         }
