@@ -74,6 +74,7 @@ public sealed class CustomMotionPath : MotionPath, ICustomMotionPath
             // The array is rescaled in place to the 0..1 range by UpdatePathFromPoints, so the
             // caller's array is changed as well.
             pathPoints = value;
+            pointsCache = null;
             UpdatePathFromPoints(pathPoints);
             MakeDirty(true);
         }
@@ -140,6 +141,7 @@ public sealed class CustomMotionPath : MotionPath, ICustomMotionPath
         // The points cache is not copied; the copy builds its own on first use.
         pathType = other.pathType;
         pathPoints = ObjectCloner.CloneMember(other.pathPoints, copyOptions);
+        CenterPath = other.CenterPath;
     }
 
     //BeginIgnoreCoverage
@@ -278,8 +280,8 @@ public sealed class CustomMotionPath : MotionPath, ICustomMotionPath
     /// <returns>Array of transformed points</returns>
     public PointF[] GetPoints(RectangleF bounds)
     {
-        // Scale results are reused only when the bounds match exactly. A new point array does not
-        // clear the cache, so points set later may be ignored for bounds already seen.
+        // Scale results are reused only when the bounds match exactly. Setting new path points
+        // clears the cache.
         if (pointsCache is { Bounds: var cachedBounds } && cachedBounds == bounds)
         {
             return pointsCache.Points;
