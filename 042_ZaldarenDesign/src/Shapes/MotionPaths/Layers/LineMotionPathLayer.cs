@@ -62,8 +62,8 @@ internal sealed class LineMotionPathLayer : DirectionMotionPathLayer
         // restores the pixels underneath.
         gdi32.DrawXORLine(
             hdc.Hdc,
-            MotionPath.GetStartPoint(e.Bounds),
-            MotionPath.GetEndPoint(e.Bounds),
+            MotionPath.GetStartPoint(bounds),
+            MotionPath.GetEndPoint(bounds),
             6,
             gdi32.RGB(Color.Red));
     }
