@@ -60,12 +60,11 @@ namespace Zaldaren.Design.Shapes.MotionPaths
         /// <inheritdoc />
         public override PointF GetHandleLocation(MotionPathEndpointType motionPathEndpointType)
         {
-            // The handles sit at the raw corners of Location, not at the direction-dependent start
-            // and end points.
+            // The handles sit at the direction-dependent start and end points of Location.
             return motionPathEndpointType switch
             {
-                MotionPathEndpointType.Start => Location.TopLeft(),
-                MotionPathEndpointType.End => Location.BottomRight(),
+                MotionPathEndpointType.Start => GetStartPoint(Location),
+                MotionPathEndpointType.End => GetEndPoint(Location),
                 _ => throw new NotSupportedException()
             };
         }
