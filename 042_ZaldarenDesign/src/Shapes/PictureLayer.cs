@@ -573,7 +573,7 @@ public class PictureLayer : ShapeLayer
                             // containers are disposed by their using blocks.
                             if (!ReferenceEquals(disposeImage, img?.Image))
                             {
-                                if (!ReferenceEquals(disposeImage, fullimg?.Image))
+                                if (!ReferenceEquals(disposeImage, fullimg?.Image) && !ReferenceEquals(disposeImage, blendimage))
                                 {
                                     disposeImage.Dispose();
                                     disposeImage = null;
