@@ -927,6 +927,7 @@ namespace Zaldaren.Design.Shapes
             // The defaults are always replaced by a fresh object built from the element, even when
             // the element is absent.
             defaults = new PlaceholderDefaults(xelement.Element(DefaultsElementName), context);
+            defaults.BaseProperties = this;
         }
 
         protected override bool SetObjectData(SerializationEntry entry, IFormatterConverter c, StreamingContext context)
