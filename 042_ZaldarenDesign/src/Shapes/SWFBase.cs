@@ -176,7 +176,7 @@ namespace Zaldaren.Design.Shapes
         {
             get
             {
-                return layoutVersion == Slide.Layout.Version && (layout == null || layout == Slide.Layout) && scale == 1.0F;
+                return (Slide.Layout == null || layoutVersion == Slide.Layout.Version) && (layout == null || layout == Slide.Layout) && scale == 1.0F;
             }
         }
         private Bitmap cache;
