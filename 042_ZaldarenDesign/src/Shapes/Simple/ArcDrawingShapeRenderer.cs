@@ -139,7 +139,7 @@ namespace Zaldaren.Design.Shapes.Simple
             var angle = this.GetAngle(angleType);
             if (bounds.Height < 0)
             {
-                angle = ImagingHelper.RotateFlipAngle(angle, RotateFlipType.RotateNoneFlipXY);
+                angle = ImagingHelper.RotateFlipAngle(angle, RotateFlipType.RotateNoneFlipY);
             }
 
             if (bounds.Width < 0)
