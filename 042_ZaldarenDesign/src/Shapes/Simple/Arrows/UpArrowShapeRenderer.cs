@@ -74,7 +74,7 @@ public class UpArrowShapeRenderer
 		{
 			// Inverse of GetHeadWidthInPixels: drag distance from top divided by the relative
 			// dimension.
-			HeadWidth = (p.Y - r.Top) / GetRelativeDimension(Bounds);
+			HeadWidth = (p.Y - r.Top) / GetRelativeDimension(r);
 		}
 
 		if (GetState(2))
