@@ -66,8 +66,8 @@ public sealed class BlockArcShapeRenderer : ArcDrawingShapeRenderer, IBlockArcSh
         }
         set
         {
-            // The result of Constrain is discarded here, so value is stored as passed in.
-            value.Constrain(0, 0.5f);
+            // Constrain holds value within 0 to 0.5 before it is stored.
+            value = value.Constrain(0, 0.5f);
             if (radius != value)
             {
                 // Radius changes share the undo grouping held in angleTwoHistory, so a drag of
