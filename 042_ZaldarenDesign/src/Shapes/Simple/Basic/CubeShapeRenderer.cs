@@ -269,7 +269,7 @@ public sealed class CubeShapeRenderer : OffsetDrawingShapeRenderer
         var offset = GetOffset(bounds);
         // Margin = height × relative offset, rounded up. It goes on the side the depth faces
         // occupy, which switches with a flip.
-        var offsetPx = (int)Math.Abs(Math.Ceiling(bounds.Height * offset));
+        var offsetPx = (int)Math.Ceiling(Math.Abs(bounds.Height * offset));
 
         margins.SetAll(0);
 
