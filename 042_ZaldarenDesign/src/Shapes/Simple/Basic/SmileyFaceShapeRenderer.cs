@@ -140,8 +140,8 @@ public sealed class SmileyFaceShapeRenderer : OffsetDrawingShapeRenderer, ISmile
         var b = e.Bounds;
         // Shrinking by one pixel keeps the outline inside the layer area. e.Bounds is reassigned,
         // so later callers see the reduced bounds.
-        b.Width--;
-        b.Height--;
+        b.Width += b.Width < 0 ? 1 : -1;
+        b.Height += b.Height < 0 ? 1 : -1;
         e.Bounds = b;
         RectangleF r = ImagingHelper.NormalizeRectangle(e.Bounds);
         float o = GetOffset(r);
