@@ -208,6 +208,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons {
             // discarding any from construction.
             this.defaults =
                 new PlaceholderDefaults(xelement.Element("defaults"), context);
+            this.defaults.BaseProperties = this;
         }
         #endregion
 
