@@ -1120,8 +1120,8 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
             }
 
             // A deserialized or cloned appearance may have no callback, or one bound to another
-            // shape; this sets one only when it is null.
-            buttonappearance.Callback ??= new ButtonAppearanceCallback(this);
+            // shape; this always binds it to this shape.
+            buttonappearance.Callback = new ButtonAppearanceCallback(this);
 
             // The appearance is registered again because cloning and deserializing replace the
             // field instance.
