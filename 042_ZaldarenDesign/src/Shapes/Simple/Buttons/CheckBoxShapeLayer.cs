@@ -68,14 +68,14 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
             var dedge = base.GetDragEdge(x, y);
             if (dedge == DragEdge.Move)
             {
-                // Clicks in the check area and the left margin get DragEdge.None, so they do not
+                // Clicks in the check area and the margin beside it get DragEdge.None, so they do not
                 // start a move and the check can be toggled.
                 RectangleF rect = Location.NormalizeRectangle();
 
                 // Make a minimum hitbox around the checkboxes.
                 if (((ICheckBoxShape)Shape).RightToLeft)
                 {
-                    if (x > rect.Right - ((ICheckBoxShape)Shape).Margins.Left - ((ICheckBoxShape)Shape).TextMarginRight)
+                    if (x > rect.Right - ((ICheckBoxShape)Shape).Margins.Right - ((ICheckBoxShape)Shape).TextMarginRight)
                     {
                         dedge = DragEdge.None;
                     }
