@@ -191,8 +191,15 @@ public sealed class ConvertPictogramToVectorData
         if (inpath)
         {
             path!.AddLine(lastpt, point);
-            lastpt = point;
         }
+        else
+        {
+            var points = new[] { lastpt, point };
+            using var matrix = GetMatrix();
+            matrix.TransformPoints(points);
+            vectorData.DrawLine(points[0], points[1]);
+        }
+        lastpt = point;
         return true;
     }
 
