@@ -705,7 +705,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
             // together by default.
             var groupId = Shape.DefaultGroupID;
 
-            var checkBox = slide?.Shapes.Find(shape => shape is IRadioButtonShape);
+            var checkBox = slide?.Shapes.Find(shape => shape is IRadioButtonShape && !string.IsNullOrEmpty(shape.GroupId));
             if (checkBox != null && !string.IsNullOrEmpty(checkBox.GroupId))
             {
                 groupId = checkBox.GroupId;
@@ -910,7 +910,7 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
                 else
                 {
                     //otherwise return the appearance of the default state
-                    return ((IButtonAppearance)radio).ButtonAppearance;
+                    return ((IButtonAppearance)radio).PrivateButtonAppearance;
                 }
             }
 
