@@ -56,7 +56,7 @@ namespace Zaldaren.Design.Shapes.Simple.Buttons
                 {
                     // In right-to-left layout the radio and text margin are on the right, so the
                     // strip at the right edge counts as Text.
-                    if (x > r.Right - button.Margins.Left - button.TextMarginRight)
+                    if (x > r.Right - button.Margins.Right - button.TextMarginRight)
                     {
                         dragEdge = DragEdge.Text;
                     }
