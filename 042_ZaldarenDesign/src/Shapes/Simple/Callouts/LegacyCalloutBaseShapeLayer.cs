@@ -33,7 +33,7 @@ public abstract class LegacyCalloutBaseShapeLayer : DrawingShapeLayer
             result = RectangleF.Union(result, legacyRect);
         }
 
-        // Rotation is applied after the union so the tip rotates with the shape around its center.
-        return result.RotateRectangle(ActualRotation, Location.NormalizeRectangle().Center());
+        // The box is returned unrotated; BoundingBox applies the rotation.
+        return result;
     }
 }
