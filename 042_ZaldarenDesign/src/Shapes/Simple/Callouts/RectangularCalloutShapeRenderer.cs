@@ -106,7 +106,7 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
                 {
                     // Same rule on a left or right side, using height and horizontal distance.
                     var h = Math.Min(r.Height / 4f, r.Left - v.X);
-                    var bottom = Math.Max(r.Top, v.Y);
+                    var bottom = Math.Min(Math.Max(r.Top, v.Y), r.Bottom - h);
                     var top = bottom + h;
 
                     path.AddPolygon([new(r.Left, r.Top), new(r.Left, bottom), v, new(r.Left, top), new(r.Left, r.Bottom), new(r.Right, r.Bottom), new(r.Right, r.Top)]);
@@ -116,9 +116,9 @@ public class RectangularCalloutShapeRenderer : CalloutBaseShapeRenderer
             case Quadrant.WNW:
                 {
                     var h = Math.Min(r.Height / 4f, r.Left - v.X);
-                    // Here the base is anchored at the tip's height, capped at the bottom, and
-                    // grows upward.
-                    var top = Math.Min(r.Bottom, v.Y);
+                    // Here the base is anchored at the tip's height, kept between the top plus
+                    // the base and the bottom, and grows upward.
+                    var top = Math.Max(Math.Min(r.Bottom, v.Y), r.Top + h);
                     var bottom = top - h;
 
                     path.AddPolygon([new(r.Left, r.Top), new(r.Left, bottom), v, new(r.Left, top), new(r.Left, r.Bottom), new(r.Right, r.Bottom), new(r.Right, r.Top)]);
