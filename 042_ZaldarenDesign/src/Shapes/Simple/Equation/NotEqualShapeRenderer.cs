@@ -251,9 +251,9 @@ public sealed class NotEqualShapeRenderer : DrawingShapeRenderer, INotEqualShape
     private PointF GetSlashAngleCore(RectangleF bounds)
     {
         var r = bounds;
-        var width = GetSlashAngle(r) * r.Height;
-        // The tilt handle sits on the top edge, shifted from the centre by the tilt times the
-        // height.
+        var width = GetSlashAngle(r) * r.Width;
+        // The tilt handle sits on the top edge, shifted from the centre by the tilt times half the
+        // width.
         return new PointF(r.Left + r.Width / 2 - width / 2, r.Top);
     }
 
