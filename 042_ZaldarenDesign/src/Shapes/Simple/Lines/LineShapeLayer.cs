@@ -67,7 +67,7 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
                 p1 = new PointF(bounds.Right, bounds.Bottom);
                 p2 = bounds.Location;
 
-                angle1 = GetAngleFromPoint(p2, new PointF(l, t));
+                angle1 = GetAngleFromPoint(p1, new PointF(l, t));
             }
 
             var angle2 = GetAngleFromPoint(p1, p2);
@@ -76,7 +76,8 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
             // If while dragging, the new angle to the original angle is greater than 90 degrees,
             // the line points the other way, so 180 degrees are added.
 
-            if (Math.Abs(angle1.NormalizeAngle() - angle2.NormalizeAngle()) > 90)
+            var angleDiff = Math.Abs(angle1.NormalizeAngle() - angle2.NormalizeAngle());
+            if (Math.Min(angleDiff, 360f - angleDiff) > 90)
             {
                 angle2 += 180f;
             }
@@ -113,8 +114,8 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
         }
         else
         {
-            // Only r and b are written back below, so the left-top point stays fixed even when the
-            // LT handle is being dragged.
+            // The new point is written back to the dragged end, so the opposite end stays fixed
+            // whichever handle is being dragged.
             var p1 = new PointF(l, t);
             var p2 = new PointF(r, b);
 
@@ -177,8 +178,16 @@ public class LineShapeLayer(Layers layers, IShape shape) : LineBaseShapeLayer(la
                 distance * 2);
 
             var newPoint = ImagingHelper.PointFromEllipse(rect, angle);
-            r = newPoint.X;
-            b = newPoint.Y;
+            if (dragEdge == DragEdge.SizeTL)
+            {
+                l = newPoint.X;
+                t = newPoint.Y;
+            }
+            else
+            {
+                r = newPoint.X;
+                b = newPoint.Y;
+            }
         }
     }
 
