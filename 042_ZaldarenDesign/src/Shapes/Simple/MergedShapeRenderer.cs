@@ -58,8 +58,13 @@ public sealed class MergedShapeRenderer : DrawingShapeRenderer
 
     private MergedShapeRenderer(SerializationInfo info, StreamingContext context) : base(info, context)
     {
-        var pathPoints = (PointF[])info.GetValue(SerializationConstants.PathPoints, typeof(object));
-        var pathTypes = (byte[])info.GetValue(SerializationConstants.PathTypes, typeof(object));
+        PointF[] pathPoints = null;
+        byte[] pathTypes = null;
+        foreach (SerializationEntry entry in info)
+        {
+            if (entry.Name == SerializationConstants.PathPoints) pathPoints = (PointF[])entry.Value;
+            else if (entry.Name == SerializationConstants.PathTypes) pathTypes = (byte[])entry.Value;
+        }
         // Both arrays are needed to rebuild the path; if either is missing mergedPath stays null.
         if (pathPoints != null && pathTypes != null)
         {
@@ -110,6 +115,7 @@ public sealed class MergedShapeRenderer : DrawingShapeRenderer
         // place.
         if (normalizedShape.Height < 1f || normalizedShape.Width < 1f)
         {
+            path.Dispose();
             return;
         }
         FillAndOutlinePath(e, path, normalizedShape);
