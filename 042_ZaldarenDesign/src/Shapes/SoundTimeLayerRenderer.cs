@@ -126,9 +126,9 @@ namespace Zaldaren.Design.Shapes
             if (!string.IsNullOrEmpty(cultureName))
             {
                 IAudioAsset audio = sound.Asset as IAudioAsset;
-                if (audio is not null)
+                if (audio is not null && (audio.AudioProperties?.Duration ?? 0) > 0)
                     dimensions = Context.Layer.CalcLocationFromTiming(0, (int)(audio.AudioProperties.Duration * 1000.0F)).Size.ToSize();
-                else
+                else if (audio is null)
                     dimensions = Context.Layer.CalcLocationFromTiming(0, context.AudioAPI.DurationInMs).Size.ToSize();
             }
 
@@ -288,9 +288,10 @@ namespace Zaldaren.Design.Shapes
         {
             Loggers.Timeline.LogInformation("===> {TaskStatus}: Create Wave Path Task {TaskId} <====", taskcancelled ? "CANCELLED" : completed ? "COMPLETED" :"FAILED", taskid);
 
-            // Cleared before checking the outcome so the next GetWavePathData call can start a new
-            // task even after a failure or cancellation.
-            WavePathAsyncStatus = null;
+            // Cleared, when it is the current task, before checking the outcome so the next
+            // GetWavePathData call can start a new task even after a failure or cancellation.
+            if (WavePathAsyncStatus?.TaskId == taskid)
+                WavePathAsyncStatus = null;
 
             if (completed && !taskcancelled)
             {
@@ -380,11 +381,13 @@ namespace Zaldaren.Design.Shapes
             var asset = sound.Asset as IAudioAsset;
 
             var dimensions = layerSize;
-            if (cultureName is not null && asset is not null)
+            if (!string.IsNullOrEmpty(cultureName) && asset is not null)
             {
                 if ((asset.AudioProperties?.Duration ?? 0) > 0)
                     dimensions = context.Layer.CalcLocationFromTiming(0, (int)(asset.AudioProperties.Duration * 1000.0F)).Size.ToSize();
             }
+            else if (!string.IsNullOrEmpty(cultureName))
+                dimensions = context.Layer.CalcLocationFromTiming(0, context.AudioAPI.DurationInMs).Size.ToSize();
             // Recorded before the margin is taken off, because IsWaveDirty compares against the
             // undiminished size.
             cachedwavesize = dimensions;
@@ -399,9 +402,8 @@ namespace Zaldaren.Design.Shapes
 
             var wavePath = GetWavePathData(dimensions, context, asset);
 
-            if (wavePath is not null)
             {
-                using var wavePathGraphics = new GraphicsPath(wavePath.Points, wavePath.Types);
+                using var wavePathGraphics = wavePath is not null ? new GraphicsPath(wavePath.Points, wavePath.Types) : null;
                 this.SelectedWaveImage = DrawCachedWaveImage(layerSize, wavePathGraphics, asset, dimensions,true, (g, imageRect) => DrawLayer(g, imageRect, true, false));
                 this.UnSelectedWaveImage = DrawCachedWaveImage(layerSize, wavePathGraphics, asset, dimensions,false, (g, imageRect) => DrawLayer(g, imageRect, false, false));
                 this.HoverWaveImage = DrawCachedWaveImage(layerSize, wavePathGraphics, asset, dimensions,false, (g, imageRect) => DrawLayer(g, imageRect, false, true));
@@ -477,11 +479,12 @@ namespace Zaldaren.Design.Shapes
                     float translateX = waverect.Left;
                     float translateY = waverect.Top + waverect.Height / 2.0f;
 
-                    var scaleX = Math.Round((double)(scale * 100.0f / 100.0f));
+                    var scaleX = Math.Round((double)scale, 2);
                     if (scaleX != 1)
                         g.ScaleTransform(scale, 1.0f);
 
-                    scale = Convert.ToSingle(scaleX);
+                    if (scaleX == 1)
+                        scale = 1.0f;
                     // Translates the baseline to the vertical middle of the rectangle.
                     g.TranslateTransform(translateX / scale, translateY);
                     g.DrawPath(pen, wavepath);
@@ -501,6 +504,7 @@ namespace Zaldaren.Design.Shapes
         {
             base.DisposeManagedResources();
             ClearWaveImages();
+            HoverWaveImage = null;
         }
     }
 }
