@@ -756,9 +756,10 @@ namespace Zaldaren.Design.Shapes
         {
             get
             {
-                // The margins give the origin while the full width and height give the size, so
-                // the area extends past the shape by the margins.
-                return new RectangleF(TextMarginLeft, TextMarginTop, Width, Height);
+                // The margins give the origin and are taken off the width and height, so the
+                // area stays inside the shape.
+                return new RectangleF(TextMarginLeft, TextMarginTop,
+                    Width - TextMarginLeft - TextMarginRight, Height - TextMarginTop - TextMarginBottom);
             }
         }
 
