@@ -252,14 +252,14 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
             DefaultVerticalAlign = control.VerticalAlignment;
             DefaultTextDirection = control.TextDirection;
 
-            // The .Value reads throw when a paragraph property is unset; the empty catch then
-            // stops the copy, and the defaults assigned before it stay in place.
-            DefaultLineSpacingRule = control.Document.Selection.Paragraph.LineSpacingRule.Value;
-            DefaultLineSpacing = control.Document.Selection.Paragraph.LineSpacing.Value;
-            DefaultFirstLineMargin = control.Document.Selection.Paragraph.FirstLineIndent.Value;
-            DefaultLeadingMargin = control.Document.Selection.Paragraph.LeftIndent.Value;
-            DefaultSpacingBefore = control.Document.Selection.Paragraph.SpaceBefore.Value;
-            DefaultSpacingAfter = control.Document.Selection.Paragraph.SpaceAfter.Value;
+            // A paragraph property that is unset keeps its current default, and the copy goes on
+            // with the remaining properties.
+            DefaultLineSpacingRule = control.Document.Selection.Paragraph.LineSpacingRule ?? DefaultLineSpacingRule;
+            DefaultLineSpacing = control.Document.Selection.Paragraph.LineSpacing ?? DefaultLineSpacing;
+            DefaultFirstLineMargin = control.Document.Selection.Paragraph.FirstLineIndent ?? DefaultFirstLineMargin;
+            DefaultLeadingMargin = control.Document.Selection.Paragraph.LeftIndent ?? DefaultLeadingMargin;
+            DefaultSpacingBefore = control.Document.Selection.Paragraph.SpaceBefore ?? DefaultSpacingBefore;
+            DefaultSpacingAfter = control.Document.Selection.Paragraph.SpaceAfter ?? DefaultSpacingAfter;
         }
         catch (Exception)
         {
