@@ -566,6 +566,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                     metafile, metafileLowRes
                 }, Location);
                 emfs = new[] { emfdata, emfdataLowRes };
+                textOnlyEmf.Dispose();
             }
             else
             {
@@ -590,6 +591,7 @@ public abstract partial class TextBoxBase : Shape, ITextBoxBase
                         metafile, metafileLowRes
                     }, Location);
                     emfs = new[] { emfdata, emfdataLowRes };
+                    textOnlyEmf.Dispose();
                 }
             }
 
