@@ -365,7 +365,7 @@ public abstract partial class TextBoxBase
                    }
 
                    // If we should export the text as part of the color fill as well, do that now
-                   if (CanPublishFirstLevelAnimations(service))
+                   if (textData is not null && CanPublishFirstLevelAnimations(service))
                    {
                        textData.Type = TextType.ColorFill;
                    }
