@@ -310,6 +310,7 @@ namespace Zaldaren.Design.Shapes
 
             this.lastResizedDefaultFontName = other.lastResizedDefaultFontName;
             this.lastResizedDefaultFontSize = other.lastResizedDefaultFontSize;
+            this.textBounds = other.textBounds;
 
             this.issueFinder = ObjectCloner.CloneMember(other.issueFinder, copyOptions);
 
