@@ -712,6 +712,10 @@ namespace Zaldaren.Design.Shapes
                     if (value == DefaultTextDirection)
                     {
                         textDirection = (TextDirection)(-1);
+                        if (DrawAutofit == Autofit.Fit)
+                        {
+                            ResizeToFitText();
+                        }
                     }
 
                     else
