@@ -99,8 +99,8 @@ public class TextBoxBaseLayer : ShapeLayer
 	}
 
 	/// <summary>
-	/// This returns the rotation of the outermost rotated ancestor. A rotated ancestor further out
-	/// overwrites a nearer one rather than adding to it.
+	/// This returns the combined rotation of all rotated ancestors. Each rotated ancestor adds its
+	/// rotation to the total.
 	/// </summary>
 	private float Angle
 	{
@@ -113,7 +113,7 @@ public class TextBoxBaseLayer : ShapeLayer
 				{
 					if (parent.DrawRotation != 0)
 					{
-						angle = parent.DrawRotation;
+						angle += parent.DrawRotation;
 					}
 				}
 			}
@@ -400,7 +400,7 @@ public class TextBoxBaseLayer : ShapeLayer
 						}
 						else
 						{
-							if (!(data.Start != null && data.Start != lastData.Start)) // If a new start is specified then don't increment the number
+							if (!(data.Start != null && data.Start != lastDataSameLevel.Start)) // If a new start is specified then don't increment the number
 							{
 								SetNumber(data, paragraph, lastDataSameLevel.Number + 1);
 							}
@@ -417,6 +417,10 @@ public class TextBoxBaseLayer : ShapeLayer
 						{
 							SetNumber(data, paragraph, lastDataSameLevel.Number + 1);
 						}
+					}
+					else
+					{
+						SetNumber(data, paragraph, data.Start ?? 1);
 					}
 				}
 			}
@@ -1015,11 +1019,9 @@ public class TextBoxBaseLayer : ShapeLayer
 
 	protected void OnPaintAutofit(Graphics graphics, RectangleF bounds, bool hover, Autofit autofit, bool wrapText)
 	{
-		var icon = Properties.Resources.fixedsize;
-		if (autofit == Autofit.Height)
-		{
-			icon = wrapText ? Properties.Resources.expandheight : Properties.Resources.expandwidth;
-		}
+		using var icon = autofit == Autofit.Height
+			                 ? (wrapText ? Properties.Resources.expandheight : Properties.Resources.expandwidth)
+			                 : Properties.Resources.fixedsize;
 		using (var attributes = new System.Drawing.Imaging.ImageAttributes())
 		{
 			if (!hover)
