@@ -406,6 +406,7 @@ namespace Zaldaren.Design.Shapes
         public override void Delete(DeleteReason reason)
         {
             base.Delete(reason);
+            DetachDialogLayoutHandlers();
             // Closing and dropping the dialog lets a later access create a fresh one if the shape
             // comes back.
             dialog?.Close();
@@ -574,8 +575,22 @@ namespace Zaldaren.Design.Shapes
         protected override void OnRemoved(EventArgs e)
         {
             base.OnRemoved(e);
+            DetachDialogLayoutHandlers();
             dialog?.Close();
             dialog = null;
+        }
+
+        /// <summary>
+        /// Detaches the layout handlers attached in <see cref="CreateDialog"/>.
+        /// </summary>
+        private void DetachDialogLayoutHandlers()
+        {
+            SlideView.Stage.SizeChanged -= UpdateDialogLayout;
+            SlideView.Stage.Scrolled -= UpdateDialogLayout;
+            SlideView.Stage.ZoomChanged -= UpdateDialogLayout;
+            SlideView.Stage.Changed -= UpdateDialogLayout;
+            this.Moved -= ThreeDObject_Changed;
+            this.Rotated -= ThreeDObject_Changed;
         }
 
         /// <inheritdoc/>
