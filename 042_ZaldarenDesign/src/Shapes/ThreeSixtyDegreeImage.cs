@@ -1073,13 +1073,17 @@ namespace Zaldaren.Design.Shapes
         public bool IsPlaceholderAssetStale => GetHashForPlaceholderImage() != placeholderAssetHash;
 
         /// <summary>
-        /// Runs on a timer thread; invalidating the layer makes the check run again, then the timer
-        /// stops until the next resize.
+        /// Runs on a timer thread; the timer stops first, then invalidating the layer makes the check
+        /// run again, which starts the timer again if still needed.
         /// </summary>
         private void PlaceholderAssetUpdateTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
+            lock (placeholderAssetDataLock)
+            {
+                placeholderAssetUpdateTimer!.Enabled = false;
+            }
+
             Layer.Invalidate();
-            placeholderAssetUpdateTimer!.Enabled = false;
         }
 
         private DateTime? lastSizeUpdateTime;
