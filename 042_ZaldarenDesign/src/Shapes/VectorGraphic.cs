@@ -598,7 +598,7 @@ namespace Zaldaren.Design.Shapes
 
             // Each adornment flag sets its own accessibility state bit; objData must be non-null
             // to get here.
-            if (stateInfo.IsAdornment && ShapeStates.NameToAdornmentDictionary.TryGetValue(stateInfo.Name, out var accState))
+            if (objData != null && stateInfo.IsAdornment && ShapeStates.NameToAdornmentDictionary.TryGetValue(stateInfo.Name, out var accState))
             {
                 if (accState.HasFlag(ShapeStateAdornment.Checked))
                 {
