@@ -300,6 +300,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ISlideBase, ISlide
                 return;
             }
             Layout = newMaster.BlankLayout;
+            return;
         }
 
         int index = 0;
