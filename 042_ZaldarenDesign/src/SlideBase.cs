@@ -572,12 +572,8 @@ public abstract partial class SlideBase : TimeCollectionItem, ITriggerProvider, 
     {
         base.OnOwnerChanged(e);
 
-        if (Owner is not null)
-        {
-            // The cached collection is updated only when there is a new owner. After a detach,
-            // Slides still returns the previous collection.
-            slides = Owner as ISlideCollection;
-        }
+        // The cached collection follows the owner. After a detach, Slides returns null.
+        slides = Owner as ISlideCollection;
 
         // Counts are re-added only for a real attach. A Detached change does not increment them,
         // because the matching decrement already ran in OnOwnerChanging.
@@ -937,7 +933,7 @@ public abstract partial class SlideBase : TimeCollectionItem, ITriggerProvider, 
     public void NotifyTriggerChanged(IShape shape)
     {
         OnTriggerChanged(new ShapeEventArgs(new List<IShape> { shape })); 
-        Project.MakeDirty(false);
+        Project?.MakeDirty(false);
     }
 
     #endregion
