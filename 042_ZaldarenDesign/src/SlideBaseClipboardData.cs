@@ -201,7 +201,7 @@ public abstract class SlideBaseClipboardData<T> : ClipboardDataBase, ISlideBaseC
             var slidesNode = new XElement(SerializationConstants.Slides);
             foreach (var slide in Slides)
             {
-                slidesNode.Add(((IXElementCreator)slide).CreateXElement(writer, name));
+                slidesNode.Add(((IXElementCreator)slide).CreateXElement(writer, null));
             }
             element.Add(slidesNode);
         }
@@ -218,7 +218,7 @@ public abstract class SlideBaseClipboardData<T> : ClipboardDataBase, ISlideBaseC
                 var styleNode = new XElement(SerializationConstants.CustomTextStyle, new XAttribute(SerializationConstants.CustomTextStyleGuid, kv.Key));
                 foreach (var style in kv.Value)
                 {
-                    styleNode.Add(((IXElementCreator)style).CreateXElement(writer, name));
+                    styleNode.Add(((IXElementCreator)style).CreateXElement(writer, null));
                 }
                 customTSNode.Add(styleNode);
             }
