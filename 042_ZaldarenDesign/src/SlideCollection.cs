@@ -317,6 +317,10 @@ namespace Zaldaren.Design
                             }
                         }
                     }
+                    else
+                    {
+                        base.PersistList(info, context, list);
+                    }
                 }
                 else
                 {
