@@ -65,8 +65,10 @@ internal class SlideTimingProperties : TimeManagerTimingProperties
         {
             base.SetTotalDurationForLanguage(language, value);
         }
-
-        LocalizedTotalDuration[language] = value;
+        else
+        {
+            LocalizedTotalDuration[language] = value;
+        }
     }
 
     public override void ResetTimingToSourceForLanguage(Zaldaren.Translation.ILanguage language)
