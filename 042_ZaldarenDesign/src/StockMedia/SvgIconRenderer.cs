@@ -17,9 +17,10 @@ public sealed class SvgIconRenderer : ISvgRenderer
     
     public Bitmap RenderBitmap(Stream svgStream, SizeF maxSize, bool stripTextElements)
     {
-        // Path coordinates are normalised before parsing, and the normalised stream is disposed
-        // once the document is loaded.
-        using (var normalizedStream = svgPathCoordinatesNormalizer.Normalize(svgStream))
+        // Path coordinates are normalised before parsing, and the normalised stream, when it is not
+        // the caller's stream, is disposed once the document is loaded.
+        var normalizedStream = svgPathCoordinatesNormalizer.Normalize(svgStream);
+        using (normalizedStream == svgStream ? null : normalizedStream)
         {
             var svgDocument = SvgDocument.Open<SvgDocument>(normalizedStream);
 
@@ -29,7 +30,8 @@ public sealed class SvgIconRenderer : ISvgRenderer
 
     public Metafile RenderMetafile(Stream svgStream, SizeF maxSize, bool stripElementsOutsideViewbox, bool stripTextElements)
     {
-        using (var normalizedStream = svgPathCoordinatesNormalizer.Normalize(svgStream))
+        var normalizedStream = svgPathCoordinatesNormalizer.Normalize(svgStream);
+        using (normalizedStream == svgStream ? null : normalizedStream)
         {
             var svgDocument = SvgDocument.Open<SvgDocument>(normalizedStream);
 
