@@ -64,7 +64,7 @@ public sealed class SubSlides : SlideCollection<ISubSlide>, ISubSlides, Zaldaren
         }
 
         //generate a new id
-        if (value.Id == 0)
+        if (value.Id == 0 || AsReadOnly().Any(s => !ReferenceEquals(s, value) && s.Id == value.Id))
         {
             var idGenerator = new SubSlideIdGenerator();
             // The read-only list already contains the new value, and the generator skips it when
