@@ -51,9 +51,9 @@ namespace Zaldaren.Design.TabOrder
             IList<ITabOrderedObjectContainer> newLayers = newContainer.GetLayersForTabOrder();
 
             // Layers are paired by index, so the old and new slides must list layers in the same
-            // order; the loop runs over the new count and reads the old list at the same index, so
-            // the old slide needs at least as many layers.
-            for (int i = 0; i < newLayers.Count; i++)
+            // order; the loop reads both lists at the same index and stops at the end of the
+            // shorter list.
+            for (int i = 0; i < newLayers.Count && i < oldLayers.Count; i++)
             {
                 ITabOrderedObjectContainer oldLayer = oldLayers[i];
                 ITabOrderedObjectContainer newLayer = newLayers[i];
