@@ -152,8 +152,8 @@ namespace Zaldaren.Design
 
                 if (result == null)
                 {
-                    // Unlike Hyperlinks, this fallback does not null-check SlideView.
-                    var shape = BaseCommand.SlideView.InplaceEditor.Shape as IShape;
+                    // Like Hyperlinks, this fallback null-checks SlideView.
+                    var shape = BaseCommand.SlideView?.InplaceEditor.Shape as IShape;
                     if (shape == null) return null;
 
                     if (shape.Triggers != null)
@@ -174,7 +174,7 @@ namespace Zaldaren.Design
         {
             get
             {
-                return this.triggerProvider ?? BaseCommand.SlideView.InplaceEditor.Shape as ITriggerProvider;
+                return this.triggerProvider ?? BaseCommand.SlideView?.InplaceEditor.Shape as ITriggerProvider;
             }
             set
             {
