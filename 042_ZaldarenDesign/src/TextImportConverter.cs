@@ -209,7 +209,7 @@ namespace Zaldaren.Design
 
                 // The token is replaced only when its font-table entry has text before the next
                 // ';'.
-                if (indexOfSemiColon > -1 && !string.IsNullOrWhiteSpace(rtf.Substring(index + token.Length, indexOfSemiColon - index)))
+                if (indexOfSemiColon > -1 && !string.IsNullOrWhiteSpace(rtf.Substring(index + token.Length, indexOfSemiColon - index - token.Length)))
                 {
                     // Removes the token but leaves its final space, then inserts the name after a
                     // leading space.
