@@ -122,8 +122,8 @@ internal sealed class TextStyleBlockStyle : ITextStyleBlockStyle, IXSerializable
     }
 
     /// <summary>
-    /// Custom tab stops are not copied, so the copy starts with CustomTabStops null. The TextStyle
-    /// owner is not set either and stays null until it is assigned.
+    /// Custom tab stops are copied into a list of the copy's own. The TextStyle
+    /// owner is not set and stays null until it is assigned.
     /// </summary>
     public TextStyleBlockStyle(TextStyleBlockStyle other, CopyOptions copyOptions)
     {
@@ -137,6 +137,7 @@ internal sealed class TextStyleBlockStyle : ITextStyleBlockStyle, IXSerializable
         this.TrailingMargin = other.TrailingMargin;
         this.FirstLineMargin = other.FirstLineMargin;
         this.DefaultTabStop = other.DefaultTabStop;
+        this.CustomTabStops = other.CustomTabStops;
 
         this.LineSpacing = other.LineSpacing;
         this.IndentSize = other.IndentSize;
