@@ -81,7 +81,7 @@ internal class SpeechSynthesizer
             {
                 // Speech marks are requested for the same pieces in the same order as the audio,
                 // which the captions generator depends on to line timings up with each audio file.
-                string jsonSpeech = await textToSpeech.GetSpeechMarksAsync(SpeechMarkTypes.GetFlags().Select(flag => flag.StringValue()).ToArray(), engine, SpeechMarkFormat.StringValue(), piece, voiceId, CancellationToken.None).ConfigureAwait(false);
+                string jsonSpeech = await textToSpeech.GetSpeechMarksAsync(SpeechMarkTypes.GetFlags().Select(flag => flag.StringValue()).ToArray(), engine, SpeechMarkFormat.StringValue(), piece, voiceId, cancellationToken ?? CancellationToken.None).ConfigureAwait(false);
                 if (jsonSpeech == null)
                 {
                     return false;
