@@ -50,7 +50,8 @@ public static class TextSplitter
             // it, the extra one is removed from the last part so the joined pieces equal the
             // input.
             bool notDecomposable = overLongText.EndsWith(separator, StringComparison.Ordinal);
-            string[] pieces = overLongText.Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries)
+            string[] pieces = overLongText.Split(new[] { separator }, StringSplitOptions.None)
+                .SkipLast(notDecomposable ? 1 : 0)
                 .Select(t => (t + separator)).ToArray();
             if (!notDecomposable)
             {
