@@ -53,6 +53,8 @@ internal sealed class TextToSpeechDialog : MetroDialog
 
     private bool isLanguageSupported = true;
 
+    private static bool xmlRuleRemoved;
+
     private IHighlightingDefinition syntaxHighlighting;
 
     private readonly ITextToSpeechViewModel textToSpeechViewModel;
@@ -116,7 +118,7 @@ internal sealed class TextToSpeechDialog : MetroDialog
             // Stops a voice preview that may still be playing once the dialog goes away.
             textToSpeechViewModel.StopVoicePreview();
                 
-            okButton.Click -= InsertButtonClick;
+            buttonInsert.Click -= InsertButtonClick;
             textBox.TextChanged -= TextBoxTextChanged;
             buttonPreviewVoice.Click -= ButtonPreviewVoiceClick;
             comboBoxLocales.SelectedIndexChanged -= ComboBoxLocalesSelectedIndexChanged;
@@ -197,8 +199,9 @@ internal sealed class TextToSpeechDialog : MetroDialog
         syntaxHighlighting = textBox.SyntaxHighlighting;
         // Only the first rule of the main XML highlighting rule set is kept. Removing the rule
         // changes the shared definition object that this field also holds.
-        if (syntaxHighlighting.MainRuleSet.Rules.Count > 1)
+        if (!xmlRuleRemoved && syntaxHighlighting.MainRuleSet.Rules.Count > 1)
         {
+            xmlRuleRemoved = true;
             syntaxHighlighting.MainRuleSet.Rules.RemoveAt(1);
         }
 
@@ -833,7 +836,7 @@ internal sealed class TextToSpeechDialog : MetroDialog
         learnMoreImage.Location = new Point(840, 25);
 
         // toolTip
-        toolTip = new System.Windows.Forms.ToolTip();
+        toolTip = new System.Windows.Forms.ToolTip(components);
         if (Features.TextToSpeechGenerativeVoices.IsAvailable())
         {
             toolTip.SetToolTip(learnMoreImage,
