@@ -53,6 +53,6 @@ internal sealed class VoiceComboBoxItem : IVoiceComboBoxItem
     /// </summary>
     public override string ToString()
     {
-        return string.Format(Name + " " + Gender);
+        return Name + " " + Gender;
     }
 }
