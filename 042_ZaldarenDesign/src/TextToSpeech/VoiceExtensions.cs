@@ -72,7 +72,7 @@ internal static class VoiceExtensions
             "Zeina" => "زينة",
             "Hiujin" => "曉言",
             "Hala" => "هلا",
-            "Zayd" => "ايد",
+            "Zayd" => "زايد",
             "" => string.Empty,
             _ => romanizedName,
         };
