@@ -171,7 +171,7 @@ internal sealed class VoicePreviewer : DisposableBase, IVoicePreviewer
         string voiceFilePath = GetVoiceFilePath(voice);
         // A cached sample is opened directly; otherwise it is synthesized and stored first.
         return isolatedStore.FileExists(voiceFilePath)
-          ? Task.FromResult(isolatedStore.OpenFile(voiceFilePath, FileMode.Open, FileAccess.ReadWrite))
+          ? Task.FromResult(isolatedStore.OpenFile(voiceFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
           : DownloadVoicePreviewAsync(voice, cancellationToken);
     }
 
