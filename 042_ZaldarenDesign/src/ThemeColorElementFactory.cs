@@ -219,6 +219,10 @@ public sealed class ThemeColorElementFactory : IThemeColorElementFactory
                 // Folds any offset, negative or beyond one turn, into 0..21599999 before storing
                 // it. In 60000ths of a degree, -5400000 becomes 16200000 and 27000000 becomes
                 // 5400000.
+                if (hueOffset.Val is null || !hueOffset.Val.HasValue)
+                {
+                    return new HueOffset();
+                }
                 var hueOffsetValue = ((hueOffset.Val % 21600000) + 21600000) % 21600000;
                 return SetValue(new HueOffset(), hueOffsetValue);
             }
