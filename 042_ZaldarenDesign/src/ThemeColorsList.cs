@@ -13,7 +13,8 @@ public sealed class ThemeColorsList : CollectionBase
 {
     public int Add(IThemeColors colors)
     {
-        return List.Add(colors);
+        List.Add(colors);
+        return List.IndexOf(colors);
     }
 
     public void Remove(IThemeColors colors)
