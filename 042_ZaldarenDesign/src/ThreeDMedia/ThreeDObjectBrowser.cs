@@ -164,7 +164,7 @@ public sealed class ThreeDObjectBrowser : ChromiumWebBrowser, IWebBrowserControl
     public async Task LoadModelAsync(string modelUri, IThreeDObjectModelData modelData)
     {
         // A second call while a load is in progress is dropped, not queued; the flag is cleared
-        // only when the editor raises ModelLoaded.
+        // when the editor raises ModelLoaded or when the load fails.
         if (this.IsModelLoading)
         {
             return;
@@ -173,6 +173,8 @@ public sealed class ThreeDObjectBrowser : ChromiumWebBrowser, IWebBrowserControl
         this.IsModelLoading = true;
         this.IsModelLoaded = false;
 
+        try
+        {
         if (!this.IsPageLoaded)
         {
             // Wait for the page to be loaded before performing any initializations.
@@ -185,6 +187,12 @@ public sealed class ThreeDObjectBrowser : ChromiumWebBrowser, IWebBrowserControl
         // freshly prepared editor.
         await this.EditorApi.InitializeModelAsync(true).ConfigureAwait(true);
         await this.EditorApi.LoadModelAsync(modelUri, modelData).ConfigureAwait(true);
+        }
+        catch
+        {
+            this.IsModelLoading = false;
+            throw;
+        }
     }
 
     /// <summary>
@@ -366,6 +374,8 @@ public sealed class ThreeDObjectBrowser : ChromiumWebBrowser, IWebBrowserControl
 
         if (disposing)
         {
+            this.cancellationTokenSource.Cancel();
+
             // Closing the form raises DevToolsClosed through its FormClosed handler.
             this.devToolsForm?.Close();
             this.IsDevToolsOpen = false;
