@@ -146,7 +146,7 @@ public static class CommandConditions
             Requires.NoMedia => !IsMediaShowing && !IsMediaSelected,
             Requires.NoMediaOrButton => !IsMediaShowing && !IsMediaSelected && !IsSelected(MediaSelectionType.Button),
             Requires.IsMediaSelected => IsMediaSelected,
-            Requires.IsMediaOrButtonSelected => IsMarkerSelected || IsSelected(MediaSelectionType.Button),
+            Requires.IsMediaOrButtonSelected => IsMediaSelected || IsSelected(MediaSelectionType.Button),
             Requires.IsMediaShowing => IsMediaShowing,
             Requires.IsImageSelected => IsSelected(MediaSelectionType.Image),
             Requires.IsVideoSelected => IsSelected(MediaSelectionType.Video),
