@@ -289,7 +289,7 @@ internal sealed class EditorApi : IDisposable
 
         // Values are converted to strings with ToString, and a null conversion becomes an empty
         // string.
-        return result?.ToDictionary(kvp => kvp.Key, kvp => kvp.Value.ToString() ?? "");
+        return result?.ToDictionary(kvp => kvp.Key, kvp => kvp.Value?.ToString() ?? "");
     }
 
     internal async Task<IDictionary<string, string>?> GetMarkerDataAsync(string[]? markerIds = null)
