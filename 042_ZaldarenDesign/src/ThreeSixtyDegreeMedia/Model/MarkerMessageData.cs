@@ -100,16 +100,22 @@ public sealed class MarkerMessageData : ThreeSixtyDegreeMediaEditorMessageData<M
         {
             ApplyThemeFonts(panel.Title?.Style, themeFonts);
             ApplyThemeFonts(panel.Body?.Style, themeFonts);
+            ApplyThemeFonts(panel.Button?.Body?.Style, themeFonts);
 
             if (FeatureExtensions.IsAvailable(Features.Localization))
             {
                 // Variant values may be null; the helper skips a null style.
-                foreach (var variant in panel.TitleVariants)
+                foreach (var variant in panel.TitleVariants ?? new Dictionary<string, MarkerMessageDataPanelElement>())
                 {
                     ApplyThemeFonts(variant.Value?.Style, themeFonts);
                 }
 
-                foreach (var variant in panel.BodyVariants)
+                foreach (var variant in panel.BodyVariants ?? new Dictionary<string, MarkerMessageDataPanelElement>())
+                {
+                    ApplyThemeFonts(variant.Value?.Style, themeFonts);
+                }
+
+                foreach (var variant in panel.Button?.BodyVariants ?? new Dictionary<string, MarkerMessageDataSimpleTextFieldBody>())
                 {
                     ApplyThemeFonts(variant.Value?.Style, themeFonts);
                 }
@@ -123,7 +129,7 @@ public sealed class MarkerMessageData : ThreeSixtyDegreeMediaEditorMessageData<M
 
             if (FeatureExtensions.IsAvailable(Features.Localization))
             {
-                foreach (var variant in hotspotHint.BodyVariants)
+                foreach (var variant in hotspotHint.BodyVariants ?? new Dictionary<string, MarkerMessageDataSimpleTextFieldBody>())
                 {
                     ApplyThemeFonts(variant.Value?.Style, themeFonts);
                 }
@@ -137,7 +143,7 @@ public sealed class MarkerMessageData : ThreeSixtyDegreeMediaEditorMessageData<M
 
             if (FeatureExtensions.IsAvailable(Features.Localization))
             {
-                foreach (var variant in tooltip.BodyVariants)
+                foreach (var variant in tooltip.BodyVariants ?? new Dictionary<string, MarkerMessageDataSimpleTextFieldBody>())
                 {
                     ApplyThemeFonts(variant.Value?.Style, themeFonts);
                 }
