@@ -567,17 +567,20 @@ public class ThreeSixtyDegreeMediaBackingSlide : Slide, IThreeSixtyDegreeMediaBa
                 if (markerAudioAsset.HasAsset)
                 {
                     // AddAudioAsset returns null when there is no primary audio, or no variant for
-                    // the language, which makes the following audioRef.Id throw.
+                    // the language, in which case no audio media is added.
                     var audioRef = AddAudioAsset(service, slide, assetLib, markerAudioAsset);
 
-                    // the media path is based on pages in the marker
-                    panel.Media[MarkerMessageDataPanelMediaType.Audio.StringValue()] = new MarkerMessageDataPanelMedia
+                    if (audioRef is not null)
                     {
-                        Path = "_parent." + audioRef.Id,
-                        Volume = markerAudioAsset.Volume,
-                    };
+                        // the media path is based on pages in the marker
+                        panel.Media[MarkerMessageDataPanelMediaType.Audio.StringValue()] = new MarkerMessageDataPanelMedia
+                        {
+                            Path = "_parent." + audioRef.Id,
+                            Volume = markerAudioAsset.Volume,
+                        };
 
-                    assetIds.Add(audioRef.Asset);
+                        assetIds.Add(audioRef.Asset);
+                    }
                 }
             }
             else
