@@ -1575,6 +1575,9 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
             // The id is captured from the clipboard copy before the paste JSON is built, so the
             // page knows which marker to copy from.
             var originalMarkerId = marker.MarkerId;
+            // Note: we release in `HandleMarkerPlaced` when the duplicated marker is placed
+            await markerPasteSemaphore.WaitAsync();
+
             string sourceMarkerDataJson;
             lock (addMarkerBarrier)
             {
@@ -1638,6 +1641,7 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         // Only managed disposal does any work here.
         if (!disposing)
         {
+            base.Dispose(disposing);
             return;
         }
 
@@ -1685,6 +1689,8 @@ public sealed class ThreeSixtyDegreeMediaEditor : MetroScrollBarPanel, IZoomCont
         {
             image.Layer.HoverButton = ShapeButton.None;
         }
+
+        base.Dispose(disposing);
     }
 
     /// <summary>
