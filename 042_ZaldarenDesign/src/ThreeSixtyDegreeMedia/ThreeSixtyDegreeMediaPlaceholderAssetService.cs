@@ -89,11 +89,19 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia
         {
             lock (lockObj)
             {
-                // A failed render is reported silently, and its entry stays in the map until the
-                // next request for that image.
+                // A failed render is reported silently, and its entry is removed from the map so
+                // that the next request for that image is not dropped.
                 if (assetCreationTask.IsFaulted && assetCreationTask.Exception != null)
                 {
                     ErrorReporter.SendSilentlyAsync(assetCreationTask.Exception).Forget();
+                    if (!cancellationToken.IsCancellationRequested)
+                        CancelAndRemoveTask(image.Guid);
+                    return;
+                }
+
+                if (!cancellationToken.IsCancellationRequested && assetCreationTask.Result == null)
+                {
+                    CancelAndRemoveTask(image.Guid);
                     return;
                 }
 
