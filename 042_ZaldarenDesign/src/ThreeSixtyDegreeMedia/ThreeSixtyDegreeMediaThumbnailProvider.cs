@@ -32,8 +32,8 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
     private const int ImageLoadedProgressPercent = 20;
     private const int ScreenshotCaptureStartingProgressPercent = 25;
     /// <summary>
-    /// With a start of 25 and steps of 15, the reported value passes 100 after the sixth failed try
-    /// (25 + 6 × 15 = 115), so callers may see values above 100 before the last attempt.
+    /// With a start of 25 and steps of 15, the value would pass 100 after the sixth failed try
+    /// (25 + 6 × 15 = 115), so the reported value is capped at 100.
     /// </summary>
     private const int ScreenshotCaptureIncrementProgressPercent = 15;
     private const int ScreenshotAcquiredProgressPercent = 100;
@@ -185,7 +185,7 @@ internal sealed class ThreeSixtyDegreeMediaThumbnailProvider : IDisposable
 
             Loggers.ThreeSixtyDegreeMedia.LogInformation("Screenshot captured from browser was empty image on attempt {ScreenshotAttempt}/{MaxScreenshotAttempts}.", tryCounter + 1, MaxScreenshotTries);
             tryCounter++;
-            currentProgressPercent += ScreenshotCaptureIncrementProgressPercent;
+            currentProgressPercent = Math.Min(currentProgressPercent + ScreenshotCaptureIncrementProgressPercent, ScreenshotAcquiredProgressPercent);
 
             // Caps the work at 10 tries × 500 ms, about 5 seconds of delay, before giving up with
             // null.
