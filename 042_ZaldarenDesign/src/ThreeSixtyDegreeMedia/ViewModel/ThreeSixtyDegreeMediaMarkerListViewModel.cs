@@ -166,9 +166,9 @@ namespace Zaldaren.Design.ThreeSixtyDegreeMedia.ViewModel
             editor.OnPageLoaded += OnPageLoaded;
             editor.ModeChanged += OnModeChanged;
 
-            // Usually a no-op, because the matching list item already belongs to the editor's
-            // current selection.
-            SelectedMarker = FindCorrespondingListItem(editor.SelectedMarker);
+            // Assigned directly, because the setter does nothing when the item already belongs
+            // to the editor's current selection.
+            this.selectedMarker = FindCorrespondingListItem(editor.SelectedMarker);
         }
 
         public void Dispose()
