@@ -144,6 +144,7 @@ namespace Zaldaren.Design
         public ThumbnailProvider(XElement element, IXContext context)
         {
             ReadXElement(element, context);
+            size = Image?.Size ?? Size.Empty;
         }
 
         public ThumbnailProvider(ThumbnailSerializationData thumbnailSerializationData)
