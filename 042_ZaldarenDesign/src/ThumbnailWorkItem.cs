@@ -265,7 +265,7 @@ namespace Zaldaren.Design
         /// <inheritdoc />
         public override string ToString()
         {
-            return $"{method.Method.Name}({string.Join(", ", args?.Select(arg => arg.ToString()) ?? Array.Empty<string>())}) = {MethodReturnedValue?.ToString()}";
+            return $"{method.Method.Name}({string.Join(", ", args?.Select(arg => arg?.ToString()) ?? Array.Empty<string>())}) = {MethodReturnedValue?.ToString()}";
         }
     }
 }
