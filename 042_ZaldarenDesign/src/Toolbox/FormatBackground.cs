@@ -26,6 +26,7 @@ namespace Zaldaren.Design.Toolbox
         static FormatBackground dialog;
         static IDisposable presentAsSub;
         static TabDialog tabdialog;
+        static Control visibleOwner;
         MetroButton buttonReset;
 
         public static void Show(ToolType tool)
@@ -43,8 +44,9 @@ namespace Zaldaren.Design.Toolbox
             FormatShape.Close();
 
             Appearances = FormatterContext.SlideAppearances;
-            // Show can run again after the dialog was hidden, so this handler is added on each
-            // call; it is removed in the Closing handler.
+            // Show can run again after the dialog was hidden, so any earlier subscription is
+            // removed before adding; it is also removed in the Closing handler.
+            FormatterContext.UpdateContext -= FormatterContext_UpdateContext;
             FormatterContext.UpdateContext += FormatterContext_UpdateContext;
 
             var owner = ZaldarenApplication.MainForm;
@@ -72,9 +74,9 @@ namespace Zaldaren.Design.Toolbox
                 Control theParent = buttonOk.Parent;
 
                 MetroButton buttonApplyToAll = new MetroButton();
-                Point theButtonApplyToAllPoint = new Point(buttonCancel.Right, theTopOfButtonRowY);
-                // Apply-to-all is right-aligned to the cancel button's right edge, taking the slot
-                // the Cancel button's right edge marks.
+                Point theButtonApplyToAllPoint = new Point(buttonCancel.Left - 11, theTopOfButtonRowY);
+                // Apply-to-all is right-aligned 11 pixels left of the cancel button, sitting
+                // beside it.
                 LayoutAndSetupButton(buttonApplyToAll, Properties.Resources.AndApplyToAll, buttonApplyToAll_Click, 107, theButtonHeight, theButtonApplyToAllPoint,
                                      true);
                 theParent.Controls.Add(buttonApplyToAll);
@@ -94,11 +96,14 @@ namespace Zaldaren.Design.Toolbox
                 tabdialog.Show();
             }
 
+            if (visibleOwner != null)
+                visibleOwner.VisibleChanged -= owner_VisibleChanged;
+            visibleOwner = owner;
             owner.VisibleChanged += owner_VisibleChanged;
             tabdialog.BringToFront();
 
-            // A new subscription is made on every Show, replacing the previous reference without
-            // disposing it.
+            // A new subscription is made on every Show, disposing the previous one first.
+            presentAsSub?.Dispose();
             presentAsSub = ApplicationDispatcher.Messages.Observe<SubSlidePropertiesMessages.PresentAsChanged>().Subscribe(message =>
             {                
                     //  update
