@@ -103,6 +103,10 @@ namespace Zaldaren.Design.Toolbox
                 user32.MessageBeep(0x00000040);
                 return;
             }
+            else if (keyInput == negativeSign)
+            {
+                // Negative sign is OK
+            }
             else if (e.KeyChar == 8)
             {
                 // Backspace
