@@ -296,7 +296,7 @@ namespace Zaldaren.Design.Toolbox
                         {
                             // Each appearance is added to the undo group before it is changed, so
                             // undo can restore it.
-                            foreColorHistory.Add(effect);
+                            foreColorHistory?.Add(effect);
                             ISolid fill = effect.SolidFill;
                             // The new fore color takes its alpha from the appearance's solid fill
                             // color, not from the picked color.
@@ -347,7 +347,7 @@ namespace Zaldaren.Design.Toolbox
                     {
                         foreach (IAppearance effect in appearances)
                         {
-                            backColorHistory.Add(effect);
+                            backColorHistory?.Add(effect);
                             ISolid fill = effect.SolidFill;
                             // As with the fore color, the alpha comes from the solid fill.
                             effect.PatternFill.BackColor = ThemeColor.FromColor(value, fill.Color.A);
@@ -398,7 +398,7 @@ namespace Zaldaren.Design.Toolbox
                     {
                         foreach (IAppearance effect in appearances)
                         {
-                            patternTypeHistory.Add(effect);
+                            patternTypeHistory?.Add(effect);
                             effect.PatternFill.PatternType = value;
                         }
                     }
