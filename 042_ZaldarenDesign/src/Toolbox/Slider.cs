@@ -78,7 +78,7 @@ namespace Zaldaren.Design.Toolbox
             resources.ApplyResources(this.numericUpDown, "numericUpDown");
             this.numericUpDown.AlwaysShowDecimals = false;
             this.numericUpDown.BackColor = System.Drawing.Color.White;
-            this.numericUpDown.DecimalPlaces = 0;
+            this.numericUpDown.DecimalPlaces = 2;
             this.numericUpDown.Increment = 1D;
             this.numericUpDown.Indeterminate = false;
             this.numericUpDown.Maximum = 100D;
@@ -268,7 +268,7 @@ namespace Zaldaren.Design.Toolbox
                 {
                     // The cast truncates, so 2.7 puts the track at 2. The track's own handler
                     // returns because updating is set.
-                    this.trackBar.Value = (int)numericUpDown.Value;
+                    this.trackBar.Value = Math.Max(this.trackBar.Minimum, (int)numericUpDown.Value);
                     // A user edit always clears the indeterminate state.
                     Indeterminate = false;
                     DoValueChanged();
