@@ -203,7 +203,7 @@ namespace Zaldaren.Design.Toolbox
                     {
                         // Added before the change, so the undo group sees the state from before
                         // it.
-                        this.undoGroup.Add(appearance);
+                        this.undoGroup?.Add(appearance);
                         var solid = (effecttype == EffectType.Fill ? appearance.SolidFill : appearance.SolidLine)!;
                         // Replaces only the colour; each appearance keeps its own alpha.
                         solid.Color = ThemeColor.FromColor(value, solid.Color.A);
@@ -228,7 +228,7 @@ namespace Zaldaren.Design.Toolbox
                     using var undoGroup = this.undoGroup = BeginOrAppendToUndoGrouping(this.undoGroup, TransactionName);
                     foreach (var appearance in appearances)
                     {
-                        this.undoGroup.Add(appearance);
+                        this.undoGroup?.Add(appearance);
                         ISolid solid = (effecttype == EffectType.Fill) ? appearance.SolidFill : appearance.SolidLine!;
                         var color = solid.Color;
                         // This is the inverse of the getter. For example, 25 gives an alpha of
