@@ -1378,12 +1378,12 @@ namespace Zaldaren.Design.Toolbox
                         group.Add(appearance);
                         appearance.PictureFill.Asset = asset;
                     }
-                    // Runs inside the open undo group. Changing Checked raises
+                    // Runs inside the open undo group. Changing CheckState raises
                     // checkBoxTile_CheckStateChanged, which goes through the Tile setter, so the
                     // tile state is applied together with the new asset. File and clipboard
                     // textures pass false, which switches to stretch mode; gallery textures pass
                     // true.
-                    checkBoxTile.Checked = tile;
+                    checkBoxTile.CheckState = tile ? CheckState.Checked : CheckState.Unchecked;
                 }
             }
         }
