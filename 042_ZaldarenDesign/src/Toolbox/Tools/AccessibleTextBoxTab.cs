@@ -187,7 +187,10 @@ public sealed class AccessibleTextBoxTab : ToolTab
             .ObserveOn(DispatcherScheduler.Current)
             .Subscribe(_ =>
             {
-                UpdateAutofit(lastAutofitSectionEnabled);
+                if (shapes != null)
+                {
+                    SetShapes(shapes);
+                }
             });
     }
 
@@ -664,8 +667,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
         // which autofit controls are shown.
         if (shapes == null || project == null || shapes.Any(s => s.Project == null)) { return; }
 
-        // The value is kept so a display language change can redraw the section with the same
-        // enabled state.
+        // The value is kept as the enabled state the section was last drawn with.
         lastAutofitSectionEnabled = autofitSectionEnabled;
         updating ++;
 
@@ -1004,7 +1006,7 @@ public sealed class AccessibleTextBoxTab : ToolTab
             {
                 foreach (var shape in shapes)
                 {
-                    undoGroup.Add(shape);
+                    undoGroup?.Add(shape);
                     // Margins are stored as whole numbers; a fractional value such as 10.7 is
                     // truncated to 10.
                     assign(shape, (int)value);
