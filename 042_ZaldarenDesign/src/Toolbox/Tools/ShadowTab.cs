@@ -233,9 +233,10 @@ namespace Zaldaren.Design.Toolbox.Tools
         /// </summary>
         IUndoGroup BeginOrAppendToUndoGrouping(IUndoGroup appendToUndoGroup, string actionName)
         {
-            // Returns null when the tab is not hosted in a TabDialog; the slider setters then call
-            // Add on that null group.
-            return (ParentForm as Windows.Forms.TabDialog)?.BeginOrAppendToUndoGrouping(UndoManager, appendToUndoGroup, actionName);
+            // When the tab is not hosted in a TabDialog, a new grouping is started on the
+            // UndoManager directly.
+            return (ParentForm as Windows.Forms.TabDialog)?.BeginOrAppendToUndoGrouping(UndoManager, appendToUndoGroup, actionName)
+                ?? UndoManager.BeginUndoGrouping(actionName);
         }
 
         private void ResetHistory()
