@@ -465,9 +465,12 @@ public static class ActionInfo
                 return string.Empty;
             case Action.SetFocus:
                 return string.Empty;
+            case Action.PrintSlide:
+                return string.Empty;
+            case Action.SendXApiStatement:
+                return string.Empty;
             default:
-                // PrintSlide and SendXApiStatement have no case here, so asking for their label
-                // throws.
+                // Any Action without a case here throws when its label is requested.
                 throw new ArgumentOutOfRangeException(nameof(action));
         }
     }
