@@ -21,7 +21,9 @@ public class TiltAndGrowPublishProvider : EmphasisPublishProvider
     {
         // The constant names are literals. They must match the names passed to TiltAndGrow below,
         // or the script references undefined constants.
-        var tiltAmount = reverse ? 0f : TiltPublishProvider.GetTiltAmount(this.animation.EmphasisAmount);
+        var tiltAmount = reverse || this.animation.EmphasisAmount == EmphasisAmount.Restore
+            ? 0f
+            : TiltPublishProvider.GetTiltAmount(this.animation.EmphasisAmount);
         var growAmount = GetGrowAmount(this.animation.EmphasisAmount, reverse);
 
         yield return new JavascriptConstAssignment("tiltAmount", tiltAmount);
