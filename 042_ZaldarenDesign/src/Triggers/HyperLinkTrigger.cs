@@ -83,8 +83,8 @@ namespace Zaldaren.Design.Triggers
         }
 
         /// <summary>
-        /// Only the first hyperlink bound to this trigger is unlinked, from both the editor
-        /// document and the text box. The loop stops right after changing the document's hyperlink
+        /// Every hyperlink bound to this trigger is unlinked, from both the editor
+        /// document and the text box. The loop runs over a copy of the document's hyperlink
         /// list.
         /// </summary>
         public override void BeforeDeleteTrigger()
@@ -98,7 +98,7 @@ namespace Zaldaren.Design.Triggers
             {
                 te.LoadRtfOrState(textBox.EditText);
 
-                foreach (Zaldaren.Model.Text.IHyperlink document in te.Control.Document.Hyperlinks.Hyperlinks)
+                foreach (Zaldaren.Model.Text.IHyperlink document in te.Control.Document.Hyperlinks.Hyperlinks.ToList())
                 {
                     ITextHyperlink hyperlink = textBox.Hyperlinks[document.Id];
                     
@@ -109,7 +109,6 @@ namespace Zaldaren.Design.Triggers
                         textBox.Hyperlinks.Remove(document.Id);
                         // sync text
                         textBox.Text = te.Control.Document.State;
-                        break;
                     }
                 }
             }
