@@ -43,8 +43,8 @@ internal sealed class TargetTimeData : ITargetTimeData, IEquatable<ITargetTimeDa
 		public static readonly int    CuePoint          = -1;
 		public static readonly bool   VariableReference = false;
 		/// <summary>
-		/// NaN is never equal to itself, so two instances both holding the default RelativeTime
-		/// fail the == test in Equals.
+		/// NaN is never equal to itself under ==, so Equals compares RelativeTime with
+		/// double.Equals, which treats two NaN values as equal.
 		/// </summary>
 		public static readonly double RelativeTime      = double.NaN;
 		public static readonly bool   ModifyPlaybackState = false;
@@ -200,7 +200,7 @@ internal sealed class TargetTimeData : ITargetTimeData, IEquatable<ITargetTimeDa
 		       CuePoint == other.CuePoint &&
 		       UseVariableReference == other.UseVariableReference &&
 		       UseRelativeTime == other.UseRelativeTime &&
-		       RelativeTime == other.RelativeTime &&
+		       RelativeTime.Equals( other.RelativeTime ) &&
 		       ModifyPlaybackState == other.ModifyPlaybackState &&
 		       PlaybackState == other.PlaybackState;
 	}
