@@ -1036,7 +1036,7 @@ namespace Zaldaren.Design.Triggers
                     break;
 
                 case Action.changeShapeState:
-                    triggerData.PauseTimelineGuid = guid;
+                    triggerData.SetShapeStateGuid = guid;
                     break;
 
                 case Action.Move:
