@@ -460,6 +460,7 @@ public sealed class CheckBoxShapeRenderer : CheckedButtonShapeRenderer
         // called.
         if (e.Contains(PaintState.NoAppearance))
         {
+            path.Dispose();
             return;
         }
 
