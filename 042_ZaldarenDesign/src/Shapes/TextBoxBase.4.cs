@@ -464,7 +464,7 @@ namespace Zaldaren.Design.Shapes
                     var titlePh = slide.RootSlide.MasterSlide?.GetPlaceholder(PlaceholderType.TitleOnly);
                     if (titlePh != null && ShouldUsePlaceholderFontName(titlePh))
 
-                        return ThemeFonts.MapPlaceholderToFontName(titlePh.DefaultFontName);
+                        return (ThemeFonts ?? ProjectProvider.CurrentThemeFonts).MapPlaceholderToFontName(titlePh.DefaultFontName);
                 }
 
                 // The shape's own theme fonts are preferred. The current project's theme fonts are
@@ -624,8 +624,8 @@ namespace Zaldaren.Design.Shapes
                     if (ph != null)
                     {
                         // Text and subtitle placeholders take their font from the master's
-                        // placeholder of the same type. In that case ThemeFonts must not be null.
-                        return this.ThemeFonts.MapPlaceholderToFontName(ph.DefaultFontName);
+                        // placeholder of the same type, mapped with the shape's or the project's theme fonts.
+                        return (this.ThemeFonts ?? ProjectProvider.CurrentThemeFonts).MapPlaceholderToFontName(ph.DefaultFontName);
                     }
 
                 }
