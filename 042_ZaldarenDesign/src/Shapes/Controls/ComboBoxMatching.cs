@@ -92,6 +92,7 @@ public sealed class ComboBoxMatching : ComboBox, IComboBoxMatchingShape, IGeneri
         if (pt != cachedtext)
         {
             UpdateRtf(pt, base.GetTextCore(text, drawingTheme));
+            if (pt == cachedtext) text = EditingContextText;
         }
 
         return base.GetTextCore(text, drawingTheme);
