@@ -828,8 +828,9 @@ public class RadioButtonShape : CheckedButtonBase, IRadioButtonShape, IButtonApp
         {
             buttonappearance = AppearanceCreator.Create(new ButtonAppearanceCallback(this));
         }
-        // Keeps an existing callback and only supplies one when it is missing.
-        buttonappearance.Callback ??= new ButtonAppearanceCallback(this);
+        // A cloned or deserialized appearance may keep a callback bound to another shape, so it
+        // is always bound to this shape.
+        buttonappearance.Callback = new ButtonAppearanceCallback(this);
 
         // The appearance is registered again after cloning or deserialization.
         InternalAppearance.AddChildAppearance(RadioButtonKeyName, buttonappearance);
