@@ -95,6 +95,7 @@ namespace Zaldaren.Design.Shapes.Simple.Lines
 			// Replaces the defaults with the ones read from the defaults child element, passing
 			// the same context.
 			defaults = new PlaceholderDefaults(xelement.Element((XName)"defaults"), context);
+			defaults.BaseProperties = this;
 		}
 
 		#region IPlaceholder Members

@@ -256,6 +256,7 @@ public sealed class RoundedRectanglePlaceholder :
         base.ReadXElement(xelement, context);
         // The defaults are rebuilt after the base read, replacing any earlier instance.
         defaults = new PlaceholderDefaults(xelement.Element("defaults"), context);
+        defaults.BaseProperties = this;
     }
 
     public override void GetObjectData(
