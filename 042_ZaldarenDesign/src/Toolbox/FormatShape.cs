@@ -24,6 +24,7 @@ namespace Zaldaren.Design.Toolbox
     {
         static FormatShape dialog;
         static TabDialog tabdialog;
+        static Form visibleOwner;
         static IShape lastshape;
         static IReadOnlyList<IAppearance> appearances;
 
@@ -139,8 +140,9 @@ namespace Zaldaren.Design.Toolbox
 
             Appearances = FormatterContext.Appearances;
 
-            // This runs on every Show, so showing the dialog again adds the handler again and each
-            // update then runs once per earlier Show.
+            // Show can run again after the dialog was hidden, so any earlier subscription is
+            // removed before adding; it is also removed in the Closing handler.
+            FormatterContext.UpdateContext -= FormatterContext_UpdateContext;
             FormatterContext.UpdateContext += FormatterContext_UpdateContext;
             Form owner = ZaldarenApplication.MainForm;
 
@@ -185,8 +187,11 @@ namespace Zaldaren.Design.Toolbox
                 tabdialog.SetTitle(text);
             }
 
-            // Like the handler above, this is added on every Show; hiding or showing the owner
-            // hides the dialog.
+            // Hiding or showing the owner hides the dialog. The handler is moved off the previous
+            // owner first, so it is never added twice.
+            if (visibleOwner != null)
+                visibleOwner.VisibleChanged -= owner_VisibleChanged;
+            visibleOwner = owner;
             owner.VisibleChanged += owner_VisibleChanged;
             tabdialog.BringToFront();
             tabdialog.Focus();
