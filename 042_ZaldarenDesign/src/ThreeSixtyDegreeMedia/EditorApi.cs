@@ -304,7 +304,7 @@ internal sealed class EditorApi : IDisposable
                     JsonConvert.SerializeObject(markerIds))
                 .ConfigureAwait(true);
 
-        return result?.ToDictionary(kvp => kvp.Key, kvp => kvp.Value.ToString() ?? "");
+        return result?.ToDictionary(kvp => kvp.Key, kvp => kvp.Value?.ToString() ?? "");
     }
 
     internal async Task SendEditorMessageAsync(EditorMessages message)
