@@ -12,7 +12,8 @@ public sealed class ThemeFontsList : CollectionBase
 {
     public int Add(IThemeFonts fonts)
     {
-        return List.Add(fonts);
+        List.Add(fonts);
+        return List.IndexOf(fonts);
     }
 
     public void Remove(IThemeFonts fonts)
@@ -21,8 +22,7 @@ public sealed class ThemeFontsList : CollectionBase
     }
 
     /// <summary>
-    /// Every insert re-sorts the whole list, so the index returned by Add may no longer point at
-    /// the added item.
+    /// Every insert re-sorts the whole list, so Add looks the added item up again for its index.
     /// </summary>
     protected override void OnInsertComplete(int index, object value)
     {
