@@ -230,9 +230,8 @@ namespace Zaldaren.Design
                             IShape defShape = ((IShapeStateInfo)state).ShapeOnState;
                             if (defShape != null && defShape != this)
                             {
-                                // Only state shapes that follow the default size, or are the
-                                // default shape, are rescaled. Any other sizing on a state is left
-                                // as it is.
+                                // Only state shapes that were sized by the user, or that are the
+                                // default shape, are rescaled. Other states keep their own size.
                                 if (defShape.UserDefinedSize || defShape.IsDefaultShape)
                                 {
                                     // The factor is this shape's new size over the size it had
