@@ -378,6 +378,30 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A rectangular callout whose tip lies left of its box and past the bottom or the top
+        // edge: the outline runs round the box and out to the tip, and no further.
+        [Fact]
+        public void ARectangularCalloutsTailLeftOfTheBoxStaysOnTheBoxSide()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                file.Story.SetDefaultShapeAppearance("CalloutSpecial", new Zaldaren.Design.Appearance());
+                var callout = ShapeFactory.Create<Zaldaren.Design.Shapes.Simple.Callouts.RectangularCalloutShape>(slide);
+                var renderer = (Zaldaren.Design.Shapes.Simple.Callouts.RectangularCalloutShapeRenderer)callout.Renderer;
+                var box = new RectangleF(0, 0, 100, 50);
+
+                foreach (var (tip, outline) in new[] { (new PointF(-1, 1.5f), RectangleF.FromLTRB(-100, 0, 100, 75)), (new PointF(-1, -0.5f), RectangleF.FromLTRB(-100, -25, 100, 50)) })
+                {
+                    renderer.Vertex = tip;
+                    using (var path = new System.Drawing.Drawing2D.GraphicsPath())
+                    {
+                        renderer.AddToPath(path, box);
+                        Assert.Equal(outline, path.GetBounds());
+                    }
+                }
+            });
+        }
+
         // A slide written as the story writes a slide's element and read back as the story (and a
         // slide paste) makes a slide from one: by the element's name, through the class factory.
         private static ISlide WrittenAndReadBack(ISlide slide)
