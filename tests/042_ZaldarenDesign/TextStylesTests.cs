@@ -74,5 +74,17 @@ namespace Zaldaren.Tests.Design
             Assert.Same(second, factory.GetTextStyle(new TextStyleRef(second.UniqueKey)));
             Assert.True(styles.HasCustomStyles());
         }
+
+        [Fact]
+        public void ACopiedStyleKeepsItsCustomTabStops()
+        {
+            var style = new TextStyle("Tabs", TextStyleLevel.P);
+            // As reading a stored style with custom tab stops sets them.
+            style.BlockStyle.CustomTabStops = new[] { 36f, 72f };
+
+            var copy = (TextStyle)style.Clone();
+
+            Assert.Equal(new[] { 36f, 72f }, copy.BlockStyle.CustomTabStops);
+        }
     }
 }
