@@ -115,6 +115,15 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The trigger wizard labels the chosen action's settings with its UI label
+        // (triggerwizard.4.cs): Print slide and Send xAPI statement have none to show.
+        [Fact]
+        public void PrintSlideAndSendXApiStatementHaveAnEmptySettingsLabel()
+        {
+            Assert.Equal(string.Empty, new TriggerAction(Action.PrintSlide).UiLabelTitle);
+            Assert.Equal(string.Empty, new TriggerAction(Action.SendXApiStatement).UiLabelTitle);
+        }
+
         private void WithStory(Action<StoryFile, ISlide> test)
         {
             var saved = ContainerFactoryBase.Container;
