@@ -2952,15 +2952,20 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
         /// </summary>
         public string ProjectTempFolder { get; set; }
 
-        private void ShowProgress()
+        /// <summary>
+        /// The worker starts once the progress form is shown, so its calls to the form always find
+        /// it shown and go through Invoke; without a form it starts at once.
+        /// </summary>
+        private void ShowProgress(Thread worker)
         {
             if (progressform == null)
             {
+                worker.Start();
                 return;
             }
             if (this.progressform.InvokeRequired)
             {
-                this.progressform.Invoke(new UpdateProgressDelegateNoParams(this.ShowProgress));
+                this.progressform.Invoke(new Action(() => this.ShowProgress(worker)));
             }
             else
             {
@@ -2972,6 +2977,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
                     owner = null;
                 }
                 progressform.StartPosition = owner == null ? FormStartPosition.CenterScreen : FormStartPosition.CenterParent;
+                progressform.Shown += (sender, e) => worker.Start();
                 // Blocks until CloseProgress closes the form, which is why every public operation
                 // below returns only after the work finishes.
                 progressform.ShowDialog(owner);
@@ -3448,9 +3454,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             // form.
             Thread thread = new Thread(this.StartMultiImportCheckFiles);
             thread.Priority = ThreadPriority.Normal;
-            thread.Start();
-
-            this.ShowProgress();
+            this.ShowProgress(thread);
         }
 
         public void StartMultiImportCheckFiles()
@@ -3769,8 +3773,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.ExportSlidesAndCloseProgress);
             thread.Priority = ThreadPriority.Highest;
-            thread.Start();
-            this.ShowProgress();
+            this.ShowProgress(thread);
         }
 
         /// <summary>
@@ -3786,8 +3789,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.ExportAndCloseProgress);
             thread.Priority = ThreadPriority.Highest;
-            thread.Start();
-            this.ShowProgress();
+            this.ShowProgress(thread);
         }
 
         public string SaveFile(string filePath)
@@ -3797,8 +3799,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.SaveFileAndCloseProgress);
             thread.Priority = ThreadPriority.Highest;
-            thread.Start();
-            this.ShowProgress();
+            this.ShowProgress(thread);
             // Returns after ShowProgress closes, so filename may have been set by the worker.
             return filename;
         }
@@ -3810,8 +3811,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.OpenFile);
             thread.Priority = ThreadPriority.Highest;
-            thread.Start();
-            this.ShowProgress();
+            this.ShowProgress(thread);
             // loadsuccess is read after the modal progress form closes, once the worker has set
             // it.
             return loadsuccess;
@@ -3839,8 +3839,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.InsertFile);
             thread.Priority = ThreadPriority.Highest;
-            thread.Start();
-            this.ShowProgress();
+            this.ShowProgress(thread);
             return loadsuccess;
         }
 
@@ -3864,8 +3863,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             editor.Progress += new Zaldaren.ComponentModel.ProgressEventHandler(editor_Progress);
             Thread thread = new Thread(this.AppendFile);
             thread.Priority = ThreadPriority.Highest;
-            thread.Start();
-            this.ShowProgress();
+            this.ShowProgress(thread);
             return loadsuccess;
         }
 
