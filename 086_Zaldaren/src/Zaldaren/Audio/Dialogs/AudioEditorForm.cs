@@ -2965,7 +2965,7 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             }
             if (this.progressform.InvokeRequired)
             {
-                this.progressform.Invoke(new Action(() => this.ShowProgress(worker)));
+                this.progressform.Invoke(new Action<Thread>(this.ShowProgress), new object[] { worker });
             }
             else
             {
@@ -3020,6 +3020,10 @@ public partial class AudioEditorForm : RibbonForm, IAudioConversionProgress
             {
                 this.editor.Progress -= this.editor_Progress;
                 this.CloseProgress();
+            }
+            else if (this.progressform.InvokeRequired)
+            {
+                this.progressform.Invoke(new Zaldaren.ComponentModel.ProgressEventHandler(this.editor_Progress), new object[] { sender, e });
             }
             else
             {
