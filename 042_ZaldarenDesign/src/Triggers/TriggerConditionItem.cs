@@ -211,7 +211,7 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 							if (sname.Length > 1)
 							{
 								sname = sname.Remove(sname.Length - 1, 1);
-								s = string.Format(Properties.Resources.TriggerShapeXstateXX, conjunction, sname, statename, ShapeStateLocalName);
+								s = string.Format(Properties.Resources.TriggerShapeXstateXX, conjunction, sname + "...", statename, ShapeStateLocalName);
 								stringwidth = graphics.MeasureString(s, font);
 								truncatedString = true;
 							}
@@ -223,8 +223,8 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 
 						if (truncatedString)
 						{
-							// The ellipsis goes onto the shortened name only after the measuring
-							// loop, so it is not included in the measured width.
+							// The ellipsis goes onto the shortened name after the measuring loop.
+							// The loop already measured the text with the ellipsis included.
 							sname += "...";
 						}
 
@@ -644,9 +644,9 @@ public sealed class TriggerConditionItem : Collections.CollectionItem, ITriggerC
 		_operator = (Operators)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "_operator", typeof(Operators));
 
 		value1 = Zaldaren.Runtime.Serialization.Serialization.GetString(info, "value1", string.Empty);
-		floatvalue1 = Zaldaren.Runtime.Serialization.Serialization.TryGetSingle(info, "floatvalue1", 0);
+		floatvalue1 = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<double>(info, "floatvalue1", 0);
 		value2 = Zaldaren.Runtime.Serialization.Serialization.GetString(info, "value2", string.Empty);
-		floatvalue2 = Zaldaren.Runtime.Serialization.Serialization.TryGetSingle(info, "floatvalue2", 0);
+		floatvalue2 = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<double>(info, "floatvalue2", 0);
 		boolvalue = Zaldaren.Runtime.Serialization.Serialization.GetString(info, "boolvalue", string.Empty);
 		variableguid = (Guid)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "variableguid", typeof(Guid));
 		variable2guid = Zaldaren.Runtime.Serialization.Serialization.TryGetValue<Guid>(info, "variable2guid", Guid.Empty);
