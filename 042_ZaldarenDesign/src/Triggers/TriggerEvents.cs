@@ -138,7 +138,7 @@ namespace Zaldaren.Design.Triggers
         /// Built-in entries are those at indexes up to and including this value. Reset and
         /// RemoveOnEvent rely on it to tell built-in events from added ones.
         /// </summary>
-        const int BaseCount = 16;
+        const int BaseCount = 23;
 
         /// <summary>
         /// Reset means remove all custom actions
