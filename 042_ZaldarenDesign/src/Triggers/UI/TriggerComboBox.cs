@@ -157,7 +157,7 @@ public sealed class TriggerComboBox : MetroComboBox, ITriggerControl
         Size = new Size(w, Height);
 
         var screen = Screen.FromControl(this);
-        var loc = PointToScreen(Location);
+        var loc = Parent.PointToScreen(Location);
         var rect = screen.WorkingArea;
 
         if (loc.X + Width > rect.Right)
