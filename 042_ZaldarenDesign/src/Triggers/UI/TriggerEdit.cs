@@ -61,6 +61,7 @@ public sealed class TriggerEdit : MetroTextBox, ITriggerControl
         }
         else if (e.KeyCode == Keys.Escape)
         {
+            Tag = null;
             Visible = false;
         }
     }
@@ -70,7 +71,8 @@ public sealed class TriggerEdit : MetroTextBox, ITriggerControl
     /// </summary>
     private void Edit_LostFocus(object sender, EventArgs e)
     {
-        UpdateValue();
+        if (Visible)
+            UpdateValue();
     }
 
     private void Edit_Leave(object sender, EventArgs e)
