@@ -83,7 +83,7 @@ public sealed class TriggerTimeHyperlink : TriggerHyperlink {
 
 
                         } catch {
-
+                            return false;
                         }
 
                     } else {
