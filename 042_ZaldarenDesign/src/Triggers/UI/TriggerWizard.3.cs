@@ -635,9 +635,9 @@ namespace Zaldaren.Design.Triggers.UI
             {
                 // If the stored action is not found, index 1 is chosen. `LoadActions` places a
                 // group heading first whenever a group is set, so index 1 is normally the first
-                // real action rather than a heading. Note that this sets 1 even when the list
-                // holds only one item.
-                comboBoxAction.SelectedIndex = 1;
+                // real action rather than a heading. When the list holds only one item, index 0
+                // is chosen instead.
+                comboBoxAction.SelectedIndex = comboBoxAction.Items.Count > 1 ? 1 : 0;
             }
             UpdateActionState();
         }
