@@ -753,41 +753,41 @@ namespace Zaldaren.Design.Triggers.UI
 
                             AddAllSourceStates(comboBoxStates, shape);
                         }
+                    }
 
-                        var shapes = ITrigger.GetAvailableShapes();
-                        shapes.Sort((shape1, shape2) =>
+                    var shapes = ITrigger.GetAvailableShapes();
+                    shapes.Sort((shape1, shape2) =>
+                    {
+                        // group names sort normally
+                        var value = CompareStrings(shape1.ShapeGroup.ToString(), shape2.ShapeGroup.ToString());
+
+                        // same groups, then compare display names
+                        if (value == 0)
+                            value = CompareStrings(shape1.DisplayName, shape2.DisplayName);
+
+                        return value;
+                    });
+                    foreach (var avShape in shapes)
+                    {
+                        if (avShape is IInteraction)
+                            continue; // don't add interactions
+
+                        if (avShape is ISound)
+                            continue; // don't add sounds
+
+                        if (avShape is IMotionPath)
+                            continue; // skip all motion paths
+
+                        if (FindIndexOfGuid(listbox, avShape.Guid) == -1 && CanAddToShapesList(avShape.Guid))
                         {
-                            // group names sort normally
-                            var value = CompareStrings(shape1.ShapeGroup.ToString(), shape2.ShapeGroup.ToString());
+                            var item = new TriggerWizardComboItem(avShape.Guid, avShape, avShape.DisplayName);
+                            item.OnCheckStateChange += ItemOnCheckStateChange;
+                            item.Checked = !(Data.StatesObjectsGuids.IndexOf(avShape.Guid) == -1);
+                            listbox.Items.Add(item);
 
-                            // same groups, then compare display names
-                            if (value == 0)
-                                value = CompareStrings(shape1.DisplayName, shape2.DisplayName);
-
-                            return value;
-                        });
-                        foreach (var avShape in shapes)
-                        {
-                            if (avShape is IInteraction)
-                                continue; // don't add interactions
-
-                            if (avShape is ISound)
-                                continue; // don't add sounds
-
-                            if (avShape is IMotionPath)
-                                continue; // skip all motion paths
-
-                            if (FindIndexOfGuid(listbox, avShape.Guid) == -1 && CanAddToShapesList(avShape.Guid))
-                            {
-                                item = new TriggerWizardComboItem(avShape.Guid, avShape, avShape.DisplayName);
-                                item.OnCheckStateChange += ItemOnCheckStateChange;
-                                item.Checked = !(Data.StatesObjectsGuids.IndexOf(avShape.Guid) == -1);
-                                listbox.Items.Add(item);
-
-                                AddAllSourceStates(comboBoxStates, avShape);
-                            }
-
+                            AddAllSourceStates(comboBoxStates, avShape);
                         }
+
                     }
                 }
             }
