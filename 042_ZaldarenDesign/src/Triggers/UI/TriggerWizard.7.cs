@@ -354,9 +354,9 @@ namespace Zaldaren.Design.Triggers.UI
                 TriggerEvent triggerEvent = TriggerEvents.FindEventById(Data.OnStringEvent);
                 if (triggerEvent == null)
                 {
-                    // ITrigger is used here without a null check, so when Data's event id is not a
-                    // built-in one, this expects ITrigger to be set.
-                    List<TriggerEvent> customEvents = ITrigger.GetCustomEvents();
+                    // When Data's event id is not a built-in one, the custom events of ITrigger
+                    // are searched, if ITrigger is set.
+                    List<TriggerEvent> customEvents = ITrigger?.GetCustomEvents();
                     if ((customEvents != null) && (customEvents.Count > 0))
                     {
                         foreach (TriggerEvent ievent in customEvents)
@@ -703,9 +703,10 @@ namespace Zaldaren.Design.Triggers.UI
 
                                 // Both trigger collections are added to the undo group before they
                                 // are changed, so undo restores the trigger to its original
-                                // provider. Here the data is copied without a separate undo entry
-                                // for the trigger itself.
+                                // provider. The trigger itself is also added before its data is
+                                // copied, so undo restores its data too.
                                 undoGroup.Add(provider.Triggers);
+                                undoGroup.Add(trigger);
                                 {
                                     //copy updated data.
                                     trigger.Data.CopyFrom(wizard.Data);
