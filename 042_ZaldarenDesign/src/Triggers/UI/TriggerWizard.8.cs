@@ -24,12 +24,13 @@ namespace Zaldaren.Design.Triggers.UI
 			TriggerWizard triggerWizard = provider.Project.CreateTriggerWizardInstance(canchangeprovider);
 			string message;
 			// Checked before any control is assigned. An unsupported action shows a message and
-			// returns null without showing the dialog, and the created wizard is not disposed on
+			// returns null without showing the dialog, and the created wizard is disposed on
 			// this path.
 			bool flag = TriggersManager.IsTriggerActionSupported(triggerWizard.Data, out message);
 			if (!flag)
 			{
 				_ = MessageBoxEx.Show(message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				triggerWizard.Dispose();
 				return null;
 			}
 			try
