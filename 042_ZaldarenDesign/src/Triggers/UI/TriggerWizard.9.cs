@@ -67,9 +67,10 @@ namespace Zaldaren.Design.Triggers.UI
             }
             else
             {
-                // Picking the cue point option selects the first cue point, so the data never
-                // refers to no cue point while that option is chosen.
-                comboBoxSeekCuePoint.SelectedIndex = 0;
+                // Picking the cue point option selects the first cue point when the list has any,
+                // so the data refers to a cue point while that option is chosen.
+                if (comboBoxSeekCuePoint.Items.Count > 0)
+                    comboBoxSeekCuePoint.SelectedIndex = 0;
             }
         }     
 
