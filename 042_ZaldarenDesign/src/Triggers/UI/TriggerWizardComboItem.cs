@@ -96,7 +96,7 @@ namespace Zaldaren.Design.Triggers.UI {
             CanSelect = metroComboBoxItem.CanSelect;
             IsHeader = metroComboBoxItem.IsHeader;
             IsEnabled = metroComboBoxItem.IsEnabled;
-            Image = metroComboBoxItem.Image == null ? null : new Bitmap(metroComboBoxItem.Image);
+            Image = metroComboBoxItem.Image;
             ImageAlignment = metroComboBoxItem.ImageAlignment;
             ItemHeight = metroComboBoxItem.ItemHeight;
         }
