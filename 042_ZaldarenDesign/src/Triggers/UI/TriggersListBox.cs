@@ -447,6 +447,11 @@ namespace Zaldaren.Design.Triggers.UI
                 }
             }
 
+            if (provider1 == null || provider2 == null)
+            {
+                return provider1 == provider2;
+            }
+
             var slide1 = provider1.GetSlideBase();
             var slide2 = provider2.GetSlideBase();
 
@@ -656,7 +661,7 @@ namespace Zaldaren.Design.Triggers.UI
             }
 
             ITriggerBase sel = SelectedTrigger;
-            ISlideBase slide = provider.GetSlideBase();
+            ISlideBase slide = provider != null ? provider.GetSlideBase() : null;
 
             // HideControls resets hyperlinktoeditindex to -1, so the pending link index from a
             // mouse click is saved first. After the reload, the same link is reopened on the
@@ -773,6 +778,7 @@ namespace Zaldaren.Design.Triggers.UI
                                             }
                                             CreateTriggerItem(gshape, markershape.DescriptionBox as ITriggerProvider, trigger, trigger.Version);
                                         }
+                                        count = 0;
                                     }
 
                                     if (markershape.TitleBox != null)
@@ -792,6 +798,7 @@ namespace Zaldaren.Design.Triggers.UI
                                                 }
                                                 CreateTriggerItem(gshape, markershape.TitleBox as ITriggerProvider, trigger, trigger.Version);
                                             }
+                                            count = 0;
                                         }
                                     }
                                 }
@@ -1450,7 +1457,7 @@ namespace Zaldaren.Design.Triggers.UI
                 for (int i = 0; i < Items.Count; i++)
                 {
                     var rectangle = GetItemRectangle(i);
-                    if (rectangle.IntersectsWith(Bounds))
+                    if (rectangle.IntersectsWith(ClientRectangle))
                     {
                         if ((SelectionMode == SelectionMode.One && this.SelectedIndex == i)
                           || (SelectionMode == SelectionMode.MultiSimple && SelectedIndices.Contains(i))
