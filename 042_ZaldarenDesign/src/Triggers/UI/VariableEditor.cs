@@ -80,10 +80,12 @@ namespace Zaldaren.Design.Triggers.UI
                         textBoxStringValue.Text = value.Value;
 
                         var valueCanEdit = value.CanEdit();
-                        // A random variable keeps the numeric mode combo enabled even when the
-                        // variable itself cannot be edited.
-                        this.comboBoxNumericType.Enabled = random || valueCanEdit;
+                        // The numeric mode combo and the value controls follow the variable's
+                        // edit rights.
+                        this.comboBoxNumericType.Enabled = valueCanEdit;
                         this.spinButtonEx.Enabled = valueCanEdit;
+                        this.spinRandomMin.Enabled = valueCanEdit;
+                        this.spinRandomMax.Enabled = valueCanEdit;
                         this.textBoxStringValue.Enabled = valueCanEdit;
                         this.comboBoxBooleanValue.Enabled = valueCanEdit;
 
