@@ -277,16 +277,18 @@ internal sealed class VariablesDataGridView : DataGridView
 
     protected override void OnMouseWheel(MouseEventArgs e)
     {
+        var startScrollingRowIndex = FirstDisplayedScrollingRowIndex;
+
         base.OnMouseWheel(e);
 
         // The scroll index is -1 when no row is displayed, so there is nothing to step from.
-        if (FirstDisplayedScrollingRowIndex == -1) return;
+        if (startScrollingRowIndex == -1 || FirstDisplayedScrollingRowIndex == -1) return;
 
         var visibleRows = VisibleRows.ToList();
         // Scrolling moves one visible row at a time and skips hidden rows. For example, with
         // visible rows at indexes 0, 2 and 5, a downward wheel from row 2 shows row 5. At either
         // end the index is held at the first or last visible row.
-        var firstDisplayedRowIndex = visibleRows.IndexOf(Rows[FirstDisplayedScrollingRowIndex]);
+        var firstDisplayedRowIndex = visibleRows.IndexOf(Rows[startScrollingRowIndex]);
 
         FirstDisplayedScrollingRowIndex = e.Delta > 0 ? visibleRows[Math.Max(firstDisplayedRowIndex - 1, 0)].Index : visibleRows[Math.Min(firstDisplayedRowIndex + 1, visibleRows.Count - 1)].Index;
     }
@@ -396,7 +398,7 @@ internal sealed class VariablesDataGridView : DataGridView
 
         // The sort image holds two arrows side by side. The right half is drawn for ascending and
         // the left half for descending, in a slot 16 px from the cell's right edge.
-        if (e.RowIndex == -1 && sortingState.Item1 == Columns[e.ColumnIndex].Name)
+        if (e.RowIndex == -1 && e.ColumnIndex >= 0 && sortingState.Item1 == Columns[e.ColumnIndex].Name)
         {
             using var sortImage = StockResources.GetImage("SortUpDown.png");
             sortRectangle = e.CellBounds;
