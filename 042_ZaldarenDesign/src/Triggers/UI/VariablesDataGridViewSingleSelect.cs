@@ -641,7 +641,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
 
         // Programmatic updates and built-in value cells are skipped, so reloading or resorting the
         // grid never writes to a variable.
-        if (cell == null || suppressEditCount > 0 || cell is DataGridViewBuiltInValueCell)
+        if (cell == null || suppressEditCount > 0 || cell is DataGridViewBuiltInValueCell || cell is DataGridRandomValueCell)
         {
             return;
         }
