@@ -266,7 +266,7 @@ namespace Zaldaren.Design.Triggers.UI
 
 				this.dataGrid.RowsAdded += (_, _) => UpdateScrollBar();
 				this.dataGrid.RowsRemoved += (_, _) => UpdateScrollBar();
-				this.dataGrid.Scroll += (_, e) => this.metroVScrollBar.Value = e.NewValue;
+				this.dataGrid.Scroll += (_, e) => this.metroVScrollBar.Value = dataGrid.VisibleRows.Count(row => row.Index < e.NewValue);
 				this.dataGrid.SelectionChanged += (_, _) => UpdateButtons();
 				this.dataGrid.CellDoubleClick += dataGrid_CellDoubleClick;
 				this.dataGrid.UserDeletingRow += dataGrid_UserDeletingRow;
