@@ -717,7 +717,7 @@ public sealed class Variables : HistoryCollectionBase<IVariable>, IVariables, IT
                                 {
                                     texteditor.Control.Select(findex, findstr.Length);
                                     texteditor.Control.Document.Selection.Text = string.Concat("%", variable.Name, "%");
-                                    findex = texteditor.Control.Document.Text.IndexOf(findstr, findex, StringComparison.OrdinalIgnoreCase);
+                                    findex = texteditor.Control.Document.Text.IndexOf(findstr, findex + variable.Name.Length + 2, StringComparison.OrdinalIgnoreCase);
                                 }
                                 textbox.Text = texteditor.Control.Document.State;
                             }
