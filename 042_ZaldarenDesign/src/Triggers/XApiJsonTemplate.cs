@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -138,7 +139,7 @@ namespace Zaldaren.Design.Triggers
         {
             Enums.VariableDataType.Boolean => Convert.ToBoolean(variable.Value).ToString().ToLowerInvariant(),
             Enums.VariableDataType.String => variable.Value,
-            Enums.VariableDataType.Number => $"{(double.TryParse(variable.Value, out double result) ? result : 0D)}",
+            Enums.VariableDataType.Number => (double.TryParse(variable.Value, out double result) ? result : 0D).ToString(CultureInfo.InvariantCulture),
             _ => throw new ArgumentOutOfRangeException(),
         };
     }
