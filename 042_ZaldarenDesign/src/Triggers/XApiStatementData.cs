@@ -105,15 +105,15 @@ namespace Zaldaren.Design.Triggers
 
         public void ReadXElement(XElement xelement, Zaldaren.Runtime.Serialization.IXContext context)
         {
-            // XML reads cast attributes directly, so the string fields become null where an
-            // attribute is missing, instead of keeping their defaults.
+            // XML reads cast attributes directly; a string field keeps its current value where
+            // its attribute is missing.
             TargetGuid = (Guid)xelement.Attribute(SerializationConstants.TargetGuid);
             Verb = xelement.Attribute<Enums.XApiVerb>(SerializationConstants.Verb);
-            CustomTarget = (string)xelement.Attribute(SerializationConstants.CustomTarget);
+            CustomTarget = (string)xelement.Attribute(SerializationConstants.CustomTarget) ?? CustomTarget;
             TargetType = xelement.Attribute<Enums.XApiTargetType>(SerializationConstants.TargetType);
             StatementType = xelement.Attribute<Enums.XApiStatementType>(SerializationConstants.StatementType);
-            AdvancedJson = (string)xelement.Attribute(SerializationConstants.AdvancedJson);
-            AdvancedDisplayName = (string)xelement.Attribute(SerializationConstants.AdvancedDisplayName);
+            AdvancedJson = (string)xelement.Attribute(SerializationConstants.AdvancedJson) ?? AdvancedJson;
+            AdvancedDisplayName = (string)xelement.Attribute(SerializationConstants.AdvancedDisplayName) ?? AdvancedDisplayName;
         }
 
         public Model.IHistoryState Save()
