@@ -102,7 +102,14 @@ namespace Zaldaren.Design.UI.AutoRecovery
                 {"auto-recovery-files", item.RecoveredFileInfo.Name},
             });
 
-            File.Copy(item.RecoveredFileInfo.FullName, newFileName, true);
+            try
+            {
+                File.Copy(item.RecoveredFileInfo.FullName, newFileName, true);
+            }
+            catch (Exception ex)
+            {
+                MessageBoxEx.ShowError(ex.Message);
+            }
         }
 
         /// <summary>
