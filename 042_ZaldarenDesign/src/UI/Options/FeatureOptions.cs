@@ -46,9 +46,11 @@ namespace Zaldaren.Design.UI.Options
         /// </summary>
         public override void SaveState(System.Xml.XmlTextWriter writer)
         {
+            bool translationChanged = translationSettings.Enabled != checkboxTranslation.Checked;
             translationSettings.Enabled = checkboxTranslation.Checked;
-            // Logged on every save, whether or not the translation setting changed.
-            Zaldaren.Instances.Analytics.Track("open-xml-translation-feature-changed", new Dictionary<string, object>{{"opted-out", !checkboxTranslation.Checked}});
+            // Logged only when the translation setting changed.
+            if (translationChanged)
+                Zaldaren.Instances.Analytics.Track("open-xml-translation-feature-changed", new Dictionary<string, object>{{"opted-out", !checkboxTranslation.Checked}});
             Windows.Forms.Instances.EnvironmentSettings.NewProjectsUseUpgradedText = checkBoxUpgradeText.Checked;
             Windows.Forms.Instances.EnvironmentSettings.InAppNotificationsEnabled = checkBoxAppNotifications.Checked;
             Workspace.GenerateAiCaptionsOnProjectOpen = checkBoxAutoAiProjectOpenClosedCaptions.Checked;
