@@ -195,7 +195,7 @@ internal sealed partial class GeneralOptions : OptionBase
     {
         comboBoxLanguages.LoadEnum(typeof(ZaldarenCultureCode));
         // Preselects the entry for the current UI culture rather than the saved setting.
-        comboBoxLanguages.SelectedEnum = ZaldarenCultureCodeInfo.CodeToEnum(System.Globalization.CultureInfo.CurrentCulture.Name);
+        comboBoxLanguages.SelectedEnum = ZaldarenCultureCodeInfo.CodeToEnum(System.Globalization.CultureInfo.CurrentUICulture.Name);
     }
 
     public string SelectedLanguageCode => ZaldarenCultureCodeInfo.GetCode((ZaldarenCultureCode)comboBoxLanguages.SelectedEnum);
