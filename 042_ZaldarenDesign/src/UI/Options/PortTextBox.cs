@@ -10,9 +10,9 @@ public sealed class PortTextBox : MetroTextBox
 {
     protected override void OnKeyPress(KeyPressEventArgs e)
     {
-        // Blocks every non-number character, including Backspace and other control keys. Pasted
+        // Blocks every non-number character, except Backspace and other control keys. Pasted
         // text does not pass through this check.
-        if (char.IsNumber(e.KeyChar) == false)
+        if (char.IsControl(e.KeyChar) == false && char.IsNumber(e.KeyChar) == false)
             e.Handled = true;
 
         base.OnKeyPress(e);
