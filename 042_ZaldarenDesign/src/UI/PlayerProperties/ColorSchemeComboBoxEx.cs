@@ -127,7 +127,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         static string GetDisplayString(object item)
         {
             // Provides the string to display based on the passed in item.
-            string str = item.ToString();
+            string str = item?.ToString() ?? string.Empty;
 
             if (item is PlayerColorScheme)
             {
