@@ -97,6 +97,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 Point offset = Point.Empty;
                 // The old path is cleared before publishing; if publishing fails, false is
                 // returned and the previous file is left on disk.
+                string previousHtml5ImagePath = Html5ImagePath ?? string.Empty;
                 Html5ImagePath = string.Empty;
 
                 var maxSize = ScaleImageToFit(sourceImage);
@@ -125,7 +126,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 // Any earlier file at the target and the earlier logo are deleted before the move
                 // so the move can take their place.
                 FileHelper.TryDelete(newPath);
-                FileHelper.TryDelete(Html5ImagePath);
+                FileHelper.TryDelete(previousHtml5ImagePath);
                 FileHelper.TryMove(path, newPath);
                 Html5ImagePath = newPath;
                 this.HasValidLogo = true;
