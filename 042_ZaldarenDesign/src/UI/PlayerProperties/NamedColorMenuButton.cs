@@ -99,7 +99,26 @@ namespace Zaldaren.Design.UI.PlayerProperties
 
         protected virtual void ClearMenu()
         {
+            DisposeMenuItems();
+        }
+
+        private void DisposeMenuItems()
+        {
+            var items = contextMenuStrip.Items.OfType<ToolStripItem>().ToList();
             contextMenuStrip.Items.Clear();
+            foreach (var item in items)
+            {
+                if (item is ToolStripDropDownItem group)
+                {
+                    foreach (var child in group.DropDownItems.OfType<ToolStripItem>().ToList())
+                    {
+                        child.Image?.Dispose();
+                        child.Dispose();
+                    }
+                }
+                item.Dispose();
+            }
+            selectedItem = null;
         }
 
         protected virtual void PopulateMenu()
@@ -365,6 +384,11 @@ namespace Zaldaren.Design.UI.PlayerProperties
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && contextMenuStrip != null)
+            {
+                DisposeMenuItems();
+                contextMenuStrip.Dispose();
             }
             base.Dispose(disposing);
         }
