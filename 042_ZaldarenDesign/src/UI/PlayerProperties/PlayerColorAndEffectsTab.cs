@@ -723,7 +723,10 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
 
                 foreach (var playerColorScheme in ColorSchemes.Schemes)
                 {
-                    playerColorScheme.IsPlayerScheme = false;
+                    if (!ReferenceEquals(playerColorScheme, PlayerData.LegacyColorScheme))
+                    {
+                        playerColorScheme.IsPlayerScheme = false;
+                    }
 
                     if (!playerColorScheme.IsMaster 
                         && playerColorScheme.Theme != "unified" 
@@ -819,7 +822,7 @@ public class PlayerColorAndEffectsTab : PlayerColorAndEffectsTabBase
         // Edits to a built-in scheme, or to one saved in the new-scheme folder, go into an
         // in-memory clone with an empty Filename. That clone becomes the current scheme, and its
         // file on disk is left unchanged.
-        if (PlayerData.LegacyColorScheme.IsMaster || isnew)
+        if (!updatingcolors && (PlayerData.LegacyColorScheme.IsMaster || isnew))
         {
             // User has  changed the color from a master scheme or new scheme
             // put us in a player scheme so we dont change the master scheme file
