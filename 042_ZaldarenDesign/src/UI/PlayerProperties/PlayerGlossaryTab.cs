@@ -435,6 +435,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
             // the imported list replaces all terms.
             Glossary.Terms = newTerms;
             PopulateListBoxTerms();
+            change = true;
 
             await UpdateControlsAsync().ConfigureAwait(true);
             MessageBoxEx.Show(this, Resources.ImportPlayerGlossarySuccess, Resources.ImportPlayerGlossary);
@@ -746,7 +747,8 @@ namespace Zaldaren.Design.UI.PlayerProperties
             var newTerm = new PlayerGlossaryTerm()
             {
                 Term = term.Term,
-                Definition = term.Definition
+                Definition = term.Definition,
+                TranslationGuid = term.TranslationGuid
             };
             if (PlayerGlossaryEditor.Show(newTerm, ParentForm))
             {
@@ -910,6 +912,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 listBoxTerms.Items.Remove(term);
                 listBoxTerms.Items.Add(term);
                 listBoxTerms.SelectedItem = term;
+                change = true;
                 return true;
             }
             finally
