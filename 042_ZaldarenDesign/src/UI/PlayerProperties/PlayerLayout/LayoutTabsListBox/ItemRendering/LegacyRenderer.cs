@@ -184,10 +184,9 @@ internal sealed class LegacyRenderer : IPlayerLayoutTabListItemRenderer
             return itemRect;
         }
 
-        // Left is absolute while itemRect.Width is relative. Width therefore shrinks by both the
-        // row offset and the box, which leaves a gap at the right.
+        // Left is absolute, so the width runs from it to the absolute right edge of itemRect.
         var left = checkBoxRect.Right + 10;
-        var width = itemRect.Width - left;
+        var width = itemRect.Right - left;
         return new Rectangle(left, itemRect.Y, width, itemRect.Height);
     }
 
