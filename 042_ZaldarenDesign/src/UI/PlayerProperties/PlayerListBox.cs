@@ -72,7 +72,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                             }
                             // Items outside the clip rectangle are skipped and stay in the region,
                             // since they are not repainted.
-                            noPaintRegion.Complement(itemRectangle);
+                            noPaintRegion.Exclude(itemRectangle);
                         }
                     }
                 }
