@@ -374,8 +374,12 @@ namespace Zaldaren.Design.UI.PlayerProperties
             }
 
             PlayerData.AccessibilitySettings.SkipNavigation = !checkBoxDisableSkipNavigation.Checked;
-            // PreviewTab is nullable but is used without a check here.
-            await PreviewTab.SetSkipNavAsync(PlayerData.AccessibilitySettings.SkipNavigation).ConfigureAwait(true);
+            // PreviewTab is nullable, so the preview is only updated when one is assigned.
+            var previewTab = PreviewTab;
+            if (previewTab != null)
+            {
+                await previewTab.SetSkipNavAsync(PlayerData.AccessibilitySettings.SkipNavigation).ConfigureAwait(true);
+            }
         }
 
         private void connectivityCheckCheckBox_CheckChanged(object? sender, System.EventArgs e)
