@@ -607,7 +607,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
         public async Task UpdatePlayerAsync()
         {
             // The preview is not updated while the control is being disposed.
-            if (Disposing)
+            if (Disposing || PreviewTab == null)
                 return;
 
             // create the bwResource collection
@@ -781,6 +781,7 @@ namespace Zaldaren.Design.UI.PlayerProperties
                 if (icon != null)
                 {
                     resource.Icon = icon.ToBitmap();
+                    icon.Dispose();
                 }
             }
             
