@@ -672,7 +672,9 @@ public class PlayerUnifiedColorAndEffectsTab : PlayerColorAndEffectsTabBase
         // readable on any background.
         bool isColorDark = ColorSchemeBuilderExtensions.IsDarkBasedOnContrastRatio(colorValue);
 
+        Image oldImage = pictureCustom.Image;
         pictureCustom.Image = GenerateUnifiedCustomThemePreviewImage(colorValue, isColorDark);
+        oldImage?.Dispose();
     }
 
     /// <summary>
