@@ -37,7 +37,7 @@ namespace Zaldaren.Design.UI.PlayerTemplate
             {
                 // The timer stops before the call, so the command runs at most once per Start even
                 // if the call throws.
-                Timer.Stop();
+                ((System.Windows.Forms.Timer)sender).Stop();
                 if (Flash != null && !Flash.IsDisposed)
                 {
                     Flash.CallFunction(Command);
