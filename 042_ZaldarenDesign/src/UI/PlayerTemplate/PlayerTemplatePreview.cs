@@ -443,10 +443,10 @@ namespace Zaldaren.Design.UI.PlayerTemplate
         {
             // The page load subscription and the browser are disposed after the cancellation, so
             // evaluations still pending end as cancelled.
-            if (disposing && this.components != null)
+            if (disposing)
             {
                 this.UpdateSubcription.Dispose();
-                this.components.Dispose();
+                this.components?.Dispose();
             }
 
             if (disposing)
