@@ -19,7 +19,7 @@ namespace Zaldaren.Design.UI.Publish
             var channelBottom = channelTop + 14;
             using (var tickPen = new Pen(TrackBarChannelColor))
             {
-                for (var i = 0; i <= Maximum + 1; i++)
+                for (var i = 0; i <= Maximum; i++)
                 {
                     var x = i * tickWidth + channelRect.Left;
                     g.DrawLine(tickPen, x, channelTop, x, channelBottom);
@@ -33,7 +33,7 @@ namespace Zaldaren.Design.UI.Publish
             var x = e.X - channel.Left;
             // Maps the click to the nearest step, e.g. a 200 px channel, Maximum 10 and a click 47
             // px in gives round(2.35) = 2 above Minimum.
-            Value = Minimum + (int)System.Math.Round((x / (float)channel.Width) * Maximum);
+            Value = Minimum + (int)System.Math.Round((x / (float)channel.Width) * (Maximum - Minimum));
             Invalidate();
         }
 
