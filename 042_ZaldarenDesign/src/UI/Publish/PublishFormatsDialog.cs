@@ -31,7 +31,7 @@ public class PublishFormatsDialog : MetroDialog, IPublishFormatsView
 
     /// <summary>
     /// The trackbar position is used directly as an index into this list, so with one entry only
-    /// position 0 maps to a format; any other trackbar value makes the lookup throw.
+    /// position 0 maps to a format; higher trackbar values are clamped to the last entry.
     /// </summary>
     private static readonly List<PublishFormat> FormatIndicies = [PublishFormat.HTML5];
 
@@ -44,7 +44,7 @@ public class PublishFormatsDialog : MetroDialog, IPublishFormatsView
         // view model hears a format change during its own setup.
         metroTickedTrackBar.ValueChanged += delegate
         {
-            var format = FormatIndicies[metroTickedTrackBar.Value];
+            var format = FormatIndicies[Math.Min(metroTickedTrackBar.Value, FormatIndicies.Count - 1)];
             UpdateDescription(format);
             OnPublishFormatChanged(format);
         };
