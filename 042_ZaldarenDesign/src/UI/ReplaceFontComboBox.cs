@@ -24,6 +24,7 @@ namespace Zaldaren.Design.UI
             {
                 // Sorting uses the current culture's default string comparison. Each font is
                 // checked for installation once here, not on every redraw.
+                DisposeFontItems();
                 SetItemsCore(value
                     .OrderBy(s => s)
                     .Select(fontName =>
@@ -41,6 +42,23 @@ namespace Zaldaren.Design.UI
         }
 
         private static readonly Color MissingFontColor = Color.Red;
+
+        private void DisposeFontItems()
+        {
+            foreach (var item in Items.OfType<FontItem>())
+            {
+                item.GdiFont.Dispose();
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                DisposeFontItems();
+            }
+            base.Dispose(disposing);
+        }
 
         public ReplaceFontComboBox()
         {
