@@ -497,6 +497,7 @@ public sealed class LivePreviewState
         // collection-only one.
         if (ProjectProvider.CurrentSlideBase is IShapeState p)
         {
+            shapesCollectionHistory?.Dispose();
             shapesCollectionHistory = p.Save();
         }
     }
