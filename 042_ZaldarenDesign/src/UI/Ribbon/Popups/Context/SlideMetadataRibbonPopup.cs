@@ -3,6 +3,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups.Context;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Zaldaren.Design.Publish;
 using Zaldaren.Drawing;
@@ -139,10 +140,22 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
 
     private void browseItem_Activate(object sender, EventArgs e)
     {
-        // Image.FromFile throws if the file is not a readable image, and nothing here catches it.
+        // Image.FromFile throws if the file is not a readable image; such a file is ignored.
         // The image keeps the file open until it is disposed, and the event handlers receive it.
         if (new MediaBrowser().Browse(out string path))
-            NotifyThumbnailSelected(Image.FromFile(path), path);
+        {
+            Image image;
+            try
+            {
+                image = Image.FromFile(path);
+            }
+            catch (Exception ex) when (ex is OutOfMemoryException or ArgumentException or IOException)
+            {
+                return;
+            }
+
+            NotifyThumbnailSelected(image, path);
+        }
     }
 
     private RibbonPopupGallery gallery;
@@ -216,11 +229,26 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
         protected override void Dispose(bool disposing)
         {
             // Important so that the child image gets freed and the thumb thread can complete
-            if (disposing && thumbnailProvider is not null)
-            {
-                thumbnailProvider.Dispose();
-                thumbnailProvider = null;
-            }
+            if (disposing)
+                lock (thumbLocker)
+                {
+                    disposed = true;
+                    if (asyncResult is not null)
+                    {
+                        IThumbnailFactory pendingFactory = SlideMetadata as IThumbnailFactory;
+                        pendingFactory?.Cancel(asyncResult);
+                        asyncResult = null;
+                    }
+
+                    if (thumbnailProvider is not null)
+                    {
+                        thumbnailProvider.Dispose();
+                        thumbnailProvider = null;
+                    }
+
+                    staleThumbnailProvider?.Dispose();
+                    staleThumbnailProvider = null;
+                }
 
             base.Dispose(disposing);
         }
@@ -237,10 +265,12 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
         private readonly SlideMetadataRibbonPopup popup;
         private readonly ISlideMetadata slideMetadata;
         private IAsyncResult asyncResult;
+        private bool disposed;
         private readonly object thumbLocker = new();
 
         private readonly Guid thumbnailId = Guid.NewGuid();
         private IThumbnail thumbnailProvider;
+        private IThumbnail staleThumbnailProvider;
 
         public override string Text
         {
@@ -349,6 +379,11 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
         {
             lock (thumbLocker)
             {
+                // A replaced provider is released here, once the previous draw has finished with
+                // its image.
+                staleThumbnailProvider?.Dispose();
+                staleThumbnailProvider = null;
+
                 int width = Width;
                 if (thumbnailProvider is null || !thumbnailProvider.IsValid || thumbnailProvider.PreferredSize != width)
                     if (asyncResult is null)
@@ -388,8 +423,24 @@ public sealed class SlideMetadataRibbonPopup : RibbonContextPopup
                 IThumbnailFactory thumbnailFactory = SlideMetadata as IThumbnailFactory;
                 if (thumbnailFactory is not null)
                 {
-                    thumbnailProvider = thumbnailFactory.EndGetThumbnail(newAsyncResult);
-                    InvalidateDrawing();
+                    IThumbnail newProvider = thumbnailFactory.EndGetThumbnail(newAsyncResult);
+                    if (disposed)
+                    {
+                        newProvider?.Dispose();
+                    }
+                    else
+                    {
+                        // The old provider is kept until the next Image read, so an image still
+                        // being drawn on the UI thread is never disposed.
+                        if (thumbnailProvider is not null && thumbnailProvider != newProvider)
+                        {
+                            staleThumbnailProvider?.Dispose();
+                            staleThumbnailProvider = thumbnailProvider;
+                        }
+
+                        thumbnailProvider = newProvider;
+                        InvalidateDrawing();
+                    }
                 }
 
                 // Cleared even when no factory is present, so a later Image read can start a fresh
