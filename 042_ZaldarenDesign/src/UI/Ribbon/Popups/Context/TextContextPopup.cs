@@ -72,7 +72,7 @@ namespace Zaldaren.Design.UI.Ribbon.Popups.Context
 
 			exitmenuitem = AddItem(Resources.ExitMenuItemText, "Text", Exit_Activate);
 			fontmenuitem = AddItem(Resources.AndFontDotDotDot , "Text", Font_Activate);
-			fontmenuitem.Image = Image = Zaldaren.Resources.Properties.Resources.FontDialog;
+			fontmenuitem.Image = Zaldaren.Resources.Properties.Resources.FontDialog;
 			paragraphmenuitem = AddItem(Resources.AndParagraphDotDotDot, "Text", Paragraph_Activate);
 			paragraphmenuitem.Image = Zaldaren.Resources.Properties.Resources.ParagraphDialog;
 
