@@ -21,6 +21,7 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
     private readonly object _thumblocker = new object();
     private readonly Guid thumbnailid = Guid.NewGuid();
     private IThumbnail _thumb = null;
+    private IThumbnail _staleThumb = null;
     private readonly ILayout layout;
     private readonly LayoutRibbonPopup popup;
 
@@ -35,11 +36,11 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
     }
 
     /// <summary>
-    /// The label always comes from the layout, so whatever is assigned to Text is never shown.
+    /// The label comes from the layout when there is one, so whatever is assigned to Text is then never shown.
     /// </summary>
     public override string Text
     {
-        get => this.Layout.LayoutDisplayName;
+        get => this.Layout != null ? this.Layout.LayoutDisplayName : base.Text;
         set => base.Text = value;
     }
 
@@ -50,6 +51,14 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
             // The lock is shared with the thumbnail callback, which may run on another thread.
             lock (_thumblocker)
             {
+                // A replaced thumbnail is released here, once the previous draw has finished with
+                // it.
+                if (_staleThumb != null)
+                {
+                    _staleThumb.Dispose();
+                    _staleThumb = null;
+                }
+
                 // The thumbnail is requested at the tile width minus horizontal padding; a size
                 // change makes the cached one stale.
                 var size = 108 - this.Padding.Horizontal;
@@ -96,7 +105,15 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
             var thumbnailFactory = this.Layout;
             if (thumbnailFactory != null)
             {
-                _thumb = thumbnailFactory.EndGetThumbnail(asyncResult);
+                var newThumb = thumbnailFactory.EndGetThumbnail(asyncResult);
+                // The old thumbnail is kept until the next Image read, so an image still being
+                // drawn on the UI thread is never disposed.
+                if (_thumb != null && !ReferenceEquals(_thumb, newThumb))
+                {
+                    _staleThumb?.Dispose();
+                    _staleThumb = _thumb;
+                }
+                _thumb = newThumb;
                 // Repaint so the Image getter returns the new thumbnail.
                 this.InvalidateDrawing();
             }
@@ -176,6 +193,12 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
             {
                 _thumb.Dispose();
                 _thumb = null;
+            }
+
+            if (_staleThumb != null)
+            {
+                _staleThumb.Dispose();
+                _staleThumb = null;
             }
         }
 
