@@ -136,6 +136,10 @@ public class LayoutRibbonPopup : RibbonPopup
         // otherwise only the current marker is refreshed.
         if (this.gallery.Items.Count == 0 || theme.Version != this.themeversion || role != this.CurrentRole || ProjectProvider.Current.Guid != this.projguid)
         {
+            for (int i = this.gallery.Items.Count - 1; i >= 0; i--)
+            {
+                this.gallery.Items[i].Dispose();
+            }
             this.gallery.Items.Clear();
             var roleBasedLayoutSource = new RoleBasedLayoutSource(theme, CurrentRole);
             foreach (var tuple in roleBasedLayoutSource)
@@ -190,6 +194,7 @@ public class LayoutRibbonPopup : RibbonPopup
         base.Dispose(disposing);
         if (disposing)
         {
+            this.Project = null;
             if (this.gallery != null)
             {
                 this.gallery.Dispose();
