@@ -66,9 +66,9 @@ public sealed class PaddedMenuItem : RibbonMenuItem
         // Text starts after the left padding. With an image it also skips the image width and the
         // left padding again, e.g. 15+24+15 = 54 for a 24px image.
         var usedWidth = Padding.Left + (Image == null ? 0 : Image.Width + Padding.Left);
-        var offet = bounds.X - usedWidth;
+        var offet = bounds.X - (Bounds.X + usedWidth);
         // Moving X left and widening by the same offset keeps the right edge where it was.
-        bounds.X = usedWidth;
+        bounds.X = Bounds.X + usedWidth;
         bounds.Width += offet;
         context.Graphics.TextRenderingHint = TextRenderingHint.ClearTypeGridFit;
         context.Renderer.DrawText(context, bounds, text, font, textFormat, state, color);
