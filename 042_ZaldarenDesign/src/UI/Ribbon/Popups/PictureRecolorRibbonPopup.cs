@@ -165,6 +165,16 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
                     this.menu.Dispose();
                     this.menu = null;
                 }
+
+                if (this.variationspopup != null)
+                {
+                    if (this.variationspopup.MoreColors != null)
+                    {
+                        this.variationspopup.MoreColors.ColorChanged -= this.morecolors_ColorChanged;
+                    }
+                    this.variationspopup.Dispose();
+                    this.variationspopup = null;
+                }
             }
         }
 
