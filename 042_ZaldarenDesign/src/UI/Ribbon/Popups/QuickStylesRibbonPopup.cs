@@ -44,7 +44,7 @@ public sealed class QuickStylesRibbonPopup : RibbonPopup, IQuickStylesGallery
     private RibbonPopupGallery gallery;
     private RibbonMenu menu;
     private RibbonMenu contextmenu;
-    private readonly RibbonContextPopup contextpopup;
+    private readonly RibbonContextPopup contextpopup = new RibbonContextPopup();
     private Pictogram markerpictogram;
     private int themecolorshash;
 
@@ -73,7 +73,7 @@ public sealed class QuickStylesRibbonPopup : RibbonPopup, IQuickStylesGallery
         RibbonMenuItem setasdefaultmenuitem = new RibbonMenuItem(Zaldaren.Design.Properties.Resources.SetAsAndDefaultShape); setasdefaultmenuitem.Activate += setasdefaultmenuitem_Activate;
         this.contextmenu.Items.Add(setasdefaultmenuitem);
 
-        RibbonContextPopup contextpopup = new RibbonContextPopup(); contextpopup.Items.Add(contextmenu);
+        this.contextpopup.Items.Add(contextmenu);
         contextpopup.BeforePopup += contextpopup_BeforePopup;
         this.gallery.ContextPopup = contextpopup;
 
@@ -107,7 +107,7 @@ public sealed class QuickStylesRibbonPopup : RibbonPopup, IQuickStylesGallery
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Advanced)]
     private void OnQuickStyleSelected(QuickStyleEventArgs e) {
         if (QuickStyleSelected != null)
-            QuickStyleSelected.Invoke(null, e);
+            QuickStyleSelected.Invoke(this, e);
     }     
 
     void IQuickStylesGallery.NotifyQuickStyleSelected(IQuickStyle quickStyle) {
