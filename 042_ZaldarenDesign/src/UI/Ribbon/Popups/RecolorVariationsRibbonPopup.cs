@@ -66,13 +66,18 @@ public sealed class RecolorVariationsRibbonPopup : ColorRibbonPopup
     {
         base.OnRemovedFromHost(hostControl);
         // Detaches the handler that OnBeforePopup attaches.
-        this.morecolors.ColorChanged -= this.morecolors_ColorChanged;
+        if (this.morecolors != null)
+            this.morecolors.ColorChanged -= this.morecolors_ColorChanged;
     }
 
     protected internal override void OnBeforePopup(Zaldaren.Ribbon.BeforePopupEventArgs e)
     {
-        // This subscribes on every popup but unsubscribes only when removed from the host.
-        this.morecolors.ColorChanged += new EventHandler(this.morecolors_ColorChanged);
+        // This keeps a single subscription across popups; it is removed when removed from the host.
+        if (this.morecolors != null)
+        {
+            this.morecolors.ColorChanged -= this.morecolors_ColorChanged;
+            this.morecolors.ColorChanged += new EventHandler(this.morecolors_ColorChanged);
+        }
         // updating keeps the sync below from raising ColorChanged back as a user pick.
         this.updating = true;
         try
