@@ -51,9 +51,9 @@ public sealed class ShadowRibbonPopup : RibbonContextPopup, ILivePreviewAppearan
 
         ShadowPreset currentPreset = formatterContext.ShadowPreset;
 
-        // The flag is true whenever support is anything other than BoolState.True, so these
-        // buttons are enabled when the context does not report perspective shadows as supported.
-        bool perspectiveShadowEnabled = formatterContext.SupportsEffect(VisualEffect.PerspectiveShadow) != BoolState.True;
+        // The flag is false only when support is BoolState.False, so these buttons are enabled
+        // unless no selected shape supports perspective shadows.
+        bool perspectiveShadowEnabled = formatterContext.SupportsEffect(VisualEffect.PerspectiveShadow) != BoolState.False;
 
         bool currentSelected = false;
 
