@@ -165,7 +165,7 @@ public sealed class ThemeFontsGalleryButton : RibbonGalleryButton
             }
 
             // render thumbnail
-            r = new Rectangle(8, bounds.Top + (bounds.Height - 45) / 2, 42, 45);
+            r = new Rectangle(bounds.Left + 8, bounds.Top + (bounds.Height - 45) / 2, 42, 45);
             using (var br = new LinearBrush(r, Color.FromArgb(245, 245, 245), Color.FromArgb(231, 233, 238), LinearGradientMode.ForwardDiagonal))
             {
                 graphics.FillRectangle(br.Brush, r);
