@@ -375,11 +375,12 @@ public sealed class ThemeFontsRibbonPopup : RibbonPopup
         // On a layout slide only the master options are shown; on normal slides "apply to
         // matching" also needs more than one master to mean anything.
         bool islayout = ProjectProvider.CurrentSlide is IBaseLayout;
+        bool isbutton = this.ContextPopup.Widget is ThemeFontsGalleryButton;
         int count = ProjectProvider.Current.DefaultTheme.MasterSlides.Count;
-        this.applytomatchingmenuitem.Visible = islayout == false && count > 1;
-        this.applytoallmenuitem.Visible = islayout == false;
-        this.applytoslidemastermenuitem.Visible = islayout == true;
-        this.applytoallslidemastersmenuitem.Visible = islayout == true;
+        this.applytomatchingmenuitem.Visible = isbutton && islayout == false && count > 1;
+        this.applytoallmenuitem.Visible = isbutton && islayout == false;
+        this.applytoslidemastermenuitem.Visible = isbutton && islayout == true;
+        this.applytoallslidemastersmenuitem.Visible = isbutton && islayout == true;
     }
 
 }
