@@ -42,9 +42,9 @@ public class WeightGalleryButton : RibbonGalleryButton
         Popup = popup;
         Weight = weight;
 
-        // The label truncates the weight, so 0.75 shows as 0 and 2.25 as 2, while the sample line
-        // uses the ceiling.
-        var v = (int)weight;
+        // The label shows the weight as given, so 0.75 shows as 0.75 and 2.25 as 2.25, while the
+        // sample line uses the ceiling.
+        var v = weight;
         var text = string.Format(Properties.Resources.XPx, v);
         Text = text;
     }
@@ -60,7 +60,7 @@ public class WeightGalleryButton : RibbonGalleryButton
         // Moves the highlight past the label area so it starts near the drawn line.
         rectForHighlight.X += 46;
         rectForHighlight.Y += 2;
-        rectForHighlight.Width = ContentBounds.Right - 2;
+        rectForHighlight.Width = ContentBounds.Right - 2 - rectForHighlight.X;
         rectForHighlight.Height = Bounds.Height - 4;
         DrawHighlight(context, rectForHighlight, 0.6, 0.6);
     }
