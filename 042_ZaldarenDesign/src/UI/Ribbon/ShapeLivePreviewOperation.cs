@@ -42,6 +42,10 @@ public sealed class ShapeLivePreviewOperation : RibbonLivePreviewOperation
     public ShapeLivePreviewOperation(LivePreviewEventArgs e, IReadOnlyList<IShape> shapes) : base(e)
     {
         this.shapes = shapes;
+        foreach (var shape in shapes)
+        {
+            appearances[shape] = shape.Appearance.Save();
+        }
     }
 
     public ShapeLivePreviewOperation(LivePreviewEventArgs e, IReadOnlyList<IShape> shapes, FillType fillType, ThemeColor fillColor) : this(e,shapes)
