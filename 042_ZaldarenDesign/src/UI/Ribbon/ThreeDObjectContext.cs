@@ -311,7 +311,8 @@ internal class ThreeDObjectContext
                 
                 // setValue receives the editing-context shape, while the group holds the selected
                 // shape.
-                setValue(((IShape)shape).EditingContextShape() is IThreeDObjectShape eShape ? eShape : null!);
+                if (((IShape)shape).EditingContextShape() is IThreeDObjectShape { ModelData: not null } eShape)
+                    setValue(eShape);
             }
             
             // Raised inside the using block, so subscribers run before the group is disposed.
