@@ -11,8 +11,9 @@ public sealed class RibbonFeedbackTypeCombo : RibbonComboBox
     {
         DisplaySize = new Size(70, 22);
 
-        // Fixed 26 height with the scroll bar off, regardless of the three items.
-        DropDownSize = new Size(70, 26);
+        // Height fits all three rows (22 pixels plus 4 of padding each, and 2 more) with the
+        // scroll bar off.
+        DropDownSize = new Size(70, 2 + 3 * (22 + 4));
 
         ShowScrollBar = false;
 
