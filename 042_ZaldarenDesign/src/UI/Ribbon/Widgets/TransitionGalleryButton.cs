@@ -23,7 +23,7 @@ public sealed class TransitionGalleryButton : RibbonGalleryButton
     }
 
     protected override Size MeasureCore(RenderingContext context) {
-        return new Size(82 - Padding.Horizontal, 56 - Padding.Horizontal);
+        return new Size(82 - Padding.Horizontal, 56 - Padding.Vertical);
     }
 
     protected override bool OnSelected(ActivateEventArgs e) {
