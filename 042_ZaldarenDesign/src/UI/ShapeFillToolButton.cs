@@ -243,7 +243,7 @@ public sealed class ShapeFillToolButton : MetroToolButton
         {
             // Setting a colour clears the indeterminate state, since a single definite colour is
             // known again.
-            if (FormatterContext.LastFillColor != value)
+            if (FormatterContext.LastFillColor != value || indeterminate)
             {
                 FormatterContext.LastFillColor = value;
                 indeterminate = false;
