@@ -25,7 +25,7 @@ namespace Zaldaren.Design.UI
                 // instance.
                 if (popup is null)
                 {
-                    this.popup = new Ribbon.Popups.ShapeOutlineRibbonPopup(Ribbon.FormatterContext.ColorContextOutlineColor, false, false);
+                    this.popup = new Ribbon.Popups.ShapeOutlineRibbonPopup(Ribbon.FormatterContext.ColorContextOutlineColor, false, false, this.supportthemes, this.supportAutomatic);
                     this.popup.ColorPicked += new Zaldaren.Design.UI.Ribbon.Popups.ThemeColorContextEventHandler(this.popup_ColorPicked);
                     this.popup.WeightSelected += new Zaldaren.Design.UI.Ribbon.Popups.WeightEventHandler(this.popup_WeightSelected);
                     this.popup.DashSelected += new Zaldaren.Design.UI.Ribbon.Popups.DashEventHandler(this.popup_DashSelected);
@@ -298,9 +298,9 @@ namespace Zaldaren.Design.UI
                 if (Ribbon.FormatterContext.LastLineColor != value)
                 {
                     Ribbon.FormatterContext.LastLineColor = value;
-                    this.indeterminate = false;
                     this.Invalidate();
                 }
+                this.Indeterminate = false;
             }
         }
 

@@ -134,7 +134,7 @@ public class                ShapeOutlineRibbonPopup : ColorRibbonPopup
         {
             get { return true; }
         }
-        public ShapeOutlineRibbonPopup(string context, bool supportLivePreview = true, bool full = false) : base (context, true, full, supportLivePreview, true)
+        public ShapeOutlineRibbonPopup(string context, bool supportLivePreview = true, bool full = false, bool supportThemes = true, bool supportAutomatic = false) : base (context, supportThemes, full, supportLivePreview, true, supportAutomatic)
         {
             InitializeComponent();
         }
