@@ -135,8 +135,9 @@ namespace Zaldaren.Design.UI
 
             Shapes = shapes;
 
-            // This handler is added on every Show and removed only in tabdialog_Closing, so
-            // repeated Show calls without a close add it again.
+            // The handler is removed before it is added, so repeated Show calls without a close
+            // keep a single subscription; tabdialog_Closing removes it.
+            FormatterContext.UpdateContext -= FormatterContext_UpdateContext;
             FormatterContext.UpdateContext += FormatterContext_UpdateContext;
 
             Form main = ZaldarenApplication.MainForm;
@@ -184,6 +185,12 @@ namespace Zaldaren.Design.UI
             }
 
             // Hiding or showing the owner closes (hides) the dialog.
+            if (tabdialog.Owner is not null && tabdialog.Owner != main)
+            {
+                tabdialog.Owner.VisibleChanged -= owner_VisibleChanged;
+            }
+
+            main.VisibleChanged -= owner_VisibleChanged;
             main.VisibleChanged += owner_VisibleChanged;
 
             tabdialog.BringToFront();
