@@ -61,9 +61,9 @@ namespace Zaldaren.Design.UI.SlideLayers
 
         public override int GetHashCode()
         {
-            // Mixes in Name and Visible, so two layers that are Equal but differ in name or
-            // visibility can hash differently, for example as a renamed copy.
-            return (((Identifier.GetHashCode() * 397) ^ (Name?.GetHashCode( StringComparison.Ordinal ) ?? 0)) * 397) ^ Visible.GetHashCode();
+            // Uses only Identifier, so two layers that are Equal but differ in name or
+            // visibility hash the same, for example as a renamed copy.
+            return Identifier.GetHashCode();
         }
     }
 }
