@@ -6,15 +6,17 @@ using Zaldaren.Windows.Forms.Commands;
 
 namespace Zaldaren.Design.UI.SlideLayers;
 
-public class StorylineSlideLayersPanelPresenter : SlideLayersPanelPresenter
+public class StorylineSlideLayersPanelPresenter : SlideLayersPanelPresenter, IDisposable
 {
     public delegate StorylineSlideLayersPanelPresenter Factory(ISlideLayersView view);
 
     private readonly ISlideLayerSelection selection;
+    private readonly IUserInterfaceCommands commands;
 
     public StorylineSlideLayersPanelPresenter(ISlideLayersView view, ISlideLayerController controller, ISlideLayerSelection selection, IUserInterfaceCommands commands, ISlideLayersClipboard slideLayersClipboard, IUserInterfaceContext userInterfaceContext) : base(view, controller, selection, slideLayersClipboard, userInterfaceContext)
     {
         this.selection = selection;
+        this.commands = commands;
 
         view.EditProperties += (_, args) => controller.Selected.EditProperties(args.Value);
 
@@ -49,6 +51,12 @@ public class StorylineSlideLayersPanelPresenter : SlideLayersPanelPresenter
         };
 
         commands.EventChanged += UiCommandsOnEventChanged;
+    }
+
+    public new void Dispose()
+    {
+        commands.EventChanged -= UiCommandsOnEventChanged;
+        base.Dispose();
     }
 
 
