@@ -268,7 +268,7 @@ namespace Zaldaren.Design.UI
                 {
                     index++;
                 }
-                newselected = story[index];
+                newselected = index >= 0 && index < story.Count ? story[index] : null;
             }
             else
             {
@@ -319,15 +319,15 @@ namespace Zaldaren.Design.UI
             // remove from ui
             //
             SlideLayoutLayer slideLayoutLayer = null;
-            // If no layer matches, the variable ends up holding the last layer inspected, and that
-            // layer is the one removed.
+            // If no layer matches, the variable ends up holding the last layer inspected, which is
+            // then left in place.
             foreach (var f in Layers)
             {
                 slideLayoutLayer = f as SlideLayoutLayer;
                 if (slideLayoutLayer != null && slideLayoutLayer.Layout == selected)
                     break;
             }
-            if (slideLayoutLayer != null)
+            if (slideLayoutLayer != null && slideLayoutLayer.Layout == selected)
             {
                 Layers.Remove(slideLayoutLayer);
             }
@@ -586,7 +586,8 @@ namespace Zaldaren.Design.UI
                 var lay = e.Slide as IBaseLayout;
                 // The frame is placed at the slide's computed strip position instead of being
                 // appended, so it lands under its master.
-                AddFrame(lay, GetLayoutIndex(lay));
+                if (ShowLayouts)
+                    AddFrame(lay, GetLayoutIndex(lay));
             }
             finally
             {
@@ -1645,8 +1646,18 @@ namespace Zaldaren.Design.UI
                         }
                     }
 
-                    // The owning list is recorded so that undo puts the removed items back.
-                    group.Add(layer.Layout.Owner as IHistoryData);
+                    // The owning lists are recorded so that undo puts the removed items back.
+                    var owners = new List<IHistoryData>();
+                    foreach (var l in selected)
+                    {
+                        var ll = l as SlideLayoutLayer;
+                        var owner = ll != null ? ll.Layout.Owner as IHistoryData : null;
+                        if (owner != null && !owners.Contains(owner))
+                        {
+                            owners.Add(owner);
+                            group.Add(owner);
+                        }
+                    }
 
 
                     //
@@ -1654,8 +1665,8 @@ namespace Zaldaren.Design.UI
                     //
                     group.Add(layer.Layout);
 
-                    // The whole selection is removed, even though the undo group recorded only the
-                    // focused layout's owner.
+                    // The whole selection is removed; the undo group recorded the owner of each
+                    // selected layout.
                     foreach (var l in selected)
                     {
                         var ll = l as SlideLayoutLayer;
@@ -1893,9 +1904,17 @@ namespace Zaldaren.Design.UI
                     using (var group = Project.UndoManager.BeginUndoGrouping(Resources.Cut))
                     {
                         group.AddToken(this);
-                       // The owner list of the first item is recorded for undo, so all cut items
-                       // must share that owner.
-                       group.Add((items[0] as IBaseLayout).OwnerList);
+                       // The owner list of every cut item is recorded for undo, once per list.
+                       var owners = new List<object>();
+                       foreach (var item in items)
+                       {
+                           var ownerList = (item as IBaseLayout).OwnerList;
+                           if (!owners.Contains(ownerList))
+                           {
+                               owners.Add(ownerList);
+                               group.Add(ownerList);
+                           }
+                       }
 
                         if (items[0] is IMasterSlide)
                         {
