@@ -347,7 +347,7 @@ public class SymbolPanel : UserControl
 
         // A click past the last character is ignored; a negative index cannot occur from in-client
         // clicks.
-        if (index < Chars.Length)
+        if (col < ColCount && index < Chars.Length)
         {
             // The font is recorded before Symbol is set, so handlers of SymbolChanged see the font
             // of the clicked cell.
