@@ -219,7 +219,7 @@ public class Symbols : BaseDialogForm
     private void textBoxCharacterCode_Validating(object sender, System.ComponentModel.CancelEventArgs e)
     {
         // get new symbol
-        char symbol = newSymbol;
+        char symbol = Symbol;
         try
         {
             string txt = textBoxCharacterCode.Text.Trim();
@@ -247,6 +247,10 @@ public class Symbols : BaseDialogForm
                 }
                 // try with less characters
                 txt = txt.Substring(0, txt.Length - 1);
+            }
+            if (txt.Length == 0)
+            {
+                newSymbol = symbol;
             }
         }
         catch
