@@ -127,7 +127,8 @@ public partial class TabOrderDialog : BaseDialogForm
         // If we have a cached ordering, use it
         if (cachedCustomOrdering != null)
         {
-            orderedShapes = cachedCustomOrdering;
+            var cached = cachedCustomOrdering;
+            orderedShapes = cached.Concat(orderedShapes.Where(s => !cached.Contains(s, ReferenceEqualityComparer.Instance))).ToList();
             cachedCustomOrdering = null;
         }
         else
