@@ -39,12 +39,12 @@ public sealed class TabOrderShapeGalleryButton : RibbonGalleryButton
     }
 
     /// <summary>
-    /// Calls the base content measure rather than this class's override, so the shared size lookup
-    /// is bypassed here.
+    /// Calls this class's content measure, so the shared size lookup
+    /// is used here.
     /// </summary>
     protected override Size MeasureCore(RenderingContext context)
     {
-        return base.MeasureContent();
+        return this.MeasureContent();
     }
 
     /// <summary>
