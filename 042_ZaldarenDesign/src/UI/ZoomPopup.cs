@@ -279,7 +279,9 @@ namespace Zaldaren.Design.UI
                     this.radioButton200.Enabled = BaseCommand.View == ViewType.Slide;
 
                     // The cast truncates: 66.7 becomes 66 and checks the 66% preset.
-                    var zoom = (int)RibbonZoomBaseCommand.ZoomStage.ZoomPercent;
+                    var zoom = RibbonZoomBaseCommand.ZoomStage != null
+                        ? (int)RibbonZoomBaseCommand.ZoomStage.ZoomPercent
+                        : 0;
                     this.radioButton400.Checked = this.radioButton400.Enabled &&
                         zoom == Convert.ToInt32(this.radioButton400.Tag);
                     this.radioButton200.Checked = this.radioButton200.Enabled &&
@@ -308,7 +310,10 @@ namespace Zaldaren.Design.UI
 
                     // Fit is applied after the presets and the custom value, so a fitted stage
                     // shows Fit even when its percent matches a preset.
-                    this.numericUpDownZoom.Value = zoom;
+                    if (RibbonZoomBaseCommand.ZoomStage != null)
+                    {
+                        this.numericUpDownZoom.Value = zoom;
+                    }
 
                     // check whether the stage is set to fit
                     this.radioButtonFit.Checked = RibbonZoomBaseCommand.ZoomStage != null &&
