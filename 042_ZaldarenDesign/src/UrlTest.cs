@@ -21,7 +21,7 @@ namespace Zaldaren.Design
         /// For internal browser windows the URL is wrapped in an iframe page so that refusal to be
         /// framed is detected.
         /// </summary>
-        private const string FrameBaseString = "<iframe src={0}/>";
+        private const string FrameBaseString = "<iframe src=\"{0}\"/>";
         /// <summary>
         /// Milliseconds; after 3 seconds the test ends with whatever errors were seen so far.
         /// </summary>
