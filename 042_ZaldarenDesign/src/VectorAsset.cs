@@ -137,6 +137,9 @@ sealed class VectorAsset : Asset, IVectorAsset
     {
         base.DisposeManagedResources();
         rasteredAsset?.Dispose();
+        foreach (var tinted in colorRenderMap.Values)
+            tinted.Dispose();
+        colorRenderMap.Clear();
     }
 
     public bwAsset PublishSvgAsset(IPlayerService service, bool flipX, bool flipY)
