@@ -101,13 +101,13 @@ namespace Zaldaren.Design.Video.Publish
 
         public virtual string GetFlvToMp4EncodingString(string input, string output, int crf, int bitrate, Size size)
         {
-            // Both numbers are cast to byte first, so a bitrate or crf above 255 wraps, e.g. 300
+            // The crf is cast to byte first, so a crf above 255 wraps, e.g. 300
             // becomes 44.
             var sb = new EncodeStringBuilder(input, output)
             {
                 EncodeSize = size,
                 AudioSamplingRateInHz = 44100,
-                AudioBitrate = (ushort?)(byte)bitrate,
+                AudioBitrate = (ushort?)bitrate,
                 ConstantRateFactor = (byte?)(byte)crf,
             };
             return sb.ToString();
