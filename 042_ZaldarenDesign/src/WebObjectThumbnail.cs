@@ -28,7 +28,10 @@ public sealed class WebObjectThumbnail : DisposableBase
         {
             // The old image is disposed before the new one is stored, so a caller must not keep
             // using an image it handed over earlier.
-            DisposeOfImage();
+            if (!ReferenceEquals(image, value))
+            {
+                DisposeOfImage();
+            }
 
             image = value;
             // Raised on every assignment, including assigning null.
