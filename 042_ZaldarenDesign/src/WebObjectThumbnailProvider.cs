@@ -55,7 +55,10 @@ public static class WebObjectThumbnailProvider
                 var thumbnail = GetOnlineThumbnail(onlineVideo, true, drawOverlayAction);
                 // Copies the bitmap so the returned image stays valid after the thumbnail object
                 // is gone.
-                image = new Bitmap(thumbnail.Image);
+                using (var sourceImage = thumbnail.Image)
+                {
+                    image = new Bitmap(sourceImage);
+                }
                 placeholderImageGenerated = thumbnail.ImageIsPlaceholder;
                 break;
         }
