@@ -118,11 +118,14 @@ namespace Zaldaren.SwfGen.EmfSwfParser
 
                         // This links the renumbered root sprite to the class name and is added
                         // after the movie data.
-                        var symB = new SymbolClass();
-                        symB.Mappings.Add(retval.ID, className);
-                        var osbs = new BitStreamWriter(ms);
-                        osbs.Write(symB);
-                        osbs.Flush();
+                        if (string.IsNullOrEmpty(className) == false)
+                        {
+                            var symB = new SymbolClass();
+                            symB.Mappings.Add(retval.ID, className);
+                            var osbs = new BitStreamWriter(ms);
+                            osbs.Write(symB);
+                            osbs.Flush();
+                        }
                         retval.Chunk = ms.ToArray();
                         return retval;
                     }
