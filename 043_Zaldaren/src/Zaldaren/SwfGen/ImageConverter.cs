@@ -79,6 +79,10 @@ public sealed class ImageConverter
     /// Sprite ID placed for the previous bitmap, removed before the next one is placed.
     /// </summary>
     private ushort lastCharId;
+    /// <summary>
+    /// Whether SwfSize was taken from the first bitmap rather than given by the caller.
+    /// </summary>
+    private bool sizeFromBitmap;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ImageConverter"/> class.
@@ -138,10 +142,12 @@ public sealed class ImageConverter
         // Starts a fresh buffer; EndWrite in the finally always emits a complete movie, even if a
         // frame fails partway.
         BeginWrite(className);
+        int loopCount = 0;
 
         try
         {
             var imageInfo = GetImageInfo(bitmap);
+            loopCount = imageInfo.LoopCount;
             if (imageInfo.IsAnimated)
             {
                 var dimension = new FrameDimension(bitmap.FrameDimensionsList[0]);
@@ -166,7 +172,7 @@ public sealed class ImageConverter
         }
         finally
         {
-            EndWrite(outputStream);
+            EndWrite(outputStream, loopCount);
         }
     }
 
@@ -177,6 +183,16 @@ public sealed class ImageConverter
     {
         stream = new NativeMemoryStream();
         writer = new BitStreamWriter(stream);
+        charId = 1;
+        depth = 1;
+        frameCount = 0;
+        bitmapCount = 0;
+        lastCharId = 0;
+        if (sizeFromBitmap)
+        {
+            SwfSize = Size.Empty;
+            sizeFromBitmap = false;
+        }
 
         // The file attributes tag is written only when the minimum version is 9 or higher.
         if (MinimumFlashVersion >= 9)
@@ -209,6 +225,7 @@ public sealed class ImageConverter
         if (SwfSize == Size.Empty)
         {
             SwfSize = bitmap.Size;
+            sizeFromBitmap = true;
         }
 
         if (CompressionMethod == CompressionMethod.Lossless)
@@ -309,9 +326,8 @@ public sealed class ImageConverter
         {
             //Only one image so it's safe to keep it on frame 1
             var symbolClass = new SymbolClass();
-            // Maps character 3 to the class name; that is the sprite ID only while this is the
-            // first bitmap written.
-            symbolClass.Mappings.Add(3, classname);
+            // Maps the sprite just written to the class name.
+            symbolClass.Mappings.Add(sprite.CharacterID, classname);
             writer.Write(symbolClass);
         }
         else
@@ -344,7 +360,12 @@ public sealed class ImageConverter
     /// </summary>
     public void Write(ushort characterId, int delay = 0)
     {
+        if (bitmapCount > 0)
+        {
+            writer!.Write(new RemoveObject(lastCharId, (ushort)(depth - 1)));
+        }
         writer!.Write(new PlaceObject2(characterId, depth++));
+        lastCharId = characterId;
 
         var framesToWrite = Math.Max(1, (30 * delay) / 1000);
         for (var i = 0; i < framesToWrite; i++)
