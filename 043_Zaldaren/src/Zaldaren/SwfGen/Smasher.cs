@@ -208,14 +208,14 @@ public sealed class Smasher : IDisposable
         }
 
         /// <summary>
-        /// New source IDs always get the next counter value; staticMapped is only ever cleared, so
-        /// the cached branch depends on entries set elsewhere.
+        /// New source IDs get the next counter value, which is kept in staticMapped so later
+        /// lookups of the same source ID return it.
         /// </summary>
         public override ushort GetNextID(ushort sourceID)
         {
             if (!staticMapped.ContainsKey(sourceID))
             {
-                return (ushort)i++;
+                staticMapped[sourceID] = (ushort)i++;
             }
             return (ushort)staticMapped[sourceID];
         }
