@@ -460,6 +460,10 @@ namespace Zaldaren.Common.Video.Encoding.UI
             {
                 components.Dispose();
             }
+            if (disposing && (advancedVideoSettingsDialog != null))
+            {
+                advancedVideoSettingsDialog.Dispose();
+            }
             base.Dispose(disposing);
         }
 
