@@ -68,6 +68,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 				if(leftmargin != value)
 				{
 					leftmargin = value;
+					RecalcWidth();
 					Invalidate();
 				}
 			}
@@ -328,7 +329,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			if (Parent != null)
 			{
 				// ensure new width does not go past parents right edge
-				int maxWidth = Parent.Bounds.Right - Left;
+				int maxWidth = Parent.ClientRectangle.Right - Left;
 				int width1 = Math.Max(newWidth, LeftMargin + 6);
 				Width = Math.Min(width1, maxWidth);
 			}
