@@ -214,6 +214,11 @@ namespace Zaldaren.Common.Video.Encoding.UI {
         // Assigning a new Region does not dispose the previous one, so it is disposed here.
         if (old != null) old.Dispose();
       }
+      else if (!IDE.DesignMode && !Zaldaren.Win32.OS.IsWinVistaOrAbove && Region != null) {
+        Region old = Region;
+        Region = null;
+        old.Dispose();
+      }
     }
 
     protected virtual void PopulateRibbon() {
