@@ -1266,10 +1266,14 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
         private bool IsSupportedVideoType(string extension)
         {
+            if (string.IsNullOrEmpty(extension) || string.IsNullOrEmpty(supportedVideoTypes))
+            {
+                return false;
+            }
             string[] videoFileFilterParts = supportedVideoTypes.Split(new char[] { ';' });
             foreach (string filter in videoFileFilterParts)
             {
-                if (filter.ToLower().Contains(extension.ToLower()))
+                if (string.Equals(filter.Trim(), "*" + extension, StringComparison.OrdinalIgnoreCase))
                 {
                     return true;
                 }
