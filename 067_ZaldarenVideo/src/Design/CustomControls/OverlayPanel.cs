@@ -905,11 +905,13 @@ namespace Zaldaren.Video.Design.CustomControls
 											   correctedBrightness + contrastOffset, 0, 1}
 											};
 				ColorMatrix colorMatrix = new ColorMatrix(colorMatrixElements);
-				ImageAttributes attributes = new ImageAttributes();
-				attributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Default);
+				using (ImageAttributes attributes = new ImageAttributes())
+				{
+					attributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Default);
 
-				g.DrawImage(imageOverlay, new Rectangle(ScaledCurrentRectangle.X, ScaledCurrentRectangle.Y, ScaledCurrentRectangle.Width, ScaledCurrentRectangle.Height),
-					0, 0, imageOverlay.Width, imageOverlay.Height, GraphicsUnit.Pixel, attributes);
+					g.DrawImage(imageOverlay, new Rectangle(ScaledCurrentRectangle.X, ScaledCurrentRectangle.Y, ScaledCurrentRectangle.Width, ScaledCurrentRectangle.Height),
+						0, 0, imageOverlay.Width, imageOverlay.Height, GraphicsUnit.Pixel, attributes);
+				}
 
 				if (HasFocus && !parentPanel.MimicVideo)
 					base.Draw(clipRectangle, g);
@@ -1646,6 +1648,9 @@ namespace Zaldaren.Video.Design.CustomControls
 			}
 
 
+			if (imageOverlaySelectionRectangle != null)
+				imageOverlaySelectionRectangle.Dispose();
+
 			// The package stores opacity as a 0 to 100 value and it is converted to transparency
 			// here. For example, 80 gives 0.2.
 			imageOverlaySelectionRectangle = new ImageOverlaySelectionRectangle(encodingPackage.OverlayFileLocation, 1.0f - (float)encodingPackage.OverlayAlpha / 100.0f,
@@ -1823,7 +1828,7 @@ namespace Zaldaren.Video.Design.CustomControls
 		{
 			base.OnPaintBackground(pEventArgs);
 
-			if (parentVideoPlayer != null)
+			if (parentVideoPlayer != null && videoBitmap != null)
 			{
 				float correctedBrightness = (float)(VideoBrightness / 100.0f);
 				correctedBrightness *= 0.39215687f;
@@ -1840,15 +1845,17 @@ namespace Zaldaren.Video.Design.CustomControls
 																   correctedBrightness + contrastOffset, 0, 1}
 												};
 				ColorMatrix colorMatrix = new ColorMatrix(colorMatrixElements);
-				ImageAttributes attributes = new ImageAttributes();
-				attributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Default);
-				attributes.SetGamma(correctedGamma);
+				using (ImageAttributes attributes = new ImageAttributes())
+				{
+					attributes.SetColorMatrix(colorMatrix, ColorMatrixFlag.Default, ColorAdjustType.Default);
+					attributes.SetGamma(correctedGamma);
 
-				// Drawing the frame here instead of in OnPaint keeps it underneath the crop
-				// shading and the overlay. A null videoBitmap would throw once the player is set.
-				pEventArgs.Graphics.DrawImage(videoBitmap, new Rectangle(PanelPaddingPixels, PanelPaddingPixels,
-					Width - 2 * PanelPaddingPixels, Height - 2 * PanelPaddingPixels),
-					0, 0, videoBitmap.Width, videoBitmap.Height, GraphicsUnit.Pixel, attributes);
+					// Drawing the frame here instead of in OnPaint keeps it underneath the crop
+					// shading and the overlay. Nothing is drawn until a frame has been assigned.
+					pEventArgs.Graphics.DrawImage(videoBitmap, new Rectangle(PanelPaddingPixels, PanelPaddingPixels,
+						Width - 2 * PanelPaddingPixels, Height - 2 * PanelPaddingPixels),
+						0, 0, videoBitmap.Width, videoBitmap.Height, GraphicsUnit.Pixel, attributes);
+				}
 			}
 		}
 
@@ -1958,8 +1965,8 @@ namespace Zaldaren.Video.Design.CustomControls
 
 		public override bool PreProcessMessage(ref Message msg)
 		{
-			// Every WM_KEYDOWN is reported as handled, so keys other than delete and the arrows
-			// are swallowed while the panel has focus.
+			// Delete and arrow key-downs are reported as handled; other keys go on to the base
+			// processing.
 			if (msg.Msg == 256)  // Message WM_KEYDOWN
 			{
 				if (msg.WParam.ToInt32() == (int)Keys.Back || msg.WParam.ToInt32() == (int)Keys.Delete)
@@ -2011,9 +2018,14 @@ namespace Zaldaren.Video.Design.CustomControls
 					else if (CroppingEnabled && croppingSelectionRectangle != null && croppingSelectionRectangle.HasFocus)
 					{
 						croppingSelectionRectangle.UpdateSizeAndPosition(xDiff, yDiff, true);
+						OnCroppingRectangleChanged();
 
 						Invalidate();
 					}
+				}
+				else
+				{
+					return base.PreProcessMessage (ref msg);
 				}
 
 				return true;
