@@ -887,11 +887,12 @@ namespace Zaldaren.Common.Video.Encoding.UI
 		{
 			// This does nothing unless an encode is running, so a second cancel, or a cancel after
 			// completion, has no effect.
-			if (publishing && currentEncoder != null)
+			if (publishing)
 			{
 				// The flags are changed after aborting and before signalling, so the batch loop
 				// wakes up with cancelled and quit already set.
-				currentEncoder.EncodeASyncAbort();
+				if (currentEncoder != null)
+					currentEncoder.EncodeASyncAbort();
 				publishing = false;
 				cancelled = true;
 				quit = cancelAll;
@@ -906,7 +907,8 @@ namespace Zaldaren.Common.Video.Encoding.UI
 					// Waits for the thread that started the encode before reopening the video and
 					// closing the dialog. In single mode that thread ends as soon as EncodeASync
 					// returns.
-					encodingThread.Join();
+					while (!encodingThread.Join(100))
+						Application.DoEvents();
 					video.OpenAfterPublish();
 					DialogResult = DialogResult.Cancel;
 				}
@@ -950,6 +952,10 @@ namespace Zaldaren.Common.Video.Encoding.UI
 						i + 1,
 						BatchSourceFiles.Length);
 
+					// Stop if user cancelled all encoding while the UI was being updated
+					if (quit)
+						return;
+
 					// open up the video and convert it and save it
 					Encode();
 
@@ -977,7 +983,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			if (batchSuccessCount > 0)
 				BeginInvoke(new PublishSuccessDelegate(PublishSuccessHandler));
 			else
-				DialogResult = DialogResult.Cancel;
+				BeginInvoke(new MethodInvoker(delegate { DialogResult = DialogResult.Cancel; }));
 		}
 		
 		/// <summary>
