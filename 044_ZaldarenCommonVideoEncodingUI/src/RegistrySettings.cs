@@ -32,8 +32,14 @@ namespace Zaldaren.Common.Video.Encoding.UI
 				RegistryKey currentUserKey = Registry.CurrentUser.OpenSubKey(regPath);
 				if(currentUserKey != null)
 				{
-					valueReturned = (string)currentUserKey.GetValue(key, string.Empty);
-					currentUserKey.Close();
+					try
+					{
+						valueReturned = (string)currentUserKey.GetValue(key, string.Empty);
+					}
+					finally
+					{
+						currentUserKey.Close();
+					}
 				}
 				return valueReturned;
 			}
