@@ -320,8 +320,9 @@ namespace Zaldaren.Video.Design.CustomControls
                         RectangleF stringRectangle = new RectangleF(stringPoint, stringSize);
 
                         using (Brush drawingBrush = new SolidBrush(RulerMarkingColor))
+                        using (StringFormat stringFormat = new StringFormat(StringFormatFlags.NoClip))
                         {
-                            currentGraphics.DrawString(markingString, this.Font, drawingBrush, stringRectangle, new StringFormat(StringFormatFlags.NoClip));
+                            currentGraphics.DrawString(markingString, this.Font, drawingBrush, stringRectangle, stringFormat);
                         }
                     }
                 }
@@ -400,6 +401,9 @@ namespace Zaldaren.Video.Design.CustomControls
                     currentGraphics.DrawLine(lPen, lPixel, RulerTop + 1, lPixel, RulerBottom);
                 }
             }
+
+            dPen.Dispose();
+            lPen.Dispose();
         }
 
         private void DrawRulerTrimBackground(Graphics currentGraphics, Rectangle clipRectangle)
