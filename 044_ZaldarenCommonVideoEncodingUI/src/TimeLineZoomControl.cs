@@ -86,7 +86,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
             set
             {
                 // Negative minimums become 0. MaxVal is not clamped, so MaxVal equal to MinVal
-                // makes TotalSteps 0 and PixelsPerStep divide by zero.
+                // makes TotalSteps 0.
                 minVal = Math.Max(0, value);
             }
         }
@@ -171,9 +171,8 @@ namespace Zaldaren.Common.Video.Encoding.UI
                 float unroundedValue = RoundToInterval(coordinate.X, this.PixelsPerStep);
 
                 int mouseXValue = (int)unroundedValue;
-                // The value is counted from 0, not from minVal, so the step index matches the
-                // value only while minVal is 0.
-                Value = mouseXValue / PixelsPerStep;
+                // The step index is counted from 0 and offset by minVal.
+                Value = minVal + mouseXValue / PixelsPerStep;
                 Invalidate();
             }
         }
@@ -237,18 +236,17 @@ namespace Zaldaren.Common.Video.Encoding.UI
             {
                 // Integer division. A 98px track over 9 steps gives 10px per step, so the track's
                 // last 8px are never reached.
-                return SliderWidth / this.TotalSteps;
+                return Math.Max(1, SliderWidth / Math.Max(1, this.TotalSteps));
             }
         }
 
         private void PaintHandle(Graphics g)
         {
-            // The handle is placed from 0 and not from minVal, to match ProcessMouse.
-            int Center = currentVal * PixelsPerStep;
-            // Derived from the control's Location inside its parent, not from its own height,
-            // unlike PaintSlider.
-            int VerticalCenter = (Location.Y / 2) - 1;
-            Rectangle circleRect = new Rectangle(SliderLeft + Center - 5, VerticalCenter + 3, 10, 10);
+            // The handle is placed from minVal, to match ProcessMouse.
+            int Center = (currentVal - minVal) * PixelsPerStep;
+            // Derived from the control's own height, like PaintSlider.
+            int VerticalCenter = (ClientRectangle.Height / 2) - 1;
+            Rectangle circleRect = new Rectangle(SliderLeft + Center - 5, VerticalCenter - 5, 10, 10);
 
             using (LinearGradientBrush linGrBrush = new LinearGradientBrush(circleRect,
                 Color.FromArgb(124, 132, 144),
