@@ -22,7 +22,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
         public void ReSize(Video parentVideoPlayer)
         {
-            Size = new Size(parentVideoPlayer.ControlWidth, parentVideoPlayer.ControlWidth);
+            Size = new Size(parentVideoPlayer.ControlWidth, parentVideoPlayer.ControlHeight);
             Location = parentVideoPlayer.ControlLocation;
         }
 
