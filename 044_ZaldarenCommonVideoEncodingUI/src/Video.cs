@@ -295,7 +295,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
         {
 
             // WaitOne with no timeout returns true every time, so this loop ends only when the
-            // thread is aborted in Exit.
+            // thread is aborted in Exit or Dispose.
             while (currentPositionChangedEvent.WaitOne())
             {
                 object[] args = new object[1];
@@ -307,12 +307,13 @@ namespace Zaldaren.Common.Video.Encoding.UI
                     new UpdateVideoHandler(UpdateVideo),
                     args);
 
-                //we won't reset unless the position has not changed while the video was being updated -
-                //otherwise we'll just keep updating the movie in the loop. Once reset,
+                //we reset first and set again if the position has changed while the video was being updated -
+                //so we'll just keep updating the movie in the loop. Once reset,
                 //the WaitOne() call will block and wait for the next position change
-                if ((int)args[0] == CurrentPositionMilliseconds)
+                currentPositionChangedEvent.Reset();
+                if ((int)args[0] != CurrentPositionMilliseconds)
                 {
-                    currentPositionChangedEvent.Reset();
+                    currentPositionChangedEvent.Set();
                 }
             }
         }
@@ -1009,6 +1010,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
                             OverlayImage.Height,
                             GraphicsUnit.Pixel,
                             attributes);
+                        attributes.Dispose();
 
 
                     }
@@ -1067,7 +1069,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
            
             // Background thread, so it does not keep the process alive. It is only stopped through
-            // Exit.
+            // Exit or Dispose.
             timelinePositionChangeThread =
                 new Thread(TimelinePositionChangeThreadProc);
             timelinePositionChangeThread.IsBackground = true;
@@ -1387,7 +1389,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 
         public void Exit()
         {
-            // The position thread only ends through this abort.
+            // The position thread only ends through this abort or the one in Dispose.
             timelinePositionChangeThread.Abort();
         }
 
@@ -1596,6 +1598,8 @@ namespace Zaldaren.Common.Video.Encoding.UI
             }
             else
             {
+                playbackEnabled = true;
+                usePlayerSize = true;
                 loading = false;
                 return playbackType;
             }
@@ -1947,9 +1951,25 @@ namespace Zaldaren.Common.Video.Encoding.UI
         protected override void Dispose(
             bool disposing)
         {
+            if (disposing)
+            {
+                videoPlaybackTimer.Dispose();
+                if (timelinePositionChangeThread != null)
+                {
+                    timelinePositionChangeThread.Abort();
+                    timelinePositionChangeThread.Join();
+                }
+                currentPositionChangedEvent.Close();
+                playerOpenedEvent.Close();
+                if (overlayImage != null)
+                {
+                    overlayImage.Dispose();
+                    overlayImage = null;
+                }
+            }
             if (disposing && components != null)
             {
-                // Only designer components are released here.
+                // Designer components are released here.
                 components.Dispose();
             }
             base.Dispose(disposing);
