@@ -347,11 +347,11 @@ namespace Zaldaren.Common.Video.Encoding.UI
                 string settingsFileLocation = (string)settingsFileLocations[index];
 
                 // load the settings from the xml
-                XmlReader reader = XmlReader.Create(settingsFileLocation);
-                package = EncodingPackage.Load(reader);
-                // The reader is only closed when Load returns, so an exception from Load leaves it
-                // open.
-                reader.Close();
+                // The reader is closed whether Load returns or throws.
+                using (XmlReader reader = XmlReader.Create(settingsFileLocation))
+                {
+                    package = EncodingPackage.Load(reader);
+                }
             } // end if index
 
             return package;
