@@ -98,6 +98,12 @@ namespace Zaldaren.Common.Video.Encoding.UI
                 components.Dispose();
             }
 
+            if (disposing && (videoImage != null))
+            {
+                videoImage.Dispose();
+                videoImage = null;
+            }
+
             base.Dispose(disposing);
         }
 
