@@ -155,8 +155,10 @@ namespace Zaldaren.Common.Video.Encoding
         /// <returns></returns>
         public bool Encode()
         {
-            // Handlers are added on each call, so calling Encode twice adds them to the encoder
-            // twice.
+            // Handlers are removed before being added, so calling Encode twice leaves them on the
+            // encoder once.
+            encoder.EncodingInProgress -= this.encodingInProgress;
+            encoder.EncodingComplete -= this.encodingComplete;
             encoder.EncodingInProgress += this.encodingInProgress;
             encoder.EncodingComplete += this.encodingComplete;
             // The output always goes next to the encoder's input file with ".flv" added, for
