@@ -135,7 +135,7 @@ namespace Zaldaren.Common.Video.Encoding
                 {
                     // totalSeconds is rounded rather than truncated, so 5960 ms shows as 6 s
                     // instead of 5.
-                    timeString = string.Format("{0:00}:{1:00}", minutes, totalSeconds);
+                    timeString = string.Format("{0:00}:{1:00}", (long)Math.Round(timeMilliseconds / 1000) / 60 % 60, totalSeconds);
                 }
                 else
                 {
