@@ -90,7 +90,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                     size.Height *= 20;
                     if ((info.FrameSize.Width != size.Width) || (info.FrameSize.Height != size.Height))
                     {
-                        info.MovieSize = size;
+                        info.FrameSize = new Rectangle(info.FrameSize.Location, size);
 
                         var file = new SwfFile(filename);
                         file.Header.FrameSize = info.FrameSize;
