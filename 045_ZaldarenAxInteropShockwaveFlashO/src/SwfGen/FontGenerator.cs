@@ -268,6 +268,12 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
                 {
                     // The last character always closes the final run, tagged with that character's
                     // own range.
+                    if (current != r && i > 0)
+                    {
+                        sList.Add(s.Substring(start, i - start + 1));
+                        ret.Add(current);
+                        start = i;
+                    }
                     if (start <= i)
                     {
                         sList.Add(s.Substring(start, i - start + 1));
@@ -390,7 +396,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
             }
         }
         /// <summary>
-        /// Fonts are cached per asset name and style, and a cache hit ignores the range argument. A
+        /// Fonts are cached per asset name, style and range. A
         /// miss creates a font, assigns it the next CharacterID and stores it.
         /// </summary>
         private DefineFont3 GetCachedDefineFont(string fontName, FontStyle s, CharacterRange c, string assetName = null)
@@ -398,7 +404,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
             assetName = assetName ?? fontName;
             foreach (FontDefinition d in cachedFontDefinitions.Keys)
             {
-                if (d.AssetName == assetName && d.Style == s)
+                if (d.AssetName == (c != CharacterRange.None ? assetName + "_" + c.ToString() : assetName) && d.Style == s)
                 {
                     return cachedFontDefinitions[d];
                 }
@@ -462,12 +468,12 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
             return Fonts.IsInstalled(fontFamily);
         }
         /// <summary>
-        /// Every character becomes a key with no substitution pair. Text containing the same
-        /// character twice makes ToDictionary throw ArgumentException, and null text throws too.
+        /// Every character becomes a key with no substitution pair. A character that appears
+        /// more than once is taken once, and null text throws.
         /// </summary>
         public IList<DefineFont> AddFontDefinition(string fontName, FontStyle style, string text, bool embedFullRanges, FontGeneratorProgressEventHandler progressHandler, string assetName = null)
         {
-            Dictionary<char, Tuple<char, char>> characters = text.ToDictionary(c => c, _ => new Tuple<char, char>(char.MinValue, char.MinValue));
+            Dictionary<char, Tuple<char, char>> characters = text.Distinct().ToDictionary(c => c, _ => new Tuple<char, char>(char.MinValue, char.MinValue));
             return this.AddFontDefinition(fontName, style, characters, embedFullRanges, progressHandler, assetName);
         }
         /// <summary>
@@ -563,8 +569,9 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
             DefineFont f = GetCachedDefineFont(fontName, style, range);
             using (GdiFont nativeFont = CreateFont(fontName, style))
             {
-                for (char c = rangeDefinitions[range].Min; c <= rangeDefinitions[range].Max; c++)
+                for (int i = rangeDefinitions[range].Min; i <= rangeDefinitions[range].Max; i++)
                 {
+                    char c = (char)i;
                     if (progressHandler != null)
                     {
                         progressHandler(this, new FontGeneratorProgressEventArgs { Message = "Adding " + fontName + " glyphs (" + range.ToString() + ")", Min = rangeDefinitions[range].Min, Max = rangeDefinitions[range].Max, Position = c });
