@@ -36,7 +36,8 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfGen
                     imageInfo.IsAnimated = true;
                     // The loop count comes from the first two bytes of this property, read as a
                     // 16-bit value.
-                    imageInfo.LoopCount = BitConverter.ToInt16(image.GetPropertyItem(20737).Value, 0);
+                    if (Array.IndexOf(image.PropertyIdList, 20737) >= 0)
+                        imageInfo.LoopCount = BitConverter.ToInt16(image.GetPropertyItem(20737).Value, 0);
                 }
 
                 PropertyItem[] properties = image.PropertyItems;
