@@ -41,7 +41,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource
         /// </summary>
         public byte Peek()
         {
-            if (bitOffset == 8)
+            if (bitOffset == 8 && !_peaked)
             {
                 pendingChar = (byte)stream.ReadByte();               
                 lastPosition = stream.Position;
@@ -71,7 +71,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource
             {
                 // First pass counts bytes up to the zero terminator, then the finally block
                 // rewinds so the second pass reads the text itself. The stream must be seekable.
-                long position = stream.Position;
+                long position = _peaked ? stream.Position - 1 : stream.Position;
                 try
                 {
                     length = 0;
@@ -287,9 +287,13 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects.SwfSource
 
         public ulong ReadQWord()
         {
-            // Only 4 bytes are read, so the result never exceeds 32 bits.
-            byte[] bytes = new byte[4];
+            // Little-endian: all 8 bytes are read, the first byte being the low byte.
+            byte[] bytes = new byte[8];
 
+            bytes[7] = ReadByte();
+            bytes[6] = ReadByte();
+            bytes[5] = ReadByte();
+            bytes[4] = ReadByte();
             bytes[3] = ReadByte();
             bytes[2] = ReadByte();
             bytes[1] = ReadByte();
