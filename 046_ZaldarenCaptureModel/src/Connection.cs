@@ -111,7 +111,26 @@ namespace Zaldaren.Capture.Model
                                                        PipeOptions.Asynchronous);
 
             // Connect to the server
-            pipeClient.Connect((int)Timeout.TotalMilliseconds);
+            try
+            {
+                pipeClient.Connect((int)Timeout.TotalMilliseconds);
+            }
+            catch
+            {
+                pipeClient.Dispose();
+                try
+                {
+                    if (!process.HasExited)
+                    {
+                        process.Kill();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                process.Dispose();
+                throw;
+            }
             return pipeClient;
         }
 
