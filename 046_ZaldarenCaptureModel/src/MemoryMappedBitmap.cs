@@ -72,6 +72,8 @@ namespace Zaldaren.Capture.Model
                 // its pixels are the shared ones.
                 accessor.SafeMemoryMappedViewHandle.AcquirePointer(ref tmp);
                 pointer = (IntPtr)tmp;
+                // The accessor keeps the view mapped until Dispose, so the pointer stays valid.
+                accessor.SafeMemoryMappedViewHandle.ReleasePointer();
             }
 
             if (pointer == IntPtr.Zero)
