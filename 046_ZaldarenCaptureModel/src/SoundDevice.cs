@@ -32,7 +32,7 @@ namespace Zaldaren.Capture.Model
         public override int GetHashCode()
         {
             // Name must not be null, or this and Equals throw NullReferenceException.
-            return Name.GetHashCode();
+            return Name.GetHashCode(StringComparison.OrdinalIgnoreCase);
         }
     }
 }
