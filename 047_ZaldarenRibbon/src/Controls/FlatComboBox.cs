@@ -239,9 +239,8 @@ namespace Zaldaren.Ribbon.Controls
 					{
 						_defaultTextShowing = false;
 						base.Text = value;
+						this.ForeColor = SystemColors.ControlText;
 					}
-
-					this.ForeColor = SystemColors.ControlText;
 				}
 				else
 				{
@@ -251,7 +250,7 @@ namespace Zaldaren.Ribbon.Controls
 					{
 						// An empty value shows the hint only if one is set; otherwise the text is
 						// simply cleared.
-						if (!_defaultTextShowing && DefaultText.Length != 0)
+						if (!_defaultTextShowing && DefaultText.Length != 0 && !ContainsFocus)
 						{
 							_defaultTextShowing = true;
 							this.ForeColor = SystemColors.ControlDark;
