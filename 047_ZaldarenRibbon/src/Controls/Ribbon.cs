@@ -1223,12 +1223,13 @@ namespace Zaldaren.Ribbon.Controls
             {
                 for (int i = 1; i <= Math.Abs(steps); i++)
                 {
-                    // currentTab is never advanced in this loop, so each GetNextItem call starts
-                    // from the same tab.
+                    // currentTab advances each pass, so each GetNextItem call starts from the
+                    // tab found by the previous one.
                     RibbonTabStripTab nextTab = (RibbonTabStripTab)this.Root.TabStrip.GetNextItem(currentTab, steps > 0);
                     if (nextTab == null)
                         break;
                     lastVisibleTab = nextTab;
+                    currentTab = nextTab;
                 }
             }
             finally
