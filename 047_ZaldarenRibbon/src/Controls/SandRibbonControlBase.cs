@@ -228,7 +228,7 @@ namespace Zaldaren.Ribbon.Controls
 		}
 		protected override void OnMouseUp(MouseEventArgs e)
 		{
-			if (mouseInWidget)
+			if (mouseInWidget || this.Capture)
 			{
 				RootWidget.OnMouseUp(e);
 			}
