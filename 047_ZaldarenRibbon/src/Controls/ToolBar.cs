@@ -109,7 +109,12 @@ namespace Zaldaren.Ribbon.Controls
 				{
 					autoSize = value;
 					if (autoSize)
-						Size = measuredSize;
+					{
+						Size saved = desiredSize;
+						Size = (this.LayoutDirection == LayoutDirection.Horizontal) ?
+							new Size(Size.Width, measuredSize.Height) : new Size(measuredSize.Width, Size.Height);
+						desiredSize = saved;
+					}
 					else
 						Size = desiredSize;
 				}
