@@ -90,7 +90,7 @@ namespace Zaldaren.Ribbon.Design.Controls
 
          var widget = GetDesignableItemAt(pt);
 
-         var designer = this.designerHost.GetDesigner(widget) as WidgetDesigner;
+         var designer = widget != null ? this.designerHost.GetDesigner(widget) as WidgetDesigner : null;
 
          // The widget's designer decides whether the dragged widgets may land at this point.
          // Otherwise the drop is refused.
