@@ -26,6 +26,13 @@ namespace Zaldaren.Ribbon.Design.Controls {
          frame.Initialize((Control)((object)(component)));
          ((ISelectionService)(this.GetService(typeof(ISelectionService)))).SetSelectedComponents(new object[] { component }, SelectionTypes.Auto);
       }
+      protected override void Dispose(bool disposing) {
+         if(disposing && frame != null) {
+            frame.Dispose();
+            frame = null;
+         }
+         base.Dispose(disposing);
+      }
 
       #region IRootDesigner Members
 
