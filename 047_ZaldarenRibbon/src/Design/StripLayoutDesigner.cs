@@ -132,6 +132,8 @@ namespace Zaldaren.Ribbon.Design
 				return;
 
 			DesignerTransaction transaction = this.designerHost.CreateTransaction ("Place in Strip");
+			try
+			{
 
 			// remove the old control from its parent
 			ParentWidgetBase oldParent = WidgetStrip.ParentItem;
@@ -156,6 +158,12 @@ namespace Zaldaren.Ribbon.Design
 			// commit the transaction and select the new widget			
 			transaction.Commit();
 			this.selectionService.SetSelectedComponents(new object[] { newParent }, SelectionTypes.Replace);
+			}
+			finally
+			{
+				if (!transaction.Committed)
+					transaction.Cancel();
+			}
 		}
 
 
@@ -261,6 +269,7 @@ namespace Zaldaren.Ribbon.Design
 						else
 							context.Graphics.DrawLine(pen, adornerBounds.X + 1, adornerBounds.Y + adornerBounds.Height / 2, adornerBounds.Right - 1, adornerBounds.Y + adornerBounds.Height / 2);
 					}
+					arrow.Dispose();
 				}
 					
 				context.Graphics.SmoothingMode = original;
