@@ -127,10 +127,13 @@ public class EditingContext {
                 if (Reference.Length == 0) {
                     for (var i = 0; i < Text.Length; i++) {
                         if (char.IsLetterOrDigit(text, i)) {
-                            // Writes the field directly, so the collection's lookup is not rebuilt
-                            // here.
+                            // Writes the field directly, so the collection's lookup is rebuilt
+                            // after the loop.
                             reference += char.ToUpper(text[i]);
                         }
+                    }
+                    if (Ribbon != null && Reference.Length != 0) {
+                        Ribbon.EditingContexts.OnEditingContextsChanged();
                     }
                 }
                 if (Ribbon != null) {
