@@ -97,6 +97,7 @@ namespace Zaldaren.Ribbon.Items
                 // Clip must be restored before the glyph, or the glyph would be clipped away along
                 // with the marker.
                 context.Graphics.Clip = originalClipRegion;
+                originalClipRegion.Dispose();
 
                 // Render the dropdown only when requested
                 if (drawDropDownGlyph)
@@ -429,7 +430,7 @@ namespace Zaldaren.Ribbon.Items
                     textFormat,
                     state,
                     color,
-                    true);
+                    false);
             }
             else
             {
@@ -838,10 +839,10 @@ namespace Zaldaren.Ribbon.Items
                 }
                 else
                 {
-                    // Stacked layout: the button part runs down to half the text padding below the
+                    // Stacked layout: the button part runs down to half the text padding above the
                     // top of the text; DropDownBounds starts just after that line.
                     rect.Height = this.TextBounds.Y - this.Bounds.Y;
-                    rect.Height += ContentTextPadding / 2;
+                    rect.Height -= ContentTextPadding / 2;
                 }
 
                 return rect;
