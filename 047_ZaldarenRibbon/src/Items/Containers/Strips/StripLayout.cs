@@ -217,6 +217,7 @@ namespace Zaldaren.Ribbon.Items.Containers.Strips
             if (totalStretchSize != 0 && currentExtent < size)
             {
                 int totalSizeToAssign = size - currentExtent;
+                int totalSpareSize = totalSizeToAssign;
 
                 foreach (WidgetBase item in Items)
                 {
@@ -230,9 +231,9 @@ namespace Zaldaren.Ribbon.Items.Containers.Strips
                         {
                             // Each stretch item gets leftover space in proportion to its size. For
                             // example, with a total of 100 and 50 to spare, an item of 40 gains
-                            // 20. Rounding can leave a pixel or two unassigned, or assign them to
-                            // the next item.
-                            desiredSize = Convert.ToInt32(((double)item.layoutExtentSize / (double)totalStretchSize) * totalSizeToAssign);
+                            // 20. Rounding can leave a pixel or two unassigned; a share is capped
+                            // at what remains, so the row never overflows.
+                            desiredSize = System.Math.Min(totalSizeToAssign, Convert.ToInt32(((double)item.layoutExtentSize / (double)totalStretchSize) * totalSpareSize));
                         }
                         else
                         {
