@@ -223,7 +223,11 @@ namespace Zaldaren.Ribbon.Items.Containers.Strips
 
             // Showing or hiding the button changes the layout rectangle, which can in turn change
             // which items fit.
-            HasChevronedItems = hasChevronedItems;
+            if (HasChevronedItems != hasChevronedItems)
+            {
+                HasChevronedItems = hasChevronedItems;
+                base.LayoutCore();
+            }
 
             if (IntegralChevronButton)
             {
