@@ -59,9 +59,9 @@ namespace Zaldaren.Ribbon.Items.Containers.Strips
                     startLeft = (RightToLeft) ? child.Bounds.Right + 1 : child.Bounds.Left - 1;
                 }
                 // A NewGroup child ends the previous strip at the last child's edge and starts a
-                // new one. The first visible child may set NewGroup and would draw a zero-width
-                // strip.
-                if (child.NewGroup)
+                // new one. NewGroup on the first visible child is ignored, as no strip precedes
+                // it.
+                if (child.NewGroup && endRight != 0)
                 {
                     context.Renderer.DrawButtonStripBackground(context, new Rectangle(RightToLeft ? endRight : startLeft, Bounds.Y, RightToLeft ? startLeft - endRight : endRight - startLeft, Bounds.Height));
                     startLeft = (RightToLeft) ? child.Bounds.Right + 1 : child.Bounds.Left - 1;
