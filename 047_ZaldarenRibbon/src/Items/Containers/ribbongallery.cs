@@ -757,6 +757,13 @@ namespace Zaldaren.Ribbon.Items.Containers{
             {
                 if (state != null)
                 {
+                    if (floatingGallery != null)
+                    {
+                        // The floating gallery is disposed first and cleared, so it releases the
+                        // items before the state returns them, and is not disposed again later.
+                        floatingGallery.Dispose();
+                        floatingGallery = null;
+                    }
                     // The state is disposed before the popup, so the items are back in the gallery
                     // before the popup's children are disposed.
                     state.Dispose();
@@ -764,12 +771,6 @@ namespace Zaldaren.Ribbon.Items.Containers{
                     if (destroyPopup)
                     {
                         popup.Dispose();
-                    }
-                    if (floatingGallery != null)
-                    {
-                        // floatingGallery is not cleared here, so a later call with no merge would
-                        // dispose it again.
-                        floatingGallery.Dispose();
                     }
                 }
             }
