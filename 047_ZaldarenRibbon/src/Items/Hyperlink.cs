@@ -25,7 +25,7 @@ namespace Zaldaren.Ribbon.Items
             {
                 // An underlined copy of the font is created per draw and disposed afterwards. The
                 // caller's font is never modified.
-                using (Font internalFont = new Font(font, FontStyle.Underline))
+                using (Font internalFont = new Font(font, font.Style | FontStyle.Underline))
                 {
                     base.DrawText(context, bounds, text, internalFont, textFormat, state, color);
                 }
