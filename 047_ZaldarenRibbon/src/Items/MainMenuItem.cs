@@ -96,8 +96,8 @@ namespace Zaldaren.Ribbon.Items
 
         /// <summary>
         /// Steps down from the single-line width in 10 px steps while the wrapped height stays
-        /// strictly below the limit, and returns the last width that stayed below it. Two lines
-        /// exactly 2 x the font height already count as too tall.
+        /// within the limit, and returns the last width that stayed within it. Two lines
+        /// exactly 2 x the font height still fit.
         /// </summary>
         private int FindTextWidthForHeight(Graphics graphics, string text, Font font, int height, TextFormattingInformation textFormat)
         {
@@ -112,7 +112,7 @@ namespace Zaldaren.Ribbon.Items
             {
                 Size currentSize = IndependentText.MeasureText(graphics, text, font, currentWidth, textFormat);
 
-                if (currentSize.Height < height)
+                if (currentSize.Height <= height)
                 {
                     lowestWidth = currentWidth;
                 }
