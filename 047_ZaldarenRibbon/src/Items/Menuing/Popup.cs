@@ -325,7 +325,7 @@ namespace Zaldaren.Ribbon.Items.Menuing
             if (constrainControl == null)
                 return screen == null ? Screen.PrimaryScreen.Bounds : screen.Bounds;
             else
-                return constrainControl.Bounds;
+                return constrainControl.ClientRectangle;
         }
 
         internal Rectangle GetJustifyBounds()
