@@ -633,7 +633,7 @@ namespace Zaldaren.Ribbon.Items
                 if (!hide)
                     propertyList.Add (properties[i]);
             }
-            return properties;
+            return new PropertyDescriptorCollection ((PropertyDescriptor[]) propertyList.ToArray (typeof (PropertyDescriptor)));
         }
 
         PropertyDescriptorCollection System.ComponentModel.ICustomTypeDescriptor.GetProperties ()
