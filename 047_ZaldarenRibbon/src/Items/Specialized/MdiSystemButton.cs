@@ -136,7 +136,7 @@ namespace Zaldaren.Ribbon.Items.Specialized
 				switch (type)
 				{
 					case SystemMenuItemType.Restore:
-						RibbonForm.SendMaximizeMessage(form);
+						form.WindowState = FormWindowState.Normal;
 						break;
 					case SystemMenuItemType.Move:
 						RibbonForm.SendSystemMessage(form, (IntPtr)ScMove);
