@@ -126,16 +126,21 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
                     }
                     // The quick-access toolbar also offers its customize menu at the end of the
                     // overflow popup.
+                    QatCustomizeButton customize = null;
                     if (toolbar is QuickAccessToolBar)
                     {
-                        QatCustomizeButton customize = new QatCustomizeButton((QuickAccessToolBar)toolbar);
+                        customize = new QatCustomizeButton((QuickAccessToolBar)toolbar);
                         customize.ForceCustomize = true;
                         popup.Items.Add(customize);
                     }
-                    base.OnActivateDropdown(keyboard);
+                    result = base.OnActivateDropdown(keyboard);
                     // Cleared before the popup is disposed so the borrowed items are not disposed
                     // with it.
                     popup.Items.Clear();
+                    if (customize != null)
+                    {
+                        customize.Dispose();
+                    }
                 }
             }
             finally
