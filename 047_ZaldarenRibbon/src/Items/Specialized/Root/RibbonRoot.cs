@@ -211,6 +211,7 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
                             }
 
                             graphics.Clip = previousClip;
+                            previousClip.Dispose();
                         }
                     }
                 }
@@ -406,9 +407,8 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
                         else
                         {
                             titleBar.ToolBar = null;
-                            // Add places the toolbar at the end here, while the ToolBar setter
-                            // inserts it at index 2.
-                            Items.Add(toolbar);
+                            // The toolbar is inserted at index 2, as in the ToolBar setter.
+                            Items.Insert(2, toolbar);
                         }
                     }
 
