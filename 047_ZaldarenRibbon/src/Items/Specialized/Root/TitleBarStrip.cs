@@ -314,7 +314,12 @@ namespace Zaldaren.Ribbon.Items.Specialized.Root
             using (var textFormat = TextFormattingInformation.CreateFormattingInformation(context.RightToLeft, false, StringAlignment.Near, false))
             {
                 for (int i = 0; i < contexts.Length; i++)
-                    DrawContextualTabBoundaries(context, contexts[i], bounds[i].X, bounds[i].Y, color, textFormat);
+                {
+                    if (backgroundOnly)
+                        context.Renderer.DrawContextualTabGuidelines(context.Graphics, new Rectangle(bounds[i].X - 2, ribbon.Root.TabStrip.Bounds.Y - 1, bounds[i].Y + 4, ribbon.Root.TabStrip.Bounds.Height + 1), contexts[i].Color, false);
+                    else
+                        DrawContextualTabBoundaries(context, contexts[i], bounds[i].X, bounds[i].Y, color, textFormat);
+                }
             }
         }
 
