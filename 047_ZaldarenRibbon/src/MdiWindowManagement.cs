@@ -175,6 +175,8 @@ internal class MdiWindowManagement {
         }
 
         public void Dispose() {
+            mdiClient.HandleCreated -= OnMdiClientHandleCreated;
+            mdiClient.HandleDestroyed -= OnMdiClientHandleDestroyed;
             if (Handle != IntPtr.Zero) {
                 ReleaseHandle();
             }
