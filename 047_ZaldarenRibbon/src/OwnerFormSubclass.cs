@@ -50,6 +50,8 @@ internal class OwnerFormSubclass : NativeWindow {
     }
 
     public void Dispose() {
+        ownerForm.HandleCreated -= OnOwnerFormHandleCreated;
+        ownerForm.HandleDestroyed -= OnOwnerFormHandleDestroyed;
         if (Handle != IntPtr.Zero) {
             ReleaseHandle();
         }
