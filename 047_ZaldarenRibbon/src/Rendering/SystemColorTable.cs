@@ -275,6 +275,7 @@ namespace Zaldaren.Ribbon.Rendering
 		{
 			if(this.Renderer != null)
 			{
+				SystemEvents.UserPreferenceChanged -= OnUserPreferenceChanged;
 				SystemEvents.UserPreferenceChanged += OnUserPreferenceChanged;
 			}
 			else
