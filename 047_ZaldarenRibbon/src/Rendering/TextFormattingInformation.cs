@@ -74,10 +74,10 @@ namespace Zaldaren.Ribbon.Rendering
                 format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
             }
 
-            // Assignment rather than OR, so this replaces every earlier flag, including the
+            // Assignment rather than OR, so this replaces every earlier flag except the
             // right-to-left direction set above.
             if (!allowWrap)
-                format.FormatFlags = StringFormatFlags.NoWrap;
+                format.FormatFlags = StringFormatFlags.NoWrap | (format.FormatFlags & StringFormatFlags.DirectionRightToLeft);
 
             format.Trimming = StringTrimming.EllipsisCharacter;
             format.LineAlignment = System.Drawing.StringAlignment.Center;
