@@ -247,7 +247,7 @@ namespace Zaldaren.Ribbon.Rendering
             context.Graphics.FillRectangle(dark, bounds);
             dark.Dispose();
             bounds.X++;
-            LinearGradientBrush light = new LinearGradientBrush(bounds, Color.Black, Color.Gray, LinearGradientMode.Vertical);
+            LinearGradientBrush light = new LinearGradientBrush(bounds, Color.Transparent, Color.Gray, LinearGradientMode.Vertical);
             light.Blend = blend;
             context.Graphics.FillRectangle(light, bounds);
             light.Dispose();
