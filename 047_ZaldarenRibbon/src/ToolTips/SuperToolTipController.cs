@@ -152,7 +152,8 @@ namespace Zaldaren.Ribbon.ToolTips
         public void Pop()
         {
             FilterInstalled = false;
-            currentController = null;
+            if (currentController == this)
+                currentController = null;
             DisplayForm = null;
             if (onForm != null)
             {
