@@ -104,8 +104,7 @@ namespace Zaldaren.Text
 
         /// <summary>
         /// Throws on a null argument because other is dereferenced directly. SelectionRightIndent
-        /// is not compared here, yet it is mixed into the hash, so two equal instances can still
-        /// have different hash codes when only the right indent differs.
+        /// is compared here as well as mixed into the hash, so equal instances share a hash code.
         /// </summary>
         public bool Equals(BlockStyleThemeCompareProperties other)
         {
@@ -158,6 +157,11 @@ namespace Zaldaren.Text
             }
 
             if (selectionAlignment != other.selectionAlignment)
+            {
+                return false;
+            }
+
+            if (selectionRightIndent != other.selectionRightIndent)
             {
                 return false;
             }
