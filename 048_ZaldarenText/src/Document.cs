@@ -740,11 +740,11 @@ namespace Zaldaren.Text
         private float FontSizeAt(int charIndex)
         {
             // Span, block and theme styles are stacked, so the theme is expected to supply a font
-            // size. If none of them does, reading Value throws.
+            // size; without a theme the default base does. If none of them does, reading Value throws.
             var spanStyle = SpanStyles.Stacked(
                 content.SpanStyleAt(charIndex),
                 content.BlockStyleAt(charIndex).BaseSpanStyle,
-                ThemeStyle.BaseSpanStyle);
+                ThemeStyle?.BaseSpanStyle ?? SpanStyles.DefaultBase);
 
             return spanStyle.FontSize.Value;
         }
