@@ -67,7 +67,8 @@ public static class DocumentStateHelper
     public static IEnumerable<string> GetFontFaces(string documentState, bool includePlaceholderFonts)
     {
         return GetFontFamilyAttributes(documentState, includePlaceholderFonts)
-            .Select(attribute => attribute.Value);
+            .Select(attribute => attribute.Value)
+            .Distinct();
     }
 
     /// <summary>
@@ -205,15 +206,15 @@ public static class DocumentStateHelper
             .Where(e => e.Name == StyleElementName && e.Parent?.Name == BlockElementName);
         foreach (XElement style in blockStyles)
         {
-            // Inherit removes the attribute; any other value writes RightToLeft, whatever
-            // direction was passed.
+            // Inherit removes the attribute; any other value writes the direction that was
+            // passed.
             if (direction == Zaldaren.Enums.FlowDirection.Inherit)
             {
                 style.SetAttributeValue(FlowDirectionAttributeName, null);
             }
             else
             {
-                style.SetAttributeValue(FlowDirectionAttributeName, Zaldaren.Enums.FlowDirection.RightToLeft);
+                style.SetAttributeValue(FlowDirectionAttributeName, direction);
             }
         }
         // Unlike the replace methods, this always reserializes when the parse succeeds, even if no
@@ -285,7 +286,8 @@ public static class DocumentStateHelper
     public static IEnumerable<string> GetStyles(string documentState)
     {
         return GetStyleKeyAttributes(documentState)
-            .Select(attribute => attribute.Value);
+            .Select(attribute => attribute.Value)
+            .Distinct();
     }
 
     /// <summary>
