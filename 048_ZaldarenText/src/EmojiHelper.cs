@@ -86,7 +86,9 @@ public static class EmojiHelper
         for (int i = 0; i < runs.Count;) // no i++ here
         {
             // Beginning of a ZWJ emoji sequence?
-            if (i + 2 < runs.Count && IsZwjSequence(runs[i], runs[i + 1], runs[i + 2]))
+            int vs = i + 3 < runs.Count && runs[i].IsEntity && runs[i].CodePoint is int fCp && fCp != VariationSelector
+                && IsEmojiRelated(fCp) && runs[i + 1].CodePoint == VariationSelector ? 1 : 0;
+            if (i + 2 + vs < runs.Count && IsZwjSequence(runs[i + vs], runs[i + 1 + vs], runs[i + 2 + vs]))
             {
                 // First time we encounter any ZWJ sequence: backfill everything before it
                 if (sb == null)
@@ -99,7 +101,7 @@ public static class EmojiHelper
                 }
 
                 // Find the end of the sequence (base ZWJ base ZWJ base …)
-                int end = i + 2;                    // start checking from the first ZWJ
+                int end = i + 2 + vs;               // start checking from the first ZWJ
                 // Extends the chain two runs at a time; for base ZWJ base ZWJ base, end moves from
                 // 2 to 4 and the loop resumes at 5.
                 while (end + 2 < runs.Count &&     // ensure there is [ZWJ, base] after
@@ -132,7 +134,8 @@ public static class EmojiHelper
             (codePoint >= 0x1F900 && codePoint <= 0x1F9FF) || // Supplemental Symbols and Pictographs
             (codePoint >= 0x1FA70 && codePoint <= 0x1FAFF) || // Symbols and Pictographs Extended-A
             (codePoint >= 0x2700 && codePoint <= 0x27BF)   || // Dingbats
-            (codePoint >= 0x24C2 && codePoint <= 0x1F251)  || // Enclosed characters & others
+            (codePoint >= 0x24C2 && codePoint <= 0x2BFF)   || // Enclosed characters & other symbols
+            (codePoint >= 0x1F000 && codePoint <= 0x1F251) || // Game symbols & enclosed supplements
             codePoint == 0x2640 || codePoint == 0x2642 || // Gender symbols
             codePoint == 0x2764 || // Base heart
             codePoint == 0x2695 || // Medical symbol
