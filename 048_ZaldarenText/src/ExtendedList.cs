@@ -175,9 +175,11 @@ namespace Zaldaren.Text
             if (Inner == null)
                 return 0;
 
-            // This hash follows the inner list, while Equals treats different-length lists as
-            // equal, so equal instances may hash differently.
-            return Inner.GetHashCode();
+            if (Inner.Count == 0)
+                return 0;
+
+            // Equal instances always share the same last element, so the hash follows it.
+            return EqualityComparer<T>.Default.GetHashCode(Inner[Inner.Count - 1]);
         }
 
         public static bool operator ==(ExtendedList<T> left, ExtendedList<T> right)
