@@ -64,11 +64,11 @@ namespace Zaldaren.Text
                 startSpan += $"{(value > 0 ? ";" : string.Empty)}letter-spacing:{spanStyle.Spacing}px";
                 value++;
             }
-            // The span is built from the text before elevation is applied and is never closed
-            // here.
+            // The span's opening tag is finished here; the elevated text and closing tag are
+            // added on return.
             if (value > 0)
             {
-                startSpan = startSpan + "'>" + text;
+                startSpan = startSpan + "'>";
             }
             
             switch (spanStyle.Elevation)
@@ -81,9 +81,8 @@ namespace Zaldaren.Text
                     break;
             }
             
-            // With any style present the returned span holds the plain text, so sup/sub only
-            // appear when no highlight, strikeout or spacing applies.
-            return value == 0 ? text : startSpan;
+            // With any style present the returned span wraps the elevated text.
+            return value == 0 ? text : startSpan + text + "</span>";
         }
 
         internal override string CloseHtml(string htmlValue, string[]  removeStrings)
