@@ -75,9 +75,9 @@ namespace Zaldaren.Text
         {
             unchecked
             {
-                // Hashes the image reference, so glyphs whose images are equal only by pixels may
-                // hash differently.
-                return ((Image != null ? Image.GetHashCode() : 0) * 397) ^ Size.GetHashCode();
+                // Hashes the image dimensions, so glyphs whose images are equal only by pixels
+                // hash the same.
+                return ((Image != null ? Image.Size.GetHashCode() : 0) * 397) ^ Size.GetHashCode();
             }
         }
     }
