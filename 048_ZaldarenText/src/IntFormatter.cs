@@ -13,9 +13,9 @@ namespace Zaldaren.Text
         public static string Format(int i, string format)
         {
             if (Equals(format, "M")) return FormatRoman(i);
-            if (Equals(format, "m")) return FormatRoman(i).ToLower(CultureInfo.CurrentCulture);
+            if (Equals(format, "m")) return FormatRoman(i).ToLower(CultureInfo.InvariantCulture);
             if (Equals(format, "A")) return FormatAlpha(i);
-            if (Equals(format, "a")) return FormatAlpha(i).ToLower(CultureInfo.CurrentCulture);
+            if (Equals(format, "a")) return FormatAlpha(i).ToLower(CultureInfo.InvariantCulture);
             return i.ToString(format, CultureInfo.CurrentCulture);
         }
 
