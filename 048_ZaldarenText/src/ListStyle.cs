@@ -200,7 +200,7 @@ namespace Zaldaren.Text
         protected ISpan GetSpan(int itemNumber, ISpanStyle firstCharSpanStyle)
         {
             ImageGlyph image = null;
-            if (IsPictureBullet)
+            if (IsPictureBullet && firstCharSpanStyle != null)
             {
                 // Converts the bullet's point size to pixels; at 96 pixels per inch and 12 pt with
                 // 100%, res is ceil(96 / 72 * 12) = 16, and the picture is scaled to (int)(16 *
@@ -210,8 +210,8 @@ namespace Zaldaren.Text
                     BulletPicture.Image.Resize((int)(res * 0.66), (int)(res * 0.66),
                                                 InterpolationMode.HighQualityBicubic));
             }
-            // Picture bullets read firstCharSpanStyle.FontSize.Value above, so they need a
-            // non-null style with a font size before this null check is reached.
+            // Picture bullets read firstCharSpanStyle.FontSize.Value above when the style is
+            // non-null; with a null style no picture is built and the style below is None.
             ISpanStyle spanStyle =
                 firstCharSpanStyle != null
                     ? new SpanStyle
