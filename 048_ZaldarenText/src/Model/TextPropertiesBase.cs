@@ -328,9 +328,8 @@ namespace Zaldaren.Text.Model {
     /// Get/Set the default space between each tab stop, in points.
     /// </summary>
     public int? DefaultTabStop { 
-      // Calls Value on the nullable, so this throws InvalidOperationException when the tab stop is
-      // mixed or unset. The fraction is cut off, for example 36.7 gives 36.
-      get { return (int)ExposedBlockStyle.DefaultTabStop.Value; }
+      // A mixed or unset tab stop reads as null. The fraction is cut off, for example 36.7 gives 36.
+      get { var tabStop = ExposedBlockStyle.DefaultTabStop; return tabStop.HasValue ? (int)tabStop.Value : new int?(); }
       set { 
         if (!value.HasValue) throw new ArgumentNullException("value");
         ApplyBlockStyle(new BlockStyle() { DefaultTabStop = value });
