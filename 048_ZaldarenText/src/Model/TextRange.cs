@@ -24,6 +24,9 @@ public class TextRange : TextPropertiesBase, ITextRange, ICaretRange {
 	private ISpanStyle commonSpanStyle;
 	private ISpanStyle commonExplicitSpanStyle;
 
+	private readonly EventHandler<DocumentChangedEventArgs> documentChangedHandler;
+	private readonly Zaldaren.Model.WeakEventListener<DocumentChangedEventArgs> documentChangedListener;
+
 	private static readonly PointSizeCalculator FontSizeCalculator = new PointSizeCalculator();
 
 	public TextRange(IEditor editor, ILayout layout, Range range) {
@@ -32,9 +35,10 @@ public class TextRange : TextPropertiesBase, ITextRange, ICaretRange {
 
 		SetRange(range);
 		// The document holds this handler only weakly, so an editor document does not keep every
-		// range alive; the lambda only clears the cache.
-		EventHandler<DocumentChangedEventArgs> handler = (s, e) => InvalidateCache();
-		DocumentChangedWeakEventManager.AddListener(editor.Document, new Zaldaren.Model.WeakEventListener<DocumentChangedEventArgs>(handler));
+		// range alive; the range itself keeps the handler alive, and the lambda only clears the cache.
+		documentChangedHandler = (s, e) => InvalidateCache();
+		documentChangedListener = new Zaldaren.Model.WeakEventListener<DocumentChangedEventArgs>(documentChangedHandler);
+		DocumentChangedWeakEventManager.AddListener(editor.Document, documentChangedListener);
 	}
 
 	public Caret BeginCaret => beginCaret;
