@@ -39,8 +39,9 @@ namespace Zaldaren.Text
         protected ITextStyle TextStyle { get; private set; }
 
         /// <summary>
-        /// Builds the opening markup: a p element with alignment, direction and indent, optional
-        /// vertical margins, then a textformat element with leading and tab stops.
+        /// Builds the opening markup: a p element, or the heading element of the text style's
+        /// level, with alignment, direction and indent, optional vertical margins, then a
+        /// textformat element with leading and tab stops.
         /// </summary>
         internal override string Start
         {
@@ -82,7 +83,7 @@ namespace Zaldaren.Text
                 }
 
                 var tabStops = string.Join(", ", scanner);
-                var result = string.Format(CultureInfo.InvariantCulture, "<p align='{0}' style='text-align:{0};direction: {1}; padding-left: {2}px", Align, Direction, Indent);
+                var result = string.Format(CultureInfo.InvariantCulture, "<{3} align='{0}' style='text-align:{0};direction: {1}; padding-left: {2}px", Align, Direction, Indent, GetTag("{0}", TextStyle));
                 // A margin is written only when its spacing differs from 0 by more than 1e-05. The
                 // invariant culture keeps a period as the decimal separator.
                 if (!FloatingPointHelper.Equal(SpacingBefore, 0, 1e-05))
