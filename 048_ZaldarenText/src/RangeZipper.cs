@@ -28,46 +28,50 @@ namespace Zaldaren.Text
         {
             var transitions = new List<int>();
 
-            var e1 = side1.GetEnumerator();
-            var e2 = side2.GetEnumerator();
-            var have1 = Advance(transitions, e1);
-            var have2 = Advance(transitions, e2);
-
-            if (!have1 && !have2)
+            using (var e1 = side1.GetEnumerator())
+            using (var e2 = side2.GetEnumerator())
             {
-                yield break;
-            }
+                var have1 = Advance(transitions, e1);
+                var have2 = Advance(transitions, e2);
 
-            transitions.Sort();
-            var start = transitions[0];
-            transitions.RemoveAt(0);
-            while (transitions.Count > 0)
-            {
-                var there = transitions[0];
-                transitions.RemoveAt(0);
-                var r = new Range(start, there);
-                yield return new Part
+                if (!have1 && !have2)
                 {
-                    Range = r,
-                    Part1 = have1 && e1.Current.Key.Contains(r) ? e1.Current.Value : default(T1),
-                    Part2 = have2 && e2.Current.Key.Contains(r) ? e2.Current.Value : default(T2)
-                };
-                // A side moves on once its current range ends at or before the new start. Gaps
-                // between that side's entries yield its default.
-                start = there;
-                if (have1 && e1.Current.Key.End <= start)
-                {
-                    have1 = Advance(transitions, e1);
+                    yield break;
                 }
 
-                if (have2 && e2.Current.Key.End <= start)
-                {
-                    have2 = Advance(transitions, e2);
-                }
-
-                // Advancing may append boundaries out of order, so the list is re-sorted before
-                // the next part is taken.
                 transitions.Sort();
+                var start = transitions[0];
+                transitions.RemoveAt(0);
+                while (transitions.Count > 0)
+                {
+                    var there = transitions[0];
+                    transitions.RemoveAt(0);
+                    var r = new Range(start, there);
+                    yield return new Part
+                    {
+                        Range = r,
+                        Part1 = have1 && e1.Current.Key.Contains(r) ? e1.Current.Value : default(T1),
+                        Part2 = have2 && e2.Current.Key.Contains(r) ? e2.Current.Value : default(T2)
+                    };
+                    // A side moves on once its current range ends at or before the new start. Gaps
+                    // between that side's entries yield its default.
+                    start = there;
+                    if (have1 && e1.Current.Key.End <= start)
+                    {
+                        have1 = Advance(transitions, e1);
+                    }
+
+                    if (have2 && e2.Current.Key.End <= start)
+                    {
+                        have2 = Advance(transitions, e2);
+                    }
+
+                    transitions.Remove(start);
+
+                    // Advancing may append boundaries out of order, so the list is re-sorted before
+                    // the next part is taken.
+                    transitions.Sort();
+                }
             }
         }
 
