@@ -23,6 +23,8 @@ namespace Zaldaren.Text
 			while(match.Success)
 			{
 			  yield return match;
+				if(match.Index >= text.Length)
+					yield break;
 				// Starting at Index + 1 rather than the match end lets "aa" in "aaa" match at 0
 				// and 1.
 				match = regex.Match(text, match.Index + 1);
