@@ -374,8 +374,8 @@ namespace Zaldaren.Text.RichText
                 SetSelectionLineSpacing(richTextBox,
                     blockStyle.LineSpacingRule.GetValueOrDefault(LineSpacingRule.Multiple),
                     (int)blockStyle.LineSpacing.GetValueOrDefault(20));
-                richTextBox.SelectionSpacingBefore = (int)blockStyle.SpacingBefore.GetValueOrDefault();
-                richTextBox.SelectionSpacingAfter = (int)blockStyle.SpacingAfter.GetValueOrDefault();
+                richTextBox.SelectionSpacingBefore = (int)(blockStyle.SpacingBefore.GetValueOrDefault() * 20);
+                richTextBox.SelectionSpacingAfter = (int)(blockStyle.SpacingAfter.GetValueOrDefault() * 20);
                 // Margins are held in tenths of a twip unit here, hence the factor of 10. The
                 // hanging indent is the leading margin minus the first-line margin. For example,
                 // leading 36 and first line 0 give 360 twips of hang before the pixel conversion.
@@ -724,7 +724,7 @@ namespace Zaldaren.Text.RichText
             }
 
             if (rtf1Properties.SelectionAlignment != HorizontalAlignment.Left ||
-                rtf2Properties.SelectionAlignment != HorizontalAlignment.Right)
+                rtf2Properties.SelectionAlignment != HorizontalAlignment.Center)
             {
                 currentBlockStyle.Justification =
                     currentBlockStyle.FromVisualJustification(ToJustification(rtf1Properties.SelectionAlignment));
