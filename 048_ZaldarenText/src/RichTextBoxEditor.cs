@@ -187,12 +187,12 @@ namespace Zaldaren.Text
                 pf.wNumberingTab = (short)tab;
 
                 int indent = GetBulletIndent(value.Numbering);
-                tab += indent;
+                tab += indent * 20;
 
                 // The hanging offset is the numbering tab plus the bullet width. The tab comes
-                // back in twips (pixels times 20) while the indent is a raw measured width, so the
-                // two units are added as they stand. Example: with an 8 px wide "X", tab is 160;
-                // with a 14 px "III)", the offset becomes 174.
+                // back in twips (pixels times 20) and the measured width is scaled the same way
+                // before the two are added. Example: with an 8 px wide "X", tab is 160;
+                // with a 14 px "III)", the offset becomes 440.
                 pf.dxOffset = tab;
 
                 user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETPARAFORMAT, 0, pf);
@@ -617,14 +617,14 @@ namespace Zaldaren.Text
             if (effect == CharFormatEffect.None)
             {
                 // Normal has no effect bit of its own, so it is applied as two writes under the
-                // same script mask: first subscript, then superscript. Dropping either write
-                // leaves the other script state in place; a maintainer changing this must keep
-                // both sends and their shared mask.
+                // same script mask: first subscript, then no script effect, which clears both
+                // script states. A maintainer changing this must keep the final clearing send
+                // and the shared mask.
                 cf.dwMask = CharFormatMask.Subscript;
                 cf.dwEffects = CharFormatEffect.Subscript;
                 SetCharFormat(ref cf);
                 cf.dwMask = CharFormatMask.Subscript;
-                cf.dwEffects = CharFormatEffect.Superscript;
+                cf.dwEffects = 0;
                 SetCharFormat(ref cf);
             }
             else
