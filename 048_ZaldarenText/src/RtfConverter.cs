@@ -347,8 +347,8 @@ namespace Zaldaren.Text
                     // Line spacing defaults to Multiple with 20, which GetSelectionLineSpacing
                     // reads back as single spacing.
                     SetSelectionLineSpacing(rtfBox, (LineSpacingRule)(blockStyle.LineSpacingRule ?? LineSpacingRule.Multiple), (int)(blockStyle.LineSpacing ?? 20));
-                    rtfBox.SelectionSpacingBefore = (int)(blockStyle.SpacingBefore ?? 0);
-                    rtfBox.SelectionSpacingAfter = (int)(blockStyle.SpacingAfter ?? 0);
+                    rtfBox.SelectionSpacingBefore = (int)Math.Round((blockStyle.SpacingBefore ?? 0) * 20f);
+                    rtfBox.SelectionSpacingAfter = (int)Math.Round((blockStyle.SpacingAfter ?? 0) * 20f);
 
                     // Margins are in tenths of a twip, the reverse of SelectionBlockStyle.
                     rtfBox.SelectionIndent = (int)Math.Round(Twips.ToPixelX((blockStyle.FirstLineMargin ?? 0) * 10f));
