@@ -53,6 +53,9 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                     try
                     {
                         filename = value;
+                        bytecount = -1; bodyStart = 0; size = SD.Size.Empty; duration = 0; framerate = 0; codec = 0;
+                        durationdefinedinmeta = false; currenttrackisvideo = false; mediatimescale = 0; videotagcount = 0;
+                        m_width = 0; m_height = 0; result = default; keyframes.Clear();
                         // Files named .mp4 are tried as MP4 first, and every other name is tried
                         // as FLV first. The second parser runs only when the first leaves Size
                         // empty. Result is changed only when that fallback finds a size, so it
@@ -330,10 +333,10 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
 
         private void SetResult(Exception ex)
         {
-            // IOException, which includes a sharing violation, is reported as a locked file. Any
-            // other failure, including running out of stack on deep nesting, is reported as
-            // Failure.
-            if (ex is IOException)
+            // IOException, which includes a sharing violation, is reported as a locked file. A
+            // missing file or folder, and any other failure, including running out of stack on
+            // deep nesting, is reported as Failure.
+            if (ex is IOException && !(ex is FileNotFoundException) && !(ex is DirectoryNotFoundException))
             {
                 result = FlvInfoResult.FileOpenInAnotherProcess;
                 return;
@@ -350,6 +353,7 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
         int codec = 0;
         int duration = 0;
         float framerate = 0;
+        int mediatimescale = 0;
         bool durationdefinedinmeta;
 
         private void ReadMp4()
@@ -527,11 +531,18 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                     // check if video track
                     if (this.currenttrackisvideo)
                     {
+                        long samples = 0;
+                        long ticks = 0;
                         // read frame duration
                         for (int n = 0; n < count2 && fs.Position + 8 <= i; n++)
                         {
-                            ReadUInt32(fs);
-                            ReadUInt32(fs);
+                            long sampleCount = (uint)ReadUInt32(fs);
+                            samples += sampleCount;
+                            ticks += sampleCount * (uint)ReadUInt32(fs);
+                        }
+                        if (ticks > 0)
+                        {
+                            this.framerate = (float)((double)samples * this.mediatimescale / ticks);
                         }
                     }
                     break;
@@ -560,9 +571,9 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                         // calculate frame rate
                         if (this.currenttrackisvideo)
                         {
-                            // The frame rate is taken as the media timescale divided by 100. For
-                            // example, a timescale of 2500 gives 25.
-                            this.framerate = (float)time_scale / 100;
+                            // The media timescale is kept, and stts turns it into a frame rate
+                            // from the sample durations.
+                            this.mediatimescale = time_scale;
                         }
                         // skip rest of header
                         if (mb == 0)
@@ -879,14 +890,14 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                             if (n5 == 0)
                             {
                                 width = ((byte)((docframe[5] << 1)
-                                    | ((docframe[6] >> 7) & 0xff00)));
+                                    | (docframe[6] >> 7)));
                                 heigth = ((byte)((docframe[6] << 1)
-                                    | ((docframe[7] >> 7) & 0xff00)));
+                                    | (docframe[7] >> 7)));
                             }
                             else if (n5 == 1)
                             {
                                 width = ((ushort)((((docframe[5] << 1) & 0xff) | (docframe[6] >> 7)) << 8)) | ((docframe[6] << 1) & 0xff) | (docframe[7] >> 7);
-                                heigth = ((ushort)(((docframe[7] << 1) & 0xff) | ((docframe[8] >> 7) << 8)) | ((docframe[8] << 1) & 0xff) | (docframe[9] >> 7));
+                                heigth = ((ushort)((((docframe[7] << 1) & 0xff) | (docframe[8] >> 7)) << 8)) | ((docframe[8] << 1) & 0xff) | (docframe[9] >> 7);
                             }
                             else if (n5 == 2)
                             {
@@ -920,10 +931,10 @@ namespace Zaldaren.AxInterop.ShockwaveFlashObjects
                         }
                         else if (n4 == 3 && docframe.Length >= 14)
                         {
-                            // For codec 3, width and height each come from 20 bits at bytes 8 to
-                            // 10 and 11 to 13.
-                            width = ((docframe[8] & 0xf) << 16) | (docframe[9] << 8) | docframe[10];
-                            heigth = ((docframe[11] & 0xf) << 16) | (docframe[12] << 8) | docframe[13];
+                            // For codec 3, width and height each come from the 12 bits after a
+                            // 4-bit block size, at bytes 1 to 2 and 3 to 4.
+                            width = ((docframe[1] & 0xf) << 8) | docframe[2];
+                            heigth = ((docframe[3] & 0xf) << 8) | docframe[4];
                         }
                         // Only the first video tag that gives a size is used. Later tags do not
                         // replace it, although metadata read afterwards does.
