@@ -22,6 +22,7 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
     private readonly Guid thumbnailid = Guid.NewGuid();
     private IThumbnail _thumb = null;
     private IThumbnail _staleThumb = null;
+    private bool _disposed;
     private readonly ILayout layout;
     private readonly LayoutRibbonPopup popup;
 
@@ -103,7 +104,12 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
         lock (_thumblocker)
         {
             var thumbnailFactory = this.Layout;
-            if (thumbnailFactory != null)
+            if (_disposed)
+            {
+                // A request that finishes after Dispose is released at once.
+                thumbnailFactory?.EndGetThumbnail(asyncResult)?.Dispose();
+            }
+            else if (thumbnailFactory != null)
             {
                 var newThumb = thumbnailFactory.EndGetThumbnail(asyncResult);
                 // The old thumbnail is kept until the next Image read, so an image still being
@@ -189,16 +195,25 @@ public sealed class LayoutGalleryButton : RibbonGalleryButton
     {
         if (disposing)
         {
-            if (_thumb != null)
+            lock (_thumblocker)
             {
-                _thumb.Dispose();
-                _thumb = null;
-            }
+                _disposed = true;
+                if (_result != null)
+                {
+                    this.Layout?.Cancel(_result);
+                }
 
-            if (_staleThumb != null)
-            {
-                _staleThumb.Dispose();
-                _staleThumb = null;
+                if (_thumb != null)
+                {
+                    _thumb.Dispose();
+                    _thumb = null;
+                }
+
+                if (_staleThumb != null)
+                {
+                    _staleThumb.Dispose();
+                    _staleThumb = null;
+                }
             }
         }
 
