@@ -283,7 +283,7 @@ public sealed class ShapeFillToolButton : MetroToolButton
 
     private ShapeFillRibbonPopup CreatePopup()
     {
-        var p = new ShapeFillRibbonPopup(FormatterContext.ColorContextFillColor, false, false);
+        var p = new ShapeFillRibbonPopup(FormatterContext.ColorContextFillColor, false, false, supportthemes, supportAutomatic);
         p.ColorPicked += popup_ColorPicked;
         p.TextureSelected += popup_TextureSelected;
         p.GradientSelected += popup_GradientSelected;

@@ -262,10 +262,11 @@ public class                ShapeFillRibbonPopup : ColorRibbonPopup
         #endregion Event Notifications
 
         /// <summary>
-        /// Passes true for the two fixed base flags. InitializeComponent runs after the base
+        /// Themes default to supported and the automatic colour to none; the fifth base flag is
+        /// always true. InitializeComponent runs after the base
         /// constructor, so the Menu from the base is already there when entries are added.
         /// </summary>
-        public ShapeFillRibbonPopup(string context, bool supportLivePreview = true, bool full = false) : base (context, true, full, supportLivePreview, true)
+        public ShapeFillRibbonPopup(string context, bool supportLivePreview = true, bool full = false, bool supportThemes = true, bool supportAutomatic = false) : base (context, supportThemes, full, supportLivePreview, true, supportAutomatic)
         {
             InitializeComponent();
         }
