@@ -6,6 +6,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Toolbox;
 using Zaldaren.Design.Toolbox.Tools;
 using Zaldaren.Design.UI.Ribbon;
+using Zaldaren.Design.UI.Ribbon.Popups;
 using Zaldaren.Drawing.Imaging;
 using Zaldaren.Enums;
 using Zaldaren.Tests.Foundation;
@@ -70,6 +71,45 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(Color.FromArgb(140, 40, 0).ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
                 Assert.Equal(Color.FromArgb(50, 50, 50).ToArgb(), bitmap.GetPixel(1, 0).ToArgb());
             }
+        }
+
+        // The shadow gallery's perspective presets can be picked when the selection supports
+        // perspective shadows, and not when it doesn't.
+        [Fact]
+        public void PerspectiveShadowPresetsAreEnabledOnlyWhenTheSelectionSupportsThem()
+        {
+            foreach (var support in new[] { BoolState.True, BoolState.False })
+            {
+                using (var popup = new ShadowRibbonPopup(new ShadowSupportContext(support)))
+                {
+                    popup.PopulatePopup();
+                    var button = popup.Gallery.Items.OfType<ShadowGalleryButton>()
+                        .Single(b => b.Preset == ShadowPreset.PerspectiveDiagonalUpperLeft);
+                    Assert.Equal(support == BoolState.True, button.Enabled);
+                }
+            }
+        }
+
+        private sealed class ShadowSupportContext : IFormatterContext
+        {
+            private readonly BoolState support;
+
+            public ShadowSupportContext(BoolState support)
+            {
+                this.support = support;
+            }
+
+            public BoolState SupportsEffect(VisualEffect effect) => support;
+
+            public ShadowPreset ShadowPreset { get; set; }
+
+            public ReflectionType ReflectionType { get; set; }
+
+            public GlowType GlowType { get; set; }
+
+            public SoftEdgeType SoftEdgeType { get; set; }
+
+            public IAppearance GetAppearance(IShape shape) => shape.Appearance;
         }
     }
 }
