@@ -101,7 +101,8 @@ public static class DocumentStateHelper
         return GetFontFamilyAttributes(document, includePlaceholderFonts)
             .Where(attribute => attribute.Name != BulletFontAttributeName)
             .Where(AttributeHasVisibleUsage)
-            .Select(attribute => attribute.Value);
+            .Select(attribute => attribute.Value)
+            .Distinct();
     }
 
     /// <summary>
