@@ -117,11 +117,11 @@ namespace Zaldaren.Design.UI
                     break;
 
                 case Numbering.Lowercase:
-                    numbers = GetNumbers(numberingFormat.NumberingStyle, start, rightToLeft, i => IntFormatter.FormatAlpha(i).ToLower());
+                    numbers = GetNumbers(numberingFormat.NumberingStyle, start, rightToLeft, i => IntFormatter.FormatAlpha(i).ToLower(CultureInfo.InvariantCulture));
                     break;
 
                 case Numbering.LowercaseRoman:
-                    numbers = GetNumbers(NumberingStyle.Period, start, rightToLeft, i => IntFormatter.FormatRoman(i).ToLower());
+                    numbers = GetNumbers(NumberingStyle.Period, start, rightToLeft, i => IntFormatter.FormatRoman(i).ToLower(CultureInfo.InvariantCulture));
                     break;
 
                 default:
