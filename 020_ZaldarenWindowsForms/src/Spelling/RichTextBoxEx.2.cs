@@ -58,10 +58,10 @@ namespace Zaldaren.Windows.Forms.Spelling
                 fmt.wNumberingStart = 1;
                 fmt.wNumberingTab = (short)tab;
                 // The hanging offset is the numbering tab plus the width of a sample marker for
-                // this numbering kind; for example a tab of 140 twips and a marker width of 12
-                // gives an offset of 152.
+                // this numbering kind, scaled to twips; for example a tab of 140 twips and a
+                // marker width of 12 gives an offset of 380.
                 int indent = GetBulletIndent((Zaldaren.Text.Numbering)value.Numbering);
-                tab += indent;
+                tab += indent * 20;
                 fmt.dxOffset = tab;
                 SendMessage(new HandleRef(this, Handle), Messages.EM_SETPARAFORMAT, IntPtr.Zero, fmt);
                 NotifyFormattingChanged(true);

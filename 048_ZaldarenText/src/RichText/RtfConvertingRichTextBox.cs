@@ -184,12 +184,12 @@ namespace Zaldaren.Text.RichText
                 paraFormat.wNumberingStyle = (short) ((int) value.NumberingStyle | NFC.NEW_NUMBERS);
                 paraFormat.wNumberingStart = 1;
                 // The numbering tab is the width of one "X" in twips. The hanging offset is that
-                // tab plus the rendered width of a sample label. For example, a tab of 8 px gives
-                // 160, plus a label width of 12 gives a dxOffset of 172.
+                // tab plus the rendered width of a sample label, scaled to twips the same way. For
+                // example, a tab of 8 px gives 160, plus a label width of 12 gives a dxOffset of 400.
                 int num = GetNumberingTab(value.Numbering);
                 paraFormat.wNumberingTab = (short) num;
                 int num2 = GetBulletIndent(value.Numbering);
-                num += num2;
+                num += num2 * 20;
                 paraFormat.dxOffset = num;
                 user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETPARAFORMAT, (IntPtr) 0, paraFormat);
             }
@@ -261,8 +261,8 @@ namespace Zaldaren.Text.RichText
             if (numbering != Numbering.None)
             {
                 // Each sample string roughly matches the widest label its numbering style is
-                // likely to draw. The result is returned as an unscaled pixel width and is added
-                // to the tab value by the caller.
+                // likely to draw. The result is returned as an unscaled pixel width; the caller
+                // scales it by 20 and adds it to the tab value.
                 string sample = string.Empty;
                 switch (numbering)
                 {
