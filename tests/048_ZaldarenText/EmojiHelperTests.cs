@@ -34,5 +34,14 @@ namespace Zaldaren.Tests.Text
             Assert.False(EmojiHelper.ContainsZwjEmojiSequence(text));
             Assert.Same(text, EmojiHelper.RemoveZwjEmojiSequences(text));
         }
+
+        [Fact]
+        public void CjkKanaAndHangulJoinedByAJoinerAreNoSequenceAndTheTextIsKept()
+        {
+            var text = "\u6F22\u200D\u5B57 \u304B\u200D\u30AB \uD55C\u200D\uAE00";
+
+            Assert.False(EmojiHelper.ContainsZwjEmojiSequence(text));
+            Assert.Same(text, EmojiHelper.RemoveZwjEmojiSequences(text));
+        }
     }
 }

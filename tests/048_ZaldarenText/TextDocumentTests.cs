@@ -66,6 +66,17 @@ namespace Zaldaren.Tests.Text
         }
 
         [Fact]
+        public void ListStyleIsAppliedToADocumentWithoutTheme()
+        {
+            var document = NewDocument("Item", out _);
+            var numbered = new Zaldaren.Text.ListStyle { ListType = Zaldaren.Model.Text.ListType.ListNumberedAsArabic };
+
+            document.Apply(new Range(0, 4), new Zaldaren.Text.BlockStyle { ListStyle = numbered });
+
+            Assert.Equal(Zaldaren.Model.Text.ListType.ListNumberedAsArabic, document.Content.BlockStyleAt(0).ListStyle.ListType);
+        }
+
+        [Fact]
         public void LegacyRtfStateLoadsAsNoDocument()
         {
             Assert.Null(Serializer.LoadDocument(@"{\rtf1\ansi Hello}"));
