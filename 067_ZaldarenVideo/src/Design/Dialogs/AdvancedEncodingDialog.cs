@@ -330,6 +330,10 @@ public sealed class AdvancedEncodingDialog : BaseDialogForm
         {
             components.Dispose();
         }
+        if (disposing)
+        {
+            advancedVideoSettingsDialog.Dispose();
+        }
         base.Dispose(disposing);
     }
 
