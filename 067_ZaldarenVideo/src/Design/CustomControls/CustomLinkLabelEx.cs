@@ -97,6 +97,7 @@ namespace Zaldaren.Video.Design.CustomControls
                 if (leftmargin != value)
                 {
                     leftmargin = value;
+                    RecalcWidth();
                     Invalidate();
                 }
             }
@@ -317,7 +318,7 @@ namespace Zaldaren.Video.Design.CustomControls
 
             if (!ReferenceEquals(Parent, null))
             {
-                int maxWidth = Parent.Bounds.Right - Left;
+                int maxWidth = Parent.ClientRectangle.Right - Left;
                 int desiredMaxWidth = Math.Max(width, LeftMargin + 6);
                 Width = Math.Min(desiredMaxWidth, maxWidth);
             }
