@@ -17,6 +17,11 @@ namespace Zaldaren.Video.Design.UserControls
                 components.Dispose();
             }
 
+            if (disposing && (videoImage != null))
+            {
+                videoImage.Dispose();
+            }
+
             base.Dispose(disposing);
         }
 
