@@ -719,7 +719,10 @@ namespace Zaldaren.Video.DataModel.Design
 		public bool Encode()
 		{
 			// This uses the field directly, so the lazy creation in the Encoder getter does not
-			// run; the field must already be set. Each call adds the handlers again.
+			// run; the field must already be set. The handlers are removed before being added,
+			// so calling Encode twice leaves them on the encoder once.
+			encoder.EncodingInProgress -= EncodingInProgress;
+			encoder.EncodingComplete -= EncodingComplete;
 			encoder.EncodingInProgress += EncodingInProgress;
 			encoder.EncodingComplete += EncodingComplete;
 			encoder.OutputFileLocation = OutputFileLocation;
