@@ -54,11 +54,11 @@ public class DefineFont2 : DefineFont {
         stream.Write(CharacterID);
         stream.Write(UseLayout);
         // The flag bits come out in this order: layout, ShiftJIS, small text, ANSI, wide offsets,
-        // wide codes, italic, bold. The wide-offsets bit is always set.
+        // wide codes, italic, bold. The wide-offsets bit is set for Unicode fonts.
         stream.Write(Encoding == FontEncoding.ShiftJIS);
         stream.Write(SmallText);
         stream.Write(Encoding == FontEncoding.Ansi);
-        stream.Write(true);
+        stream.Write(Encoding == FontEncoding.Unicode);
         stream.Write(Encoding == FontEncoding.Unicode);
         stream.Write(Italic);
         stream.Write(Bold);
@@ -130,11 +130,11 @@ public class DefineFont2 : DefineFont {
 
         foreach (Kerning kerning in Kerning) {
             if (Encoding == FontEncoding.Unicode) {
-                stream.Write((uint)kerning.First);
-                stream.Write((uint)kerning.Second);
-            } else {
                 stream.Write((ushort)kerning.First);
                 stream.Write((ushort)kerning.Second);
+            } else {
+                stream.Write((byte)kerning.First);
+                stream.Write((byte)kerning.Second);
             }
 
             stream.Write((ushort)kerning.Adjust);
@@ -204,10 +204,10 @@ public class DefineFont2 : DefineFont {
         Leading = (short)stream.ReadWord();
 
         // Advances follow the same order as charCodes, which is the order in the file.
-        for (int i = 0; i < GlyphTable.Count; i++)
+        for (int i = 0; i < total; i++)
             GlyphTable[(char)charCodes[i]].Advance = (short)stream.ReadWord();
 
-        for (int i = 0; i < GlyphTable.Count; i++) {
+        for (int i = 0; i < total; i++) {
             // Bounds are read only to advance the stream, and are then dropped.
             SwfUtility.ReadRect(stream);
             stream.Align();
