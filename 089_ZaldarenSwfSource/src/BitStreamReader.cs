@@ -88,7 +88,7 @@ namespace Zaldaren.SwfSource
             {
                 // Null-terminated strings are measured first with one pass, then the stream is
                 // rewound and read a second time in bulk.
-                long pos = this.stream.Position;
+                long pos = this._peaked ? this.stream.Position - 1 : this.stream.Position;
                 try
                 {
                     length = 0;
@@ -308,11 +308,10 @@ namespace Zaldaren.SwfSource
         /// </summary>
         public ulong ReadQWord()
         {
-            // Only four bytes are read, so the result never uses more than the low 32 bits.
-            byte[] bytes = new byte[] { 0, 0, 0, ReadByte() };
-            bytes[2] = ReadByte();
-            bytes[1] = ReadByte();
-            bytes[0] = ReadByte();
+            // Little-endian: all 8 bytes are read, the first byte being the low byte.
+            byte[] bytes = new byte[8];
+            for (int i = 7; i >= 0; i--)
+                bytes[i] = ReadByte();
             return BitOps.FromByteArray(bytes);
         }
 
