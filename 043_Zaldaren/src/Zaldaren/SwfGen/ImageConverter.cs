@@ -109,7 +109,8 @@ public sealed class ImageConverter
             {
                 result.IsAnimated = true;
                 // Loop count is the first two bytes of the GIF loop property.
-                result.LoopCount = BitConverter.ToInt16(image.GetPropertyItem(0x5101).Value, 0);
+                if (Array.IndexOf(image.PropertyIdList, 0x5101) >= 0)
+                    result.LoopCount = BitConverter.ToInt16(image.GetPropertyItem(0x5101).Value, 0);
             }
 
             var items = image.PropertyItems;
