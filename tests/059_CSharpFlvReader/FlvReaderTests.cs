@@ -55,6 +55,35 @@ namespace Zaldaren.Tests.FlvReader
             }
         }
 
+        // The frame rate of an MP4 comes from its sample durations, not from its timescale.
+        [Fact]
+        public void Mp4FrameRateComesFromItsSampleDurations()
+        {
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "flv-" + Path.GetRandomFileName())).FullName;
+            try
+            {
+                var file = Path.Combine(dir, "clip.mp4");
+                Ffmpeg("-f lavfi -i color=c=red:s=80x60:r=25:d=1 -c:v libx264 -pix_fmt yuv420p -f mp4", file);
+
+                using var info = new FlvInfo(file);
+
+                Assert.Equal(25f, info.FrameRate, 2);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        // A file that is not there is a failure, not a file that another program holds open.
+        [Fact]
+        public void MissingFileIsAFailure()
+        {
+            using var info = new FlvInfo(Path.Combine(Path.GetTempPath(), "flv-" + Path.GetRandomFileName(), "clip.mp4"));
+
+            Assert.Equal(FlvInfoResult.Failure, info.Result);
+        }
+
         private static void Ffmpeg(string arguments, string output)
         {
             using var process = Process.Start(new ProcessStartInfo("ffmpeg", $"-nostdin -loglevel error -y {arguments} \"{output}\"")
