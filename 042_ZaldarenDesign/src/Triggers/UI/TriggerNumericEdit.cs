@@ -59,6 +59,7 @@ namespace Zaldaren.Design.Triggers.UI
             if (e.KeyCode == Keys.Escape)
             {
                 // Escape only hides; nothing is saved, so the value stays unchanged.
+                Tag = null;
                 Visible = false;
             }
         }
