@@ -90,6 +90,7 @@ public sealed class TriggerDoubleHyperlink : TriggerHyperlink
                         }
                         catch
                         {
+                            return false;
                         }
                     }
                     else
