@@ -624,13 +624,13 @@ namespace Zaldaren.Design.Triggers.UI
                         {
                             combo.Items.Add(new TriggerWizardComboItem(shape.Guid, shape, shape.DisplayName));
                         }
-                        var shapes = this.ITrigger.GetAvailableShapes();
-                        foreach (var otherShape in shapes)
+                    }
+                    var shapes = this.ITrigger.GetAvailableShapes();
+                    foreach (var otherShape in shapes)
+                    {
+                        if (FindIndexOfGuid(combo, otherShape.Guid) == -1 && otherShape is IInteraction)
                         {
-                            if (FindIndexOfGuid(combo, otherShape.Guid) == -1 && otherShape is IInteraction)
-                            {
-                                combo.Items.Add(new TriggerWizardComboItem(otherShape.Guid, otherShape, otherShape.DisplayName));
-                            }
+                            combo.Items.Add(new TriggerWizardComboItem(otherShape.Guid, otherShape, otherShape.DisplayName));
                         }
                     }
                 }
