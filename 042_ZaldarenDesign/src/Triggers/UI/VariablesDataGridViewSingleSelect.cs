@@ -277,11 +277,13 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
     /// </summary>
     protected override void OnMouseWheel(MouseEventArgs e)
     {
+        var startScrollingRowIndex = FirstDisplayedScrollingRowIndex;
+
         base.OnMouseWheel(e);
 
         // A value of -1 means no row is displayed, for example when the grid is empty, so there is
         // nothing to scroll.
-        if (FirstDisplayedScrollingRowIndex == -1)
+        if (startScrollingRowIndex == -1 || FirstDisplayedScrollingRowIndex == -1)
         {
             return;
         }
@@ -290,7 +292,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
         // The wheel moves through the visible rows rather than the raw row indexes, so hidden rows
         // are skipped. Each notch moves exactly one visible row, and the position clamps at both
         // ends.
-        var firstDisplayedRow = visibleRows.IndexOf(Rows[FirstDisplayedScrollingRowIndex]);
+        var firstDisplayedRow = visibleRows.IndexOf(Rows[startScrollingRowIndex]);
 
         FirstDisplayedScrollingRowIndex = e.Delta > 0
             ? visibleRows[Math.Max(firstDisplayedRow - 1, 0)].Index
@@ -416,7 +418,7 @@ sealed class VariablesDataGridViewSingleSelect : DataGridView
 
         var sortGlyphBounds = Rectangle.Empty;
 
-        if (e.RowIndex == -1 && sortingState.columnName == Columns[e.ColumnIndex].Name)
+        if (e.RowIndex == -1 && e.ColumnIndex >= 0 && sortingState.columnName == Columns[e.ColumnIndex].Name)
         {
             using (var sortGlyphImage = StockResources.GetImage("SortUpDown.png"))
             {
