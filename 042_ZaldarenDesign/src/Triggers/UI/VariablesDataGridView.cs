@@ -615,7 +615,7 @@ internal sealed class VariablesDataGridView : DataGridView
 
         // Programmatic selection and sorting run with suppression. Validation is skipped then, so
         // no message boxes appear during those changes.
-        if (cell == null || suppressEditCount > 0 || cell is DataGridViewBuiltInValueCell)
+        if (cell == null || suppressEditCount > 0 || cell is DataGridViewBuiltInValueCell || cell is DataGridRandomValueCell)
         {
             return;
         }
