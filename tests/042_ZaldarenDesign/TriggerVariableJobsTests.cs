@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Autofac;
 using ElbeLia;
@@ -14,6 +16,7 @@ using Zaldaren.Design;
 using Zaldaren.Design.Document;
 using Zaldaren.Design.Triggers;
 using Zaldaren.Enums;
+using Zaldaren.History;
 using Zaldaren.Tests.AuthoringStart;
 using Zaldaren.Tests.Foundation;
 using Action = Zaldaren.Design.Triggers.Action;
@@ -122,6 +125,51 @@ namespace Zaldaren.Tests.Design
         {
             Assert.Equal(string.Empty, new TriggerAction(Action.PrintSlide).UiLabelTitle);
             Assert.Equal(string.Empty, new TriggerAction(Action.SendXApiStatement).UiLabelTitle);
+        }
+
+        // A variable condition's bound of 0.1 edited to 5 and the edit undone: the bound is 0.1
+        // again, not its single-precision neighbour.
+        [Fact]
+        public void UndoingAnEditOfAConditionBoundPutsTheBoundBackAsItWas()
+        {
+            WithStory((file, slide) =>
+            {
+                var trigger = TriggerBaseCreator.Create(data => data.OnStringEvent = "OnStart");
+                slide.Triggers.Add(trigger);
+                var condition = trigger.Conditions.AddCondition(c => c.FloatValue1 = 0.1);
+                var manager = new UndoManager();
+
+                using (var group = manager.BeginUndoGrouping("Edit"))
+                {
+                    group.Add(condition);
+                    condition.FloatValue1 = 5;
+                }
+                manager.Undo();
+
+                Assert.Equal(0.1, condition.FloatValue1);
+            });
+        }
+
+        // A number variable typed as 1,5 under a comma culture, as the variable editor keeps it,
+        // goes into an advanced xAPI statement as the JSON number 1.5.
+        [Fact]
+        public void ANumberVariableGoesIntoAnXApiStatementAsAJsonNumber()
+        {
+            WithStory((file, slide) =>
+            {
+                var culture = Thread.CurrentThread.CurrentCulture;
+                try
+                {
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                    var share = new Variable("Share", VariableDataType.Number, "1,5");
+
+                    Assert.Equal("{\"share\": 1.5}", new XApiJsonTemplate("{\"share\": %Share%}").ToJson(new IVariable[] { share }));
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+            });
         }
 
         private void WithStory(Action<StoryFile, ISlide> test)
