@@ -463,6 +463,7 @@ namespace Zaldaren.Design.Publish.Player {
 			if (fileIcon != null)
 			{
 				Icon = fileIcon.ToBitmap();
+				fileIcon.Dispose();
 			}
 		}
 
