@@ -76,5 +76,57 @@ namespace Zaldaren.Tests.Design
                 Assert.Equal(new IShape[] { second, first }, TabOrderShapeSorter.GetOrderedShapes((ITabOrderedObjectContainer)slide).Select(s => s.GetShape()).ToArray());
             });
         }
+
+        // A shape taken out in the custom order and added back while the default order is shown
+        // stays in the grid when the custom order is chosen again.
+        [Fact]
+        public void AShapeAddedInTheDefaultOrderStaysWhenTheCustomOrderIsChosenAgain()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                CommandTests.AddPicture(slide, new RectangleF(50, 50, 80, 40));
+                CommandTests.AddPicture(slide, new RectangleF(300, 50, 80, 40));
+
+                var counts = new int[2];
+                WindowsFormsThread.DialogFailure = null;
+                WindowsFormsThread.WhenOpen<TabOrderDialog>(dialog =>
+                {
+                    var grid = (GridList)dialog.Controls.Find("gridList", true).Single();
+                    var defaultOrder = (RadioButton)dialog.Controls.Find("radioDefaultOrder", true).Single();
+                    var customOrder = (RadioButton)dialog.Controls.Find("radioCustomOrder", true).Single();
+                    customOrder.Checked = true;
+                    var taken = (TabOrderShapeGridListItem)grid.Group.GridListItems[1];
+                    grid.SelectedItem = taken;
+                    ((Button)dialog.Controls.Find("removeButton", true).Single()).PerformClick();
+                    counts[0] = grid.Group.GridListItems.Length;
+
+                    defaultOrder.Checked = true;
+                    typeof(TabOrderDialog).GetMethod("addButton_ShapeSelected", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(dialog, new object[] { dialog.Controls.Find("addButton", true).Single(), new TabOrderShapeSelectedArgs(new[] { taken.TabOrderShape }) });
+                    customOrder.Checked = true;
+                    counts[1] = grid.Group.GridListItems.Length;
+                    dialog.DialogResult = DialogResult.Cancel;
+                });
+                var command = Command.GetCommand<RibbonTabOrderCommand>();
+                command.Update();
+                var saved = ContainerFactoryBase.Container;
+                using (var scope = saved.BeginLifetimeScope(b => b.Register(_ => new System.Reactive.Concurrency.SynchronizationContextScheduler(SynchronizationContext.Current)).As<System.Reactive.Concurrency.IScheduler>()))
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(scope);
+                    try
+                    {
+                        command.Execute(System.Array.Empty<object>());
+                    }
+                    finally
+                    {
+                        ContainerFactoryBase.UpdateContainerForTests(saved);
+                    }
+                }
+                Assert.Null(WindowsFormsThread.DialogFailure);
+
+                Assert.Equal(new[] { 1, 2 }, counts);
+            });
+        }
     }
 }
