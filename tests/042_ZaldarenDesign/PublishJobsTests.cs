@@ -493,6 +493,39 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The publish formats dialog: its track bar can be dragged to each of its positions, and every
+        // position shows the one format there is.
+        [Fact]
+        public void EveryPositionOfThePublishFormatsTrackBarShowsTheFormat()
+        {
+            Exception failure = null;
+            var descriptions = new List<string>();
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                try
+                {
+                    using (var dialog = new Zaldaren.Design.UI.Publish.PublishFormatsDialog())
+                    {
+                        var trackBar = (System.Windows.Forms.TrackBar)dialog.Controls.Find("metroTickedTrackBar", true).Single();
+                        var description = dialog.Controls.Find("labelPublishFormatDescription", true).Single();
+                        for (var value = trackBar.Maximum; value >= trackBar.Minimum; value--)
+                        {
+                            trackBar.Value = value;
+                            descriptions.Add(description.Text);
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            }, null);
+
+            Assert.Null(failure);
+            Assert.Equal(4, descriptions.Count);
+            Assert.All(descriptions, text => Assert.Equal(Zaldaren.Design.Properties.Resources.PublishToHTML5, text));
+        }
+
         private void WithPublishTargets(Action<StoryFile, PublishTargets, string> test)
         {
             var saved = ContainerFactoryBase.Container;
