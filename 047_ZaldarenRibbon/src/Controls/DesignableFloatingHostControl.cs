@@ -80,7 +80,7 @@ namespace Zaldaren.Ribbon.Controls
 			Point mousePos = PointToClient(new Point(de.X, de.Y)); 
 			WidgetBase item = GetDesignableItemAt(mousePos);
 
-			WidgetDesigner designer = designerHost.GetDesigner(item) as WidgetDesigner;
+			WidgetDesigner designer = item != null ? designerHost.GetDesigner(item) as WidgetDesigner : null;
 
 			// The designer decides whether it accepts the widgets at this point; a refusal clears
 			// the target and shows no drop effect.
