@@ -7,6 +7,7 @@ using Zaldaren.Ribbon.Controls;
 using Zaldaren.Ribbon.Items;
 using Zaldaren.Ribbon.Items.Containers;
 using Zaldaren.Ribbon.Items.Containers.Strips;
+using Zaldaren.Ribbon.Rendering;
 using Button = Zaldaren.Ribbon.Items.Button;
 using ColorPicker = Zaldaren.Ribbon.Items.ColorPicker;
 
@@ -132,6 +133,45 @@ namespace Zaldaren.Tests.Ribbon
 
                 tab.Click(Center(blue));
                 Assert.Equal(Color.Blue.ToArgb(), picked?.ToArgb());
+            }
+        }
+
+        [Fact]
+        public void AdvanceSelectedTabMovesByTheGivenNumberOfTabs()
+        {
+            var form = new Form { Size = new Size(800, 300) };
+            var manager = new RibbonManager();
+            var ribbon = new Zaldaren.Ribbon.Controls.Ribbon { Manager = manager };
+            var tabs = new[] { new RibbonTab("Home"), new RibbonTab("Insert"), new RibbonTab("View") };
+            foreach (RibbonTab tab in tabs)
+            {
+                tab.Manager = manager;
+                ribbon.Controls.Add(tab);
+            }
+            form.Controls.Add(ribbon);
+            manager.OwnerForm = form;
+            using (form)
+            using (manager)
+            {
+                form.Show();
+                Application.DoEvents();
+                ribbon.SelectedTab = tabs[0];
+
+                ribbon.AdvanceSelectedTab(2);
+                Assert.Same(tabs[2], ribbon.SelectedTab);
+
+                ribbon.AdvanceSelectedTab(-2);
+                Assert.Same(tabs[0], ribbon.SelectedTab);
+            }
+        }
+
+        [Fact]
+        public void RightToLeftTextWithoutWrappingStaysRightToLeft()
+        {
+            using (TextFormattingInformation format = TextFormattingInformation.CreateFormattingInformation(true, false, StringAlignment.Near, false))
+            {
+                Assert.Equal(StringFormatFlags.DirectionRightToLeft, format.StringFormat.FormatFlags & StringFormatFlags.DirectionRightToLeft);
+                Assert.Equal(StringFormatFlags.NoWrap, format.StringFormat.FormatFlags & StringFormatFlags.NoWrap);
             }
         }
     }
