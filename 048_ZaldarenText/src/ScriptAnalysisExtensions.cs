@@ -125,7 +125,7 @@ namespace Zaldaren.Text
 		/// </returns>
 		public static Caret ToLeadingClamped(this IScriptAnalysis analysis, int index)
 		{
-			return index >= analysis.CharCount ? analysis.ToTrailing(index) : analysis.ToLeading(index);
+			return index >= analysis.CharCount ? analysis.ToTrailing(Math.Min(index, analysis.CharCount)) : analysis.ToLeading(index);
 		}
 
 		/// <summary>
