@@ -35,8 +35,10 @@ namespace Zaldaren.Text
 
 		public override int GetHashCode()
 		{
-			// Hash uses offset and colour, so two "none" styles with different offsets can hash
-			// differently while being equal.
+			// All "none" styles are equal whatever their offset or colour, so they share one hash.
+			if(this.IsNone())
+				return 0;
+
 			return Offset.GetHashCode() * 397 ^ Color.GetHashCode();
 		}
 
