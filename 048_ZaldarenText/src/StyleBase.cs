@@ -63,7 +63,7 @@ namespace Zaldaren.Text
 		{
 			if (sourceScaleFactor == 1f)
 			{
-				return StyleBase.GetDelta<T>(values, null);
+				return StyleBase.GetDelta<T>(values, equalityComparer);
 			}
 			List<T> values2 = values.ToList<T>();
 			T source = values2.First<T>();
