@@ -25,6 +25,7 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
 
             bool currentIsList = false;
             HtmlNode parentNode = rootNode;
+            var listLevels = new Dictionary<HtmlNode, int>();
 
             // The new list element is appended under the current parent, so a deeper indent nests
             // inside the previous list.
@@ -32,6 +33,7 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             {
                 string listTag = blockStyle.ListStyle.IsNumbered ? ("ol") : ("ul");
                 var node = htmlDoc.CreateElement(listTag);
+                listLevels[node] = blockStyle.IndentLevel ?? 0;
                 parentNode.AppendChild(node);
                 return node;
             }
@@ -61,9 +63,10 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
                     }
                     else if (indentLevel < currentIndentLevel)
                     {
-                        // Each step shallower climbs one parent. A drop of more than one level
-                        // therefore stays nested too deep, and past the root this becomes null.
-                        parentNode = parentNode.ParentNode;
+                        // Climb out of every nested list opened deeper than the new level, but
+                        // never above the outermost list.
+                        while (parentNode.ParentNode != rootNode && listLevels[parentNode] > indentLevel)
+                            parentNode = parentNode.ParentNode;
                     }
                 }
 
@@ -86,10 +89,10 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             // The node comes from a separate document and is then appended to the main one.
             var node = new HtmlDocument().CreateElement(elementName);
 
-            foreach (var attributeNameAndValue in attributeExtractor.GetSpecialStylingAttributes(block.Style))
+            foreach (var attributeNameAndValue in attributeExtractor.GetSpecialStylingAttributes(block.Style ?? BlockStyles.None))
                 node.SetAttributeValue(attributeNameAndValue.Item1, attributeNameAndValue.Item2);
 
-            var htmlStyle = GetHtmlStyle(block.Style).GenerateStyleAttributeString();
+            var htmlStyle = GetHtmlStyle(block.Style ?? BlockStyles.None).GenerateStyleAttributeString();
             if (!string.IsNullOrEmpty(htmlStyle))
                 node.SetAttributeValue("style", htmlStyle);
 
