@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -28,12 +29,14 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
                 spanStyle.ForegroundColor.Value.Color.A > 0)
                 yield return new CssStyleAttributeValue("color", ColorTranslator.ToHtml(spanStyle.ForegroundColor.Value.Color));
             if (spanStyle.FontSize != null)
-                yield return new CssStyleAttributeValue("font-size", $"{spanStyle.FontSize.Value}{"pt"}");
+                yield return new CssStyleAttributeValue("font-size", FormattableString.Invariant($"{spanStyle.FontSize.Value}{"pt"}"));
             // Strikeout writes text-decoration-line a second time; if underline is also set, both
-            // entries appear.
+            // entries appear, and the reader (SpanStyleExtractor) takes single keywords only.
             if (spanStyle.FontIsStrikeout != null)
                 yield return new CssStyleAttributeValue("text-decoration-line",
-                    spanStyle.FontIsStrikeout.Value ? "line-through" : "none");
+                    spanStyle.FontIsStrikeout.Value
+                        ? "line-through"
+                        : (spanStyle.FontIsUnderline == true ? "underline" : "none"));
             if (spanStyle.BackgroundColor != null && !spanStyle.BackgroundColor.Value.IsEmpty &&
                 spanStyle.BackgroundColor.Value.Color.A > 0)
                 yield return new CssStyleAttributeValue("background-color",
@@ -50,9 +53,9 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
             // Margins are written as raw px values, for example a LeadingMargin of 12 gives
             // "12px".
             if (blockStyle.LeadingMargin != null)
-                yield return new CssStyleAttributeValue("margin-left", $"{blockStyle.LeadingMargin.Value}{"px"}");
+                yield return new CssStyleAttributeValue("margin-left", FormattableString.Invariant($"{blockStyle.LeadingMargin.Value}{"px"}"));
             if (blockStyle.FirstLineMargin != null)
-                yield return new CssStyleAttributeValue("text-indent", $"{blockStyle.FirstLineMargin.Value}{"px"}");
+                yield return new CssStyleAttributeValue("text-indent", FormattableString.Invariant($"{blockStyle.FirstLineMargin.Value}{"px"}"));
             // Only numbered lists get list-style-type; unknown types fall back to decimal.
             if (blockStyle.ListStyle?.ListType != null && blockStyle.ListStyle.IsNumbered)
             {
