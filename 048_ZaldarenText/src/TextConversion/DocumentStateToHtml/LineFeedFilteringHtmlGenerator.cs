@@ -38,16 +38,16 @@ namespace Zaldaren.Text.TextConversion.DocumentStateToHtml
                 return block;
 
             var spans = block.Spans.Select(sp => new Span(sp)).ToList();
-            var lastSpan = spans.Last();
+            var lastIndex = spans.FindLastIndex(sp => sp.Text.Length > 0);
 
-            var newSpans = spans.Take(spans.Count - 1).Append(ModifyLastSpan(lastSpan)).ToArray();
+            var newSpans = spans.Select((sp, i) => i == lastIndex ? ModifyLastSpan(sp) : sp).ToArray();
             return new Block(block) {spans = newSpans};
         }
 
         private Span ModifyLastSpan(ISpan span)
         {
             var text = span.Text;
-            // This assumes the block's final "\n" sits in its last span. Removing one character
+            // This assumes the block's final "\n" sits in its last non-empty span. Removing one character
             // turns "a\r\n" into "a\r".
             return new Span(text.Substring(0, text.Length - 1), span.Style);
         }
