@@ -65,7 +65,7 @@ public class BlockGenerator : IBlockGenerator
 				if (currentSpans.Any())
 				{
 					// find the last style of the current spans to use as the font-size for the list
-					lastFontSize = currentSpans.Where(span => span.Style.FontSize.HasValue).Select(span => span.Style.FontSize.Value).LastOrDefault();
+					lastFontSize = currentSpans.Where(span => span.Style.FontSize.HasValue).Select(span => span.Style.FontSize).LastOrDefault() ?? lastFontSize;
 					// make a block out of the span list
 					yield return BuildBlock(currentSpans, parentStyle);
 					// A fresh list is needed because the yielded block may still refer to the old
