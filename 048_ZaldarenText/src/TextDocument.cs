@@ -28,7 +28,9 @@ namespace Zaldaren.Text
         IBlockStyle IContentHost.ThemeStyle => Document.ThemeStyle;
         private IContent Content => Document.Content;
 
-        private void SetDocument(IContent content)
+        private void SetDocument(IContent content) => SetDocument(content, scale);
+
+        private void SetDocument(IContent content, float themeScale)
         {
             // The caret is moved to the start before deleting, so it never points past the end of
             // the emptied content.
@@ -38,13 +40,13 @@ namespace Zaldaren.Text
             
             // At scale 1 the editor theme is applied to the document unchanged; otherwise the
             // editor theme is wrapped so theme metrics follow the scale.
-            if (scale == 1)
+            if (themeScale == 1)
             {
                 Document.SetThemeStyle(editor.ThemeStyle);
             }
             else
             {
-                editor.ThemeStyle = new ScaledDynamicBlockStyle(editor.ThemeStyle, scale);
+                Document.SetThemeStyle(new ScaledDynamicBlockStyle(editor.ThemeStyle, themeScale));
             }
 
             // Every incoming block gets this document's style factories before insertion, so text
@@ -140,7 +142,9 @@ namespace Zaldaren.Text
                     scale = value / scale;
                     // Re-inserting the current content through SetDocument applies the ratio and
                     // also clears the undo stack.
-                    SetDocument(new StringContent(Document.Content));
+                    // The theme is wrapped from the unscaled editor theme, so it takes the new
+                    // absolute scale rather than the ratio.
+                    SetDocument(new StringContent(Document.Content), value);
                     scale = value;
                 }
             }
