@@ -450,7 +450,10 @@ namespace Zaldaren.Text
             }
             catch (ArgumentException)
             {
-                Text = transformedText;
+                if (Range.Length > 0)
+                    Text = transformedText;
+                else
+                    new TextRange(editor, layout, spanRange).Text = transformedText;
             }
         }
 
@@ -500,7 +503,7 @@ namespace Zaldaren.Text
 
                     // The scan walks forward the same way. If it reaches the end, the link runs to
                     // the document length.
-                    for (int i = EndCaret.CharacterIndex + 1; i < wordEnd; i++)
+                    for (int i = EndCaret.CharacterIndex; i < wordEnd; i++)
                     {
                         if (Document.Content.SpanStyleAt(i).LinkId != LinkId)
                         {
