@@ -111,12 +111,16 @@ namespace Zaldaren.Text
                     return linkedFont;
                 }
 
+                gdi32.DeleteObject(linkedFont);
+
                 // Fallback
                 var fallbackFont = FindFallbackFontForCharacter(character, hFontMapped);
                 if (FontContainsCharacter(character, fallbackFont))
                 {
                     return fallbackFont;
                 }
+
+                gdi32.DeleteObject(fallbackFont);
 
                 return IntPtr.Zero;
             }
@@ -278,16 +282,16 @@ namespace Zaldaren.Text
             }
 
             var hFontLinked = IntPtr.Zero;
-            // Each loop replaces the face name, then reads the rest of LOGFONT from the current
-            // handle.
+            // Each loop reads LOGFONT from the current handle, then replaces the face name.
             foreach (var linkedFontName in GetLinkedFonts(logFont.lfFaceName))
             {
-                logFont.lfFaceName = linkedFontName;
                 // A failed read stops the search and returns whatever handle already exists.
                 if (gdi32.GetObject(new HandleRef(null, hFontLinked == IntPtr.Zero ? hFontMapped : hFontLinked), logFont) == 0)
                 {
                     break;
                 }
+
+                logFont.lfFaceName = linkedFontName;
 
                 // The previous attempt is freed before a new one is created, so at most one linked
                 // handle stays alive.
@@ -418,19 +422,26 @@ namespace Zaldaren.Text
                     out var textLengthp,
                     out var fallbackFont,
                     out var _); //current scale not known
-                // The whole character must be mapped by one font; a partial mapping is rejected.
-                if (textLengthp == character.Length && fallbackFont != null)
+                using (fallbackFont)
                 {
-                    // The family name is taken in the current culture's locale; if that locale is
-                    // absent, no fallback is returned.
-                    var hasLocalizedFamilyName = fallbackFont.FontFamily.FamilyNames.FindLocaleName(Thread.CurrentThread.CurrentCulture.Name, out var indexP);
-                    if (hasLocalizedFamilyName)
+                    // The whole character must be mapped by one font; a partial mapping is rejected.
+                    if (textLengthp == character.Length && fallbackFont != null)
                     {
-                        logFont.lfFaceName = fallbackFont.FontFamily.FamilyNames.GetString(indexP);
-                        var fallbackHandle = gdi32.CreateFontIndirect(logFont);
-                        if (fallbackHandle != IntPtr.Zero)
+                        using (var fontFamily = fallbackFont.FontFamily)
+                        using (var familyNames = fontFamily.FamilyNames)
                         {
-                            return fallbackHandle;
+                            // The family name is taken in the current culture's locale; if that locale is
+                            // absent, no fallback is returned.
+                            var hasLocalizedFamilyName = familyNames.FindLocaleName(Thread.CurrentThread.CurrentCulture.Name, out var indexP);
+                            if (hasLocalizedFamilyName)
+                            {
+                                logFont.lfFaceName = familyNames.GetString(indexP);
+                                var fallbackHandle = gdi32.CreateFontIndirect(logFont);
+                                if (fallbackHandle != IntPtr.Zero)
+                                {
+                                    return fallbackHandle;
+                                }
+                            }
                         }
                     }
                 }
