@@ -80,9 +80,10 @@ namespace Zaldaren.Text.Xml
 
         public void ReadXml(XmlReader reader)
         {
-            // An empty Block element leaves style, spans and end style null.
+            // An empty Block element leaves style and end style null and spans empty.
             if (reader.IsEmptyElement)
             {
+                spans = new Span[0];
                 reader.Read();
                 return;
             }
