@@ -76,8 +76,8 @@ namespace Zaldaren.Text.Xml
 
         public void WriteXml(XmlWriter writer)
         {
-            // blocks must be non-null here; an unread default instance would throw.
-            foreach (var block in blocks)
+            // A null blocks array writes no Block elements.
+            foreach (var block in blocks ?? Enumerable.Empty<Block>())
             {
                 writer.WriteStartElement(nameof(Block));
                 block.WriteXml(writer);
