@@ -72,7 +72,7 @@ namespace Zaldaren.Text.Xml
 
             // Style is the only child that is read. A span without it keeps a null style, which
             // reads back as SpanStyles.None.
-            if (reader.NodeType == XmlNodeType.Element && reader.IsStartElement("Style"))
+            if (reader.MoveToContent() == XmlNodeType.Element && reader.IsStartElement("Style"))
             {
 
                 this.style = new SpanStyle();
