@@ -46,7 +46,11 @@ public record RpcFilter : IFilter
         {
             return true;
         }
-        return Name == other.Name && Equals(Values, other.Values);
+        return Name == other.Name
+            && (ReferenceEquals(Values, other.Values)
+                || (Values != null && other.Values != null
+                    && Values.Count == other.Values.Count()
+                    && Values.Zip(other.Values, (a, b) => a.Equals(b)).All(eq => eq)));
     }
 
     public override int GetHashCode()
@@ -54,7 +58,7 @@ public record RpcFilter : IFilter
         unchecked
         {
             // With a Name hash of 1 and null Values, this gives 1 * 397 ^ 0 = 397.
-            return ((Name != null ? Name.GetHashCode() : 0) * 397) ^ (Values != null ? Values.GetHashCode() : 0);
+            return ((Name != null ? Name.GetHashCode() : 0) * 397) ^ (Values != null ? Values.Count : 0);
         }
     }
 }
