@@ -75,7 +75,8 @@ namespace Zaldaren.ThreeSixty.Remoting.Model.Json
             return object.Equals(PackageReference, other.PackageReference) && object.Equals(PackageReference, other.PackageReference) &&
                    object.Equals(Type, other.Type) && Id == other.Id && FourThreeId == other.FourThreeId &&
                    SixteenNineId == other.SixteenNineId && Name == other.Name &&
-                   object.Equals(Thumbnail, other.Thumbnail) && object.Equals(FilterValues, other.FilterValues);
+                   object.Equals(Thumbnail, other.Thumbnail) &&
+                   (FilterValues == other.FilterValues || (FilterValues != null && other.FilterValues != null && FilterValues.SequenceEqual(other.FilterValues)));
         }
 
         /// <summary>
@@ -108,7 +109,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Model.Json
                 hashCode = (hashCode * 397) ^ (SixteenNineId != null ? SixteenNineId.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (Name != null ? Name.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (Thumbnail != null ? Thumbnail.GetHashCode() : 0);
-                hashCode = (hashCode * 397) ^ (FilterValues != null ? FilterValues.GetHashCode() : 0);
+                hashCode = (hashCode * 397) ^ (FilterValues != null ? FilterValues.Aggregate(0, (h, f) => unchecked((h * 397) ^ (f != null ? f.GetHashCode() : 0))) : 0);
                 return hashCode;
             }
         }
