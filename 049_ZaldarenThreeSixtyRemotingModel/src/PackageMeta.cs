@@ -82,9 +82,9 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
         /// <inheritdoc />
         public override int GetHashCode()
         {
-            // This hash is case-sensitive while Equals ignores case, so ids differing only in case
-            // can be equal yet hash differently in dictionaries.
-            return Id?.GetHashCode() ?? 0;
+            // This hash ignores case, matching Equals, so ids differing only in case hash the
+            // same in dictionaries.
+            return Id == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Id);
         }
     }
 }
