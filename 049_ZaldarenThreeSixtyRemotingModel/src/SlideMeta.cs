@@ -118,7 +118,7 @@ namespace Zaldaren.ThreeSixty.Remoting.Model
             // hash 2 and Id hash 5 give (2 * 397) ^ 5 = 794 ^ 5 = 799.
             unchecked
             {
-                return ((templateMeta is not null ? templateMeta.GetHashCode() : 0) * 397) ^ (Id is not null ? Id.GetHashCode() : 0);
+                return ((templateMeta is not null ? templateMeta.GetHashCode() : 0) * 397) ^ (Id is not null ? StringComparer.OrdinalIgnoreCase.GetHashCode(Id) : 0);
             }
         }
     }
