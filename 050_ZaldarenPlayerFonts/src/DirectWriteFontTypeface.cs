@@ -59,9 +59,12 @@ public sealed class DirectWriteFontTypeface : IFontTypeface
             File.WriteAllBytes(tempFile, WoffGenerator.ConvertSubfontToWoff(fontBytes));
             var path = Path.Combine(woffFolder, targetFileName);
             Directory.CreateDirectory(woffFolder);
-            FileHelper.TryMove(tempFile, path);
-            // The path is returned even if the move did not succeed, because the result of TryMove
-            // is not checked.
+            if (!FileHelper.TryMove(tempFile, path))
+            {
+                File.Delete(tempFile);
+                return null;
+            }
+            // The path is returned only when the move succeeded.
             return path;
         }
         catch (Exception ex)
