@@ -74,8 +74,8 @@ internal class FontGenerator
 			throw new Diagnostics.FontGenerationException("No tables to write", null);
 		}
 
-		// Tables are written in their original directory order; a newly added cmap goes last.
-		var orderedTables = tables.OrderBy(te => te.Order).ToList();
+		// Tables are written sorted by tag, as the table directory requires.
+		var orderedTables = tables.OrderBy(te => te.Tag, StringComparer.Ordinal).ToList();
 
 		var numTables = orderedTables.Count;
 		var maxPowerOneLessThanNumTables = MathEx.ComputeBase2Log(numTables); // entrySelector
@@ -159,17 +159,10 @@ internal class FontGenerator
 			tableRecords[index] = tableRecord;
 		}
 
-		// Now that we have checksums, compute the (global checksum of the whole font) and check sum adjustment.
-		var checkSumAdjustment = 0xB1B0AFBA - FontUtilities.ComputeBigEndian32Sum(outputBytes);
-
-		// Check sum adjustment field = 0xB1B0AFBA -  Global checksum of the whole font.
-		// Update the actual file with the check sum adjustment.
-		outputBytes.WriteUInt32BigEndian(checkSumAdjustment, (int)headTableOffset + 8);
-
-		// Recompute the head table's checksum
+		// Compute the head table's checksum
 		var headChecksum = FontUtilities.ComputeBigEndian32Sum(outputBytes.Slice((int)headTableOffset, (int)headTableLength));
-		// The head checksum is recomputed after the adjustment is written, so the directory entry
-		// matches the final head bytes.
+		// The head checksum is computed while checkSumAdjustment is still zero, as the directory
+		// entry requires.
 		tableRecords[headRecordIndex] = new TableRecord(tableTag, headChecksum, headTableOffset, headTableLength);
 
 		// Loop writing the table directory again with the checksums.
@@ -185,6 +178,13 @@ internal class FontGenerator
 			outputBytes.WriteUInt32BigEndian(tableRecord.Offset, ref dirwriteOffset);
 			outputBytes.WriteUInt32BigEndian(tableRecord.Length, ref dirwriteOffset);
 		}
+
+		// Now that the directory is written, compute the (global checksum of the whole font) and check sum adjustment.
+		var checkSumAdjustment = 0xB1B0AFBA - FontUtilities.ComputeBigEndian32Sum(outputBytes);
+
+		// Check sum adjustment field = 0xB1B0AFBA -  Global checksum of the whole font.
+		// Update the actual file with the check sum adjustment.
+		outputBytes.WriteUInt32BigEndian(checkSumAdjustment, (int)headTableOffset + 8);
 
 		return outputBytes;
 	}
@@ -356,6 +356,10 @@ internal class FontGenerator
 		// ushort; with 4 segments that is 14+32+2=48 bytes. The length field is a ushort, so very
 		// large maps overflow it.
 		var subTableLength = FormatLengthLanguage + (4 * segmentCount * sizeOfUShort) + (1 * sizeOfUShort);
+		if (subTableLength > ushort.MaxValue)
+		{
+			throw new Diagnostics.FontGenerationException("Format 4 cmap subtable too large", null);
+		}
 		var subTable = new Span<byte>(new byte[subTableLength]);
 		var subTableOffset = 0;
 
