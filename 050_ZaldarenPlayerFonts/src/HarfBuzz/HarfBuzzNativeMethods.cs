@@ -94,14 +94,21 @@ internal static class HarfBuzzNativeMethods
     public static extern nint ExecutePlan(nint plan);
 
     /// <summary>
-    /// Length comes back as nuint to match the native unsigned length; the pointer stays valid only
+    /// Length comes back as nuint, widened from the native 32-bit unsigned length; the pointer stays valid only
     /// while the blob lives.
     /// </summary>
-    [DllImport(HarfBuzzNativeLibrary, EntryPoint = "hb_blob_get_data", CallingConvention = CallingConvention.Cdecl)]
-    public static extern nint GetBlobData(
+    public static nint GetBlobData(
         nint blob,
         out nuint length
-    );
+    )
+    {
+        nint data = GetBlobDataNative(blob, out uint nativeLength);
+        length = nativeLength;
+        return data;
+    }
+
+    [DllImport(HarfBuzzNativeLibrary, EntryPoint = "hb_blob_get_data", CallingConvention = CallingConvention.Cdecl)]
+    private static extern nint GetBlobDataNative(nint blob, out uint length);
 
     [DllImport(HarfBuzzNativeLibrary, EntryPoint = "hb_blob_get_length", CallingConvention = CallingConvention.Cdecl)]
     public static extern uint GetBlobLength(
