@@ -60,13 +60,14 @@ internal sealed class CmapFormat4 : CmapFormat
             glyphIds.Add(FontReader.ReadUShort(ref p));
         }
 
+        //range offsets are kept relative to the start of the glyph id array until written
         for (int i = 0; i < segCount; i++)
         {
             segments.Add(new CmapFormat4Segment(
                 startCharCode: startCodes[i],
                 endCharCode: endCodes[i],
                 delta: idDeltas[i],
-                rangeOffset: idRangeOffsets[i]
+                rangeOffset: idRangeOffsets[i] == 0 ? (ushort)0 : (ushort)(idRangeOffsets[i] - 2 * (segCount - i) + 2)
             ));
         }
     }
@@ -102,7 +103,7 @@ internal sealed class CmapFormat4 : CmapFormat
                     startCharCode: (ushort)(endCharCode + 1),
                     endCharCode: overlappingSplit.EndCharCode,
                     delta: overlappingSplit.Delta,
-                    rangeOffset: overlappingSplit.RangeOffset
+                    rangeOffset: overlappingSplit.RangeOffset == 0 ? (ushort)0 : (ushort)(overlappingSplit.RangeOffset + 2 * (endCharCode + 1 - overlappingSplit.StartCharCode))
                 ));
             }
         }
@@ -122,7 +123,7 @@ internal sealed class CmapFormat4 : CmapFormat
                     startCharCode: (ushort)(endCharCode + 1),
                     endCharCode: split.EndCharCode,
                     delta: split.Delta,
-                    rangeOffset: split.RangeOffset
+                    rangeOffset: split.RangeOffset == 0 ? (ushort)0 : (ushort)(split.RangeOffset + 2 * (endCharCode + 1 - split.StartCharCode))
                 ));
             }
         }
@@ -166,9 +167,10 @@ internal sealed class CmapFormat4 : CmapFormat
         {
             writer.Write(segment.Delta);
         }
-        foreach (var segment in segments)
+        for (var i = 0; i < segments.Count; i++)
         {
-            writer.Write(segment.RangeOffset);
+            var segment = segments[i];
+            writer.Write(segment.RangeOffset == 0 ? (ushort)0 : (ushort)(segment.RangeOffset - 2 + 2 * (SegCount - i)));
         }
         foreach (var glyphId in glyphIds)
         {
