@@ -186,9 +186,9 @@ internal class GsubTable : SfntTable
                 var startGlyphId = FontReader.ReadUShort(ref currCoveragePtr);
                 var endGlyphId = FontReader.ReadUShort(ref currCoveragePtr);
                 var startCoverageIndex = FontReader.ReadUShort(ref currCoveragePtr);
-                for (ushort glyphId = startGlyphId; glyphId <= endGlyphId; ++glyphId)
+                for (int glyphId = startGlyphId; glyphId <= endGlyphId; ++glyphId)
                 {
-                    coverageMap.Add((ushort)(startCoverageIndex + (glyphId - startGlyphId)), glyphId);
+                    coverageMap.Add((ushort)(startCoverageIndex + (glyphId - startGlyphId)), (ushort)glyphId);
                 }
             }
         }
