@@ -57,13 +57,13 @@ namespace VidGrab
             }
             remove
             {
-                // The engine callback is cleared before the handler leaves the list. It is cleared
-                // on every removal, whichever handler is passed.
-                _SetOnAudioDeviceSelected(m_VideoGrabber, null);
                 // Removing null, or a handler that was never added, leaves the backing event
                 // unchanged. The cached delegate is kept, so a later add registers the same
                 // instance again.
                 OnAudioDeviceSelected_ -= value;
+                // The engine callback is cleared only once the handler list is empty.
+                if (OnAudioDeviceSelected_ == null)
+                    _SetOnAudioDeviceSelected(m_VideoGrabber, null);
             }
         }
         public event OnAudioPeakEventHandler OnAudioPeak
@@ -77,10 +77,11 @@ namespace VidGrab
             }
             remove
             {
-                // As with every remove accessor here, the engine stops getting a callback before
-                // the list changes, not after.
-                _SetOnAudioPeak(m_VideoGrabber, null);
+                // As with every remove accessor here, the engine stops getting a callback only
+                // once the list is empty.
                 OnAudioPeak_ -= value;
+                if (OnAudioPeak_ == null)
+                    _SetOnAudioPeak(m_VideoGrabber, null);
             }
         }
         public event OnAuthenticationNeededEventHandler OnAuthenticationNeeded
@@ -94,8 +95,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnAuthenticationNeeded(m_VideoGrabber, null);
                 OnAuthenticationNeeded_ -= value;
+                if (OnAuthenticationNeeded_ == null)
+                    _SetOnAuthenticationNeeded(m_VideoGrabber, null);
             }
         }
         public event OnAVIDurationUpdatedEventHandler OnAVIDurationUpdated
@@ -109,8 +111,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnAVIDurationUpdated(m_VideoGrabber, null);
                 OnAVIDurationUpdated_ -= value;
+                if (OnAVIDurationUpdated_ == null)
+                    _SetOnAVIDurationUpdated(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnBacktimedFramesCountReached
@@ -124,8 +127,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
                 OnBacktimedFramesCountReached_ -= value;
+                if (OnBacktimedFramesCountReached_ == null)
+                    _SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
             }
         }
         public event OnBitmapsLoadingProgressEventHandler OnBitmapsLoadingProgress
@@ -139,8 +143,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
                 OnBitmapsLoadingProgress_ -= value;
+                if (OnBitmapsLoadingProgress_ == null)
+                    _SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -159,8 +164,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnClick(m_VideoGrabber, null);
                 OnClick_ -= value;
+                if (OnClick_ == null)
+                    _SetOnClick(m_VideoGrabber, null);
             }
         }
         public event OnClientConnectionEventHandler OnClientConnection
@@ -174,8 +180,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnClientConnection(m_VideoGrabber, null);
                 OnClientConnection_ -= value;
+                if (OnClientConnection_ == null)
+                    _SetOnClientConnection(m_VideoGrabber, null);
             }
         }
         public event OnColorKeyChangeEventHandler OnColorKeyChange
@@ -189,8 +196,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnColorKeyChange(m_VideoGrabber, null);
                 OnColorKeyChange_ -= value;
+                if (OnColorKeyChange_ == null)
+                    _SetOnColorKeyChange(m_VideoGrabber, null);
             }
         }
         public event OnCopyPreallocDataCompletedEventHandler OnCopyPreallocDataCompleted
@@ -204,8 +212,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnCopyPreallocDataCompleted(m_VideoGrabber, null);
                 OnCopyPreallocDataCompleted_ -= value;
+                if (OnCopyPreallocDataCompleted_ == null)
+                    _SetOnCopyPreallocDataCompleted(m_VideoGrabber, null);
             }
         }
         public event OnCopyPreallocDataProgressEventHandler OnCopyPreallocDataProgress
@@ -219,8 +228,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnCopyPreallocDataProgress(m_VideoGrabber, null);
                 OnCopyPreallocDataProgress_ -= value;
+                if (OnCopyPreallocDataProgress_ == null)
+                    _SetOnCopyPreallocDataProgress(m_VideoGrabber, null);
             }
         }
         public event OnCopyPreallocDataStartedEventHandler OnCopyPreallocDataStarted
@@ -234,8 +244,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnCopyPreallocDataStarted(m_VideoGrabber, null);
                 OnCopyPreallocDataStarted_ -= value;
+                if (OnCopyPreallocDataStarted_ == null)
+                    _SetOnCopyPreallocDataStarted(m_VideoGrabber, null);
             }
         }
         public event OnCreatePreallocFileCompletedEventHandler OnCreatePreallocFileCompleted
@@ -249,8 +260,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnCreatePreallocFileCompleted(m_VideoGrabber, null);
                 OnCreatePreallocFileCompleted_ -= value;
+                if (OnCreatePreallocFileCompleted_ == null)
+                    _SetOnCreatePreallocFileCompleted(m_VideoGrabber, null);
             }
         }
         public event OnCreatePreallocFileProgressEventHandler OnCreatePreallocFileProgress
@@ -264,8 +276,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnCreatePreallocFileProgress(m_VideoGrabber, null);
                 OnCreatePreallocFileProgress_ -= value;
+                if (OnCreatePreallocFileProgress_ == null)
+                    _SetOnCreatePreallocFileProgress(m_VideoGrabber, null);
             }
         }
         public event OnCreatePreallocFileStartedEventHandler OnCreatePreallocFileStarted
@@ -279,8 +292,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnCreatePreallocFileStarted(m_VideoGrabber, null);
                 OnCreatePreallocFileStarted_ -= value;
+                if (OnCreatePreallocFileStarted_ == null)
+                    _SetOnCreatePreallocFileStarted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -298,8 +312,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDblClick(m_VideoGrabber, null);
                 OnDblClick_ -= value;
+                if (OnDblClick_ == null)
+                    _SetOnDblClick(m_VideoGrabber, null);
             }
         }
         public event OnDeviceArrivalOrRemovalEventHandler OnDeviceArrivalOrRemoval
@@ -313,8 +328,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null);
                 OnDeviceArrivalOrRemoval_ -= value;
+                if (OnDeviceArrivalOrRemoval_ == null)
+                    _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnDeviceLost
@@ -328,8 +344,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDeviceLost(m_VideoGrabber, null);
                 OnDeviceLost_ -= value;
+                if (OnDeviceLost_ == null)
+                    _SetOnDeviceLost(m_VideoGrabber, null);
             }
         }
         public event OnDirectNetworkStreamingHostUrlEventHandler OnDirectNetworkStreamingHostUrl
@@ -343,8 +360,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null);
                 OnDirectNetworkStreamingHostUrl_ -= value;
+                if (OnDirectNetworkStreamingHostUrl_ == null)
+                    _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnDiskFull
@@ -358,8 +376,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDiskFull(m_VideoGrabber, null);
                 OnDiskFull_ -= value;
+                if (OnDiskFull_ == null)
+                    _SetOnDiskFull(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -377,8 +396,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDragDrop(m_VideoGrabber, null);
                 OnDragDrop_ -= value;
+                if (OnDragDrop_ == null)
+                    _SetOnDragDrop(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -396,8 +416,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDragOver(m_VideoGrabber, null);
                 OnDragOver_ -= value;
+                if (OnDragOver_ == null)
+                    _SetOnDragOver(m_VideoGrabber, null);
             }
         }
         public event OnDVCommandCompletedEventHandler OnDVCommandCompleted
@@ -411,8 +432,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDVCommandCompleted(m_VideoGrabber, null);
                 OnDVCommandCompleted_ -= value;
+                if (OnDVCommandCompleted_ == null)
+                    _SetOnDVCommandCompleted(m_VideoGrabber, null);
             }
         }
         public event OnDVDiscontinuityEventHandler OnDVDiscontinuity
@@ -426,8 +448,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnDVDiscontinuity(m_VideoGrabber, null);
                 OnDVDiscontinuity_ -= value;
+                if (OnDVDiscontinuity_ == null)
+                    _SetOnDVDiscontinuity(m_VideoGrabber, null);
             }
         }
         public event OnEnumerateWindowsEventHandler OnEnumerateWindows
@@ -441,8 +464,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnEnumerateWindows(m_VideoGrabber, null);
                 OnEnumerateWindows_ -= value;
+                if (OnEnumerateWindows_ == null)
+                    _SetOnEnumerateWindows(m_VideoGrabber, null);
             }
         }
         public event OnFilterSelectedEventHandler OnFilterSelected
@@ -456,8 +480,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFilterSelected(m_VideoGrabber, null);
                 OnFilterSelected_ -= value;
+                if (OnFilterSelected_ == null)
+                    _SetOnFilterSelected(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnFirstFrameReceived
@@ -471,8 +496,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFirstFrameReceived(m_VideoGrabber, null);
                 OnFirstFrameReceived_ -= value;
+                if (OnFirstFrameReceived_ == null)
+                    _SetOnFirstFrameReceived(m_VideoGrabber, null);
             }
         }
         public event OnFrameBitmapEventHandler OnFrameBitmap
@@ -489,8 +515,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFrameBitmap(m_VideoGrabber, null);
                 OnFrameBitmap_ -= value;
+                if (OnFrameBitmap_ == null)
+                    _SetOnFrameBitmap(m_VideoGrabber, null);
             }
         }
         public event OnFrameCaptureCompletedEventHandler OnFrameCaptureCompleted
@@ -504,8 +531,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFrameCaptureCompleted(m_VideoGrabber, null);
                 OnFrameCaptureCompleted_ -= value;
+                if (OnFrameCaptureCompleted_ == null)
+                    _SetOnFrameCaptureCompleted(m_VideoGrabber, null);
             }
         }
         public event OnFrameOverlayUsingDCEventHandler OnFrameOverlayUsingDC
@@ -519,8 +547,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFrameOverlayUsingDC(m_VideoGrabber, null);
                 OnFrameOverlayUsingDC_ -= value;
+                if (OnFrameOverlayUsingDC_ == null)
+                    _SetOnFrameOverlayUsingDC(m_VideoGrabber, null);
             }
         }
         public event OnFrameOverlayUsingDIBEventHandler OnFrameOverlayUsingDIB
@@ -534,8 +563,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFrameOverlayUsingDIB(m_VideoGrabber, null);
                 OnFrameOverlayUsingDIB_ -= value;
+                if (OnFrameOverlayUsingDIB_ == null)
+                    _SetOnFrameOverlayUsingDIB(m_VideoGrabber, null);
             }
         }
         public event OnFrameProgressEventHandler OnFrameProgress
@@ -549,8 +579,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFrameProgress(m_VideoGrabber, null);
                 OnFrameProgress_ -= value;
+                if (OnFrameProgress_ == null)
+                    _SetOnFrameProgress(m_VideoGrabber, null);
             }
         }
         public event OnFrameProgress2EventHandler OnFrameProgress2
@@ -564,8 +595,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnFrameProgress2(m_VideoGrabber, null);
                 OnFrameProgress2_ -= value;
+                if (OnFrameProgress2_ == null)
+                    _SetOnFrameProgress2(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnGraphBuilt
@@ -579,8 +611,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnGraphBuilt(m_VideoGrabber, null);
                 OnGraphBuilt_ -= value;
+                if (OnGraphBuilt_ == null)
+                    _SetOnGraphBuilt(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnInactive
@@ -594,8 +627,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnInactive(m_VideoGrabber, null);
                 OnInactive_ -= value;
+                if (OnInactive_ == null)
+                    _SetOnInactive(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -613,8 +647,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnKeyPress(m_VideoGrabber, null);
                 OnKeyPress_ -= value;
+                if (OnKeyPress_ == null)
+                    _SetOnKeyPress(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnLastCommandCompleted
@@ -628,8 +663,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnLastCommandCompleted(m_VideoGrabber, null);
                 OnLastCommandCompleted_ -= value;
+                if (OnLastCommandCompleted_ == null)
+                    _SetOnLastCommandCompleted(m_VideoGrabber, null);
             }
         }
         public event OnLogEventHandler OnLog
@@ -643,10 +679,11 @@ namespace VidGrab
             }
             remove
             {
-                // Logging is routed the same way as the other notifications. Once this runs, the
-                // engine has no log callback until the next add.
-                _SetOnLog(m_VideoGrabber, null);
+                // Logging is routed the same way as the other notifications. Once the last handler
+                // is removed, the engine has no log callback until the next add.
                 OnLog_ -= value;
+                if (OnLog_ == null)
+                    _SetOnLog(m_VideoGrabber, null);
             }
         }
         public event OnMotionDetectedEventHandler OnMotionDetected
@@ -660,8 +697,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnMotionDetected(m_VideoGrabber, null);
                 OnMotionDetected_ -= value;
+                if (OnMotionDetected_ == null)
+                    _SetOnMotionDetected(m_VideoGrabber, null);
             }
         }
         public event OnMotionNotDetectedEventHandler OnMotionNotDetected
@@ -675,8 +713,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnMotionNotDetected(m_VideoGrabber, null);
                 OnMotionNotDetected_ -= value;
+                if (OnMotionNotDetected_ == null)
+                    _SetOnMotionNotDetected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -694,8 +733,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnMouseDown(m_VideoGrabber, null);
                 OnMouseDown_ -= value;
+                if (OnMouseDown_ == null)
+                    _SetOnMouseDown(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -713,8 +753,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnMouseMove(m_VideoGrabber, null);
                 OnMouseMove_ -= value;
+                if (OnMouseMove_ == null)
+                    _SetOnMouseMove(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -732,8 +773,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnMouseUp(m_VideoGrabber, null);
                 OnMouseUp_ -= value;
+                if (OnMouseUp_ == null)
+                    _SetOnMouseUp(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -751,8 +793,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnMouseWheel(m_VideoGrabber, null);
                 OnMouseWheel_ -= value;
+                if (OnMouseWheel_ == null)
+                    _SetOnMouseWheel(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnNoVideoDevices
@@ -766,8 +809,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnNoVideoDevices(m_VideoGrabber, null);
                 OnNoVideoDevices_ -= value;
+                if (OnNoVideoDevices_ == null)
+                    _SetOnNoVideoDevices(m_VideoGrabber, null);
             }
         }
         public event OnPlayerBufferingDataEventHandler OnPlayerBufferingData
@@ -781,8 +825,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnPlayerBufferingData(m_VideoGrabber, null);
                 OnPlayerBufferingData_ -= value;
+                if (OnPlayerBufferingData_ == null)
+                    _SetOnPlayerBufferingData(m_VideoGrabber, null);
             }
         }
         public event EventHandler OnPlayerEndOfPlaylist
@@ -796,8 +841,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
                 OnPlayerEndOfPlaylist_ -= value;
+                if (OnPlayerEndOfPlaylist_ == null)
+                    _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
             }
         }
     }
