@@ -30,11 +30,12 @@ namespace VidGrab
             }
             remove
             {
-                // The engine's callback is cleared before this handler is detached. The stored
+                // The engine's callback is cleared only after the last handler is detached. The stored
                 // delegate field is never reset to null, so a later add registers that same
                 // instance again.
-                _SetOnPlayerEndOfStream(m_VideoGrabber, null);
                 m_OnPlayerEndOfStreamHandler -= value;
+                if (m_OnPlayerEndOfStreamHandler == null)
+                    _SetOnPlayerEndOfStream(m_VideoGrabber, null);
             }
         }
 
@@ -51,8 +52,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnPlayerOpened(m_VideoGrabber, null);
                 m_OnPlayerOpenedHandler -= value;
+                if (m_OnPlayerOpenedHandler == null)
+                    _SetOnPlayerOpened(m_VideoGrabber, null);
             }
         }
 
@@ -69,8 +71,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnPlayerStateChanged(m_VideoGrabber, null);
                 m_OnPlayerStateChangedHandler -= value;
+                if (m_OnPlayerStateChangedHandler == null)
+                    _SetOnPlayerStateChanged(m_VideoGrabber, null);
             }
         }
 
@@ -87,8 +90,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
                 m_OnPlayerUpdateTrackbarPositionHandler -= value;
+                if (m_OnPlayerUpdateTrackbarPositionHandler == null)
+                    _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
             }
         }
 
@@ -105,8 +109,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnPreviewStarted(m_VideoGrabber, null);
                 m_OnPreviewStartedHandler -= value;
+                if (m_OnPreviewStartedHandler == null)
+                    _SetOnPreviewStarted(m_VideoGrabber, null);
             }
         }
 
@@ -123,8 +128,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnRawAudioSample(m_VideoGrabber, null);
                 m_OnRawAudioSampleHandler -= value;
+                if (m_OnRawAudioSampleHandler == null)
+                    _SetOnRawAudioSample(m_VideoGrabber, null);
             }
         }
 
@@ -141,8 +147,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnRawVideoSample(m_VideoGrabber, null);
                 m_OnRawVideoSampleHandler -= value;
+                if (m_OnRawVideoSampleHandler == null)
+                    _SetOnRawVideoSample(m_VideoGrabber, null);
             }
         }
 
@@ -159,8 +166,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnRecordingCompleted(m_VideoGrabber, null);
                 m_OnRecordingCompletedHandler -= value;
+                if (m_OnRecordingCompletedHandler == null)
+                    _SetOnRecordingCompleted(m_VideoGrabber, null);
             }
         }
 
@@ -177,8 +185,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnRecordingPaused(m_VideoGrabber, null);
                 m_OnRecordingPausedHandler -= value;
+                if (m_OnRecordingPausedHandler == null)
+                    _SetOnRecordingPaused(m_VideoGrabber, null);
             }
         }
 
@@ -195,8 +204,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnRecordingReadyToStart(m_VideoGrabber, null);
                 m_OnRecordingReadyToStartHandler -= value;
+                if (m_OnRecordingReadyToStartHandler == null)
+                    _SetOnRecordingReadyToStart(m_VideoGrabber, null);
             }
         }
 
@@ -213,8 +223,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnRecordingStarted(m_VideoGrabber, null);
                 m_OnRecordingStartedHandler -= value;
+                if (m_OnRecordingStartedHandler == null)
+                    _SetOnRecordingStarted(m_VideoGrabber, null);
             }
         }
 
@@ -231,8 +242,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnReencodingCompleted(m_VideoGrabber, null);
                 m_OnReencodingCompletedHandler -= value;
+                if (m_OnReencodingCompletedHandler == null)
+                    _SetOnReencodingCompleted(m_VideoGrabber, null);
             }
         }
 
@@ -249,8 +261,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnReencodingProgress(m_VideoGrabber, null);
                 m_OnReencodingProgressHandler -= value;
+                if (m_OnReencodingProgressHandler == null)
+                    _SetOnReencodingProgress(m_VideoGrabber, null);
             }
         }
 
@@ -267,8 +280,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnReencodingStarted(m_VideoGrabber, null);
                 m_OnReencodingStartedHandler -= value;
+                if (m_OnReencodingStartedHandler == null)
+                    _SetOnReencodingStarted(m_VideoGrabber, null);
             }
         }
 
@@ -285,8 +299,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnReinitializing(m_VideoGrabber, null);
                 m_OnReinitializingHandler -= value;
+                if (m_OnReinitializingHandler == null)
+                    _SetOnReinitializing(m_VideoGrabber, null);
             }
         }
 
@@ -303,8 +318,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnResizeVideo(m_VideoGrabber, null);
                 m_OnResizeVideoHandler -= value;
+                if (m_OnResizeVideoHandler == null)
+                    _SetOnResizeVideo(m_VideoGrabber, null);
             }
         }
 
@@ -321,8 +337,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnTextOverlayScrollingCompleted(m_VideoGrabber, null);
                 m_OnTextOverlayScrollingCompletedHandler -= value;
+                if (m_OnTextOverlayScrollingCompletedHandler == null)
+                    _SetOnTextOverlayScrollingCompleted(m_VideoGrabber, null);
             }
         }
 
@@ -339,8 +356,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnThirdPartyFilterConnected(m_VideoGrabber, null);
                 m_OnThirdPartyFilterConnectedHandler -= value;
+                if (m_OnThirdPartyFilterConnectedHandler == null)
+                    _SetOnThirdPartyFilterConnected(m_VideoGrabber, null);
             }
         }
 
@@ -357,8 +375,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnTVChannelScanCompleted(m_VideoGrabber, null);
                 m_OnTVChannelScanCompletedHandler -= value;
+                if (m_OnTVChannelScanCompletedHandler == null)
+                    _SetOnTVChannelScanCompleted(m_VideoGrabber, null);
             }
         }
 
@@ -375,8 +394,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnTVChannelScanStarted(m_VideoGrabber, null);
                 m_OnTVChannelScanStartedHandler -= value;
+                if (m_OnTVChannelScanStartedHandler == null)
+                    _SetOnTVChannelScanStarted(m_VideoGrabber, null);
             }
         }
 
@@ -393,8 +413,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnTVChannelSelected(m_VideoGrabber, null);
                 m_OnTVChannelSelectedHandler -= value;
+                if (m_OnTVChannelSelectedHandler == null)
+                    _SetOnTVChannelSelected(m_VideoGrabber, null);
             }
         }
 
@@ -411,8 +432,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnVideoCompressionSettings(m_VideoGrabber, null);
                 m_OnVideoCompressionSettingsHandler -= value;
+                if (m_OnVideoCompressionSettingsHandler == null)
+                    _SetOnVideoCompressionSettings(m_VideoGrabber, null);
             }
         }
 
@@ -429,8 +451,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnVideoDeviceSelected(m_VideoGrabber, null);
                 m_OnVideoDeviceSelectedHandler -= value;
+                if (m_OnVideoDeviceSelectedHandler == null)
+                    _SetOnVideoDeviceSelected(m_VideoGrabber, null);
             }
         }
 
@@ -447,8 +470,9 @@ namespace VidGrab
             }
             remove
             {
-                _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null);
                 m_OnVideoFromBitmapsNextFrameNeededHandler -= value;
+                if (m_OnVideoFromBitmapsNextFrameNeededHandler == null)
+                    _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null);
             }
         }
 
