@@ -26,14 +26,14 @@ namespace VidGrabNoForm
                 {
                     m_OnDVCommandCompletedCb = new TOnDVCommandCompletedCb(OnDVCommandCompletedCb);
                 }
-                // This runs on every add, not only the first. A remove clears the engine's
-                // callback, so a later subscribe has to register it again.
+                // This runs on every add, not only the first. Removing the last handler clears the
+                // engine's callback, so a later subscribe has to register it again.
                 _SetOnDVCommandCompleted(m_VideoGrabber, m_OnDVCommandCompletedCb);
             }
             remove
             {
-                _SetOnDVCommandCompleted(m_VideoGrabber, null);
                 _OnDVCommandCompleted -= value;
+                if (_OnDVCommandCompleted == null) _SetOnDVCommandCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -53,8 +53,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnDVDiscontinuity(m_VideoGrabber, null);
                 _OnDVDiscontinuity -= value;
+                if (_OnDVDiscontinuity == null) _SetOnDVDiscontinuity(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -73,8 +73,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnEnumerateWindows(m_VideoGrabber, null);
                 _OnEnumerateWindows -= value;
+                if (_OnEnumerateWindows == null) _SetOnEnumerateWindows(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -93,8 +93,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFilterSelected(m_VideoGrabber, null);
                 _OnFilterSelected -= value;
+                if (_OnFilterSelected == null) _SetOnFilterSelected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -113,8 +113,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFirstFrameReceived(m_VideoGrabber, null);
                 _OnFirstFrameReceived -= value;
+                if (_OnFirstFrameReceived == null) _SetOnFirstFrameReceived(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -133,8 +133,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFrameBitmap(m_VideoGrabber, null);
                 _OnFrameBitmap -= value;
+                if (_OnFrameBitmap == null) _SetOnFrameBitmap(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -153,8 +153,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFrameCaptureCompleted(m_VideoGrabber, null);
                 _OnFrameCaptureCompleted -= value;
+                if (_OnFrameCaptureCompleted == null) _SetOnFrameCaptureCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -173,8 +173,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFrameOverlayUsingDC(m_VideoGrabber, null);
                 _OnFrameOverlayUsingDC -= value;
+                if (_OnFrameOverlayUsingDC == null) _SetOnFrameOverlayUsingDC(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -193,8 +193,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFrameOverlayUsingDIB(m_VideoGrabber, null);
                 _OnFrameOverlayUsingDIB -= value;
+                if (_OnFrameOverlayUsingDIB == null) _SetOnFrameOverlayUsingDIB(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -213,8 +213,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFrameProgress(m_VideoGrabber, null);
                 _OnFrameProgress -= value;
+                if (_OnFrameProgress == null) _SetOnFrameProgress(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -234,8 +234,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnFrameProgress2(m_VideoGrabber, null);
                 _OnFrameProgress2 -= value;
+                if (_OnFrameProgress2 == null) _SetOnFrameProgress2(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -254,8 +254,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnGraphBuilt(m_VideoGrabber, null);
                 _OnGraphBuilt -= value;
+                if (_OnGraphBuilt == null) _SetOnGraphBuilt(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -274,8 +274,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnInactive(m_VideoGrabber, null);
                 _OnInactive -= value;
+                if (_OnInactive == null) _SetOnInactive(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -294,8 +294,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnLastCommandCompleted(m_VideoGrabber, null);
                 _OnLastCommandCompleted -= value;
+                if (_OnLastCommandCompleted == null) _SetOnLastCommandCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -314,8 +314,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnLog(m_VideoGrabber, null);
                 _OnLog -= value;
+                if (_OnLog == null) _SetOnLog(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -334,8 +334,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnMotionDetected(m_VideoGrabber, null);
                 _OnMotionDetected -= value;
+                if (_OnMotionDetected == null) _SetOnMotionDetected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -354,8 +354,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnMotionNotDetected(m_VideoGrabber, null);
                 _OnMotionNotDetected -= value;
+                if (_OnMotionNotDetected == null) _SetOnMotionNotDetected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -374,8 +374,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnMouseWheel(m_VideoGrabber, null);
                 _OnMouseWheel -= value;
+                if (_OnMouseWheel == null) _SetOnMouseWheel(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -394,8 +394,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnNoVideoDevices(m_VideoGrabber, null);
                 _OnNoVideoDevices -= value;
+                if (_OnNoVideoDevices == null) _SetOnNoVideoDevices(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -414,8 +414,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPlayerBufferingData(m_VideoGrabber, null);
                 _OnPlayerBufferingData -= value;
+                if (_OnPlayerBufferingData == null) _SetOnPlayerBufferingData(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -434,8 +434,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
                 _OnPlayerEndOfPlaylist -= value;
+                if (_OnPlayerEndOfPlaylist == null) _SetOnPlayerEndOfPlaylist(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -454,8 +454,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPlayerEndOfStream(m_VideoGrabber, null);
                 _OnPlayerEndOfStream -= value;
+                if (_OnPlayerEndOfStream == null) _SetOnPlayerEndOfStream(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -474,8 +474,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPlayerOpened(m_VideoGrabber, null);
                 _OnPlayerOpened -= value;
+                if (_OnPlayerOpened == null) _SetOnPlayerOpened(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -494,8 +494,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPlayerStateChanged(m_VideoGrabber, null);
                 _OnPlayerStateChanged -= value;
+                if (_OnPlayerStateChanged == null) _SetOnPlayerStateChanged(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -514,8 +514,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
                 _OnPlayerUpdateTrackbarPosition -= value;
+                if (_OnPlayerUpdateTrackbarPosition == null) _SetOnPlayerUpdateTrackbarPosition(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -534,8 +534,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnPreviewStarted(m_VideoGrabber, null);
                 _OnPreviewStarted -= value;
+                if (_OnPreviewStarted == null) _SetOnPreviewStarted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -554,8 +554,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnRawAudioSample(m_VideoGrabber, null);
                 _OnRawAudioSample -= value;
+                if (_OnRawAudioSample == null) _SetOnRawAudioSample(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -574,8 +574,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnRawVideoSample(m_VideoGrabber, null);
                 _OnRawVideoSample -= value;
+                if (_OnRawVideoSample == null) _SetOnRawVideoSample(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -594,8 +594,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnRecordingCompleted(m_VideoGrabber, null);
                 _OnRecordingCompleted -= value;
+                if (_OnRecordingCompleted == null) _SetOnRecordingCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -614,8 +614,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnRecordingPaused(m_VideoGrabber, null);
                 _OnRecordingPaused -= value;
+                if (_OnRecordingPaused == null) _SetOnRecordingPaused(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -634,8 +634,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnRecordingReadyToStart(m_VideoGrabber, null);
                 _OnRecordingReadyToStart -= value;
+                if (_OnRecordingReadyToStart == null) _SetOnRecordingReadyToStart(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -654,8 +654,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnRecordingStarted(m_VideoGrabber, null);
                 _OnRecordingStarted -= value;
+                if (_OnRecordingStarted == null) _SetOnRecordingStarted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -674,8 +674,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnReencodingCompleted(m_VideoGrabber, null);
                 _OnReencodingCompleted -= value;
+                if (_OnReencodingCompleted == null) _SetOnReencodingCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -694,8 +694,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnReencodingProgress(m_VideoGrabber, null);
                 _OnReencodingProgress -= value;
+                if (_OnReencodingProgress == null) _SetOnReencodingProgress(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -714,8 +714,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnReencodingStarted(m_VideoGrabber, null);
                 _OnReencodingStarted -= value;
+                if (_OnReencodingStarted == null) _SetOnReencodingStarted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -734,8 +734,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnReinitializing(m_VideoGrabber, null);
                 _OnReinitializing -= value;
+                if (_OnReinitializing == null) _SetOnReinitializing(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -754,8 +754,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnResizeVideo(m_VideoGrabber, null);
                 _OnResizeVideo -= value;
+                if (_OnResizeVideo == null) _SetOnResizeVideo(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -774,8 +774,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnTextOverlayScrollingCompleted(m_VideoGrabber, null);
                 _OnTextOverlayScrollingCompleted -= value;
+                if (_OnTextOverlayScrollingCompleted == null) _SetOnTextOverlayScrollingCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -794,8 +794,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnThirdPartyFilterConnected(m_VideoGrabber, null);
                 _OnThirdPartyFilterConnected -= value;
+                if (_OnThirdPartyFilterConnected == null) _SetOnThirdPartyFilterConnected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -814,8 +814,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnTVChannelScanCompleted(m_VideoGrabber, null);
                 _OnTVChannelScanCompleted -= value;
+                if (_OnTVChannelScanCompleted == null) _SetOnTVChannelScanCompleted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -834,8 +834,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnTVChannelScanStarted(m_VideoGrabber, null);
                 _OnTVChannelScanStarted -= value;
+                if (_OnTVChannelScanStarted == null) _SetOnTVChannelScanStarted(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -854,8 +854,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnTVChannelSelected(m_VideoGrabber, null);
                 _OnTVChannelSelected -= value;
+                if (_OnTVChannelSelected == null) _SetOnTVChannelSelected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -874,8 +874,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnVideoCompressionSettings(m_VideoGrabber, null);
                 _OnVideoCompressionSettings -= value;
+                if (_OnVideoCompressionSettings == null) _SetOnVideoCompressionSettings(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -894,8 +894,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnVideoDeviceSelected(m_VideoGrabber, null);
                 _OnVideoDeviceSelected -= value;
+                if (_OnVideoDeviceSelected == null) _SetOnVideoDeviceSelected(m_VideoGrabber, null);
             }
         }
         /// <summary>
@@ -914,8 +914,8 @@ namespace VidGrabNoForm
             }
             remove
             {
-                _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null);
                 _OnVideoFromBitmapsNextFrameNeeded -= value;
+                if (_OnVideoFromBitmapsNextFrameNeeded == null) _SetOnVideoFromBitmapsNextFrameNeeded(m_VideoGrabber, null);
             }
         }
 
