@@ -41,6 +41,11 @@ namespace Zaldaren.Capture.Adapter.App
     /// </summary>
     static bool isExiting;
 
+    /// <summary>
+    /// Guards the check-and-set of <see cref="isExiting"/> across threads.
+    /// </summary>
+    static readonly object exitLock = new object();
+
     [STAThread]
     static void Main(string[] args)
     {
@@ -215,11 +220,14 @@ namespace Zaldaren.Capture.Adapter.App
     {
       // This method is reentrant, so ensure it's only called once (because it can be called
       // from unexpected places, e.g. routines called by unhandled-exception handlers)
-      if (isExiting)
+      lock (exitLock)
       {
-        return;
+        if (isExiting)
+        {
+          return;
+        }
+        isExiting = true;
       }
-      isExiting = true;
 
       // Log
       if (isInitialized)
