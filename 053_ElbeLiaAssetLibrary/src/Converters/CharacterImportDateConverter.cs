@@ -29,11 +29,10 @@ internal sealed class CharacterImportDateConverter : IValueConverter
         if (value is ReadOnlyObservableCollection<object> collection && collection.Count > 0)
         {
             // CollectionViewGroup ?
-            if (collection.First() is CollectionViewGroup group)
+            if (collection.First() is CollectionViewGroup)
             {
-                // When grouped, only the first subgroup is searched, so older items in other
-                // subgroups are not considered.
-                return Convert(group.Items, targetType, parameter, culture);
+                // When grouped, all subgroups are searched for the oldest item.
+                return OldestDate(collection).ToString("g", culture);
             }
 
 
@@ -62,4 +61,21 @@ internal sealed class CharacterImportDateConverter : IValueConverter
     /// <returns>A converted value. If the method returns <see langword="null" />, the valid null value is used.</returns>
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture) =>
         value;
+
+    private static DateTime OldestDate(ReadOnlyObservableCollection<object> items)
+    {
+        var oldest = DateTime.MaxValue;
+        foreach (var o in items)
+        {
+            var d = o is CollectionViewGroup g ? OldestDate(g.Items)
+                : o is AssetLibraryItem item ? item.ImportedDateTime
+                : DateTime.MaxValue;
+            if (d < oldest)
+            {
+                oldest = d;
+            }
+        }
+
+        return oldest;
+    }
 }
