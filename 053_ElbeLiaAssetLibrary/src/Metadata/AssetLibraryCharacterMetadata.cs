@@ -178,7 +178,7 @@ internal sealed class AssetLibraryCharacterMetadata : AssetLibraryImageMetadata
         if (newAsset is null || selectedAssets.Contains(newAsset))
         {
             // Returns null when the asset cannot be created, and then nothing is replaced.
-            newAsset = CreateCharacterAssetFromConfiguration(replacementCharacterShapeConfiguration);
+            newAsset = CreateCharacterAssetFromConfiguration(replacementCharacterShapeConfiguration, createAction);
 
             if (newAsset is null)
             {
@@ -217,12 +217,14 @@ internal sealed class AssetLibraryCharacterMetadata : AssetLibraryImageMetadata
     /// <summary>
     /// Copies alt text only when the current asset has its own.
     /// </summary>
-    private IAsset CreateCharacterAssetFromConfiguration(ICharacterShapeConfiguration configuration) => ProjectProvider.Current.Assets.CreateCharacterAsset(configuration, mutableCharacterAsset =>
+    private IAsset CreateCharacterAssetFromConfiguration(ICharacterShapeConfiguration configuration, Action<IMutableCharacterAsset> createAction) => ProjectProvider.Current.Assets.CreateCharacterAsset(configuration, mutableCharacterAsset =>
     {
         if (AssetLibraryItem.Asset.HasAltText)
         {
             mutableCharacterAsset.AltText = AssetLibraryItem.AltText;
         }
+
+        createAction?.Invoke(mutableCharacterAsset);
     });
 
     public async Task<ICharacterConfiguration> GetNewConfigurationAsync()
@@ -270,9 +272,9 @@ internal sealed class AssetLibraryCharacterMetadata : AssetLibraryImageMetadata
     /// Both continuations run on the current synchronization context, so this must be called from
     /// the UI thread. A cancelled dialog yields null and changes nothing.
     /// </summary>
-    public void EditCharacter(IMultiSelector multiSelector, Func<string, IUndoGroup> undoGroupFunc)
+    public async void EditCharacter(IMultiSelector multiSelector, Func<string, IUndoGroup> undoGroupFunc)
     {
-        EditConfigurationAsync().ContinueWith(configurationTask =>
+        await EditConfigurationAsync().ContinueWith(configurationTask =>
         {
             ICharacterConfiguration configuration = configurationTask.Result;
 
@@ -296,7 +298,7 @@ internal sealed class AssetLibraryCharacterMetadata : AssetLibraryImageMetadata
                         }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             }
-        }, TaskScheduler.FromCurrentSynchronizationContext());
+        }, TaskScheduler.FromCurrentSynchronizationContext()).ConfigureAwait(true);
     }
 
     public override string TransactionName => Resources.ChangeCharacter;
