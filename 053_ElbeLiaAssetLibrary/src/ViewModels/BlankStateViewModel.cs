@@ -165,5 +165,6 @@ internal sealed class BlankStateViewModel : NotifyPropertyChangedSource, IDispos
 
     public void Dispose()
     {
+        assetLibraryWindowViewModel.PropertyChanged -= AssetLibraryWindowViewModelOnPropertyChanged;
     }
 }
