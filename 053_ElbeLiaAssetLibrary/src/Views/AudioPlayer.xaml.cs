@@ -209,12 +209,12 @@ namespace ElbeLia.AssetLibrary.Views
             // text.
             if (!this.IsUpdatingTime)
             {
-                // When idle, the clock cannot seek, so it starts at the chosen time and is paused
-                // right away.
+                // When idle, the clock is started first so it can seek to the chosen time, and is
+                // paused right away.
                 if (!this.IsPlaying && !this.IsPaused)
                 {
-                    this.Storyboard.BeginTime = span;
                     this.Storyboard.Begin();
+                    this.Storyboard.Seek(span, TimeSeekOrigin.BeginTime);
                 }
                 else
                 {
