@@ -72,7 +72,7 @@ namespace Zaldaren.Resources
 
 		private void Dispose(bool disposing)
 		{
-			if(!disposed)
+			if(!disposed && disposing)
 			{
 				lock(Dictionary.SyncRoot)
 				{
