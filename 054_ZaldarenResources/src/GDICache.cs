@@ -100,9 +100,11 @@ namespace Zaldaren.Resources
 			{
 				try
 				{
-					Stream st = assembly.GetManifestResourceStream(name);
-					if (st == null) return null;
-					cur = new System.Windows.Forms.Cursor(st);
+					using (Stream st = assembly.GetManifestResourceStream(name))
+					{
+						if (st == null) return null;
+						cur = new System.Windows.Forms.Cursor(st);
+					}
 					ThreadData[key] = cur;
 				}
 				catch
