@@ -156,7 +156,7 @@ namespace Zaldaren.Resources
                 if (stream != null)
                 {
                     // Each call creates a new Cursor that the caller owns.
-                    return new Cursor(stream);
+                    using (stream) { return new Cursor(stream); }
                 }
             }
             
@@ -179,7 +179,7 @@ namespace Zaldaren.Resources
                 else
                 {
                     Stream st = attr[0].Assembly.GetManifestResourceStream(attr[0].Name);
-                    return (st == null) ? null : new Cursor(st);
+                    using (st) { return (st == null) ? null : new Cursor(st); }
                 }
             }
         }
