@@ -253,7 +253,7 @@ internal abstract class Animator : IAnimator
     /// </summary>
     protected virtual IList<bwAnimation> CreateDimAnimation(IAnimatable animatable)
     {
-        bwAnimation bwAnimation = new (animatable.DimEffectId + Id, 1, AnimateByType);
+        bwAnimation bwAnimation = new (animatable.DimEffectId + Id, 1, animatable.CanAnimateText ? AnimateByType : eAnimateByType.letter);
         bwAnimation.Tweens.Add(new bwAnimationTween(0, 1)
         {
             TweenAlpha = AddDimTweenAlpha()
