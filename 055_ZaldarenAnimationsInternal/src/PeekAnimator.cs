@@ -29,7 +29,7 @@ namespace Zaldaren.Animations.Internal
         }
 
         /// <summary>
-        /// The exit starts at the end point and travels outward, sized by the local bounding box.
+        /// The exit starts at the end point and travels outward, sized by the stage bounding box.
         /// </summary>
         private bwTweenPosition CreateExitTweenPosition(IAnimatable animatable)
         {
@@ -37,8 +37,8 @@ namespace Zaldaren.Animations.Internal
             PointF anchorA = GetEndPointF(animatable);
             float x = animatable.StageGeometry.RotatedOrigin.X;
             float y = animatable.StageGeometry.RotatedOrigin.Y;
-            float width = animatable.LocalGeometry.BoundingBox.Width;
-            float height = animatable.LocalGeometry.BoundingBox.Height;
+            float width = animatable.StageGeometry.BoundingBox.Width;
+            float height = animatable.StageGeometry.BoundingBox.Height;
             switch (DirectionAnimation.Direction)
             {
                 case Direction.Up:
