@@ -16,7 +16,7 @@ public static class Transform
     {
         List<bwStageObject> stageObjectPath = Transform.CreateStageObjectPathToTarget(targetObject);
         Matrix matrix = new ();
-        for (int index = 0; index < stageObjectPath.Count; ++index)
+        for (int index = stageObjectPath.Count - 1; index >= 0; --index)
         {
             bwStageObject bwStageObject = stageObjectPath[index];
             RectangleF rect = new (bwStageObject.XPos, bwStageObject.YPos, bwStageObject.Width, bwStageObject.Height);
