@@ -163,7 +163,7 @@ namespace Zaldaren.Animations.Internal
 				case Direction.ToCenterSlide:
 					if(!animatable.AllowFullMaskUsage)
 					{
-						bwTweenScale.Segments.Add( Animation.Exit ? new bwScaleSegment( 0, 0, 0, 0, 100, 100, 0, 0, false, false ) : new bwScaleSegment( 100, 100, 0, 0, 0, 0, 0, 0, false, false ) );
+						bwTweenScale.Segments.Add( Animation.Exit ? new bwScaleSegment( 100, 100, 0, 0, 0, 0, 0, 0, false, false ) : new bwScaleSegment( 0, 0, 0, 0, 100, 100, 0, 0, false, false ) );
 					}
 					else
 					{
