@@ -168,8 +168,16 @@ namespace Dalretro.Audio
 				WinApi.mixerGetDevCaps((uint) _MixerNo, ref caps,Helper.SizeOfMIXERCAPS);
 				_mixerName=caps.szPname;
 				
-				_callbackWindow=new MixerWindow();
-				_callbackWindow.ControlChange+=new ControlChangeEventHandler(_callbackWindow_ControlChange);
+				if(fMixerHandle!=0)
+				{
+					WinApi.mixerClose(fMixerHandle);
+					fMixerHandle=0;
+				}
+				if(_callbackWindow==null)
+				{
+					_callbackWindow=new MixerWindow();
+					_callbackWindow.ControlChange+=new ControlChangeEventHandler(_callbackWindow_ControlChange);
+				}
 				WinApi.mixerOpen(ref fMixerHandle,(int) _MixerNo,_callbackWindow.Handle, IntPtr.Zero, CALLBACK_WINDOW | MIXER_OBJECTF_HMIXER);
 			}
 		}
@@ -239,6 +247,21 @@ namespace Dalretro.Audio
 		private void _callbackWindow_ControlChange(object sender, ControlChangeEventArgs e)
 		{
 			OnControlChange(e.MixerID,e.ControlID);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if(fMixerHandle!=0)
+			{
+				WinApi.mixerClose(fMixerHandle);
+				fMixerHandle=0;
+			}
+			if(disposing && _callbackWindow!=null)
+			{
+				_callbackWindow.Dispose();
+				_callbackWindow=null;
+			}
+			base.Dispose(disposing);
 		}
 	}
 }
