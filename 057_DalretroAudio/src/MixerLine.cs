@@ -76,7 +76,7 @@ namespace Dalretro.Audio {
 		public unsafe MixerControl[] Controls {
 			get  {
 				if (mcs==null) {
-					mcs=new MixerControl[(int)this._mxl.cControls];
+					MixerControl[] filled=new MixerControl[(int)this._mxl.cControls];
 					// A line with no controls returns an empty array without calling the driver.
 					if (_mxl.cControls>0) {
 						IntPtr Ptr = IntPtr.Zero;
@@ -89,6 +89,7 @@ namespace Dalretro.Audio {
 						// One block holds cControls MIXERCONTROL structures one after another, so
 						// control number 2 starts at 2 * sizeOf.
 						Ptr=Marshal.AllocHGlobal(sizeOf*_mxl.cControls);
+						try {
 						mlc.pamxctrl=Ptr;
 						// Flag 0 requests all controls of the line.
 						Mixer.CheckMixerError(WinApi.mixerGetLineControls(_mixerID, ref mlc, 0));
@@ -96,9 +97,13 @@ namespace Dalretro.Audio {
 							WinApi.MIXERCONTROL mc=(WinApi.MIXERCONTROL) Marshal.PtrToStructure(
 								new IntPtr((byte*)Ptr+sizeOf*loop), Helper.typeOfMIXERCONTROL);
 							MixerControl mixerControl=CreateMixerControl(mc);
-							mcs[loop]=mixerControl;
+							filled[loop]=mixerControl;
+						}
+						} finally {
+							Marshal.FreeHGlobal(Ptr);
 						}
 					}
+					mcs=filled;
 				}
 				return mcs;
 			}
