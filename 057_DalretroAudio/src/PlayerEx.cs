@@ -221,7 +221,7 @@ namespace Dalretro.Audio {
 				} 
 				else 
 					return;
-			 // _PlaybackRate is a percentage, so one buffer holds BufferSize * 100 / rate source
+			 // _PlaybackRate is a percentage, so one buffer holds BufferSize * rate / 100 source
 			 // bytes. With a 4000-byte buffer, rate 200 takes 8000 source bytes and rate 50 takes
 			 // 2000.
 			 if ((temp.Length*100/_PlaybackRate)<=_BufferSize) {	//if last buffer in data
@@ -230,7 +230,7 @@ namespace Dalretro.Audio {
 				hdrArr[i].dwBufferLength=temp.Length;
 				temp=new byte[0];
 			} else {
-				int len=_BufferSize*100/_PlaybackRate;
+				int len=_BufferSize*_PlaybackRate/100;
 				byte[] arr=new byte[len];
 				Buffer.BlockCopy(temp, 0, arr, 0, len);
 				arr=ChangeSpeed(arr);			
@@ -403,13 +403,16 @@ namespace Dalretro.Audio {
 			// device still holds, so the reset must come first.
 			CheckOutError(WinApi.waveOutReset(hwo));
 			_state=DeviceState.Stopped;
-			for (int i=0;i<hdrArr.Length;i++)
+			for (int i=0;i<hdrArr.Length;i++) {
 				CheckOutError(WinApi.waveOutUnprepareHeader(hwo, 
 					ref hdrArr[i], Helper.SizeOfWaveHdr));
+				dataPtr[i].Free();
+			}
 			CheckOutError(WinApi.waveOutClose(hwo));
 			_state=DeviceState.Closed;
-			// Only the pending remainder is discarded. Blocks still in _queue stay queued.
+			// The pending remainder and all blocks still in _queue are discarded.
 			temp=new byte[0];
+			_queue.Clear();
             // Returning to 0 makes GetPosition report 0 after closing.
             hwo = 0;
 		}
@@ -508,6 +511,12 @@ namespace Dalretro.Audio {
 				);
 			}
 			_state=DeviceState.Closed;
+		}
+
+		protected override void Dispose(bool disposing) {
+			for(int i=0;i<hdlArr.Length;i++)
+				if (hdlArr[i].IsAllocated) hdlArr[i].Free();
+			base.Dispose(disposing);
 		}
 	}
 }
