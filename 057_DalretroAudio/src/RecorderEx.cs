@@ -148,6 +148,7 @@ namespace Dalretro.Audio {
 		private GCHandle wh1h, wh2h, wh3h;
 		private int hwi=0;
 		private GCHandle WaveData1, WaveData2, WaveData3;
+		private GCHandle recRef;
 		private bool stop;
 		/// <summary>
 		/// Size of each of the three buffers. It is fixed when StartRecord opens the device.
@@ -206,6 +207,7 @@ namespace Dalretro.Audio {
 			WaveData3.Free();
 
 			CheckInError(WinApi.waveInClose(hwi));
+			recRef.Free();
             // Returning to 0 makes GetPosition report 0 after stopping.
             hwi = 0;
 
@@ -273,7 +275,7 @@ namespace Dalretro.Audio {
 				rw.Close+=new EventHandler(rw_Close);
 				rw.Open+=new EventHandler(rw_Open);
 				rw.Data+=new WinApi.HeaderEventHandler(rw_Data);
-				System.Runtime.InteropServices.GCHandle recRef = System.Runtime.InteropServices.GCHandle.Alloc(this);
+				recRef = System.Runtime.InteropServices.GCHandle.Alloc(this);
 				// A RecorderID of -1 becomes 0xFFFFFFFF (WAVE_MAPPER) when cast to uint below.
 				int flags=RecorderID==-1?Helper.CALLBACK_WINDOW:Helper.CALLBACK_WINDOW | Helper.WAVE_MAPPED;
 				CheckInError(WinApi.waveInOpen(ref hwi, (uint)RecorderID, _Format, rw.Handle, recRef, flags));
