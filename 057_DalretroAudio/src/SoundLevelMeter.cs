@@ -59,6 +59,7 @@ namespace Dalretro.Audio
             if (buffer.Length == 0)
             {
                 this.DrawLine(g, myPen, rect.Width, xMid);
+                myPen.Dispose();
                 return;
             }
             // 65536 is the full span of a 16-bit sample, so the widest swing from the centre is
@@ -78,8 +79,12 @@ namespace Dalretro.Audio
                 int x = (i < this._data.Length - 1) ? step * i : rect.Width;
                 points[i] = new Point(x, y);
             }
-            // DrawLines needs at least two points, so a single-sample buffer makes it throw.
-            g.DrawLines(myPen, points);
+            // DrawLines needs at least two points, so a single-sample buffer is drawn as a flat line at its level.
+            if (points.Length < 2)
+                this.DrawLine(g, myPen, rect.Width, points[0].Y);
+            else
+                g.DrawLines(myPen, points);
+            myPen.Dispose();
         }
         /// <summary>
         /// Нарисовать линию
