@@ -14,6 +14,7 @@ namespace Dalretro.Audio
 			byte []arr=ReadData();
 
 			WaveFormat wf=AudioCompressionManager.GetWaveFormat(ptrFormat);
+			Marshal.FreeHGlobal(ptrFormat);
 
 			if(wf.wFormatTag != WaveFormatMpegLayer3)
 			{
@@ -90,7 +91,12 @@ namespace Dalretro.Audio
 		{
 			IntPtr ptr=ReadFormat();
 			WaveFormat wf=AudioCompressionManager.GetWaveFormat(ptr);
+			Marshal.FreeHGlobal(ptr);
 			int totalDataSize=ReadDataSize();
+			if(totalDataSize==-1)
+			{
+				throw new WaveReaderException("Can not find data");
+			}
 			long ms=totalDataSize*1000L / wf.nAvgBytesPerSec;
 			return(int)ms;
 		}
@@ -127,7 +133,9 @@ namespace Dalretro.Audio
 		/// <returns></returns>
 		public byte [] ReadData(int skipSeconds)
 		{
-			WaveFormat wf=AudioCompressionManager.GetWaveFormat(ReadFormat());
+			IntPtr ptrFormat=ReadFormat();
+			WaveFormat wf=AudioCompressionManager.GetWaveFormat(ptrFormat);
+			Marshal.FreeHGlobal(ptrFormat);
 			int skipSize=AudioCompressionManager.Seconds2Bytes(wf,skipSeconds);
 			
 			int totalDataSize=ReadDataSize();
@@ -151,7 +159,7 @@ namespace Dalretro.Audio
 		/// </summary>
 		public byte [] ReadDataInBytes(int skipBytes,int readBytes)
 		{
-			ReadFormat();
+			Marshal.FreeHGlobal(ReadFormat());
 			int totalDataSize=ReadDataSize();
 			if(totalDataSize==-1)
 			{
@@ -180,6 +188,7 @@ namespace Dalretro.Audio
 			IntPtr ptrFormat=ReadFormat();
 
 			WaveFormat wf=AudioCompressionManager.GetWaveFormat(ptrFormat);
+			Marshal.FreeHGlobal(ptrFormat);
 			int skipSize=AudioCompressionManager.Seconds2Bytes(wf,skipSeconds);
 			int readSize=readSeconds==int.MaxValue?int.MaxValue:AudioCompressionManager.Seconds2Bytes(wf,readSeconds);
 			
