@@ -37,7 +37,7 @@ internal sealed class MarkerAnimationsChecker(ILogger logger) : IAccessibilityCh
             description: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsDescription,
             details: Zaldaren.Design.Properties.Resources.A11yIssueMarkerAnimationsExplanation,
             code: IssueCode.A11yIssueMarkerAnimations,
-            marker.MarkerAnimation is not (MarkerAnimation.None or MarkerAnimation.Fade),
+            marker.MarkerAnimation is MarkerAnimation.None or MarkerAnimation.Fade,
             item);
     }
 }
