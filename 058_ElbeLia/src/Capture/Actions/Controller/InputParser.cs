@@ -511,7 +511,7 @@ namespace ElbeLia.Capture.Actions.Controller
                 Rectangle client = Recording.GetRecordingRectangle(null);
                 // The cursor is placed at the centre of the recording area, e.g. 1280x720 gives
                 // (640,360).
-                createInfo.CursorPosition = Point.Round(new PointF((float)(client.Width / 2.0), (float)(client.Height / 2.0)));
+                createInfo.CursorPosition = Point.Round(new PointF((float)(client.X + client.Width / 2.0), (float)(client.Y + client.Height / 2.0)));
                 createInfo.ControlLocation = client;
             }
 
@@ -659,7 +659,7 @@ namespace ElbeLia.Capture.Actions.Controller
                         else
                         {
                             //Eat all document events if they show up here
-                            while (candidate.EventType == InputEventType.DocumentLoaded)
+                            while (candidate != null && candidate.EventType == InputEventType.DocumentLoaded)
                             {
                                 GetNextInput();
                                 candidate = PeekNextItem();
@@ -670,7 +670,7 @@ namespace ElbeLia.Capture.Actions.Controller
 
                             if (ctrldown)
                             {
-                                while (candidate.EventType == InputEventType.CaretMoved)
+                                while (candidate != null && candidate.EventType == InputEventType.CaretMoved)
                                 {
                                     if (firstKeyPress != null)
                                     {
@@ -692,7 +692,7 @@ namespace ElbeLia.Capture.Actions.Controller
                                 }
                             }
 
-                            if (candidate.EventType.IsKeyboardSequenceEvent())
+                            if (candidate != null && candidate.EventType.IsKeyboardSequenceEvent())
                             {
                                 inputstate = KeyboardInputStates.KeyboardSequenceEvent;
                             }
