@@ -128,8 +128,8 @@ public sealed class ModifierState
             RemoveState(Modifier.Ctrl);
         }
 
-        // Only Keys.Alt clears Alt; the Menu key codes are not matched.
-        if (input.KeyStroke.Key is Keys.Alt)
+        // Keys.Alt and the Menu key codes clear Alt.
+        if (input.KeyStroke.Key is Keys.Alt or Keys.Menu or Keys.LMenu or Keys.RMenu)
         {
             RemoveState(Modifier.Alt);
         }
@@ -147,7 +147,7 @@ public sealed class ModifierState
             AddState(Modifier.Ctrl);
         }
 
-        if (input.KeyStroke.Key is Keys.Alt)
+        if (input.KeyStroke.Key is Keys.Alt or Keys.Menu or Keys.LMenu or Keys.RMenu)
         {
             AddState(Modifier.Alt);
         }
