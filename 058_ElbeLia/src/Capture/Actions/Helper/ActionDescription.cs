@@ -231,7 +231,7 @@ public sealed class ActionDescriptions : Dictionary<string, ActionDescription>
 
             foreach (var action in actionDescription)
             {
-                if (action.Value.Count == 1)
+                if (action.Value.Count == 1 && action.Value.ContainsKey(0))
                     sb.AppendFormat("\tACTION: {0} => {1}\n", action.Key, action.Value[0]);
                 else
                 {
