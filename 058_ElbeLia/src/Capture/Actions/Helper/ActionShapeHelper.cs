@@ -171,11 +171,11 @@ public sealed class ActionShapeHelper
         switch (bestDock)
         {
             case DockStyle.Top:
-                point = PlaceAbove(slide, shape, deadZone, bestVertical, usingAnchor);
+                point = PlaceAbove(slide, shape, deadZone, bestHorizontal, usingAnchor);
                 break;
 
             case DockStyle.Bottom:
-                point = PlaceBelow(slide, shape, deadZone, bestVertical, usingAnchor);
+                point = PlaceBelow(slide, shape, deadZone, bestHorizontal, usingAnchor);
                 break;
             case DockStyle.Left:
                 point = PlaceLeft(slide, shape, deadZone);
@@ -224,8 +224,7 @@ public sealed class ActionShapeHelper
         // The dock is the side with the largest space overall. bestVertical and bestHorizontal are
         // the best side within each axis, and on a tie they may name a side from the other axis.
         bestDock = dict[Math.Max(vertical, horizontal)];
-        // bestHorizontal is computed but PlaceCallout never uses it. The direction argument is
-        // also never read.
+        // The direction argument is never read.
         bestVertical = dict[vertical];
         bestHorizontal = dict[horizontal];
     }
@@ -265,10 +264,9 @@ public sealed class ActionShapeHelper
         deadZone.Inflate(0, offset);
         if (usingAnchor)
         {
-            // Puts 70% of the width left of the anchor when the best vertical dock is Left,
-            // otherwise 30%. The argument is the bestVertical value from GetBestDocking, which can
-            // be Left only on a tie. Example: a width of 200 and the anchor at X=300 give
-            // Left=240.
+            // Puts 70% of the width left of the anchor when the best horizontal dock is Left,
+            // otherwise 30%. The argument is the bestHorizontal value from GetBestDocking.
+            // Example: a width of 200 and the anchor at X=300 give Left=240.
             var multiplier = horizontalDock == DockStyle.Left ? 0.7f : 0.3f;
             shape.Left = anchor.X - shape.Width * multiplier;
         }
