@@ -12,6 +12,7 @@ namespace ElbeLia.Capture.Actions.Helper;
 internal sealed class ScreenshotInfo : DisposableBase
 {
     private const string captureFrameBeforeHoverEnabled = "CaptureFrameBeforeHoverEnabled";
+    private const string captureFrameBeforeHoverThreshold = "CaptureFrameBeforeHoverThreshold";
     private ITrainingSettings trainingSettings;
     private IFlashbackEditor editor;
     private BitmapWrapper backgroundImage;
@@ -42,9 +43,8 @@ internal sealed class ScreenshotInfo : DisposableBase
     {
         get
         {
-            // Reads the same registry value as the enabled flag, so when the feature is on that
-            // value is 1 and the threshold is 1 percent rather than the default of 3.
-            return (int)RegistryHelper.ReadFromProductSettingsRegistryPath(captureFrameBeforeHoverEnabled, 3);
+            // Reads its own registry value, falling back to the default of 3 percent.
+            return (int)RegistryHelper.ReadFromProductSettingsRegistryPath(captureFrameBeforeHoverThreshold, 3);
         }
     }
 
