@@ -357,7 +357,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
         {
             this.id = (Guid)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "id", typeof(Guid));
 
-            this.hwnd = (IntPtr)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "hwnd", typeof(IntPtr));
+            this.hwnd = new IntPtr((long)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "hwnd", typeof(long)));
             this.actionTime = (DateTime)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "actionTime", typeof(DateTime));
             this.role = (AccessibilityHelper.Role)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "role", typeof(AccessibilityHelper.Role));
             this.name = Zaldaren.Runtime.Serialization.Serialization.GetString(info, "name", this.name);
@@ -367,7 +367,7 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
             this.controlLocation = (Rectangle)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "controlLocation", typeof(Rectangle));
             this.cursorPosition = (Point)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "cursorPosition", typeof(Point));
             this.backgroundColor = (Color)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "backgroundColor", typeof(Color));
-            this.foregroundWindowHandle = (IntPtr)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "foregroundWindowHandle", typeof(IntPtr));
+            this.foregroundWindowHandle = new IntPtr((long)Zaldaren.Runtime.Serialization.Serialization.GetValue(info, "foregroundWindowHandle", typeof(long)));
 
             // These keys may be missing from older streams. The field defaults are kept then.
             this.createdIndex = Zaldaren.Runtime.Serialization.Serialization.TryGetInt32(info, "createdIndex", this.createdIndex);
