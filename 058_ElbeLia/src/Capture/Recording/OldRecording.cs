@@ -81,7 +81,16 @@ namespace ElbeLia.Capture.Recording
             // EndUsingEditor runs before the detach.
             story.RecordingEditor.Progress += new ProgressCancelEventHandler(this.Create_Progress);
 
-            object id = story.RecordingEditor.BeginUsingEditor("StartRecordingCommand: Insert Slides", screenRecorder.Filename);
+            object id;
+            try
+            {
+                id = story.RecordingEditor.BeginUsingEditor("StartRecordingCommand: Insert Slides", screenRecorder.Filename);
+            }
+            catch
+            {
+                story.RecordingEditor.Progress -= new ProgressCancelEventHandler(this.Create_Progress);
+                throw;
+            }
             try
             {
                 Zaldaren.Capture.Recording.IFlashbackEditor editor = story.RecordingEditor.Editor;
@@ -353,8 +362,13 @@ namespace ElbeLia.Capture.Recording
             // extract it and register two cursor images.
             lock (this)
             {
-                // frameToCursor is assumed non-null here, yet ReadXElement sets it to null when
-                // the saved element has no "frames" child.
+                // frameToCursor is created here when ReadXElement left it null because the saved
+                // element has no "frames" child.
+                if (frameToCursor == null)
+                {
+                    frameToCursor = new Dictionary<int, RecordingCursorInfo>();
+                }
+
                 if (frameToCursor.TryGetValue(frame, out RecordingCursorInfo foundCursor))
                 {
                     // Cursor already in map, use it
@@ -810,7 +824,7 @@ namespace ElbeLia.Capture.Recording
 
             // An uncached frame reports (0,0), which cannot be told apart from a cursor that
             // really is at the origin.
-            if (frameToCursor.TryGetValue(frame, out RecordingCursorInfo rInfo))
+            if (frameToCursor != null && frameToCursor.TryGetValue(frame, out RecordingCursorInfo rInfo))
             {
                 Point curCoord = rInfo.Location;
                 x = curCoord.X;
