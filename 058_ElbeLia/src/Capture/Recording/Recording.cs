@@ -486,14 +486,26 @@ namespace ElbeLia.Capture.Recording
         /// </summary>
         /// <value>The width of the movie.</value>
         // ReSharper disable once UnusedAutoPropertyAccessor.Local
-        public int MovieWidth { get; }
+        public int MovieWidth => this.RunExperiment(experiment =>
+                                                   {
+                                                       // ReSharper disable PossibleMultipleEnumeration
+                                                       experiment.Use(() => ((IRecordingBase)Control).MovieWidth);
+                                                       experiment.Try(() => ((IRecordingBase)Candidate).MovieWidth);
+                                                       // ReSharper restore PossibleMultipleEnumeration
+                                                   }, "MovieWidth");
 
         /// <summary>
         /// Gets the height of the movie.
         /// </summary>
         /// <value>The height of the movie.</value>
         // ReSharper disable once UnusedAutoPropertyAccessor.Local
-        public int MovieHeight { get; }
+        public int MovieHeight => this.RunExperiment(experiment =>
+                                                   {
+                                                       // ReSharper disable PossibleMultipleEnumeration
+                                                       experiment.Use(() => ((IRecordingBase)Control).MovieHeight);
+                                                       experiment.Try(() => ((IRecordingBase)Candidate).MovieHeight);
+                                                       // ReSharper restore PossibleMultipleEnumeration
+                                                   }, "MovieHeight");
 
         /// <summary>
         /// This is used as a helper utility when you want to lookup the BackGround Color at a specific frame of 
