@@ -77,11 +77,11 @@ namespace ElbeLia.Capture.Recording
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // If DoWork threw, e.Result throws, so the callback never runs and the worker is never
-            // closed.
-            WorkPackage workPackage = (WorkPackage)e.Result;
+            // If DoWork threw, e.Result throws, so the callback never runs, but the worker is
+            // already closed.
             // Closed before the callback so that the callback can start another job.
             CloseBackgroundWorker();
+            WorkPackage workPackage = (WorkPackage)e.Result;
             InvokeCompletedCallback(workPackage);
         }
 
@@ -254,9 +254,9 @@ namespace ElbeLia.Capture.Recording
             float factor = (100.0F) / (float)args.Count;
 
             int progress = (int)Math.Round(args.Current * factor);
-            // Scales initialization progress by 5. For example, 4% becomes 20%, which is the top
-            // of the reserved 20% band.
-            progress *= 5;
+            // Scales initialization progress into the reserved band. For example, 100% becomes 20%,
+            // which is the top of the reserved 20% band.
+            progress = (int)Math.Round(progress * initializePercent);
 
             NotifyInitializeProgressChanged(progress, CaptureResources.Resources.InitializingProjectDotDotDot);
 
@@ -331,9 +331,9 @@ namespace ElbeLia.Capture.Recording
         {
             float factor = (100.0F) / (float)args.Count;
 
-            // Unlike import, this progress is not multiplied by 5, so it reaches 100 during
-            // initialization.
+            // Like import, this progress is confined to the reserved initialization band.
             int progress = (int)Math.Round(args.Current * factor);
+            progress = (int)Math.Round(progress * initializePercent);
 
             NotifyInitializeProgressChanged(progress, CaptureResources.Resources.InitializingProjectDotDotDot);
 
