@@ -64,7 +64,9 @@ public sealed class Language : ILanguage, IXElementCreator
 
 	public override bool Equals(object obj)
 	{
-		// Compares Code with obj as given, so the result depends on what obj is.
+		// Another Language is compared by Code; any other obj is compared with Code as given.
+		if (obj is Language other)
+			return this.Code.Equals(other.Code, StringComparison.Ordinal);
 		return this.Code.Equals(obj);
 	}
 }
