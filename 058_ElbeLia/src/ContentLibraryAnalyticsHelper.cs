@@ -29,7 +29,7 @@ namespace ElbeLia
             // published without it.
             if (!string.IsNullOrEmpty(slideDisplayName) && !string.IsNullOrEmpty(templateDisplayName))
             {
-                Instances.Analytics.Track("content-library-slide-published", new Dictionary<string, object>
+                Instances.Analytics.Track(analyticsEvent, new Dictionary<string, object>
                 {
                     { "project-id", slide.Project.Guid.ToString() },
                     { "content-library-slide-display-name", slideDisplayName },
