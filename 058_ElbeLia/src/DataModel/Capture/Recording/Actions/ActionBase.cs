@@ -572,6 +572,7 @@ namespace ElbeLia.DataModel.Capture.Recording.Actions
             get
             {
                 var controlArea = this.ControlLocation.Width * this.ControlLocation.Height;
+                if (this.Recording == null) return false;
                 var recorderArea = this.Recording.GetRecordingRectangle(this);
                 var totalArea = recorderArea.Width * recorderArea.Height;
 
