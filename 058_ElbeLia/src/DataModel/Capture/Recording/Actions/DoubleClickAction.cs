@@ -41,13 +41,13 @@ namespace ElbeLia.DataModel.Capture.Recording.Actions
         {
             get
             {
-                // Only the left double click and the start of a right drag map to icons. Every
-                // other type, including right and middle double clicks, shows no icon.
+                // Only the left and right double clicks map to icons. Every
+                // other type, including middle double clicks, shows no icon.
                 switch (ActionType)
                 {
                     case ActionType.LeftMouseDoubleClick:
                         return StockImages._16x16ActionDoubleClick;
-                    case ActionType.StartRightDrag:
+                    case ActionType.RightMouseDoubleClick:
                         return StockImages._16x16ActionRightDoubleClick;
                     default:
                         return StockImages.None;
