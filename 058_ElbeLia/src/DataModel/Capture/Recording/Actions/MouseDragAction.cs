@@ -171,7 +171,7 @@ namespace ElbeLia.DataModel.Capture.Recording.Actions
             videoSlide.AdvanceMode = AdvanceMode.WhenMovieFinished;
 
             this.SetSlideName(videoSlide, ActionDescription(trainingSettings.Language.Code), trainingSettings.RecordingMode);
-            videoSlide.HasMouseCursorClick = true;
+            videoSlide.HasMouseCursorClick = HasClick;
             videoSlide.StateAssociationGuid = associationGuid;
 
             // When shapes exist, the movie starts after the static shape time (2000 or 3000 ms) so
