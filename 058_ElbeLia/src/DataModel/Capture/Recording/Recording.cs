@@ -271,7 +271,7 @@ namespace ElbeLia.DataModel.Capture.Recording
                 cursors = value;
                 Model.Cursors = (value is ProjectCursors c) ? c.Model : new();
         
-                if (value != null)
+                if (value != null && value is not ProjectCursors)
                 {
                     foreach (var item in value)
                         AppendCursor(item);
