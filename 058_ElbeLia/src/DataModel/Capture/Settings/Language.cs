@@ -41,9 +41,8 @@ namespace ElbeLia.DataModel.Capture.Settings
 
         public override bool Equals(object obj)
         {
-            // Compares the code value with obj itself, not with obj's code, so equality holds only
-            // when obj equals that value.
-            return Model.Code.Value.Equals(obj);
+            // Compares the code value with obj's code when obj is a language, otherwise with obj itself.
+            return obj is Language other ? Model.Code.Value.Equals(other.Model.Code.Value) : Model.Code.Value.Equals(obj);
         }
 
     }
