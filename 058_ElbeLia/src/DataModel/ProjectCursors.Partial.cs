@@ -91,8 +91,8 @@ namespace ElbeLia.DataModel
 				using (var container = item.GetIcon())
 				{
 					// The container is disposed after each comparison; a cursor with no asset
-					// gives a null container here and would throw.
-					return ImagingHelper.IsEqual(container.Image, icon);
+					// gives a null container here and never matches.
+					return container != null && ImagingHelper.IsEqual(container.Image, icon);
 				}
 			});
 		}
