@@ -794,6 +794,10 @@ namespace ElbeLia.DataModel.Quiz {
                               ? StoryFile.CurrentProject.QuizManager.GetQuizzes()
                               : null);
 
+            if (quizzes == null) {
+                return false;
+            }
+
             foreach (var quiz in quizzes) {
                 if (quiz != this) {
                     // The comparison ignores case, so "Quiz1" and "quiz1" clash.
@@ -1424,7 +1428,9 @@ namespace ElbeLia.DataModel.Quiz {
             // loaded ids replace any defaults rather than being added to them.
             if (Serialization.GetValue(entry, "questionids") is LegacyQuestionIDs questionIds) {
                 this.ClearQuestionIDs();
-                this.Model.Append(questionIds.Select(value => new GuidItemValue(new Guid(value))));
+                foreach (var value in questionIds) {
+                    this.Model.QuestionIds.AppendChild(new GuidItemValue(new Guid(value)));
+                }
                 return true;
             }
 
