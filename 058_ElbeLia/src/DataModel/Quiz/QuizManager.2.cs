@@ -677,12 +677,12 @@ namespace ElbeLia.DataModel.Quiz
         }
 
         /// <summary>
-        /// Without multiple-quiz support, exactly one quiz is published, and it may be null when
-        /// there is no LMS result slide quiz.
+        /// Without multiple-quiz support, at most one quiz is published, and none when there is
+        /// no LMS result slide quiz.
         /// </summary>
         private List<IQuiz> PublishedQuizzes => ProjectFile.ProjectRules.SupportsMultipleQuizzes switch {
             true => GetQuizzes(),
-            false => new List<IQuiz> { GetLMSResultSlideQuiz() }
+            false => new List<IQuiz> { GetLMSResultSlideQuiz() }.Where(quiz => quiz is not null).ToList()
         };
 
         public bool ForceTrackingModeAutoDetection { get; set; }
@@ -739,7 +739,7 @@ namespace ElbeLia.DataModel.Quiz
                     completionRequirements = GetViewModeData(completionStatusCalculator);
                 }
 
-                return new List<bwScoring> {CreateScoringFromScoringData(completionRequirements, null, null)};
+                return new List<bwScoring> {CreateScoringFromScoringData(completionRequirements, GetLMSResultSlideQuiz(), null)};
             }
         }
 
@@ -1034,10 +1034,11 @@ namespace ElbeLia.DataModel.Quiz
                         //Question(customActionData = null) submit triggers were send for everything
                         //Parent(customActionData = resultSlideGuid) submit triggers were send for quizzes with button results mode
                         //We need to disable them to prevent double submission
-                        var allSubmitTriggers = Story.GetAllTriggers().Where(trigger => trigger.Data.Action == Action.SubmitResults)
+                        var allSubmitTriggers = Story.GetAllTriggers().Where(trigger => trigger.Data.Action == Action.SubmitResults
+                                && trigger.Data.CustomActionData != null)
                             .ToLookup(trigger => trigger.Data.CustomActionData.Guid, trigger => trigger);
 
-                        // Each submit trigger is grouped by the GUID in its custom action data.
+                        // Each submit trigger with custom action data is grouped by the GUID in it.
                         // Only those matching the selected quiz's results data IDs are disabled,
                         // and these become redundant once the quiz submits through Results.
                         foreach (var trigger in selectedQuiz.ResultsDataList.SelectMany(rqd => allSubmitTriggers[rqd.ID])) {
