@@ -461,6 +461,8 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             // in is not a sub-slide.
             foreach (var button in GetSubSlideButtons(slide as ISubSlide))
             {
+                buttonCloseTrigger = null;
+                buttonGoToPrevTrigger = null;
                 foreach (var trigger in button.Triggers)
                 {
                     if (trigger.Data.Action == Action.GoToNextSlide || trigger.Data.Action == Action.GoToNextSlideSource || trigger.Data.Action == Action.GoToNextQuestionAndSubmitResult)
