@@ -682,7 +682,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                             // If we are moving the title down, and the top shape is higher up, 
                             // then assume the title box is overlapping the top shape. 
                             // So we still wanna move the interaction down
-                            placeUnderTitle = false;
+                            placeUnderTitle = true;
                         }
                         else if (titleBox.Bottom > topOfTopShape - 10
                                  || titleBox.Bottom > Top - 10)
