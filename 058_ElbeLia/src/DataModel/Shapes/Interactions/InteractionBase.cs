@@ -889,7 +889,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 // type, which may come from the project defaults.
                 if (FeedbackType != value)
                 {
-                    this.RegisterUndo(rp => FeedbackType = rp, () => FeedbackType, value, CaptureResources.Resources.FeedbackType);
+                    this.RegisterUndo(CaptureResources.Resources.FeedbackType, nameof(FeedbackType));
+                    Model.Properties.FeedbackType = value;
+                    UpdateSubSlides();
                 }
             }
         }
