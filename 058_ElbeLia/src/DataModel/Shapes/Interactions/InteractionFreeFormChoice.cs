@@ -49,14 +49,14 @@ namespace ElbeLia.DataModel.Shapes.Interactions
         }
 
         /// <summary>
-        /// The cached scoring wrapper is told as well, so it follows a model that was swapped
-        /// underneath it.
+        /// The cached scoring wrapper is dropped as well, so the next read wraps the scoring data
+        /// of a model that was swapped underneath it.
         /// </summary>
         public override void OnModelChanged()
         {
             base.OnModelChanged();
-            // Null until scoring data is first asked for, and then there is nothing to refresh.
-            this.scoringData?.OnModelChanged();
+            // The next read of ScoringData builds a wrapper over the current model.
+            this.scoringData = null;
         }
 
         #region IInteractionFreeFormChoice Members
