@@ -293,11 +293,11 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                     statementid = StatementIdFromShape(dragDropItem.DropArea);
                     interactionobj.AddStatement(statementid, dragDropItem.DropArea.PlainText);
                 }
-                if (stageObj != null)
+                if (stageObj != null && dropArea != null)
                 {
-                    // This branch runs whenever stageObj is non-null, even if the drop area
-                    // produced no stage object above, and stageObj must be a bwObjScrollArea for
-                    // the cast to succeed.
+                    // This branch runs only when stageObj is non-null and the drop area produced a
+                    // stage object above, and stageObj must be a bwObjScrollArea for the cast to
+                    // succeed.
                     bwStageObject dropAreaStageObj = dropArea as bwStageObject;
                     dropareaid = ((bwObject)dropAreaStageObj).Id;
                     ((bwObjScrollArea)stageObj).AddObject(dropAreaStageObj);
@@ -335,9 +335,9 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 choiceid = ChoiceIdFromShape(choice);
                 interactionobj.AddChoice(choiceid, dragDropItem.DragItem.PlainText);
             }
-            // Runs whenever stageObj is non-null, independent of whether the drag item resolved to
-            // a bwObjDragItem above.
-            if (stageObj != null)
+            // Runs only when stageObj is non-null and the drag item resolved to a bwObjDragItem
+            // above.
+            if (stageObj != null && dragItem != null)
             {
                 dragitemid = dragItem.Id;
                 dragItem.ConnectData = "choices." + choiceid;
