@@ -414,9 +414,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 //save textdata since this will get reset to the very large data list below.
                 bwTextData textdata = droplistin.Data.TextData;
 
-                // All drop lists share one bwObjectData instance, so TextData is set on that
-                // shared object and the last assignment wins for all.
-                droplistin.Data = df;
+                // Each drop list gets its own bwObjectData that shares the item list, so each
+                // keeps its own TextData.
+                droplistin.Data = new bwObjectData();
+                droplistin.Data.ItemList = df.ItemList;
                 droplistin.Data.TextData = textdata;
                 droplistin.ReviewIndex = pos++;
             }
