@@ -245,7 +245,7 @@ namespace ElbeLia.DataModel.Shapes.Interactions
                 if (!shape.UserDefinedLocation)
                 {
                     // Update the actual shape location to where we want it
-                    shape.Location = new RectangleF(Left, offset + spacing, targetwidth, targetheight);
+                    shape.Location = new RectangleF(Left, offset, targetwidth, targetheight);
                 }
 
                 shape.UserDefinedLocation = userLocation;
@@ -433,9 +433,10 @@ namespace ElbeLia.DataModel.Shapes.Interactions
             foreach (var cb in (cbs))
             {
                 var tdata = cb.Data.TextData;
-                // All drop-downs share one masterdata instance, so a change to one item list
+                // All drop-downs share the masterdata item list, so a change to one item list
                 // changes the list for all of them.
-                cb.Data = masterdata;
+                cb.Data = new bwObjectData();
+                cb.Data.ItemList = masterdata.ItemList;
                 cb.Data.TextData = tdata;
                 cb.ReviewIndex = reviewIndex++;
             }
