@@ -135,9 +135,13 @@ namespace ElbeLia.DataModel.Slides
             // Action (moved to model)
             if ((value = entry.GetValue(SerializationConstants.Action)) != null)
             {
-                // Old saved projects kept the action object itself. It is put straight into the
-                // cache field, not into the model.
+                // Old saved projects kept the action object itself. It is put into the cache
+                // field and, when it exposes a model, into the model as well.
                 action = (IAction)value;
+                if (action is IModelElementProvider provider)
+                {
+                    Model.Action.Action = provider.Model as ActionBaseModel;
+                }
                 return true;
             }
 
@@ -553,9 +557,8 @@ namespace ElbeLia.DataModel.Slides
             // A read-only project file is never realigned or marked dirty.
             if (Project != null && Project.ProjectFile != null && Project.ProjectFile.ReadOnly == false)
             {
-                // BackgroundPicture is read here before its null check below, so this comparison
-                // needs a non-null background.
-                if (ActionSubFrame != null && ActionSubFrame.Location != BackgroundPicture.Location)
+                // The locations are compared only when both the sub-frame and the background exist.
+                if (ActionSubFrame != null && BackgroundPicture != null && ActionSubFrame.Location != BackgroundPicture.Location)
                 {
                     ActionSubFrame.InitializeLocation();
 
