@@ -304,7 +304,7 @@ namespace ElbeLia.DataModel.Slides
    
               // The slide is lengthened when the converted movie runs past its total duration.
               if (this.TotalDuration < this.ActionMovie.EndTime)
-                this.TotalDuration = this.EndTime;
+                this.TotalDuration = this.ActionMovie.EndTime;
               
               // The movie was just created from stored data, so its dirty state is cleared.
               this.ActionMovie.ResetDirtyInformation();
