@@ -142,14 +142,14 @@ namespace ElbeLia.DataModel.Slides
                 // The background picture identifier is re-pointed at whichever background picture
                 // shape the slide now holds, because the copied shape can carry a different Guid
                 // than the one stored in the model.
-                var picture = (IBackgroundPictureShape)Shapes.Find(item => item is IBackgroundPictureShape);
+                var picture = (IBackgroundPictureShape)Shapes?.Find(item => item is IBackgroundPictureShape);
                 if (picture != null)
                 {
                     BackgroundPictureGuid = picture.Guid;
                 }
 
-                // Shapes was already dereferenced above, so this check does not protect the Find
-                // call before it.
+                // The shape collection may not be set yet, so the sub frame search below runs only
+                // when it exists.
                 if (Shapes != null)
                 {
                     // With a source identifier, the sub frame whose copy-paste correlation matches
