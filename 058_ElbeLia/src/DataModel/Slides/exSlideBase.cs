@@ -319,7 +319,7 @@ namespace ElbeLia.DataModel.Slides
                 if ( triggers.Count > 0 )
                 {
                     Triggers.Remove( triggers[0] );
-                    ProjectFile.Current.NotifyTriggerAdded( triggers[0] );
+                    ProjectFile.Current.NotifyTriggerRemoved( triggers[0] );
                 }
                 return;
             }
