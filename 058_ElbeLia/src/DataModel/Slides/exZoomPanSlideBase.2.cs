@@ -665,7 +665,7 @@ namespace ElbeLia.DataModel.Slides
                 }
 
                 //add initial zoom pan
-                var firstZoomPan = (first == false && zoomPan.GetZoomPanAtTime(0) != null);
+                var firstZoomPan = (first == false && ZoomPan.GetZoomPanAtTime(0) != null);
 
                 //create background images that wont look blocky at zoomed in levels
                 var converter = new ImageConverter
