@@ -37,6 +37,7 @@ public sealed class ShortAnswerUi : BaseDialogForm
     private const int comboItemsHeight = 24;
     private IShortAnswerUIProvider prodiver;
     private Bitmap highlightbitmap;
+    private System.IO.Stream highlightstream;
     private IContainer components;
     private System.Windows.Forms.TextBox textBox;
     private LabelEx labelCorrect;
@@ -396,7 +397,8 @@ public sealed class ShortAnswerUi : BaseDialogForm
                       .FirstOrDefault(candidate => candidate.GetName().Name?.Equals("Zaldaren.Drawing", StringComparison.OrdinalIgnoreCase) ?? false);
                     if (assembly != null)
                     {
-                        this.highlightbitmap = (Bitmap)Image.FromStream(assembly.GetManifestResourceStream("Zaldaren.Drawing.Resources.ComboBoxItem.png"));
+                        this.highlightstream = assembly.GetManifestResourceStream("Zaldaren.Drawing.Resources.ComboBoxItem.png");
+                        this.highlightbitmap = (Bitmap)Image.FromStream(this.highlightstream);
                     }
                 }
                 using (var itemBackground = new SolidBrush(Color.FromArgb(247, 247, 247)))
@@ -468,6 +470,14 @@ public sealed class ShortAnswerUi : BaseDialogForm
         if (disposing && components != null)
         {
             components.Dispose();
+        }
+
+        if (disposing)
+        {
+            this.highlightbitmap?.Dispose();
+            this.highlightbitmap = null;
+            this.highlightstream?.Dispose();
+            this.highlightstream = null;
         }
 
         base.Dispose(disposing);
