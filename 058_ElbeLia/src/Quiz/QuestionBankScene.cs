@@ -196,7 +196,7 @@ namespace ElbeLia.Quiz
 
         public QuestionBankScene(XElement xelement, IXContext context) : base(xelement, context)
         {
-
+            Hook();
         }
 
 
