@@ -207,9 +207,8 @@ namespace ElbeLia.Quiz
 
         public string GetQuestionBankInfo()
         {
-            // This reads the randomize field directly, so it can show an unsynced value.
-            // IncludeCount goes through the property, so it does sync.
-            return "Draw questions randomly: " + randomize + "\r\n\r\n"
+            // Both values go through their properties, so they are synced.
+            return "Draw questions randomly: " + this.Randomize + "\r\n\r\n"
                         + "Include: \"" + (this.IncludeCount == -1 ? "All" : this.IncludeCount.ToString()) + "\" questions.\r\n";
         }
 
