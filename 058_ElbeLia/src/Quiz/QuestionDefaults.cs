@@ -192,7 +192,7 @@ public sealed class QuestionDefaults :
         info.AddValue("attempts", attempts);
         info.AddValue("shuffle", shuffle);
         info.AddValue("allowSkip", allowSkip);
-        info.AddValue("showFeedbackGraded", showFeedbackGraded);
+        info.AddValue("showFeedback", showFeedbackGraded);
         info.AddValue("showFeedbackSurvey", showFeedbackSurvey);
     }
 
