@@ -800,7 +800,7 @@ namespace ElbeLia.Quiz
         }
 
         private List<IQuiz> PublishedQuizzes =>
-             ProjectFile.ProjectRules.SupportsMultipleQuizzes ? GetQuizzes() : new List<IQuiz>(1) { GetLMSResultSlideQuiz() };
+             ProjectFile.ProjectRules.SupportsMultipleQuizzes ? GetQuizzes() : new[] { GetLMSResultSlideQuiz() }.Where(quiz => quiz != null).ToList();
 
         public List<bwScoring> CreateScoring(IPlayerService playerService)
         {
