@@ -270,6 +270,7 @@ namespace ElbeLia.Quizmaker.Project
                 new XAttribute("surveyPrintGuid", surveyPrintGuid),
                 new XAttribute("successPrintGuid", successPrintGuid),
                 new XAttribute("failurePrintGuid", failurePrintGuid),
+                new XAttribute("surveyRetryGuid", surveyRetryGuid),
                 new XAttribute("successRetryGuid", successRetryGuid),
                 new XAttribute("failureRetryGuid", failureRetryGuid),
                 new XAttribute("successtriggerguid", successtriggerguid),
@@ -340,6 +341,7 @@ namespace ElbeLia.Quizmaker.Project
             successPrintGuid = (Guid) xelement.Attribute("successPrintGuid");
             failurePrintGuid = (Guid) xelement.Attribute("failurePrintGuid");
 
+            surveyRetryGuid = (Guid?) xelement.Attribute("surveyRetryGuid") ?? Guid.Empty;
             successRetryGuid = (Guid) xelement.Attribute("successRetryGuid");
             failureRetryGuid = (Guid) xelement.Attribute("failureRetryGuid");
 
