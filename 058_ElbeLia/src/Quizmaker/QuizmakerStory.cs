@@ -204,8 +204,8 @@ namespace ElbeLia.Quizmaker
         }
 
         /// <summary>
-        /// Lists the questions of each bank slide in scene order. The loop stops before the final
-        /// scene, so bank slides in the last scene are not listed.
+        /// Lists the questions of each bank slide in scene order. The loop covers every scene,
+        /// including the last.
         /// </summary>
         public IEnumerable<IBranchItem> GetToc()
         {
@@ -213,7 +213,7 @@ namespace ElbeLia.Quizmaker
 
             var scenes = Scenes.AsReadOnly();
 
-            for (var i = 0; i < scenes.Count - 1; i++)
+            for (var i = 0; i < scenes.Count; i++)
             {
                 foreach (var slide in scenes[i].Slides)
                 {
