@@ -159,7 +159,7 @@ namespace ElbeLia.Shapes
 
 		string ITextToSpeechSound.SourceChecksum
 		{
-			get => TextToSpeechGenerationData.SourceChecksum;
+			get => (Asset?.GenerationData as ITextToSpeechGenerationData)?.SourceChecksum;
 			set => TextToSpeechGenerationData.SourceChecksum = value;
 		}
 
