@@ -100,7 +100,7 @@ namespace ElbeLia.Shapes.Controls.Dials
                 // from the shape on the current editing state first.
                 if (IsStateShape || Project.Supports(ProjectFeature.MultiAppearanceShapes))
                 {
-                    var dialShape = EditingContextState.ShapeOnState as DialShape;
+                    var dialShape = EditingContextState?.ShapeOnState as DialShape;
                     if (dialShape != null) return dialShape.faceAppearance ?? (dialShape.faceAppearance = AppearanceCreator.Create(new FaceAppearanceCallback(dialShape)));
                 }
                 if (HasStates && States.Default.DefaultShape != null)
