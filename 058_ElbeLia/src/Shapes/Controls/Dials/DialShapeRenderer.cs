@@ -174,14 +174,14 @@ namespace ElbeLia.Shapes.Controls.Dials
                 return;
 
             //Pointer hit area.
-            using (var pointerPath = DialShape.StylePainter.CreatePointerPath(bounds))
+            using (var pointerPath = DialShape.StylePainter.CreatePointerPath(normalized))
             {
                 if (PathIsValid(pointerPath))
                     path.AddPath(pointerPath, false);
             }
 
             //Face hit area.
-            using (var facePath = DialShape.StylePainter.CreateFacePath(bounds))
+            using (var facePath = DialShape.StylePainter.CreateFacePath(normalized))
             {
                 if (PathIsValid(facePath))
                     path.AddPath(facePath, false);
