@@ -363,10 +363,10 @@ namespace ElbeLia.Shapes.Controls
             using (GraphicsPath dotPath = CreateThumbDotPath(dotBounds))
             {
                 RectangleF gradientBounds = dotBounds;
-                // Integer division on the Rectangle sizes: a 7x7 dot gives 3 * 1.5 = 4.5 of
-                // inflation on each side, not 5.25. Height goes to the horizontal amount and width
+                // Float division on the Rectangle sizes: a 7x7 dot gives 3.5 * 1.5 = 5.25 of
+                // inflation on each side. Height goes to the horizontal amount and width
                 // to the vertical one, which only agree for a square dot.
-                gradientBounds.Inflate((dotBounds.Height / 2) * 1.5f, (dotBounds.Width / 2) * 1.5f);
+                gradientBounds.Inflate((dotBounds.Height / 2f) * 1.5f, (dotBounds.Width / 2f) * 1.5f);
                 GradientOverlay.SetLinearOverlayFill(vectorData, gradientBounds, GetDotColor(thumbAppearance, drawingTheme), 0.25F, true, BlendMode.ColorDodge, GradientStyle.Reflected);
                 vectorData.DrawPath(dotPath.GetBounds(), dotPath.PathData.Points, dotPath.PathData.Types);
                 vectorData.EndPath();
