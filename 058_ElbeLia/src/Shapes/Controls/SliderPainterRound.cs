@@ -21,12 +21,12 @@ internal abstract class SliderPainterRound : SliderPainter
         {
             // The arc width equals the height, so each end is a half circle. Example: bounds of
             // 100 x 20 give 20-wide arcs at each end joined by straight edges 80 long.
-            float arcSize = bounds.Height;
+            float arcSize = normalized.Height;
             // The left arc starts at 90 degrees (bottom) and sweeps 180 through the left side to
             // the top. The right arc then continues from 270 (top) down the right side, so the two
             // halves join into one outline.
-            path.AddArc(bounds.Left, bounds.Top, arcSize, bounds.Height, 90, 180);
-            path.AddArc(bounds.Right - arcSize, bounds.Top, arcSize, bounds.Height, 270, 180);
+            path.AddArc(normalized.Left, normalized.Top, arcSize, normalized.Height, 90, 180);
+            path.AddArc(normalized.Right - arcSize, normalized.Top, arcSize, normalized.Height, 270, 180);
             // Closing the figure adds the bottom edge from the end of the right arc back to the
             // start of the left arc.
             path.CloseAllFigures();
