@@ -12,7 +12,7 @@ public partial class SliderShape // IStateData
     /// </summary>
     public bool IsNameUnique(string newName, ref ISlideBase slideWithSlider)
     {
-        if (newName == Name)
+        if (String.Compare(newName, Name, StringComparison.CurrentCultureIgnoreCase) == 0)
         { 
             return true;
         }
