@@ -208,9 +208,9 @@ namespace ElbeLia.Shapes.Controls
 			{
 				if (this.InheritedSliderShape != null)
 				{
-					// The inherited thumb height is read from SliderShape's renderer, not
-					// InheritedSliderShape's as the track height is.
-					SliderShapeRenderer renderer = this.SliderShape.Renderer as SliderShapeRenderer;
+					// The inherited thumb height is read from InheritedSliderShape's renderer, as
+					// the track height is.
+					SliderShapeRenderer renderer = this.InheritedSliderShape.Renderer as SliderShapeRenderer;
 
 					if (renderer != null)
 					{
@@ -417,10 +417,14 @@ namespace ElbeLia.Shapes.Controls
 		{
 			var slidershape = this.SliderShape;
 
-			// Only values above 1 are capped; negative values are snapped and stored as they are.
+			// Values above 1 are capped at the end value and negative values at the start value.
 			if (value > 1)
 			{
 				slidershape.Value = slidershape.EndValue;
+			}
+			else if (value < 0)
+			{
+				slidershape.Value = slidershape.StartValue;
 			}
 			else
 			{
