@@ -118,9 +118,9 @@ namespace ElbeLia.Shapes.Controls
                 using (GraphicsPath backgroundPath = this.CreateThumbDotPath(dotBounds))
                 {
                     RectangleF gradientBounds = dotBounds;
-                    // Inflate takes the horizontal amount first but is given half the height; with
-                    // integer halving, an 8x4 dot grows by 3 horizontally and 6 vertically.
-                    gradientBounds.Inflate((dotBounds.Height / 2) * 1.5f, (dotBounds.Width / 2) * 1.5f);
+                    // Inflate takes the horizontal amount first, from half the width; with
+                    // integer halving, an 8x4 dot grows by 6 horizontally and 3 vertically.
+                    gradientBounds.Inflate((dotBounds.Width / 2) * 1.5f, (dotBounds.Height / 2) * 1.5f);
 
                     GradientOverlay.SetLinearOverlayFill(vectorData, gradientBounds, this.GetDotColor(thumbAppearance, drawingTheme), 0.25f, true, BlendMode.Normal, GradientStyle.Linear, false);
                     vectorData.DrawPath(backgroundPath.GetBounds(), backgroundPath.PathData.Points, backgroundPath.PathData.Types);
