@@ -859,7 +859,7 @@ internal sealed class HtmlTableParser
 
         // Here the span's styles go on text that already exists, unlike formatting tags, which are
         // applied later.
-        textEditor.Control.Select(start, textDocument.Text.Length);
+        textEditor.Control.Select(start, textDocument.Text.Length - start);
 
         ApplyTextRangeStyles(span, textDocument.Selection);
     }
