@@ -103,9 +103,9 @@ namespace ElbeLia.Shapes.Controls.Tables.Model
         #region == and != operators
         public static bool operator ==(TableBorderStyle x, TableBorderStyle y)
         {
-            // The operator returns false when x is null, even if y is also null, so (a == b) with
-            // both null is false.
-            return x?.Equals(y) ?? false;
+            // The operator returns false when only x is null, and true when x and y are both
+            // null.
+            return x?.Equals(y) ?? ((object)y == null);
         }
         public static bool operator !=(TableBorderStyle x, TableBorderStyle y)
         {
