@@ -70,7 +70,7 @@ namespace ElbeLia.Shapes.Controls.Tables
 
 			var heights = new List<float>();
 
-			foreach (HtmlNode cell in tableRows)
+			foreach (HtmlNode cell in tableRows ?? Enumerable.Empty<HtmlNode>())
 			{
 				float width = 0;
 				if (cell.Attributes[TagHeight] != null)
@@ -98,7 +98,7 @@ namespace ElbeLia.Shapes.Controls.Tables
 
 			var widths = new List<float>();
 
-			foreach (HtmlNode cell in GetCellNodes(firstRow))
+			foreach (HtmlNode cell in firstRow == null ? Enumerable.Empty<HtmlNode>() : GetCellNodes(firstRow))
 			{
 				int columnSpan = GetCellColumnSpan(cell);
 				// A spanned cell's width is shared evenly, e.g. width 300 with colspan 3 gives
