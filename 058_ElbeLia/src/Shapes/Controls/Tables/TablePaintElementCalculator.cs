@@ -38,10 +38,10 @@ internal sealed class TablePaintElementCalculator : ITablePaintElementCalculator
     {
         get
         {
-            // The read-only wrapper is a live view over the list, so a later recalculation changes
-            // what callers already hold.
+            // Callers get a copy taken under the lock, so a later recalculation does not change
+            // what they already hold.
             lock (SyncObject)
-                return tableCellTextElements.AsReadOnly();
+                return tableCellTextElements.ToList().AsReadOnly();
         }
     }
 
@@ -50,7 +50,7 @@ internal sealed class TablePaintElementCalculator : ITablePaintElementCalculator
         get
         {
             lock (SyncObject)
-                return tableLines.AsReadOnly();
+                return tableLines.ToList().AsReadOnly();
         }
     }
 
@@ -59,7 +59,7 @@ internal sealed class TablePaintElementCalculator : ITablePaintElementCalculator
         get
         {
             lock (SyncObject)
-                return tableRectangles.AsReadOnly();
+                return tableRectangles.ToList().AsReadOnly();
         }
     }
 
