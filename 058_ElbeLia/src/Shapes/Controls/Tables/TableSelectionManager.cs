@@ -104,11 +104,11 @@ internal sealed class TableSelectionManager: ITableSelectionManager
 	}
 
 	/// <summary>
-	/// Only the origin and end are copied; the table provider is not, so the copy cannot use Table
-	/// until one is supplied.
+	/// The origin, end and table provider are copied, so the copy can use Table at once.
 	/// </summary>
 	public TableSelectionManager(TableSelectionManager other, CopyOptions copyOptions)
 	{
+		tableObjectsProvider = other.tableObjectsProvider;
 		tableSelectionOrigin = other.tableSelectionOrigin;
 		tableSelectionEnd = other.tableSelectionEnd;
 	}
