@@ -460,6 +460,8 @@ public sealed class TableShape :
         TableNotificationPump = null;
         TableCellShapeManager?.Dispose();
         TableCellShapeManager = null;
+        TableInplaceEditorManager?.Dispose();
+        TableInplaceEditorManager = null;
         projectSizeChangedSubscription?.Dispose();
     }
     
