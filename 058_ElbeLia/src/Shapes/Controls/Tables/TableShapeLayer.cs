@@ -200,9 +200,9 @@ namespace ElbeLia.Shapes.Controls.Tables
         /// <returns>Boolean.</returns>
         public override bool ProcessCmdKey(Keys keyData)
         {
-            // The test is true when either Tab or Control is present, not only both. So Ctrl alone
-            // or Tab alone is taken over here and never reaches keyboard selection.
-            if ((keyData & controlTab) > 0)
+            // The test is true only when both Tab and Control are present, so Ctrl alone or Tab
+            // alone goes on to keyboard selection.
+            if ((keyData & Keys.KeyCode) == Keys.Tab && (keyData & controlTab) == controlTab)
             {
                 if (TableShape.IsEditing)
                 {
@@ -508,7 +508,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                     // This cancels the translation but keeps the scale, so the table is drawn from
                     // the graphics origin in the current scale. The original transform is restored
                     // in the finally block.
-                    e.Graphics.TranslateTransform(-t.OffsetX, -t.OffsetY);
+                    e.Graphics.TranslateTransform(-t.OffsetX, -t.OffsetY, MatrixOrder.Append);
                 }
                 
                 using var brush = new SolidBrush(Color.Empty);
@@ -695,7 +695,7 @@ namespace ElbeLia.Shapes.Controls.Tables
                                 if (!transformedClippingBounds.IntersectsWith(transformedBounds)) continue;
                                 // A cell that is only partly visible is clipped to the visible
                                 // area. Fully hidden cells are skipped.
-                                if (!transformedClippingBounds.Contains(transformedBounds)) transformedBounds = transformedClippingBounds;
+                                if (!transformedClippingBounds.Contains(transformedBounds)) transformedBounds = RectangleF.Intersect(transformedClippingBounds, transformedBounds);
 
                                 using var ed = new TextEditor(new TableCellTextBaseFormat(TableShape, tableCell, e.Alpha));
                                 // The cell under edit is drawn by the live editor, so it is not
