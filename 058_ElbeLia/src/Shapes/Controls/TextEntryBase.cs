@@ -456,9 +456,8 @@ public abstract class TextEntryBase : TextBox, ITextEntryBase
 		public override void ReadXElement(XElement xelement, IXContext context)
 		{
 			base.ReadXElement(xelement, context);
-			// The explicit Guid cast throws if the attribute is missing, so XML written without
-			// createVarG cannot be read.
-			createdvarguid = (Guid)xelement.Attribute("createVarG");
+			// XML written without createVarG is read with an empty created-variable guid.
+			createdvarguid = (Guid?)xelement.Attribute("createVarG") ?? Guid.Empty;
 
 		}
 
