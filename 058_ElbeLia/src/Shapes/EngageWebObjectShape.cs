@@ -191,7 +191,10 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
 
     private Image ImageFromFile(string newFile)
     {
-        return Image.FromFile(newFile);
+        using (Image image = Image.FromFile(newFile))
+        {
+            return new Bitmap(image);
+        }
     }
 
     public void UpdateOutput(string path)
@@ -280,6 +283,7 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
         if (engageassetguid == replacementAssetInfo.OldAsset.Guid)
         {
             engageassetguid = replacementAssetInfo.NewAsset.Guid;
+            engageasset = null;
         }
     }
 
@@ -644,9 +648,11 @@ public sealed class EngageWebObjectShape : WebObjectShape, IEngageWebObjectShape
 
     public override string GetUrlForPreview(out string folderToDelete)
     {
-        // FlashHtmlFile is appended first, so for newer versions the preview opens
-        // interaction.html directly.
-        string baseUrl = Path.Combine(base.GetUrlForPreview(out folderToDelete), FlashHtmlFile);
+        // FlashHtmlFile is appended only for newer versions, so their preview opens
+        // interaction.html directly; older versions pass the folder on to the comm page.
+        string baseUrl = EngageVersionMajor > 2
+            ? Path.Combine(base.GetUrlForPreview(out folderToDelete), FlashHtmlFile)
+            : base.GetUrlForPreview(out folderToDelete);
 
         string path = GetCommUrl(baseUrl);
 
