@@ -124,7 +124,7 @@ namespace ElbeLia.Shapes
                 // Multi-language projects use the per-language path so the default matches the
                 // displayed language.
                 if (Project.IsMultiLanguageProject)
-                    return GetTextForLanguage(language);
+                    return GetTextForLanguage(language, drawingTheme);
                 
                 HorizontalAlignment align;
                 switch (HorizontalAlign)
