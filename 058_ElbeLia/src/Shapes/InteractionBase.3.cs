@@ -60,8 +60,11 @@ public abstract partial class InteractionBase : DragDropPanel,
 
         foreach (var shape in buttons)
         {
-            // buttonHide and buttonJump are not reset between shapes, so a match on one button
-            // carries into the next iteration.
+            // buttonHide and buttonJump are reset for each shape, so a match on one button
+            // does not carry into the next iteration.
+            buttonHide = null;
+            buttonJump = null;
+
             foreach (var triggerBase in shape.Triggers)
             {
                 if (triggerBase.Data.Action is Action.jumpToSlide or Action.jumpToScene or Action.exitProject)
@@ -243,7 +246,7 @@ public abstract partial class InteractionBase : DragDropPanel,
                             }
                         }
 
-                        if (feedback.GetShape(PlaceholderType.Content) is ITextBoxBase body)
+                        if (feedback.GetShape(PlaceholderType.Body) is ITextBoxBase body)
                         {
                             var feedba = GetFeedbackText(FeedbackSlideType.Correct);
 
