@@ -288,6 +288,7 @@ public abstract partial class InteractionBase : DragDropPanel, IInteractionBaseS
             {
                 AddHistory(CaptureResources.Resources.ShortcutKeys);
                 shortcutkeys = value;
+                MakeDirty();
                 NotifyChange();
             }
         }
