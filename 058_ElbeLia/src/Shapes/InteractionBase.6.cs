@@ -1046,7 +1046,7 @@ namespace ElbeLia.Shapes
         /// </summary>
         private void Remove(IShape shape)
         {
-            foreach (var shp in Children.AsReadOnly())
+            foreach (var shp in shape.Children.AsReadOnly())
             {
                 Remove(shp);
             }
