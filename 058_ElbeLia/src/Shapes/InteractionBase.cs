@@ -87,6 +87,7 @@ namespace ElbeLia.Shapes
             this.ArchivedFeedbackSubSlides = ObjectCloner.CloneMember<SubSlides>(other.ArchivedFeedbackSubSlides, copyOptions);
             this.showinteractioncorrectfeedback = other.showinteractioncorrectfeedback;
             this.showinteractionincorrectfeedback = other.showinteractionincorrectfeedback;
+            this.showinteractionthankyoufeedback = other.showinteractionthankyoufeedback;
             this.showinteractiontryagainfeedback = other.showinteractiontryagainfeedback;
             this.defaultfeedback = other.defaultfeedback;
             this.shuffle = other.shuffle;
