@@ -211,7 +211,9 @@ public class InteractionBaseLayer : DragDropPanelLayer {
 
 	public override RectangleF AreaRectangle(RectangleF r, float angle) {
 		// Adds the button area to the repaint bounds so the button is redrawn.
-		return RectangleF.Union(base.AreaRectangle(r, angle), AddButtonLocation);
+		RectangleF area = base.AreaRectangle(r, angle);
+		RectangleF button = AddButtonLocation;
+		return button.IsEmpty ? area : RectangleF.Union(area, button);
 	}
 
 	protected override bool HasFocusRectangle => false;
