@@ -165,8 +165,11 @@ namespace ElbeLia.Shapes.Interactions
                 else if (propertyInfo.PropertyType == typeof(string))
                 {
                     var xpr = (string)propertyInfo.GetValue(item, null);
-                    xpr = newRelativePath + xpr;
-                    propertyInfo.SetValue(item, xpr, null);
+                    if (!string.IsNullOrEmpty(xpr))
+                    {
+                        xpr = newRelativePath + xpr;
+                        propertyInfo.SetValue(item, xpr, null);
+                    }
                 }
             }
 
