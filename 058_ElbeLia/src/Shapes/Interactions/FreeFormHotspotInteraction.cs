@@ -436,9 +436,8 @@ namespace ElbeLia.Shapes.Interactions
         {
             base.ReadXElement(xelement, context);
 
-            // The explicit cast requires the showHand attribute; a missing attribute fails the
-            // read.
-            showhandcursor = (bool)xelement.Attribute("showHand");
+            // A missing showHand attribute keeps the current value.
+            showhandcursor = (bool?)xelement.Attribute("showHand") ?? showhandcursor;
             
             // Choices live in the slide shapes, so any list entries read by the base are dropped.
             choices.Clear();
