@@ -361,11 +361,21 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
    public override void UpdateGuids(GuidChangedEventArgs e)
    {
       base.UpdateGuids(e);
-      // Only the text entry reference is remapped here. The submit and variable ids are not
-      // updated by this method.
+      // The text entry, submit and created-button references are remapped here. The variable id
+      // is not updated by this method.
       if (e.OldGuid == this.textEntryGuid)
       {
          this.textEntryGuid = e.NewGuid;
+      }
+
+      if (e.OldGuid == this.submitguid)
+      {
+         this.submitguid = e.NewGuid;
+      }
+
+      if (e.OldGuid == this.createdsubmitbuttonguid)
+      {
+         this.createdsubmitbuttonguid = e.NewGuid;
       }
    }
 
@@ -561,11 +571,11 @@ public class FreeFormTextEntryInteraction : FreeFormInteractionBase, IFreeFormTe
          }
          else
          {
-            // The state for a per-language answer is taken from the first choice only. This throws
-            // if there are no choices.
-            var shape = (IInteractionFreeFormChoice)this.Choices.First();
+            // The state for a per-language answer is taken from the first choice only. With no
+            // choices the text box font is used.
+            var shape = (IInteractionFreeFormChoice)this.Choices.FirstOrDefault();
             var choicetextentry = textEntryShape as ITextEntryShape;
-            if (choicetextentry != null)
+            if (choicetextentry != null && shape != null)
             {
                var state = shape.GetTextForLanguage(language);
                if (state != null)
