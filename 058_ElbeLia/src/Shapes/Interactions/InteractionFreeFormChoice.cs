@@ -446,11 +446,11 @@ namespace ElbeLia.Shapes.Interactions
 				return true;
 
 
-			// Returns false even when this matches; no key is checked after it, so the result only
-			// reaches the caller.
+			// No key is checked after this one, so its result only reaches the caller.
 			if ((val = Serialization.GetValue(entry, "localizedText")) != null)
 			{
 				this.localizedTextString = (LocalizedString)val;
+				return true;
 			}
 
 			return false;
