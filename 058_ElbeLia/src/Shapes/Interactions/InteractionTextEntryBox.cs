@@ -1,6 +1,7 @@
 using Zaldaren;
 using Zaldaren.Drawing.Imaging;
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Linq;
 using Zaldaren.Design;
@@ -60,9 +61,8 @@ public sealed class InteractionTextEntryBox : ShortAnswerBase
     {
         // Deleting the text entry box also deletes every interaction shape on the slide, before
         // this box itself.
-        foreach (var shape in Slide.Shapes)
-            if (shape is IInteractionBaseShape interactionBaseShape)
-                (interactionBaseShape as ITimeCollectionItem).Delete();
+        foreach (var interactionBaseShape in Slide.Shapes.OfType<IInteractionBaseShape>().ToList())
+            (interactionBaseShape as ITimeCollectionItem).Delete();
         base.Delete();
     }
 }
