@@ -248,6 +248,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
     if (e.Reason != OwnerChangeReason.TryingToAddShape &&
         !UndoManager.IsUndoingOrRedoing)
     {
+      LikertScale.Moved -= ls_Moved;
       LikertScale.Moved += ls_Moved;
     }
   }
@@ -476,7 +477,7 @@ public sealed class LikertInteraction : InteractionBase, ILikertInteractionShape
 
     // The explicit Guid conversion throws if "scaleG" is present but not a valid guid. A missing
     // attribute gives Guid.Empty, and the scale is then created again on first access.
-    likertscaleguid = (Guid)xelement.Attribute("scaleG");
+    likertscaleguid = (Guid?)xelement.Attribute("scaleG") ?? Guid.Empty;
   }
 
   public override void GetObjectData(SerializationInfo info, StreamingContext context)
