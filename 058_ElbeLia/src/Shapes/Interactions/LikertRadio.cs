@@ -399,7 +399,7 @@ internal sealed class LikertRadio : IPlayerShape
             textData.VAlign = eVAlign.center;
 
             // Need to set the language refs
-            textData.VarTextRef = LanguageReferenceHelper.CreateLanguageHtml5TextReference(playerService, slide.Slide, language => radioShape.GetTextForPublish(playerService, getTooltipForLanguageFunc.Invoke(language), id, textrect.Width, radioShape.DocumentScaleFactor, textBaseFormat, textrect).AsLanguageStringValue);
+            textData.VarTextRef = LanguageReferenceHelper.CreateLanguageHtml5TextReference(playerService, slide.Slide, language => radioShape.GetTextForPublish(playerService, Answer.GetRTF(getTooltipForLanguageFunc.Invoke(language), font, textBaseFormat.DefaultForeColor.Color, false, false), id, textrect.Width, radioShape.DocumentScaleFactor, textBaseFormat, textrect).AsLanguageStringValue);
         }
 
         //Build up the path to the tool tip.
