@@ -66,7 +66,7 @@ namespace ElbeLia.Shapes.Interactions
         {
             if (parent == null)
                 throw new ArgumentNullException("parent");
-            base.Initialize(parent.Slide);
+            Initialize(parent.Slide);
             var likert = parent as ILikertInteractionShape;
             if (likert != null)
             {
@@ -479,9 +479,8 @@ namespace ElbeLia.Shapes.Interactions
         {
             base.ReadXElement(xelement, context);
            
-            // The margin is read back as a whole number, so any fraction written by CreateXElement
-            // is lost.
-            this.radiorightmargin = (int) xelement.Attribute("radioRMargin");
+            // The margin is read back as written by CreateXElement, including any fraction.
+            this.radiorightmargin = (float) xelement.Attribute("radioRMargin");
             this.buttonappearance = xelement.HasElement("btnBg") ? AppearanceCreator.Create(xelement.Element("btnBg"), context) : null;
             this._style = xelement.Attribute<RadioButtonStyle>("style");
             // Loaded ids replace any ids made during construction.
