@@ -38,11 +38,12 @@ namespace ElbeLia.Shapes.Interactions
                 var theme = e.DrawingTheme;
                 RadioButtonStyle style = statement.Style;
                 var rects = statement.GetRadioRects();
-                foreach(var rect in rects)
+                foreach(var radioRect in rects)
                 {
+                    var rect = radioRect;
                     // Radio rects are relative to the shape, so they are shifted to the paint
-                    // bounds. Offset acts on the loop copy; the rect passed below is the one
-                    // shifted.
+                    // bounds. Offset acts on a local copy of the loop item; the rect passed
+                    // below is the one shifted.
                     rect.Offset(e.Bounds.Location);
                     // Buttons draw as checked by default. In preview they draw unchecked.
                     DrawItemState state = DrawItemState.Checked;
