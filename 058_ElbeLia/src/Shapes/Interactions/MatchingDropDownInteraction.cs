@@ -297,7 +297,7 @@ namespace ElbeLia.Shapes.Interactions
                 // show the index of the choice on the droplist
                 var showact = new bwActShow(PlayerUtils.BuildPath(UniqueKey, SequenceDropDownInteraction.GetReviewShapeID(shape)), eValueType.str);
 
-                var choiceid = ChoiceIdFromShape(shape);
+                var choiceid = ChoiceIdFromShape(l);
                 var guid = shape.UniqueKey;
 
                 var selindex = new bwActIfThen(
@@ -354,7 +354,7 @@ namespace ElbeLia.Shapes.Interactions
                 // TextData is saved and restored because replacing Data would otherwise drop this
                 // drop-down's own text.
                 var tdata = item.Data.TextData;
-                item.Data = data;
+                item.Data = new bwObjectData() { ItemList = data.ItemList };
                 item.Data.TextData = tdata;
                 item.ReviewIndex = i++;
             }
