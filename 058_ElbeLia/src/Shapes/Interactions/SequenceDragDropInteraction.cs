@@ -417,7 +417,7 @@ public class SequenceDragDropInteraction : SequenceInteractionBase, ISequenceDra
                 {
                     Asset = new bwAsset(bwAssetType.Image, null)
                     {
-                        Url = service.ContentFolderName + "/" + pictureUrl, Width = (Int32)Width, Height = (Int32)Height
+                        Url = service.ContentFolderName + "/" + pictureUrl, Width = (Int32)item.Width, Height = (Int32)item.Height
                     }
                 };
 
