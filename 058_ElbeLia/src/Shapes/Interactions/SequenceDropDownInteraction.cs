@@ -168,7 +168,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
       // restored because setting Location can change them.
       if (!choice.UserDefinedLocation)
       {
-        choice.Location = new RectangleF(Left, top + verticalgap, width, height);
+        choice.Location = new RectangleF(Left, top, width, height);
       }
 
       choice.UserDefinedLocation = userdefinedlocation;
@@ -334,7 +334,7 @@ public class SequenceDropDownInteraction : SequenceInteractionBase, ISequenceDro
 
       // Swaps in the shared list but keeps each dropdown's own text data; ReviewIndex follows
       // ChoiceShapes order.
-      drop.Data = reviewdropdowndata;
+      drop.Data = new bwObjectData { ItemList = reviewdropdowndata.ItemList };
       drop.Data.TextData = reviewdata;
       drop.ReviewIndex = index++;
 
