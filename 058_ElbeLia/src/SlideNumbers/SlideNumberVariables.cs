@@ -465,9 +465,13 @@ public static class SlideNumberVariables
             return true;
         }
         // The provider can be null when the current project is not a Story or has no numbering
-        // provider, and it is passed on anyway. The rule functions read its properties directly.
+        // provider, and then there is no slide position to check the rule against.
         ISlideNumberingData? provider = (ProjectProvider.CurrentScene.Project as Story)?.SlideNumberProvider?.Get(ProjectProvider.CurrentSlide);
-        return ValidateableVariables[guid](provider!);
+        if (provider == null)
+        {
+            return false;
+        }
+        return ValidateableVariables[guid](provider);
     }
 
     /// <summary>
