@@ -718,7 +718,7 @@ namespace ElbeLia.Slides
                         // The file name joins the slide key and the region key, so each region
                         // gets its own image. The extension is then replaced by the image asset
                         // extension before saving.
-                        staticUrl = UniqueKey + "_" + zoom.UniqueKey + ".swf";
+                        staticUrl = System.IO.Path.ChangeExtension(UniqueKey + "_" + zoom.UniqueKey + ".swf", AssetType.Png.GetDescriptionAttribute());
                         using (Bitmap staticImage = GetZoomedBitmap(service, zoom.Bounds))
                         {
                             string staticPath = System.IO.Path.Combine(service.ContentFolder, staticUrl);
@@ -912,6 +912,7 @@ namespace ElbeLia.Slides
             zoomPan = (ZoomPanTime)info.TryGetValue("zoomPan", typeof(ZoomPanTime));
             zoomPanBounds = (ZoomPanBounds)info.TryGetValue("zoomPanBounds", typeof(ZoomPanBounds));
             staticzoompanboundstransitionduration = info.TryGetInt32("staticzoompanboundstransitionduration", staticzoompanboundstransitionduration);
+            usenextslidezoompantransition = info.TryGetValue("usenextslidezoompantransition", typeof(bool)) as bool? ?? usenextslidezoompantransition;
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -927,6 +928,11 @@ namespace ElbeLia.Slides
         {
             if (base.SetObjectData(entry, c, context))
             {
+                return true;
+            }
+            if (Serialization.GetValue(entry, "zoomPan") is object val0)
+            {
+                zoomPan = (ZoomPanTime)val0;
                 return true;
             }
             if (Serialization.GetValue(entry, "zoomPanBounds") is object val1)
