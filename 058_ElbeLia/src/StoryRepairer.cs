@@ -111,24 +111,33 @@ public sealed class StoryRepairer : IAssetUsageCalculator
                     {
                         if (kvp.Key is IMutableAsset mutableAsset)
                         {
-                            // Recover the asset from the file system
-                            if (mutableAsset is ICharacterAsset character)
+                            try
                             {
-                                // Characters are a special case as they are sourced from the character library and likely are already in the user's CL cache
-                                if (character.Configuration is not null &&
-                                    CharacterLibrary.IsDownloaded(character.Configuration.CharacterId))
+                                // Recover the asset from the file system
+                                if (mutableAsset is ICharacterAsset character)
                                 {
-                                    using (var stream = character.Configuration.Render())
+                                    // Characters are a special case as they are sourced from the character library and likely are already in the user's CL cache
+                                    if (character.Configuration is not null &&
+                                        CharacterLibrary.IsDownloaded(character.Configuration.CharacterId))
                                     {
-                                        mutableAsset.SetBuffer(stream);
+                                        using (var stream = character.Configuration.Render())
+                                        {
+                                            mutableAsset.SetBuffer(stream);
+                                        }
+                                        // Recovered
+                                        continue;
                                     }
                                 }
+                                else if (RecoverAssetFromFile(mutableAsset.OriginalFilename, mutableAsset) ||
+                                         RecoverAssetFromFile(mutableAsset.Source, mutableAsset))
+                                {
+                                    // Recovered
+                                    continue;
+                                }
                             }
-                            else if (RecoverAssetFromFile(mutableAsset.OriginalFilename, mutableAsset) ||
-                                     RecoverAssetFromFile(mutableAsset.Source, mutableAsset))
+                            catch (Exception)
                             {
-                                // Recovered
-                                continue;
+                                // Recovery failed, report the asset as damaged below
                             }
                             var consumers = ConsumersForAsset(mutableAsset);
                             if (consumers.Count > 0)
@@ -261,6 +270,10 @@ public sealed class StoryRepairer : IAssetUsageCalculator
         using var httpClient = new HttpClient();
 
         using var httpResponseMessage = joinableTaskFactory.Run(() => httpClient.GetAsync(downloadUrl));
+        if (!httpResponseMessage.IsSuccessStatusCode)
+        {
+            return false;
+        }
         using var stream = httpResponseMessage.Content.ReadAsStream();
 
         mutableAsset?.SetBuffer(stream);
