@@ -38,9 +38,11 @@ namespace ElbeLia.UI.Interaction.FormView
             }
             set
             {
+                if (slide != null)
+                    slide.ThumbnailChanged -= new EventHandler(slide_ThumbnailChanged);
                 slide = value;
-                // The setter subscribes without unsubscribing the old slide, and the constructor
-                // has already subscribed, so setting a slide adds another handler.
+                // The old slide is unsubscribed before the new slide is subscribed, so only one
+                // handler is attached at a time.
                 slide.ThumbnailChanged += new EventHandler(slide_ThumbnailChanged);
             }
         }
@@ -152,8 +154,11 @@ namespace ElbeLia.UI.Interaction.FormView
                 if (displayimage == null || thumbnaildirty)
                 {
                     image = this.DisplayImage;
-                    GetThumbnail();
-                    thumbnaildirty = false;
+                    if (_result == null)
+                    {
+                        thumbnaildirty = false;
+                        GetThumbnail();
+                    }
                 }
                 else
                 {
@@ -393,9 +398,9 @@ namespace ElbeLia.UI.Interaction.FormView
                             // Whether the try-again subslide is missing is captured before the
                             // attempts change, because setting attempts may create that subslide.
                             bool newtryagain = (inter.TryAgainFeedbackSubslide == null);
-                            inter.Attempts = attempts;
                             using (inter.UndoManager.BeginUndoGrouping(CaptureResources.Resources.ChangeAttempts, null))
                             {
+                                inter.Attempts = attempts;
                                 // Going from one attempt to several turns try-again feedback on;
                                 // going down to one turns it off. Other changes leave it alone.
                                 if (oldAttempts == InteractionAttempts.One)
@@ -439,6 +444,8 @@ namespace ElbeLia.UI.Interaction.FormView
 
         protected override void DisposeManagedResources()
         {
+            if (this.slide != null)
+                this.slide.ThumbnailChanged -= new EventHandler(slide_ThumbnailChanged);
             if (this.displayimage != null)
                 this.displayimage.Dispose();
         }
