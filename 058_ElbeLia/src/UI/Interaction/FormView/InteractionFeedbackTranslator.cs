@@ -108,9 +108,9 @@ public sealed class InteractionFeedbackTranslator : IGridListGroup
     {
         get
         {
-            // A survey score type counts as one attempt, so surveys follow the limited-attempts
-            // branches below; the cast relies on 1 not being Unlimited.
-            InteractionAttempts scoretype = interactiontranslator.ScoreType == InteractionScoreType.Survey ? (InteractionAttempts)1 : interactiontranslator.Attempts;
+            // A survey score type counts as unlimited attempts, so surveys skip the limited-attempts
+            // branches below and reach the guarded path that returns their single item.
+            InteractionAttempts scoretype = interactiontranslator.ScoreType == InteractionScoreType.Survey ? InteractionAttempts.Unlimited : interactiontranslator.Attempts;
             if (this.defaultfeedbackmode)
             {
                 if (scoretype != InteractionAttempts.Unlimited)
