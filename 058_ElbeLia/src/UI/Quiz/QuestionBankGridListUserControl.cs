@@ -47,6 +47,7 @@ public sealed class QuestionBankGridListUserControl : UserControl, IClipboard
                     // was there before.
                     var hadFocus = gridList.ContainsFocus;
                     gridList.UpdateGrid();
+                    SyncGridSelectionFromCurrentSlide();
                     if (hadFocus && ParentForm != null)
                     {
                         ParentForm.ActiveControl = gridList;
