@@ -94,8 +94,10 @@ namespace ElbeLia.UI.Quiz
                 // QuestionBank is passed along with the bank list; this runs after the form has
                 // set QuestionBank, since the user can only change the combo once the dialog is
                 // shown.
+                var previous = qbt;
                 qbt = new GridListStoryTranslator(StoryFile.CurrentProject.QuizManager.QuestionBanks, QuestionBank);
                 gridList.Project = qbt;
+                if (previous != null) previous.Dispose();
             }
         }
 
@@ -184,19 +186,18 @@ namespace ElbeLia.UI.Quiz
                 else
                 {
                     // Move adds the original slide objects to the bank rather than copies.
-                    foreach (var s in slides)
-                    {
-                        QuestionBank.Slides.Add(s);
-                    }
-
                     using (new BatchOperation("MoveTo", ProjectProvider.Current, true, "ImportSlides"))
                     {
-
+                        foreach (var s in slides)
+                        {
+                            QuestionBank.Slides.Add(s);
+                        }
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(this, ex.Message);
             }
         }
 
@@ -209,7 +210,8 @@ namespace ElbeLia.UI.Quiz
                 components.Dispose();
             }
             // Disposes the story translator built in the constructor.
-            if (disposing) st.Dispose();
+            if (disposing && st != null) st.Dispose();
+            if (disposing && qbt != null) qbt.Dispose();
             base.Dispose(disposing);
         }
 
