@@ -51,7 +51,6 @@ public sealed class QuestionBankSlideQuestionTranslator : GridListSlideTranslato
             {
                 Value = IncludeQuestionMode
             };
-            l.Add(val);
 
             // Offers every IncludeQuestionMode member as a grid choice, in enum declaration order.
             val.ComboValues = System.Enum.GetValues<IncludeQuestionMode>().Cast<object>().ToArray();
