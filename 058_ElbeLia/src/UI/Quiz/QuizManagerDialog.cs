@@ -240,7 +240,7 @@ namespace ElbeLia.UI.Quiz
             }
             this.gridListQuizzes.UpdateGrid();
             this.gridListUnassigned.UpdateGrid();
-            this.gridListQuizzes.SelectedItem = tempItem;
+            this.gridListUnassigned.SelectedItem = tempItem;
             UpdateEnabledUI();
         }
 
