@@ -101,6 +101,12 @@ namespace ElbeLia.UI.Quiz
                     }
                 }
 
+                foreach (Interaction.FormView.GridListSlideTranslator tran in items)
+                {
+                    if (!sorted.Contains(tran))
+                        tran.Dispose();
+                }
+
                 items = sorted;
 
                 return items.ToArray();
