@@ -151,6 +151,7 @@ internal sealed class VariableProviderService : Zaldaren.Design.Triggers.IVariab
             // they always get a placeholder. The percent variables use the percent forms and the
             // rest use the count forms.
             case "MenuSection.SlidesViewed":
+                return (GetInvalidContextPlaceholder(UnknownCountPlaceholder, InvalidContextCountPlaceholder), Validate(menuVariable: true));
             case "MenuSection.Progress":
                 return (GetInvalidContextPlaceholder(UnknownPercentPlaceholder, InvalidContextPercentPlaceholder), Validate(menuVariable: true));
 
