@@ -28,6 +28,6 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
         }
 
-        public override int GetHashCode() => Name?.GetHashCode() ?? 0;
+        public override int GetHashCode() => Name is null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(Name);
     }
 }
