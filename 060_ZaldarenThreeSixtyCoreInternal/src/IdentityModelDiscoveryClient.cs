@@ -37,6 +37,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal
 
             try
             {
+                if (Volatile.Read(ref this.disposed) != 0)
+                {
+                    return;
+                }
+
                 this.discoveryClient?.Dispose();
                 this.discoveryClient = this.CreateClient();
             }
@@ -86,7 +91,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
             finally
             {
-                this.discoveryClientSync.Dispose();
+                this.discoveryClientSync.Release();
             }
         }
 
