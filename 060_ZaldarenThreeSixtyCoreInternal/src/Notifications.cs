@@ -169,6 +169,11 @@ internal sealed class NotificationManifestSynchronizer : ManifestSynchronizer<IN
     protected override async Task UpdateManifestAsync()
     {
         IJsonResponse<String> response = await this.manifestClient.GetAsync().ConfigureAwait(false);
+        if (String.IsNullOrEmpty(response.RawJson))
+        {
+            return;
+        }
+
         NotificationManifest manifest = this.serializer.Deserialize<NotificationManifest>(response.RawJson);
 
         if (this.manifestPersistence.Exists)
