@@ -41,6 +41,7 @@ internal sealed class Oidc : IOidc, Api.IOidc
     public void Dispose()
     {
         this.tokensRefreshedSubject.Dispose();
+        this.refreshErrorSubject.Dispose();
         this.configurationChangedSubject.Dispose();
     }
 
