@@ -237,11 +237,9 @@ namespace ElbeLia.Forms.FormView.GridListTranslators
                             // Checked before the attempts change, because changing attempts may
                             // create the try-again feedback subslide.
                             bool firstCreation = ibs.TryAgainFeedbackSubslide == null;
-                            // Set outside the undo group below, so only the feedback changes are
-                            // grouped under this undo step.
-                            ibs.Attempts = ia;
                             using (ibs.UndoManager.BeginUndoGrouping(ElbeLia.Properties.Resources.ChangeAttempts))
                             {
+                                ibs.Attempts = ia;
                                 // Leaving one attempt turns try-again feedback on. Switching to
                                 // one attempt turns it off. Moves between other attempt counts
                                 // leave the feedback as it is.
