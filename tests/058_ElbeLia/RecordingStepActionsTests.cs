@@ -61,6 +61,20 @@ namespace Zaldaren.Tests.Authoring
             Assert.Equal("ok", Assert.IsType<KeyboardTypingAction>(actions[1]).EndText);
         }
 
+        // A Backspace right after Enter takes back the whole line break the Enter typed.
+        [Fact]
+        public void BackspaceAfterEnterRemovesTheWholeLineBreak()
+        {
+            var replay = new KeyReplay();
+            foreach (var key in new[] { Keys.A, Keys.Enter, Keys.Back, Keys.B })
+            {
+                replay.KeyDown(new KeyStroke(key, false, false, false));
+            }
+
+            Assert.Equal("ab", replay.ToFullString());
+            Assert.Equal("ab", replay.ToString());
+        }
+
         private static IReadOnlyList<IAction> Parse(EventsRecorder events)
         {
             using (var context = new EmptyStreamingContext())
