@@ -388,7 +388,7 @@ namespace ElbeLia.Shapes.Controls.Dials
         /// </summary>
         public bool IsNameUnique(string newName, ref ISlideBase slideWithDial)
         {
-            if (newName == Name) return true;
+            if (string.Compare(newName, Name, StringComparison.CurrentCultureIgnoreCase) == 0) return true;
             foreach (IScene scene in Project.GetAllScenes())
             {
                 foreach (ISlide slide in scene.Slides)
