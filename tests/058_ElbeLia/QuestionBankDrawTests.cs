@@ -52,6 +52,28 @@ namespace Zaldaren.Tests.Authoring
             });
         }
 
+        // The slide panel's info text for a draw kept in step with its bank: both the draw's random
+        // order and its count are the bank's.
+        [Fact]
+        public void ASyncedDrawSlidesInfoShowsItsBanksRandomOrder()
+        {
+            InNewStory(file =>
+            {
+                var bank = Assert.Single(file.Story.QuizManager.QuestionBanks.OfType<ElbeLia.Quiz.IQuestionBankScene>());
+                bank.Slides.New();
+                var draw = new ElbeLia.Quiz.QuestionBankSlide(ProjectProvider.CurrentScene.Slides);
+                ProjectProvider.CurrentScene.Slides.Add(draw);
+                draw.QuestionBankID = bank.Guid;
+                draw.Randomize = true;
+                draw.IncludeCount = 1;
+                bank.Randomize = false;
+                bank.IncludeCount = 2;
+                draw.PublishSynchedWithQuestionBank = true;
+
+                Assert.Equal("Draw questions randomly: False\r\n\r\nInclude: \"2\" questions.\r\n", draw.GetQuestionBankInfo());
+            });
+        }
+
         // A new story with its scene current, as the program sets up the editor.
         private void InNewStory(Action<StoryFile> test)
         {
