@@ -33,9 +33,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
         }
 
         /// <summary>
-        /// The hash uses the case-sensitive string hash, so two metas equal under OrdinalIgnoreCase
-        /// but differing in case can hash differently and miss each other in hashed collections.
+        /// The hash ignores case, matching Equals, so two metas whose ids differ only in case hash
+        /// the same in hashed collections.
         /// </summary>
-        public override int GetHashCode() => Id.GetHashCode();
+        public override int GetHashCode() => StringComparer.OrdinalIgnoreCase.GetHashCode(Id);
     }
 }
