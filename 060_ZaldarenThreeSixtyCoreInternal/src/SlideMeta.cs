@@ -85,7 +85,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                 int hashCode = (PackageReference != null ? PackageReference.GetHashCode() : 0);
                 // The 397 multiplier mixes the package hash with the Id hash so that both fields
                 // affect the result.
-                hashCode = (hashCode * 397) ^ (Id?.GetHashCode() ?? 0);
+                hashCode = (hashCode * 397) ^ (Id != null ? StringComparer.OrdinalIgnoreCase.GetHashCode(Id) : 0);
                 return hashCode;
             }
         }
