@@ -104,6 +104,27 @@ namespace Zaldaren.Tests.Text
         }
 
         [Fact]
+        public void UnderlineAndStrikeoutSurviveTheHtmlRoundTrip()
+        {
+            var document = NewDocument("ab", out _);
+            document.Apply(new Range(0, 1), new SpanStyle { FontIsUnderline = true, FontIsStrikeout = false });
+            document.Apply(new Range(1, 2), new SpanStyle { FontIsUnderline = true, FontIsStrikeout = true });
+
+            var html = new LineFeedFilteringHtmlGenerator(new DocumentTextHtmlGenerator(null))
+                .GenerateHtmlDocument(document).DocumentNode.OuterHtml;
+
+            var htmlDocument = new HtmlAgilityPack.HtmlDocument();
+            htmlDocument.LoadHtml(html);
+            var blocks = NewlineAdjustingBlockGenerator.BuildWithNewlineBlockTermination(new BlockGenerator())
+                .CreateBlocks(htmlDocument.DocumentNode, BlockStyles.DefaultBase);
+            var loaded = new Zaldaren.Text.Xml.Document(new Content { blocks = blocks.Select(b => new Block(b)).ToArray() });
+
+            Assert.True(loaded.Content.SpanStyleAt(0).FontIsUnderline);
+            Assert.True(loaded.Content.SpanStyleAt(1).FontIsUnderline);
+            Assert.True(loaded.Content.SpanStyleAt(1).FontIsStrikeout);
+        }
+
+        [Fact]
         public void StyledParagraphBecomesPlayerHtmlAndFormattedJson()
         {
             var document = NewDocument("Hi there", out _);
