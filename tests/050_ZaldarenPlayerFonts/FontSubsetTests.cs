@@ -69,5 +69,37 @@ namespace Zaldaren.Tests.PlayerFonts
             Assert.Equal(BigEndianUShort(subset, 4), BigEndianUShort(woff, 12));
             Assert.Equal(woff.Length, (woff[8] << 24) | (woff[9] << 16) | (woff[10] << 8) | woff[11]);
         }
+
+        [Fact]
+        public void RewrittenSubsetHasASortedDirectoryAndAValidWholeFontChecksum()
+        {
+            var original = File.ReadAllBytes(DejaVuSans);
+            var map = "Hi!".ToDictionary(c => (ushort)c, c => (ushort)GlyphOf(original, c));
+            var glyphs = map.Values.Distinct().OrderBy(g => g).ToList();
+
+            var workingDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            byte[] subset;
+            try
+            {
+                subset = Subset(original, new DirectWriteFontData { FaceIndex = 0 }, glyphs, map, true).ToArray();
+            }
+            finally
+            {
+                Environment.CurrentDirectory = workingDirectory;
+            }
+
+            // Table directory tags ascend, as the header's searchRange fields advertise.
+            var tags = Enumerable.Range(0, BigEndianUShort(subset, 4))
+                .Select(i => System.Text.Encoding.ASCII.GetString(subset, 12 + i * 16, 4)).ToList();
+            Assert.Equal(tags.OrderBy(t => t, StringComparer.Ordinal), tags);
+
+            // checkSumAdjustment makes the big-endian sum of the whole font 0xB1B0AFBA.
+            uint sum = 0;
+            for (var i = 0; i < subset.Length; i += 4)
+                sum = unchecked(sum + (uint)((subset[i] << 24) | (i + 1 < subset.Length ? subset[i + 1] << 16 : 0)
+                    | (i + 2 < subset.Length ? subset[i + 2] << 8 : 0) | (i + 3 < subset.Length ? subset[i + 3] : 0)));
+            Assert.Equal(0xB1B0AFBAu, sum);
+        }
     }
 }
