@@ -722,6 +722,11 @@ namespace ElbeLia.Capture.Actions.Model.ActionTypes
             get
             {
                 int controlArea = ControlLocation.Width * ControlLocation.Height;
+                if (Recording == null)
+                {
+                    return false;
+                }
+
                 var recordingRectangle = Recording.GetRecordingRectangle(this);
                 var recordingArea = recordingRectangle.Width * recordingRectangle.Height;
                 // Large means more than 35% of the recording area. For a 1000x800 recording the
