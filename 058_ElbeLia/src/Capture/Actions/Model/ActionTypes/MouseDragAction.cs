@@ -135,7 +135,7 @@ public class MouseDragAction : ActionBase, IMouseDragAction
         }
         else
         {
-            videoSlide.HasMouseCursorClick = true;
+            videoSlide.HasMouseCursorClick = HasClick;
             // With shapes, the movie starts after them, so the hint plays first.
             if (CreateDragShapes(editor, videoSlide, trainingSettings, recording))
             {
