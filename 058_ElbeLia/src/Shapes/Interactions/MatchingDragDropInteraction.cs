@@ -265,7 +265,7 @@ namespace ElbeLia.Shapes.Interactions
 					interactionobj.AddStatement(statementid, matchingDDChoice.DropArea.PlainText);
 				}
 
-				if (stageObj != null)
+				if (stageObj != null && dropAreaObject != null)
 				{
 					dropareaid = dropAreaObject.Id;
 					// parent drop area with data object
@@ -304,7 +304,7 @@ namespace ElbeLia.Shapes.Interactions
 				interactionobj.AddChoice(choiceid, matchingDDChoice.DragItem.PlainText);
 			}
 
-			if (stageObj != null)
+			if (stageObj != null && dragItemObject != null)
 			{
 				dragitemid = dragItemObject.Id;
 				// inject connect data
