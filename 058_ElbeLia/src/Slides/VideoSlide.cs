@@ -208,7 +208,7 @@ namespace ElbeLia.Slides
                         // The slide is lengthened when the movie runs past it.
                         if (TotalDuration < ActionMovie.EndTime)
                         {
-                            TotalDuration = EndTime;
+                            TotalDuration = ActionMovie.EndTime;
                         }
 
                         ActionMovie.ResetDirtyInformation();
