@@ -182,7 +182,7 @@ namespace ElbeLia.Slides
                 if (triggers.Count > 0)
                 {
                     Triggers.Remove(triggers[0]);
-                    ProjectFile.Current.NotifyTriggerAdded(triggers[0]);
+                    ProjectFile.Current.NotifyTriggerRemoved(triggers[0]);
                 }
                 return;
             }
