@@ -20,6 +20,7 @@ using Zaldaren.Runtime.Serialization;
 
 namespace Zaldaren.Tests.Authoring
 {
+    [Collection(Zaldaren.Tests.Foundation.ProductContainerCollection.Name)]
     public sealed class RecordingStepActionsTests
     {
         private static readonly Rectangle RecordingArea = new Rectangle(0, 0, 800, 600);
@@ -73,6 +74,42 @@ namespace Zaldaren.Tests.Authoring
 
             Assert.Equal("ab", replay.ToFullString());
             Assert.Equal("ab", replay.ToString());
+        }
+
+        // A recording saved before any cursor was read (no "frames" in it) reports no cursor for
+        // a frame: (0,0), as for any frame it has not read yet.
+        [Fact]
+        public void ARecordingSavedWithoutCursorFramesReportsNoCursorPosition()
+        {
+            using (var context = new EmptyStreamingContext())
+            {
+                var recording = new OldRecording(Recording(new Inputs(), endFrame: 1000), context);
+
+                recording.GetCursorPosition(5, out int x, out int y);
+
+                Assert.Equal(0, x);
+                Assert.Equal(0, y);
+            }
+        }
+
+        // A step kept in the binary form (its window handles written as long numbers) is read
+        // back with the same cursor position and handles.
+        [Fact]
+        public void AStepKeptInBinaryFormIsReadBack()
+        {
+            var events = new EventsRecorder();
+            events.Click(new Point(100, 100));
+            var click = Assert.IsType<SingleClickAction>(Parse(events)[0]);
+
+            var streaming = new System.Runtime.Serialization.StreamingContext(System.Runtime.Serialization.StreamingContextStates.All);
+            var info = new System.Runtime.Serialization.SerializationInfo(typeof(SingleClickAction), new System.Runtime.Serialization.FormatterConverter());
+            click.GetObjectData(info, streaming);
+            var copy = (SingleClickAction)Activator.CreateInstance(typeof(SingleClickAction),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { info, streaming }, null);
+
+            Assert.Equal(click.CursorPosition, copy.CursorPosition);
+            Assert.Equal(click.WindowHandle, copy.WindowHandle);
+            Assert.Equal(click.ForegroundWindowHandle, copy.ForegroundWindowHandle);
         }
 
         private static IReadOnlyList<IAction> Parse(EventsRecorder events)
