@@ -1124,7 +1124,7 @@ namespace ElbeLia.Quiz
                 if (lmsResultSlideQuiz.ResultsMode == QuizResultsMode.ResultsSlides)
                 {
                     var allSubmitTriggers = Story.GetAllTriggers()
-                        .Where(trigger => trigger.Data.Action == Action.SubmitQuizSL)
+                        .Where(trigger => trigger.Data.Action == Action.SubmitQuizSL && trigger.Data.CustomActionData != null)
                         .ToLookup(trigger => trigger.Data.CustomActionData.Guid, trigger => trigger);
 
                     foreach (var trigger in lmsResultSlideQuiz.ResultsDataList.SelectMany(rqd => allSubmitTriggers[rqd.ID]))
