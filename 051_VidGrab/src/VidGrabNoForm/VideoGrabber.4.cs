@@ -81,13 +81,11 @@ namespace VidGrabNoForm
       }
       remove
       {
-        // The native callback is cleared on every removal, even when other handlers are still
-        // attached. Any remaining handlers get no notification until a later add registers the
-        // callback again.
-        _SetOnAudioDeviceSelected(m_VideoGrabber, null);
-        // Removing a handler that was never added leaves the list unchanged, but the native
-        // callback above has still been cleared.
+        // Removing a handler that was never added leaves the list unchanged. The native
+        // callback is cleared only once no handler is left.
         OnAudioDeviceSelected_ -= value;
+        if (OnAudioDeviceSelected_ == null)
+          _SetOnAudioDeviceSelected(m_VideoGrabber, null);
       }
     }
 
@@ -105,8 +103,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnAudioPeak(m_VideoGrabber, null);
         OnAudioPeak_ -= value;
+        if (OnAudioPeak_ == null)
+          _SetOnAudioPeak(m_VideoGrabber, null);
       }
     }
 
@@ -124,8 +123,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnAuthenticationNeeded(m_VideoGrabber, null);
         OnAuthenticationNeeded_ -= value;
+        if (OnAuthenticationNeeded_ == null)
+          _SetOnAuthenticationNeeded(m_VideoGrabber, null);
       }
     }
 
@@ -143,8 +143,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnAVIDurationUpdated(m_VideoGrabber, null);
         OnAVIDurationUpdated_ -= value;
+        if (OnAVIDurationUpdated_ == null)
+          _SetOnAVIDurationUpdated(m_VideoGrabber, null);
       }
     }
 
@@ -162,8 +163,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
         OnBacktimedFramesCountReached_ -= value;
+        if (OnBacktimedFramesCountReached_ == null)
+          _SetOnBacktimedFramesCountReached(m_VideoGrabber, null);
       }
     }
 
@@ -181,8 +183,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
         OnBitmapsLoadingProgress_ -= value;
+        if (OnBitmapsLoadingProgress_ == null)
+          _SetOnBitmapsLoadingProgress(m_VideoGrabber, null);
       }
     }
 
@@ -201,8 +204,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnClientConnection(m_VideoGrabber, null);
         OnClientConnection_ -= value;
+        if (OnClientConnection_ == null)
+          _SetOnClientConnection(m_VideoGrabber, null);
       }
     }
 
@@ -220,8 +224,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnColorKeyChange(m_VideoGrabber, null);
         OnColorKeyChange_ -= value;
+        if (OnColorKeyChange_ == null)
+          _SetOnColorKeyChange(m_VideoGrabber, null);
       }
     }
 
@@ -239,8 +244,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnCopyPreallocDataCompleted(m_VideoGrabber, null);
         OnCopyPreallocDataCompleted_ -= value;
+        if (OnCopyPreallocDataCompleted_ == null)
+          _SetOnCopyPreallocDataCompleted(m_VideoGrabber, null);
       }
     }
 
@@ -258,8 +264,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnCopyPreallocDataProgress(m_VideoGrabber, null);
         OnCopyPreallocDataProgress_ -= value;
+        if (OnCopyPreallocDataProgress_ == null)
+          _SetOnCopyPreallocDataProgress(m_VideoGrabber, null);
       }
     }
 
@@ -277,8 +284,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnCopyPreallocDataStarted(m_VideoGrabber, null);
         OnCopyPreallocDataStarted_ -= value;
+        if (OnCopyPreallocDataStarted_ == null)
+          _SetOnCopyPreallocDataStarted(m_VideoGrabber, null);
       }
     }
 
@@ -296,8 +304,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnCreatePreallocFileCompleted(m_VideoGrabber, null);
         OnCreatePreallocFileCompleted_ -= value;
+        if (OnCreatePreallocFileCompleted_ == null)
+          _SetOnCreatePreallocFileCompleted(m_VideoGrabber, null);
       }
     }
 
@@ -315,8 +324,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnCreatePreallocFileProgress(m_VideoGrabber, null);
         OnCreatePreallocFileProgress_ -= value;
+        if (OnCreatePreallocFileProgress_ == null)
+          _SetOnCreatePreallocFileProgress(m_VideoGrabber, null);
       }
     }
 
@@ -334,8 +344,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnCreatePreallocFileStarted(m_VideoGrabber, null);
         OnCreatePreallocFileStarted_ -= value;
+        if (OnCreatePreallocFileStarted_ == null)
+          _SetOnCreatePreallocFileStarted(m_VideoGrabber, null);
       }
     }
 
@@ -353,8 +364,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnDblClick(m_VideoGrabber, null);
         OnDblClick_ -= value;
+        if (OnDblClick_ == null)
+          _SetOnDblClick(m_VideoGrabber, null);
       }
     }
 
@@ -372,8 +384,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null);
         OnDeviceArrivalOrRemoval_ -= value;
+        if (OnDeviceArrivalOrRemoval_ == null)
+          _SetOnDeviceArrivalOrRemoval(m_VideoGrabber, null);
       }
     }
 
@@ -392,8 +405,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnDeviceLost(m_VideoGrabber, null);
         OnDeviceLost_ -= value;
+        if (OnDeviceLost_ == null)
+          _SetOnDeviceLost(m_VideoGrabber, null);
       }
     }
 
@@ -411,8 +425,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null);
         OnDirectNetworkStreamingHostUrl_ -= value;
+        if (OnDirectNetworkStreamingHostUrl_ == null)
+          _SetOnDirectNetworkStreamingHostUrl(m_VideoGrabber, null);
       }
     }
 
@@ -431,8 +446,9 @@ namespace VidGrabNoForm
       }
       remove
       {
-        _SetOnDiskFull(m_VideoGrabber, null);
         OnDiskFull_ -= value;
+        if (OnDiskFull_ == null)
+          _SetOnDiskFull(m_VideoGrabber, null);
       }
     }
   }
