@@ -618,6 +618,13 @@ namespace Dalretro.Audio
             }
         }
 
+		protected override void Dispose(bool disposing)
+		{
+			for (int i = 0; i < hdlArr.Length; i++)
+				if (hdlArr[i].IsAllocated) hdlArr[i].Free();
+			base.Dispose(disposing);
+		}
+
 		public int GetQueueLength()
 		{
 			lock (this)
