@@ -660,7 +660,7 @@ namespace Dalretro.Audio
             dmo.GetOutputSizeInfo(0, out int outInitialBuffSize, out int outMaxBuffSize);
 
             WaveReader wr = new WaveReader(System.IO.File.OpenRead(fileName));
-            wr.ReadFormat();
+            Marshal.FreeHGlobal(wr.ReadFormat());
 
             WaveWriter ww = new WaveWriter(System.IO.File.Create(fileName + ".wav"), AudioCompressionManager.FormatBytes(mtol.pbFormat));
 
@@ -769,7 +769,7 @@ namespace Dalretro.Audio
             dmo.GetOutputSizeInfo(0, out int outInitialBuffSize, out int outMaxBuffSize);
 
             WaveReader wr = new WaveReader(System.IO.File.OpenRead(fileName));
-            wr.ReadFormat();
+            Marshal.FreeHGlobal(wr.ReadFormat());
 
             WaveWriter ww = new WaveWriter(System.IO.File.Create(fileName + ".wav"), AudioCompressionManager.FormatBytes(mtol.pbFormat));
 
@@ -835,7 +835,7 @@ namespace Dalretro.Audio
             dmo.GetOutputSizeInfo(0, out int outInitialBuffSize, out int outMaxBuffSize);
 
             WaveReader wr = new WaveReader(System.IO.File.OpenRead(fileName));
-            wr.ReadFormat();
+            Marshal.FreeHGlobal(wr.ReadFormat());
 
             WaveWriter ww = new WaveWriter(System.IO.File.Create(fileName + ".wav"), AudioCompressionManager.FormatBytes(mtol.pbFormat));
 
