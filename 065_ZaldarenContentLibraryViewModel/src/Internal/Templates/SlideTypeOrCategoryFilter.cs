@@ -57,9 +57,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override int GetHashCode()
         {
-            // The hash uses an ordinal, case-sensitive comparison while Equals ignores case. Names
-            // that differ only in case are equal but may hash differently.
-            return this.Name == null ? 0 : this.Name.GetHashCode(StringComparison.Ordinal);
+            // The hash ignores case, as Equals does.
+            return this.Name == null ? 0 : this.Name.GetHashCode(StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -45,9 +45,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override int GetHashCode()
         {
-            // The hash is case-sensitive while Equals ignores case, so values differing only in
-            // case may land in different hash buckets.
-            return this.Name == null ? 0 : this.Name.GetHashCode(StringComparison.Ordinal);
+            // The hash ignores case, as Equals does.
+            return this.Name == null ? 0 : this.Name.GetHashCode(StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -58,9 +58,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override int GetHashCode()
         {
-            // The hash is case-sensitive while Equals ignores case. Names differing only in case
-            // compare equal but may hash differently.
-            return this.Name == null ? 0 : this.Name.GetHashCode(StringComparison.Ordinal);
+            // The hash ignores case, as Equals does.
+            return this.Name == null ? 0 : this.Name.GetHashCode(StringComparison.OrdinalIgnoreCase);
         }
     }
 }

@@ -38,9 +38,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
 
         public override int GetHashCode()
         {
-            // Hashing is case-sensitive while equality is not, so equal values differing only in
-            // case may hash differently.
-            return (Name == null) ? 0 : Name.GetHashCode(StringComparison.Ordinal);
+            // The hash ignores case, as Equals does.
+            return (Name == null) ? 0 : Name.GetHashCode(StringComparison.OrdinalIgnoreCase);
         }
     }
 }
