@@ -5,6 +5,7 @@ using Xunit;
 using Zaldaren.Animations;
 using Zaldaren.Animations.Internal;
 using Zaldaren.Bridgewater.Player.Actions;
+using Zaldaren.Bridgewater.Player.Animations;
 using Zaldaren.Bridgewater.Player.Objects;
 using Zaldaren.Bridgewater.Player.Objects.StageObjects;
 using Zaldaren.Design.Transitions;
@@ -82,6 +83,32 @@ namespace Zaldaren.Tests.ZaldarenAnimationsInternal
             // Relative to the shape's own place (100, 50): it starts a whole width left of the stage.
             Assert.True(100 + float.Parse(segment.AnchorA.dx, System.Globalization.CultureInfo.InvariantCulture) <= -200);
             Assert.Equal(("0", "0", "0"), (segment.AnchorA.dy, segment.AnchorB.dx, segment.AnchorB.dy));
+        }
+
+        [Fact]
+        public void HideAfterAnimationOnAShapeWithoutTextBuildsItsDimAnimation()
+        {
+            var shape = Shape();
+            var animation = new ModelAnimation { AnimationType = AnimationType.Fade, AnimationAfterEffect = AnimationAfterEffect.HideAfterAnimation, AnimationTextUnitEffect = AnimationTextUnitEffect.None };
+            AnimatorFactory.CreateAnimator(animation).Animate(new AnimatableStageObject(shape, new Size(720, 540)));
+
+            Assert.Equal(2, shape.Animations.Count);
+            Assert.All(shape.Animations, a => Assert.Equal(eAnimateByType.letter, a.AnimateBy));
+        }
+
+        [Fact]
+        public void StageToLocalUndoesLocalToStageThroughNestedParents()
+        {
+            var outer = new bwVectorShape("outer", 100, 50, 400, 300, 1) { Rotation = 90 };
+            var inner = new bwVectorShape("inner", 40, 20, 200, 100, 1) { ObjectParent = outer };
+            var shape = new bwVectorShape("shape1", 10, 10, 50, 50, 1) { ObjectParent = inner };
+            var points = new[] { new PointF(5, 7) };
+
+            Transform.CreateLocalToStageTransformMatrix(shape).TransformPoints(points);
+            Transform.CreateStageToLocalTransformMatrix(shape).TransformPoints(points);
+
+            Assert.Equal(5, points[0].X, 3);
+            Assert.Equal(7, points[0].Y, 3);
         }
 
         [Fact]
