@@ -85,12 +85,12 @@ namespace Zaldaren.ThreeSixty.Core.Internal
                     Loggers.ThreeSixtySynchronization.LogCritical($"{nameof(RetryingSynchronizer)}.{nameof(SynchronizeAsync)} non-retriable exception during synchronization {e}");
                 }
 
-                if (needRetry)
+                if (needRetry && ++numRetries < MaxRetries)
                 {
                     Loggers.ThreeSixtySynchronization.LogInformation($"{nameof(RetryingSynchronizer)}.{nameof(SynchronizeAsync)} awaiting retry interval");
-                    // Delay is 30 s × 2^n: 30, 60, 120, 240, 480 s; the post-increment counts this
-                    // attempt.
-                    await this.taskFactory.Delay(TimeSpan.FromSeconds(RetryInterval.TotalSeconds * Math.Pow(2, numRetries++))).ConfigureAwait(false);
+                    // Delay is 30 s × 2^(n-1): 30, 60, 120, 240 s; the pre-increment counts this
+                    // attempt, and no delay follows the last one.
+                    await this.taskFactory.Delay(TimeSpan.FromSeconds(RetryInterval.TotalSeconds * Math.Pow(2, numRetries - 1))).ConfigureAwait(false);
                 }
             }
             while (needRetry && !canceled && numRetries < MaxRetries);
