@@ -19,6 +19,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
         private readonly ISerializer serializer;
         private readonly IList<BackupArgs> backups;
         private readonly AsyncReaderWriterLock asyncLock;
+        private bool loadFailed;
 
         public BackupPersistence(IPersistence persistence, IPersistencePathFactory persistencePathFactory, IContainerNames containerNames, ICryptorFactory cryptorFactory, IErrorReporter errorReporter, JoinableTaskFactory jtf)
             : base(
@@ -36,13 +37,14 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
 
             try
             {
-                // Any load failure leaves an empty list, so the next add or delete overwrites the
-                // stored file with only the entries added since start.
+                // Any load failure leaves an empty list; when a stored file exists, its entries are
+                // loaded again before the next add or delete saves the file.
                 backups = Load();
             }
             catch
             {
                 backups = new List<BackupArgs>();
+                loadFailed = Exists;
             }
 
             // The lock is created after loading because nothing else can reach the list while the
@@ -51,6 +53,14 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
         }
 
         #region Save/Delete
+
+        private void EnsureLoaded()
+        {
+            if (!loadFailed) return;
+            var stored = Load();
+            for (int i = stored.Count - 1; i >= 0; i--) backups.Insert(0, stored[i]);
+            loadFailed = false;
+        }
 
         /// <inheritdoc />
         public void Dispose()
@@ -69,6 +79,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
             using (await asyncLock.WriteLockAsync())
             {
                 // Add the item to the list
+                EnsureLoaded();
                 backups.Add(args);
 
                 // Resave the file
@@ -86,6 +97,7 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
             using (await asyncLock.WriteLockAsync())
             {
                 // Remove the item from the list
+                EnsureLoaded();
                 backups.Remove(args);
 
                 // Resave the file
