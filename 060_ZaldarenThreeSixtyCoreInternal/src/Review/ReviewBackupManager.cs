@@ -65,9 +65,16 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review {
             // Now, start processing
             this.isJobQueueRunning  = true;
             this.queueTask          = this.joinableTaskFactory.RunAsync(async () => {
-                var existingJobs = await backupPersistence.ReadAsync().ConfigureAwait(false);
-                foreach (var job in existingJobs.Select((BackupArgs job) => new BackupJob(backupExecutionWrapper, job, taskFactory, serviceOriginatedNotifier, logger: logger.ForContext<BackupJob>()))) {
-                    backupJobs.AddLast(job);
+                try {
+                    var existingJobs = await backupPersistence.ReadAsync().ConfigureAwait(false);
+                    using (await this.asyncLock.WriteLockAsync()) {
+                        foreach (var job in existingJobs.Select((BackupArgs job) => new BackupJob(backupExecutionWrapper, job, taskFactory, serviceOriginatedNotifier, logger: logger.ForContext<BackupJob>()))) {
+                            backupJobs.AddLast(job);
+                        }
+                    }
+                } catch (Exception e) {
+                    logger.Error(e, "Failed to read persisted backup metadata");
+                    this.errorReporter.SendSilentlyAsync(e).Forget();
                 }
                 await this.ProcessQueueAsync(cancellationTokenSource.Token).ConfigureAwait(false);
             });
@@ -112,6 +119,17 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review {
         internal JoinableTask GetQueueTaskAsync() => this.queueTask;
         
         private async Task ProcessQueueAsync(CancellationToken token) {
+            try {
+                await ProcessQueueCoreAsync(token).ConfigureAwait(false);
+            } catch (Exception) {
+                using (await this.asyncLock.WriteLockAsync()) {
+                    this.isJobQueueRunning = false;
+                }
+                throw;
+            }
+        }
+
+        private async Task ProcessQueueCoreAsync(CancellationToken token) {
             while (true) {
                 await WaitForServicesAsync(token).ConfigureAwait(false);
                 BackupJob backupJob;
