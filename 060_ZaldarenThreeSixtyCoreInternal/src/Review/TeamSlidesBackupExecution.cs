@@ -66,6 +66,8 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
 
             private string packageKey;
 
+            private string packageChecksum;
+
             private int attempt;
 
             public TeamSlidesBackupStateMachine(BackupArgs backupArgs, IO.ISerializer serializer, IBackups backups, ILogger logger)
@@ -98,7 +100,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
                 if (packageKey is null)
                 {
                     logger.Information("Review Backups: Uploading {backupArgs.ProjectFile} to teamBackups", backupArgs.ProjectFile);
+                    var uploadChecksum = FileChecksumCalculator.GetChecksum(backupArgs.ProjectFile);
                     var key = await backups.UploadPackageAsync(backupArgs.ProjectFile, new Progress<int>(), token).ConfigureAwait(false);
+                    packageChecksum = uploadChecksum;
                     // The key is set only after the upload returns, so a failed or cancelled
                     // upload leaves it null and the next attempt uploads again.
                     packageKey = key;
@@ -109,9 +113,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal.Review
                     logger.Information("Review Backups: This is a retry for package key {packageKey}", packageKey);
                 }
 
-                // The checksum is recomputed on every attempt from the current file, even when the
-                // package key comes from an earlier upload.
-                var checksum = FileChecksumCalculator.GetChecksum(backupArgs.ProjectFile);
+                // The checksum is the one taken when the package was uploaded, so it matches the
+                // package key even on a retry.
+                var checksum = packageChecksum;
 
                 var data = new BackupMetadata
                 {
