@@ -147,9 +147,18 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
         }
 
-        public Task<ISession> SignOutAsync(ISession session)
+        public async Task<ISession> SignOutAsync(ISession session)
         {
-            return SignOutAsync(session, "ManualSignOut");
+            await signInSemaphore.WaitAsync().ConfigureAwait(false);
+
+            try
+            {
+                return await SignOutAsync(session, "ManualSignOut").ConfigureAwait(false);
+            }
+            finally
+            {
+                signInSemaphore.Release();
+            }
         }
 
         /// <summary>
