@@ -25,8 +25,14 @@ internal abstract class Synchronizer : ISynchronizer
         {
             // The completion event fires even when the core run throws or is cancelled, and before
             // the semaphore is released, so handlers run while the lock is still held.
-            NotifySynchronizationCompleted();
-            asyncSemaphore.Release();
+            try
+            {
+                NotifySynchronizationCompleted();
+            }
+            finally
+            {
+                asyncSemaphore.Release();
+            }
         }
     }
 
