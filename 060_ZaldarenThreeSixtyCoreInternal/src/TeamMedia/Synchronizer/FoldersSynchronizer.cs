@@ -47,11 +47,11 @@ namespace Zaldaren.ThreeSixty.Core.Internal.TeamMedia.Synchronizer
             // Each medium gets its own synchronizer built for ThumbnailConfig, sharing this
             // instance's client and store.
             var synchronizer = this.synchronizerFactory.Create<ThumbnailConfig>(medium, teamMediaClient, this.persistedMediumStore);
-            // RunContinuationsAsynchronously keeps continuations of this task off the thread that
-            // completes it.
+            // RunContinuationsAsynchronously keeps continuations of the started task off the thread
+            // that completes it.
             return Task.Factory.StartNew(
                 () => synchronizer.SynchronizeAsync(cancellationToken),
-                TaskCreationOptions.RunContinuationsAsynchronously);
+                TaskCreationOptions.RunContinuationsAsynchronously).Unwrap();
         }
     }
 }
