@@ -239,9 +239,9 @@ namespace Zaldaren.ThreeSixty.Core.Internal
             }
 
             IAssetDownload assetDownload = teamTemplateDownloader.Create(teamTemplate);
-            // The registration is never disposed, so cancelling after the download ends still
-            // calls Cancel on the finished download.
-            cancellationToken.Register(assetDownload.Cancel);
+            // The registration is disposed when this method returns, so cancelling after the
+            // download ends does not call Cancel on the finished download.
+            using CancellationTokenRegistration cancellationRegistration = cancellationToken.Register(assetDownload.Cancel);
             // The progress argument is used without a null check here.
             assetDownload.Progressed += (s, e) => progress.Report(e.Value);
             DownloadResult downloadResult = await assetDownload.ExecuteTask.ConfigureAwait(false);
