@@ -129,10 +129,10 @@ internal class VersionedContainerSynchronizer<TInterface, TImplementor, TContain
                     throw new FormatException(message, e);
                 }
 
-                // A manifest the validator rejects is neither persisted nor returned. The loop
-                // asks the server again.
+                // A manifest the validator rejects is neither persisted nor returned. The persisted
+                // copy is kept.
                 if (persistenceValidator(manifest) == false) {
-                    continue;
+                    return;
                 }
 
                 // Reached only when the download worked, the response differs from the stored
