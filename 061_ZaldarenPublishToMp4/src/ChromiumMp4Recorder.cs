@@ -18,6 +18,7 @@ using Zaldaren.Video.Encoder;
 using Zaldaren.Windows.Forms.EmbeddedBrowser;
 using ChromiumWebBrowser = CefSharp.OffScreen.ChromiumWebBrowser;
 using System.Drawing.Imaging;
+using System.Globalization;
 
 namespace Zaldaren.PublishToMp4;
 
@@ -385,7 +386,7 @@ internal sealed class ChromiumMp4Recorder : IDisposable
 
     private string GetInputAddressString(Uri inputAddressUri)
     {
-        var frameTimeParameter = string.Format(FrameTimeMsParam, frameTimeMs);
+        var frameTimeParameter = string.Format(CultureInfo.InvariantCulture, FrameTimeMsParam, frameTimeMs);
         // Without an existing query the address gets all four parameters after a question mark;
         // otherwise each missing one is appended with an ampersand.
         if (string.IsNullOrWhiteSpace(inputAddressUri.Query))
