@@ -46,6 +46,10 @@ namespace Zaldaren.ACP.Installer.UI
             }
             // ACPInfo is built even for an empty path. Such a package is expected to be invalid,
             // which leads to the no-file panel below.
+            if (this.acp != null)
+            {
+                this.acp.Dispose();
+            }
             this.acp = new ACPInfo(packageFile);
             if (this.ACP.IsValid)
             {
@@ -182,8 +186,12 @@ namespace Zaldaren.ACP.Installer.UI
                 string[] Files = e.Data.GetData("FileNameW") as string[];
                 foreach (string fi in Files)
                 {
-                    // Only the first dropped path is used.
-                    return fi;
+                    // The first dropped path that is an existing package or .xml file is used.
+                    FileInfo file = new FileInfo(fi);
+                    if (file.Exists && (file.Extension.ToLower() == ACPPackage.FileExtension.ToLower() || file.Extension.ToLower() == ".xml"))
+                    {
+                        return fi;
+                    }
                 }
             }
             return String.Empty;
