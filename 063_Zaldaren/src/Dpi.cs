@@ -199,11 +199,10 @@ public sealed class Dpi : IEquatable<Dpi>, IComparable<Dpi>, IComparable
     /// <returns>A value indicating whether the two instances are equal. True when both are equal, otherwise false.</returns>
     public static bool operator ==(Dpi first, Dpi second)
     {
-        // Null on either side gives false, even when both are null, so a null check must use "is
-        // null" rather than "== null".
+        // Two nulls are equal; null on only one side gives false.
         if (first is null || second is null)
         {
-            return false;
+            return first is null && second is null;
         }
 
         return first.Equals(second);
