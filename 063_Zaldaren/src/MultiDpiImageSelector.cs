@@ -60,7 +60,8 @@ internal class MultiDpiImageSelector : NotifyPropertyChangedSource, IMultiDpiIma
         // The search starts one step above the nearest value, then walks down to 96, so a slightly
         // larger bitmap wins over a smaller one. For 120 the order is 144, 120, 96. MinValue
         // itself is never tried.
-        for (Dpi index = ++dpi; index > Dpi.MinValue; index--)
+        Dpi start = dpi;
+        for (Dpi index = ++start; index > Dpi.MinValue; index--)
         {
             // Missing keys and null entries are both skipped.
             if (!bitmaps.ContainsKey(index) || bitmaps[index] == null)
