@@ -49,6 +49,10 @@ namespace Zaldaren.Bootstrapper.Application.ViewModels
         private string GetBrowsePath()
         {
             string path = options.InstallFolder;
+            if (string.IsNullOrWhiteSpace(path))
+            {
+                return null;
+            }
 
             while (!Directory.Exists(path))
             {
