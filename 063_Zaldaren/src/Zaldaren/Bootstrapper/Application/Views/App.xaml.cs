@@ -27,9 +27,9 @@ namespace Zaldaren.Bootstrapper.Application.Views
             // styles resolve when the view is created.
             mainViewModel.Theme.Apply(Resources);
             MainWindow = new MainView(mainViewModel);
-            // The handle is only non-zero if the window has been created, so this must run before
-            // Show if it relies on an existing handle.
-            model.SetWindowHandle(new WindowInteropHelper(MainWindow).Handle);
+            // EnsureHandle creates the native window if needed, so the handle is valid even
+            // before Show.
+            model.SetWindowHandle(new WindowInteropHelper(MainWindow).EnsureHandle());
             MainWindow.Show();
         }
 
