@@ -167,6 +167,7 @@ namespace Zaldaren.Runtime.InteropServices
                         // TokenElevationType returns one enum value the size of an int, so a
                         // 4-byte buffer is enough and the needed length is ignored.
                         var intLength = Marshal.SizeOf(typeof(int));
+                        using (tokenHandle)
                         using (var safeIntHandle = new SafeHGlobalHandle(intLength))
                         {
                             if (GetTokenInformation(tokenHandle, TOKEN_INFORMATION_CLASS.TokenElevationType, (IntPtr)safeIntHandle, (uint)intLength, out var _))
