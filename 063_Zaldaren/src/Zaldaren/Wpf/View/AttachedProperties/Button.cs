@@ -84,8 +84,8 @@ public static class Button
     }
 
     /// <summary>
-    /// Each change of DialogResult adds another Click handler and none is ever removed, so toggling
-    /// the value stacks handlers on the same button.
+    /// Each change of DialogResult removes the Click handler before adding it again, so a button
+    /// keeps exactly one handler however often the value is toggled.
     /// </summary>
     static void PropertyChangedCallback(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs args)
     {
@@ -96,31 +96,39 @@ public static class Button
 
         if (args.Property.Equals(DialogResultProperty))
         {
-            button.Click += (_, _) =>
-            {
-                if (Window.GetWindow(button) is not { } window)
-                {
-                    return;
-                }
+            button.Click -= DialogResultClicked;
+            button.Click += DialogResultClicked;
+        }
+    }
 
-                // The value is read at click time, not captured when attached, so later changes to
-                // DialogResult still apply.
-                var dialogResult = GetDialogResult(button);
-                // A hidden window is skipped before DialogResult is set.
-                if (!window.IsVisible)
-                {
-                    return;
-                }
+    static void DialogResultClicked(object sender, RoutedEventArgs e)
+    {
+        if (sender is not System.Windows.Controls.Button button)
+        {
+            return;
+        }
 
-                try
-                {
-                    window.DialogResult = dialogResult;
-                }
-                catch (InvalidOperationException)
-                {
-                    // Oddly, the framework will occasionally set this to fire even though the window is shown as modeless.
-                }
-            };
+        if (Window.GetWindow(button) is not { } window)
+        {
+            return;
+        }
+
+        // The value is read at click time, not captured when attached, so later changes to
+        // DialogResult still apply.
+        var dialogResult = GetDialogResult(button);
+        // A hidden window is skipped before DialogResult is set.
+        if (!window.IsVisible)
+        {
+            return;
+        }
+
+        try
+        {
+            window.DialogResult = dialogResult;
+        }
+        catch (InvalidOperationException)
+        {
+            // Oddly, the framework will occasionally set this to fire even though the window is shown as modeless.
         }
     }
 }
