@@ -84,7 +84,8 @@ public class FontDescriptor : IEquatable<FontDescriptor>
         // advances compare element by element, and through AsSpan a null Advances array equals an
         // empty one.
         return string.Equals(FontName, other.FontName, StringComparison.Ordinal) && CharSet == other.CharSet &&
-               FontStyle == other.FontStyle && CodePoints.SequenceEqual(other.CodePoints) &&
+               FontStyle == other.FontStyle && CodePoints.Count == other.CodePoints.Count &&
+               CodePoints.Zip(other.CodePoints).All(p => p.First.Key == p.Second.Key && p.First.Value.AsSpan().SequenceEqual(p.Second.Value)) &&
                Advances.AsSpan().SequenceEqual(other.Advances) && UseGlyphIndex.Equals(other.UseGlyphIndex) &&
                SimulateBold == other.SimulateBold && SimulateItalic == other.SimulateItalic;
     }
@@ -116,8 +117,8 @@ public class FontDescriptor : IEquatable<FontDescriptor>
             int hashCode = FontName?.GetHashCode(StringComparison.Ordinal) ?? 0;
             hashCode = (hashCode * 397) ^ (int)CharSet;
             hashCode = (hashCode * 397) ^ (int)FontStyle;
-            hashCode = (hashCode * 397) ^ (CodePoints != null ? CodePoints.GetHashCode() : 0);
-            hashCode = (hashCode * 397) ^ (Advances != null ? Advances.GetHashCode() : 0);
+            hashCode = (hashCode * 397) ^ (CodePoints != null ? CodePoints.Aggregate(0, (h, p) => (h * 31) ^ p.Key) : 0);
+            hashCode = (hashCode * 397) ^ Advances.AsSpan().Length;
             hashCode = (hashCode * 397) ^ UseGlyphIndex.GetHashCode();
             return hashCode;
         }
