@@ -44,5 +44,16 @@ public class FontDescriptors : List<FontDescriptor>, IEquatable<FontDescriptors>
 
     public static bool operator !=(FontDescriptors left, FontDescriptors right) => !Equals(left, right);
 
+    public override int GetHashCode()
+    {
+        var hash = new HashCode();
+        foreach (var descriptor in this)
+        {
+            hash.Add(descriptor);
+        }
+
+        return hash.ToHashCode();
+    }
+
     #endregion
 }
