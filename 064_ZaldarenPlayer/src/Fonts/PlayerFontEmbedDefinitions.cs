@@ -97,22 +97,21 @@ namespace Zaldaren.Player.Fonts
                         {
                             if (xmlReader.NodeType == XmlNodeType.Element)
                             {
+                                // Every non-empty font or span pushes the current record, so the
+                                // pop on its closing tag always finds the record it replaced.
+                                if (!xmlReader.IsEmptyElement)
+                                {
+                                    fontstack.Push(fontRecord);
+                                }
                                 if (xmlReader.MoveToAttribute("face"))
                                 {
-                                    // The current record is pushed only when a new one replaces
-                                    // it, but every closing font or span pops. A span without a
-                                    // face or usable style therefore pops a record it never
-                                    // pushed, which can empty the stack and throw; the outer catch
-                                    // then stops processing for the whole fragment.
-                                    fontstack.Push(fontRecord);
-                                    fontRecord = new FontRecord(new[] { xmlReader.Value });
+                                    fontRecord = new FontRecord(new[] { xmlReader.Value }) { FontStyle = fontRecord.FontStyle };
                                 }
                                 else if (xmlReader.MoveToAttribute("style"))
                                 {
                                     IList<string> fontNamesFromString = ExtractFontNamesFromString(xmlReader.Value);
                                     if (fontNamesFromString.Any())
                                     {
-                                        fontstack.Push(fontRecord);
                                         fontRecord = new FontRecord(fontNamesFromString);
                                     }
                                 }
@@ -126,14 +125,17 @@ namespace Zaldaren.Player.Fonts
                         {
                             if (xmlReader.NodeType == XmlNodeType.Element)
                             {
-                                // Bold and italic are toggled on the shared current record rather
-                                // than a copy, so closing a tag clears the flag even when an
-                                // enclosing tag also set it.
-                                fontRecord.FontStyle |= FontStyle.Bold;
+                                // Bold is applied to a pushed copy of the current record, so
+                                // closing a tag restores the enclosing style.
+                                if (!xmlReader.IsEmptyElement)
+                                {
+                                    fontstack.Push(fontRecord);
+                                    fontRecord = new FontRecord(fontRecord.FontNames, fontRecord.FontSize) { FontStyle = fontRecord.FontStyle | FontStyle.Bold };
+                                }
                             }
                             else
                             {
-                                fontRecord.FontStyle &= ~FontStyle.Bold;
+                                fontRecord = fontstack.Pop();
                             }
                         }
                         if (xmlReader.Name == "i")
@@ -247,9 +249,9 @@ namespace Zaldaren.Player.Fonts
                 }
                 xmlWriter.Close();
                 // The writer escapes '&' in text, which would break "&_player...;" variable
-                // references. Turning "&amp;" back into "&" restores them, including any "&amp;"
-                // that was in the original text.
-                html = sb.ToString().Replace("&amp;", "&", StringComparison.Ordinal);
+                // references. Turning "&amp;_player" back into "&_player" restores them and
+                // leaves other escaped text as it was.
+                html = sb.ToString().Replace("&amp;_player", "&_player", StringComparison.Ordinal);
             }
             catch (Exception)
             { }
@@ -299,13 +301,24 @@ namespace Zaldaren.Player.Fonts
                     // attribute, so any properties after the family list that contain quotes are
                     // swallowed too.
                     value = Regex.Replace(value, @"(font-family: ').*'", m => m.Groups[1] + fontNames + "'");
+                    // An opening b or i tag that already has a style gets its font family here
+                    // rather than in a second style attribute.
+                    if (addStyle)
+                    {
+                        if (!value.Contains("font-family: '", StringComparison.Ordinal))
+                        {
+                            value = "font-family: '" + fontNames + "'; " + value;
+                        }
+                        addStyle = false;
+                    }
                 }
 
                 xmlWriter.WriteAttributeString(xmlReader.Name, value);
             }
+            xmlReader.MoveToElement();
             // Set for opening b and i tags only, so their text picks up the bold or italic
-            // generated font. If the element already had a style attribute, this writes a second
-            // one.
+            // generated font. If the element already had a style attribute, the font family was
+            // merged into it above.
             if (addStyle)
             {
                 // we may add a new style attribute to set the new font name (FlashGraphics uses the passed fontname which could be resolved)
@@ -356,16 +369,18 @@ namespace Zaldaren.Player.Fonts
                 case XmlNodeType.Element:
                     // GetAttribute leaves the reader on the element, unlike MoveToAttribute, so
                     // the later attribute copy still sees every attribute.
+                    // Every non-empty font or span pushes, even without a style or family, which
+                    // keeps push and pop balanced.
+                    if (!xmlReader.IsEmptyElement)
+                    {
+                        fontstack.Push(fontRecord);
+                    }
                     var style = xmlReader.GetAttribute("style");
                     if (style == null)
                     {
                         break;
                     }
 
-                    // The record is pushed whenever a style attribute exists, even if no family is
-                    // found, which keeps push and pop balanced for styled spans. A font or span
-                    // with no style still pops on its end tag without having pushed.
-                    fontstack.Push(fontRecord);
                     IList<string> fontNamesFromString = ExtractFontNamesFromString(style);
                     if (fontNamesFromString.Any())
                     {
@@ -673,8 +688,8 @@ namespace Zaldaren.Player.Fonts
             {
                 AddTextToEmbed(bulletChar.ToString(), bulletFontRecord, textType, s => false);
                 // The bullet font is written back only when a bullet character exists.
-                // "bulletFont" is assumed present here: a missing property throws and aborts the
-                // pass.
+                // A missing "bulletFont" property is added first.
+                EnsureProperty(listStyle, "bulletFont");
                 listStyle.Property("bulletFont", StringComparison.Ordinal).Value = BuildOrderedFontFamilyList(bulletFontRecord);
             }
         }
@@ -790,9 +805,11 @@ namespace Zaldaren.Player.Fonts
             var fontSizeString = spanStyle?.Property("fontSize", StringComparison.Ordinal)?.Value?.ToString() ?? null;
             if (fontSizeString != null)
             {
-                // A size that cannot be parsed becomes 0, not the inherited size, because TryParse
-                // writes 0 on failure.
-                _ = float.TryParse(fontSizeString, out fontSize);
+                // A size that cannot be parsed keeps the inherited size.
+                if (!float.TryParse(fontSizeString, out fontSize))
+                {
+                    fontSize = fontRecord.FontSize;
+                }
             }
 
             // An explicit false clears inherited bold. A missing value keeps the inherited flag,
@@ -878,7 +895,7 @@ namespace Zaldaren.Player.Fonts
             // Captures up to the first comma or quote followed by ';', so with several families
             // the capture usually holds only the first name.
             var match = Regex.Match(value, @"font-family: '(.*?)[,'];");
-            return match.Groups.Count > 1 ? match.Groups[1].Value.Split(',').Select(name => name.Trim('\'')).ToList() : new List<string>();
+            return match.Success ? match.Groups[1].Value.Split(',').Select(name => name.Trim('\'')).ToList() : new List<string>();
         }
 
         internal static string ToUpperExceptVarRefs(string text)
