@@ -47,7 +47,7 @@ public static class PlayerAccessibilityHelper
             // The parent takes its index before its children are visited, so a container comes
             // directly before its contents. Its children are numbered before the next sibling.
             stageObject.TabIndex = index++;
-            if (stageObject is bwIObjectList objectList && objectList.Objects is not null)
+            if (stageObject is bwIObjectList objectList && objectList.Objects is not null && objectList.Objects.Objects is not null)
             {
                 // Lists that are not groups have no direction of their own and fall back to
                 // Horizontal.
@@ -84,7 +84,7 @@ public static class PlayerAccessibilityHelper
                                      HasDefaultAction(stageObject) ||
                                      stageObject is bwObjSlideFrame or bwObjScrollArea;
 
-            if (stageObject is bwIObjectList objectList && objectList.Objects is not null)
+            if (stageObject is bwIObjectList objectList && objectList.Objects is not null && objectList.Objects.Objects is not null)
             {
                 SetDefaultTabEnable(objectList.Objects.Objects);
             }
