@@ -60,7 +60,8 @@ public static class InfoKnownFrameDefString
     {
         // backwards compatibility.... 
         string v = value;
-        if (Enum.TryParse(value, true, out KnownFrameDefString defString))
+        if (Enum.TryParse(value, true, out KnownFrameDefString defString) &&
+            Enum.GetNames(typeof(KnownFrameDefString)).Contains(value.Trim(), StringComparer.OrdinalIgnoreCase))
         {
             v = defString.GetLocalizedDescription();
         }
