@@ -544,7 +544,7 @@ namespace Zaldaren.Player
                     service.AddFile(tempPath);
                 }
 
-                if (service.iOS)
+                if (service.iOS && !service.Previewing)
                 {
                     var iOSPath = Path.Combine(service.ContentFolder, "fonts.xml");
                     // Overwrites any fonts.xml already in the content folder.
