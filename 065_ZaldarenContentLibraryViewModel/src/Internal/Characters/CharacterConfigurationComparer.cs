@@ -28,11 +28,16 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 		}
 
 		/// <summary>
-		/// Hashing uses the instance's own GetHashCode, not the compared fields. Equal
-		/// configurations that are distinct objects may therefore land in different hash buckets.
+		/// Hashing combines the compared fields, so equal configurations that are distinct
+		/// objects land in the same hash bucket.
 		/// </summary>
 		public int GetHashCode(IIllustratedCharacterConfiguration characterConfiguration) =>
-			characterConfiguration.GetHashCode();
+			Combine(Combine(Combine(Hash(characterConfiguration.CharacterId), Hash(characterConfiguration.Expression)),
+				Hash(characterConfiguration.Pose)), Hash(characterConfiguration.Perspective));
+
+		private static int Hash(object value) => value?.GetHashCode() ?? 0;
+
+		private static int Combine(int first, int second) => unchecked(first * 397 ^ second);
 
 
 		public bool Equals(IPhotographicCharacterConfiguration x, IPhotographicCharacterConfiguration y)
@@ -52,6 +57,6 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
 		}
 
 		public int GetHashCode(IPhotographicCharacterConfiguration characterConfiguration) =>
-			characterConfiguration.GetHashCode();
+			Combine(Hash(characterConfiguration.CharacterId), Hash(characterConfiguration.PoseId));
 	}
 }
