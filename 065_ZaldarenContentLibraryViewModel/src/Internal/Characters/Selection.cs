@@ -113,16 +113,21 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Characters
                throw new ArgumentOutOfRangeException(nameof(initialConfiguration));
          }
 
-         // A downloaded and valid character keeps the selection built above; a downloaded but
-         // invalid one is removed first so it is not used again.
+         // A downloaded and valid character keeps the selection built above, if one was built; a
+         // downloaded but invalid one is removed first so it is not used again.
          if (characterLibrary.IsDownloaded(initialConfiguration.CharacterId))
          {
             if (characterLibrary.IsValid(initialConfiguration.CharacterId))
             {
-               return;
+               if (characterSelection != null)
+               {
+                  return;
+               }
             }
-
-            characterLibrary.Remove(initialConfiguration.CharacterId);
+            else
+            {
+               characterLibrary.Remove(initialConfiguration.CharacterId);
+            }
          }
 
          // Prefer the configured character's own meta; if the library has none, try the caller's
