@@ -182,9 +182,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
             if (!contentLibraryPackageMeta.Id.Equals(eventArgs.Value, StringComparison.OrdinalIgnoreCase))
                 return;
 
-            // Reads the raw field, which skips the join; removing a package while it downloads is
+            // Reads the property, which joins any pending calculation; removing a package while it downloads is
             // treated as a failure.
-            if (state == State.Downloading)
+            if (State == State.Downloading)
             {
                 State = State.Error;
                 return;
