@@ -70,6 +70,12 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
             }
 
             // Compares equal to slide or template metadata, not only to other usages.
+            if (obj is SlideMetaUsage usage)
+            {
+                return string.Equals(TemplateId, usage.TemplateId, StringComparison.OrdinalIgnoreCase)
+                    && string.Equals(SlideId, usage.SlideId, StringComparison.OrdinalIgnoreCase);
+            }
+
             return obj is ISlideMeta slideMeta
                 ? Equals(slideMeta)
                 : obj is ITemplateMeta templateMeta && Equals(templateMeta);
@@ -99,13 +105,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
         }
 
         /// <summary>
-        /// Hashes are ordinal, so ids that differ only in case are equal but may hash differently.
+        /// Hashes ignore case, as Equals does, so ids that differ only in case hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return (TemplateId?.GetHashCode(StringComparison.Ordinal) ?? 0)
+            return (TemplateId?.GetHashCode(StringComparison.OrdinalIgnoreCase) ?? 0)
                 * 397
-                   ^ (SlideId?.GetHashCode(StringComparison.Ordinal) ?? 0);
+                   ^ (SlideId?.GetHashCode(StringComparison.OrdinalIgnoreCase) ?? 0);
         }
 
         private void Initialize(ISlideMeta slideMeta)
