@@ -150,7 +150,11 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
             // Stops late or duplicate events from running after the batch has completed or been
             // canceled.
             if (!handleDownloadCompleted)
+            {
+                if (args.Result == DownloadResultStatus.Succeeded)
+                    args.Stream?.Dispose();
                 return;
+            }
 
             switch (args.Result)
             {
