@@ -38,7 +38,7 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
         public void Dispose()
         {
             UnsubscribeFromEvents();
-            lock (downloadingDictionary)
+            lock (downloadingDictionaryLock)
                 downloadingDictionary.Clear();
             httpClient?.Dispose();
         }
