@@ -97,9 +97,10 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.StockMedia
             Notifications.Accepted -= Notifications_Accepted;
             Notifications.Canceled -= Notifications_Canceled;
 
-            // Only Items is disposed here. The other dependencies are passed in and not released
-            // by this model.
+            // Only Items and the accept button created here are disposed. The other dependencies
+            // are passed in and not released by this model.
             Items.Dispose();
+            (AcceptButton as IDisposable)?.Dispose();
         }
 
         protected override void DisposeUnmanagedResources()
