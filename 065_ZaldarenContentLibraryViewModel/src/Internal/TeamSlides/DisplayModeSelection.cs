@@ -43,9 +43,13 @@ internal sealed class DisplayModeSelection : IDisposable
 				selection.Set(teamSlidesManifest.GetTemplate(selection.Current.First()).Id);
 				break;
 			case DisplayMode.Slide:
-				// Single() throws unless exactly one id is selected, and First() throws when the
-				// template has no slides.
-				selection.Set(teamSlidesManifest.GetTemplate(selection.Current.Single()).Slides.First().Id);
+				// Ids that are already slides are kept; otherwise the first selected id's template's
+				// first slide is selected, and First() throws when the template has no slides.
+				if (selection.Current.All(id => teamSlidesManifest.GetTemplate(id).Slides.Any(slide => slide.Id == id)))
+				{
+					break;
+				}
+				selection.Set(teamSlidesManifest.GetTemplate(selection.Current.First()).Slides.First().Id);
 				break;
 			default:
 				throw new ArgumentOutOfRangeException();
