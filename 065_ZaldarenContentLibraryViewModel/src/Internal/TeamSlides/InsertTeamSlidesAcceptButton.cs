@@ -47,10 +47,11 @@ internal sealed class InsertTeamSlidesAcceptButton : MultiSelectAcceptButton<str
 
 	private int GetSelectedSlideCount()
 	{
-		// SingleOrDefault throws when the selection holds ids of two or more templates. When one
+		// The selection may hold ids of two or more templates. When one
 		// template is selected, all its slides count: 1 selected project with 5 slides gives 5.
 		// Otherwise each selected id counts as one slide.
-		var selectedTemplate = teamSlidesManifest.Templates.SingleOrDefault(template => selection.Current.Contains(template.Id));
+		var selectedTemplates = teamSlidesManifest.Templates.Where(template => selection.Current.Contains(template.Id)).Take(2).ToArray();
+		var selectedTemplate = selectedTemplates.Length == 1 ? selectedTemplates[0] : null;
 
 		return selectedTemplate == null
 			? selection.Current.Count()
