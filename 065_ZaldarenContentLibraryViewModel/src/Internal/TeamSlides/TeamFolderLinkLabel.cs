@@ -36,10 +36,9 @@ internal sealed class TeamFolderLinkLabel : ILinkLabel
 	}
 
 	/// <summary>
-	/// Empty when zero or several templates are selected. SingleOrDefault throws if two or more
-	/// match.
+	/// Empty when zero or several templates are selected.
 	/// </summary>
-	private string FolderId => teamSlidesManifest.Templates.SingleOrDefault(template => itemSelection.Current.Contains(template.Id))?.FolderId ?? string.Empty;
+	private string FolderId => teamSlidesManifest.Templates.Where(template => itemSelection.Current.Contains(template.Id)).Take(2).ToList() is { Count: 1 } matches ? matches[0].FolderId ?? string.Empty : string.Empty;
 
 	public TeamFolderLinkLabel(ITeamSlidesManifest teamSlidesManifest, IDisplayModeComboBox displayModeComboBox, ISelection<string> itemSelection, ISelection<string> folderSelection)
 	{
@@ -51,6 +50,7 @@ internal sealed class TeamFolderLinkLabel : ILinkLabel
 		// These lambda handlers are never detached.
 		displayModeComboBox.Updated += (_, __) => Update();
 		itemSelection.Updated += (_, __) => Update();
+		folderSelection.Updated += (_, __) => Update();
 	}
 
 	public void Click() => ClickAsync();
