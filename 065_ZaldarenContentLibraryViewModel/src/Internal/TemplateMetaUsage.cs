@@ -71,12 +71,12 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal
         }
 
         /// <summary>
-        /// Ordinal hash while Equals ignores case, so ids that differ only in case may hash
-        /// differently.
+        /// Case-insensitive hash, matching Equals, so ids that differ only in case hash
+        /// the same.
         /// </summary>
         public override int GetHashCode()
         {
-            return TemplateId?.GetHashCode(StringComparison.Ordinal) ?? 0;
+            return TemplateId?.GetHashCode(StringComparison.OrdinalIgnoreCase) ?? 0;
         }
 
         private void Initialize(ITemplateMeta templateMeta)
