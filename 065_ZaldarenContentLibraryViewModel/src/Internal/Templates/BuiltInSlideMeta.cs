@@ -46,13 +46,13 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
         {
             if (other is null) { return false; }
             if (ReferenceEquals(this, other)) { return true; }
-            // Equality is by slide Id without case, while the hash comes from the wrapped slide.
+            // Equality is by slide Id without case, and the hash comes from the same Id.
             return other.Id.Equals(this.Id, StringComparison.OrdinalIgnoreCase);
         }
 
         public override int GetHashCode()
         {
-            return this.builtInSlide == null ? 0 : this.builtInSlide.GetHashCode();
+            return this.builtInSlide?.Id == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(this.builtInSlide.Id);
         }
     }
 }
