@@ -37,9 +37,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
         }
 
         /// <summary>
-        /// Training and Quizzing are equal but hash differently here, so hashed lookups can keep
-        /// both.
+        /// Hashes the name and value as FilterValueReference does, so Training and Quizzing, or a
+        /// library reference with the same pair, hash alike.
         /// </summary>
-        public override int GetHashCode() => this.slideCategory.GetHashCode();
+        public override int GetHashCode() => unchecked((this.Name.GetHashCode() * 397) ^ this.Value.GetHashCode());
     }
 }
