@@ -92,9 +92,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
                 }
 
                 // The cast yields null when the package reference is not a content library
-                // package, and that case would throw here.
+                // package, and that case gives false.
                 var contentLibraryPackageMeta = this.Selection.Current.Single().PackageReference as IContentLibraryPackageMeta;
-                return contentLibraryPackageMeta.Url != null;
+                return contentLibraryPackageMeta != null && contentLibraryPackageMeta.Url != null;
             }
         }
 
