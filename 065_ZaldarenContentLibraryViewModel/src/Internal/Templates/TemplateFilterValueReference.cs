@@ -44,8 +44,8 @@ namespace Zaldaren.ContentLibrary.ViewModel.Internal.Templates
         public override int GetHashCode()
         {
             // Only the template name is hashed because Name is constant for every instance; the
-            // case-sensitive hash differs from the case-insensitive equality.
-            return (templateName == null) ? 0 : templateName.GetHashCode(StringComparison.Ordinal);
+            // case-insensitive hash matches the case-insensitive equality.
+            return (templateName == null) ? 0 : templateName.GetHashCode(StringComparison.OrdinalIgnoreCase);
         }
     }
 }
