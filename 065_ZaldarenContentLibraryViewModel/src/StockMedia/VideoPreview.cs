@@ -59,9 +59,9 @@ namespace Zaldaren.ContentLibrary.ViewModel.StockMedia
                 return;
             }
 
-            // Iterates the live list, so an observer that unsubscribes inside OnNext breaks the
-            // enumeration.
-            foreach (var observer in Observers)
+            // Iterates a snapshot of the list, so an observer may subscribe or unsubscribe inside
+            // OnNext.
+            foreach (var observer in new List<IObserver<Uri>>(Observers))
             {
                 observer.OnNext(uri);
             }
