@@ -23,6 +23,7 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
         private readonly Queue<ITeamTemplate> templateQueue;
         private readonly IProgress<int> downloadProgress;
         private readonly int totalDownloads;
+        private readonly ulong totalBytes;
         private readonly ITeamSlides teamSlides;
 
         public BatchDownloader(ITeamSlides teamSlides, IEnumerable<ITeamTemplate> templatesToDownload)
@@ -34,19 +35,10 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
             completedDownloads = 0;
             templateQueue = new Queue<ITeamTemplate>(templates);
 
-            var totalBytes = templates.Aggregate((ulong)0, (sum, teamTemplate) => sum + teamTemplate.FileSizeBytes);
+            totalBytes = templates.Aggregate((ulong)0, (sum, teamTemplate) => sum + teamTemplate.FileSizeBytes);
             // Progress<T> posts each callback to the synchronization context captured here, so the
             // downloader should be built on the UI thread for Progressed handlers to run there.
-            downloadProgress = new Progress<int>(currentTemplatePercentComplete =>
-            {
-                // Scales the current template's percentage to bytes: a 2,000-byte template at 50%
-                // counts as 1,000 bytes.
-                var completeTemplateBytes = currentTemplate!.FileSizeBytes * (currentTemplatePercentComplete / 100.0f);
-                // Completed bytes plus that partial amount over the batch total; with 3,000 bytes
-                // already finished and a 10,000-byte batch this gives 40.
-                var totalProgress = (int)Math.Round(100 * (((float)completedBytes + completeTemplateBytes) / totalBytes));
-                NotifyProgressed(totalProgress);
-            });
+            downloadProgress = new Progress<int>(NotifyProgressed);
         }
 
         public event EventHandler<EventArgs<int>>? Progressed;
@@ -82,9 +74,21 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
                 while (templateQueue.Count > 0)
                 {
                     currentTemplate = templateQueue.Dequeue();
+                    var template = currentTemplate;
+                    var bytesBeforeTemplate = completedBytes;
+                    var templateProgress = new TemplateProgress(currentTemplatePercentComplete =>
+                    {
+                        // Scales the current template's percentage to bytes: a 2,000-byte template at 50%
+                        // counts as 1,000 bytes.
+                        var completeTemplateBytes = template.FileSizeBytes * (currentTemplatePercentComplete / 100.0f);
+                        // Completed bytes plus that partial amount over the batch total; with 3,000 bytes
+                        // already finished and a 10,000-byte batch this gives 40.
+                        var totalProgress = (int)Math.Round(100 * (((float)bytesBeforeTemplate + completeTemplateBytes) / totalBytes));
+                        downloadProgress.Report(totalProgress);
+                    });
                     // A false result ends the whole batch as an error; the remaining queued
                     // templates are not attempted.
-                    if(! await teamSlides.DownloadTemplateAsync(currentTemplate.Id, downloadProgress, cancellationTokenSource.Token).ConfigureAwait(false))
+                    if(! await teamSlides.DownloadTemplateAsync(currentTemplate.Id, templateProgress, cancellationTokenSource.Token).ConfigureAwait(false))
                     {
                         NotifyCompleted(DownloadResultStatus.Failed);
                         return;
@@ -126,5 +130,20 @@ internal sealed class BatchDownloader : ITeamSlidesBatchDownloader
         private void OnCompleted(EventArgs<DownloadResultStatus> eventArgs)
         {
             Completed?.Invoke(this, eventArgs);
+        }
+
+        private sealed class TemplateProgress : IProgress<int>
+        {
+            private readonly Action<int> report;
+
+            public TemplateProgress(Action<int> report)
+            {
+                this.report = report;
+            }
+
+            public void Report(int value)
+            {
+                report(value);
+            }
         }
     }
