@@ -25,9 +25,11 @@ namespace Zaldaren.ContentLibrary.ViewModel
         private readonly IScheduler updateScheduler = ContainerFactoryBase.Container.Resolve<IScheduler>();
         private readonly Subject<Unit> updateSubject;
         private readonly IDisposable updateSubscription;
+        private readonly ITextBox textBox;
 
         public TextBoxUpdateable(ITextBox textBox)
         {
+            this.textBox = textBox;
             updateSubject = new Subject<Unit>();
 
             updateSubscription = updateSubject.
@@ -35,14 +37,19 @@ namespace Zaldaren.ContentLibrary.ViewModel
                 ObserveOn(updateScheduler).
                 Subscribe(_ => OnUpdated());
 
-            // The handler stays attached to the text box after Dispose, but with the subscription
-            // gone it has no effect.
-            textBox.TextChanged += delegate { updateSubject.OnNext(Unit.Default); };
+            // The handler is detached from the text box in Dispose.
+            textBox.TextChanged += OnTextChanged;
         }
 
         public void Dispose()
         {
+            textBox.TextChanged -= OnTextChanged;
             updateSubscription.Dispose();
+        }
+
+        private void OnTextChanged(object sender, EventArgs e)
+        {
+            updateSubject.OnNext(Unit.Default);
         }
 
         private void OnUpdated()
