@@ -181,7 +181,23 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
             }
 
             // The profile factory, service problem simulator and service-originated notifier are
-            // created lazily above but are never disconnected here.
+            // created lazily above and are torn down here like the others.
+            if (profileFactory.IsValueCreated)
+            {
+                System.Runtime.Remoting.RemotingServices.Disconnect((MarshalByRefObject)profileFactory.Value);
+            }
+
+            if (serviceProblemSimulator.IsValueCreated)
+            {
+                System.Runtime.Remoting.RemotingServices.Disconnect((MarshalByRefObject)serviceProblemSimulator.Value);
+            }
+
+            if (serviceOriginatedNotifier.IsValueCreated)
+            {
+                ((ServiceOriginatedNotifier)serviceOriginatedNotifier.Value).Dispose();
+                System.Runtime.Remoting.RemotingServices.Disconnect((MarshalByRefObject)serviceOriginatedNotifier.Value);
+            }
+
             if (connection.IsValueCreated)
             {
                 System.Runtime.Remoting.RemotingServices.Disconnect((MarshalByRefObject)connection.Value);

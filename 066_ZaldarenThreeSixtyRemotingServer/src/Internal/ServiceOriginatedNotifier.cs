@@ -17,9 +17,15 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
         public ServiceOriginatedNotifier(ThreeSixty.Model.IServiceOriginatedNotifier serviceOriginatedNotifier, ThreeSixty.Model.IClientInfo clientInfo) : base(clientInfo)
         {
             this.serviceOriginatedNotifier = serviceOriginatedNotifier;
-            // Never unsubscribed in the shown code, so the model notifier keeps this instance
-            // reachable.
+            // DisposeManagedResources unsubscribes, so the model notifier stops holding this
+            // wrapper.
             this.serviceOriginatedNotifier.OnNotification += Notification;
+        }
+
+        protected override void DisposeManagedResources()
+        {
+            base.DisposeManagedResources();
+            serviceOriginatedNotifier.OnNotification -= Notification;
         }
 
         public Task SendNotificationAsync(string args, MarshalableCompletionSource marshalableCompletionSource)
