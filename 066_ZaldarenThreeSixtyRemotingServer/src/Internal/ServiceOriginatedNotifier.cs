@@ -42,9 +42,9 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
             var handler = OnNotification;
             if (handler != null)
             {
-                // SafeInvoke is given a callback that removes failing invokers from the local
-                // handler copy only, not from the event itself.
-                this.SafeInvoke(e, handler, invoker => handler -= invoker);
+                // SafeInvoke is given a callback that removes failing invokers from the event
+                // itself.
+                this.SafeInvoke(e, handler, invoker => OnNotification -= invoker);
             }
         }
     }
