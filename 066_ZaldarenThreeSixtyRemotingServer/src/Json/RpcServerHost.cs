@@ -210,7 +210,12 @@ public class RpcServerHost {
                     PipeOptions.Asynchronous);
 
                 logger.Debug("Waiting for client connection on named pipe");
-                await server.WaitForConnectionAsync().ConfigureAwait(false);
+                try {
+                    await server.WaitForConnectionAsync().ConfigureAwait(false);
+                } catch {
+                    server.Dispose();
+                    throw;
+                }
                 
                 // Ids are only incremented by this single loop, so they follow connection order.
                 // Being a plain int, the counter wraps to negative after int.MaxValue connections.
