@@ -68,7 +68,10 @@ namespace Zaldaren.ThreeSixty.Remoting.Server
 
 			waitHandle = new RemotingWaitHandle(settings, service).Create(out bool isNewHandle);
 			if (!isNewHandle)
+			{
+				waitHandle.Dispose();
 				throw new ServiceException(); // Already running
+			}
 
 			try
 			{
