@@ -139,9 +139,12 @@ namespace Zaldaren.Video
 				return null;
 			}
 
-			// For example, Foo.dll reads Foo.dll.config beside it; Load throws if the file is
-			// missing or is not well-formed XML.
+			// For example, Foo.dll reads Foo.dll.config beside it; a missing file gives no
+			// settings, and Load throws if the file is not well-formed XML.
 			string cp = asm.Location + ".config";
+			if (!File.Exists(cp)) {
+				return null;
+			}
 			XmlDocument config = new XmlDocument();
 			// No DTDs or external entities are fetched while loading.
 			config.XmlResolver = null;
