@@ -125,9 +125,11 @@ namespace Zaldaren.Video.DataModel.Encoding
     public static void SaveToXml(IEncoder currentEncoder, string xmlFileName)
       {
       var s = new XmlSerializerFactory().CreateSerializer(typeof(Encoder));
-      TextWriter tw = new StreamWriter(xmlFileName);
-      s?.Serialize(tw, currentEncoder);
-      tw.Close();
+      using (TextWriter tw = new StreamWriter(xmlFileName))
+        {
+        s?.Serialize(tw, currentEncoder);
+        tw.Close();
+        }
       }
 
 
@@ -211,6 +213,12 @@ namespace Zaldaren.Video.DataModel.Encoding
     /// </summary>
     public bool EncodeASync(bool encodeVideo, bool encodeAudio)
       {
+      if (encodingTimer != null)
+        {
+        encodingTimer.Stop();
+        encodingTimer.Elapsed -= EncodeASyncMonitor;
+        encodingTimer.Dispose();
+        }
         encodingTimer = new Timer { Interval = encodingTimerInterval };
       encodingTimer.Elapsed += EncodeASyncMonitor;
       if (String.IsNullOrEmpty(OutputFileLocation))
