@@ -50,8 +50,8 @@ namespace Zaldaren.Video.DataModel.Encoding
     protected override void LegacySetObjectData(SerializationInfo info, StreamingContext context)
       {
       base.LegacySetObjectData(info, context);
-      Serialization.GetInt32(info, SerializationConstants.Start, Model.Start);
-      Serialization.GetInt32(info, SerializationConstants.End, Model.End);
+      Model.Start = Serialization.GetInt32(info, SerializationConstants.Start, Model.Start);
+      Model.End = Serialization.GetInt32(info, SerializationConstants.End, Model.End);
       }
 
     public override string ToString()
