@@ -32,12 +32,13 @@ namespace Zaldaren.Video.Design.CustomControls
 
         /// <summary>
         /// Dropping the cached layouts makes the next paint re-measure every block against the new
-        /// client width. base.OnSizeChanged is not called, so SizeChanged subscribers are not
-        /// raised.
+        /// client width. base.OnSizeChanged is called, so SizeChanged subscribers are raised.
         /// </summary>
         protected override void OnSizeChanged(EventArgs e)
         {
             ResetPositions();
+            base.OnSizeChanged(e);
+            Invalidate();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -52,7 +53,7 @@ namespace Zaldaren.Video.Design.CustomControls
 
             // The error area starts 125 px from the left and ends one label gap short of the
             // position block, so long messages are clipped rather than drawn under the values.
-            Rectangle errorRect = Rectangle.FromLTRB(ClientRectangle.Left + 125, ClientRectangle.Top + top, ClientRectangle.Right - ButtonDividerLocation - LabelValueSpace, ClientRectangle.Height - 2);
+            Rectangle errorRect = Rectangle.FromLTRB(ClientRectangle.Left + 125, ClientRectangle.Top + top, ButtonDividerLocation, ClientRectangle.Height - 2);
             DrawErrorText(e.Graphics, Error, errorRect);
 
             Rectangle labelRect = new Rectangle(positionInfo.Left, TextTop(1), positionInfo.LabelWidth, 11);
