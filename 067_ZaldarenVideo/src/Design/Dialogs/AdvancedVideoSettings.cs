@@ -13,7 +13,7 @@ namespace Zaldaren.Video.Design.Dialogs
         private string? noiseReduction;
         private bool smoothing;
         private bool deblocking;
-        private int keyframePeriod;
+        private double keyframePeriod;
         private System.ComponentModel.IContainer components;
         private Label labelKeyframePeriod;
         private GroupBox groupBoxAdvanced;
@@ -130,10 +130,9 @@ namespace Zaldaren.Video.Design.Dialogs
             this.noiseReduction = this.comboBoxVideoNoiseReduction.SelectedItem.ToString();
             this.smoothing = this.checkBoxSmoothing.Checked;
             this.deblocking = this.checkBoxDeblocking.Checked;
-            // The spin button holds a fractional value that PopulateUi can set; rounding here
-            // means a value like 2.6 comes back as 3 after Cancel, not 2.6.
-            this.keyframePeriod =
-                (int)Math.Round(this.numericUpDownVideoKeyframePeriod.Value);
+            // The spin button holds a fractional value that PopulateUi can set; it is kept as is,
+            // so a value like 2.6 comes back as 2.6 after Cancel.
+            this.keyframePeriod = this.numericUpDownVideoKeyframePeriod.Value;
         }
 
         private void ResetValues()
