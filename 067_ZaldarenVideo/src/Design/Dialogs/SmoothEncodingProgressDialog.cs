@@ -32,9 +32,9 @@ namespace Zaldaren.Video.Design.Dialogs
             set
 			{
 				// A maximum of -1 hides the bar and shrinks the dialog to 264x50; any other value
-				// shows it at 440x104.
+				// shows it 104 high and wide enough to fit the bar.
 				this.progressBar.Visible = value != -1;
-				this.Size = value != -1 ? new Size(440, 104) : new Size(264, 50);
+				this.Size = value != -1 ? new Size(this.progressBar.Right + this.progressBar.Left + this.Width - this.ClientSize.Width, 104) : new Size(264, 50);
 				this.progressBar.Maximum = value;
 			}
 		}
@@ -142,13 +142,12 @@ namespace Zaldaren.Video.Design.Dialogs
             if(e.Specified.HasFlag(ProgressSpecified.Message))
                 this.Info = e.Message;
 
-            if (e.Specified.HasFlag(ProgressSpecified.Current))
-                this.Position = e.Current;
-
-            // The bound is applied after Current, so Current is checked against the old maximum
-            // and dropped if it exceeds it.
+            // The bound is applied before Current, so Current is checked against the new maximum.
             if (e.Specified.HasFlag(ProgressSpecified.UpperBound))
                 this.ProgressMax = e.UpperBound;
+
+            if (e.Specified.HasFlag(ProgressSpecified.Current))
+                this.Position = e.Current;
 		}
 
 		protected override void Dispose(bool disposing)
