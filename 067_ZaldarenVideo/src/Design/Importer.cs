@@ -78,8 +78,12 @@ public sealed class Importer
 
     private TimeSpan CalculateTimeRemaining(TimeSpan elapsedTime, float percentComplete)
     {
-        // Linear extrapolation: at 25% after 10 s, 75 / (25 / 10000) = 30000 ms remain. At 0% this
-        // divides by zero, giving infinity, and the int cast is not meaningful.
+        // Linear extrapolation: at 25% after 10 s, 75 / (25 / 10000) = 30000 ms remain. At 0% no
+        // estimate is possible, so zero is reported.
+        if (percentComplete <= 0)
+        {
+            return TimeSpan.Zero;
+        }
         var totalMillisecondsRemaining = (100 - percentComplete) / (percentComplete / elapsedTime.TotalMilliseconds);
         return new TimeSpan(0, 0, 0, 0, (int)Math.Round(totalMillisecondsRemaining));
     }
@@ -89,8 +93,8 @@ public sealed class Importer
         // Reset before encoding starts, so a signal set by an earlier run cannot release this
         // wait.
         _ = encodingComplete.Reset();
-        // If encoding fails to start, no completion event fires, the signal is never set and the
-        // wait below does not return.
+        // If encoding fails to start, no completion event fires, so Encode sets the signal itself
+        // and the wait below returns.
         Encode();
         _ = encodingComplete.WaitOne();
     }
@@ -111,6 +115,7 @@ public sealed class Importer
                     -1,
                     "Failed to start encoding",
                     EncodingExceptionReason.GeneralFailure));
+                _ = encodingComplete.Set();
             }
         }
         catch (EncodingException ex)
@@ -119,6 +124,7 @@ public sealed class Importer
                 -1,
                 "Failed to start encoding",
                 ex.Reason));
+            _ = encodingComplete.Set();
         }
         catch (EncodingPackageException)
         {
@@ -126,6 +132,7 @@ public sealed class Importer
                 -1,
                 "Failed to start encoding",
                 EncodingExceptionReason.GeneralFailure));
+            _ = encodingComplete.Set();
         }
     }
 
