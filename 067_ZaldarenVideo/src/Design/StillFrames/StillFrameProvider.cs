@@ -51,11 +51,13 @@ namespace Zaldaren.Video.Design.StillFrames
                 return activeStillFrame;
             }
 
-            activeStillFrameVideoPath = fileName;
+            activeStillFrameVideoPath = null;
             // The old video is released before the new one is opened, so only one video is open at
             // a time.
             activeStillFrame?.Dispose();
+            activeStillFrame = null;
             activeStillFrame = GetStillFrameSource(fileName);
+            activeStillFrameVideoPath = fileName;
             return activeStillFrame;
         }
 
