@@ -197,9 +197,9 @@ public class ChromiumVideoPlayer : UserControl
     /// <param name="size"></param>
     protected virtual void OnDataLoaded(Size size)
     {
-        // This can be invoked from the browser's callback thread. SetResult throws if the page
-        // reports data loaded twice for the same open.
-        this.openTcs?.SetResult(true);
+        // This can be invoked from the browser's callback thread. A repeated data loaded signal
+        // for the same open is ignored.
+        this.openTcs?.TrySetResult(true);
     }
 
     /// <summary>
