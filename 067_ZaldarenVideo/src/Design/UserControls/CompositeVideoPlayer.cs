@@ -37,6 +37,9 @@ namespace Zaldaren.Video.Design.UserControls
 
         private bool? forceDisablePlayback;
         private readonly Timer videoPlaybackTimer;
+        private Form? resizeForm;
+        private EventHandler? resizeBeginHandler;
+        private EventHandler? resizeEndHandler;
 
         // Event provider implementation
         public event VideoPlayerPositionChangeEventHandler CurrentPositionChange = delegate { };
@@ -103,8 +106,23 @@ namespace Zaldaren.Video.Design.UserControls
 
             // These handlers are added on each handle creation, and FindForm must return a form by
             // this point.
-            form.ResizeBegin += ResizeBegin;
-            form.ResizeEnd += ResizeEnd;
+            resizeForm = form;
+            resizeBeginHandler = ResizeBegin;
+            resizeEndHandler = ResizeEnd;
+            form.ResizeBegin += resizeBeginHandler;
+            form.ResizeEnd += resizeEndHandler;
+        }
+
+        protected override void OnHandleDestroyed(EventArgs e)
+        {
+            if (resizeForm != null)
+            {
+                resizeForm.ResizeBegin -= resizeBeginHandler;
+                resizeForm.ResizeEnd -= resizeEndHandler;
+                resizeForm = null;
+            }
+
+            base.OnHandleDestroyed(e);
         }
 
         public void Initialize(ITimelineEventProvider timelineEventProvider)
@@ -544,8 +562,9 @@ namespace Zaldaren.Video.Design.UserControls
                     ShowOverlay(false);
                     return;
                 case PlaybackState.Stopped:
-                    // A player-side stop rewinds to the trim start like Stop does, but it leaves
-                    // the playback timer running.
+                    // A player-side stop rewinds to the trim start like Stop does, and stops
+                    // the playback timer.
+                    videoPlaybackTimer.Stop();
                     CurrentPositionMilliseconds = TrimStartPositionMilliseconds;
                     OnPlaybackStopped();
                     ShowVideo(false);
