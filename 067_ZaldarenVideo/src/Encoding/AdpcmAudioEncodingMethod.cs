@@ -98,7 +98,7 @@ namespace Zaldaren.Video.Encoding
 
             // Ordinal comparison makes the track name case-sensitive, so "Music" and "music"
             // differ.
-            if (!MixTrack.Equals(encodingMethod.MixTrack, StringComparison.Ordinal))
+            if (!string.Equals(MixTrack, encodingMethod.MixTrack, StringComparison.Ordinal))
             {
                 return false;
             }
