@@ -235,6 +235,21 @@ namespace Zaldaren.Video.Encoding
                 return false;
             }
 
+            if (!Brightness.Equals(encodingMethod.Brightness))
+            {
+                return false;
+            }
+
+            if (!Contrast.Equals(encodingMethod.Contrast))
+            {
+                return false;
+            }
+
+            if (!RelativeFrameSize.Equals(encodingMethod.RelativeFrameSize))
+            {
+                return false;
+            }
+
             // Reached only when every property checked above matches.
             return true;
         }
