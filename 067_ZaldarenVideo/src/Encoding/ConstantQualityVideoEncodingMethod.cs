@@ -136,7 +136,7 @@ namespace Zaldaren.Video.Encoding
 
             if (!this.UseDeblocking.Equals(otherConstantQualityVideoEncodingMethod.UseDeblocking))
                 return false;
-            if (!this.WhiteRestore.Equals(this.WhiteRestore))
+            if (!this.WhiteRestore.Equals(otherConstantQualityVideoEncodingMethod.WhiteRestore))
                 return false;
             return true;
         }
