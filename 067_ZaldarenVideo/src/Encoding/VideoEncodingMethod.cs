@@ -179,9 +179,8 @@ public abstract class VideoEncodingMethod
     /// </summary>
     internal virtual void PrepareForEncoding(IVideoEncoder videoEncoder)
     {
-        // The buffering time is copied only when the encoder already reports a positive value of
-        // its own. The check is on the encoder's value, not on bufferingTime.
-        if (videoEncoder.BufferingTime > 0)
+        // The buffering time is copied only when the configured value is positive.
+        if (bufferingTime > 0)
         {
             videoEncoder.BufferingTime = bufferingTime;
         }
