@@ -282,7 +282,7 @@ namespace Zaldaren.Capture.Controls.FlashbackPreviewControl
             //
             // contextMenu
             //
-            contextMenu.Items.AddRange(new ToolStripItem[] { menuItemSaveToMp4, menuItemSaveToPngOriginalSize });
+            contextMenu.Items.AddRange(new ToolStripItem[] { menuItemSaveToMp4, menuItemSaveToPngProjectSize, menuItemSaveToPngOriginalSize });
             contextMenu.Name = "contextMenu";
             resources.ApplyResources(contextMenu, "contextMenu");
             //
