@@ -99,7 +99,10 @@ public sealed partial class TrimmingHost : FlashbackPlayerHost
         {
             // The clip is saved from ActionStartFrame to ActionEndFrame, while the whole-video
             // item passes -1 for both.
-            SaveMovieToFile(FindForm(), RecordingEditor, fbrPlayer, ActionData.ActionStartFrame, ActionData.ActionEndFrame);
+            if (ActionData is not null)
+            {
+                SaveMovieToFile(FindForm(), RecordingEditor, fbrPlayer, ActionData.ActionStartFrame, ActionData.ActionEndFrame);
+            }
         }
     }
 
@@ -145,6 +148,8 @@ public sealed partial class TrimmingHost : FlashbackPlayerHost
         if (disposing)
         {
             // unhook our own player
+            timer.Stop();
+            timer.Dispose();
             playbar.PlayPauseChanged -= playbar_PlayPauseChanged;
             playbar.PlayTimeReset -= playbar_PlayTimeReset;
             playbar.PlayTimeUpdating -= playbar_PlayTimeUpdating;
@@ -347,8 +352,9 @@ public sealed partial class TrimmingHost : FlashbackPlayerHost
 
     private int PlaybackLastFrame
     {
-        // -1 means no override is set, so the last frame falls back to ActionEndFrame minus one.
-        get => playbackLastFrame is not -1 ? playbackLastFrame : ActionData.ActionEndFrame - 1;
+        // -1 means no override is set, so the last frame falls back to ActionEndFrame minus one,
+        // or to the last frame of the recording without trim data.
+        get => playbackLastFrame is not -1 ? playbackLastFrame : ActionData is null ? Frames - 1 : ActionData.ActionEndFrame - 1;
         set => playbackLastFrame = value;
     }
 
