@@ -22,6 +22,17 @@ public sealed class TrimmingPlayBar : PreviewPlayBar
         font = (Font)new Zaldaren.Drawing.DeviceIndependentFont(MetroTheme.SemiBoldFontname, 7, FontStyle.Regular, GraphicsUnit.Point, 1, null, true);
     }
 
+    /// <inheritdoc />
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+        {
+            font.Dispose();
+        }
+
+        base.Dispose(disposing);
+    }
+
     /// <summary>
     /// The data to drive playback and trimming.
     /// </summary>
@@ -43,9 +54,9 @@ public sealed class TrimmingPlayBar : PreviewPlayBar
     /// </summary>
     public void UpdatePlaybar()
     {
-        // This requires ActionData and a parent TrimmingHost, and it throws if the bar is not
+        // This requires a parent TrimmingHost, and it throws if the bar is not
         // hosted in one.
-        if (ActionData!.ShowAnimation)
+        if (ActionData?.ShowAnimation == true)
         {
             Host!.Selected = TrimmingHostSelected.StartFrame;
         }
