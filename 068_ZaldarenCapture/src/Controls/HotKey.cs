@@ -40,7 +40,7 @@ namespace Zaldaren.Capture.Controls
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
 			base.OnKeyDown(e);
-			if (e.KeyCode == Keys.Back || e.Modifiers == Keys.Delete)
+			if (e.KeyCode == Keys.Back || e.KeyCode == Keys.Delete)
 			{
 				Reset();
 				return;
