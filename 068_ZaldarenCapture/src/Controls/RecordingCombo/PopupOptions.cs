@@ -111,9 +111,9 @@ namespace Zaldaren.Capture.Controls.RecordingCombo
             base.OnPaint(e);
 
             Graphics g = e.Graphics;
-            // The clip rectangle is used as the whole control, so the frame and rows assume a full
-            // repaint.
-            Rectangle contentRect = e.ClipRectangle;
+            // The whole client area is used, so the frame and rows are always laid out for the full
+            // control.
+            Rectangle contentRect = ClientRectangle;
 
             // DrawRectangle draws one pixel past the right edge, so the width is cut first to keep
             // the frame inside.
@@ -177,8 +177,7 @@ namespace Zaldaren.Capture.Controls.RecordingCombo
             for (int index = 0; index < List.Count; index++)
             {
                 ObjectType item = List[index];
-                // Rows are drawn 6 pixels lower than GetItemIndex hit-tests them, so a click near
-                // a row's bottom edge can land on the next row.
+                // Rows are drawn 6 pixels down, and GetItemIndex hit-tests with the same offset.
                 int itemTop = (RowHeight * index) + 6;
 
                 Rectangle itemRow = new Rectangle(contentRect.Left, itemTop, contentRect.Width, RowHeight);
@@ -369,9 +368,9 @@ namespace Zaldaren.Capture.Controls.RecordingCombo
             for (int index = 0; index < List.Count; index++)
             {
                 ObjectType item = List[index];
-                // Hit testing uses zero-based row tops with no 6-pixel paint offset and the full
-                // client width.
-                int itemTop = RowHeight * index;
+                // Hit testing uses the same 6-pixel row offset as painting and the full client
+                // width.
+                int itemTop = (RowHeight * index) + 6;
                 Rectangle clientRect = new Rectangle(0, 0, Width, Height);
 
                 Rectangle itemRow = new Rectangle(clientRect.Left, itemTop, clientRect.Width, RowHeight);
