@@ -218,7 +218,7 @@ namespace Zaldaren.Capture.Controls.RecordingCombo
             base.OnPaint(e);
 
             Graphics g = e.Graphics;
-            Rectangle contentRect = e.ClipRectangle;
+            Rectangle contentRect = ClientRectangle;
 
             if (Locked)
             {
@@ -404,10 +404,13 @@ namespace Zaldaren.Capture.Controls.RecordingCombo
                         using (var clipGraphics = Graphics.FromHwnd(this.Handle))
                         {
                             IntPtr hRegion = r.GetHrgn(clipGraphics);
-                            Zaldaren.Runtime.InteropServices.user32.SetWindowRgn(dropdownpopup.Handle, hRegion, Zaldaren.Runtime.InteropServices.user32.IsWindowVisible(this.Handle));
-                            // SetWindowRgn takes ownership of the region handle, and ReleaseHrgn
-                            // only frees the Region object's own hold.
-                            r.ReleaseHrgn(hRegion);
+                            var regionSet = Zaldaren.Runtime.InteropServices.user32.SetWindowRgn(dropdownpopup.Handle, hRegion, Zaldaren.Runtime.InteropServices.user32.IsWindowVisible(this.Handle));
+                            // SetWindowRgn takes ownership of the region handle on success, so
+                            // ReleaseHrgn frees it only when the call fails.
+                            if (!Convert.ToBoolean(regionSet))
+                            {
+                                r.ReleaseHrgn(hRegion);
+                            }
                         }
                     }
                 }
