@@ -47,13 +47,13 @@ namespace Zaldaren.Capture.DataModel.InputEvents
         protected override void LegacySetObjectData(SerializationInfo info, StreamingContext context)
         {
             base.LegacySetObjectData(info, context);
-            info.GetString(SerializationConstants.Name, Model.Name);
-            info.GetSingle(SerializationConstants.Size, Model.Size);
+            Model.Name = info.GetString(SerializationConstants.Name, Model.Name);
+            Model.Size = info.GetSingle(SerializationConstants.Size, Model.Size);
             // The stored values are boxed enums and are read back by type, so they must match the
             // GraphicsUnit and FontStyle types.
             Model.Unit = (GraphicsUnit)info.GetValue(SerializationConstants.Unit, typeof(GraphicsUnit));
             Model.Style = (FontStyle)info.GetValue(SerializationConstants.Style, typeof(FontStyle));
-            info.GetSingle(SerializationConstants.InternalLeading, Model.InternalLeading);
+            Model.InternalLeading = info.GetSingle(SerializationConstants.InternalLeading, Model.InternalLeading);
         }
         public float InternalLeading
         {
@@ -137,17 +137,18 @@ namespace Zaldaren.Capture.DataModel.InputEvents
         /// </summary>
         public static float GetFontInternalLeadingFromCaretHeight(string fontName, Zaldaren.Drawing.DisplayUnit caretHeight, FontStyle fontStyle)
         {
-            var fontFamily = new FontFamily(fontName);
+            using (var fontFamily = new FontFamily(fontName))
+            {
+                float emHeight = fontFamily.GetEmHeight(fontStyle);
+                float cellAscent = fontFamily.GetCellAscent(fontStyle);
+                float cellDescent = fontFamily.GetCellDescent(fontStyle);
 
-            float emHeight = fontFamily.GetEmHeight(fontStyle);
-            float cellAscent = fontFamily.GetCellAscent(fontStyle);
-            float cellDescent = fontFamily.GetCellDescent(fontStyle);
-
-            float cellHeight = cellAscent + cellDescent;
-            float emHeightToFontHeightRatio = (cellHeight - emHeight) / cellHeight;
-            // With a 20 px caret and a ratio of about 0.105, this gives a leading of about 2.10
-            // px.
-            return (float)(caretHeight.Pixels * emHeightToFontHeightRatio);
+                float cellHeight = cellAscent + cellDescent;
+                float emHeightToFontHeightRatio = (cellHeight - emHeight) / cellHeight;
+                // With a 20 px caret and a ratio of about 0.105, this gives a leading of about 2.10
+                // px.
+                return (float)(caretHeight.Pixels * emHeightToFontHeightRatio);
+            }
         }
         #endregion
 
