@@ -50,13 +50,13 @@ namespace Zaldaren.Capture.DataModel.InputEvents {
         protected override void LegacySetObjectData(SerializationInfo info, StreamingContext context) {
             base.LegacySetObjectData(info, context);
 
-            Serialization.GetBoolean(info, SerializationConstants.IsShiftDown, Model.IsShiftDown);
-            Serialization.GetBoolean(info, SerializationConstants.IsCtrlDown, Model.IsControlDown);
-            Serialization.GetBoolean(info, SerializationConstants.IsAltDown, Model.IsAltDown);
-            Serialization.GetInt32(info, SerializationConstants.StartMarkerId, Model.StartMarkerId);
-            Serialization.GetInt32(info, SerializationConstants.EndMarkerId, Model.EndMarkerId);
+            Model.IsShiftDown = Serialization.GetBoolean(info, SerializationConstants.IsShiftDown, Model.IsShiftDown);
+            Model.IsControlDown = Serialization.GetBoolean(info, SerializationConstants.IsCtrlDown, Model.IsControlDown);
+            Model.IsAltDown = Serialization.GetBoolean(info, SerializationConstants.IsAltDown, Model.IsAltDown);
+            Model.StartMarkerId = Serialization.GetInt32(info, SerializationConstants.StartMarkerId, Model.StartMarkerId);
+            Model.EndMarkerId = Serialization.GetInt32(info, SerializationConstants.EndMarkerId, Model.EndMarkerId);
             Model.EventTime = (DateTime)Serialization.GetValue(info, SerializationConstants.EventTime, typeof(DateTime));
-            Serialization.GetInt32(info, SerializationConstants.Index, Model.Index);
+            Model.Index = Serialization.GetInt32(info, SerializationConstants.Index, Model.Index);
         }
 
         public List<Keys> Keys { get; } = new List<Keys>();
