@@ -7,6 +7,7 @@ public class CaptureSettingsBase : BaseDialogForm
 {
     public CaptureSettingsBase()
     {
+        InitializeComponent();
     }
 
     protected override void OnLoad(EventArgs e)
