@@ -183,6 +183,10 @@ namespace Zaldaren.Capture.Forms.CaptureSettings
             hotKeyPauseResume.TextChanged += hotKeyPauseResume_TextChanged;
             hotKeyScreenshot.TextChanged += hotKeyScreenshot_TextChanged;
 
+            hotKeyStop.GotFocus += hotKeyStop_GotFocus;
+            hotKeyPauseResume.GotFocus += hotKeyPauseResume_GotFocus;
+            hotKeyScreenshot.GotFocus += hotKeyScreenshot_GotFocus;
+
             // The low-level keyboard hook sees Print Screen, which a focused text box does not
             // receive as an ordinary key down. It stays installed until Dispose.
             hook = new WindowsHook(HookType.WH_KEYBOARD_LL);
