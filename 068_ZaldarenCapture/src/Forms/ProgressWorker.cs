@@ -198,7 +198,7 @@ namespace Zaldaren.Capture.Forms
         public object StartTask(string title, params object[] args)
         {
             if (this.InvokeRequired)
-                return (bool)this.Invoke(new ShowProgressDelegate(this.StartTask), new object[] { title, args });
+                return this.Invoke(new ShowProgressDelegate(this.StartTask), new object[] { title, args });
 
             this.completedEvent.Reset();
 
