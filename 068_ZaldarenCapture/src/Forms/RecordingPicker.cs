@@ -53,8 +53,9 @@ namespace Zaldaren.Capture.Forms
                 x++;
             }
 
-            // Throws if the collection is empty, since index 0 does not exist in an empty list.
-            this.comboBoxRecordings.SelectedIndex = 0;
+            // Select the first entry only when one exists, since index 0 does not exist in an empty list.
+            if (this.comboBoxRecordings.Items.Count > 0)
+                this.comboBoxRecordings.SelectedIndex = 0;
         }
 
         /// <summary>
