@@ -176,6 +176,7 @@ namespace Zaldaren.Capture.Forms.ScreenRegion
                 // A new event and thread are made for each recording, so StopTimer only stops the
                 // latest thread. Calling this twice without StopTimer would leave two threads
                 // counting.
+                this.stopevent?.Dispose();
                 this.stopevent = new ManualResetEvent(false);
                 this.paintTimerThread = new Thread(PaintTimerThread);
                 this.paintTimerThread.Name = "Recording Controls Paint Timer";
@@ -1180,8 +1181,8 @@ namespace Zaldaren.Capture.Forms.ScreenRegion
                 if (parent != null)
                 {
                     // Captures over 2047 pixels in either direction are refused before the state
-                    // changes. The height is read from the parent form, not the capture area.
-                    if (parent.CaptureArea.UnwrapLogical().Width > 2047 || parent.Height > 2047)
+                    // changes. Both sizes are read from the capture area.
+                    if (parent.CaptureArea.UnwrapLogical().Width > 2047 || parent.CaptureArea.UnwrapLogical().Height > 2047)
                     {
                         MessageBoxEx.Show(this, Zaldaren.Capture.Properties.Resources.MaxRecordingSizeMessage, Zaldaren.Capture.Properties.Resources.MaxRecordingSizeTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                         return;
