@@ -14,7 +14,7 @@ internal sealed class RecordingDimensionFromApplication(RecordingControls contro
         // underneath.
         SetOwnerVisible(false);
 
-        var picker = new ApplicationPicker(form);
+        using var picker = new ApplicationPicker(form);
         picker.ShowDialog(form);
 
         // Bounds and the selected window are taken from the picker after the modal dialog closes,
