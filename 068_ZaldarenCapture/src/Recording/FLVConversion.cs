@@ -116,9 +116,17 @@ namespace Zaldaren.Capture.Recording
             args.Process = encoder.BeginEncode(VideoEncodeReason.ScreenCaptureConvert, args.Output, arguments.ToString(), info.Duration.TotalMilliseconds, null);
             if (args.Process != null)
             {         
-                // Blocks until encoder_EncodingProgress signals completion or cancel. If no
-                // progress event ever arrives at 100% or during a cancel, this waits forever.
+                // Blocks until encoder_EncodingProgress signals completion or cancel; the encoder
+                // reports 100 when its process exits.
                 args.WaitHandle.WaitOne();
+            }
+            encoder.EncodingProgress -= encoder_EncodingProgress;
+            lock (this)
+            {
+                // A progress event already under way when the handler was removed finds Done set
+                // and leaves the disposed handle alone.
+                args.Done = true;
+                args.WaitHandle.Dispose();
             }
             return actualVideoSize;
         }
@@ -137,6 +145,10 @@ namespace Zaldaren.Capture.Recording
             }
             lock (this)
             {
+                if (args.Done)
+                {
+                    return;
+                }
                 try
                 {
                     string prompt = Properties.Resources.EncodingVideoDotDotDot;
@@ -181,6 +193,7 @@ namespace Zaldaren.Capture.Recording
             public string Output { get; private set; }
             public Size MaxSize { get; private set; }
             public Process Process { get; set; }
+            public bool Done { get; set; }
             public FlashbackEditorWrapper Editor { get; private set; }
             public string SlideName { get; private set; }
             public EncodeArgs(string input, string output, Size maxSize, FlashbackEditorWrapper editor, string slideName)
