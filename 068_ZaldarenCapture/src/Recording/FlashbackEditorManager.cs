@@ -21,6 +21,11 @@ public sealed class FlashbackEditorManager : DisposableBase, ISynchronizeInvoke
     /// it.
     /// </summary>
     private static readonly ReaderWriterLockWrapper threadLocker = new ReaderWriterLockWrapper();
+
+    /// <summary>
+    /// The manager once created, read without forcing the singleton to be created.
+    /// </summary>
+    private static volatile FlashbackEditorManager createdEditor;
     private readonly object SyncRoot = new();
 
     static class FlashbackEditorManagerSingleton
@@ -44,12 +49,13 @@ public sealed class FlashbackEditorManager : DisposableBase, ISynchronizeInvoke
     /// Returns true if the FlashbackEditorManager is running - required
     /// for the UI to know whether it shoud call shutdown.
     /// </summary>
-    public static bool IsRunning => FlashbackEditorManagerSingleton.IsEditorRunning;
+    public static bool IsRunning => createdEditor?.Running == true;
 
     static FlashbackEditorManager Create() 
     { 
         var editor = new FlashbackEditorManager();
         editor.Start();
+        createdEditor = editor;
         return editor;
     }
     #endregion
@@ -323,7 +329,10 @@ public sealed class FlashbackEditorManager : DisposableBase, ISynchronizeInvoke
         }
         // After exit, new calls are refused and the items already queued are run once more so none
         // is left waiting forever.
-        QueueBlocked = true;
+        lock (SyncRoot)
+        {
+            QueueBlocked = true;
+        }
         ProcessMessageQueue();
 
         Loggers.Capture.LogInformation(
@@ -353,16 +362,19 @@ public sealed class FlashbackEditorManager : DisposableBase, ISynchronizeInvoke
         var workItem = new RecordingThreadWorkItem(null, method, args);
         // A refused item is signalled at once with Completed false and a null return value, so
         // waiting callers never block on a stopped thread.
-        if (QueueBlocked)
+        lock (SyncRoot)
         {
-            // The queue has been blocked so we cannot process the work item
-            // Indicate that it is completed immediatley
-            workItem.Signal();
-            workItem.Completed = false;
-        }
-        else
-        {
-            QueueWorkItem(workItem);
+            if (QueueBlocked)
+            {
+                // The queue has been blocked so we cannot process the work item
+                // Indicate that it is completed immediatley
+                workItem.Signal();
+                workItem.Completed = false;
+            }
+            else
+            {
+                QueueWorkItem(workItem);
+            }
         }
         return workItem;
     }
@@ -386,7 +398,7 @@ public sealed class FlashbackEditorManager : DisposableBase, ISynchronizeInvoke
     /// Implementing the interface is not enough, by default this property
     /// returns false.
     /// </summary>
-    public bool InvokeRequired => !(thread.ManagedThreadId == Thread.CurrentThread.ManagedThreadId);
+    public bool InvokeRequired => thread?.ManagedThreadId != Thread.CurrentThread.ManagedThreadId;
 
     #region IDisposable
 
