@@ -825,11 +825,22 @@ namespace Zaldaren.Capture.Recording
         }
 
         /// <summary>
-        /// Holds nothing to release, so the finaliser and SuppressFinalize have no effect on
-        /// resources.
+        /// Detaches the progress handler and closes the RPC proxy and editor stream. The finaliser
+        /// leaves managed objects alone.
         /// </summary>
         private void Dispose(bool disposing)
         {
+            if (closed)
+            {
+                return;
+            }
+            closed = true;
+            if (disposing)
+            {
+                editor.ProgressorEventEx -= Editor_ProgressorEvent;
+                (editor as IDisposable)?.Dispose();
+                editorStream.Dispose();
+            }
         }
 
         ~FlashbackEditorWrapper()
