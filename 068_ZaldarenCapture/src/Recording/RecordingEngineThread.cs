@@ -66,6 +66,8 @@ namespace Zaldaren.Capture.Recording
 
         protected override void DisposeManagedResources()
         {
+            morework.Dispose();
+            exit.Dispose();
 
         }
 
@@ -324,6 +326,7 @@ namespace Zaldaren.Capture.Recording
         private void recorder_SaveComplete(object sender, EventArgs e)
         {
             NotifySaveProgress(100, "Recording Saved");
+            NotifySaveComplete();
         }
 
         private void currentScreenRecorder_SaveProgress(object sender, int percent, object userState)
