@@ -102,7 +102,7 @@ public class RecordingSoundSource : IEquatable<RecordingSoundSource>
         return SoundSource.ToString();
     }
 
-    public bool IsMicrophone => SoundSource.IsMicrophone;
+    public bool IsMicrophone => SoundSource != null && SoundSource.IsMicrophone;
 
     public bool Equals(RecordingSoundSource other)
     {
