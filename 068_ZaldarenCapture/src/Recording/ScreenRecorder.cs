@@ -591,17 +591,23 @@ public sealed partial class ScreenRecorder : DisposableBase, IRecordingOperation
     {
         // Load final movie
         FlashbackEditorManager.Instance.Progress += new ProgressCancelEventHandler(Instance_Progress);
-        var editor = FlashbackEditorManager.Instance.Load(this.Filename);
         try
         {
-            // playPauseMarkers holds ids in insertion order: FirstFrame, then alternating
-            // Pause/Resume ids, then LastFrame, so the editor receives the marked range and its
-            // gaps in sequence.
-            editor.TrimToRecordingRange(playPauseMarkers);
+            var editor = FlashbackEditorManager.Instance.Load(this.Filename);
+            try
+            {
+                // playPauseMarkers holds ids in insertion order: FirstFrame, then alternating
+                // Pause/Resume ids, then LastFrame, so the editor receives the marked range and its
+                // gaps in sequence.
+                editor.TrimToRecordingRange(playPauseMarkers);
+            }
+            finally
+            {
+                FlashbackEditorManager.Instance.Close(editor);
+            }
         }
         finally
         {
-            FlashbackEditorManager.Instance.Close(editor);
             FlashbackEditorManager.Instance.Progress -= new ProgressCancelEventHandler(Instance_Progress);
         }
     }
