@@ -127,6 +127,7 @@ namespace Zaldaren.ThreeSixty.Common.Deployment.Internal
 			// any delay.
 			if (isHotfixableChannel
 			 && product.Channel == ProductChannelIds.GetProductChannel(this.subscriptionChannelInformation.RawChannelId)
+			 && product.InstalledVersion != null
 			 && product.LatestAvailableVersion.Major == product.InstalledVersion.Major
 			 && product.LatestAvailableVersion.Minor == product.InstalledVersion.Minor)
 			{
