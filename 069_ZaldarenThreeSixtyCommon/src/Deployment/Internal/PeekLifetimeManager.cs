@@ -56,15 +56,20 @@ internal sealed class PeekLifetimeManager : IPeekLifetimeManager, App.ViewModel.
             var processes = processFactory.Get(Product.Peek.GetProcessName()).ToList();
             // The path is only recorded and the process only killed when exactly one instance is
             // running; with zero or several, nothing is closed.
-            if (processes.Count == 1)
+            try
             {
-                var process = processes[0];
-                settings.Write(LaunchPeekOnRestartSettingName, process.MainModule.FileName);
-                process.SafeKill(false);
+                if (processes.Count == 1)
+                {
+                    var process = processes[0];
+                    settings.Write(LaunchPeekOnRestartSettingName, process.MainModule.FileName);
+                    process.SafeKill(false);
+                }
             }
-
-            // Every returned process handle is disposed, whether or not it was killed.
-            processes.ForEach(process => process.Dispose());
+            finally
+            {
+                // Every returned process handle is disposed, whether or not it was killed.
+                processes.ForEach(process => process.Dispose());
+            }
         }
         catch
         {
