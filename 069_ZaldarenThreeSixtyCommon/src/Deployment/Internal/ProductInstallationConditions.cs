@@ -129,6 +129,7 @@ internal sealed class ProductInstallationConditions : IProductInstallationCondit
             case ProductFamily.Peek:
             case ProductFamily.Screenshot:
             case ProductFamily.Frame:
+            case ProductFamily.Storyline:
                 return false;
         }
 
