@@ -25,6 +25,11 @@ public sealed class AgentDataEntrySourceGeneratedMessagePackFormatter : IMessage
 
     public AgentDataEntry Deserialize(ref MessagePackReader reader, MessagePackSerializerOptions options)
     {
+        if (reader.TryReadNil())
+        {
+            return null!;
+        }
+
         int inputCount = reader.ReadArrayHeader();
         var typedValue = new AgentDataEntry();
         // The inputCount-- > 0 pattern tolerates shorter arrays. With one element only Key is read
@@ -121,6 +126,11 @@ public sealed class GallerySnapshotDtoSourceGeneratedMessagePackFormatter : IMes
 
     public GallerySnapshotDto Deserialize(ref MessagePackReader reader, MessagePackSerializerOptions options)
     {
+        if (reader.TryReadNil())
+        {
+            return null!;
+        }
+
         IFormatterResolver resolver = options.Resolver;
         int inputCount = reader.ReadArrayHeader();
         var typedValue = new GallerySnapshotDto();
