@@ -153,6 +153,11 @@ public static class AuthoringAgentReproStepDtoMessagePack
 
                 index++;
             }
+
+            if (!objectClosed)
+            {
+                throw new FormatException("Unterminated JSON object in concatenated JSON payload.");
+            }
         }
 
         // Empty or whitespace-only input throws instead of returning an empty list.
