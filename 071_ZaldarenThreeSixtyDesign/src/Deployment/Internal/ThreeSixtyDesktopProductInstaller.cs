@@ -38,7 +38,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
         {
             await installerService
                 .ExecuteAsync(filePath, product, ProductInstallOperation.Install, this.ProductInstallationArguments.GetInstallArguments(product), false)
-                .ConfigureAwait(false);
+                .ConfigureAwait(true);
 
             // Set before Exit so that a later StopAsync skips the base stop while the hub is
             // shutting down for its own update.
