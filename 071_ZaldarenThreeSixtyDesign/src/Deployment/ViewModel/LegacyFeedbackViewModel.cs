@@ -218,7 +218,7 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.ViewModel
             var canContact = closeBehavior != CloseBehavior.Skipped && CanContactAboutDowngrade;
             analytics.Track("legacy-feedback", new Dictionary<string, object>
             {
-                ["product-feedback-option"] = SelectedOption,
+                ["product-feedback-option"] = SelectedOption?.Value,
                 ["product-feedback-text"] = FeedbackText,
                 ["product-feedback-context"] = mode.ToHumanReadableString(),
                 ["product-feedback-skipped"] = closeBehavior switch
