@@ -158,12 +158,14 @@ namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
 
             string formattedJson = FormatResponseJsonForDisplay(result.RawJson);
 
-            // A missing status code is treated as a timeout; it returns before ElapsedTime is set,
-            // so the previous value stays.
+            // A missing status code is treated as a timeout; it sets the elapsed time and body for
+            // this run before returning.
             if (result.StatusCode == null)
             {
                 DiagnosticStatus = ApiDiagnosticStatus.Failure;
                 Message = string.Format(Wpf.Properties.Resources.RequestTimedOut, DisplayName);
+                ElapsedTime = FormatElapsedTime(stopwatch.ElapsedMilliseconds);
+                FailedResponseBody = formattedJson;
                 return;
             }
 
