@@ -236,8 +236,9 @@ namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
         {
             CurrentTab = destinationTab;
             CurrentSubTab = destinationSubTab;
-            // Each show creates a new timer without disposing any existing one; Hide disposes the
+            // Each show disposes any existing timer before creating a new one; Hide disposes the
             // current timer.
+            diagnosticLogMessageTimer?.Dispose();
             CreateAndStartLogCheckTimer();
             // Both loads start without awaiting so that the API tests below are not held up by
             // configuration requests.
@@ -899,17 +900,26 @@ namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
                 return;
             }
 
-            using IDisposable cursor = waitCursor.Show();
-            // The full cache clear ignores the user's checkbox selection and clears every cache
-            // type.
-            var cacheTypesToClear = new Dictionary<CacheType, bool>();
-            foreach (var cacheType in EnumHelper.GetValues<CacheType>())
+            try
             {
-                cacheTypesToClear[cacheType] = true;
-            }
+                using IDisposable cursor = waitCursor.Show();
+                // The full cache clear ignores the user's checkbox selection and clears every cache
+                // type.
+                var cacheTypesToClear = new Dictionary<CacheType, bool>();
+                foreach (var cacheType in EnumHelper.GetValues<CacheType>())
+                {
+                    cacheTypesToClear[cacheType] = true;
+                }
 
-            await diagnostics.ClearLocalAssetsAsync(cacheTypesToClear).ConfigureAwait(true);
-            trayNotifier.Show(Strings.LocalDataDeletedSuccessfully, true);
+                await diagnostics.ClearLocalAssetsAsync(cacheTypesToClear).ConfigureAwait(true);
+                trayNotifier.Show(Strings.LocalDataDeletedSuccessfully, true);
+            }
+            catch (Exception exception)
+            {
+                logger.Error(exception, "Error occurred while trying to clear caches");
+                messageBox.Show(Strings.Landara, Strings.AnErrorOccurred, LinkMessageBoxButtons.OK,
+                    MessageBoxImage.Error);
+            }
         }
 
         private bool NeedApiUriOverrideSave()
