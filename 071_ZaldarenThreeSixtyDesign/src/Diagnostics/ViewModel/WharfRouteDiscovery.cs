@@ -157,6 +157,7 @@ namespace Zaldaren.ThreeSixty.Design.Diagnostics.ViewModel
                 {
                     hosts.Add($"{serviceName}.dev.example");
                 }
+                else return Array.Empty<string>();
             }
 
             return hosts;
