@@ -121,7 +121,8 @@ namespace Zaldaren.ThreeSixty.Design.Logging.ViewModel
             ProgressVisible = true;
             // A fresh token source per export, so a cancel from an earlier run cannot affect this
             // one.
-            cancellationTokenSource = new System.Threading.CancellationTokenSource();
+            var tokenSource = new System.Threading.CancellationTokenSource();
+            cancellationTokenSource = tokenSource;
             try
             {
                 logFilename = await diagnosticLogExporter.ExportLogsAsync(
@@ -146,6 +147,15 @@ namespace Zaldaren.ThreeSixty.Design.Logging.ViewModel
                     Wpf.Properties.Resources.AnErrorOccurred,
                     Wpf.LinkMessageBoxButtons.Ok,
                     MessageBoxImage.Error);
+            }
+            finally
+            {
+                if (cancellationTokenSource == tokenSource)
+                {
+                    cancellationTokenSource = null;
+                }
+
+                tokenSource.Dispose();
             }
         }
 
