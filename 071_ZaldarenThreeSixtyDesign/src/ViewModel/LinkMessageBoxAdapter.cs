@@ -32,7 +32,7 @@ namespace Zaldaren.ThreeSixty.Design.ViewModel
         }
 
         /// <summary>
-        /// YesNoCancel and OKCancel both map to YesNo, so callers get two buttons, and the answer
+        /// YesNoCancel maps to YesNo, so callers get two buttons, and the answer
         /// still reads as true or false.
         /// </summary>
         WinForms.MessageBoxButtons MapMessageBoxButtons(LinkMessageBoxButtons linkButton)
@@ -48,7 +48,7 @@ namespace Zaldaren.ThreeSixty.Design.ViewModel
                 case LinkMessageBoxButtons.YesNoCancel:
                     return WinForms.MessageBoxButtons.YesNo;
                 case LinkMessageBoxButtons.OKCancel:
-                    return WinForms.MessageBoxButtons.YesNo;           
+                    return WinForms.MessageBoxButtons.OKCancel;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(linkButton), linkButton, null);
             }
