@@ -70,7 +70,7 @@ namespace YurlDotNet
             // Rewinding before hashing; ComputeHash reads to the end, so the stream is rewound
             // again afterwards.
             stream.Position = 0;
-            var md5 = MD5.Create();
+            using var md5 = MD5.Create();
             md5.ComputeHash(stream);
             // Content-MD5 expects the 16-byte digest in Base64, which is 24 characters.
             var hash = Convert.ToBase64String(md5.Hash!);
