@@ -68,7 +68,7 @@ namespace Zaldaren.ACP.Package
 			get { return this.maxcontentheight; }
 			set { this.maxcontentheight = value; }
 		}
-		private int maxcontentheight;
+		private int maxcontentheight = -1;
 
 		public Positions DefaultMediaPosition
 		{
