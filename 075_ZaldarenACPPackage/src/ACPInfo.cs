@@ -63,6 +63,10 @@ namespace Zaldaren.ACP.Package
             {
                 this.IconImage.Dispose();
             }
+            if (this.IconImageSmall != null)
+            {
+                this.IconImageSmall.Dispose();
+            }
             if( this.ZipFile != null )
                 this.ZipFile.Close();
 		}
@@ -119,7 +123,10 @@ namespace Zaldaren.ACP.Package
 					{
 						using( Stream stream = Zip.GetStream( this.ZipFile, imageFile ) )
 						{
-							varToAssign = Image.FromStream( stream );
+							using( Image original = Image.FromStream( stream ) )
+							{
+								varToAssign = original.Clone() as Image;
+							}
 						}
 					}
 				}
@@ -168,6 +175,9 @@ namespace Zaldaren.ACP.Package
 					targetFolder = ACPPackage.PresenterPath;
 					break;
 			}
+
+			if( this.uniqueid != Path.GetFileName( this.uniqueid ) || this.uniqueid == ".." || this.uniqueid == "." )
+				return InstallResult.ErrorExtracting;
 
 			string finalFolder = Path.Combine( targetFolder, this.uniqueid );
 
@@ -261,12 +271,16 @@ namespace Zaldaren.ACP.Package
 		{
 			if( File.Exists( this.PackagePath ) )
 			{
+				Stream fileStream = null;
 				try
 				{
-					this.zipfile = new ZipFile( File.OpenRead( this.PackagePath ) );
+					fileStream = File.OpenRead( this.PackagePath );
+					this.zipfile = new ZipFile( fileStream );
 				}
 				catch
 				{
+					if( fileStream != null )
+						fileStream.Close();
 					this.IsValid = false;
 					this.Errors.Add( "There was an error extracting the file. Please be sure this is a valid .zip file." );
 				}
@@ -371,8 +385,11 @@ namespace Zaldaren.ACP.Package
 				}
 			}
 
-			foreach( XmlElement childElement in this.xmldocument.DocumentElement.ChildNodes )
+			foreach( XmlNode childNode in this.xmldocument.DocumentElement.ChildNodes )
 			{
+				XmlElement childElement = childNode as XmlElement;
+				if( childElement == null )
+					continue;
 				switch( childElement.Name.ToLower() )
 				{
 					case "publisher":
@@ -423,9 +440,11 @@ namespace Zaldaren.ACP.Package
 									break;
 							}
 						}
-						foreach( XmlElement contentElement in childElement.ChildNodes )
+						foreach( XmlNode contentNode in childElement.ChildNodes )
 						{
-							this.ParseContentChild( contentElement );
+							XmlElement contentElement = contentNode as XmlElement;
+							if( contentElement != null )
+								this.ParseContentChild( contentElement );
 						}
 						break;
 				}
