@@ -87,12 +87,15 @@ namespace Zaldaren.ACP.Package
 		public static ACPInfo GetPackage( PackageProduct product, string id )
 		{
 			ACPInfo[] pkges = GetPackages( product );
+			ACPInfo found = null;
 			foreach( ACPInfo p in pkges )
 			{
-				if( p.UniqueId.ToLower() == id.ToLower() )
-					return p;
+				if( found == null && p.UniqueId.ToLower() == id.ToLower() )
+					found = p;
+				else
+					p.Dispose();
 			}
-			return null;
+			return found;
 		}
 
 		public static void EnsureInstalled( string packagePath )
