@@ -147,12 +147,11 @@ namespace Zaldaren.ACP.Package.UI
 
         /// <summary>
         /// Polls every 500 ms and reloads only when the installed count changes, so packages added
-        /// or removed outside this dialog show up. The count is always taken for engage, whatever
-        /// Product is set to.
+        /// or removed outside this dialog show up. The count is taken for the current Product.
         /// </summary>
         void timer_Tick(object sender, EventArgs e)
         {
-            int count = ACPPackage.GetPackageCount(PackageProduct.engage);
+            int count = ACPPackage.GetPackageCount(product);
             if (count != loadedpackagecount)
                 LoadPackages();
         }
@@ -437,14 +436,14 @@ namespace Zaldaren.ACP.Package.UI
         protected override void Dispose(bool disposing)
         {
             // The timer is created in the constructor rather than placed in components, so it is
-            // stopped and disposed by hand here. This only happens when components is non-null.
+            // stopped and disposed by hand here, whether or not components is non-null.
             if (disposing)
             {
+                timer.Stop();
+                timer.Tick -= new EventHandler(timer_Tick);
+                timer.Dispose();
                 if ((components != null))
                 {
-                    timer.Stop();
-                    timer.Tick -= new EventHandler(timer_Tick);
-                    timer.Dispose();
                     components.Dispose();
                 }
             }
