@@ -29,10 +29,14 @@ internal static class DelayedWindow
 
         timer.Elapsed += delegate (object _, ElapsedEventArgs _)
         {
-            waitCursor.Dispose();
-            // Owner is set only when the timer fires, immediately before showing modally.
-            new WindowInteropHelper(dialog).Owner = parentWindow.Handle;
-            dialog.ShowDialog();
+            timer.Dispose();
+            dialog.Dispatcher.BeginInvoke(new Action(() =>
+            {
+                waitCursor.Dispose();
+                // Owner is set only when the timer fires, immediately before showing modally.
+                new WindowInteropHelper(dialog).Owner = parentWindow.Handle;
+                dialog.ShowDialog();
+            }));
         };
 
         timer.Start();
