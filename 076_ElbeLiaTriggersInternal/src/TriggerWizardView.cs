@@ -145,7 +145,7 @@ namespace ElbeLia.Triggers.Internal
         {
             // The first selected shape is the provider when it is a trigger provider. Otherwise
             // the current slide is.
-            var currentProvider = triggerGroupManager.CurrentGroupResult.Slide.LegacySlide?.SelectedShapes.FirstOrDefault() as ITriggerProvider
+            var currentProvider = triggerGroupManager.CurrentGroupResult.Slide?.LegacySlide?.SelectedShapes.FirstOrDefault() as ITriggerProvider
                                           ?? (ITriggerProvider)triggerGroupManager.CurrentGroupResult.Slide?.LegacySlide;
             ITrigger wrapper = null;
             var wasTriggerOK = false;
