@@ -15,13 +15,17 @@ public static class EventTrigger
 		if (dependencyObject is not UIElement element)
 			return;
 		var command = (ICommand) dependencyPropertyChangedEventArgs.NewValue;
-		// The handler is added on every change of the property and is never removed, so the
-		// command captured at that moment stays attached.
-		element.PreviewKeyDown += (_, args) =>
-		{
-			if (command.CanExecute(args.Key))
-				command.Execute(args.Key);
-		};
+		// The handler is attached once while a command is set and reads the
+		// current command from the element on each key press.
+		element.PreviewKeyDown -= OnPreviewKeyDown;
+		if (command != null)
+			element.PreviewKeyDown += OnPreviewKeyDown;
+	}
+
+	private static void OnPreviewKeyDown(object sender, KeyEventArgs args)
+	{
+		if (sender is DependencyObject element && GetKeyDownCommand(element) is { } command && command.CanExecute(args.Key))
+			command.Execute(args.Key);
 	}
 
 	public static void SetKeyDownCommand(DependencyObject element, ICommand value)
