@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using ElbeLia.Triggers.Internal.ViewModel;
@@ -31,7 +32,7 @@ public partial class Line
         var vm = (IEditableBlockViewModel)button.DataContext;
 
         // Use the IsEditing in the view model to set focus on the button when editing
-        vm.PropertyChanged += (_, args) =>
+        PropertyChangedEventHandler handler = (_, args) =>
         {
             // Focus moves only when IsEditing turns true; turning it false leaves focus where it
             // is.
@@ -40,5 +41,13 @@ public partial class Line
                 button.Focus();
             }
         };
+        vm.PropertyChanged += handler;
+        button.Unloaded += OnUnloaded;
+
+        void OnUnloaded(object s, RoutedEventArgs a)
+        {
+            vm.PropertyChanged -= handler;
+            button.Unloaded -= OnUnloaded;
+        }
     }
 }
