@@ -132,9 +132,9 @@ internal sealed class LineView
         // The comparison is strict, so a block that exactly fills the remaining width still goes
         // to the next step.
         var canInclude = existingItemsWidth + currentBlockView.Size.Width < width;
-        // If more than 55 pixels are left, the block is shrunk into that space instead of being
-        // wrapped.
-        var canFitPartially = availableWidth > 55;
+        // If more than 55 pixels are left, or the row is still empty, the block is shrunk into that
+        // space instead of being wrapped.
+        var canFitPartially = availableWidth > 55 || currentLine.Count == 0;
         // True for anything except a single punctuation character.
         var isMarkupSpecialCharacter = currentBlockView.Text.Length != 1 ||
                                        !char.IsPunctuation(currentBlockView.Text[0]);
