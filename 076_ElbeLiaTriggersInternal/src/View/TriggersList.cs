@@ -460,12 +460,14 @@ internal sealed class TriggersList : TriggerViewBase, ITriggersList, ITriggersCo
     {
         Guid[] groupIds = objectGroups.Select(group => group.GroupingId).ToArray();
 
-        // Aggregate throws if none of the requested groups are in the list.
-        Rectangle rectangle = triggerListItems
+        // If none of the requested groups are in the list nothing is scrolled; Aggregate would throw.
+        Rectangle[] groupBounds = triggerListItems
                               .OfType<TriggerObjectGroup>()
                               .Where(group => groupIds.Contains(group.ObjectGroupId)).Distinct().ToArray()
                               .Select(group => group.Bounds)
-                              .Aggregate(Rectangle.Union);
+                              .ToArray();
+        if (groupBounds.Length == 0) { return; }
+        Rectangle rectangle = groupBounds.Aggregate(Rectangle.Union);
 
         ScrollBoundsIntoView(rectangle, force: true);
     }
