@@ -88,12 +88,21 @@ internal sealed class TriggersListHotKey : Zaldaren.Windows.Forms.Metro.MetroHot
 
     private void NotifyValueUpdated()
     {
-        if (cancelled)
+        if (cancelled || !Visible)
         {
             return;
         }
 
-        ValueUpdated?.Invoke(this, EventArgs.Empty);
-        Hide();
+        cancelled = true;
+
+        try
+        {
+            ValueUpdated?.Invoke(this, EventArgs.Empty);
+            Hide();
+        }
+        finally
+        {
+            cancelled = false;
+        }
     }
 }
