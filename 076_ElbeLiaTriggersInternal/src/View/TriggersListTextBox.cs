@@ -53,8 +53,8 @@ internal sealed class TriggersListTextBox : MetroTextBox
     protected override void OnLostFocus(EventArgs e)
     {
         base.OnLostFocus(e);
-        // Losing focus commits like Enter does. Leave does the same, so either path reports the
-        // value.
+        // Losing focus commits like Enter does. Leave does the same, and whichever comes first
+        // reports the value.
         NotifyValueUpdated();
     }
 
@@ -81,12 +81,21 @@ internal sealed class TriggersListTextBox : MetroTextBox
 
     private void NotifyValueUpdated()
     {
-        if (cancelled)
+        if (cancelled || Visible == false)
         {
             return;
         }
 
-        ValueUpdated?.Invoke(this, EventArgs.Empty);
-        Hide();
+        cancelled = true;
+
+        try
+        {
+            ValueUpdated?.Invoke(this, EventArgs.Empty);
+            Hide();
+        }
+        finally
+        {
+            cancelled = false;
+        }
     }
 }
