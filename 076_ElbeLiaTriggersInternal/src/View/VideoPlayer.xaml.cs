@@ -84,6 +84,7 @@ namespace ElbeLia.Triggers.Internal.View {
 			public void OnContextMenuDismissed(IWebBrowser browserControl, IBrowser browser, IFrame frame) { }
 
 			public bool RunContextMenu(IWebBrowser browserControl, IBrowser browser, IFrame frame, IContextMenuParams parameters, IMenuModel model, IRunContextMenuCallback callback) {
+				callback.Cancel();
 				return true;
 			}
 		}
