@@ -308,8 +308,8 @@ public partial class AutoCompleteBox : System.Windows.Controls.AutoCompleteBox
                 }
                 else
                 {
-                    // This path always commits forwards, even with Shift held.
-                    CommitSelectedItem(NavigationDirection.Forwards);
+                    // This path commits in the direction computed above, backwards with Shift held.
+                    CommitSelectedItem(direction);
                     args.Handled = true;
                 }
             }
