@@ -102,8 +102,8 @@ internal partial class XApiAdvancedEditorDialog : DialogWindow {
 		// Line numbers are 1-based; a start line outside the document makes GetLineByNumber throw.
 		var startOffset = this.TextEditor.Document.GetLineByNumber(startLine).Offset;
 		// An end line past the last line is clamped to the end of the text; for 10 characters the
-		// offset is 9.
-		var endOffset = endLine > this.TextEditor.LineCount ? this.TextEditor.Text.Length - 1 : this.TextEditor.Document.GetLineByNumber(endLine).EndOffset;
+		// offset is 10.
+		var endOffset = endLine > this.TextEditor.LineCount ? this.TextEditor.Text.Length : this.TextEditor.Document.GetLineByNumber(endLine).EndOffset;
 		this.TextEditor.SelectionStart = startOffset;
 		// Math.Max keeps the length from going negative if the end comes before the start.
 		this.TextEditor.SelectionLength = Math.Max(0, endOffset - startOffset);
