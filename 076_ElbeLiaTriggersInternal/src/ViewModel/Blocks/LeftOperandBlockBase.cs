@@ -164,6 +164,15 @@ internal abstract class LeftOperandBlockBase : ComboBoxBlock, ICategorizedOption
         if (variable != null)
         {
             Condition.VariableGuid = variable.Guid;
+            if (Condition.TriggerConditionDataType is not TriggerConditionDataType.VariableValue and not TriggerConditionDataType.VariableVariable)
+            {
+                Condition.TriggerConditionDataType = TriggerConditionDataType.VariableValue;
+            }
+
+            if (!TriggerObjectHelper.OperatorValidForVariableComparison(Condition.Operator, variable))
+            {
+                Condition.Operator = Zaldaren.EnumHelper.GetValues<Operators>().First(op => TriggerObjectHelper.OperatorValidForVariableComparison(op, variable));
+            }
             AddConditionIfNeeded();
             ClearRightOperandIfNeeded(variable);
         }
