@@ -145,7 +145,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel.Blocks
             // slide is marked selected even though the unit kind is not AnotherSlide.
             if(Trigger.Action == Action.changeShapeState && Trigger.ActionSubType == ActionSubType.Me)
             {
-                if(Trigger.Slide?.RootSlide.Guid == slide.RootSlide.Guid)
+                if(slide.RootSlide != null && Trigger.Slide?.RootSlide.Guid == slide.RootSlide.Guid)
                 {
                     return true;
                 }
