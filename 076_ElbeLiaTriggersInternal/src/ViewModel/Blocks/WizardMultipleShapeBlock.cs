@@ -31,11 +31,11 @@ internal sealed class WizardMultipleShapeBlock : WizardMultipleSourceBlockBase
                    }));
 
     /// <summary>
-    /// The filter tests whether the trigger's source object is in the set, not each shape, so it
-    /// keeps either every shape or none; names sort naturally, e.g. "Shape 2" before "Shape 10".
+    /// The filter leaves out each shape whose Guid is already in the set; names sort naturally,
+    /// e.g. "Shape 2" before "Shape 10".
     /// </summary>
     protected override IEnumerable<ITriggerOption> GetOptions() => IncludedShapes
-                                                                   .Where(shape => { return !TriggerUnit.GetCurrent(Trigger).Contains(Trigger.SourceObjectGuid); })
+                                                                   .Where(shape => { return !TriggerUnit.GetCurrent(Trigger).Contains(shape.Guid); })
                                                                    .Select(CreateShapeOption)
                                                                    .OrderBy(option => option.DisplayName, new NaturalStringComparer());
 }
