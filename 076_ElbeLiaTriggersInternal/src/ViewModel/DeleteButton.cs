@@ -62,7 +62,7 @@ internal sealed class DeleteButton
         using (this.triggerOperations.BeginUpdate())
         using (var group = this.triggersUndoManager.BeginUndoGrouping(this.HasMultipleTriggers ? ElbeLia.Triggers.Properties.Resources.Delete_Triggers : Zaldaren.Design.Properties.Resources.DeleteTriggerTransactionName))
         {
-            var triggersToDelete = this.selection.CurrentTriggers;
+            var triggersToDelete = this.selection.CurrentTriggers.Where(trigger => trigger.CanDelete).ToArray();
             // Each owner's trigger list is added to the undo group once, before removal, so undo
             // can restore it.
             var objects = triggersToDelete.Select(trigger => trigger.WrapperOwner).Distinct();
