@@ -25,11 +25,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         private ITriggerGroupKey groupKey;
 
         /// <summary>
-        /// Built once and cached, so grouping always sees the key and source object read on first
-        /// access.
+        /// Built on each access, so grouping always sees the current key and source object.
         /// </summary>
         public override ITriggerGroupKey TriggerGroupKey
-            => groupKey ?? (groupKey = new KeyPressedTriggerGroupKey(Trigger.OnKeyPressData, Trigger.SourceObjectGuid));
+            => groupKey = new KeyPressedTriggerGroupKey(Trigger.OnKeyPressData, Trigger.SourceObjectGuid);
 
         /// <summary>
         /// The text argument is not used; the source is always a single key-press block.
