@@ -134,9 +134,9 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                         }
                         else
                         {
-                            // The raw text, not the parsed URI, is checked, so a file URI written
-                            // with a scheme prefix reports as missing.
-                            urlOpenResult = File.Exists(url);
+                            // The local path of the parsed URI is checked, so a file URI written
+                            // with a scheme prefix is found.
+                            urlOpenResult = File.Exists(uri.LocalPath);
 
                             //Select file
                             if (urlOpenResult)
@@ -147,7 +147,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                                 {
                                     // The Process handle is disposed at once; Explorer keeps
                                     // running on its own.
-                                    using (Process.Start("explorer.exe", "/select, \"" + url + "\""))
+                                    using (Process.Start("explorer.exe", "/select, \"" + uri.LocalPath + "\""))
                                     {
                                         //Noop
                                     }
