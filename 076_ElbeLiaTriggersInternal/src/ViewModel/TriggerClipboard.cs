@@ -201,11 +201,12 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
 
         using var batch = triggerOperations.BeginUpdate();
         using var undoGroup = triggersUndoManager.Value.BeginUndoGrouping(Zaldaren.Design.Properties.Resources.PasteTrigger);
-        // Every selected trigger receives the same condition items from the one clipboard trigger.
-        // Analytics are tracked once per receiving trigger.
+        // Every selected trigger receives its own copy of the condition items from the clipboard
+        // trigger. Analytics are tracked once per receiving trigger.
         foreach (var currentTrigger in selection.CurrentTriggers)
         {
-            var conditions = trigger.ConditionsList.Select(item => item.LegacyConditionItem);
+            var sourceTrigger = GetTrigger(dataObject, destinationSlide) ?? trigger;
+            var conditions = sourceTrigger.ConditionsList.Select(item => item.LegacyConditionItem);
             currentTrigger.LegacyTrigger.Conditions.AddRange(conditions);
             analytics.Track("trigger-user-action-v2", TriggerAnalyticProvider.Get(trigger, TriggerAnalyticUserAction.PasteConditions));
         }
@@ -378,7 +379,10 @@ internal sealed class TriggerClipboard : ITriggerClipboard, IPasteHandler, ICopy
             return null;
         }
 
-        return GetXmlTriggers(TriggerClipboardData.XmlDataListFormat.Name, dataObject, destinationSlide);
+        using (triggersUndoManager.Value.DisableUndoRegistration())
+        {
+            return GetXmlTriggers(TriggerClipboardData.XmlDataListFormat.Name, dataObject, destinationSlide);
+        }
     }
 
     private ITrigger? GetTrigger(IDataObject dataObject, Zaldaren.Design.ISlideBase? destinationSlide)
