@@ -79,7 +79,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 triggersMultiSelect.Select(selectionTriggers);
             }
 
-            var triggerItemEnabled = GetNextSelectionState(triggers);
+            var triggerItemEnabled = GetNextSelectionState(selectionTriggers);
             // The undo group is opened before the update scope so that every Enabled change below
             // becomes one undoable step.
             using (triggersUndoManager.BeginUndoGrouping(GetUndoActionText()))
