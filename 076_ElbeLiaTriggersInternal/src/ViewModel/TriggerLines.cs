@@ -1026,7 +1026,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         /// </summary>
         private IEnumerable<IBlock> CreateAssignmentValue(ITrigger trigger)
         {
-            if (Trigger.UseVariable1)
+            if (trigger.UseVariable1)
                 return new[]
                 {
                     new AssignmentVariableBlock(trigger, ResolveUnit<AssignmentVariableUnitFactory, IVariableWrapper>())
