@@ -627,6 +627,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
                 }
 
                 Data.CustomActionData.Guid = value;
+                reviewable = null;
                 Changed();
             }
         }
@@ -1437,6 +1438,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         {
             LegacyTrigger.Data.CopyFrom(trigger.Data);
             Data = LegacyTrigger.Data;
+            reviewable = null;
         }
 
         public void AddVariable(IVariableWrapper variable) => LegacyTrigger.AddVariable(variable.LegacyVariable);
@@ -1587,6 +1589,7 @@ namespace ElbeLia.Triggers.Internal.ViewModel
         {
             LegacyTrigger = trigger;
             Data = LegacyTrigger.Data;
+            reviewable = null;
         }
 
         /// <summary>
