@@ -144,9 +144,9 @@ namespace Zaldaren.Timeline.DataModel.Model
 
         public int CompareTo(object obj)
         {
-            // Compares this marker's committed Time with the other marker's PaintTime. Any other
+            // Compares this marker's committed Time with the other marker's committed Time. Any other
             // type of object throws InvalidCastException.
-            return Time.CompareTo(((Marker)obj).PaintTime);
+            return Time.CompareTo(((Marker)obj).Time);
         }
 
         #endregion
