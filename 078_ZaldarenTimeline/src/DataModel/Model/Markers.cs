@@ -80,6 +80,7 @@ namespace Zaldaren.Timeline.DataModel.Model
         {
             base.OnClearComplete();
             ResetNextId();
+            UpdateCachedMaxMarker();
         }
 
         public void CacheMarkerTimes()
