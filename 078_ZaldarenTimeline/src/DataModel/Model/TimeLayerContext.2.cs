@@ -1020,10 +1020,6 @@ namespace Zaldaren.Timeline.DataModel.Model
                     if (context.Selected == true)
                     {
                         selectionCount++;
-                        if (selectionCount > 1)
-                        {
-                            selectionCount++;
-                        }
                     }
                 }
             }
@@ -1243,8 +1239,9 @@ namespace Zaldaren.Timeline.DataModel.Model
         public int CompareTo(ITimeLayerContext other)
         {
 
-            // An item showing until the end sorts after this one whatever their start times.
-            if (other.ShowUntilEnd) { return -1; }
+            // An item showing until the end sorts after one that does not, whatever their start
+            // times. Two items with the same setting are ordered by start time.
+            if (this.ShowUntilEnd != other.ShowUntilEnd) { return this.ShowUntilEnd ? 1 : -1; }
             return this.StartTime.CompareTo(other.StartTime);
         }
 
