@@ -115,8 +115,7 @@ namespace Zaldaren.Timeline.DataModel.Model
             {
                 if (selectionend != value)
                 {
-                    MathEx.Constrain(value, SelectionStart, TotalDuration);
-                    selectionend = value;
+                    selectionend = MathEx.Constrain(value, SelectionStart, TotalDuration);
                 }
             }
         }
@@ -346,7 +345,6 @@ namespace Zaldaren.Timeline.DataModel.Model
                 int height;
                 GetChildrenAsITime(this, null, true, deep, skipCanShow, false, result,false,addFixedRows,out height);
             }
-            AddFixedRows(result, this, addFixedRows);
             return result;
         }
         public IList<ITime> GetChildrenAsITime(bool deep)
@@ -1175,26 +1173,41 @@ namespace Zaldaren.Timeline.DataModel.Model
             }
 
             if (Serialization.GetInt32(entry, c,SerializationConstants.CurrentTime, Model.TimingProperties.CurrentTime))
+            {
+                Model.TimingProperties.CurrentTime = c.ToInt32(entry.Value);
                 return true;
+            }
  
             // In older files the minseconds key holds what is now TotalDuration.
             if (Serialization.GetInt32(entry, c,SerializationConstants.MinSeconds, Model.TimingProperties.TotalDuration))
+            {
+                Model.TimingProperties.TotalDuration = c.ToInt32(entry.Value);
                 return true;
+            }
 
             if (Serialization.GetValue(entry, SerializationConstants.Markers) is Markers markers)
             {
-                timingProperties.Markers = markers;
+                ((TimeManagerTimingProperties)TimingProperties).Markers = markers;
                 return true;
             }
 
             if (Serialization.GetBoolean(entry, c,SerializationConstants.TimeManagerVisible, Model.TimingProperties.TimeManagerVisible))
+            {
+                Model.TimingProperties.TimeManagerVisible = c.ToBoolean(entry.Value);
                 return true;
+            }
 
             if (Serialization.GetBoolean(entry, c,SerializationConstants.TimeManagerVisibilityLocked, Model.TimeManagerVisibilityLocked))
+            {
+                Model.TimeManagerVisibilityLocked = c.ToBoolean(entry.Value);
                 return true;
+            }
 
             if (Serialization.GetBoolean(entry, c,SerializationConstants.HideAllDuringExtendedTime, Model.TimingProperties.HideAllDuringExtendedTime))
+            {
+                Model.TimingProperties.HideAllDuringExtendedTime = c.ToBoolean(entry.Value);
                 return true;
+            }
             
             return false;
         }
