@@ -322,9 +322,9 @@ namespace Zaldaren.Timeline.DataModel.Model
 
             if (Serialization.GetValue(entry, SerializationConstants.Markers) is Markers m)
             {
-                // Markers read from a stream replace the cached wrapper only. Model.Markers is not
-                // updated here.
+                // Markers read from a stream replace the cached wrapper and the model's markers.
                 markers = m;
+                Model.Markers = ((ModelList<MarkersModel, MarkerModel, IMarker>)m).Model;
                 return true;
             }
 
