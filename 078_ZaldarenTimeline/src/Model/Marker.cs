@@ -111,12 +111,12 @@ namespace Zaldaren.Timeline.Model
         }
 
         /// <summary>
-        /// PaintTime is not set here, so after an XML load it stays 0 until something assigns it.
+        /// PaintTime is set here to the loaded Time.
         /// </summary>
         public Marker(XElement element, IXContext context)
             : base(element, context)
         {
-
+            this.PaintTime = time;
         }
 
         protected override XName XName => "marker";
@@ -128,7 +128,7 @@ namespace Zaldaren.Timeline.Model
             element.Add(
                 new XAttribute("t", time),
                 new XAttribute("id", this.id),
-                new XAttribute("name", this.name)
+                this.name == null ? null : new XAttribute("name", this.name)
             );
 
             return element;
@@ -182,9 +182,9 @@ namespace Zaldaren.Timeline.Model
         public int CompareTo(object obj)
         {
             var other = (Marker) obj;
-            // Compares this marker's committed time with the other's PaintTime; obj must be a
+            // Compares this marker's committed time with the other's committed time; obj must be a
             // Marker or the cast throws.
-            return time.CompareTo(other.PaintTime);
+            return time.CompareTo(other.time);
         }
 
         public override string ToString()
