@@ -1316,10 +1316,6 @@ public class TimeLayerContext :
                     if (layercontext.Selected)
                     {
                         count += 1;
-                        if (count > 1)
-                        {
-                            count += 1;
-                        }
                     }
                 }
             }
@@ -1720,11 +1716,11 @@ public class TimeLayerContext :
     /// <returns>A signed number indicating the relative values of this instance and the value parameter.</returns>
     public int CompareTo(ITimeLayerContext other)
     {
-        // A context whose ShowUntilEnd is set is ordered after this one. Otherwise contexts are
-        // ordered by start time.
-        if (other.ShowUntilEnd)
+        // Contexts whose ShowUntilEnd is set are ordered after those without it. Otherwise contexts
+        // are ordered by start time.
+        if (ShowUntilEnd != other.ShowUntilEnd)
         {
-            return -1;
+            return ShowUntilEnd ? 1 : -1;
         }
         return StartTime.CompareTo(other.StartTime);
     }
