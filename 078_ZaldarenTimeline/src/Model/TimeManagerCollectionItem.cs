@@ -263,10 +263,16 @@ namespace Zaldaren.Timeline.Model
         {
             var result = new List<ITimelineCuePoint>();
 
-            // The current playhead time is always the first entry, ahead of the stored cue points.
-            result.Add(TimelineCuePoints.CreateTimelineCuePoint(TimelineContext.TimelineService.CurrentTime, 0, null));
+            // When cue points exist, the current playhead time is the first entry, ahead of the
+            // stored cue points.
+            var cuePoints = TimelineCuePoints;
 
-            result.AddRange(TimelineCuePoints.ToArray());
+            if (cuePoints != null)
+            {
+                result.Add(cuePoints.CreateTimelineCuePoint(TimelineContext.TimelineService.CurrentTime, 0, null));
+
+                result.AddRange(cuePoints.ToArray());
+            }
 
             var times = GetChildrenAsITime(true);
 
@@ -426,8 +432,7 @@ namespace Zaldaren.Timeline.Model
         }
 
         /// <summary>
-        /// The constrained value is not assigned, so the stored end is the raw value, not clamped
-        /// to SelectionStart..TotalDuration.
+        /// The stored end is clamped to SelectionStart..TotalDuration.
         /// </summary>
         public int SelectionEnd
         {
@@ -436,7 +441,7 @@ namespace Zaldaren.Timeline.Model
             {
                 if (selectionend != value)
                 {
-                    MathEx.Constrain(value, SelectionStart, TotalDuration);
+                    value = MathEx.Constrain(value, SelectionStart, TotalDuration);
 
                     selectionend = value;
                 }
@@ -939,7 +944,7 @@ namespace Zaldaren.Timeline.Model
         /// </summary>
         void ProcessBeginTimeEdit()
         {
-            var times = GetChildrenAsITime(true);
+            var times = GetChildrenAsITime(true, false);
 
             if (times != null)
             {
