@@ -238,9 +238,9 @@ public class TimeManagerTimingProperties : HistoryCollectionItem, ITimeManagerTi
             TotalDuration = minSeconds;
             return true;
         }
-        if (entry.GetValue(BinarySerializationConstants.TimelineCuePoints) is ITimelineCuePoints points)
+        if (entry.Name == BinarySerializationConstants.TimelineCuePoints && entry.Value is null or ITimelineCuePoints)
         {
-            timelineCuePoints = points;
+            timelineCuePoints = entry.Value as ITimelineCuePoints;
             return true;
         }
         if (entry.TryGetBoolean(c, BinarySerializationConstants.TimeManagerVisible, out bool timeManagerVisible))
