@@ -173,7 +173,7 @@ public class TimelineCuePoint : HistoryCollectionItem, IComparable, ITimelineCue
         // The written time is the per-language value, which this base class takes to be Time
         // itself.
         element.Add(new XAttribute(SerializationConstants.Time, GetTimeForLanguage(writer.Language)),
-            new XAttribute(SerializationConstants.Id, Id), new XAttribute(SerializationConstants.Name, Name));
+            new XAttribute(SerializationConstants.Id, Id), Name == null ? null : new XAttribute(SerializationConstants.Name, Name));
 
         return element;
     }
@@ -182,9 +182,10 @@ public class TimelineCuePoint : HistoryCollectionItem, IComparable, ITimelineCue
     public override void ReadXElement(XElement xelement, IXContext context)
     {
         base.ReadXElement(xelement, context);
-        // Only time is read here and paintTime is left as it was, so after an XML load the two can
-        // differ until paintTime is set. A missing attribute makes these casts throw.
+        // Time is read here and paintTime is set to match it, so after an XML load no change is
+        // pending. A missing attribute makes these casts throw.
         time = (int)xelement.Attribute(SerializationConstants.Time)!;
+        paintTime = time;
         Id = (int)xelement.Attribute(SerializationConstants.Id)!;
         Name = (string)xelement.Attribute(SerializationConstants.Name)!;
     }
@@ -236,9 +237,8 @@ public class TimelineCuePoint : HistoryCollectionItem, IComparable, ITimelineCue
 
     public int CompareTo(object? obj)
     {
-        // Compares this point's committed Time with the other point's PaintTime, not like with
-        // like.
-        return Time.CompareTo(((ITimelineCuePoint)obj!).PaintTime);
+        // Compares this point's PaintTime with the other point's PaintTime, like with like.
+        return PaintTime.CompareTo(((ITimelineCuePoint)obj!).PaintTime);
     }
 
     public override string ToString()
