@@ -398,6 +398,8 @@ public class TimelinePresenterBase : DisposableBase
 
 	protected override void DisposeManagedResources()
 	{
+		service.TimeManagerChanging -= Service_TimeManagerChanging;
+		service.TimeManagerChanged -= Service_TimeManagerChanged;
 		if (view != null)
 		{
 			view.Dispose();
