@@ -215,6 +215,10 @@ namespace Zaldaren.Timeline.View.Layers
         /// </summary>
         public virtual void SyncMenuToSelectedLayers(ITimeManager timeManager, List<Layer> layers, ITimelineCuePoint selectedTimelineCuePoint)
         {
+            // Rebuilds once per sync so items removed by an earlier sync are restored before the
+            // removals below are applied.
+            BuildMenu();
+
             // show the delete time layer cueu point if we are still on a time layer cue point
             if (selectedTimelineCuePoint != null)
             {
@@ -284,18 +288,13 @@ namespace Zaldaren.Timeline.View.Layers
                         }
 
                         // With more than one visible layer selected, ordering and
-                        // delete-from-timeline are removed. With one or none, the menu is rebuilt,
-                        // which restores items removed for earlier layers in this loop, so later
-                        // checks apply only from this layer on.
+                        // delete-from-timeline are removed. With one or none, nothing is removed
+                        // here.
                         if (layers.FindAll(x => x.Visible).Count > 1)
                         {
                             RemoveItem(miBringItem);
                             RemoveItem(miSendItem);
                             RemoveItem(miDeleteFromTimeline);
-                        }
-                        else
-                        {
-                            BuildMenu();
                         }
 
                         if (timeLayer.Time is not ISupportsFineTuning)
@@ -375,18 +374,19 @@ namespace Zaldaren.Timeline.View.Layers
 
             protected override void DrawText(RenderingContext context, Rectangle bounds, string text, Font font, TextFormattingInformation textFormat, DrawState state, Color color)
             {
-                // Shows the hotkey prefix so an ampersand in a cue point name is drawn as an
-                // underline marker, matching the measurement below.
-                textFormat.StringFormat.HotkeyPrefix = HotkeyPrefix.Show;
+                // Disables the hotkey prefix so an ampersand in a cue point name is drawn as a
+                // literal character, matching the measurement below.
+                textFormat.StringFormat.HotkeyPrefix = HotkeyPrefix.None;
                 base.DrawText(context, bounds, text, font, textFormat, state, color);
             }
 
             protected override Size MeasureText(Graphics graphics, string text, Font font, TextFormattingInformation textFormat)
             {
-                // Non-empty text is measured with the GDI helper so the width matches how the name
-                // is drawn; empty text falls back to the base measurement.
+                // Non-empty text is measured by GDI without prefix processing, so the width matches
+                // how the name is drawn; empty text falls back to the base measurement.
                 if (text.Length > 0)
-                    return gdi32.CalcTextSize(graphics, text, font);
+                    return System.Windows.Forms.TextRenderer.MeasureText(graphics, text, font, new Size(int.MaxValue, int.MaxValue),
+                        System.Windows.Forms.TextFormatFlags.NoPadding | System.Windows.Forms.TextFormatFlags.SingleLine | System.Windows.Forms.TextFormatFlags.NoPrefix);
 
                 return base.MeasureText(graphics, text, font, textFormat);
             }
