@@ -694,7 +694,7 @@ namespace Zaldaren.Timeline.View
         {
             using (var borderPen = new Pen(MetroScrollBarRenderer.TrackBorderColor))
             {
-                var rect = ClientRectangle;
+                var rect = hPanelPadding.ClientRectangle;
 
                 // The border is drawn only on the right and bottom edges. The top and left edges
                 // are left open.
@@ -703,7 +703,7 @@ namespace Zaldaren.Timeline.View
                 p[1] = new Point(rect.Right - 1, rect.Bottom - 1);
                 p[2] = new Point(rect.Left, rect.Bottom - 1);
 
-                e.Graphics.DrawPolygon(borderPen, p);
+                e.Graphics.DrawLines(borderPen, p);
             }
         }
 
@@ -1163,7 +1163,6 @@ namespace Zaldaren.Timeline.View
 
         protected override void OnKeyDown(KeyEventArgs e)
         {
-            base.OnKeyDown(e);
             if (e.KeyCode == Keys.Alt)
             {
                 StopPlayback();
