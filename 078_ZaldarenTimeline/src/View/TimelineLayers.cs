@@ -629,7 +629,7 @@ namespace Zaldaren.Timeline.View
                 MathEx.Swap(ref xStart, ref xEnd);
             }
 
-            RectangleF layerBounds = new RectangleF(xStart, TimelineContext.TimelineService.RulerHeight, xStart - xEnd, TimelineContext.TimelineService.TimeManager.TotalRowHeight);
+            RectangleF layerBounds = new RectangleF(xStart, TimelineContext.TimelineService.RulerHeight, xEnd - xStart, TimelineContext.TimelineService.TimeManager.TotalRowHeight);
 
             foreach (var time in new List<ITime>(TimelineContext.TimelineService.TimeManager.GetChildrenAsITime(true)))
             {
