@@ -184,8 +184,8 @@ namespace Zaldaren.Timeline.View
         private ScrollDirection direction;
 
         /// <summary>
-        /// Handlers on the context's service are attached here and never detached, so they live as
-        /// long as that service.
+        /// Handlers on the context's service are attached here and detached when the table is
+        /// disposed.
         /// </summary>
         public TimelineTable(Timeline timeline)
         {
@@ -205,6 +205,18 @@ namespace Zaldaren.Timeline.View
             Model.TimelineContext.TimelineService.TimeManagerChanged += TimelineService_TimeManagerChanged;
 
             AccessibleName = "Timeline";
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Model.TimelineContext.TimelineService.TimeManagerChanging -= TimelineService_TimeManagerChanging;
+                Model.TimelineContext.TimelineService.TimeManagerChanged -= TimelineService_TimeManagerChanged;
+                scrollTimer.Dispose();
+            }
+
+            base.Dispose(disposing);
         }
 
 
@@ -312,19 +324,19 @@ namespace Zaldaren.Timeline.View
         }
 
         /// <summary>
-        /// The old handler is detached before the equality check. Assigning the same service again
-        /// therefore leaves it unsubscribed, because the early return skips the re-attach.
+        /// The old handler is detached after the equality check. Assigning the same service again
+        /// therefore leaves it subscribed.
         /// </summary>
         public ITimelineService TimelineService
         {
             get { return timelineService; }
             set
             {
-                if (timelineService != null)
-                    timelineService.PropertyChanged -= OnServicePropertyChanged;
-
                 if (ReferenceEquals(timelineService, value))
                     return;
+
+                if (timelineService != null)
+                    timelineService.PropertyChanged -= OnServicePropertyChanged;
 
                 timelineService = value;
                 ServiceChanged();
@@ -761,19 +773,15 @@ namespace Zaldaren.Timeline.View
             switch (key)
             {
                 case Keys.Left:
-                    // Step is one interval expressed in cells, truncated toward zero. For example,
-                    // an interval of 250 with a cell width of 100 gives -2.5, so -2. Ctrl steps
-                    // four intervals.
-                    var decimalCellValue = (-TimelineService.Interval / (float) TimelineService.CellWidth);
-                    var cellValue = (int) decimalCellValue;
+                    // Step is one interval. Ctrl steps four intervals.
+                    var cellValue = -TimelineService.Interval;
                     var handledLeft = ProcessArrowKey(ctrl, keyData, shift, cellValue, -TimelineService.Interval * 4);
                     MakeRowHeightDirty();
                     UpdateScrollBars();
                     return handledLeft;
 
                 case Keys.Right:
-                    var decimalCellValue2 = TimelineService.Interval / (float) TimelineService.CellWidth;
-                    var cellValue2 = (int) decimalCellValue2;
+                    var cellValue2 = TimelineService.Interval;
                     var handledRight = ProcessArrowKey(ctrl, keyData, shift, cellValue2, TimelineService.Interval * 4);
                     MakeRowHeightDirty();
                     UpdateScrollBars();
@@ -785,14 +793,18 @@ namespace Zaldaren.Timeline.View
                     // of their contexts are selected. Both happen inside one timing update, so
                     // they undo together.
                     GetContextsAndItemsToDelete(out var contextsToDelete, out var itemsToDelete, out _);
-                    if (timeline.CanPerformDelete(itemsToDelete) || contextsToDelete.Count > 0)
+                    var canDeleteItems = timeline.CanPerformDelete(itemsToDelete);
+                    if (canDeleteItems || contextsToDelete.Count > 0)
                     {
                         // Delete any cues that are selected.
                         var updater = CreateTimingUpdateForDelete();
                         try
                         {
                             DeleteTimeLayerContexts(contextsToDelete);
-                            DeleteItems(itemsToDelete);
+                            if (canDeleteItems)
+                            {
+                                DeleteItems(itemsToDelete);
+                            }
                             Layers.ClearSelection(TimeSelectionReason.Clear);
                         }
                         finally
@@ -973,7 +985,7 @@ namespace Zaldaren.Timeline.View
                 case Keys.Space:
                     timeline.HandleSpacebarKeyUp();
                     break;
-                case Keys.Shift:
+                case Keys.ShiftKey:
                     Invalidate();
                     break;
             }
@@ -983,7 +995,7 @@ namespace Zaldaren.Timeline.View
         {
             switch (e.KeyCode)
             {
-                case Keys.Shift:
+                case Keys.ShiftKey:
                     Invalidate();
                     return;
 
@@ -2552,7 +2564,7 @@ namespace Zaldaren.Timeline.View
             if (Enabled)
             {
                 // draw a transparent fill over the cell area
-                Painter.PaintAppBackground(g, FindForm(), this, rect2);
+                Painter.PaintAppBackground(g, FindForm(), this, rect3);
             }
         }
 
@@ -2945,7 +2957,7 @@ namespace Zaldaren.Timeline.View
 
             using (var font = new DeviceIndependentFont(MetroTheme.SemiBoldFontname, 11.5f, FontStyle.Regular, GraphicsUnit.Pixel))
             {
-                var sz = TextRenderer.MeasureText(Resources.EndMarginPrompt, font);
+                var sz = TextRenderer.MeasureText(Zaldaren.Timeline.Properties.Resources.TimelineEnd, font);
                 var textRect = new Rectangle(marginLinePositionPoint.X + 7, TimelineService.RulerHeight, sz.Width, sz.Height);
                 gdi32.DrawText(g, Zaldaren.Timeline.Properties.Resources.TimelineEnd, font, MetroTheme.ColorTable.TimelineRulerColor, textRect, DrawTextFlags.Top | DrawTextFlags.Left | DrawTextFlags.NoPrefix | DrawTextFlags.VerticalCenter | DrawTextFlags.EndEllipsis);
             }
@@ -3089,11 +3101,11 @@ namespace Zaldaren.Timeline.View
                     // draw the eye icon
                     Image iconImage = child.Hidden ? visibilityOffImage : visibilityOnImage;
                     DrawIconImage(g, iconImage, iconRectangle, child.Selected);
-                    // The next icon only shifts right when an eye was drawn. The hit tests use
-                    // fixed columns, so rows without an eye draw their icons left of where clicks
-                    // land.
-                    iconRectangle.Offset(IconSpacingAndOutline, 0);
                 }
+
+                // The next icon always starts after the eye column, matching the fixed hit-test
+                // columns.
+                iconRectangle.Offset(IconSpacingAndOutline, 0);
 
                 if (!IsBackgroundShape(child))
                 {
@@ -3381,8 +3393,9 @@ namespace Zaldaren.Timeline.View
             var scrollBar = timeline.hScrollBar;
             if (scrollBar != null && scrollBar.Enabled)
             {
-                MathEx.Constrain(ref timeMs, scrollBar.Minimum, scrollBar.Maximum - WorkingArea.Width);
-                scrollBar.Value = timeMs;
+                var timePixels = TimelineService.TimeToPixel(timeMs);
+                MathEx.Constrain(ref timePixels, scrollBar.Minimum, scrollBar.Maximum - WorkingArea.Width);
+                scrollBar.Value = timePixels;
             }
         }
 
