@@ -110,9 +110,10 @@ namespace Zaldaren.ContentLibrary.View.Internal
 			// hits correctly.
 			isMouseOverButton = Pad( ButtonBounds ).Contains( mouseEventArgs.Location );
 
-			if ( isMouseOverButton )
+			if ( isMouseOverButton && marquee.Button.Visible )
 			{
-				// The banner layer receives clicks whether or not the button is shown.
+				// Clicks reach the banner layer whether or not the button is shown; only a shown
+				// button runs.
 				marquee.Button.ExecuteAsync().ForceExceptionsToForeground();
 			}
 		}
