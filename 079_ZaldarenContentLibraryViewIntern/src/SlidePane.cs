@@ -55,7 +55,13 @@ internal sealed class Renameable : IDisposable
             viewModel.RenameStateChanged -= ViewModelOnRenameStateChanged;
         }
 
-        renameTextBox?.Dispose();
+        if (renameTextBox is not null)
+        {
+            renameTextBox.LostFocus -= RenameTextBoxLostFocus;
+            renameTextBox.KeyDown -= RenameTextBoxKeyDown;
+            renameTextBox.Dispose();
+        }
+
         renameSemaphore.Dispose();
     }
 
