@@ -50,7 +50,7 @@ internal sealed class StockMediaBrowser : Browser<IStockMediaBrowserModel>
         Controls.Add(stockMediaPane);
 
         KeyPreview = true;
-        MinimumSize = new System.Drawing.Size(Dpi(1280), Dpi(790));
+        MinimumSize = new System.Drawing.Size(Dpi(470), Dpi(650));
         FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
         Name = "StockMediaBrowser";
         ShowInTaskbar = false;
