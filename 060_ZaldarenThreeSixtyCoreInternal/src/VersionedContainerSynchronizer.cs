@@ -66,8 +66,11 @@ internal class VersionedContainerSynchronizer<TInterface, TImplementor, TContain
         } finally {
             // Sits in finally, so listeners are notified even when the update throws, for example
             // a FormatException.
-            NotifySynchronizationCompleted();
-            asyncSemaphore.Release();
+            try {
+                NotifySynchronizationCompleted();
+            } finally {
+                asyncSemaphore.Release();
+            }
             Loggers.ThreeSixtySynchronization.LogExit(nameof(VersionedContainerSynchronizer<TInterface, TImplementor, TContainer>), nameof(PartialSynchronizeAsync));
         }
     }
