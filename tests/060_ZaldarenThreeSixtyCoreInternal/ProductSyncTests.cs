@@ -54,5 +54,24 @@ namespace Zaldaren.Tests.ThreeSixtyCore
 
             Assert.Equal(package, file.ToArray());
         }
+
+        [Fact]
+        public async Task ACompletionHandlerThatThrowsDoesNotBlockTheNextSynchronization()
+        {
+            var synchronizer = fixture.Container.ResolveKeyed<ISynchronizer>(SynchronizerKeys.Products);
+            System.EventHandler<System.EventArgs> failing = (_, _) => throw new System.InvalidOperationException("handler failed");
+            synchronizer.SynchronizationCompleted += failing;
+            try
+            {
+                await Assert.ThrowsAsync<System.InvalidOperationException>(() => synchronizer.SynchronizeAsync());
+            }
+            finally
+            {
+                synchronizer.SynchronizationCompleted -= failing;
+            }
+
+            var next = synchronizer.SynchronizeAsync();
+            Assert.Same(next, await Task.WhenAny(next, Task.Delay(System.TimeSpan.FromSeconds(30))));
+        }
     }
 }

@@ -54,6 +54,27 @@ namespace Zaldaren.Tests.RemotingServer
             Assert.Equal(new[] { "stage", "production" }, received);
         }
 
+        [Fact]
+        public async Task NotificationListenerThatThrowsIsDroppedFromTheRelay()
+        {
+            var model = new Zaldaren.ThreeSixty.Core.Internal.ServiceOriginatedNotifier();
+            var relay = new ServiceOriginatedNotifier(model, new Client());
+            int deadCalls = 0;
+            var received = new System.Collections.Generic.List<string>();
+            relay.OnNotification += (_, _) =>
+            {
+                deadCalls++;
+                throw new InvalidOperationException("client gone");
+            };
+            relay.OnNotification += (_, e) => received.Add(e.Value);
+
+            await model.SendNotificationAsync("first");
+            await model.SendNotificationAsync("second");
+
+            Assert.Equal(1, deadCalls);
+            Assert.Equal(new[] { "first", "second" }, received);
+        }
+
         private sealed class EnvironmentModel : ThreeSixty.Model.INetworkEnvironmentManager
         {
             public string Environment { get; set; }
