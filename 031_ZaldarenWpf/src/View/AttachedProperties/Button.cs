@@ -97,27 +97,32 @@ namespace Zaldaren.Wpf.View.AttachedProperties
             // When the DialogResult is attached, set the parent Window's DialogResult on click
             if (args.Property.Equals(DialogResultProperty))
             {
-                button.Click += (_, _) =>
-                {
-                    var parentWindow = System.Windows.Window.GetWindow(button);
-                    if (parentWindow is null) return; // Button isn't in Window; can't set DialogResult
+                button.Click -= DialogResultClicked;
+                button.Click += DialogResultClicked;
+            }
+        }
 
-                    // The value is read at click time rather than captured, so a later change to
-                    // DialogResult is used.
-                    var dialogResult = GetDialogResult(button);
+        private static void DialogResultClicked(object sender, RoutedEventArgs e)
+        {
+            if (!(sender is System.Windows.Controls.Button button)) return;
 
-                    if (!parentWindow.IsVisible) return; // Can't set DR before the Window has been displayed
-                    try
-                    {
-                        // WPF also throws InvalidOperationException here if the window was not
-                        // shown with ShowDialog, and the catch swallows that too.
-                        parentWindow.DialogResult = dialogResult;
-                    }
-                    catch (InvalidOperationException )
-                    {
-                        // DialogResult can't be set after the Window has been closed
-                    }
-                };
+            var parentWindow = System.Windows.Window.GetWindow(button);
+            if (parentWindow is null) return; // Button isn't in Window; can't set DialogResult
+
+            // The value is read at click time rather than captured, so a later change to
+            // DialogResult is used.
+            var dialogResult = GetDialogResult(button);
+
+            if (!parentWindow.IsVisible) return; // Can't set DR before the Window has been displayed
+            try
+            {
+                // WPF also throws InvalidOperationException here if the window was not
+                // shown with ShowDialog, and the catch swallows that too.
+                parentWindow.DialogResult = dialogResult;
+            }
+            catch (InvalidOperationException )
+            {
+                // DialogResult can't be set after the Window has been closed
             }
         }
     }
