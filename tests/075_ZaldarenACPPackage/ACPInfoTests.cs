@@ -95,6 +95,25 @@ namespace Zaldaren.Tests.ACPPackage
         }
 
         [Fact]
+        public void CommentsInThePackageXmlAreSkipped()
+        {
+            using (var zip = new ZipOutputStream(File.Create(packagePath)))
+            {
+                var xml = System.Text.Encoding.UTF8.GetBytes(
+                    "<communityPackage application='Presenter' applicationMinVersion='1.5' uniqueId='pkg-1'><!-- publisher -->" +
+                    "<publisher name='A Publisher' /><content title='Templates'><!-- children --></content></communityPackage>");
+                zip.PutNextEntry(new ZipEntry("package.xml"));
+                zip.Write(xml, 0, xml.Length);
+            }
+
+            using (var package = new ACPInfo(packagePath))
+            {
+                Assert.Equal("A Publisher", package.PublisherName);
+                Assert.Equal("Templates", package.ContentTitle);
+            }
+        }
+
+        [Fact]
         public void AFileThatIsNoZipIsInvalid()
         {
             File.WriteAllText(packagePath, "not a zip");
