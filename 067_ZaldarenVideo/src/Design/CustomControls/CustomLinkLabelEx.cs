@@ -78,8 +78,8 @@ namespace Zaldaren.Video.Design.CustomControls
                         image.Dispose();
 
                     // Stores a private copy so the caller may dispose its image; the previous copy
-                    // is disposed here. A null value throws in the Bitmap constructor.
-                    image = new Bitmap(value);
+                    // is disposed here. A null value clears the image.
+                    image = ReferenceEquals(value, null) ? null : new Bitmap(value);
                     Invalidate();
                 }
             }
