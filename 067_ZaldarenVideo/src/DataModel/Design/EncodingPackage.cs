@@ -53,17 +53,15 @@ namespace Zaldaren.Video.DataModel.Design
 		Zaldaren.Video.Encoding.IVideoTimeSlice IEncodingPackage.TimeSlice
 		{
 			get { return TimeSlice; }
-			// A time slice that is not the concrete VideoTimeSlice is passed on as null, which
-			// clears the trim time slice in the model.
-			set { TimeSlice = value as Zaldaren.Video.DataModel.Encoding.VideoTimeSlice; }
+			// Any implementation is copied into the model; null clears the trim time slice.
+			set { SetTimeSlice(value); }
 		}
 
 		IVideoCroppingWindow IEncodingPackage.CroppingWindow
 		{
 			get { return CroppingWindow; }
-			// A cropping window that is not the concrete VideoCroppingWindow is passed on as null,
-			// which clears the crop window in the model.
-			set { CroppingWindow = value as Zaldaren.Video.DataModel.Encoding.VideoCroppingWindow; }
+			// Any implementation is copied into the model; null clears the crop window.
+			set { SetCroppingWindow(value); }
 		}
 		#endregion
 
@@ -718,15 +716,15 @@ namespace Zaldaren.Video.DataModel.Design
 		/// <returns></returns>
 		public bool Encode()
 		{
-			// This uses the field directly, so the lazy creation in the Encoder getter does not
-			// run; the field must already be set. The handlers are removed before being added,
-			// so calling Encode twice leaves them on the encoder once.
-			encoder.EncodingInProgress -= EncodingInProgress;
-			encoder.EncodingComplete -= EncodingComplete;
-			encoder.EncodingInProgress += EncodingInProgress;
-			encoder.EncodingComplete += EncodingComplete;
-			encoder.OutputFileLocation = OutputFileLocation;
-			return encoder.EncodeASync(showDialog: true, closeDialog: true);
+			// The Encoder getter creates the encoder when needed. The handlers are removed before
+			// being added, so calling Encode twice leaves them on the encoder once.
+			var currentEncoder = Encoder;
+			currentEncoder.EncodingInProgress -= EncodingInProgress;
+			currentEncoder.EncodingComplete -= EncodingComplete;
+			currentEncoder.EncodingInProgress += EncodingInProgress;
+			currentEncoder.EncodingComplete += EncodingComplete;
+			currentEncoder.OutputFileLocation = OutputFileLocation;
+			return currentEncoder.EncodeASync(showDialog: true, closeDialog: true);
 		}
 
 		#endregion
