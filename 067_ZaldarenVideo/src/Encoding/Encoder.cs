@@ -239,8 +239,14 @@ namespace Zaldaren.Video.Encoding
         /// </summary>
         public bool EncodeASync(bool encodeVideo, bool encodeAudio)
         {
-            // A new timer is made for each call, so a timer from an earlier run is not stopped
-            // here.
+            // A new timer is made for each call; a timer from an earlier run is stopped and
+            // released first.
+            if (encodingTimer != null)
+            {
+                encodingTimer.Stop();
+                encodingTimer.Elapsed -= EncodeASyncMonitor;
+                encodingTimer.Dispose();
+            }
             encodingTimer = new Timer
             {
                 Interval = encodingTimerInterval
