@@ -16,7 +16,7 @@ namespace Zaldaren.Common.Video.Encoding.UI
 		private string noiseReduction;
 		private bool smoothing;
 		private bool deblocking;
-		private int keyframePeriod;
+		private decimal keyframePeriod;
 		
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.Label labelKeyframePeriod;
@@ -90,9 +90,9 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			noiseReduction = comboBoxVideoNoiseReduction.SelectedItem.ToString();
 			smoothing = checkBoxSmoothing.Checked;
 			deblocking = checkBoxDeblocking.Checked;
-			// The value is rounded to a whole number, so a fractional period set by PopulateUI
-			// (for example 2.5) comes back as 2 after Cancel.
-			keyframePeriod = (int) Math.Round(numericUpDownVideoKeyframePeriod.Value);
+			// The value is kept as is, so a fractional period set by PopulateUI (for example 2.5)
+			// comes back as 2.5 after Cancel.
+			keyframePeriod = numericUpDownVideoKeyframePeriod.Value;
 		}
 
 		private void ResetValues()
