@@ -32,13 +32,13 @@ namespace Zaldaren.Common.Video.Encoding.UI
                 return this.progressBar.Maximum;
             }
             // A value of -1 means there is no bar: it is hidden and the window shrinks to 264x50
-            // to fit the label. Any other value shows the bar at 440x104. Maximum is stored either
-            // way.
+            // to fit the label. Any other value shows the bar, 104 high and wide enough to fit it.
+            // Maximum is stored either way.
             set
             {
                 this.progressBar.Visible = value != -1;
 				if ( value != -1 )
-					this.Size = new Size(440, 104);
+					this.Size = new Size(this.progressBar.Right + this.progressBar.Left + this.Width - this.ClientSize.Width, 104);
 				else
 					this.Size = new Size(264, 50);
                 this.progressBar.Maximum = value;
@@ -160,15 +160,14 @@ namespace Zaldaren.Common.Video.Encoding.UI
 			{
 				this.Info = e.Message;
 			}
-			if ((e.Specified & ProgressItem.Current) == ProgressItem.Current ) 
-			{
-				// The position is checked against the maximum in effect before this update,
-				// because UpperBound is applied afterwards.
-				this.Position = e.Current;
-			}
 			if ((e.Specified & ProgressItem.UpperBound) == ProgressItem.UpperBound ) 
 			{
 				this.ProgressMax = e.UpperBound;
+			}
+			if ((e.Specified & ProgressItem.Current) == ProgressItem.Current ) 
+			{
+				// UpperBound is applied first, so the position is checked against the new maximum.
+				this.Position = e.Current;
 			}
 		}
 		
