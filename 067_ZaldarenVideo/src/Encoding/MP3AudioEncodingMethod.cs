@@ -100,10 +100,9 @@ namespace Zaldaren.Video.Encoding
             {
                 return false;
             }
-            // MixTrack on this instance must not be null, because the instance Equals method is
-            // called on it. A null MixTrack on the other object just yields false. The comparison
-            // is ordinal, so paths that differ only in letter case are unequal.
-            if (!this.MixTrack.Equals(objectToCompareTo.MixTrack, StringComparison.Ordinal))
+            // Either MixTrack may be null; two null tracks are equal. The comparison is ordinal,
+            // so paths that differ only in letter case are unequal.
+            if (!string.Equals(this.MixTrack, objectToCompareTo.MixTrack, StringComparison.Ordinal))
             {
                 return false;
             }
