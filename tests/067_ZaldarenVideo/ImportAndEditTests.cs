@@ -114,6 +114,28 @@ namespace Zaldaren.Tests.Video
             Assert.True(sizes[1] > sizes[0], $"{sizes[0]} bytes at quantizer 27, {sizes[1]} at 5");
         }
 
+        // The editor compares the package with the one it opened to know whether there is anything to save.
+        [Fact]
+        public void AWhiteRestoreChangeCountsAsAnEdit()
+        {
+            var preset = Path.Combine(EncodingSettings.UserSettingsPath, "Large.xml");
+            var opened = (Encoder)Encoder.LoadFromXml(preset);
+            var edited = (Encoder)Encoder.LoadFromXml(preset);
+            ((LossyVideoEncodingMethod)edited.VideoEncodingMethod).WhiteRestore += 10;
+
+            Assert.False(edited.ContentEquals(opened));
+        }
+
+        [Fact]
+        public void ABrightnessChangeOfABitRateMethodCountsAsAnEdit()
+        {
+            var opened = new BitRateVideoEncodingMethod();
+            var edited = new BitRateVideoEncodingMethod();
+            edited.Brightness += 10;
+
+            Assert.False(edited.ContentEquals(opened));
+        }
+
         private Encoder Preset(string name, string clip)
         {
             var encoder = (Encoder)Encoder.LoadFromXml(Path.Combine(EncodingSettings.UserSettingsPath, name + ".xml"));
