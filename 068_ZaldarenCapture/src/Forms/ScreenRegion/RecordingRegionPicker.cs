@@ -951,11 +951,11 @@ namespace Zaldaren.Capture.Forms.ScreenRegion
             {
                 // Pass the graphics reference to GetHrgn
                 var hRgn = r.GetHrgn(g);
-                //Set the region of the window to reflect the region
-                user32.SetWindowRgn(GetHandle(), hRgn,
-                    user32.IsWindowVisible(GetHandle()));
-                //This releases the memory used by the region
-                r.ReleaseHrgn(hRgn);
+                //Set the region of the window to reflect the region; on success the window owns it
+                if (user32.SetWindowRgn(GetHandle(), hRgn,
+                    user32.IsWindowVisible(GetHandle())) == 0)
+                    //This releases the memory used by the region
+                    r.ReleaseHrgn(hRgn);
             }
 
             r.Dispose();
