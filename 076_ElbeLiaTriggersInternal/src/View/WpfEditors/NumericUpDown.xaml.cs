@@ -104,7 +104,7 @@ internal sealed partial class NumericUpDown
 
     private void HitTestVisibilityChanged(object sender, DependencyPropertyChangedEventArgs e)
     {
-        if ((sender as FrameworkElement)?.IsVisible ?? false)
+        if ((bool)e.NewValue && ((sender as FrameworkElement)?.IsVisible ?? false))
         {
             TextBox.Focus();
             TextBox.SelectAll();
@@ -226,9 +226,9 @@ internal sealed partial class NumericUpDown
         var val = (double)value;
         var control = (NumericUpDown)element;
         var rounded = Math.Round(val, control.DecimalPlaces);
-        // A step that would round down, or round to zero, becomes the smallest step shown. For
+        // A step that would round to zero becomes the smallest step shown. For
         // example, 0.004 at 2 places becomes 0.01.
-        if (rounded < val)
+        if (rounded <= 0)
         {
             rounded = SmallestForDecimalPlaces(control.DecimalPlaces);
         }
