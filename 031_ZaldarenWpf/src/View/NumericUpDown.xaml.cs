@@ -673,10 +673,10 @@ namespace Zaldaren.Wpf.View
             var numericUpDown = (NumericUpDown)element;
             var newValue = Math.Round(newChange, numericUpDown.DecimalPlaces);
 
-            // When rounding makes the step smaller, the smallest step for the precision is used
+            // When rounding makes the step zero, the smallest step for the precision is used
             // instead. With 2 decimal places a Change of 0.004 would round to 0, so it becomes
             // 0.01.
-            if (newValue < newChange)
+            if (newValue <= 0)
             {
                 newValue = SmallestForDecimalPlaces(numericUpDown.DecimalPlaces);
             }
