@@ -61,10 +61,18 @@ namespace Zaldaren.Triggers.Internal.View
 
 		private void NotifyValueUpdated()
 		{
-			if (cancelled)
+			if (cancelled || !Visible)
 				return;
-			ValueUpdated?.Invoke(this, EventArgs.Empty);
-			Hide();
+			cancelled = true;
+			try
+			{
+				ValueUpdated?.Invoke(this, EventArgs.Empty);
+				Hide();
+			}
+			finally
+			{
+				cancelled = false;
+			}
 		}
 	}
 }
