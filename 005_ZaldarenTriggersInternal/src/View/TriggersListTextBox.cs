@@ -50,10 +50,18 @@ namespace Zaldaren.Triggers.Internal.View
 		/// </summary>
 		private void NotifyValueUpdated()
 		{
-			if (cancelled)
+			if (cancelled || !Visible)
 				return;
-			ValueUpdated?.Invoke(this, EventArgs.Empty);
-			Hide();
+			cancelled = true;
+			try
+			{
+				ValueUpdated?.Invoke(this, EventArgs.Empty);
+				Hide();
+			}
+			finally
+			{
+				cancelled = false;
+			}
 		}
 	}
 }
