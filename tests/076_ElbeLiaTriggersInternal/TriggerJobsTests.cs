@@ -265,6 +265,50 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // The enabled icon of a disabled trigger clicked inside a selection that holds an enabled
+        // one: the whole selection takes the state the tooltip announces, disabled.
+        [Fact]
+        public void ClickingADisabledTriggersIconInsideASelectionWithEnabledOnesDisablesThemAll()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var manager = scope.Resolve<TriggersListViewModel>().TriggerGroupManager;
+                var picture = AddPicture(slide, "Logo");
+                CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+                CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.restartProject).Enabled = false;
+                var selection = scope.Resolve<ISelection>();
+                selection.AddToSelection(manager.CurrentGroupResult.WrappedTriggers.ToArray());
+                var disabled = selection.CurrentTriggers.Single(trigger => !trigger.Enabled);
+
+                scope.Resolve<TriggerItemAdornerViewModel>().ToggleSelection(disabled);
+
+                Assert.Equal(2, selection.CurrentTriggers.Length);
+                Assert.All(selection.CurrentTriggers, trigger => Assert.False(trigger.Enabled));
+            });
+        }
+
+        // A key-press trigger's lines group it by its key: once the key is changed, their group
+        // key is that of the new key.
+        [Fact]
+        public void AKeyPressTriggersGroupKeyFollowsAChangedKey()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = CreateAsWizard(scope, AddPicture(slide, "Logo"), wrapper =>
+                {
+                    wrapper.Action = Action.exitProject;
+                    wrapper.OnStringEvent = "OnKeyPress";
+                    wrapper.OnKeyPressData = System.Windows.Forms.Keys.A;
+                });
+                var lines = scope.Resolve<TriggerLines.Factory>()(trigger, false);
+                var before = lines.TriggerGroupKey;
+
+                trigger.OnKeyPressData = System.Windows.Forms.Keys.B;
+
+                Assert.NotEqual(before, lines.TriggerGroupKey);
+            });
+        }
+
         // A seek-timeline trigger of a slide, published: the module's seek publisher turns it into
         // a seek to 2.5 s on the slide's timeline followed by a play, under the trigger's conditions.
         [Fact]
