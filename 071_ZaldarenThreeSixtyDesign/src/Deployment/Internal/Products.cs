@@ -60,6 +60,8 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
 
         private bool isMetaUpdatePending;
 
+        private bool isStorylineClearPending;
+
         public Products(
             IProductFactory modelProductFactory,
             IApplicationProductFactory applicationProductFactory,
@@ -296,12 +298,15 @@ namespace Zaldaren.ThreeSixty.Design.Deployment.Internal
                 if (this.IsProductOperationPending)
                 {
                     this.isMetaUpdatePending = true;
+                    this.isStorylineClearPending |= clearStorylineProducts;
                     activity.AddProperty("UpdateDeferred", true);
                     return;
                 }
                 else
                 {
                     this.isMetaUpdatePending = false;
+                    clearStorylineProducts |= this.isStorylineClearPending;
+                    this.isStorylineClearPending = false;
                     activity.AddProperty("UpdateDeferred", false);
                 }
 
