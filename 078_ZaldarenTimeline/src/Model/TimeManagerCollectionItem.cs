@@ -531,8 +531,6 @@ namespace Zaldaren.Timeline.Model
 
             GetChildrenAsITime(this, null, true, deep, skipCanShow, false, result, false, addFixedRows, out var _);
 
-            AddFixedRows(result, this, addFixedRows);
-
             return result;
         }
 
