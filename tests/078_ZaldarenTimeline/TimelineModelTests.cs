@@ -1,4 +1,6 @@
+using System;
 using Xunit;
+using Zaldaren.Design.Document;
 using Zaldaren.History;
 using Zaldaren.Tests.Foundation;
 using Zaldaren.Timeline.Model;
@@ -62,6 +64,32 @@ namespace Zaldaren.Tests.Timeline
 
             cuePoints.Remove(second);
             Assert.Equal(1, cuePoints.GetNextId());
+        }
+
+        [Fact]
+        public void ACuePointReadBackFromXmlKeepsItsTimeWhenCommitted()
+        {
+            var saved = new TimelineCuePoint(5000, 1, "Quiz");
+            using (var context = new EmptyStreamingContext())
+            {
+                var read = new TimelineCuePoint(saved.CreateXElement(new EmptyWriter()), context);
+
+                Assert.False(read.PreviewCommitChanges());
+                Assert.False(read.CommitChanges());
+                Assert.Equal(5000, read.Time);
+            }
+        }
+
+        [Fact]
+        public void TwoCuePointsCompareTheSameWayRoundWhileOneIsDragged()
+        {
+            var first = new TimelineCuePoint(2000, 1, "Intro");
+            var second = new TimelineCuePoint(5000, 2, "Quiz");
+
+            // The first is dragged past the second but not yet committed.
+            first.PaintTime = 6000;
+
+            Assert.Equal(-Math.Sign(first.CompareTo(second)), Math.Sign(second.CompareTo(first)));
         }
 
         [Fact]
