@@ -79,7 +79,7 @@ namespace Zaldaren.Video.Design.CustomControls
 
                     // Stores a private copy so the caller may dispose its image; the previous copy
                     // is disposed here. A null value clears the image.
-                    image = ReferenceEquals(value, null) ? null : new Bitmap(value);
+                    image = value == null ? null : new Bitmap(value);
                     Invalidate();
                 }
             }
