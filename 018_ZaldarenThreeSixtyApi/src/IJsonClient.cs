@@ -1,17 +1,9 @@
-using System.Threading.Tasks;
-
 namespace Zaldaren.ThreeSixty.Api
 {
     /// <summary>
-    /// Base client that fetches JSON and knows which API version it targets.
+    /// A JSON client whose response is read as a plain object (its raw JSON is what callers use).
     /// </summary>
-    public interface IJsonClient<T>
+    public interface IJsonClient : IJsonClient<object>
     {
-        /// <summary>
-        /// A single byte, matching what IApiVersionProvider hands out.
-        /// </summary>
-        byte ApiVersion { get; }
-
-        Task<IJsonResponse<T>> GetAsync ();
     }
 }
