@@ -1,24 +1,28 @@
-using System;
-using System.Collections.Generic;
 using Zaldaren.Design.ErrorList.Issues;
-namespace Zaldaren.Design.ErrorList.ViewModel;
+using System.Windows.Input;
 
-public sealed class BulkSelectionChangedEventArgs : EventArgs
+namespace Zaldaren.Design.ErrorList.ViewModel
 {
-    public BulkSelectionChangedEventArgs(IReadOnlyCollection<BulkSelectionKey> changedKeys)
+    public interface IErrorListViewModel
     {
-        // Stored as given, not copied.
-        ChangedKeys = changedKeys;
+        public bool IsFilterButtonEnabled { get; }
+        IIssueViewModel SelectedIssue { get; set; }
+        BulkSelectionModel BulkSelection { get; }
+        ICommand ShowIssueCommand { get; }
+        bool CanClose();
+        bool CanCollectFeedback();
+        void AddSearchString(string searchString);
+        void ClearFilter();
+        void ClearSearch();
+        void Refresh();
+        /// <summary>
+        /// Acts only on issues that are currently visible, not on filtered-out ones.
+        /// </summary>
+        void ToggleAllVisibleBulkSelection();
+        /// <summary>
+        /// Pair with UnresolveIssue to move an issue between the resolved and unresolved states.
+        /// </summary>
+        void ResolvedIssue(IIssueViewModel issue);
+        void UnresolveIssue(IIssueViewModel issue);
     }
-
-    public IReadOnlyCollection<BulkSelectionKey> ChangedKeys { get; }
-}
-
-/// <summary>
-/// Equality is by value over Shape and Code, so two issues on the same shape with the same code map
-/// to one key.
-/// </summary>
-public readonly record struct BulkSelectionKey(IShape Shape, IssueCode Code)
-{
-    public static BulkSelectionKey For(IIssueViewModel issue) => new(issue.Shape, issue.Code);
 }
