@@ -119,7 +119,7 @@ namespace Zaldaren.Tests.Design
         }
 
         // The trigger wizard labels the chosen action's settings with its UI label
-        // (triggerwizard.4.cs): Print slide and Send xAPI statement have none to show.
+        // (TriggerWizard.ActionObjects.cs): Print slide and Send xAPI statement have none to show.
         [Fact]
         public void PrintSlideAndSendXApiStatementHaveAnEmptySettingsLabel()
         {
