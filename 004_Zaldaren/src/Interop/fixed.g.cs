@@ -174,26 +174,26 @@ internal partial class BufferOwner : IDisposable
 
 	public unsafe void reset(Zaldaren.Replay.Platform.RenderToTextureSession* newSession)
 	{
-		long num;
+		long newPressure;
 		if (newSession != null)
 		{
-			long num2 = 228L;
-			num = num2;
+			long sessionPressure = 228L;
+			newPressure = sessionPressure;
 		}
 		else
 		{
-			num = 0L;
+			newPressure = 0L;
 		}
-		long num3 = memoryPressure;
-		if (num < num3)
+		long oldPressure = memoryPressure;
+		if (newPressure < oldPressure)
 		{
-			GC.RemoveMemoryPressure(num3 - num);
+			GC.RemoveMemoryPressure(oldPressure - newPressure);
 		}
-		else if (num3 < num)
+		else if (oldPressure < newPressure)
 		{
-			GC.AddMemoryPressure(num - num3);
+			GC.AddMemoryPressure(newPressure - oldPressure);
 		}
-		memoryPressure = num;
+		memoryPressure = newPressure;
 		((BufferBase)this).resetPtr(newSession);
 	}
 
