@@ -389,22 +389,22 @@ namespace Zaldaren.Text.Platform
                     return;
                 }
 
-                bool flag1;
+                bool keepLayout;
                 if (layoutValid)
                 {
-                    Point location1 = value.Location;
-                    Point location2 = bounds.Location;
+                    Point newLocation = value.Location;
+                    Point oldLocation = bounds.Location;
                     // The layout is kept if the origin is unchanged and the new size is no larger
                     // than the old one but still holds the occupied area.
-                    flag1 = location2.Equals(location1) && occupied.Width <= value.Width && value.Width <= bounds.Width && occupied.Height <= value.Height && value.Height <= bounds.Height;
+                    keepLayout = oldLocation.Equals(newLocation) && occupied.Width <= value.Width && value.Width <= bounds.Width && occupied.Height <= value.Height && value.Height <= bounds.Height;
                 }
                 else
-                    flag1 = false;
+                    keepLayout = false;
 
                 // The bounds are stored even when the layout is kept, so later checks compare
                 // against the newest value.
                 bounds = value;
-                if (flag1)
+                if (keepLayout)
                 {
                     return;
                 }
@@ -651,10 +651,10 @@ namespace Zaldaren.Text.Platform
                         }
 
                         // add one character to the end of a line to represent end of line
-                        var size1 = new Size(newLineCharacterWidth, line.Ascent + line.Descent);
-                        var point1 = new Point(offsetX + x, y);
-                        var rectangle1 = new Rectangle(point1, size1);
-                        var charNewLineRectangle = (RectangleF) rectangle1;
+                        var newLineSize = new Size(newLineCharacterWidth, line.Ascent + line.Descent);
+                        var newLineLocation = new Point(offsetX + x, y);
+                        var newLineRectangle = new Rectangle(newLineLocation, newLineSize);
+                        var charNewLineRectangle = (RectangleF) newLineRectangle;
                         layouts.Add(charNewLineRectangle);
                     }
 

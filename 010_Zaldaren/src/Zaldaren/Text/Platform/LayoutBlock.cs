@@ -234,14 +234,14 @@ namespace Zaldaren.Text.Platform
                 Caret caret2 = caret - positionedRun.Run.Chars.Offset + markerTextLength;
                 Size size = default(Size);
                 size = new Size(positionedRun.Run.XForCaret(caret2), 0);
-                Size size2 = positionedRun.LocationOffset + size;
-                Point location = default(Point) + size2;
+                Size caretOffset = positionedRun.LocationOffset + size;
+                Point location = default(Point) + caretOffset;
                 result.Location = location;
                 result.Height = positionedRun.Run.Height;
             }
             else
             {
-                int num = Math.Max(lines.Count - 1, 0);
+                int lineIndex = Math.Max(lines.Count - 1, 0);
                 bool flag = lines.Count > 0;
                 for (int j = 0; j < lines.Count; j++)
                 {
@@ -252,7 +252,7 @@ namespace Zaldaren.Text.Platform
                         List<Line> list = lines;
                         if (index < list[j].Chars.Count + lines[j].Chars.Offset)
                         {
-                            num = j;
+                            lineIndex = j;
                             break;
                         }
                     }
@@ -260,7 +260,7 @@ namespace Zaldaren.Text.Platform
                     {
                         // In a gap, a trailing caret belongs to the later line and a leading caret
                         // to the earlier one; for the first line a leading caret would give -1.
-                        num = ((!caret.IsTrailing) ? (j - 1) : j);
+                        lineIndex = ((!caret.IsTrailing) ? (j - 1) : j);
                         flag = !caret.IsTrailing;
                         break;
                     }
@@ -268,18 +268,18 @@ namespace Zaldaren.Text.Platform
                 // Selects the line's far edge when the side flag differs from the block direction;
                 // for example, a leading caret in a left-to-right block sits at the end of the
                 // earlier line.
-                int num2 = (flag != IsRightToLeft) ? lines[num].Width : 0;
-                result.X = LineX(num) + num2;
+                int edgeOffset = (flag != IsRightToLeft) ? lines[lineIndex].Width : 0;
+                result.X = LineX(lineIndex) + edgeOffset;
                 List<Line> list2 = lines;
                 List<Line> list3 = lines;
-                int num3 = list2[num].HeightOffset + list3[num].BlankCursorOffset;
-                result.Y = result.Y + num3;
-                result.Height = lines[num].BlankCursorHeight;
+                int cursorOffsetY = list2[lineIndex].HeightOffset + list3[lineIndex].BlankCursorOffset;
+                result.Y = result.Y + cursorOffsetY;
+                result.Height = lines[lineIndex].BlankCursorHeight;
             }
             // Centers the caret rectangle on its x position; with the one-pixel width this halves
             // to zero and x is unchanged.
-            int num4 = result.Width / 2;
-            result.X = result.X - num4;
+            int halfWidth = result.Width / 2;
+            result.X = result.X - halfWidth;
 			GC.KeepAlive(this);
 			return result;
         }
@@ -296,39 +296,39 @@ namespace Zaldaren.Text.Platform
         public Caret CaretForPointOnLine(int lineNumber, int x)
         {
             Line line = lines[lineNumber];
-            int num = LineX(lineNumber);
-            int num2;
+            int lineX = LineX(lineNumber);
+            int lineStart;
             // The first line starts at offset 0 and keeps its offset as is; later lines subtract
             // the marker length so the caret counts content chars only.
             if (line.Chars.Offset == 0)
             {
-                num2 = 0;
+                lineStart = 0;
             }
             else
             {
-                int num3 = markerTextLength;
-                num2 = line.Chars.Offset - num3;
+                int markerLength = markerTextLength;
+                lineStart = line.Chars.Offset - markerLength;
             }
             if (line.IsEmpty)
             {
-                Caret result = new Caret(num2, 0);
+                Caret result = new Caret(lineStart, 0);
                 GC.KeepAlive(this);
                 return result;
             }
-            int num4 = x - num;
-            PositionedRun positionedRun = line.RunForX(num4);
+            int lineRelativeX = x - lineX;
+            PositionedRun positionedRun = line.RunForX(lineRelativeX);
             // A point over the list marker maps to the start of the line, since the marker holds
             // no caret positions.
             if (positionedRun.Run.MarkerRun)
             {
-                Caret result = new Caret(num2, 0);
+                Caret result = new Caret(lineStart, 0);
                 GC.KeepAlive(this);
                 return result;
             }
             // Makes x relative to the run before the run turns it into a caret, then shifts that
             // caret back into block content offsets.
-            int num5 = num4 - positionedRun.LocationOffset.Width;
-            Caret result2 = positionedRun.Run.CaretForX(num5) + positionedRun.Run.Chars.Offset - markerTextLength;
+            int runRelativeX = lineRelativeX - positionedRun.LocationOffset.Width;
+            Caret result2 = positionedRun.Run.CaretForX(runRelativeX) + positionedRun.Run.Chars.Offset - markerTextLength;
             GC.KeepAlive(this);
             return result2;
         }
@@ -392,11 +392,11 @@ namespace Zaldaren.Text.Platform
         {
             ReadOnlyListWrapper<Line> listWrapper = linesExposed;
             Caret result;
-            int num;
-            int num2;
-            num2 = markerTextLength;
-            num = listWrapper[lineIndex].Chars.Offset - num2;
-            result = new Caret(listWrapper[lineIndex].Chars.Count + num, 0);
+            int lineStart;
+            int markerLength;
+            markerLength = markerTextLength;
+            lineStart = listWrapper[lineIndex].Chars.Offset - markerLength;
+            result = new Caret(listWrapper[lineIndex].Chars.Count + lineStart, 0);
 			GC.KeepAlive(this);
 			return result;
         }
@@ -463,13 +463,13 @@ namespace Zaldaren.Text.Platform
                 byte baseBidiLevel = (byte)BaseBidiLevel;
                 List<Line> list;
 				list = lines;
-				int availableWidth2 = lines.Count - 1;
-                int num2 = *availableWidth;
-                int leadingPadding = LeadingPadding(availableWidth2);
+				int lastLineIndex = lines.Count - 1;
+                int breakWidth = *availableWidth;
+                int leadingPadding = LeadingPadding(lastLineIndex);
                 int leadingPadding2 = LeadingPadding(list.Count);
-                line.Break(hdc, num2, leadingPadding, leadingPadding2, tabScanner, baseBidiLevel);
-                int num3 = LeadingPadding(lines.Count - 1);
-                int availWidth = line.Width + num3;
+                line.Break(hdc, breakWidth, leadingPadding, leadingPadding2, tabScanner, baseBidiLevel);
+                int lastLeadingPadding = LeadingPadding(lines.Count - 1);
+                int availWidth = line.Width + lastLeadingPadding;
                 run.Shape(hdc, line.GlyphData, availWidth, tabScanner);
                 // The new line starts one char past the current line's end, skipping the break
                 // char, and begins with zero length.
@@ -493,8 +493,8 @@ namespace Zaldaren.Text.Platform
                 }
                 else
                 {
-					int num4 = *availableWidth;
-					if (line.RenderWidth > num4)
+					int widthLimit = *availableWidth;
+					if (line.RenderWidth > widthLimit)
                     {
                         Line line2;
                         // Keeps breaking until the remaining text fits, so one long run can fill
@@ -503,11 +503,11 @@ namespace Zaldaren.Text.Platform
                         {
                             byte baseBidiLevel2 = (byte)BaseBidiLevel;
                             List<Line> list2 = lines;
-                            int num5 = lines.Count - 1;
-                            int num6 = *availableWidth;
-                            int leadingPadding3 = LeadingPadding(num5);
+                            int lastLineIndex = lines.Count - 1;
+                            int breakWidth = *availableWidth;
+                            int leadingPadding3 = LeadingPadding(lastLineIndex);
                             int leadingPadding4 = LeadingPadding(list2.Count);
-                            line2 = line.Break(hdc, num6, leadingPadding3, leadingPadding4, tabScanner, baseBidiLevel2);
+                            line2 = line.Break(hdc, breakWidth, leadingPadding3, leadingPadding4, tabScanner, baseBidiLevel2);
                             line = line2;
                             // On the last run an empty remainder is not added as a new line, so
                             // the block never ends with an empty wrapped line.
@@ -551,26 +551,26 @@ namespace Zaldaren.Text.Platform
 
         private int LeadingPadding(int lineIndex)
         {
-            float num2;
+            float margin;
             // Lists cap the first-line margin at the leading margin, so the first line is never
             // indented past the marker column.
-            int num = ((blockStyle.ListStyle != null) && !blockStyle.ListStyle.IsNone) ? 1 : 0;
+            int inList = ((blockStyle.ListStyle != null) && !blockStyle.ListStyle.IsNone) ? 1 : 0;
             float value = blockStyle.FirstLineMargin.Value;
             float value2 = blockStyle.LeadingMargin.Value;
-            float num3 = ((value > value2) && (num != 0)) ? blockStyle.LeadingMargin.Value : value;
+            float firstLineMargin = ((value > value2) && (inList != 0)) ? blockStyle.LeadingMargin.Value : value;
             if (lineIndex == 0)
             {
                 // A negative first-line margin, a hanging indent, is clamped to zero for the first
                 // line.
-                num2 = Math.Max(num3, 0f);
+                margin = Math.Max(firstLineMargin, 0f);
             }
             else
             {
-                num2 = blockStyle.LeadingMargin.Value;
+                margin = blockStyle.LeadingMargin.Value;
             }
-            int num4 = BlockStyleExtensions.IndentToPixels(num2);
+            int padding = BlockStyleExtensions.IndentToPixels(margin);
 			GC.KeepAlive(this);
-			return num4;
+			return padding;
         }
 
         private int TrailingPadding(int lineIndex)
@@ -639,8 +639,8 @@ namespace Zaldaren.Text.Platform
 					size = positionedRun.LocationOffset + new Size(p);
 					positionedRuns.Add(new PositionedRun(size, positionedRun.Run));
                 }
-                int num2 = height;
-                height = line2.Descent + num2;
+                int baseline = height;
+                height = line2.Descent + baseline;
             }
             GC.KeepAlive(this);
         }
