@@ -132,24 +132,24 @@ public class MetroCaptionButton
     {
         // Glyph centre: for the default 29 by 22 bounds at (0, 4) this gives x = 14 and y = 4 + 11
         // + 1 = 16, one pixel below the true middle.
-        int num = bounds.Left + (bounds.Width / 2);
-        int num2 = bounds.Top + (bounds.Height / 2) + 1;
+        int centerX = bounds.Left + (bounds.Width / 2);
+        int centerY = bounds.Top + (bounds.Height / 2) + 1;
         switch (buttonStyle)
         {
             case MetroCaptionButtonStyle.Minimize:
-                this.DrawMinimizeGlyph(graphics, num, num2, buttonState);
+                this.DrawMinimizeGlyph(graphics, centerX, centerY, buttonState);
                 break;
             case MetroCaptionButtonStyle.Maximize:
-                this.DrawMaximizeGlyph(graphics, num, num2, buttonState);
+                this.DrawMaximizeGlyph(graphics, centerX, centerY, buttonState);
                 break;
             case MetroCaptionButtonStyle.Restore:
-                this.DrawRestoreGlyph(graphics, num, num2, buttonState);
+                this.DrawRestoreGlyph(graphics, centerX, centerY, buttonState);
                 break;
             case MetroCaptionButtonStyle.Dock:
-                this.DrawDockGlyph(graphics, num, num2, buttonState);
+                this.DrawDockGlyph(graphics, centerX, centerY, buttonState);
                 break;
             case MetroCaptionButtonStyle.Close:
-                this.DrawCloseGlyph(graphics, num, num2, buttonState);
+                this.DrawCloseGlyph(graphics, centerX, centerY, buttonState);
                 break;
         }
     }

@@ -576,9 +576,9 @@ namespace Zaldaren.Windows.Forms.Ribbon
                 titleBarBounds.Width = ctts.First().Bounds.Left - titleBarBounds.Left;
             }
             
-            string text32 = "x64";
+            string architectureText = "x64";
 
-            Size text32size = gdi32.CalcTextSize(graphics, text32, Font);
+            Size architectureTextSize = gdi32.CalcTextSize(graphics, architectureText, Font);
 
             if (!ctts.Any())
             {
@@ -586,7 +586,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
 
                 // center using the title not the whole widget if the title is shorter than it's middle...
                 var size = gdi32.CalcTextSize(graphics, FormCaption, Font);
-                var actualWidth = size.Width + (ShowArchitecture ? text32size.Width + FileTabIconWidth : 0);
+                var actualWidth = size.Width + (ShowArchitecture ? architectureTextSize.Width + FileTabIconWidth : 0);
                 
                 // Without contextual titles, the caption is centred across the whole title bar. If
                 // that would place it within 5 pixels of the toolbar's end, it falls back to the
@@ -596,7 +596,7 @@ namespace Zaldaren.Windows.Forms.Ribbon
             }
             
             if (ShowArchitecture)
-                titleBarBounds.Width -= (text32size.Width + FileTabIconWidth);
+                titleBarBounds.Width -= (architectureTextSize.Width + FileTabIconWidth);
 
             titleBarBounds.Inflate(-5, 0);
             var color = IsActive ? WorkingRenderer.ColorTable.TitleBarText : WorkingRenderer.ColorTable.InactiveTitleBarText;
@@ -618,8 +618,8 @@ namespace Zaldaren.Windows.Forms.Ribbon
                 var x = titleBarBounds.Left +
                             ((titleBarBounds.Right - titleBarBounds.Left - width)/2) + width + 5;
                 
-                var highlightRect = new Rectangle(x, titleBarBounds.Top, text32size.Width, titleBarBounds.Height);
-                gdi32.DrawText(graphics, text32, Font, bitColor, highlightRect,
+                var highlightRect = new Rectangle(x, titleBarBounds.Top, architectureTextSize.Width, titleBarBounds.Height);
+                gdi32.DrawText(graphics, architectureText, Font, bitColor, highlightRect,
                     DrawTextFlags.DT_LEFT | DrawTextFlags.DT_SINGLELINE |
                     DrawTextFlags.DT_VCENTER);
             }

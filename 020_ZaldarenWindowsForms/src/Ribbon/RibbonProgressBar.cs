@@ -103,19 +103,19 @@ namespace Zaldaren.Windows.Forms.Ribbon
             // Filled width in pixels is proportional to the value, e.g. Value 25 in 0..100 over a
             // 90 pixel bar gives 22.5, which Convert rounds to 22. Equal Minimum and Maximum
             // give an empty fill.
-            int num3 = this.Maximum == this.Minimum ? 0 : Convert.ToInt32((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum) * width);
+            int filledWidth = this.Maximum == this.Minimum ? 0 : Convert.ToInt32((double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum) * width);
 
             // Fills narrower than two pixels are skipped so a near-empty bar shows no sliver.
-            if (num3 >= 2)
+            if (filledWidth >= 2)
             {
                 Rectangle bounds = this.ContentBounds;
 
-                bounds.Width = num3;
+                bounds.Width = filledWidth;
 
                 // In right-to-left layout the fill grows from the right edge.
                 if (base.RightToLeft)
                 {
-                    bounds.X = this.ContentBounds.Right - num3;
+                    bounds.X = this.ContentBounds.Right - filledWidth;
                 }
 
                 using (SolidBrush brush = new SolidBrush(MetroTheme.ColorTable.BaseColor))

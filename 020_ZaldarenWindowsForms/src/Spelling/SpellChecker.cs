@@ -769,7 +769,7 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
     }
 
     /// <summary>
-    /// The engine moves num to the start of each word it reports. The scan goes on one character
+    /// The engine moves start to the start of each word it reports. The scan goes on one character
     /// past that word, with a buffer of 81 characters per word. When selectedIndex is set, a word
     /// that contains it is left out. For example, a word at 10 to 15 with selectedIndex 12 is
     /// skipped, while one at 10 to 12 is kept.
@@ -779,16 +779,16 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
         List<MarkupRange> list = new List<MarkupRange>();
         StringBuilder stringBuilder = new StringBuilder(81);
         StringBuilder stringBuilder2 = new StringBuilder(81);
-        int num = 0;
-        short num2;
-        while (SpellCheckResult.Correct != (SpellCheckResult)(num2 = SSCE_CheckString(SID, text, ref num, stringBuilder, 81, stringBuilder2, 81)))
+        int start = 0;
+        short result;
+        while (SpellCheckResult.Correct != (SpellCheckResult)(result = SSCE_CheckString(SID, text, ref start, stringBuilder, 81, stringBuilder2, 81)))
         {
-            int num3 = num + stringBuilder.Length;
-            if (selectedIndex == -1 || num3 <= selectedIndex || num >= selectedIndex)
+            int end = start + stringBuilder.Length;
+            if (selectedIndex == -1 || end <= selectedIndex || start >= selectedIndex)
             {
-                list.Add(new MarkupRange(num2, num, num3));
+                list.Add(new MarkupRange(result, start, end));
             }
-            num = num3 + 1;
+            start = end + 1;
         }
         return list.ToArray();
     }
@@ -1052,9 +1052,9 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
     public static unsafe AutoCorrectWord[] GetAutoCorrectWords(short lexID)
     {
         int size = 0;
-        short num = 0;
-        short num2 = 0;
-        Check(SSCE_GetLexInfo(SID, lexID, ref size, ref num, ref num2));
+        short format = 0;
+        short language = 0;
+        Check(SSCE_GetLexInfo(SID, lexID, ref size, ref format, ref language));
 
         using (MemoryAllocation allocation = new MemoryAllocation(size))
         { 
@@ -1066,10 +1066,10 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
 
             for (int i = stringList.Count - 1; i >= 0; i--)
             {
-                int num3 = stringList[i].IndexOf('\t');
-                if (num3 > 0)
+                int tabIndex = stringList[i].IndexOf('\t');
+                if (tabIndex > 0)
                 {
-                    if (stringList[i].Substring(num3 + 1).Length <= 1)
+                    if (stringList[i].Substring(tabIndex + 1).Length <= 1)
                     {
                         stringList[i] = "";
                     }
@@ -1087,9 +1087,9 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
             AutoCorrectWord[] array = new AutoCorrectWord[stringList.Count];
             for (int i = 0; i < stringList.Count; i++)
             {
-                string[] array2 = stringList[i].Split('\t');
-                array2[1] = array2[1].Substring(1);
-                array[i] = new AutoCorrectWord(array2[0], array2[1], lexID);
+                string[] parts = stringList[i].Split('\t');
+                parts[1] = parts[1].Substring(1);
+                array[i] = new AutoCorrectWord(parts[0], parts[1], lexID);
             }
             return array;
         }
@@ -1115,9 +1115,9 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
         if (array != null)
         {
             AutoCorrectWord[] array2 = array;
-            foreach (AutoCorrectWord item in array2)
+            foreach (AutoCorrectWord word in array2)
             {
-                list.Add(item);
+                list.Add(word);
             }
         }
         string[] userLexiconFiles = UserLexiconFiles;
@@ -1127,9 +1127,9 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
             if (array != null)
             {
                 AutoCorrectWord[] array2 = array;
-                foreach (AutoCorrectWord item2 in array2)
+                foreach (AutoCorrectWord word in array2)
                 {
-                    list.Add(item2);
+                    list.Add(word);
                 }
             }
         }
@@ -1139,10 +1139,10 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
     public static unsafe string[] GetWords(short lexID)
     {
         int size = 0;
-        short num = 0;
-        short num2 = 0;
+        short format = 0;
+        short language = 0;
 
-        Check(SSCE_GetLexInfo(SID, lexID, ref size, ref num, ref num2));
+        Check(SSCE_GetLexInfo(SID, lexID, ref size, ref format, ref language));
 
         using (MemoryAllocation allocation = new MemoryAllocation(size))
         { 
@@ -1155,16 +1155,16 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
             // a lone marker is cut off, and plain words pass through.
             for (int i = stringList.Count - 1; i >= 0; i--)
             {
-                int num3 = stringList[i].IndexOf('\t');
-                if (num3 > 0)
+                int tabIndex = stringList[i].IndexOf('\t');
+                if (tabIndex > 0)
                 {
-                    if (stringList[i].Substring(num3 + 1).Length > 1)
+                    if (stringList[i].Substring(tabIndex + 1).Length > 1)
                     {
                         stringList[i] = "";
                     }
                     else
                     {
-                        stringList[i] = stringList[i].Substring(0, num3);
+                        stringList[i] = stringList[i].Substring(0, tabIndex);
                     }
                 }
                 if (stringList[i].Trim().Length == 0)
@@ -1438,18 +1438,18 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
         string userProofPath = UserProofPath;
         string userLexPath = UserLexPath;
 
-        string text = Path.Combine(proofPath, "custom.dic");
-        string text2 = Path.Combine(userProofPath, "custom.dic");
+        string sharedCustomDic = Path.Combine(proofPath, "custom.dic");
+        string userCustomDic = Path.Combine(userProofPath, "custom.dic");
 
         // The shared custom.dic is copied into the per-user folder only when the user has no copy
         // yet, so a user's own edits are never overwritten.
-        if (!File.Exists(text2) && File.Exists(text))
+        if (!File.Exists(userCustomDic) && File.Exists(sharedCustomDic))
         {
             if (!Directory.Exists(userProofPath))
             {
                 Directory.CreateDirectory(userProofPath);
             }
-            File.Copy(text, text2, overwrite: true);
+            File.Copy(sharedCustomDic, userCustomDic, overwrite: true);
         }
 
         if (!Directory.Exists(userLexPath))
@@ -1461,12 +1461,12 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
         // Lex folder unless a file of that name is already there. Files the user already has are
         // kept, so changed shared files do not reach existing users.
         string[] files = Directory.Exists(proofPath) ? Directory.GetFiles(proofPath) : Array.Empty<string>();
-        foreach (string text3 in files)
+        foreach (string sharedFile in files)
         {
-            string text4 = Path.Combine(userLexPath, Path.GetFileName(text3));
-            if (!File.Exists(text4))
+            string userFile = Path.Combine(userLexPath, Path.GetFileName(sharedFile));
+            if (!File.Exists(userFile))
             {
-                File.Copy(text3, text4);
+                File.Copy(sharedFile, userFile);
             }
         }
 
@@ -1527,69 +1527,69 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
             // Existing settings: names are compared by file name only, because LexiconFiles
             // returns full paths. Missing companion and shared lexicons are appended, and the
             // user's order is left as it is.
-            List<string> list = new List<string>(LexiconFiles);
-            List<string> list2 = new List<string>();
-            list = list.ConvertAll(Path.GetFileName);
-            if (list.Contains("ssceam.tlx"))
+            List<string> lexiconNames = new List<string>(LexiconFiles);
+            List<string> missingLexicons = new List<string>();
+            lexiconNames = lexiconNames.ConvertAll(Path.GetFileName);
+            if (lexiconNames.Contains("ssceam.tlx"))
             {
-                if (!list.Contains("medicala.tlx"))
+                if (!lexiconNames.Contains("medicala.tlx"))
                 {
-                    list2.Add("medicala.tlx");
+                    missingLexicons.Add("medicala.tlx");
                 }
-                if (!list.Contains("medicala2.clx"))
+                if (!lexiconNames.Contains("medicala2.clx"))
                 {
-                    list2.Add("medicala2.clx");
+                    missingLexicons.Add("medicala2.clx");
                 }
-                if (!list.Contains("legala.tlx"))
+                if (!lexiconNames.Contains("legala.tlx"))
                 {
-                    list2.Add("legala.tlx");
+                    missingLexicons.Add("legala.tlx");
                 }
-                if (!list.Contains("legala2.clx"))
+                if (!lexiconNames.Contains("legala2.clx"))
                 {
-                    list2.Add("legala2.clx");
+                    missingLexicons.Add("legala2.clx");
                 }
             }
-            else if (list.Contains("sscebr.tlx"))
+            else if (lexiconNames.Contains("sscebr.tlx"))
             {
-                if (!list.Contains("medicalb.tlx"))
+                if (!lexiconNames.Contains("medicalb.tlx"))
                 {
-                    list2.Add("medicalb.tlx");
+                    missingLexicons.Add("medicalb.tlx");
                 }
-                if (!list.Contains("medicalb2.clx"))
+                if (!lexiconNames.Contains("medicalb2.clx"))
                 {
-                    list2.Add("medicalb2.clx");
+                    missingLexicons.Add("medicalb2.clx");
                 }
-                if (!list.Contains("legalb.tlx"))
+                if (!lexiconNames.Contains("legalb.tlx"))
                 {
-                    list2.Add("legalb.tlx");
+                    missingLexicons.Add("legalb.tlx");
                 }
-                if (!list.Contains("legalb2.clx"))
+                if (!lexiconNames.Contains("legalb2.clx"))
                 {
-                    list2.Add("legalb2.clx");
+                    missingLexicons.Add("legalb2.clx");
                 }
             }
-            if (!list.Contains("accent.tlx"))
+            if (!lexiconNames.Contains("accent.tlx"))
             {
-                list2.Add("accent.tlx");
+                missingLexicons.Add("accent.tlx");
             }
-            if (!list.Contains("tech.tlx"))
+            if (!lexiconNames.Contains("tech.tlx"))
             {
-                list2.Add("tech.tlx");
+                missingLexicons.Add("tech.tlx");
             }
-            if (!list.Contains("userdic.tlx"))
+            if (!lexiconNames.Contains("userdic.tlx"))
             {
-                list2.Add("userdic.tlx");
+                missingLexicons.Add("userdic.tlx");
             }
-            if (!list.Contains("correct.tlx"))
+            if (!lexiconNames.Contains("correct.tlx"))
             {
-                list2.Add("correct.tlx");
+                missingLexicons.Add("correct.tlx");
             }
             // The list is written back only when something was added, which avoids needless
             // SSCE_SetMainLexFiles calls.
-            if (list2.Count > 0)
+            if (missingLexicons.Count > 0)
             {
-                list.AddRange(list2);
-                LexiconFiles = list.ToArray();
+                lexiconNames.AddRange(missingLexicons);
+                LexiconFiles = lexiconNames.ToArray();
             }
             if (UserLexiconFiles.Length < 1)
             {
