@@ -36,12 +36,12 @@ namespace Zaldaren.Bridgewater.Player.Actions
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			if (!(obj is bwActDebugError obj2))
+			if (!(obj is bwActDebugError other))
 			{
 				return false;
 			}
 
-			return Message == obj2.Message;
+			return Message == other.Message;
 		}
 
 		public override int GetHashCode()

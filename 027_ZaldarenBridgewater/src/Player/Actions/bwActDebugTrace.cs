@@ -36,12 +36,12 @@ namespace Zaldaren.Bridgewater.Player.Actions
 		/// </summary>
 		public override bool Equals(object obj)
 		{
-			if (!(obj is bwActDebugTrace obj2))
+			if (!(obj is bwActDebugTrace other))
 			{
 				return false;
 			}
 
-			return Message == obj2.Message;
+			return Message == other.Message;
 		}
 
 		public override int GetHashCode()

@@ -121,15 +121,15 @@ namespace Zaldaren.Bridgewater.Player.Actions
 		public override bool Equals(object obj)
 		{
 			// The exact runtime types must match, so a subclass never equals its base.
-			if (!(obj is bwActDisplay obj2) || obj2.GetType() != GetType())
+			if (!(obj is bwActDisplay other) || other.GetType() != GetType())
 			{
 				return false;
 			}
 
 			// ObjectRef is compared with ==, which is reference equality unless bwValueRef
 			// overloads it. AnimationId and Reverse are not compared.
-			return Direction == obj2.Direction && Duration == obj2.Duration && TransitionString == obj2.TransitionString &&
-				   ObjectRef == obj2.ObjectRef;
+			return Direction == other.Direction && Duration == other.Duration && TransitionString == other.TransitionString &&
+				   ObjectRef == other.ObjectRef;
 		}
 
 		public override int GetHashCode()

@@ -75,14 +75,14 @@ namespace Zaldaren.Bridgewater.Player.Actions
 		/// <param name="obj">The System.Object to compare with the current System.Object.</param>
 		public override bool Equals(object obj)
 		{
-			if (!(obj is bwActExeActionGroup obj2))
+			if (!(obj is bwActExeActionGroup other))
 			{
 				return false;
 			}
 
 			// Only the group name counts. Scope and params are ignored, so calls of the same group
 			// with different arguments compare equal.
-			return ActionGroupName == obj2.ActionGroupName;
+			return ActionGroupName == other.ActionGroupName;
 		}
 
 		/// <summary>Serves as a hash function for a particular type. </summary>
