@@ -417,18 +417,18 @@ namespace Zaldaren.Wpf.View
             }
             else
             {
-                int num = textBox.SelectionStart + textBox.SelectionLength;
+                int selectionEnd = textBox.SelectionStart + textBox.SelectionLength;
                 str = textBox.Text.Substring(0, textBox.SelectionStart) + e.Text
-                      + textBox.Text.Substring(num, textBox.Text.Length - num);
+                      + textBox.Text.Substring(selectionEnd, textBox.Text.Length - selectionEnd);
             }
 
             // A "0" is appended so that incomplete entries such as "-", "1." or "1e" still parse
             // and are not blocked midway.
             str += "0";
-            double num2;
+            double parsedValue;
             // Handled = true swallows the keystroke. Only input that keeps the text parseable in
             // the current culture reaches the box.
-            e.Handled = !double.TryParse(str, NumberStyles.Float, Thread.CurrentThread.CurrentCulture, out num2);
+            e.Handled = !double.TryParse(str, NumberStyles.Float, Thread.CurrentThread.CurrentCulture, out parsedValue);
         }
 
         private static void InternalTextPropertyChanged(
