@@ -110,24 +110,24 @@ namespace ElbeLia.Forms
             this.accessibilityIssueList = accessibilityIssueListView;
             this.accessibilityIssueList.NotifyCollapsedChanged(this.closablePinnableBottomPanel.Collapsed);
             System.Windows.FrameworkElement frameworkElement = this.accessibilityIssueList as System.Windows.FrameworkElement;
-            int num = 0;
+            int hostMinHeight = 0;
             if (frameworkElement != null)
             {
                 // The WPF MinHeight is in logical units. It is rounded up and scaled to device
                 // pixels for the host's minimum size.
-                num = this.LogicalToDeviceUnits((int)Math.Ceiling(frameworkElement.MinHeight));
+                hostMinHeight = this.LogicalToDeviceUnits((int)Math.Ceiling(frameworkElement.MinHeight));
                 System.Windows.Forms.Integration.ElementHost elementHost = new System.Windows.Forms.Integration.ElementHost
                 {
                     Child = frameworkElement,
                     BackColor = this.closablePinnableBottomPanel.BackColor,
-                    MinimumSize = new Size(1185, num)
+                    MinimumSize = new Size(1185, hostMinHeight)
                 };
                 closablePinnableBottomTabControl.AddTab(ElbeLia.Properties.Resources.AccessibilityCheckerPanelName, elementHost, Command.GetCommand<AccessibilityCheckerTabPageCommand>(), "AccessibilityCheckerTabState");
                 // The tab control's chrome height is its outer height minus the content area, plus
                 // the tab strip. This is added to the content minimum so the panel can be limited
                 // to show the whole checker.
-                int num2 = closablePinnableBottomTabControl.Height - closablePinnableBottomTabControl.DisplayRectangle.Height + closablePinnableBottomTabControl.TabControlTabStripHeight;
-                this.bottomPanelContentMinimumHeight = elementHost.MinimumSize.Height + num2;
+                int tabChromeHeight = closablePinnableBottomTabControl.Height - closablePinnableBottomTabControl.DisplayRectangle.Height + closablePinnableBottomTabControl.TabControlTabStripHeight;
+                this.bottomPanelContentMinimumHeight = elementHost.MinimumSize.Height + tabChromeHeight;
             }
             this.closablePinnableBottomPanel.Text = closablePinnableBottomTabControl.CollapsedTitle;
             closablePinnableBottomTabControl.PageDockedOrFloated += delegate (object _, FloatableTabPageEventArgs args)
@@ -242,8 +242,8 @@ namespace ElbeLia.Forms
                 this.FocusedTextEditor.SelectAll();
                 return;
             }
-            bool flag = this.View == 11;
-            if (flag)
+            bool inSlideView = this.View == 11;
+            if (inSlideView)
             {
                 ISlideCommands slideCommands = FormatterContext.ClipboardBinding as ISlideCommands;
                 if (slideCommands != null)
@@ -255,8 +255,8 @@ namespace ElbeLia.Forms
             ISlideBase slideBase = ProjectProvider.CurrentSlideBase;
             if (slideBase != null)
             {
-                bool flag2 = this.Stage != null && this.Stage.CanFocus;
-                if (flag2)
+                bool stageCanFocus = this.Stage != null && this.Stage.CanFocus;
+                if (stageCanFocus)
                 {
                     // The stage takes focus before selecting, so later keyboard commands act on
                     // the selection.
@@ -574,19 +574,19 @@ namespace ElbeLia.Forms
         {
             // The story view (view 2) shows its own tab, as its command says; view 14 leaves the
             // editing context unchanged unless a tab is being selected.
-            bool flag = this.View == 2;
-            if (flag)
+            bool isStoryView = this.View == 2;
+            if (isStoryView)
             {
                 this.SetEditingContext(RibbonEditingContextRules.ContextStoryboard, selectTab);
             }
             else
             {
-                bool flag2 = this.View == 14 && !selectTab;
-                if (!flag2)
+                bool keepContext = this.View == 14 && !selectTab;
+                if (!keepContext)
                 {
                     IReadOnlyList<IShape> shapes = FormatterContext.Shapes;
-                    bool flag3 = true;
-                    string editingContextFromSelection = GetEditingContextFromSelection(shapes, ref flag3);
+                    bool allSame = true;
+                    string editingContextFromSelection = GetEditingContextFromSelection(shapes, ref allSame);
                     this.SetEditingContext(editingContextFromSelection, selectTab);
                 }
             }
@@ -706,8 +706,8 @@ namespace ElbeLia.Forms
                 return;
             }
 
-            string text = RegistryHelper.ProductWorkspaceRegistryPath;
-            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(text, true);
+            string workspacePath = RegistryHelper.ProductWorkspaceRegistryPath;
+            RegistryKey registryKey = Registry.CurrentUser.OpenSubKey(workspacePath, true);
             if (registryKey != null)
             {
                 string[] subKeyNames = registryKey.GetSubKeyNames();
@@ -717,9 +717,9 @@ namespace ElbeLia.Forms
                 if (subKeyNames.Length >= 20)
                 {
                     Dictionary<string, DateTime> dictionary = new Dictionary<string, DateTime>(subKeyNames.Length);
-                    foreach (string text2 in subKeyNames)
+                    foreach (string projectKeyName in subKeyNames)
                     {
-                        RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(text + "\\" + text2 + "\\Tabs");
+                        RegistryKey registryKey2 = Registry.CurrentUser.OpenSubKey(workspacePath + "\\" + projectKeyName + "\\Tabs");
                         if (registryKey2 != null)
                         {
                             DateTime dateTime;
@@ -729,27 +729,27 @@ namespace ElbeLia.Forms
                             {
                                 dateTime = DateTime.MinValue;
                             }
-                            dictionary.Add(text2, dateTime);
+                            dictionary.Add(projectKeyName, dateTime);
                             registryKey2.Close();
                         }
                     }
                     // Entries are sorted by time, newest first, and the first 20 survive. Subkeys
                     // without a Tabs key never enter the dictionary, so they are always deleted.
                     Dictionary<string, DateTime> dictionary2 = dictionary.OrderBy((KeyValuePair<string, DateTime> pair) => pair.Value).Reverse<KeyValuePair<string, DateTime>>().Take(20).ToDictionary((KeyValuePair<string, DateTime> source) => source.Key, (KeyValuePair<string, DateTime> source) => source.Value);
-                    foreach (string text3 in subKeyNames)
+                    foreach (string projectKeyName in subKeyNames)
                     {
-                        if (!dictionary2.ContainsKey(text3))
+                        if (!dictionary2.ContainsKey(projectKeyName))
                         {
                             // A failed delete of one stale entry is ignored, so trimming never
                             // stops the current project's tabs from being saved.
                             try
                             {
-                                string text4 = text + "\\" + text3;
-                                RegistryKey registryKey3 = Registry.CurrentUser.OpenSubKey(text4, false);
+                                string projectKeyPath = workspacePath + "\\" + projectKeyName;
+                                RegistryKey registryKey3 = Registry.CurrentUser.OpenSubKey(projectKeyPath, false);
                                 if (registryKey3 != null)
                                 {
                                     registryKey3.Close();
-                                    Registry.CurrentUser.DeleteSubKeyTree(text4);
+                                    Registry.CurrentUser.DeleteSubKeyTree(projectKeyPath);
                                 }
                             }
                             catch (Exception)
@@ -761,7 +761,7 @@ namespace ElbeLia.Forms
                 registryKey.Close();
             }
 
-            string subKeyName = text + "\\" + projectFile.Guid.ToString("B") + "\\Tabs";
+            string subKeyName = workspacePath + "\\" + projectFile.Guid.ToString("B") + "\\Tabs";
             // The old entry is deleted and recreated, so names left from an earlier save with more
             // tabs do not linger.
             Registry.CurrentUser.DeleteSubKey(subKeyName, false);
@@ -809,18 +809,18 @@ namespace ElbeLia.Forms
             }
             // Undo history is cleared only when coming from the start page, or from a state where
             // neither the project panel nor the preview was showing.
-            bool flag = !this.panelProject.Visible && (this.previewView == null || !this.previewView.Visible);
+            bool wasOnStartPage = !this.panelProject.Visible && (this.previewView == null || !this.previewView.Visible);
             this.panelProject.Show();
             ClosablePinnableBottomTabPanel closablePinnableBottomTabPanel = this.closablePinnableBottomPanel;
-            bool flag2 = closablePinnableBottomTabPanel == null || closablePinnableBottomTabPanel.Collapsed;
-            if (flag2)
+            bool bottomPanelCollapsed = closablePinnableBottomTabPanel == null || closablePinnableBottomTabPanel.Collapsed;
+            if (bottomPanelCollapsed)
             {
                 this.closablePinnableBottomPanelSplitter.Hide();
             }
-            bool flag3 = base.StartPage != null;
-            if (flag3)
+            bool hasStartPage = base.StartPage != null;
+            if (hasStartPage)
             {
-                flag = base.StartPage.Visible;
+                wasOnStartPage = base.StartPage.Visible;
                 base.StartPage.Hide();
             }
             this.Ribbon.Show();
@@ -830,8 +830,8 @@ namespace ElbeLia.Forms
             this.previewView.Hide();
             this.UpdateCaption();
             user32.RedrawWindow(base.Handle, IntPtr.Zero, IntPtr.Zero, RedrawWindowFlag.Invalidate | RedrawWindowFlag.Frame);
-            bool flag4 = flag;
-            if (flag4)
+            bool clearUndo = wasOnStartPage;
+            if (clearUndo)
             {
                 UndoManager?.Clear();
             }
@@ -841,13 +841,13 @@ namespace ElbeLia.Forms
         public override void ShowStartPage()
         {
             this.isHidden = false;
-            bool flag = base.StartPage != null;
-            if (flag)
+            bool hasStartPage = base.StartPage != null;
+            if (hasStartPage)
             {
                 // Switching is done only if the editor is showing or the start page is hidden.
                 // Otherwise just a repaint is requested.
-                bool flag2 = this.panelProject.Visible || !base.StartPage.Visible;
-                if (flag2)
+                bool needsSwitch = this.panelProject.Visible || !base.StartPage.Visible;
+                if (needsSwitch)
                 {
                     CloudRecentProjects?.RevalidateTitles();
                     base.ribbonManager.SuppressQuickAccess(this);

@@ -138,12 +138,12 @@ namespace ElbeLia.Ribbon.Popups
                 bounds.Height = height;
 
                 var rectangle = Bounds;
-                var num = 44;
-                var num2 = 44;
+                var tileWidth = 44;
+                var tileHeight = 44;
                 // Centres a 44 by 44 tile behind the cursor.
-                rectangle.Offset((int) ((rectangle.Width - num) / 2f), (int) ((rectangle.Height - num2) / 2f));
-                rectangle.Width = num;
-                rectangle.Height = num2;
+                rectangle.Offset((int) ((rectangle.Width - tileWidth) / 2f), (int) ((rectangle.Height - tileHeight) / 2f));
+                rectangle.Width = tileWidth;
+                rectangle.Height = tileHeight;
 
                 context.Graphics.FillRectangle(Brushes.White, rectangle);
                 // Shrunk by one pixel so the right and bottom border lines fall inside the tile.

@@ -15,11 +15,11 @@ internal sealed class TextFrameImport
     {
         // 91440 and 45720 EMU are the frame's default horizontal and vertical insets, converted
         // and rounded to whole logical pixels.
-        int num = (int)Math.Round(OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(91440L));
-        int num2 = (int)Math.Round(OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(45720L));
+        int horizontalInset = (int)Math.Round(OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(91440L));
+        int verticalInset = (int)Math.Round(OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(45720L));
         // Left and right share the horizontal inset, bottom and top the vertical one; autofit and
         // horizontal alignment stay Inherit.
-        return new TextFrameImport(Autofit.Default, num, num, num2, num2, TextDirection.Horizontal, HorizontalAlign.NotSet, VerticalAlign.Top, wordWrap: true);
+        return new TextFrameImport(Autofit.Default, horizontalInset, horizontalInset, verticalInset, verticalInset, TextDirection.Horizontal, HorizontalAlign.NotSet, VerticalAlign.Top, wordWrap: true);
     }
 
     /// <summary>
@@ -46,15 +46,15 @@ internal sealed class TextFrameImport
         VerticalAlign verticalAlign = ((child.VerticalAlign == VerticalAlign.NotSet) ? parent.VerticalAlign : child.VerticalAlign);
         // Margins fall back one at a time, so a child setting only the left inset still inherits
         // the other three.
-        int? num = child.LeftMargin ?? parent.LeftMargin;
-        int? num2 = child.RightMargin ?? parent.RightMargin;
-        int? num3 = child.BottomMargin ?? parent.BottomMargin;
-        int? num4 = child.TopMargin ?? parent.TopMargin;
+        int? leftMargin = child.LeftMargin ?? parent.LeftMargin;
+        int? rightMargin = child.RightMargin ?? parent.RightMargin;
+        int? bottomMargin = child.BottomMargin ?? parent.BottomMargin;
+        int? topMargin = child.TopMargin ?? parent.TopMargin;
         TextDirection textDirection2 = textDirection;
         HorizontalAlign horizontalAlign2 = horizontalAlign;
         VerticalAlign verticalAlign2 = verticalAlign;
         bool? wordWrap = child.WordWrap;
-        return new TextFrameImport(autofit, num, num2, num3, num4, textDirection2, horizontalAlign2, verticalAlign2, wordWrap ?? parent.WordWrap);
+        return new TextFrameImport(autofit, leftMargin, rightMargin, bottomMargin, topMargin, textDirection2, horizontalAlign2, verticalAlign2, wordWrap ?? parent.WordWrap);
     }
 
     public Autofit Autofit { get; }
@@ -98,28 +98,28 @@ internal sealed class TextFrameImport
 
         // Insets are EMU values converted separately per axis, so horizontal and vertical pixel
         // scaling may differ.
-        float? num = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(bodyProperties.LeftInset);
-        if (num != null)
+        float? leftInset = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(bodyProperties.LeftInset);
+        if (leftInset != null)
         {
-            LeftMargin = (int)Math.Round(num.Value);
+            LeftMargin = (int)Math.Round(leftInset.Value);
         }
 
-        float? num2 = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(bodyProperties.RightInset);
-        if (num2 != null)
+        float? rightInset = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateX(bodyProperties.RightInset);
+        if (rightInset != null)
         {
-            RightMargin = (int)Math.Round(num2.Value);
+            RightMargin = (int)Math.Round(rightInset.Value);
         }
 
-        float? num3 = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(bodyProperties.BottomInset);
-        if (num3 != null)
+        float? bottomInset = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(bodyProperties.BottomInset);
+        if (bottomInset != null)
         {
-            BottomMargin = (int)Math.Round(num3.Value);
+            BottomMargin = (int)Math.Round(bottomInset.Value);
         }
 
-        float? num4 = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(bodyProperties.TopInset);
-        if (num4 != null)
+        float? topInset = bodyProperties is null ? null : OpenXmlTypes.LogicalPixelsFromPositiveCoordinateY(bodyProperties.TopInset);
+        if (topInset != null)
         {
-            TopMargin = (int)Math.Round(num4.Value);
+            TopMargin = (int)Math.Round(topInset.Value);
         }
 
         // A vertical placeholder orientation overrides any vert attribute on the body properties.
