@@ -45,18 +45,18 @@ public sealed class EngageImporterHelper : MarshalByRefObject
 					GetInstalledEngageVersion(obj, out prod, out var major, out var minor, out build, out revision);
 					engageMajorVersion = major;
 					engageMinorVersion = minor;
-					bool flag = true;
+					bool isCompatible = true;
 					// Versions up to 4 are taken as compatible and get "engage.html" appended.
 					// Newer versions ask the editor itself and keep the output path unchanged.
 					if (IsFutureEngageVersion(major))
 					{
-						flag = IsFutureEngageBackwardsCompatibleWithCurrentStoryline(product, versionmajor, versionminor, type, obj);
+						isCompatible = IsFutureEngageBackwardsCompatibleWithCurrentStoryline(product, versionmajor, versionminor, type, obj);
 					}
 					else
 					{
 						outputPath = System.IO.Path.Combine(outputPath, "engage.html");
 					}
-					if (!flag)
+					if (!isCompatible)
 					{
 						return EngageImportResult.NotCompatible;
 					}
@@ -64,7 +64,7 @@ public sealed class EngageImporterHelper : MarshalByRefObject
 					{
 						return EngageImportResult.InvalidProject;
 					}
-					bool flag2;
+					bool generated;
 					object[] args;
 					// Major versions above 2 publish into a folder, and the reported path becomes
 					// interaction.html inside it.
@@ -76,7 +76,7 @@ public sealed class EngageImporterHelper : MarshalByRefObject
 							outputPath,
 							string.Format(FULL_GENERATE, handle)
 						};
-						flag2 = (bool)type.InvokeMember("Generate", BindingFlags.InvokeMethod, null, obj, args);
+						generated = (bool)type.InvokeMember("Generate", BindingFlags.InvokeMethod, null, obj, args);
 						outputPath = System.IO.Path.Combine(outputPath, "interaction.html");
 					}
 					else
@@ -87,12 +87,12 @@ public sealed class EngageImporterHelper : MarshalByRefObject
 							outputPath,
 							string.Empty
 						};
-						flag2 = (bool)type.InvokeMember("Generate", BindingFlags.InvokeMethod, null, obj, args);
+						generated = (bool)type.InvokeMember("Generate", BindingFlags.InvokeMethod, null, obj, args);
 					}
 					// Generate can write back into the third argument through by-ref binding. That
 					// value is returned as the properties XML.
 					propertiesXml = args[2] as string;
-					if (!flag2)
+					if (!generated)
 					{
 						return EngageImportResult.Failure;
 					}
@@ -115,9 +115,9 @@ public sealed class EngageImporterHelper : MarshalByRefObject
 			}
 			return EngageImportResult.NotInstalled;
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			errorDetails = ex2.ToString();
+			errorDetails = ex.ToString();
 			return EngageImportResult.NotInstalled;
 		}
 	}
