@@ -162,36 +162,36 @@ namespace Zaldaren.Text.Platform.DirectWrite
         public IList<int> SplitIntoFallbackLengths()
         {
             IList<int> list = new List<int>();
-            int num = FirstMissingGlyphIndex;
-            int num2 = SafeToCharIndex(num, Chars);
-            if (num2 > 0)
+            int glyphIndex = FirstMissingGlyphIndex;
+            int charIndex = SafeToCharIndex(glyphIndex, Chars);
+            if (charIndex > 0)
             {
-                list.Add(num2);
+                list.Add(charIndex);
             }
-            var num3 = num2;
-            while (num < Count)
+            var previousCharIndex = charIndex;
+            while (glyphIndex < Count)
             {
-                // Starts after num, which is already known to be missing.
-                num = NextValidGlyphIndex(num + 1);
-                num2 = SafeToCharIndex(num, Chars);
-                if (num3 >= num2)
+                // Starts after glyphIndex, which is already known to be missing.
+                glyphIndex = NextValidGlyphIndex(glyphIndex + 1);
+                charIndex = SafeToCharIndex(glyphIndex, Chars);
+                if (previousCharIndex >= charIndex)
                 {
                     return null;
                 }
-                list.Add(num2 - num3);
-                num3 = num2;
-                if (num == Count)
+                list.Add(charIndex - previousCharIndex);
+                previousCharIndex = charIndex;
+                if (glyphIndex == Count)
                 {
                     break;
                 }
-                num = NextMissingGlyphIndex(num + 1);
-                num2 = SafeToCharIndex(num, Chars);
-                if (num3 >= num2)
+                glyphIndex = NextMissingGlyphIndex(glyphIndex + 1);
+                charIndex = SafeToCharIndex(glyphIndex, Chars);
+                if (previousCharIndex >= charIndex)
                 {
                     return null;
                 }
-                list.Add(num2 - num3);
-                num3 = num2;
+                list.Add(charIndex - previousCharIndex);
+                previousCharIndex = charIndex;
             }
             if (list.Count < 2)
             {
