@@ -41,13 +41,13 @@ internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperat
             {
                 if (markerShape.HasTitleForLanguage(translatedLanguage))
                 {
-                    string text4 = ProcessText(markerShape.GetTitleForLanguage(translatedLanguage));
-                    markerShape.SetTitleForLanguage(translatedLanguage, text4, sourceCheckSum: null);
+                    string title = ProcessText(markerShape.GetTitleForLanguage(translatedLanguage));
+                    markerShape.SetTitleForLanguage(translatedLanguage, title, sourceCheckSum: null);
                 }
                 if (markerShape.HasDescriptionForLanguage(translatedLanguage))
                 {
-                    string text5 = ProcessText(markerShape.GetDescriptionForLanguage(translatedLanguage));
-                    markerShape.SetDescriptionForLanguage(translatedLanguage, text5, sourceCheckSum: null);
+                    string description = ProcessText(markerShape.GetDescriptionForLanguage(translatedLanguage));
+                    markerShape.SetDescriptionForLanguage(translatedLanguage, description, sourceCheckSum: null);
                 }
             }
         }
@@ -56,10 +56,10 @@ internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperat
             foreach (ITextObject textObject in multiTextObjectShape.TextObjects)
             {
                 textObject.Text = ProcessText(textObject.Text);
-                foreach (ILanguage item in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(textObject.HasTextForLanguage))
+                foreach (ILanguage language in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(textObject.HasTextForLanguage))
                 {
-                    string text6 = ProcessText(textObject.GetTextForLanguage(item));
-                    textObject.SetTextForLanguage(item, text6, sourceCheckSum: null);
+                    string translatedText = ProcessText(textObject.GetTextForLanguage(language));
+                    textObject.SetTextForLanguage(language, translatedText, sourceCheckSum: null);
                 }
             }
         }
@@ -70,10 +70,10 @@ internal abstract class TextStylesDocumentChangeOperationBase : TextStylesOperat
             // branches walk the translated languages unconditionally.
             if (((IProjectBase)ProjectProvider.Current).IsMultiLanguageProject)
             {
-                foreach (ILanguage item2 in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(((IShape)textBox).HasTextForLanguage))
+                foreach (ILanguage language in ((IProjectBase)ProjectProvider.Current).Languages.TranslatedLanguages.Where(((IShape)textBox).HasTextForLanguage))
                 {
-                    string text7 = ProcessText(textBox.GetLocalizedTextForLanguage(item2));
-                    textBox.SetLocalizedTextForLanguage(item2, text7, sourceChecksum: null);
+                    string translatedText = ProcessText(textBox.GetLocalizedTextForLanguage(language));
+                    textBox.SetLocalizedTextForLanguage(language, translatedText, sourceChecksum: null);
                 }
             }
         }

@@ -30,15 +30,15 @@ public sealed class RibbonMergeShapesFlippedPictureHelper
         {
             // The horizontal mirror is applied when FlippedYAxis is set, so the axis names
             // describe the mirror line, not the direction.
-            float num = flippedY
+            float cropX = flippedY
                 ? savedImageBounds.Right - (normalizedCropRect.X - savedImageBounds.X) - normalizedCropRect.Width
                 : normalizedCropRect.X;
-            float num2 = flippedX
+            float cropY = flippedX
                 ? savedImageBounds.Bottom - (normalizedCropRect.Y - savedImageBounds.Y) - normalizedCropRect.Height
                 : normalizedCropRect.Y;
             RectangleF rectangleF = normalizedCropRect;
-            rectangleF.X = num;
-            rectangleF.Y = num2;
+            rectangleF.X = cropX;
+            rectangleF.Y = cropY;
             normalizedCropRect = rectangleF;
         }
     }
@@ -53,14 +53,14 @@ public sealed class RibbonMergeShapesFlippedPictureHelper
             return;
         }
         RectangleF bounds = croppedMergedPath.GetBounds();
-        float num = flippedY ? bounds.X + bounds.Width / 2f : 0f;
-        float num2 = flippedX ? bounds.Y + bounds.Height / 2f : 0f;
-        int num3 = flippedY ? -1 : 1;
-        int num4 = flippedX ? -1 : 1;
+        float centerX = flippedY ? bounds.X + bounds.Width / 2f : 0f;
+        float centerY = flippedX ? bounds.Y + bounds.Height / 2f : 0f;
+        int scaleX = flippedY ? -1 : 1;
+        int scaleY = flippedX ? -1 : 1;
         using Matrix matrix = new Matrix();
-        matrix.Translate(num, num2);
-        matrix.Scale(num3, num4);
-        matrix.Translate(-num, -num2);
+        matrix.Translate(centerX, centerY);
+        matrix.Scale(scaleX, scaleY);
+        matrix.Translate(-centerX, -centerY);
         croppedMergedPath.Transform(matrix);
         // FromLTRB with swapped edges can give a negative width or height. Callers receive it
         // exactly as built.
@@ -69,15 +69,15 @@ public sealed class RibbonMergeShapesFlippedPictureHelper
             flippedX ? combinedBounds.Bottom : combinedBounds.Top,
             flippedY ? combinedBounds.Left : combinedBounds.Right,
             flippedX ? combinedBounds.Top : combinedBounds.Bottom);
-        float num5 = flippedY
+        float cropX = flippedY
             ? savedImageBounds.Right - (cropRect.X - savedImageBounds.X) - cropRect.Width
             : cropRect.X;
-        float num6 = flippedX
+        float cropY = flippedX
             ? savedImageBounds.Bottom - (cropRect.Y - savedImageBounds.Y) - cropRect.Height
             : cropRect.Y;
         RectangleF rectangleF = cropRect;
-        rectangleF.X = num5;
-        rectangleF.Y = num6;
+        rectangleF.X = cropX;
+        rectangleF.Y = cropY;
         cropRect = rectangleF;
     }
 
@@ -87,12 +87,12 @@ public sealed class RibbonMergeShapesFlippedPictureHelper
     /// </summary>
     public RectangleF GetCropRectangle(RectangleF uncroppedImageBounds, RectangleF combinedBounds)
     {
-        float num = savedImageBounds.Width / uncroppedImageBounds.Width;
-        float num2 = savedImageBounds.Height / uncroppedImageBounds.Height;
-        float x = (combinedBounds.X - uncroppedImageBounds.X) * num;
-        float y = (combinedBounds.Y - uncroppedImageBounds.Y) * num2;
-        float width = combinedBounds.Width * num;
-        float height = combinedBounds.Height * num2;
+        float scaleX = savedImageBounds.Width / uncroppedImageBounds.Width;
+        float scaleY = savedImageBounds.Height / uncroppedImageBounds.Height;
+        float x = (combinedBounds.X - uncroppedImageBounds.X) * scaleX;
+        float y = (combinedBounds.Y - uncroppedImageBounds.Y) * scaleY;
+        float width = combinedBounds.Width * scaleX;
+        float height = combinedBounds.Height * scaleY;
         return new RectangleF(x, y, width, height);
     }
 
@@ -102,12 +102,12 @@ public sealed class RibbonMergeShapesFlippedPictureHelper
     /// </summary>
     public RectangleF GetUncroppedImageBounds()
     {
-        float num = normalizedBounds.Width / normalizedCropRect.Width;
-        float num2 = normalizedBounds.Height / normalizedCropRect.Height;
-        float x = normalizedBounds.Left - normalizedCropRect.X * num;
-        float y = normalizedBounds.Top - normalizedCropRect.Y * num2;
-        float width = savedImageBounds.Width * num;
-        float height = savedImageBounds.Height * num2;
+        float scaleX = normalizedBounds.Width / normalizedCropRect.Width;
+        float scaleY = normalizedBounds.Height / normalizedCropRect.Height;
+        float x = normalizedBounds.Left - normalizedCropRect.X * scaleX;
+        float y = normalizedBounds.Top - normalizedCropRect.Y * scaleY;
+        float width = savedImageBounds.Width * scaleX;
+        float height = savedImageBounds.Height * scaleY;
         return new RectangleF(x, y, width, height);
     }
 

@@ -618,7 +618,7 @@ namespace Zaldaren.Design.Publish.Player
             bounds = Rectangle.Truncate(bounds);
 
             const string LabelElement = "<html><p dir='ltr' align='left'><font face='{0}' size='{1}pt'color='{2}'>{3}</font></p></html>";
-            var text = string.Format(CultureInfo.CurrentCulture, LabelElement, playerService.PlayerFrameData.FontName, 18, (ColorTranslator.ToHtml(GetTemplateColor(playerService.PlayerFrameData, EditorColorGroupName, SlideTextColorId))), message);
+            var labelHtml = string.Format(CultureInfo.CurrentCulture, LabelElement, playerService.PlayerFrameData.FontName, 18, (ColorTranslator.ToHtml(GetTemplateColor(playerService.PlayerFrameData, EditorColorGroupName, SlideTextColorId))), message);
             
             var data = new bwVectorData
             {
@@ -631,18 +631,18 @@ namespace Zaldaren.Design.Publish.Player
             vector.Data.VectorData.StartSolidFill(Color.Transparent);
             vector.Data.VectorData.DrawRectangle(new RectangleF(PointF.Empty, bounds.Size), null);
             vector.Data.VectorData.EndFill();
-            var text1 = vector.AddTextData("01");
+            var textData = vector.AddTextData("01");
 
-            text1.Type = TextType.Text;
+            textData.Type = TextType.Text;
             // The message is inserted unencoded into the HTML label. Decoding "&amp;" here undoes
             // the encoding done by the string formatting and text helpers so that a literal
             // ampersand shows correctly.
-            text1.VarText = text.Replace("&amp;", "&", StringComparison.Ordinal);
-            text1.VarTextData = VarTextDataHelper.FromHtml5String(text1.VarText);
-            text1.UseDeviceFont = true;
-            text1.VAlign = eVAlign.center;
-            text1.Width = (int)bounds.Width;
-            text1.Height = (int)bounds.Height;
+            textData.VarText = labelHtml.Replace("&amp;", "&", StringComparison.Ordinal);
+            textData.VarTextData = VarTextDataHelper.FromHtml5String(textData.VarText);
+            textData.UseDeviceFont = true;
+            textData.VAlign = eVAlign.center;
+            textData.Width = (int)bounds.Width;
+            textData.Height = (int)bounds.Height;
 
             vector.Data.VectorData.AddText("01", 0, 0, 0, false, false);
             slide.AddObject(vector);

@@ -26,8 +26,8 @@ namespace Zaldaren.Design.Triggers.UI
 			// Checked before any control is assigned. An unsupported action shows a message and
 			// returns null without showing the dialog, and the created wizard is disposed on
 			// this path.
-			bool flag = TriggersManager.IsTriggerActionSupported(triggerWizard.Data, out message);
-			if (!flag)
+			bool isSupported = TriggersManager.IsTriggerActionSupported(triggerWizard.Data, out message);
+			if (!isSupported)
 			{
 				_ = MessageBoxEx.Show(message, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				triggerWizard.Dispose();
@@ -62,29 +62,29 @@ namespace Zaldaren.Design.Triggers.UI
 							triggerWizard.Provider = provider;
 						}
 					}
-					bool flag2 = false;
+					bool eventFound = false;
 					string text = TriggerWizard.FindDefaultEvent(provider);
 					if (!string.IsNullOrEmpty(text))
 					{
-						flag2 = true;
+						eventFound = true;
 						result.Data.OnStringEvent = text;
 					}
 					// Fallback order for the event: the provider's default event, then the first
 					// standard event the trigger supports, then the first custom event. The custom
 					// event is used only when no top control is given; an empty event id results
 					// when there are no custom events.
-					if (!flag2 && !trigger.SupportsEvent(result.Data.OnStringEvent))
+					if (!eventFound && !trigger.SupportsEvent(result.Data.OnStringEvent))
 					{
 						foreach (TriggerEvent current in TriggerEvents.Events)
 						{
 							if (trigger.SupportsEvent(current.Id))
 							{
 								result.Data.OnStringEvent = current.Id;
-								flag2 = true;
+								eventFound = true;
 								break;
 							}
 						}
-						if (!flag2)
+						if (!eventFound)
 						{
 							List<TriggerEvent> customEvents = trigger.GetCustomEvents();
 							if (topusercontrol != null)
@@ -289,9 +289,9 @@ namespace Zaldaren.Design.Triggers.UI
 				// one. Otherwise the enum's text is used, and the name is empty when nothing is
 				// selected.
 				this.Data.StateName = ((this.comboBoxStates.SelectedEnum != null) ? ((shapeStateName != null) ? shapeStateName.Name : this.comboBoxStates.SelectedEnum.ToString()) : string.Empty);
-				foreach (object obj in this.checkedListBoxShapes.Items)
+				foreach (object listItem in this.checkedListBoxShapes.Items)
 				{
-					TriggerWizardComboItem triggerWizardComboItem2 = (TriggerWizardComboItem)obj;
+					TriggerWizardComboItem triggerWizardComboItem2 = (TriggerWizardComboItem)listItem;
 					if (triggerWizardComboItem2.Checked)
 					{
 						this.Data.StatesObjectsGuids.Add(triggerWizardComboItem2.Guid);
@@ -307,9 +307,9 @@ namespace Zaldaren.Design.Triggers.UI
 					this.Data.DropObjectGuids = new List<Guid>();
 				}
 				this.Data.DropObjectGuids.Clear();
-				foreach (object obj2 in this.checkedListBoxShapes.Items)
+				foreach (object listItem in this.checkedListBoxShapes.Items)
 				{
-					TriggerWizardComboItem triggerWizardComboItem3 = (TriggerWizardComboItem)obj2;
+					TriggerWizardComboItem triggerWizardComboItem3 = (TriggerWizardComboItem)listItem;
 					if (triggerWizardComboItem3.Checked)
 					{
 						this.Data.DropObjectGuids.Add(triggerWizardComboItem3.Guid);
@@ -323,9 +323,9 @@ namespace Zaldaren.Design.Triggers.UI
 					this.Data.IntersectObjectGuids = new List<Guid>();
 				}
 				this.Data.IntersectObjectGuids.Clear();
-				foreach (object obj3 in this.checkedListBoxShapes.Items)
+				foreach (object listItem in this.checkedListBoxShapes.Items)
 				{
-					TriggerWizardComboItem triggerWizardComboItem4 = (TriggerWizardComboItem)obj3;
+					TriggerWizardComboItem triggerWizardComboItem4 = (TriggerWizardComboItem)listItem;
 					if (triggerWizardComboItem4.Checked)
 					{
 						this.Data.IntersectObjectGuids.Add(triggerWizardComboItem4.Guid);
@@ -339,9 +339,9 @@ namespace Zaldaren.Design.Triggers.UI
 					this.Data.StopIntersectObjectGuids = new List<Guid>();
 				}
 				this.Data.StopIntersectObjectGuids.Clear();
-				foreach (object obj4 in this.checkedListBoxShapes.Items)
+				foreach (object listItem in this.checkedListBoxShapes.Items)
 				{
-					TriggerWizardComboItem triggerWizardComboItem5 = (TriggerWizardComboItem)obj4;
+					TriggerWizardComboItem triggerWizardComboItem5 = (TriggerWizardComboItem)listItem;
 					if (triggerWizardComboItem5.Checked)
 					{
 						this.Data.StopIntersectObjectGuids.Add(triggerWizardComboItem5.Guid);
@@ -355,9 +355,9 @@ namespace Zaldaren.Design.Triggers.UI
 					this.Data.HoverObjectGuids = new List<Guid>();
 				}
 				this.Data.HoverObjectGuids.Clear();
-				foreach (object obj5 in this.checkedListBoxShapes.Items)
+				foreach (object listItem in this.checkedListBoxShapes.Items)
 				{
-					TriggerWizardComboItem triggerWizardComboItem6 = (TriggerWizardComboItem)obj5;
+					TriggerWizardComboItem triggerWizardComboItem6 = (TriggerWizardComboItem)listItem;
 					if (triggerWizardComboItem6.Checked)
 					{
 						this.Data.HoverObjectGuids.Add(triggerWizardComboItem6.Guid);
@@ -371,9 +371,9 @@ namespace Zaldaren.Design.Triggers.UI
 					this.Data.ClickOutSideObjectGuids = new List<Guid>();
 				}
 				this.Data.ClickOutSideObjectGuids.Clear();
-				foreach (object obj6 in this.checkedListBoxShapes.Items)
+				foreach (object listItem in this.checkedListBoxShapes.Items)
 				{
-					TriggerWizardComboItem triggerWizardComboItem7 = (TriggerWizardComboItem)obj6;
+					TriggerWizardComboItem triggerWizardComboItem7 = (TriggerWizardComboItem)listItem;
 					if (triggerWizardComboItem7.Checked)
 					{
 						this.Data.ClickOutSideObjectGuids.Add(triggerWizardComboItem7.Guid);
@@ -781,23 +781,23 @@ namespace Zaldaren.Design.Triggers.UI
 		}
 		private void DrawTriggerCondition(Graphics graphics, DrawItemState drawItemState, int conditionIndex, string conditionText, Rectangle conditionBounds)
 		{
-			Color color = base.ColorTable.WindowColor;
-			Color color2 = base.ColorTable.WindowTextColor;
+			Color backColor = base.ColorTable.WindowColor;
+			Color textColor = base.ColorTable.WindowTextColor;
 			// Hover colour takes priority over selection colour.
 			if (conditionIndex == this.listBoxConditionsIndex)
 			{
-				color = MetroTheme.ColorTable.TriggerHoverColor;
+				backColor = MetroTheme.ColorTable.TriggerHoverColor;
 			}
 			else if ((drawItemState & DrawItemState.Selected) == DrawItemState.Selected)
 			{
-				color = MetroTheme.ColorTable.TriggerSelectedColor;
-				color2 = base.ColorTable.WindowColor;
+				backColor = MetroTheme.ColorTable.TriggerSelectedColor;
+				textColor = base.ColorTable.WindowColor;
 			}
-			using (SolidBrush solidBrush = new SolidBrush(color))
+			using (SolidBrush solidBrush = new SolidBrush(backColor))
 			{
 				graphics.FillRectangle(solidBrush, conditionBounds);
 			}
-			DrawText(graphics, conditionText, this.listBoxConditions.Font, false, color2, conditionBounds, 0);
+			DrawText(graphics, conditionText, this.listBoxConditions.Font, false, textColor, conditionBounds, 0);
 		}
 		private void ListBoxConditionsSelectedIndexChanged(object sender, EventArgs e)
 		{

@@ -95,18 +95,18 @@ namespace Zaldaren.Design.Shapes.Simple.Arrows
             hw = GetHeadWidthInPixels(r);
             th = r.Width * f;
             // Inset of each shaft side from the outer edge; width 52 with shaft 26 gives 13.
-            float num1 = (float)(r.Width - th) / 2f;
-            float num2 = r.Left + r.Width / 2f;
+            float shaftInset = (float)(r.Width - th) / 2f;
+            float centerX = r.Left + r.Width / 2f;
             // Seven points, starting at the tip at bottom centre, then out to the head's left
             // corner, up the shaft and back down to the head's right corner.
             PointF[] points = new PointF[7]
             {
-                new PointF(num2, r.Bottom),
+                new PointF(centerX, r.Bottom),
                 new PointF(r.Left, r.Bottom - hw),
-                new PointF(r.Left + num1, r.Bottom - hw),
-                new PointF(r.Left + num1, r.Top),
-                new PointF(r.Right - num1, r.Top),
-                new PointF(r.Right - num1, r.Bottom - hw),
+                new PointF(r.Left + shaftInset, r.Bottom - hw),
+                new PointF(r.Left + shaftInset, r.Top),
+                new PointF(r.Right - shaftInset, r.Top),
+                new PointF(r.Right - shaftInset, r.Bottom - hw),
                 new PointF(r.Right, r.Bottom - hw)
             };
             path.AddPolygon(points);

@@ -298,15 +298,15 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
                     // The shadow is moved 4 px in the direction of Shadow.Angle.
                     Point point = ImagingHelper.RotatePoint(new Point((int)distance, 0), center, angle);
 
-                    float num3 = a.Shadow.Size;
-                    // A size of 0 counts as 100%. Size 120 gives num4 = 0.2, which grows the
+                    float shadowSize = a.Shadow.Size;
+                    // A size of 0 counts as 100%. Size 120 gives growth = 0.2, which grows the
                     // shadow rectangle by 20%.
-                    if ((num3 == 0f))
-                        num3 = 100f;
-                    float num4 = ((float)num3 - 100f) / 100f;
+                    if ((shadowSize == 0f))
+                        shadowSize = 100f;
+                    float growth = ((float)shadowSize - 100f) / 100f;
 
-                    float width = r3.Width * num4;
-                    float height = r3.Height * num4;
+                    float width = r3.Width * growth;
+                    float height = r3.Height * growth;
 
                     r3.Width = r3.Width + width;
                     r3.Height = r3.Height + height;
@@ -432,13 +432,13 @@ namespace Zaldaren.Design.UI.Ribbon.Popups
                             Point center = new Point(0, 0);
                             Point point = ImagingHelper.RotatePoint(new Point((int)distance, 0), center, angle);
 
-                            float num3 = a.Shadow.Size;
-                            if ((num3 == 0f))
-                                num3 = 100f;
-                            float num4 = ((float)num3 - 100f) / 100f;
+                            float shadowSize = a.Shadow.Size;
+                            if ((shadowSize == 0f))
+                                shadowSize = 100f;
+                            float growth = ((float)shadowSize - 100f) / 100f;
 
-                            float width1 = r3.Width * num4;
-                            float height1 = r3.Height * num4;
+                            float width1 = r3.Width * growth;
+                            float height1 = r3.Height * growth;
 
                             r3.Width = r3.Width + width1;
                             r3.Height = r3.Height + height1;
