@@ -8,42 +8,42 @@ namespace Zaldaren.Text
 	{
 		public TabScanner(IBlockStyle style)
 		{
-			float num;
-			float num2;
+			float firstLineMargin;
+			float leadingMargin;
 			// A missing margin falls back to the default base style.
 			if (style.FirstLineMargin == null)
 			{
-				num = BlockStyles.DefaultBase.FirstLineMargin.Value;
+				firstLineMargin = BlockStyles.DefaultBase.FirstLineMargin.Value;
 			}
 			else
 			{
-				num = style.FirstLineMargin.GetValueOrDefault();
+				firstLineMargin = style.FirstLineMargin.GetValueOrDefault();
 			}
 			if (style.LeadingMargin == null)
 			{
-				num2 = BlockStyles.DefaultBase.LeadingMargin.Value;
+				leadingMargin = BlockStyles.DefaultBase.LeadingMargin.Value;
 			}
 			else
 			{
-				num2 = style.LeadingMargin.GetValueOrDefault();
+				leadingMargin = style.LeadingMargin.GetValueOrDefault();
 			}
 			// A negative first-line margin gives a hanging stop at the distance between the two
 			// margins. For example, first -10 and leading 20 give IndentToPixels(30).
-			if (num < 0f)
+			if (firstLineMargin < 0f)
 			{
-				this.hangingMarginTabStop = new int?((int)BlockStyleExtensions.IndentToPixels(Math.Abs(num2 - num)));
+				this.hangingMarginTabStop = new int?((int)BlockStyleExtensions.IndentToPixels(Math.Abs(leadingMargin - firstLineMargin)));
 			}
 			else
 			{
-				if (num2 - num > 0f)
+				if (leadingMargin - firstLineMargin > 0f)
 				{
-					this.hangingMarginTabStop = new int?((int)BlockStyleExtensions.IndentToPixels(Math.Abs(num2)));
+					this.hangingMarginTabStop = new int?((int)BlockStyleExtensions.IndentToPixels(Math.Abs(leadingMargin)));
 				}
 				else
 				{
-					if (num2 - num <= 0f)
+					if (leadingMargin - firstLineMargin <= 0f)
 					{
-						this.hangingMarginTabStop = new int?((int)BlockStyleExtensions.IndentToPixels(Math.Abs(num)));
+						this.hangingMarginTabStop = new int?((int)BlockStyleExtensions.IndentToPixels(Math.Abs(firstLineMargin)));
 					}
 				}
 			}
@@ -113,13 +113,13 @@ namespace Zaldaren.Text
 			{
 				yield return this.hangingMarginTabStop.Value;
 			}
-			foreach (int num3 in TabScanner.GetDefinedTabStops(style))
+			foreach (int tabStop in TabScanner.GetDefinedTabStops(style))
 			{
 				// Defined stops before the hanging stop are dropped, so the sequence stays
 				// ascending from it.
-				if (this.hangingMarginTabStop == null || this.hangingMarginTabStop.Value <= num3)
+				if (this.hangingMarginTabStop == null || this.hangingMarginTabStop.Value <= tabStop)
 				{
-					yield return num3;
+					yield return tabStop;
 				}
 			}
 			yield break;

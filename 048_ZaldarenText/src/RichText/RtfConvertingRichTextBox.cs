@@ -186,11 +186,11 @@ namespace Zaldaren.Text.RichText
                 // The numbering tab is the width of one "X" in twips. The hanging offset is that
                 // tab plus the rendered width of a sample label, scaled to twips the same way. For
                 // example, a tab of 8 px gives 160, plus a label width of 12 gives a dxOffset of 400.
-                int num = GetNumberingTab(value.Numbering);
-                paraFormat.wNumberingTab = (short) num;
-                int num2 = GetBulletIndent(value.Numbering);
-                num += num2 * 20;
-                paraFormat.dxOffset = num;
+                int hangingOffset = GetNumberingTab(value.Numbering);
+                paraFormat.wNumberingTab = (short) hangingOffset;
+                int labelWidth = GetBulletIndent(value.Numbering);
+                hangingOffset += labelWidth * 20;
+                paraFormat.dxOffset = hangingOffset;
                 user32.SendMessage(new HandleRef(this, Handle), Messages.EM_SETPARAFORMAT, (IntPtr) 0, paraFormat);
             }
         }
