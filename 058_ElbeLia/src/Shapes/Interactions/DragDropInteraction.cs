@@ -308,19 +308,19 @@ public sealed class
     /// </summary>
     private void SanityCheckRevealOrder()
     {
-      List<Guid> list1 = new List<Guid>();
+      List<Guid> liveDragGuids = new List<Guid>();
       foreach (IScoringDataProvider scoringDataProvider in this.Choices)
       {
         if (scoringDataProvider is IInteractionFreeFormChoice interactionFreeFormChoice && this.Shapes.GetShape(interactionFreeFormChoice.ShapeGuid) != null)
-          list1.Add(interactionFreeFormChoice.ShapeGuid);
+          liveDragGuids.Add(interactionFreeFormChoice.ShapeGuid);
       }
       // Iterates over a copy because items are removed from the list during the loop.
       foreach (Guid guid in this.revealorder.ToArray())
       {
-        if (!list1.Contains(guid))
+        if (!liveDragGuids.Contains(guid))
           this.revealorder.Remove(guid);
       }
-      foreach (Guid guid in list1)
+      foreach (Guid guid in liveDragGuids)
       {
         if (!this.revealorder.Contains(guid))
           this.revealorder.Add(guid);
@@ -431,8 +431,8 @@ public sealed class
       bwActIfThen bwActIfThen = base.GetSubmitAction(itrigger, relativePath) as bwActIfThen;
       if (DelayFeedback)
       {
-        bool flag1 = false;
-        bool flag2 = false;
+        bool hasCorrectState = false;
+        bool hasIncorrectState = false;
         // Correct and incorrect states are detected across all drag items together. If any item
         // has the state, the matching group call is emitted for every item.
         foreach (IInteractionFreeFormChoice choice in this.Choices)
@@ -443,9 +443,9 @@ public sealed class
             foreach (IShapeState state in (IEnumerable<IShapeState>) shape.States)
             {
               if (state.Name == "Drop Correct")
-                flag1 = true;
+                hasCorrectState = true;
               else if (state.Name == "Drop Incorrect")
-                flag2 = true;
+                hasIncorrectState = true;
             }
           }
         }
@@ -458,9 +458,9 @@ public sealed class
             string path1 = PlayerUtils.BuildPath(relativePath, this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide));
             bwActIfThen elseActions = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.str, PlayerUtils.BuildPath(path1, "DropTargetId"), eValueType.property)));
             string path2 = PlayerUtils.BuildPath(relativePath, this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide));
-            if (flag1)
+            if (hasCorrectState)
               elseActions.AddThenAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(path2, "ActGrpSetDropCorrectState")));
-            if (flag2)
+            if (hasIncorrectState)
               elseActions.AddElseAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(path2, "ActGrpSetDropIncorrectState")));
             // If the base did not return an if/then action, the per-item checks are built but not
             // attached, and null is returned.
@@ -480,14 +480,14 @@ public sealed class
         return;
       // One drop id shared by every drag item and target in the interaction, so any item can be
       // dropped on any target.
-      string str = "_drop_" + this.UniqueKey;
+      string dropId = "_drop_" + this.UniqueKey;
       foreach (IInteractionFreeFormChoice choice in this.Choices)
       {
         // With return-to-start in Snap mode, each choice gets its own id. An item then only
         // accepts its own target, and the id stays with the last choice for the targets written
         // after the loop.
         if (this.ReturnToStartPoint && this.ReturnMode == DragDropReturnMode.OutsideDropTarget)
-          str = "_drop_" + choice.UniqueKey;
+          dropId = "_drop_" + choice.UniqueKey;
         IShape shape1 = this.Slide.GetShape(choice.ShapeGuid);
         IShape shape2 = this.Slide.GetShape(choice.MatchShapeGuid);
         if (shape1 != null)
@@ -502,8 +502,8 @@ public sealed class
             dragDropProperties.DragReturn = this.ReturnToStartPoint;
             IDragDropProperties dragDropProperties1 = DragDropInteraction.GetDragDropProperties(shape1, this.SnapLocation, this.SnapToTargets, this.ReturnToStartPoint);
             TriggerPublish.SetDragDropProperties((bwObject) bwStageObject, dragDropProperties, shape1, dragDropProperties1);
-            dragDropProperties.AddDragDropId(str);
-            dragDropProperties.AddDragOverId(str);
+            dragDropProperties.AddDragDropId(dropId);
+            dragDropProperties.AddDragOverId(dropId);
             ((bwObject) bwStageObject).AddVariable("ItemWasDragged", eVarType.boolean, BridgeWaterValueHelper.GetBooleanString(false), true);
             bwEvtDragStart bwEvtDragStart = new bwEvtDragStart();
             bwActAdjustVar bwActAdjustVar = new bwActAdjustVar("ItemWasDragged", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(true));
@@ -514,11 +514,11 @@ public sealed class
               bwStageObject bwStageObject1 = bwSlideBase.FindObject(shape2.UniqueKey);
               if (bwStageObject1 != null)
                 bwStageObject1.Resume = true;
-              bool flag1 = ((bwObject) bwStageObject).FindActionGroup("ActGrpSetDropCorrectState") != null;
-              bool flag2 = ((bwObject) bwStageObject).FindActionGroup("ActGrpSetDropIncorrectState") != null;
+              bool hasCorrectState = ((bwObject) bwStageObject).FindActionGroup("ActGrpSetDropCorrectState") != null;
+              bool hasIncorrectState = ((bwObject) bwStageObject).FindActionGroup("ActGrpSetDropIncorrectState") != null;
               // Drop-state feedback is wired only when the item already has a correct or incorrect
               // state action group.
-              if (flag1 | flag2)
+              if (hasCorrectState | hasIncorrectState)
               {
                 // With delayed feedback, states are applied on slide submit by comparing the
                 // item's DropTargetId with its matching target. Otherwise they are applied at each
@@ -528,43 +528,43 @@ public sealed class
                   bwEvent evt = ((bwObject) bwSlideBase).FindEvent(typeof (bwEvtSubmitSlide), true);
                   string relativeKey = this.Slide.GetRelativeKey((ICollectionItem) shape1, (object) this.Slide);
                   bwActIfThen bwActIfThen = new bwActIfThen(new bwCondition((bwConditionStatement) new bwCompare(eCompareOp.eq, shape2.UniqueKey, eValueType.str, PlayerUtils.BuildPath(relativeKey, "DropTargetId"), eValueType.property)));
-                  if (flag1)
+                  if (hasCorrectState)
                     bwActIfThen.AddThenAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(shape1.UniqueKey, "ActGrpSetDropCorrectState")));
-                  if (flag2)
+                  if (hasIncorrectState)
                     bwActIfThen.AddElseAction((bwAction) new bwActExeActionGroup(PlayerUtils.BuildPath(shape1.UniqueKey, "ActGrpSetDropIncorrectState")));
                   evt.AddAction((bwAction) bwActIfThen);
                 }
                 else
                 {
-                  ((bwObject) bwSlideBase).FindEvent(typeof (bwEvtDragEnd), true).AddAction((bwAction) this.CreateSetStateActions(shape2, flag1, flag2));
-                  ((bwObject) bwStageObject).FindEvent(typeof (bwEvtDragEnd), true).AddAction((bwAction) this.CreateSetStateActions(shape2, flag1, flag2));
+                  ((bwObject) bwSlideBase).FindEvent(typeof (bwEvtDragEnd), true).AddAction((bwAction) this.CreateSetStateActions(shape2, hasCorrectState, hasIncorrectState));
+                  ((bwObject) bwStageObject).FindEvent(typeof (bwEvtDragEnd), true).AddAction((bwAction) this.CreateSetStateActions(shape2, hasCorrectState, hasIncorrectState));
                   // On disconnect from a target, the drop-correct and drop-incorrect flags are
                   // cleared and the player's set-states group is rerun. For a group, this runs
                   // through "_children".
                   bwEvtDragDisconnect bwEvtDragDisconnect = new bwEvtDragDisconnect();
-                  string str1 = string.Empty;
+                  string variablePrefix = string.Empty;
                   if (bwStageObject is bwObjGroup)
-                    str1 = "_children.";
+                    variablePrefix = "_children.";
                  
-                  if (flag1)
+                  if (hasCorrectState)
                   {
-                    bwActAdjustVar bwActAdjustVar1 = new bwActAdjustVar(str1 + "_dropcorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                    bwActAdjustVar bwActAdjustVar1 = new bwActAdjustVar(variablePrefix + "_dropcorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                     bwEvtDragDisconnect.AddAction((bwAction) bwActAdjustVar1);
                   }
-                  if (flag2)
+                  if (hasIncorrectState)
                   {
                     // The incorrect flag is cleared only if that variable exists, because an item
                     // may have no Drop Incorrect state.
                     bwActIfThen bwActIfThen = new bwActIfThen()
                     {
-                      Condition = new bwCondition((bwConditionStatement) new bwVarExists(str1 + "_dropincorrect", eValueType.str))
+                      Condition = new bwCondition((bwConditionStatement) new bwVarExists(variablePrefix + "_dropincorrect", eValueType.str))
                     };
-                    bwActAdjustVar bwActAdjustVar2 = new bwActAdjustVar(str1 + "_dropincorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
+                    bwActAdjustVar bwActAdjustVar2 = new bwActAdjustVar(variablePrefix + "_dropincorrect", eVarOperator.assign, eValueType.boolean, BridgeWaterValueHelper.GetBooleanString(false));
                     bwActIfThen.AddThenAction((bwAction) bwActAdjustVar2);
                     bwEvtDragDisconnect.AddAction((bwAction) bwActIfThen);
                   }
                   string stateName = PlayerUtils.BuildPath("_player", "_setstates");
-                  string player = str1 == string.Empty ? "_this" : "_children";
+                  string player = variablePrefix == string.Empty ? "_this" : "_children";
                   bwEvtDragDisconnect.AddAction((bwAction) new bwActExeActionGroup(stateName, eValueType.str, player));
                   ((bwObject) bwStageObject).AddEvent((bwEvent) bwEvtDragDisconnect);
                 }
@@ -586,8 +586,8 @@ public sealed class
             dragDropProperties.MultiDrop = !this.AllowOnlyOneDropItem;
             IDragDropProperties dragDropProperties1 = DragDropInteraction.GetDragDropProperties(shape2, this.SnapLocation, this.SnapToTargets, this.ReturnToStartPoint);
             TriggerPublish.SetDragDropProperties((bwObject) bwStageObject, dragDropProperties, shape2, dragDropProperties1);
-            dragDropProperties.AddDragDropId(str);
-            dragDropProperties.AddDragOverId(str);
+            dragDropProperties.AddDragDropId(dropId);
+            dragDropProperties.AddDragOverId(dropId);
           }
         }
       }
@@ -695,9 +695,9 @@ public sealed class
       string lmsText = shape.Name;
       if (!string.IsNullOrEmpty(shape.DisplayName) && shape.DisplayName != lmsText)
         lmsText = shape.DisplayName + " - " + lmsText;
-      string str1 = lmsText.Replace("\r", "");
-      string str2 = str1.Replace("\n", "");
-      return str2;
+      string withoutReturns = lmsText.Replace("\r", "");
+      string singleLine = withoutReturns.Replace("\n", "");
+      return singleLine;
     }
 
     /// <summary>
@@ -916,22 +916,22 @@ public sealed class
       // Each entry is matched by name; the first reader that takes it ends the search.
       if (base.SetObjectData(entry, c, context) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, nameof (snaptotargets), ref this.snaptotargets) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "returntostartpoint", ref this.returntostartpoint) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "revealdragoneattime", ref this.revealdragoneattime) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "allowonlyonedropitem", ref this.allowonlyonedropitem) || Zaldaren.Runtime.Serialization.Serialization.GetBoolean(entry, c, "delayFeedback", ref this.delayFeedback))
         return true;
-      object obj1;
-      if ((obj1 = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "revealorder")) != null)
+      object revealOrderValue;
+      if ((revealOrderValue = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "revealorder")) != null)
       {
-        this.revealorder = (List<Guid>) obj1;
+        this.revealorder = (List<Guid>) revealOrderValue;
         return true;
       }
-      object obj2;
-      if ((obj2 = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "snaplocation")) != null)
+      object snapLocationValue;
+      if ((snapLocationValue = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "snaplocation")) != null)
       {
-        this.snaplocation = (DragDropSnapLocation) obj2;
+        this.snaplocation = (DragDropSnapLocation) snapLocationValue;
         return true;
       }
-      object obj3;
-      if ((obj3 = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "returnmode")) != null)
+      object returnModeValue;
+      if ((returnModeValue = Zaldaren.Runtime.Serialization.Serialization.GetValue(entry, "returnmode")) != null)
       {
-        this.returnmode = (DragDropReturnMode) obj3;
+        this.returnmode = (DragDropReturnMode) returnModeValue;
         return true;
       }
       return false;

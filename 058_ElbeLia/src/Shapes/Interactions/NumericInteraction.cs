@@ -217,56 +217,56 @@ public class NumericInteraction
         // Every comparison reads the interaction's Value. Numbers are written with the invariant
         // culture, so a decimal is always "2.5" and never "2,5".
         string pathStr = PlayerUtils.BuildPath(interactionObj.Id, "Value");
-        double num = choice.NumberA;
-        double num2 = choice.NumberB;
-        string text = num.ToString(CultureInfo.InvariantCulture);
-        string text2 = num2.ToString(CultureInfo.InvariantCulture);
+        double numberA = choice.NumberA;
+        double numberB = choice.NumberB;
+        string firstValue = numberA.ToString(CultureInfo.InvariantCulture);
+        string secondValue = numberB.ToString(CultureInfo.InvariantCulture);
         switch (choice.NumericCompareType)
         {
             case InteractionNumericCompareType.EqualTo:
-                condition.AddCompare(eCompareOp.eq, pathStr, eValueType.var, text, eValueType.num);
+                condition.AddCompare(eCompareOp.eq, pathStr, eValueType.var, firstValue, eValueType.num);
                 break;
             case InteractionNumericCompareType.Between:
                 // Bounds are accepted in either order. For example, A=10 and B=5 is tested as 5 <=
                 // Value <= 10.
-                if (num > num2)
+                if (numberA > numberB)
                 {
-                    text = text2;
-                    text2 = num.ToString(CultureInfo.InvariantCulture);
+                    firstValue = secondValue;
+                    secondValue = numberA.ToString(CultureInfo.InvariantCulture);
                 }
                 // Nested AND, so the range counts as a single statement inside an OR group.
                 bwAnd andStatements = new();
-                andStatements.AddCompare(eCompareOp.gte, pathStr, eValueType.var, text, eValueType.num);
-                andStatements.AddCompare(eCompareOp.lte, pathStr, eValueType.var, text2, eValueType.num);
+                andStatements.AddCompare(eCompareOp.gte, pathStr, eValueType.var, firstValue, eValueType.num);
+                andStatements.AddCompare(eCompareOp.lte, pathStr, eValueType.var, secondValue, eValueType.num);
                 condition.Statements.Add(andStatements);
                 break;
             case InteractionNumericCompareType.NotEqualTo:
-                condition.AddCompare(eCompareOp.noteq, pathStr, eValueType.var, text, eValueType.num);
+                condition.AddCompare(eCompareOp.noteq, pathStr, eValueType.var, firstValue, eValueType.num);
                 break;
             case InteractionNumericCompareType.LessThan:
-                condition.AddCompare(eCompareOp.lt, pathStr, eValueType.var, text, eValueType.num);
+                condition.AddCompare(eCompareOp.lt, pathStr, eValueType.var, firstValue, eValueType.num);
                 break;
             case InteractionNumericCompareType.LessThanOrEqualTo:
-                condition.AddCompare(eCompareOp.lte, pathStr, eValueType.var, text, eValueType.num);
+                condition.AddCompare(eCompareOp.lte, pathStr, eValueType.var, firstValue, eValueType.num);
                 break;
             case InteractionNumericCompareType.GreaterThan:
-                condition.AddCompare(eCompareOp.gt, pathStr, eValueType.var, text, eValueType.num);
+                condition.AddCompare(eCompareOp.gt, pathStr, eValueType.var, firstValue, eValueType.num);
                 break;
             case InteractionNumericCompareType.GreaterThanOrEqualTo:
-                condition.AddCompare(eCompareOp.gte, pathStr, eValueType.var, text, eValueType.num);
+                condition.AddCompare(eCompareOp.gte, pathStr, eValueType.var, firstValue, eValueType.num);
                 break;
             case InteractionNumericCompareType.NotBetween:
                 // Same swap as between. For example, A=10 and B=5 passes when Value < 5 or Value >
                 // 10.
-                if (num > num2)
+                if (numberA > numberB)
                 {
-                    text = text2;
-                    text2 = num.ToString(CultureInfo.InvariantCulture);
+                    firstValue = secondValue;
+                    secondValue = numberA.ToString(CultureInfo.InvariantCulture);
                 }
 
                 bwOr orStatement = new();
-                orStatement.AddCompare(eCompareOp.lt, pathStr, eValueType.var, text, eValueType.num);
-                orStatement.AddCompare(eCompareOp.gt, pathStr, eValueType.var, text2, eValueType.num);
+                orStatement.AddCompare(eCompareOp.lt, pathStr, eValueType.var, firstValue, eValueType.num);
+                orStatement.AddCompare(eCompareOp.gt, pathStr, eValueType.var, secondValue, eValueType.num);
                 condition.Statements.Add(orStatement);
                 break;
         }
@@ -277,48 +277,48 @@ public class NumericInteraction
         double number = choice.NumberA;
         double number2 = choice.NumberB;
         var projectdata = ((IPlayerDataProvider)ProjectProvider.Current).PlayerData;
-        string text;
+        string reviewText;
         switch (choice.NumericCompareType)
         {
             case InteractionNumericCompareType.Between:
             case InteractionNumericCompareType.NotBetween:
             {
-                string text2 = projectdata.GetKnownStringForLanguage(language,
+                string rangeLabel = projectdata.GetKnownStringForLanguage(language,
                     choice.NumericCompareType == InteractionNumericCompareType.Between
                         ? KnownPlayerString.Between
                         : KnownPlayerString.NotBetween);
                 string knownStringForLanguage = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.And);
                 // Shows the lower bound first, whatever order the author entered. For example,
                 // A=10 and B=5 reads as "between 5 and 10".
-                text = $"{text2} {((double)((number > number2) ? number2 : number))} {knownStringForLanguage} {((double)((number > number2) ? number : number2))}";
+                reviewText = $"{rangeLabel} {((double)((number > number2) ? number2 : number))} {knownStringForLanguage} {((double)((number > number2) ? number : number2))}";
                 break;
             }
             case InteractionNumericCompareType.EqualTo:
                 // Unlike the published comparison value, this number is formatted with the current
                 // culture.
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsEqualTo) + " " + number;
+                reviewText = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsEqualTo) + " " + number;
                 break;
             case InteractionNumericCompareType.NotEqualTo:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsNotEqualTo) + " " + number;
+                reviewText = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsNotEqualTo) + " " + number;
                 break;
             case InteractionNumericCompareType.LessThan:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsLessThan) + " " + number;
+                reviewText = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsLessThan) + " " + number;
                 break;
             case InteractionNumericCompareType.LessThanOrEqualTo:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsLessThanOrEqualTo) + " " + number;
+                reviewText = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsLessThanOrEqualTo) + " " + number;
                 break;
             case InteractionNumericCompareType.GreaterThan:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsGreaterThan) + " " + number;
+                reviewText = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsGreaterThan) + " " + number;
                 break;
             case InteractionNumericCompareType.GreaterThanOrEqualTo:
-                text = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsGreaterThanOrEqualTo) + " " + number;
+                reviewText = projectdata.GetKnownStringForLanguage(language, KnownPlayerString.IsGreaterThanOrEqualTo) + " " + number;
                 break;
             default:
                 // An unknown compare type produces empty review text.
-                text = string.Empty;
+                reviewText = string.Empty;
                 break;
         }
-        return text;
+        return reviewText;
     }
 
     protected override string GetReviewAndOrString(IPlayerService playerService, ILanguage language)

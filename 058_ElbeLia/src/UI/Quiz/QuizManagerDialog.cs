@@ -182,9 +182,9 @@ namespace ElbeLia.UI.Quiz
             int oldSelectedUnassignedItemIndex = 0;
             // With several items selected, the kept index is that of the last one moved, and the
             // unused list reselects near that spot.
-            foreach (object obj2 in this.gridListUnassigned.SelectedItems)
+            foreach (object selectedItem in this.gridListUnassigned.SelectedItems)
             {
-                GridListSlideTranslator item = obj2 as GridListSlideTranslator;
+                GridListSlideTranslator item = selectedItem as GridListSlideTranslator;
                 if (item != null)
                 {
                     QuizTranslator selectedGroup = this.gridListQuizzes.SelectedGroup as QuizTranslator;
@@ -215,9 +215,9 @@ namespace ElbeLia.UI.Quiz
             int oldSelectedQuizItemIndex = 0;
             // Grid updates and reselection run inside the loop, once per selected item, as well as
             // once after it.
-            foreach (object obj2 in this.gridListQuizzes.SelectedItems)
+            foreach (object selectedItem in this.gridListQuizzes.SelectedItems)
             {
-                GridListSlideTranslator item = obj2 as GridListSlideTranslator;
+                GridListSlideTranslator item = selectedItem as GridListSlideTranslator;
                 if (item != null)
                 {
                     // Read before removal for the same reason as in buttonLeft_Click; an item not

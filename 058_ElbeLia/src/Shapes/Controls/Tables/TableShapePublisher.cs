@@ -298,18 +298,18 @@ internal static class TableShapePublisher
             {
               // Each language's text is wrapped for variables and published separately, using the
               // same bounds and scale as the main text.
-              string text1 = tableCell.GetTextForLanguage(language);
+              string languageText = tableCell.GetTextForLanguage(language);
 
               TextBox.WrapVariableText(
                 visibleVariableInfo,
-                ref text1,
+                ref languageText,
                 service,
                 tableShapeStageObjectGroup,
                 tableObjectsProvider.TableShape.Slide.RootSlide.GetAbsoluteKey(slideBase));
 
               return textBoxBase.GetTextForPublish(
                   service,
-                  text1,
+                  languageText,
                   textId,
                   textBounds.Width,
                   editor.Control.Document.Scale,
