@@ -98,21 +98,21 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
             // the first item with that expression; then, across the whole cropping, a pose prefix;
             // and finally the first item of the cropping.
             var result = crops[0];
-            var list = crops.FindAll(item => item.Expression == expression);
-            if (list.Count > 0)
+            var sameExpression = crops.FindAll(item => item.Expression == expression);
+            if (sameExpression.Count > 0)
             {
-                result = list[0];
+                result = sameExpression[0];
                 // Pose matching ignores case, but the expression is compared exactly.
                 pose = pose.ToLowerInvariant();
-                var list2 = list.FindAll(item => item.Pose.ToLowerInvariant() == pose);
-                if (list2.Count > 0) return list2[0];
-                list2 = list.FindAll(item => item.Pose.ToLowerInvariant().StartsWith(pose, StringComparison.Ordinal));
-                if (list2.Count > 0) return list2[0];
+                var poseMatches = sameExpression.FindAll(item => item.Pose.ToLowerInvariant() == pose);
+                if (poseMatches.Count > 0) return poseMatches[0];
+                poseMatches = sameExpression.FindAll(item => item.Pose.ToLowerInvariant().StartsWith(pose, StringComparison.Ordinal));
+                if (poseMatches.Count > 0) return poseMatches[0];
                 return result;
             }
 
-            var list3 = crops.FindAll(item => item.Pose.ToLowerInvariant().StartsWith(pose.ToLowerInvariant(), StringComparison.Ordinal));
-            if (list3.Count > 0) return list3[0];
+            var posePrefixMatches = crops.FindAll(item => item.Pose.ToLowerInvariant().StartsWith(pose.ToLowerInvariant(), StringComparison.Ordinal));
+            if (posePrefixMatches.Count > 0) return posePrefixMatches[0];
             return result;
         }
 
@@ -149,28 +149,28 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                                 // column. A row needs at least eight non-empty cells, and a blank
                                 // line throws.
                                 var array = streamReader.ReadLine().Split(new char[1] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                                var text = array[0];
-                                if (text.ToUpperInvariant() != "FILENAME")
+                                var fileName = array[0];
+                                if (fileName.ToUpperInvariant() != "FILENAME")
                                 {
                                     var photographicCharacterMetaItem = new PhotographicCharacterMetaItem();
-                                    photographicCharacterMetaItem.Filename = text;
+                                    photographicCharacterMetaItem.Filename = fileName;
                                     photographicCharacterMetaItem.Model = array[1];
                                     photographicCharacterMetaItem.Sex = array[2];
                                     photographicCharacterMetaItem.Age = array[3];
                                     photographicCharacterMetaItem.Ethnicity = array[4];
-                                    var text2 = array[5];
+                                    var expression = array[5];
                                     // A "(Default)" prefix marks the default item of its cropping.
                                     // The 9 removed below is the length of that prefix.
-                                    if (text2.StartsWith("(Default)", StringComparison.OrdinalIgnoreCase))
+                                    if (expression.StartsWith("(Default)", StringComparison.OrdinalIgnoreCase))
                                     {
                                         photographicCharacterMetaItem.Default = true;
-                                        text2 = text2.Remove(0, 9).Trim();
+                                        expression = expression.Remove(0, 9).Trim();
                                     }
-                                    photographicCharacterMetaItem.Expression = ChangeCase(text2);
+                                    photographicCharacterMetaItem.Expression = ChangeCase(expression);
                                     photographicCharacterMetaItem.Clothing = array[6];
                                     // The value "n", in any case, means no props.
                                     photographicCharacterMetaItem.Props = array[7].ToLowerInvariant() == "n" ? string.Empty : array[7];
-                                    var text3 = string.Empty;
+                                    var pose = string.Empty;
                                     // Cells from index 8 up to the one before last belong to the
                                     // pose. Quoted pose text that contained commas was split by
                                     // Split, so the pieces are rejoined with ", ". For example,
@@ -178,20 +178,20 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                                     // back as Arms crossed, looking left.
                                     for (var i = 8; i < array.Length - 1; i++)
                                     {
-                                        if (!string.IsNullOrEmpty(text3)) text3 += ", ";
-                                        text3 += array[i];
+                                        if (!string.IsNullOrEmpty(pose)) pose += ", ";
+                                        pose += array[i];
                                     }
-                                    if (!string.IsNullOrEmpty(text3))
+                                    if (!string.IsNullOrEmpty(pose))
                                     {
-                                        text3 = text3.Replace("\"\"", "\"");
-                                        if (text3.StartsWith("\"", StringComparison.Ordinal) && text3.EndsWith("\"", StringComparison.Ordinal)) text3 = text3.Substring(1, text3.Length - 2);
+                                        pose = pose.Replace("\"\"", "\"");
+                                        if (pose.StartsWith("\"", StringComparison.Ordinal) && pose.EndsWith("\"", StringComparison.Ordinal)) pose = pose.Substring(1, pose.Length - 2);
                                     }
-                                    photographicCharacterMetaItem.Pose = ChangeCase(text3);
+                                    photographicCharacterMetaItem.Pose = ChangeCase(pose);
                                     photographicCharacterMetaItem.Cropping = array[array.Length - 1];
-                                    photographicCharacterMetaItem.FullPath = text;
+                                    photographicCharacterMetaItem.FullPath = fileName;
                                     // Rows whose file has no entry in the archive are skipped. The
                                     // entry lookup ignores case.
-                                    if (_zfile.FindEntry(text, true) >= 0) list.Add(photographicCharacterMetaItem);
+                                    if (_zfile.FindEntry(fileName, true) >= 0) list.Add(photographicCharacterMetaItem);
                                 }
                             }
                             // Only the first .csv entry in the archive is read.
@@ -308,30 +308,30 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
         {
             using (new OpenRead(this))
             {
-                var num = 0;
-                var text = fullPath;
+                var bestLength = 0;
+                var bestName = fullPath;
                 // Chooses the entry with the longest shared ending, compared case-insensitively on
                 // reversed strings. For example, "poses/a.jpg" shares all 11 characters with
                 // "x/poses/a.jpg". Ties keep the earlier entry, and the input is returned
                 // unchanged when no entry shares even its last character.
-                var text2 = ReverseString(fullPath).ToLowerInvariant();
+                var reversedPath = ReverseString(fullPath).ToLowerInvariant();
                 foreach (ZipEntry item in _zfile)
                 {
                     if (item.IsFile)
                     {
-                        var text3 = ReverseString(item.Name).ToLowerInvariant();
+                        var reversedName = ReverseString(item.Name).ToLowerInvariant();
                         var i = 0;
-                        for (; text2.Length > i && text3.Length > i && text2[i] == text3[i]; i++)
+                        for (; reversedPath.Length > i && reversedName.Length > i && reversedPath[i] == reversedName[i]; i++)
                         {
                         }
-                        if (i > num)
+                        if (i > bestLength)
                         {
-                            num = i;
-                            text = item.Name;
+                            bestLength = i;
+                            bestName = item.Name;
                         }
                     }
                 }
-                return text;
+                return bestName;
             }
         }
         int IComparable<PhotographicCharacter>.CompareTo(PhotographicCharacter other)
@@ -485,20 +485,20 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                 {
                     Rectangle rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
                     if (Alpha == null || Alpha.Length < (long)rect.Width * rect.Height) throw new InvalidDataException("The transparency data does not match the image dimensions.");
-                    Bitmap bitmap2 = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppPArgb);
-                    bitmap2.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
-                    BitmapData bitmapData = bitmap2.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb);
+                    Bitmap argbBitmap = new Bitmap(rect.Width, rect.Height, PixelFormat.Format32bppPArgb);
+                    argbBitmap.SetResolution(bitmap.HorizontalResolution, bitmap.VerticalResolution);
+                    BitmapData bitmapData = argbBitmap.LockBits(rect, ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb);
                     try
                     {
-                        byte* ptr = (byte*)(void*)bitmapData.Scan0;
+                        byte* destPtr = (byte*)(void*)bitmapData.Scan0;
                         BitmapData bitmapData2 = bitmap.LockBits(rect, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
                         try
                         {
-                            byte* ptr2 = (byte*)(void*)bitmapData2.Scan0;
+                            byte* sourcePtr = (byte*)(void*)bitmapData2.Scan0;
                             // Copies the three colour channels into the four-channel bitmap and
                             // leaves every fourth byte untouched. That byte is filled from the
                             // separate alpha buffer afterwards.
-                            IntelPerformancePrimitives.ippiCopy_8u_C3AC4R(ptr2, bitmapData2.Stride, ptr, bitmapData.Stride, new IppiSize(rect.Width, rect.Height));
+                            IntelPerformancePrimitives.ippiCopy_8u_C3AC4R(sourcePtr, bitmapData2.Stride, destPtr, bitmapData.Stride, new IppiSize(rect.Width, rect.Height));
                         }
                         finally
                         {
@@ -508,20 +508,20 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
                         // where the alpha byte sits in the 32bpp layout. The single-channel copy
                         // then fills only that byte of each pixel and leaves the colour bytes from
                         // the previous copy as they are.
-                        ptr += 3;
+                        destPtr += 3;
                         fixed (byte* src = Alpha)
                         {
                             // The alpha buffer is tightly packed, one byte per pixel, so its row
                             // stride is the image width. The length check above guarantees it
                             // holds at least width × height bytes.
-                            IntelPerformancePrimitives.ippiCopy_8u_C1C4R(src, bitmapData.Width, ptr, bitmapData.Stride, new IppiSize(bitmapData.Width, bitmapData.Height));
+                            IntelPerformancePrimitives.ippiCopy_8u_C1C4R(src, bitmapData.Width, destPtr, bitmapData.Stride, new IppiSize(bitmapData.Width, bitmapData.Height));
                         }
                     }
                     finally
                     {
-                        bitmap2.UnlockBits(bitmapData);
+                        argbBitmap.UnlockBits(bitmapData);
                     }
-                    return bitmap2;
+                    return argbBitmap;
                 }
             }
             public static JpegData FromBitmap(Bitmap sourceBitmap, int quality = 75)
@@ -645,28 +645,28 @@ namespace Zaldaren.ContentLibrary.Core.Internal.Perpetual
             public void Save(ICryptor cryptor, System.IO.Stream stream)
             {
                 var alpha = Alpha;
-                var num = alpha.Length;
-                var array = cryptor.Encrypt(Data);
-                var num2 = array.Length;
+                var alphaLength = alpha.Length;
+                var encryptedData = cryptor.Encrypt(Data);
+                var dataLength = encryptedData.Length;
                 // Level -1 is the default compression, with the zlib header kept. This matches the
                 // default Inflater used by FromStream.
-                var stream2 = new ICSharpCode.SharpZipLib.Zip.Compression.Deflater(-1, noZlibHeaderOrFooter: false);
-                using (var stream3 = new ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream(stream, stream2))
+                var deflater = new ICSharpCode.SharpZipLib.Zip.Compression.Deflater(-1, noZlibHeaderOrFooter: false);
+                using (var deflaterStream = new ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream(stream, deflater))
                 {
-                    stream3.WriteByte(255);
-                    stream3.WriteByte(170);
+                    deflaterStream.WriteByte(255);
+                    deflaterStream.WriteByte(170);
                     // Length bytes are written lowest first to match ReadInt32LittleEndian. For
                     // example, 307200 (0x0004B000) becomes 00 B0 04 00.
-                    stream3.WriteByte((byte)num);
-                    stream3.WriteByte((byte)(num >> 8));
-                    stream3.WriteByte((byte)(num >> 16));
-                    stream3.WriteByte((byte)(num >> 24));
-                    stream3.Write(alpha, 0, num);
-                    stream3.WriteByte((byte)num2);
-                    stream3.WriteByte((byte)(num2 >> 8));
-                    stream3.WriteByte((byte)(num2 >> 16));
-                    stream3.WriteByte((byte)(num2 >> 24));
-                    stream3.Write(array, 0, num2);
+                    deflaterStream.WriteByte((byte)alphaLength);
+                    deflaterStream.WriteByte((byte)(alphaLength >> 8));
+                    deflaterStream.WriteByte((byte)(alphaLength >> 16));
+                    deflaterStream.WriteByte((byte)(alphaLength >> 24));
+                    deflaterStream.Write(alpha, 0, alphaLength);
+                    deflaterStream.WriteByte((byte)dataLength);
+                    deflaterStream.WriteByte((byte)(dataLength >> 8));
+                    deflaterStream.WriteByte((byte)(dataLength >> 16));
+                    deflaterStream.WriteByte((byte)(dataLength >> 24));
+                    deflaterStream.Write(encryptedData, 0, dataLength);
                 }
             }
         }
