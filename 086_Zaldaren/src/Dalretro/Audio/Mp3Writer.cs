@@ -51,22 +51,22 @@ namespace Dalretro.Audio
 			if (count<0) throw new ArgumentOutOfRangeException("count");
 			byte[] buffer = new byte[count];
 			
-			int num = 0;
+			int totalRead = 0;
 			do
 			{
-				int num2 = OutStream.Read(buffer, num, count);
-				if (num2 == 0)
+				int bytesRead = OutStream.Read(buffer, totalRead, count);
+				if (bytesRead == 0)
 				{
 					break;
 				}
-				num += num2;
-				count -= num2;
+				totalRead += bytesRead;
+				count -= bytesRead;
 			}
 			while (count > 0);
-			if (num != buffer.Length)
+			if (totalRead != buffer.Length)
 			{
-				byte[] destinationArray = new byte[num];
-				Buffer.BlockCopy(buffer, 0, destinationArray, 0, num);
+				byte[] destinationArray = new byte[totalRead];
+				Buffer.BlockCopy(buffer, 0, destinationArray, 0, totalRead);
 				buffer = destinationArray;
 			}
 			return buffer;
@@ -82,7 +82,7 @@ namespace Dalretro.Audio
 		private int GetFormat(int blockSize, int _pos)
 		{
 			BaseStream.Seek(_pos, SeekOrigin.Begin);
-			int num2 = 0;
+			int scanned = 0;
 			while (true)
 			{				
 				if (BaseStream.Position > 3)
@@ -103,7 +103,7 @@ namespace Dalretro.Audio
 						return _pos;
 					}
 				}
-				num2 += buffer.Length - 3;
+				scanned += buffer.Length - 3;
 			}
 		}
 

@@ -473,7 +473,7 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 	private void ChangeUiLayOut()
 	{
 		UpdateSizes();
-		int num = 3;
+		int buttonTop = 3;
 		switch (uilayout)
 		{
 		case UiLayOut.ButtonsLeft:
@@ -482,49 +482,49 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			// below.
 			base.Height = recordbutton.Height + 6;
 			recordbutton.Left = 8;
-			recordbutton.Top = num;
+			recordbutton.Top = buttonTop;
 			stopRecordingButton.Left = 8;
-			stopRecordingButton.Top = num;
+			stopRecordingButton.Top = buttonTop;
 			stopbutton.Left = recordbutton.Right + 1;
-			stopbutton.Top = num;
+			stopbutton.Top = buttonTop;
 			playbutton.Left = stopbutton.Right + 1;
-			playbutton.Top = num;
+			playbutton.Top = buttonTop;
 			pausebutton.Left = stopbutton.Right + 1;
-			pausebutton.Top = num;
+			pausebutton.Top = buttonTop;
 			deletebutton.Left = playbutton.Right + 1;
-			deletebutton.Top = num;
-			int num2 = deletebutton.Right + 10;
+			deletebutton.Top = buttonTop;
+			int nextLeft = deletebutton.Right + 10;
 			if (EditButtonVisible)
 			{
-				editbutton.Left = num2;
-				editbutton.Top = num;
-				num2 = editbutton.Right + 1;
+				editbutton.Left = nextLeft;
+				editbutton.Top = buttonTop;
+				nextLeft = editbutton.Right + 1;
 			}
 			if (NarrationButtonVisible)
 			{
-				narrationbutton.Left = num2;
-				narrationbutton.Top = num;
-				num2 = narrationbutton.Right + 1;
+				narrationbutton.Left = nextLeft;
+				narrationbutton.Top = buttonTop;
+				nextLeft = narrationbutton.Right + 1;
 			}
 			if (OpenButtonVisible)
 			{
-				openbutton.Left = num2;
-				openbutton.Top = num;
-				num2 = openbutton.Right + 1;
+				openbutton.Left = nextLeft;
+				openbutton.Top = buttonTop;
+				nextLeft = openbutton.Right + 1;
 			}
-			smoothProgressBar.Left = num2 + 4;
-			smoothProgressBar.Top = num + 1;
+			smoothProgressBar.Left = nextLeft + 4;
+			smoothProgressBar.Top = buttonTop + 1;
 			librarybutton.Left = smoothProgressBar.Right + 1;
-			librarybutton.Top = num;
+			librarybutton.Top = buttonTop;
 			if (LibraryButtonVisible)
 			{
 				settingsbutton.Left = librarybutton.Right + 1;
-				settingsbutton.Top = num;
+				settingsbutton.Top = buttonTop;
 			}
 			else
 			{
 				settingsbutton.Left = smoothProgressBar.Right + 4;
-				settingsbutton.Top = num;
+				settingsbutton.Top = buttonTop;
 			}
 			break;
 		}
@@ -540,30 +540,30 @@ public partial class AudioPod : BaseUserControl, IAudioConversionProgress, IAudi
 			deletebutton.Location = new Point(playbutton.Right + 4, 65);
 			// Optional buttons are placed leftward from 24 px inside the bar's right end, with a 4
 			// px gap between them.
-			int num3 = smoothProgressBar.Right - 24;
+			int nextLeft = smoothProgressBar.Right - 24;
 			if (SettingsButtonVisible)
 			{
-				settingsbutton.Location = new Point(num3, 65);
-				num3 = num3 - settingsbutton.Width - 4;
+				settingsbutton.Location = new Point(nextLeft, 65);
+				nextLeft = nextLeft - settingsbutton.Width - 4;
 			}
 			if (LibraryButtonVisible)
 			{
-				librarybutton.Location = new Point(num3, 65);
-				num3 = num3 - librarybutton.Width - 4;
+				librarybutton.Location = new Point(nextLeft, 65);
+				nextLeft = nextLeft - librarybutton.Width - 4;
 			}
 			if (OpenButtonVisible)
 			{
-				openbutton.Location = new Point(num3, 65);
-				num3 = num3 - openbutton.Width - 4;
+				openbutton.Location = new Point(nextLeft, 65);
+				nextLeft = nextLeft - openbutton.Width - 4;
 			}
 			if (NarrationButtonVisible)
 			{
-				narrationbutton.Location = new Point(num3, 65);
-				num3 = num3 - narrationbutton.Width - 4;
+				narrationbutton.Location = new Point(nextLeft, 65);
+				nextLeft = nextLeft - narrationbutton.Width - 4;
 			}
 			if (EditButtonVisible)
 			{
-				editbutton.Location = new Point(num3, 65);
+				editbutton.Location = new Point(nextLeft, 65);
 			}
 			break;
 		}
