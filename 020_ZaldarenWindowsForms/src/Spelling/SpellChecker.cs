@@ -769,7 +769,7 @@ public sealed class SpellChecker : SSCE, IDisposable, ISpellChecker
     }
 
     /// <summary>
-    /// The engine moves start to the start of each word it reports. The scan goes on one character
+    /// The engine moves start to the beginning of each word it reports. The scan goes on one character
     /// past that word, with a buffer of 81 characters per word. When selectedIndex is set, a word
     /// that contains it is left out. For example, a word at 10 to 15 with selectedIndex 12 is
     /// skipped, while one at 10 to 12 is kept.
