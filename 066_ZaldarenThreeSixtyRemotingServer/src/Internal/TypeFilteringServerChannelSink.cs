@@ -63,6 +63,11 @@ namespace Zaldaren.ThreeSixty.Remoting.Server.Internal
                 catch (Exception ex)
                 {
                     JoinableTaskExtensions.Forget(ThreeSixty.Model.Instances.ErrorReporter.SendSilentlyAsync(ex));
+
+                    responseMessage = new ReturnMessage(new NotSupportedException(), null);
+                    responseHeaders = null;
+                    responseStream = null;
+                    return ServerProcessing.Complete;
                 }
             }
 
