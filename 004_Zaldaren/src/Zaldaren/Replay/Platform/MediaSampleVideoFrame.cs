@@ -36,7 +36,7 @@ namespace Zaldaren.Replay.Platform
             af.MemoryPressure = 0L;
             af.reset();
             *this.stride = 0;
-            *(int*)this.data = 0;
+            *this.data = null;
         }
 
         public AVPixelFormat Format
