@@ -59,8 +59,9 @@ public class BindSelectedItemsBehavior : Behavior<ListBox>
         var listBox = (BindSelectedItemsBehavior) d;
         if (listBox.AssociatedObject != null)
         {
-            // Clearing raises SelectionChanged, which removes the same items from the bound list
-            // too.
+            // The selection is rebuilt with OnSelectionChanged detached, so clearing and adding are
+            // not written back into the new list while it is read.
+            listBox.AssociatedObject.SelectionChanged -= listBox.OnSelectionChanged;
             listBox.AssociatedObject.SelectedItems.Clear();
 
             // A null list is not allowed here; it fails after the selection is already cleared.
@@ -69,6 +70,8 @@ public class BindSelectedItemsBehavior : Behavior<ListBox>
             {
                 listBox.AssociatedObject.SelectedItems.Add(item);
             }
+
+            listBox.AssociatedObject.SelectionChanged += listBox.OnSelectionChanged;
         }
     }
 }
