@@ -456,8 +456,8 @@ public class AiAltTextOnImportService : IDisposable
             }
 
             // Removal happens even if no operation was running, so a canceled job never lingers in
-            // activeJobs.
-            activeJobs.TryRemove(jobId, out _);
+            // activeJobs; it moves to finishedJobs like any other.
+            PerformJobCleanup(jobId);
         }).Forget();
     }
 
@@ -473,8 +473,12 @@ public class AiAltTextOnImportService : IDisposable
     private void PerformJobCleanup(string jobId)
     {
         // TryRemove makes cleanup run at most once per job even if Cancel's removal races with it.
-        if (activeJobs.TryRemove(jobId, out var finishedJobData) &&
-            finishedJobData.BackgroundJob.Status == BackgroundJobStatus.Busy)
+        if (!activeJobs.TryRemove(jobId, out var finishedJobData))
+        {
+            return;
+        }
+
+        if (finishedJobData.BackgroundJob.Status == BackgroundJobStatus.Busy)
         {
             finishedJobData.BackgroundJob.Update(
                 Properties.Resources.AltTextGenerationBackgroundJobLabel,
@@ -488,13 +492,13 @@ public class AiAltTextOnImportService : IDisposable
                 },
                 Properties.Resources.ReviewLabel
             );
+        }
 
-            lock (finishedJobsLock)
-            {
-                // Finished jobs are kept so their panel entries can be deregistered when the
-                // project's jobs are abandoned.
-                finishedJobs.Add(finishedJobData);
-            }
+        lock (finishedJobsLock)
+        {
+            // Finished jobs, failed and canceled ones too, are kept so their panel entries can be
+            // deregistered when the project's jobs are abandoned.
+            finishedJobs.Add(finishedJobData);
         }
     }
 
