@@ -355,13 +355,11 @@ internal sealed class AiAvatarFeedbackDialogController
 
     private void UpdatePositionFromShape()
     {
-        // When no pill anchor is available, the dialog's current bottom-right corner is passed as
-        // the anchor, so the dialog does not jump.
-        var anchor = AiAvatarFeedbackPillRenderer.TryGetFeedbackPillScreenAnchor(anchorShape as AiAvatarVideo)
-            ?? new DrawingPoint(
-            (int)(dialog.Left + dialog.ActualWidth),
-            (int)(dialog.Top + dialog.ActualHeight));
-
-        dialog.UpdatePosition(anchor);
+        // When no pill anchor is available, the dialog keeps its last anchor and stays where it
+        // is.
+        if (AiAvatarFeedbackPillRenderer.TryGetFeedbackPillScreenAnchor(anchorShape as AiAvatarVideo) is { } anchor)
+        {
+            dialog.UpdatePosition(anchor);
+        }
     }
 }

@@ -293,9 +293,9 @@ namespace ElbeLia.Ai.Avatars.View
         private void UpdatePositionFromShape()
         {
             // Prefer the feedback pill's screen position, falling back to the
-            // dialog's current bottom-right corner.
+            // last anchor, so the dialog stays where it is.
             anchorScreenPoint = AiAvatarFeedbackPillRenderer.TryGetFeedbackPillScreenAnchor(anchorShape as AiAvatarVideo)
-                ?? new Point((int)(Left + ActualWidth), (int)(Top + ActualHeight));
+                ?? anchorScreenPoint;
             UpdatePosition(anchorScreenPoint);
         }
 
