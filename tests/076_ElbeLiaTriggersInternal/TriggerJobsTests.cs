@@ -371,6 +371,30 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // The panel's numeric editor is one shared control: a value below 0 opened after a random
+        // bound (0 and up) was edited keeps its value when the editor closes.
+        [Fact]
+        public void ANumberOpenedAfterARandomBoundKeepsItsValue()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = CreateAsWizard(scope, AddPicture(slide, "Logo"), wrapper =>
+                {
+                    wrapper.Action = Action.adjustVar;
+                    wrapper.DoubleValue = -5;
+                });
+                using (var list = new ElbeLia.Triggers.Internal.View.TriggersList())
+                {
+                    list.EditorFactory.Create(new ElbeLia.Triggers.Internal.ViewModel.Blocks.AssignmentValueNumericRandomBlock(trigger, scope.Resolve<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.RandomMinUnitFactory>().Ungrouped)).Show(new Rectangle(0, 0, 80, 20), null, null);
+                    list.HideControls();
+                    list.EditorFactory.Create(new ElbeLia.Triggers.Internal.ViewModel.Blocks.AssignmentValueNumericBlock(trigger, scope.Resolve<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.DoubleValueUnitFactory>().Ungrouped)).Show(new Rectangle(0, 0, 80, 20), null, null);
+                    list.HideControls();
+                }
+
+                Assert.Equal(-5, trigger.DoubleValue);
+            });
+        }
+
         private static ITriggerBase AddSeekTrigger(ISlide slide, Action<ITriggerData> configure)
         {
             var trigger = TriggerBaseCreator.Create(data =>

@@ -33,12 +33,12 @@ namespace ElbeLia.Triggers.Internal.View.Editors
             this.UpDown.Location = bounds.Location;
             this.UpDown.Top -= (this.UpDown.Height - bounds.Height) / 2;
 
-            // Value is set before Minimum and Maximum, which still hold the limits from the
-            // previous block; NumericUpDown throws if the value lies outside its current range.
-            this.UpDown.Value = this.numericBlock.Value;
             this.UpDown.VisibleChanged += this.UpDown_VisibleChanged;
             this.UpDown.Minimum = this.numericBlock.Minimum;
             this.UpDown.Maximum = this.numericBlock.Maximum;
+            // Value is set after Minimum and Maximum: the shared control clamps it to the limits
+            // it holds, which before these lines are those of the previously edited block.
+            this.UpDown.Value = this.numericBlock.Value;
             this.UpDown.Increment = this.numericBlock.Increment;
             this.UpDown.DecimalPlaces = this.numericBlock.DecimalPlaces;
             this.UpDown.Show();
