@@ -395,6 +395,21 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // A true/false variable set to true reads back true, stored in the saved form.
+        [Fact]
+        public void ABooleanSetToTrueReadsBackTrue()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = CreateAsWizard(scope, AddPicture(slide, "Logo"), wrapper => wrapper.Action = Action.adjustVar);
+
+                trigger.BoolValue = true;
+
+                Assert.True(trigger.BoolValue);
+                Assert.Equal("true", trigger.LegacyTrigger.Data.BoolValue);
+            });
+        }
+
         private static ITriggerBase AddSeekTrigger(ISlide slide, Action<ITriggerData> configure)
         {
             var trigger = TriggerBaseCreator.Create(data =>

@@ -297,17 +297,17 @@ namespace Zaldaren.Triggers.Internal.ViewModel
 
     public bool BoolValue
     {
-      // Write and read use different string forms (bool.ToString() against the stored boolean
-      // form); both share the same Data field.
+      // Write and read use the same saved form ("true" or "false") of the Data field.
       get { return Data.BoolValue == BooleanInfo.GetSaveAsString(Design.Triggers.UI.Boolean.True); }
       set
       {
-        if (Data.BoolValue == value.ToString())
+        string saved = BooleanInfo.GetSaveAsString(value ? Design.Triggers.UI.Boolean.True : Design.Triggers.UI.Boolean.False);
+        if (Data.BoolValue == saved)
         {
           return;
         }
 
-        Data.BoolValue = value.ToString();
+        Data.BoolValue = saved;
         Changed();
       }
     }

@@ -295,13 +295,14 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             get => Data.BoolValue == BooleanInfo.GetSaveAsString(Zaldaren.Design.Triggers.UI.Boolean.True);
             set
             {
-                // The setter stores bool.ToString() and compares against that same text.
-                if (Data.BoolValue == value.ToString())
+                // Stored in the same save form the getter compares with ("true" or "false").
+                string saved = BooleanInfo.GetSaveAsString(value ? Zaldaren.Design.Triggers.UI.Boolean.True : Zaldaren.Design.Triggers.UI.Boolean.False);
+                if (Data.BoolValue == saved)
                 {
                     return;
                 }
 
-                Data.BoolValue = value.ToString();
+                Data.BoolValue = saved;
                 Changed();
             }
         }
