@@ -410,6 +410,26 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // Selecting a trigger that can move up tells the panel's move-up command to look again.
+        [Fact]
+        public void TheMoveCommandReportsAChangedSelection()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var picture = AddPicture(slide, "Logo");
+                CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+                CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.restartProject);
+                var list = scope.Resolve<TriggersListViewModel>();
+                var raised = 0;
+                list.MoveTriggerUpCommand.CanExecuteChanged += (sender, e) => raised++;
+
+                list.Selection.CurrentTrigger = list.TriggerGroupManager.CurrentGroupResult.WrappedTriggers.Last();
+
+                Assert.True(list.MoveTriggerUpCommand.CanExecute(null));
+                Assert.NotEqual(0, raised);
+            });
+        }
+
         private static ITriggerBase AddSeekTrigger(ISlide slide, Action<ITriggerData> configure)
         {
             var trigger = TriggerBaseCreator.Create(data =>

@@ -22,6 +22,10 @@ namespace Zaldaren.Triggers.Internal.ViewModel
         {
             this.triggerGroupManager = triggerGroupManager;
             this.selection = selection;
+            // A new selection or a rebuilt or re-sorted list can change whether the trigger can move.
+            selection.Updated += (_, __) => OnCanExecuteChanged();
+            triggerGroupManager.Rebuilt += (_, __) => OnCanExecuteChanged();
+            triggerGroupManager.Sorted += (_, __) => OnCanExecuteChanged();
         }
 
         public bool CanExecute(object parameter)

@@ -69,6 +69,10 @@ namespace ElbeLia.Triggers.Internal.ViewModel
             this.triggerGroupManager = triggerGroupManager;
             this.selection = selection;
             this.triggersUndoManager = triggersUndoManager;
+            // A new selection or a rebuilt list (a move, an added or removed trigger) can change
+            // whether the selection can move.
+            selection.Updated += (_, __) => OnCanExecuteChanged();
+            triggerGroupManager.WhenRebuilt.Subscribe(_ => OnCanExecuteChanged());
         }
 
         /// <inheritdoc />
