@@ -81,9 +81,10 @@ namespace Zaldaren.Windows.Forms.View
 
         private void UpdateVisible()
         {
-            // Compared before marshalling, so an unchanged visibility skips the cross-thread
-            // Invoke.
-            if (this.Visible == this.linkLabel!.Visible)
+            // Checked before marshalling, so a shown label that stays shown skips the cross-thread
+            // Invoke. Visible reads false also while the parent is hidden, so a label that reads
+            // hidden takes the view model's value even when it seems unchanged.
+            if (this.Visible && this.linkLabel!.Visible)
             {
                 return;
             }
