@@ -371,6 +371,65 @@ namespace Zaldaren.Tests.Triggers
             });
         }
 
+        // The panel's numeric editor is one shared control: a value below 0 opened after a random
+        // bound (0 and up) was edited keeps its value when the editor closes.
+        [Fact]
+        public void ANumberOpenedAfterARandomBoundKeepsItsValue()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = CreateAsWizard(scope, AddPicture(slide, "Logo"), wrapper =>
+                {
+                    wrapper.Action = Action.adjustVar;
+                    wrapper.DoubleValue = -5;
+                });
+                using (var list = new ElbeLia.Triggers.Internal.View.TriggersList())
+                {
+                    list.EditorFactory.Create(new ElbeLia.Triggers.Internal.ViewModel.Blocks.AssignmentValueNumericRandomBlock(trigger, scope.Resolve<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.RandomMinUnitFactory>().Ungrouped)).Show(new Rectangle(0, 0, 80, 20), null, null);
+                    list.HideControls();
+                    list.EditorFactory.Create(new ElbeLia.Triggers.Internal.ViewModel.Blocks.AssignmentValueNumericBlock(trigger, scope.Resolve<ElbeLia.Triggers.Internal.ViewModel.TriggerUnits.DoubleValueUnitFactory>().Ungrouped)).Show(new Rectangle(0, 0, 80, 20), null, null);
+                    list.HideControls();
+                }
+
+                Assert.Equal(-5, trigger.DoubleValue);
+            });
+        }
+
+        // A true/false variable set to true reads back true, stored in the saved form.
+        [Fact]
+        public void ABooleanSetToTrueReadsBackTrue()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var trigger = CreateAsWizard(scope, AddPicture(slide, "Logo"), wrapper => wrapper.Action = Action.adjustVar);
+
+                trigger.BoolValue = true;
+
+                Assert.True(trigger.BoolValue);
+                Assert.Equal("true", trigger.LegacyTrigger.Data.BoolValue);
+            });
+        }
+
+        // Selecting a trigger that can move up tells the panel's move-up command to look again.
+        [Fact]
+        public void TheMoveCommandReportsAChangedSelection()
+        {
+            WithStory((scope, file, slide) =>
+            {
+                var picture = AddPicture(slide, "Logo");
+                CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.exitProject);
+                CreateAsWizard(scope, picture, wrapper => wrapper.Action = Action.restartProject);
+                var list = scope.Resolve<TriggersListViewModel>();
+                var raised = 0;
+                list.MoveTriggerUpCommand.CanExecuteChanged += (sender, e) => raised++;
+
+                list.Selection.CurrentTrigger = list.TriggerGroupManager.CurrentGroupResult.WrappedTriggers.Last();
+
+                Assert.True(list.MoveTriggerUpCommand.CanExecute(null));
+                Assert.NotEqual(0, raised);
+            });
+        }
+
         private static ITriggerBase AddSeekTrigger(ISlide slide, Action<ITriggerData> configure)
         {
             var trigger = TriggerBaseCreator.Create(data =>
