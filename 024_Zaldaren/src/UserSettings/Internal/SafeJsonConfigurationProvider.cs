@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Threading;
 using Microsoft.Extensions.Configuration.Json;
+using Microsoft.Extensions.Primitives;
 using Serilog;
 using Microsoft.VisualStudio.Threading;
 
@@ -13,11 +15,21 @@ namespace Zaldaren.UserSettings.Internal
         /// Starts at the default value, so the first load of an existing file always proceeds.
         /// </summary>
         private DateTimeOffset lastLoadedFileWriteTime;
+        private readonly IDisposable changeTokenRegistration;
 
         public SafeJsonConfigurationProvider(SafeJsonConfigurationSource source, ILogger logger)
             : base(source)
         {
             this.logger = logger;
+            // Reloads on change through Load below, so malformed content written while the program
+            // runs takes the rename-and-reset path too.
+            changeTokenRegistration = ChangeToken.OnChange(
+                () => source.FileProvider.Watch(source.Path),
+                () =>
+                {
+                    Thread.Sleep(source.ReloadDelay);
+                    Load();
+                });
         }
 
         /// <summary>
@@ -62,6 +74,12 @@ namespace Zaldaren.UserSettings.Internal
                 logger.Warning(ex, "Failed to open user-settings file, using defaults");
                 Data.Clear();
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            changeTokenRegistration.Dispose();
+            base.Dispose(disposing);
         }
 
         /// <summary>

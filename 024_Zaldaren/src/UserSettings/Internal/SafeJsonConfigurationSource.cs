@@ -22,10 +22,11 @@ namespace Zaldaren.UserSettings.Internal
             FileProvider = Directory.Exists(directory)
                 ? new PhysicalFileProvider(directory)
                 : (IFileProvider)new NullFileProvider();
-            // A missing file loads as empty instead of throwing. Reload on change re-runs Load
-            // after edits.
+            // A missing file loads as empty instead of throwing. The provider watches the file
+            // itself and re-runs its own Load after edits, so the base reload, which would throw
+            // a parse error on the watcher thread, stays off.
             Optional = true;
-            ReloadOnChange = true;
+            ReloadOnChange = false;
 
             // Record the settings location once here so every emission site that uses this logger
             // is tagged with the file that was loaded.
