@@ -87,11 +87,9 @@ namespace Zaldaren.Bridgewater.Frame
         }
 
         /// <summary>
-        /// Carries both XmlElement and XmlText; the serializer rejects such a member, so change one
-        /// before relying on XML output.
+        /// Written as the bioHtml child element of the presenter.
         /// </summary>
         [XmlElement("bioHtml")]
-        [XmlText]
         public string BioHtml
         {
             set { m_strBioHtml = value; }
