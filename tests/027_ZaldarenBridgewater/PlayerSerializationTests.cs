@@ -84,6 +84,17 @@ namespace Zaldaren.Tests.Bridgewater
         }
 
         [Fact]
+        public void PlayerVariableReadFromXmlKeepsItsType()
+        {
+            var serializer = new XmlSerializer(typeof(bwPlayerVariable));
+            var writer = new StringWriter();
+            serializer.Serialize(writer, new bwPlayerVariable("p", eVarType.boolean, "true"));
+            var read = (bwPlayerVariable)serializer.Deserialize(new StringReader(writer.ToString()));
+
+            Assert.Equal(true, read.JsonValue);
+        }
+
+        [Fact]
         public void RightAlignmentIsWrittenAsRight()
         {
             Assert.Equal("\"right\"", JsonConvert.SerializeObject(eObjectAlign.right));

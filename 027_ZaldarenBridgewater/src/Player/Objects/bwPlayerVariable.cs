@@ -9,10 +9,9 @@ namespace Zaldaren.Bridgewater.Player.Objects
         public const string XML_NODE_NAME = "playervar";
 
         /// <summary>
-        /// The type is fixed at construction; the parameterless constructor leaves it at the enum
-        /// default.
+        /// Set at construction, or read back from the type attribute through <see cref="Type"/>.
         /// </summary>
-        private readonly eVarType m_eType;
+        private eVarType m_eType;
 
         public bwPlayerVariable()
         {
@@ -37,6 +36,18 @@ namespace Zaldaren.Bridgewater.Player.Objects
         /// <value>The name.</value>
         [XmlAttribute("name")]
         public string Name { get; set; } = "";
+
+        /// <summary>
+        /// Gets or sets the type.
+        /// </summary>
+        /// <value>The type.</value>
+        [XmlAttribute("type")]
+        [JsonIgnore]
+        public eVarType Type
+        {
+            get { return m_eType; }
+            set { m_eType = value; }
+        }
         
         /// <summary>
         /// Gets or sets the value.
