@@ -158,6 +158,45 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A picture inserted from the media library while a grouped shape is selected joins that
+        // group; one undo takes it off the slide.
+        [Fact]
+        public void APictureFromTheMediaLibraryBesideAGroupedShapeIsUndoneInOneStep()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var first = AddPicture(slide, new RectangleF(100, 50, 80, 40));
+                var second = AddPicture(slide, new RectangleF(200, 150, 80, 40));
+                first.SelectOnly(ShapeSelectionReason.Added);
+                second.Select(ShapeSelectionReason.Added);
+                Command.GetCommand<GroupCommand>().Execute(Array.Empty<object>());
+                var group = Assert.Single(slide.Shapes.OfType<IGroup>());
+                first.SelectOnly(ShapeSelectionReason.Added);
+                var before = slide.Shapes.ToArray();
+                var library = new Castle.DynamicProxy.ProxyGenerator().CreateInterfaceProxyWithoutTarget<IAssetLibraryPresenter>(
+                    new InsertedImages(new AssetInfo(first.Asset, new System.Collections.Generic.List<Zaldaren.Model.IAssetConsumer>())));
+                var saved = ContainerFactoryBase.Container;
+                using (var scope = saved.BeginLifetimeScope(b => b.RegisterInstance(library)))
+                {
+                    ContainerFactoryBase.UpdateContainerForTests(scope);
+                    try
+                    {
+                        Command.GetCommand<ElbeLia.Commands.PictureFromMediaLibraryCommand>().Execute(Array.Empty<object>());
+                    }
+                    finally
+                    {
+                        ContainerFactoryBase.UpdateContainerForTests(saved);
+                    }
+                }
+
+                var inserted = Assert.Single(slide.Shapes.Except(before));
+                Assert.Same(group, inserted.Parent);
+                file.Story.Undo();
+                Assert.DoesNotContain(inserted, slide.Shapes);
+            });
+        }
+
         // The names that menus, popups and handlers look commands up by each find a command in the
         // program's command set (loaded by its own UICommands from the library's command classes of
         // those names), and a lookup by the design part's abstract publish command finds the
@@ -352,6 +391,25 @@ namespace Zaldaren.Tests.Design
                     Command.View = savedView;
                     Zaldaren.Windows.Forms.Instances.UICommands = savedCommands;
                     ContainerFactoryBase.UpdateContainerForTests(saved);
+                }
+            }
+        }
+
+        /// <summary>The media library's picker: inserting images gives the given items.</summary>
+        private sealed class InsertedImages : Castle.DynamicProxy.IInterceptor
+        {
+            private readonly AssetInfo[] items;
+
+            public InsertedImages(params AssetInfo[] items)
+            {
+                this.items = items;
+            }
+
+            public void Intercept(Castle.DynamicProxy.IInvocation invocation)
+            {
+                if (invocation.Method.Name == nameof(IAssetLibraryPresenter.InsertImages))
+                {
+                    invocation.ReturnValue = items;
                 }
             }
         }

@@ -175,10 +175,10 @@ namespace ElbeLia.Commands
                                   );
                         }
                     }
-                }
 
-                // add the created shapes next to the highest selected shape
-                ProjectProvider.CurrentSlideBase.AddShapesToGroup(createdShapes, highestSelected);
+                    // add the created shapes next to the highest selected shape
+                    ProjectProvider.CurrentSlideBase.AddShapesToGroup(createdShapes, highestSelected);
+                }
             }
         }
 
