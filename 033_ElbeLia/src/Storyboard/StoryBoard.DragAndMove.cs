@@ -896,8 +896,9 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                     {
                         // Dropping below a slide means placing after it. Only the first and last
                         // dragged slides relink: the drop slide points at the moved block, the
-                        // block points to the drop slide's old target, and the parent skips over
-                        // the moved slide.
+                        // block points to the drop slide's old target (unless that is the block
+                        // itself), and the parent, when not the drop slide, skips over the moved
+                        // slide.
                         if (dropslide.Index < slide.Index || scene != dropscene)
                         {
                             if (!dropabove)
@@ -918,7 +919,8 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
                                         ? slide.NavigationTrigger.Data.JumpToSlideGuid
                                         : Guid.Empty;
 
-                                    if (slideHasTrigger && dropslideHasTrigger && count == dragitems.Count - 1)
+                                    if (slideHasTrigger && dropslideHasTrigger && count == dragitems.Count - 1
+                                        && dropslide.NavigationTrigger.Data.JumpToSlideGuid != slide.Guid)
                                     {
                                         slide.NavigationTrigger.Data.JumpToSlideGuid =
                                             dropslide.NavigationTrigger.Data.JumpToSlideGuid;
@@ -947,7 +949,7 @@ public sealed partial class StoryBoard : Control, IZoomControl, IStoryBoard, ISl
 
                                         if (parentslide != null)
                                         {
-                                            if (parentslide.HasNavigationTrigger)
+                                            if (parentslide != dropslide && parentslide.HasNavigationTrigger)
                                             {
                                                 group.Add(parentslide.NavigationTrigger);
                                                 parentslide.NavigationTrigger.Data.JumpToSlideGuid = oldslidejumpto;
