@@ -73,11 +73,6 @@ internal static class StickyHeaderScrollHelper
             // it a stale ScrollViewer could be unsubscribed twice.
             sizeChangedHandler = null;
             keyboardFocusHandler = null;
-
-            // Both Loaded and Unloaded are detached here, so after the first unload the element is
-            // never re-wired even if it loads again.
-            element.Loaded -= loadedHandler;
-            element.Unloaded -= unloadedHandler!;
         };
 
         element.Loaded += loadedHandler;
