@@ -23,7 +23,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// </summary>
         public override string DisplayName
         {
-            get { return ElbeLia.Properties.Resources.MatchingDragAndDropQuestion; }
+            get { return ElbeLia.Properties.Resources.MatchingDropDown; }
         }
 
 
