@@ -202,11 +202,10 @@ namespace ElbeLia.Forms.FormView.QuestionControls
             if (InteractionData.IsSurvey)
                 return true;
 
-            // This loop checks the enum's declared values, not the interaction's data, so it
-            // returns true whenever any value other than None is declared.
-            foreach (var item in Enum.GetValues(typeof(Zaldaren.Enums.InteractionNumericCompareType)))
+            // The question needs at least one acceptable answer whose comparison is not None.
+            foreach (var item in Interaction.Choices)
             {
-                var value = (Zaldaren.Enums.InteractionNumericCompareType) item;
+                var value = (item as IInteractionFreeFormChoice)?.NumericCompareType ?? Zaldaren.Enums.InteractionNumericCompareType.none;
                 if (value != Zaldaren.Enums.InteractionNumericCompareType.none)
                     return true;
             }
