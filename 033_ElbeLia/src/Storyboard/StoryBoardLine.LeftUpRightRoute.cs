@@ -79,8 +79,8 @@ namespace ElbeLia.Storyboard
 
             DrawPath(graphics);
 
-            // The arrow is drawn at the target end; shortlines flips its direction.
-            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, original, shortlines ? StoryBoardArrowDirection.ToLeft : StoryBoardArrowDirection.ToRight, SmallArrow);
+            // The arrow is drawn at the target end, pointing right like the last leg.
+            DrawArrow(StoryBoardConstants.BranchLinePen.Color, graphics, original, StoryBoardArrowDirection.ToRight, SmallArrow);
 
             return true;
         }
