@@ -190,6 +190,33 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
+        // The AI panel's entry, shown while a slide is edited, hides once the window turns to the
+        // preview (a view without it) while the slide stays the same.
+        [Fact]
+        public void TheAiPanelEntryHidesWhenTheWindowTurnsToAViewWithoutIt()
+        {
+            Zaldaren.Tests.Design.CommandTests.InStory(fixture, (file, window) =>
+            {
+                var storyCommands = Zaldaren.Windows.Forms.Instances.UICommands;
+                using var commands = new Zaldaren.Windows.Forms.Commands.UICommands();
+                try
+                {
+                    commands.LoadFromAssembly(new Zaldaren.Tests.Design.CommandTests.ProgramCommandClasses(new[] { "SidePanelAi" }));
+                    Zaldaren.Windows.Forms.Instances.UICommands = commands;
+                    var ai = commands.GetCommand<ElbeLia.Commands.SidePanelAiCommand>();
+                    ai.Visible = true;
+                    window.View = 3;
+                    Zaldaren.Design.Commands.Command.NotifyViewChanged();
+                    commands.DoEvents();
+                    Assert.False(ai.Visible);
+                }
+                finally
+                {
+                    Zaldaren.Windows.Forms.Instances.UICommands = storyCommands;
+                }
+            });
+        }
+
         // Each object's commands sit on its tab in a chunk that shows: the mouse cursor's on the
         // Mouse tab, the converted dial's (its remove button among them) on the Dial tab and not
         // the built-in dial's, the audio captions on the Sound tab and not the Movie tab; the zoom

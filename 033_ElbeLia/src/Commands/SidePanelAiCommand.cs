@@ -20,10 +20,10 @@ public sealed class SidePanelAiCommand : BaseCommand
     public override string ToolTipTitle => string.Empty;
 
     /// <summary>
-    /// Subscribing to ActiveSlideChanged makes OnUpdate rerun when the slide changes, so visibility
-    /// follows the current view.
+    /// Subscribing to ViewChanged and CurrentSlideChanged makes OnUpdate rerun when the view or the
+    /// slide changes, so visibility follows the current view.
     /// </summary>
-    private SidePanelAiCommand() => Events |= ProjectEvent.CurrentSlideChanged;
+    private SidePanelAiCommand() => Events |= ProjectEvent.ViewChanged | ProjectEvent.CurrentSlideChanged;
 
     protected override void OnExecute(params object[] values)
     {
