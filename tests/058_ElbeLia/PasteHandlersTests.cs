@@ -56,6 +56,23 @@ namespace Zaldaren.Tests.Authoring
             });
         }
 
+        // A hyperlink copied to the clipboard, with its text, pasted into a question text box made
+        // without a question (so with no hyperlink list to take the link): the box turns to its
+        // plain paste (whose text engine does not run under Mono) instead of failing.
+        [Fact]
+        public void AHyperlinkPastedIntoATextBoxWithoutAQuestionTurnsToAPlainPaste()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var data = new DataObject();
+                data.SetData(HyperlinkClipboardData.XmlDataFormat.Name, false, new HyperlinkClipboardData("link", null).GenerateXmlData());
+                data.SetData(DataFormats.UnicodeText, "link");
+                ClipboardEx.SetDataObject(data, true);
+                using var box = new ElbeLia.Forms.FormView.QuestionControls.InteractionTextBox();
+                Assert.Null(Record.Exception(() => box.Paste()));
+            });
+        }
+
         // An HTML table copied from a browser or Word, as the clipboard's HTML format holds it: the
         // story's module gives the program's paste the HTML table handler, whose reader finds the
         // table, and the table made for the table shape has its rows and columns (a header spanning

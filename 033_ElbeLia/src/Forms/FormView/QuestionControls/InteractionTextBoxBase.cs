@@ -60,7 +60,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// <value>
         /// The triggers.
         /// </value>
-        public virtual List<ITriggerBase> Triggers => questionControl.Triggers;
+        public virtual List<ITriggerBase> Triggers => questionControl?.Triggers;
 
         /// <summary>
         /// Gets the hyperlinks.
@@ -68,7 +68,7 @@ namespace ElbeLia.Forms.FormView.QuestionControls
         /// <value>
         /// The hyperlinks.
         /// </value>
-        public virtual IHyperlinkList Hyperlinks => questionControl.Hyperlinks;
+        public virtual IHyperlinkList Hyperlinks => questionControl?.Hyperlinks;
 
 
         /// <summary>
