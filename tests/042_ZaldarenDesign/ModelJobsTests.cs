@@ -402,6 +402,25 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The exit gallery's float is made as an exit: it reports a float-out.
+        [Fact]
+        public void AFloatMadeAsAnExitAnimationIsAFloatOut()
+        {
+            Assert.Equal(Zaldaren.Model.Animations.AnimationType.FloatOut, AnimationCreator.CreateAnimation(ShapeAnimation.Float, exit: true).AnimationType);
+        }
+
+        // An old project's diagonal direction code is the sum of its sides: 9 is left (1) and down
+        // (8), 6 is right (2) and up (4).
+        [Fact]
+        public void ALegacyDiagonalDirectionCodeReadsAsItsTwoSides()
+        {
+            var read = new ShapeAnimationLegacyDeserializer().DeserializeAndUpgrade(
+                new[] { new System.Collections.Generic.KeyValuePair<string, object>("entrancedirection", 9), new System.Collections.Generic.KeyValuePair<string, object>("exitdirection", 6) },
+                new System.Runtime.Serialization.FormatterConverter());
+            Assert.Equal(Zaldaren.Enums.Direction.DownLeft, read.LegacyEntranceDirection);
+            Assert.Equal(Zaldaren.Enums.Direction.UpRight, read.LegacyExitDirection);
+        }
+
         // A slide written as the story writes a slide's element and read back as the story (and a
         // slide paste) makes a slide from one: by the element's name, through the class factory.
         private static ISlide WrittenAndReadBack(ISlide slide)

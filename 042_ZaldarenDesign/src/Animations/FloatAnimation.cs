@@ -38,7 +38,7 @@ namespace Zaldaren.Design.Animations
 
         public FloatAnimation(bool exit)
         {
-            FloatDirection = FloatDirection.Ascend;
+            FloatDirection = exit ? FloatDirection.Descend : FloatDirection.Ascend;
         }
 
         public FloatAnimation(FloatAnimation other, CopyOptions copyOptions)

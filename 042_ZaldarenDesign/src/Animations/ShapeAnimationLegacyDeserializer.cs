@@ -132,8 +132,7 @@ namespace Zaldaren.Design.Animations
 
         /// <summary>
         /// Direction codes combine horizontal and vertical parts, so a diagonal is the sum of its
-        /// two sides, for example 1 plus 8 gives 9 for DownLeft... The table itself gives 9 as
-        /// UpLeft, so go by the table and not by that sum.
+        /// two sides, for example 1 plus 8 gives 9 for DownLeft.
         /// </summary>
         private readonly Dictionary<int, Direction> legacyCodeToDirectionMap = new Dictionary<int, Direction>
                                                                                    {
@@ -144,10 +143,10 @@ namespace Zaldaren.Design.Animations
                                                                                        { 2, Direction.Right },
                                                                                        { 8, Direction.Down },
 
-                                                                                       { 9, Direction.UpLeft },
-                                                                                       { 10, Direction.UpRight },
-                                                                                       { 5, Direction.DownLeft },
-                                                                                       { 6, Direction.DownRight }
+                                                                                       { 9, Direction.DownLeft },
+                                                                                       { 10, Direction.DownRight },
+                                                                                       { 5, Direction.UpLeft },
+                                                                                       { 6, Direction.UpRight }
                                                                                    };
 
         /// <summary>
