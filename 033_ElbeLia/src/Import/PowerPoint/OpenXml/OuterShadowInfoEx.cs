@@ -53,9 +53,9 @@ namespace ElbeLia.Import.PowerPoint.OpenXml
                             case RectangleAlignmentValues.Center:
                                 return ShadowPreset.ShadowOuterPreset7;
                             case RectangleAlignmentValues.Left:
-                                return ShadowPreset.ShadowOuterPreset8;
-                            case RectangleAlignmentValues.Right:
                                 return ShadowPreset.ShadowOuterPreset6;
+                            case RectangleAlignmentValues.Right:
+                                return ShadowPreset.ShadowOuterPreset8;
                             case RectangleAlignmentValues.Top:
                                 return ShadowPreset.ShadowOuterPreset4;
                             case RectangleAlignmentValues.TopLeft:
