@@ -101,6 +101,21 @@ namespace Zaldaren.Tests.Import
             }
         }
 
+        // A paragraph level with no bullet element of its own, under a level numbered "1)", keeps
+        // the parent's numbering and its right parenthesis.
+        [Fact]
+        public void ALevelWithoutABulletKeepsItsParentsNumberingPunctuation()
+        {
+            var parent = new ElbeLia.Import.PowerPoint.Text.BulletImport(
+                new A.Level1ParagraphProperties(new A.AutoNumberedBullet { Type = A.TextAutoNumberSchemeValues.ArabicParenR }));
+            var child = new ElbeLia.Import.PowerPoint.Text.BulletImport(new A.Level2ParagraphProperties());
+
+            var format = ElbeLia.Import.PowerPoint.Text.BulletImport.Inherited(parent, child).NumberingFormat;
+
+            Assert.Equal(Zaldaren.Text.Numbering.Arabic, format.Numbering);
+            Assert.Equal(Zaldaren.Text.NumberingStyle.RightParenthesis, format.NumberingStyle);
+        }
+
         // The modules that the program's container factory and module register (those in the build; none
         // that need WPF at run time), over the product container.
         private void RegisterProgramModules(ContainerBuilder b)

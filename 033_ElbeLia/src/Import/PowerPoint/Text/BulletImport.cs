@@ -123,7 +123,7 @@ namespace ElbeLia.Import.PowerPoint.Text
             // Inherited is kept unless the element names a bullet type, so the level above
             // decides.
             var numbering = Numbering.Indeterminate;
-            var numberingStyle = NumberingStyle.None;
+            var numberingStyle = NumberingStyle.Indeterminate;
             var bulletChar = paragraphProps.GetFirstChild<CharacterBullet>();
             if (bulletChar != null)
             {
