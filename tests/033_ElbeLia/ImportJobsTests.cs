@@ -91,6 +91,27 @@ namespace Zaldaren.Tests.Import
             Assert.Contains(ElbeLia.Properties.Resources.ContinueWithProperlyFormattedQuestions, description.ErrorMessage);
         }
 
+        // A fill-in-the-blank question whose acceptable answers carry the asterisk is offered
+        // without an error.
+        [Fact]
+        public void AFillInTheBlankQuestionWithItsAnswersMarkedIsOfferedWithoutAnError()
+        {
+            var path = Path.Combine(fixture.LogsDirectory, "questions " + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllLines(path, new[] { "FIB", "10", "The capital of France is", "*Paris", "*paris" });
+            var importer = new QuestionFileImporter();
+            var errorRaised = false;
+            importer.ContinuationError += (_, e) =>
+            {
+                errorRaised = true;
+                e.Cancel = true;
+            };
+
+            var viewData = (QuestionFileImportViewData)importer.FetchSlideSelectionInfo(path, new Progress());
+
+            Assert.False(errorRaised);
+            Assert.Equal(10, Assert.Single(viewData.Questions).Score);
+        }
+
         internal sealed class Progress : IProgress
         {
             public bool Cancelled => false;

@@ -14,8 +14,8 @@ namespace ElbeLia.Import.QuestionFile.Model
         }
 
         /// <summary>
-        /// Graded questions need at least one answer; survey questions need none. A leading
-        /// asterisk is rejected, and so is feedback.
+        /// Graded questions need at least one answer; survey questions need none. Every answer
+        /// needs a leading asterisk, and feedback is rejected.
         /// </summary>
         protected override bool ValidateQuestionCore()
         {
@@ -43,7 +43,7 @@ namespace ElbeLia.Import.QuestionFile.Model
                     v = false;
                 }
 
-                if (answer.IsCorrect)
+                if (!answer.IsCorrect)
                 {
                     AddError(
                         string.Format(Resources.AsteriskNeededForCorrectAnswer, QuestionType),
