@@ -295,6 +295,36 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
+        // The pointer's Enter From popup: its Left tile draws an arrow pointing right, the way the
+        // pointer comes in.
+        [Fact]
+        public void TheEnterFromPopupsLeftTileDrawsAnArrowPointingRight()
+        {
+            using var popup = new ElbeLia.Ribbon.Popups.MouseEntranceDirectionPopup();
+            popup.PopulateGallery();
+            var tile = Assert.IsType<ElbeLia.Ribbon.Popups.MouseEntranceDirectionGalleryButton>(popup.Gallery.Items[3]);
+            Assert.Equal(Zaldaren.Enums.Direction.Left, tile.Direction);
+            using var bitmap = new System.Drawing.Bitmap(30, 30);
+            using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+            using (var context = new Zaldaren.Ribbon.Rendering.RenderingContext(graphics, null, System.Drawing.SystemFonts.DefaultFont, false, false, System.Drawing.Color.Black, System.Drawing.Color.Gray))
+            {
+                graphics.Clear(System.Drawing.Color.White);
+                tile.Layout(new System.Drawing.Rectangle(0, 0, 30, 30));
+                typeof(ElbeLia.Ribbon.Popups.MouseEntranceDirectionGalleryButton)
+                    .GetMethod("DrawContent", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!
+                    .Invoke(tile, new object[] { context, default(Zaldaren.Ribbon.Rendering.DrawState) });
+            }
+
+            // The dark pixels lie along a row, and the arrowhead makes the right half the taller.
+            var dark = (from x in Enumerable.Range(0, 30) from y in Enumerable.Range(0, 30)
+                        where bitmap.GetPixel(x, y).R < 100 select (x, y)).ToList();
+            Assert.NotEmpty(dark);
+            int Height(IEnumerable<(int x, int y)> points) => points.Max(p => p.y) - points.Min(p => p.y);
+            Assert.True(dark.Max(p => p.x) - dark.Min(p => p.x) > Height(dark));
+            var middle = (dark.Max(p => p.x) + dark.Min(p => p.x)) / 2;
+            Assert.True(Height(dark.Where(p => p.x > middle)) > Height(dark.Where(p => p.x < middle)));
+        }
+
         // The check box entries of the definitions (the alt-text box of a selected object, the
         // table's header row) are check boxes bound to their commands; a click on the alt-text box
         // changes whether the selected picture is accessible, and the next pass keeps it. (A

@@ -55,36 +55,37 @@ public sealed class MouseEntranceDirectionGalleryButton : RibbonGalleryButton
           pen.StartCap = LineCap.Custom;
           pen.CustomStartCap = customCap;
 
-          // Base angles for each direction; unlisted values keep 0, the same angle as Left.
+          // Base angles for each direction, clockwise from up; unlisted values keep 0, the same
+          // angle as Up.
           switch (direction)
           {
-            case Direction.DownLeft:
+            case Direction.UpLeft:
               rotation = 315;
               break;
-            case Direction.Left:
+            case Direction.Up:
               rotation = 0;
               break;
-            case Direction.DownRight:
+            case Direction.UpRight:
               rotation = 45;
               break;
-            case Direction.Down:
+            case Direction.Left:
               rotation = 270;
               break;
-            case Direction.Up:
+            case Direction.Right:
               rotation = 90;
               break;
-            case Direction.UpRight:
+            case Direction.DownLeft:
               rotation = 225;
               break;
-            case Direction.Right:
+            case Direction.Down:
               rotation = 180;
               break;
-            case Direction.UpLeft:
+            case Direction.DownRight:
               rotation = 135;
               break;
           }
-          // The extra 180 degrees flips every angle. For example, Left becomes 180 and Down
-          // becomes 450, which equals 90.
+          // The extra 180 degrees flips every angle, so the arrow points the way the pointer
+          // enters. For example, Left becomes 450, which equals 90 and points right.
           rotation += 180;
 
           // The saved state is restored in finally, so the rotation and anti-aliasing do not carry

@@ -73,15 +73,15 @@ namespace ElbeLia.Ribbon.Popups
                 return;
             }
             // The order fills the grid row by row, with None in the centre cell.
-            AddButton(Direction.TopLeft);
-            AddButton(Direction.Top);
-            AddButton(Direction.TopRight);
+            AddButton(Direction.UpLeft);
+            AddButton(Direction.Up);
+            AddButton(Direction.UpRight);
             AddButton(Direction.Left);
             AddButton(Direction.None);
             AddButton(Direction.Right);
-            AddButton(Direction.BottomLeft);
-            AddButton(Direction.Bottom);
-            AddButton(Direction.BottomRight);
+            AddButton(Direction.DownLeft);
+            AddButton(Direction.Down);
+            AddButton(Direction.DownRight);
         }
 
         private void AddButton(Direction direction)
