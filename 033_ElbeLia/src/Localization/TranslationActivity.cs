@@ -53,20 +53,20 @@ namespace ElbeLia.Localization
         /// <param name="delta">Added (positive values) or subtracted (negative values) from the count of running translations.</param>
         private void ChangeRunningTranslations(int delta)
         {
-            // Notification happens outside the lock so subscribers cannot block or re-enter while
-            // the lock is held.
+            // Notification happens inside the lock, so a begin and an end on different threads
+            // notify one after the other and in the order their counts changed.
             bool oldIsTranslating, newIsTranslating;
             lock (runningTranslationsLock)
             {
                 oldIsTranslating = runningTranslations > 0;
                 runningTranslations += delta;
                 newIsTranslating = runningTranslations > 0;
-            }
 
-            // Only the transitions 0 to 1 and 1 to 0 notify; going from 2 to 3 running
-            // translations stays silent.
-            if (oldIsTranslating != newIsTranslating)
-                isTranslatingChanged.OnNext(newIsTranslating);
+                // Only the transitions 0 to 1 and 1 to 0 notify; going from 2 to 3 running
+                // translations stays silent.
+                if (oldIsTranslating != newIsTranslating)
+                    isTranslatingChanged.OnNext(newIsTranslating);
+            }
         }
     }
 }
