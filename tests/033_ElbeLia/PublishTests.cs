@@ -246,6 +246,20 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
+        // A compression setting written to a target that has no compression settings yet (an empty
+        // string, as a new target's) starts their section and is kept.
+        [Fact]
+        public void ACompressionSettingWrittenToNoSettingsStartsTheirSection()
+        {
+            var xml = string.Empty;
+
+            ElbeLia.Publish.EnhancedPublishCompressionControl.SetAttribValue(ref xml, "global_publishcompression", "option", "normalizeAudio", "1");
+
+            var document = new System.Xml.XmlDocument();
+            document.LoadXml(xml);
+            Assert.Equal("1", ((System.Xml.XmlElement)document.SelectSingleNode("/global_publishcompression/option")).GetAttribute("normalizeAudio"));
+        }
+
         // A new story published with the publish dialog's web target (its context, as the publish targets
         // set it up) to a folder that is not a full path: refused before anything is written. (A full
         // publish needs the installed player frame and built-in players, which are not here.)

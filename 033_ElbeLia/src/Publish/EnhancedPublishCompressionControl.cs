@@ -248,8 +248,8 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
     {
         get
         {
-            // If the stored string is empty or is not XML, each SetCompressionConfig call leaves
-            // it unchanged. The getter then returns that string as it is.
+            // If the stored string is not XML, each SetCompressionConfig call leaves it unchanged.
+            // The getter then returns that string as it is. An empty one becomes a new section.
             string suffix = xml;
 
 
@@ -438,13 +438,14 @@ public class EnhancedPublishCompressionControl : BaseUserControl, IPublishCompre
     
     /// <summary>
     /// Creates (or updates) the section/entry in the XML and sets its attribute to the passed value.
+    /// An empty XML starts as the root section alone.
     /// </summary>
     public static void SetAttribValue(ref string xml, string rootNodeName, string subNodeName, string attributeName, string value)
     {
         XmlDocument xmlDocument = new XmlDocument();
         try
         {
-            xmlDocument.LoadXml(xml);
+            xmlDocument.LoadXml(string.IsNullOrEmpty(xml) ? "<" + rootNodeName + "/>" : xml);
             if (xmlDocument.DocumentElement is null)
                 return;
             XmlNode? xmlNode = xmlDocument.DocumentElement.SelectSingleNode(rootNodeName);
