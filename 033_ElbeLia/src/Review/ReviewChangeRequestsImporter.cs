@@ -324,17 +324,17 @@ public class ReviewChangeRequestsImporter(
                 progress.Report(progressData);
             }
 
-            // Store the MAX ProposedAt from all ChangeRequests
-            var maxProposedAt = changeRequests.Items.Max(change => change.ProposedAt);
-            if (maxProposedAt.HasValue)
-            {
-                project.LastAppliedChangeRequests[languageCode] = maxProposedAt.Value;
-            }
-
             try
             {
                 var language = project.Languages.GetLanguage(languageCode);
                 appliedChanges = await ValidateAndApplyChangeRequestsAsync(project, changeRequests, language).ConfigureAwait(false);
+
+                // Store the MAX ProposedAt from all ChangeRequests once they are applied
+                var maxProposedAt = changeRequests.Items.Max(change => change.ProposedAt);
+                if (maxProposedAt.HasValue && language != null)
+                {
+                    project.LastAppliedChangeRequests[languageCode] = maxProposedAt.Value;
+                }
 
                 if (appliedChanges.projectChangeRequestIds.Any())
                 {
@@ -386,16 +386,16 @@ public class ReviewChangeRequestsImporter(
                 progress.Report(progressData);
             }
                 
-            // store the MAX ProposedAt from all ChangeRequests
-            var maxProposedAt = changeRequests.Items.Max(change => change.ProposedAt);
-            if (maxProposedAt.HasValue)
-            {
-                project.LastAppliedChangeRequests[languageCode] = maxProposedAt.Value;
-            }
-
             var language = project.Languages.GetLanguage(languageCode);
 
             appliedChanges = await ValidateAndApplyChangeRequestsAsync(project, changeRequests, language).ConfigureAwait(false);
+
+            // store the MAX ProposedAt from all ChangeRequests once they are applied
+            var maxProposedAt = changeRequests.Items.Max(change => change.ProposedAt);
+            if (maxProposedAt.HasValue && language != null)
+            {
+                project.LastAppliedChangeRequests[languageCode] = maxProposedAt.Value;
+            }
 
             try
             {
