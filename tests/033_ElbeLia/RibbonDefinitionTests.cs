@@ -331,6 +331,18 @@ namespace Zaldaren.Tests.AuthoringStart
             });
         }
 
+        // The storyboard's "new slide" entry of a message slide type is labelled with that type, and
+        // its undo step is named the same.
+        [Fact]
+        public void ANewFeedbackSlideEntryIsLabelledWithItsSlideType()
+        {
+            var button = new ElbeLia.Storyboard.BlankFeedBackSlideGalleryButton(null, Zaldaren.Enums.MessageSlideType.correct);
+
+            var label = string.Format(Zaldaren.Resources.Properties.Resources.NewXSlide, ElbeLia.MessageSlideTypeInfo.GetName(Zaldaren.Enums.MessageSlideType.correct));
+            Assert.Equal(label, button.Text);
+            Assert.Equal(label, button.HistoryText);
+        }
+
         private static System.Collections.Generic.List<Zaldaren.Ribbon.Items.WidgetBase> Items(MainFormBase window) =>
             window.Ribbon.Controls.OfType<Zaldaren.Windows.Forms.Ribbon.RibbonTab>()
                 .SelectMany(tab => tab.Chunks.OfType<RibbonChunk>())

@@ -15,11 +15,10 @@ public class BlankSlideGalleryButton : SlideListGalleryBaseButton
     }
 
     /// <summary>
-    /// The getter always returns the resource text, so a value set through the setter is never read
-    /// back here.
+    /// The getter returns the resource text until a value is set through the setter.
     /// </summary>
     public override string Text {
-        get { return Properties.Resources.NewBlankSlide;}
+        get { return base.Text ?? Properties.Resources.NewBlankSlide;}
         set { base.Text = value; }
     }
 
