@@ -340,7 +340,7 @@ public sealed class MediumViewModel : NotifyPropertyChangedSource, IFolderConten
         description = medium.Description;
         altText = medium.AltText;
 
-        Initialization = Task.Factory.StartNew(() => InitializeFromPathAsync(medium), TaskCreationOptions.RunContinuationsAsynchronously);
+        Initialization = Task.Factory.StartNew(() => InitializeFromPathAsync(medium), TaskCreationOptions.RunContinuationsAsynchronously).Unwrap();
     }
 
     public MediumViewModel(Medium medium, TeamMediaBrowserViewModel browserViewModel, IMediumUploadProgress mediumUploadProgress)
@@ -353,7 +353,7 @@ public sealed class MediumViewModel : NotifyPropertyChangedSource, IFolderConten
         altText = medium.AltText;
         sourcePath = mediumUploadProgress.FilePath;
 
-        Initialization = Task.Factory.StartNew(() => InitializeInProgressMediumAsync(medium.Id, mediumUploadProgress), TaskCreationOptions.RunContinuationsAsynchronously);
+        Initialization = Task.Factory.StartNew(() => InitializeInProgressMediumAsync(medium.Id, mediumUploadProgress), TaskCreationOptions.RunContinuationsAsynchronously).Unwrap();
     }
 
     public MediumViewModel(BrowseResult browseResult, Folder parentFolder, TeamMediaBrowserViewModel browserViewModel, IMediumUploadProgress mediumUploadProgress)
