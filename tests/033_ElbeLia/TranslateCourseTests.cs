@@ -119,6 +119,72 @@ namespace Zaldaren.Tests.AuthoringStart
             }
         }
 
+        // A translation beginning on another thread while the last one ends is told to subscribers
+        // after the end's notice has been handled, in the order the count changed.
+        [Fact]
+        public void ABeginOnAnotherThreadIsNotifiedAfterTheEndBeingHandled()
+        {
+            var activity = new TranslationActivity();
+            var running = activity.BeginTranslation();
+            var notices = new List<string>();
+            Thread other = null;
+            using (activity.IsTranslatingChanged.Subscribe(isTranslating =>
+            {
+                lock (notices) notices.Add("enter " + isTranslating);
+                if (other == null)
+                {
+                    other = new Thread(() => activity.BeginTranslation());
+                    other.Start();
+                    other.Join(500);
+                }
+                lock (notices) notices.Add("leave " + isTranslating);
+            }))
+            {
+                running.Dispose();
+                other.Join();
+            }
+
+            Assert.Equal(new[] { "enter False", "leave False", "enter True", "leave True" }, notices);
+        }
+
+        // The review holds change requests for a language the course lacks: none is applied, so the
+        // time of the last applied request stays where it was and they are fetched again later.
+        [Fact]
+        public async Task ChangeRequestsForALanguageTheCourseLacksAreNotMarkedApplied()
+        {
+            var proxies = new ProxyGenerator();
+            var applied = new Dictionary<string, DateTime>();
+            var requests = new Zaldaren.Globalization.HumanTranslationReview.ChangeRequests();
+            requests.Items.Add(new Zaldaren.Globalization.HumanTranslationReview.ChangeRequest { Locale = "de-DE", ProposedAt = new DateTime(2026, 1, 2) });
+            var answers = new Answers
+            {
+                ["LocalesWithPendingChangesAsync"] = Task.FromResult(new List<(string Locale, int PendingChanges)> { ("de-DE", 1) }),
+                ["GetChangeRequestsAsync"] = Task.FromResult(Result<Zaldaren.Globalization.HumanTranslationReview.ChangeRequests>.Success(requests)),
+                ["get_LastAppliedChangeRequests"] = applied,
+                ["get_Languages"] = proxies.CreateInterfaceProxyWithoutTarget<ILanguages>(new Answers()),
+            };
+            var importer = new ElbeLia.Review.ReviewChangeRequestsImporter(
+                proxies.CreateInterfaceProxyWithoutTarget<Zaldaren.Design.Publish.ThreeSixty.Model.IReview>(answers), null, null, null, null, null,
+                proxies.CreateInterfaceProxyWithoutTarget<Zaldaren.Design.AccessibilityChecker.IGetPotentialIssues>(answers));
+
+            await importer.ImportAllAsync(proxies.CreateInterfaceProxyWithoutTarget<IProject>(answers), null, null, CancellationToken.None);
+
+            Assert.Empty(applied);
+        }
+
+        /// <summary>
+        /// Answers a call by its method's name, or with the return type's default.
+        /// </summary>
+        private sealed class Answers : Dictionary<string, object>, IInterceptor
+        {
+            public void Intercept(IInvocation invocation)
+            {
+                var type = invocation.Method.ReturnType;
+                invocation.ReturnValue = TryGetValue(invocation.Method.Name, out var answer) ? answer
+                    : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+            }
+        }
+
         private string NewFile(string extension)
         {
             var file = Path.Combine(Path.GetTempPath(), "translate-course-" + Guid.NewGuid().ToString("N") + extension);
