@@ -1018,7 +1018,7 @@ namespace Zaldaren.Design.DataModel.Shapes
             if (entry.GetBoolean(c, SerializationConstants.ImageIsSet, Model.ImageIsSet))
                 return true;
 
-            if (entry.GetBoolean(c, SerializationConstants.CropRectangle, Model.Crop.IsCropped))
+            if (entry.GetBoolean(c, "cropped", Model.Crop.IsCropped))
                 return true;
 
             if (entry.GetRectangleF(c, SerializationConstants.CropRectangle, Model.Crop.Crop))
