@@ -278,7 +278,7 @@ namespace Zaldaren.Design
                 Marshal.PtrToStructure(data, emr);
 
                 // LEFTMULTIPLY prepends and RIGHTMULTIPLY appends the record's transform. SET
-                // keeps the current matrix, and any other mode resets it to identity.
+                // replaces the current matrix with it, and any other mode resets it to identity.
                 switch (emr.iMode)
                 {
                     case MWT.LEFTMULTIPLY:
@@ -288,6 +288,7 @@ namespace Zaldaren.Design
                         matrix.Multiply(emr.xform.ToMatrix(), MatrixOrder.Append);
                         break;
                     case MWT.SET:
+                        matrix = emr.xform.ToMatrix();
                         break;
 
                     default:
