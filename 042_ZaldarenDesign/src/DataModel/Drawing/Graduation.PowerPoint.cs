@@ -157,9 +157,9 @@ namespace Zaldaren.Design.DataModel.Drawing
                 return;
             }
 
-            // Under Light1, backgrounds and texts swap roles before the table is chosen. A
-            // background then gets the text shades, and a text colour gets the background shades.
-            if (colorScheme == ThemeColorScheme.Light1)
+            // Under the dark scheme, backgrounds and texts swap roles before the table is chosen.
+            // A background then gets the text shades, and a text colour gets the background shades.
+            if (colorScheme == ThemeColorScheme.Dark)
             {
                 switch (colorType)
                 {
