@@ -88,6 +88,7 @@ public sealed class UpdateTextStyleCommand : BaseCommand, ITextStylesMenuCommand
             using (var editor = new TextEditor())
             {
                 editor.LoadRtfOrState(placeholder.Text);
+                editor.Control.SelectAll();
 
                 // Block styling is cleared before the style reference is set, so that the reset
                 // does not override the new reference.
