@@ -136,7 +136,7 @@ namespace Zaldaren.Design.DataModel.Shapes
         }
 
         /// <summary>
-        /// Runs on the UI thread, before the handlers fire: it records which area must be repainted
+        /// Runs before the handlers fire: it records which area must be repainted
         /// once the change is applied. A dashed line or a thinner width can leave pixels outside
         /// the new outline, so the current render rectangle is kept. Any other property keeps it as
         /// well.
@@ -172,12 +172,9 @@ namespace Zaldaren.Design.DataModel.Shapes
 
         public virtual void OnAppearanceChanging(AppearanceChangeEventArgs e)
         {
-            // Posts the work to the UI thread, so handlers of AppearanceChanging run after this
-            // call returns and may run after work queued behind it.
-            this.BeginInvokeOnUiThread(() =>
-            {
-                SendOnAppearanceChangingEvent(e);
-            });
+            // Runs at once, before the change is applied, so the old render rectangle is kept and
+            // handlers of AppearanceChanging see the state before the change.
+            SendOnAppearanceChangingEvent(e);
         }
 
         public event AppearanceChangeEventHandler AppearanceChanged
