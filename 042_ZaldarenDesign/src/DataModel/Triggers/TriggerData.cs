@@ -1070,6 +1070,9 @@ namespace Zaldaren.Design.Triggers
             if (Model.SceneData.JumpToSceneGuid == oldguid)
                 Model.SceneData.JumpToSceneGuid = newguid;
 
+            if (Model.ShapeData.ShowShapeGuid == oldguid)
+                Model.ShapeData.ShowShapeGuid = newguid;
+
             if (Model.ShapeData.HideShapeGuid == oldguid)
                 Model.ShapeData.HideShapeGuid = newguid;
 
@@ -1103,6 +1106,9 @@ namespace Zaldaren.Design.Triggers
 
             if (Model.OtherData.MoveShapeGuid == oldguid)
                 Model.OtherData.MoveShapeGuid = newguid;
+
+            if (Model.OtherData.SetFocusShapeGuid == oldguid)
+                Model.OtherData.SetFocusShapeGuid = newguid;
 
             if (Model.OtherData.MotionPathGuid == oldguid)
                 Model.OtherData.MotionPathGuid = newguid;
@@ -1283,6 +1289,7 @@ namespace Zaldaren.Design.Triggers
                 yield return (Model.SlideData.LightBoxSlideGuid, this);
                 yield return (Model.SceneData.JumpToSceneGuid, this);
                 yield return (Model.SlideData.PrintSlideGuid, this);
+                yield return (Model.ShapeData.ShowShapeGuid, this);
                 yield return (Model.ShapeData.HideShapeGuid, this);
                 yield return (Model.ShapeData.EnableShapeGuid, this);
                 yield return (Model.ShapeData.DisableShapeGuid, this);
@@ -1304,6 +1311,7 @@ namespace Zaldaren.Design.Triggers
                 yield return (Model.SlideLayerData.ShowSubSlideGuid, this);
                 yield return (Model.SlideLayerData.HideSubSlideGuid, this);
                 yield return (Model.OtherData.MoveShapeGuid, this);
+                yield return (Model.OtherData.SetFocusShapeGuid, this);
                 yield return (Model.OtherData.MotionPathGuid, this);
                 yield return (Model.OtherData.AnimationGuid, this);
                 yield return (Model.VideoData.PlayGuid, this);
