@@ -866,8 +866,8 @@ namespace Zaldaren.Design.ErrorList.ViewModel
                         {
                             ug.Add(project.PlayerData.Browsersettings);
 
-                            project.PlayerData.Browsersettings.ResponsivePhoneOrientation = ResponsivePlayerOrientation.Portrait;
-                            project.PlayerData.Browsersettings.ResponsiveTabletOrientation = ResponsivePlayerOrientation.Portrait;
+                            project.PlayerData.Browsersettings.ResponsivePhoneOrientation = ResponsivePlayerOrientation.All;
+                            project.PlayerData.Browsersettings.ResponsiveTabletOrientation = ResponsivePlayerOrientation.All;
                             project.MakeDirty();
                         }
                     }
