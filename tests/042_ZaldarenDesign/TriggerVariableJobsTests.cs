@@ -96,6 +96,30 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A slide trigger aimed at a copied shape, and the paste's map of the copied shape to the
+        // pasted one: the trigger's show-shape and set-focus targets move to the pasted shape.
+        [Fact]
+        public void PastingMovesATriggersShapeTargetsToThePastedShape()
+        {
+            WithStory((file, slide) =>
+            {
+                Guid copied = Guid.NewGuid(), pasted = Guid.NewGuid();
+                var trigger = TriggerBaseCreator.Create(data =>
+                {
+                    data.OnStringEvent = "OnStart";
+                    data.Action = Action.SetFocus;
+                    data.SetFocusShapeGuid = copied;
+                    ((TriggerData)data).ShowShapeGuid = copied;
+                });
+                slide.Triggers.Add(trigger);
+
+                slide.Triggers.PasteComplete(new Dictionary<Guid, Guid> { { copied, pasted } });
+
+                Assert.Equal(pasted, trigger.Data.SetFocusShapeGuid);
+                Assert.Equal(pasted, ((TriggerData)trigger.Data).ShowShapeGuid);
+            });
+        }
+
         // The variables dialog's Copy (Variable.CopyList's clipboard data) read back as its Paste
         // reads it: the copied variables come back with their names, types and values.
         [Fact]
