@@ -353,6 +353,18 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A video or picture quality out of range is refused, and the setting keeps the quality it
+        // had (here the built-in one, with no settings loaded).
+        [Fact]
+        public void AnOutOfRangeQualityIsRefusedAndTheSettingKeepsItsQuality()
+        {
+            var setting = PublishSetting.FromXml(string.Empty, string.Empty);
+            Assert.Throws<ArgumentOutOfRangeException>(() => setting.VideoQuality = 0);
+            Assert.Throws<ArgumentOutOfRangeException>(() => setting.JpegQuality = 101);
+            Assert.Equal(5, setting.VideoQuality);
+            Assert.Equal(100, setting.JpegQuality);
+        }
+
         // A publish whose output folder cannot be made (a file stands where the story's folder goes):
         // the Word target ends without a document and hands the error on, which the publish dialog
         // then shows as a failed publish (not an aborted one).

@@ -103,12 +103,12 @@ namespace Zaldaren.Design.Publish
             }
             set
             {
-                this.videoQuality = value; //Fallback value if not set on load
-
                 if (value < 1 || value > 9)
                 {
                     throw new ArgumentOutOfRangeException(Resources.VideoQualityBounds);
                 }
+
+                this.videoQuality = value; //Fallback value if not set on load
 
                 // Nothing is written to XML when no document is loaded; the field then holds the
                 // only copy.
@@ -147,12 +147,12 @@ namespace Zaldaren.Design.Publish
             }
             set
             {
-                this.jpegQuality = value; //Fallback value if not set on load
                 if (value < 0 || value > 100)
                 {
                     throw new ArgumentOutOfRangeException(Resources.JPegQualityBounds);
                 }
 
+                this.jpegQuality = value; //Fallback value if not set on load
                 SetCompressionAttribute("jpeg", value);
             }
         }
