@@ -119,9 +119,11 @@ namespace Zaldaren.Design
                 var prop = new XElement("prop", new XElement("key", item.Key));
                 var val = new XElement("val");
 
-                // Values implementing IXSerializable get an empty val element, which ReadXElement
-                // reads back as null under the same key.
-                if (item.Value is not IXSerializable)
+                // Values implementing IXSerializable write their own element inside val, which
+                // ReadXElement makes again through the context's class factory.
+                if (item.Value is IXSerializable serializable)
+                    val.Add(serializable.CreateXElement(writer));
+                else
                 {
                     if (item.Value is string)
                         val.Add(new XElement("str", item.Value));
@@ -173,6 +175,8 @@ namespace Zaldaren.Design
                     Bag[key] = val.Element("pt").ToPoint();
                 else if (val.HasAttribute("g"))
                     Bag[key] = (Guid)val.Attribute("g");
+                else if (val.HasElements)
+                    Bag[key] = context.Create<object>(val.Elements().First());
                 else if (val.IsEmpty)
                     Bag[key] = null;
                 else

@@ -421,6 +421,33 @@ namespace Zaldaren.Tests.Design
             Assert.Equal(Zaldaren.Enums.Direction.UpRight, read.LegacyExitDirection);
         }
 
+        // A shape's or animation's property bag holding a value that writes its own element (a
+        // guide): the bag is written and read back with the value, made again by the class factory.
+        [Fact]
+        public void APropertyBagValueThatWritesItselfIsReadBack()
+        {
+            var savedFactory = Zaldaren.Design.Instances.ClassFactory;
+            try
+            {
+                Zaldaren.Design.Instances.ClassFactory = new ClassFactory();
+                var bag = new PropertyBag { ["guide"] = new HorizontalGuide(40) };
+                XElement saved;
+                using (var writer = new EmptyWriter())
+                {
+                    saved = bag.CreateXElement(writer, "propBag");
+                }
+
+                using (var context = new EmptyStreamingContext())
+                {
+                    Assert.Equal(40, Assert.IsType<HorizontalGuide>(new PropertyBag(saved, context)["guide"]).Position);
+                }
+            }
+            finally
+            {
+                Zaldaren.Design.Instances.ClassFactory = savedFactory;
+            }
+        }
+
         // A slide written as the story writes a slide's element and read back as the story (and a
         // slide paste) makes a slide from one: by the element's name, through the class factory.
         private static ISlide WrittenAndReadBack(ISlide slide)
