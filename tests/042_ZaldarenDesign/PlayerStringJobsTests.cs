@@ -93,5 +93,35 @@ namespace Zaldaren.Tests.Design
                 }
             }
         }
+
+        // A frame whose colour scheme list names its default scheme: the frame is read with the
+        // list and the name, and written and read back with both.
+        [Fact]
+        public void AFramesDefaultColourSchemeIsReadAndWrittenWithItsSchemes()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            try
+            {
+                File.WriteAllText(path, "<customframe version=\"3\"><colorschemes default=\"Dark\"><colorscheme name=\"Light\" file=\"Light.xml\" />" +
+                    "<colorscheme name=\"Dark\" file=\"Dark.xml\" /></colorschemes></customframe>");
+                for (var i = 0; i < 2; i++)
+                {
+                    PlayerFrameDefinition frame;
+                    using (var stream = File.OpenRead(path))
+                    {
+                        frame = PlayerFrameDefinition.LoadFromStream(stream);
+                    }
+
+                    Assert.Equal("Dark", frame.Schemes.Default);
+                    Assert.Equal(new[] { "Light", "Dark" }, frame.Schemes.ConvertAll(scheme => scheme.Name));
+                    Assert.Equal("Dark.xml", frame.Schemes[1].Filename);
+                    Assert.True(frame.SaveToFile(path));
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }

@@ -101,8 +101,7 @@ namespace Zaldaren.Design.Publish.Player
         [XmlArrayItem(typeof(PlayerWindowDefinition), ElementName = "window")]
         public List<PlayerWindowDefinition> PlayerWindows { get; set; }
 
-        [XmlArray("colorschemes")]
-        [XmlArrayItem(typeof(PlayerFrameColorSchemeDefinition), ElementName = "colorscheme")]
+        [XmlElement("colorschemes")]
         public PlayerFrameColorSchemesDef Schemes { get; set; }
 
         [XmlArray("frameevents")]
