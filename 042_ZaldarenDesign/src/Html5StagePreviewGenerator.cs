@@ -45,9 +45,9 @@ namespace Zaldaren.Design
             }
 
             var outputFolder = WorkingPublishFolder.GetProjectPreviewScratchPath(project.UniqueKey);
-            // The worker publishes ProjectFile.Current.Project, not the project argument, though
-            // the output folder uses the argument's key.
-            var publishWorker = new PublishWorker(ProjectFile.Current.Project, PlayerWriterType.Preview, PlayerParts.Html5, contentProvider,
+            // The worker publishes the project argument, whose settings were just adjusted, into
+            // the folder named by its key.
+            var publishWorker = new PublishWorker(project, PlayerWriterType.Preview, PlayerParts.Html5, contentProvider,
                                                   cancellationTokenState, new PlayerWriterFactory(), [], outputFolder);
             var workerTask = Task.Factory.StartNew(() => publishWorker.PerformPublish(), cancellationTokenState.Token, TaskCreationOptions.None, taskScheduler);
             var publishCompleted = await WaitForWorkerAsync(workerTask).ConfigureAwait(false);
