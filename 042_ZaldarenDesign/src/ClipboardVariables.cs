@@ -186,6 +186,7 @@ public sealed class ClipboardVariables : IDisposable, IDeserializationCallback
         var matches = new Dictionary<IVariable, IVariable>();
         var updatedVariables = new Dictionary<IVariable, IVariable>();
         renamedVariables = [];
+        var existingVariables = variables.ToList();
 
         foreach (var variable in Variables.Keys)
         {
@@ -209,10 +210,20 @@ public sealed class ClipboardVariables : IDisposable, IDeserializationCallback
                 keyValuePair => keyValuePair.Value);
         }
 
-        return VariableConflict.Show(variables, Variables, updatedVariables, renamedVariables)
-            ? matches.Concat(updatedVariables).ToDictionary(keyValuePair => keyValuePair.Key,
-                keyValuePair => keyValuePair.Value)
-            : null;
+        if (VariableConflict.Show(variables, Variables, updatedVariables, renamedVariables))
+        {
+            return matches.Concat(updatedVariables).ToDictionary(keyValuePair => keyValuePair.Key,
+                keyValuePair => keyValuePair.Value);
+        }
+
+        // Declined: the copies added above are taken out again, so the cancelled paste leaves no
+        // variable behind.
+        foreach (var added in variables.Except(existingVariables).ToList())
+        {
+            variables.Remove(added);
+        }
+
+        return null;
     }
 
     /// <summary>

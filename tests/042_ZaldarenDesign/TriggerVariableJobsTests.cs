@@ -118,6 +118,35 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // Content copied from another story with the variables Score and Extra, pasted into one
+        // with a Score of its own: the variable conflict dialog is declined, so the paste stops and
+        // the story is left without Extra.
+        [Fact]
+        public void DecliningTheVariableConflictOfAPasteAddsNoVariable()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var variables = file.Story.Variables;
+                var score = new Variable("Score", VariableDataType.Number, "0");
+                var extra = new Variable("Extra", VariableDataType.String, "a");
+                variables.Add(score);
+                variables.Add(extra);
+                var copied = new ClipboardVariables(Guid.NewGuid());
+                var provider = new Castle.DynamicProxy.ProxyGenerator().CreateInterfaceProxyWithoutTarget<IClipboardProjectDataProvider>(
+                    new VariableGuids(score.Guid, extra.Guid));
+                copied.GetVariables(file.Story, new[] { provider });
+                variables.Detach(score);
+                variables.Detach(extra);
+                variables.Add(new Variable("Score", VariableDataType.Number, "0"));
+
+                WindowsFormsThread.DialogFailure = null;
+                WindowsFormsThread.WhenOpen<Zaldaren.Design.UI.VariableConflict>(dialog => dialog.DialogResult = System.Windows.Forms.DialogResult.Cancel);
+                Assert.False(copied.Restore(file.Story));
+                Assert.Null(WindowsFormsThread.DialogFailure);
+                Assert.Null(variables.GetVariableByName("Extra"));
+            });
+        }
+
         // The trigger wizard labels the chosen action's settings with its UI label
         // (TriggerWizard.ActionObjects.cs): Print slide and Send xAPI statement have none to show.
         [Fact]
@@ -170,6 +199,25 @@ namespace Zaldaren.Tests.Design
                     Thread.CurrentThread.CurrentCulture = culture;
                 }
             });
+        }
+
+        /// <summary>The copied content's variables: GetVariableGuids gives the given guids.</summary>
+        private sealed class VariableGuids : Castle.DynamicProxy.IInterceptor
+        {
+            private readonly Guid[] guids;
+
+            public VariableGuids(params Guid[] guids)
+            {
+                this.guids = guids;
+            }
+
+            public void Intercept(Castle.DynamicProxy.IInvocation invocation)
+            {
+                if (invocation.Method.Name == nameof(IClipboardProjectDataProvider.GetVariableGuids))
+                {
+                    invocation.ReturnValue = guids.ToList();
+                }
+            }
         }
 
         private void WithStory(Action<StoryFile, ISlide> test)

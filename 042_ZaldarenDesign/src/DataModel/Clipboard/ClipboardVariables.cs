@@ -127,6 +127,7 @@ namespace Zaldaren.Design.DataModel.Clipboard
             var originalVariableMap = new Dictionary<IVariable, IVariable>();
             var updatedVariables = new Dictionary<IVariable, IVariable>();
             renamedVariables = new Dictionary<IVariable, string>();
+            var existingVariables = variables.ToList();
 
             foreach (IVariable variable in Variables.Keys)
             {
@@ -170,6 +171,13 @@ namespace Zaldaren.Design.DataModel.Clipboard
                 return
                     originalVariableMap.Concat(updatedVariables)
                         .ToDictionary(keyValuePair => keyValuePair.Key, keyValuePair => keyValuePair.Value);
+            }
+
+            // Declined: the copies added above are taken out again, so the cancelled paste leaves
+            // no variable behind.
+            foreach (var added in variables.Except(existingVariables).ToList())
+            {
+                variables.Remove(added);
             }
 
             return null;
