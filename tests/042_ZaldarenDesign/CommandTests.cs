@@ -158,6 +158,29 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // The click box button, in the program's command set, is enabled while a slide is current;
+        // when the current slide is cleared the set's next pass disables it.
+        [Fact]
+        public void TheClickBoxButtonIsDisabledOnceNoSlideIsCurrent()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                using var commands = new UICommands();
+                commands.LoadFromAssembly(new ProgramCommandClasses(Array.Empty<string>(), typeof(NewClickBoxCommand)));
+                Zaldaren.Windows.Forms.Instances.UICommands = commands;
+                var clickBox = commands.GetCommand<NewClickBoxCommand>();
+                clickBox.Update();
+                Assert.True(clickBox.Enabled);
+
+                var slide = ProjectProvider.CurrentSlide;
+                ProjectProvider.CurrentSlide = null;
+                Command.NotifyCurrentSlideChanged();
+                commands.DoEvents();
+                Assert.False(clickBox.Enabled);
+                ProjectProvider.CurrentSlide = slide;
+            });
+        }
+
         // A picture inserted from the media library while a grouped shape is selected joins that
         // group; one undo takes it off the slide.
         [Fact]

@@ -22,7 +22,7 @@ public class NewClickBoxCommand : BaseCommand
     internal NewClickBoxCommand()
     {
         Shortcut = Shortcut.None;
-        Events = ProjectEvent.None;
+        Events = ProjectEvent.CurrentProjectChanged | ProjectEvent.CurrentSlideChanged;
     }
 
     #endregion
