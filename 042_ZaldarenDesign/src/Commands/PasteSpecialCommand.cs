@@ -52,8 +52,10 @@ namespace Zaldaren.Design.Commands
             var parent = slide?.HighestSelectedShape;
             var currentShapes = slide?.Shapes.ToList() ?? new List<IShape>();
 
-            // Pastes directly through the project without an undo grouping and without alt-text
-            // requests.
+            // The paste and the regrouping of the new shapes are one undo step.
+            using var undo = UndoManager.BeginUndoGrouping(Resources.PasteCommandTransactionName);
+
+            // Pastes directly through the project without alt-text requests.
             Project.PasteTo(ProjectProvider.CurrentSlideBase, PasteFormatting.KeepOriginalFormatting, pasteOptions);
 
             var newShapes = slide?.Shapes.Where(shape => !currentShapes.Contains(shape)).ToList();
