@@ -158,6 +158,30 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A custom motion path drawn after its command, for the shape the command is given, is
+        // added to that shape; one undo removes it.
+        [Fact]
+        public void ACustomMotionPathDrawnAfterItsCommandIsAddedToTheShapeAndUndoneInOneStep()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var picture = AddPicture(slide, new RectangleF(100, 50, 80, 40));
+                var command = Command.GetCommand<Zaldaren.Design.Commands.Ribbon.NewCustomMotionPathCommand>();
+                command.Update();
+                Assert.True(command.Enabled);
+                command.Execute(new object[] { new System.Collections.Generic.List<IShape> { picture } });
+                Assert.True(window.Stage.IsAdding);
+
+                var path = Assert.IsAssignableFrom<Zaldaren.Design.Shapes.MotionPaths.ICustomMotionPath>(
+                    window.Stage.CompleteAdd(new[] { new PointF(140, 70), new PointF(200, 100), new PointF(260, 70) }));
+                Assert.Same(picture, path.Shape);
+                Assert.Contains(path, slide.Shapes);
+                file.Story.Undo();
+                Assert.DoesNotContain(path, slide.Shapes);
+            });
+        }
+
         // A picture inserted from the media library while a grouped shape is selected joins that
         // group; one undo takes it off the slide.
         [Fact]

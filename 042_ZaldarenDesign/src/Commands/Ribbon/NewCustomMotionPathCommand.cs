@@ -5,6 +5,8 @@ namespace Zaldaren.Design.Commands.Ribbon
     using Zaldaren.Design.Toolbox;
     using Zaldaren.Drawing;
     using Zaldaren.Design.Properties;
+    using Zaldaren.Design.Shapes.MotionPaths;
+    using Zaldaren.Enums;
     using Zaldaren.Resources;
     using System.Collections.Generic;
     using System.Windows.Forms;
@@ -44,12 +46,13 @@ namespace Zaldaren.Design.Commands.Ribbon
             // With no current slide the drawn path is ignored.
             if (ProjectProvider.CurrentSlideBase != null)
             {
-                using (UndoManager.BeginUndoGrouping(Resources.CustomAnimationTransactionName))
+                using (var undo = UndoManager.BeginUndoGrouping(Resources.CustomAnimationTransactionName))
                 {
                     // CallBackData is the shape list passed to StartAdd in OnExecute. Any other
                     // value is skipped.
                     if (e.CallBackData is IList<IShape> shapesForPath)
                     {
+                        undo.Add(ProjectProvider.CurrentSlideBase);
                         foreach (var shape in shapesForPath)
                         {
                             // Each shape gets a fresh copy of the drawn points, so offsets never
@@ -68,6 +71,9 @@ namespace Zaldaren.Design.Commands.Ribbon
                                 for (var i = 0; i < _.Count; i++)
                                     _[i] = new PointF(_[i].X - xOff, _[i].Y - yOff);
                             }
+
+                            // The path keeps these points where they are rather than centring them.
+                            e.Shape = ShapeFactory.CreateShape<ICustomMotionPath>(path => path.Initialize(shape, CustomMotionPathType.Freeform, _.ToArray(), false));
                         }
                     }
                 }
