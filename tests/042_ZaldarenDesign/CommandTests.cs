@@ -182,6 +182,18 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // Web object options with no current slide, and so no web object selected, does nothing.
+        [Fact]
+        public void WebObjectOptionsWithNoCurrentSlideDoesNothing()
+        {
+            InStory(fixture, (file, window) =>
+            {
+                ProjectProvider.CurrentSlide = null;
+                Assert.Null(FormatterContext.WebObject);
+                Command.GetCommand<Zaldaren.Design.Commands.Ribbon.RibbonChunkWebObjectOptionsCommand>().Execute(Array.Empty<object>());
+            });
+        }
+
         // A picture inserted from the media library while a grouped shape is selected joins that
         // group; one undo takes it off the slide.
         [Fact]

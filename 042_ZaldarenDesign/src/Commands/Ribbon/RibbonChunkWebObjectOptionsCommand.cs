@@ -21,15 +21,15 @@ namespace Zaldaren.Design.Commands.Ribbon
 
         protected override void OnExecute(params object[] values)
         {
+            if(ProjectProvider.CurrentSlide == null)
+                return;
+
             IWebObjectShape web = FormatterContext.WebObject;
 
             Size size = Size.Empty;
             // The dialog edits this copy, not the shape, so the shape changes only when the dialog
             // is confirmed.
             WebObject settings = new WebObject { Url = web.Url, VideoDisplayMode = web.VideoDisplayMode, LoadMode = web.LoadMode, BrowserControls = web.BrowserControls, BrowserWindowSize = web.BrowserWindowSize, CustomWindowSize = web.BrowserSize, ScaleToFitSlide = web.ScaleToFitSlide };
-
-            if(ProjectProvider.CurrentSlide == null)
-                return;
 
             using (UI.WebObjectOptionsPresenter dlg = new UI.WebObjectOptionsPresenter(settings))
             {
