@@ -3,6 +3,7 @@ namespace Zaldaren.Design.Publish.Player
     using System;
     using System.Collections.Generic;
     using System.Xml;
+    using System.Xml.Schema;
     using System.Xml.Serialization;
 
     /// <summary>
@@ -16,7 +17,7 @@ namespace Zaldaren.Design.Publish.Player
         [XmlAttribute("default")]
         public string Default { get; set; }
 
-        System.Xml.Schema.XmlSchema IXmlSerializable.GetSchema() => null;
+        XmlSchema IXmlSerializable.GetSchema() => null;
 
         void IXmlSerializable.ReadXml(XmlReader reader)
         {
