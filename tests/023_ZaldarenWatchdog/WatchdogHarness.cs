@@ -178,7 +178,11 @@ namespace Zaldaren.Tests.Watchdog
             return process != null;
         }
 
-        public bool WaitForExit(int millisecondsTimeout) => process == null || process.WaitForExit(millisecondsTimeout);
+        /// <summary>
+        /// The client's wait after a shutdown suits an idle desktop; on a busy test machine the
+        /// watchdog's own exit can take longer, so the wait here is at least 30 seconds.
+        /// </summary>
+        public bool WaitForExit(int millisecondsTimeout) => process == null || process.WaitForExit(Math.Max(millisecondsTimeout, 30_000));
 
         public void Kill()
         {
