@@ -234,7 +234,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
 
     public virtual CapType GetCapType( CapType capType )
     {
-        return CapType.Default;
+        return capType;
     }
 
     /// <summary>

@@ -54,6 +54,25 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A picture's outline with flat ends: the pen the appearance painter makes for it, with the
+        // picture as its callback, has flat caps.
+        [Fact]
+        public void TheOutlinePenOfAShapeHasTheCapTypeOfItsLineStyle()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var slide = file.Story.Scenes.SelectMany(s => s.Slides).Single();
+                var picture = CommandTests.AddPicture(slide, new RectangleF(100, 50, 80, 40));
+                picture.Appearance.LineStyle.LineCapType = CapType.Flat;
+                using (var pen = new Pen(Color.Black, 3))
+                {
+                    AppearancePainter.SetPen(pen, System.Drawing.Drawing2D.PenAlignment.Center, picture.Appearance.LineStyle, picture);
+                    Assert.Equal(System.Drawing.Drawing2D.LineCap.Flat, pen.StartCap);
+                    Assert.Equal(System.Drawing.Drawing2D.LineCap.Flat, pen.EndCap);
+                }
+            });
+        }
+
         [Fact]
         public void PictureBlendModesOfThePictureTabPaintThePicture()
         {

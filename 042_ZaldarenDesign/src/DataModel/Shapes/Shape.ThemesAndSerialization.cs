@@ -119,7 +119,7 @@ namespace Zaldaren.Design.DataModel.Shapes
 
         public virtual CapType GetCapType(CapType capType)
         {
-            return CapType.Round;
+            return capType;
         }
 
         public event AppearanceChangeEventHandler AppearanceChanging
