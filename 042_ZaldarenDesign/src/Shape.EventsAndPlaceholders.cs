@@ -775,7 +775,7 @@ public abstract partial class Shape : TimeCollectionItem, IAppearanceCallback, I
                     var release = new bwEvtRelease();
                     var val = BridgeWaterValueHelper.GetBooleanString(true);
                     release.AddUserAction(new bwActAdjustVar("_visited", eVarOperator.assign,
-                        eValueType.var, val));
+                        eValueType.boolean, val));
                     events.Add(release);
                     // One match is enough, since the variable and release event must be added only
                     // once.

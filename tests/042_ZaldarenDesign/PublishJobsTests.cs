@@ -480,6 +480,82 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A picture whose Visited state another picture's click trigger tests: the published picture
+        // keeps a _visited variable that its release sets to true, the boolean value, as the scenes
+        // are written in the test above.
+        [Fact]
+        public void APictureWhoseVisitedStateATriggerTestsSetsItsVisitedVariableOnRelease()
+        {
+            WithPublishTargets((file, targets, output) =>
+            {
+                var savedContent = Zaldaren.Instances.InProductContent;
+                try
+                {
+                    ProjectFile.TimelineService = new Zaldaren.Timeline.Model.TimelineService();
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = new CommandLineTimelineServiceProvider();
+                    Zaldaren.Instances.InProductContent = ContainerFactoryBase.Container.Resolve<Zaldaren.IInProductContent>();
+                    var story = file.Story;
+                    var slide = story.Scenes.SelectMany(s => s.Slides).Single();
+                    var path = Path.Combine(output, "picture.png");
+                    using (var bitmap = new System.Drawing.Bitmap(40, 30))
+                    {
+                        bitmap.Save(path, System.Drawing.Imaging.ImageFormat.Png);
+                    }
+                    var visited = ShapeFactory.CreateShape<IPictureShape>(shape => shape.Initialize(slide, path));
+                    var other = ShapeFactory.CreateShape<IPictureShape>(shape => shape.Initialize(slide, path));
+                    var trigger = Zaldaren.Design.Triggers.TriggerBaseCreator.Create(data =>
+                    {
+                        data.OnStringEvent = "OnClick";
+                        data.Action = Zaldaren.Design.Triggers.Action.jumpToSlide;
+                        data.JumpToSlideGuid = slide.Guid;
+                    });
+                    other.Triggers.Add(trigger);
+                    trigger.Conditions.AddCondition(condition =>
+                    {
+                        condition.TriggerConditionDataType = Zaldaren.Enums.TriggerConditionDataType.ShapeState;
+                        condition.ShapeGuid = visited.Guid;
+                        condition.ShapeStateName = "Visited";
+                    });
+
+                    var target = targets.Targets.OfType<TargetContext>().Single(t => t.InvariantLanguageName == "Web");
+                    target.UI.UpdateParts();
+                    var setting = story.PublishSetting;
+                    setting.Languages = new[] { story.Languages.PrimaryLanguage };
+                    setting.PrimaryLanguage = setting.Language = story.Languages.PrimaryLanguage;
+                    setting.LanguageOutputType = LanguageOutputType.NonLocalized;
+                    var settings = new PlayerWriterSettings(new List<string>(), story.PlayerPublishSettings.ContentName)
+                    {
+                        Parts = target.Parts,
+                        PublishType = PlayerWriterType.Publish | target.PublishType,
+                    };
+                    var writer = PlayerWriter.Create(Path.Combine(output, story.OutputFolderName), settings);
+                    writer.ContentProvider = story;
+                    var publisher = new PlayerContentPublisher(writer);
+                    publisher.InitializeCreateContent(writer, story);
+                    publisher.CreateContentWindows(story);
+                    var scene = story.Scenes.Single();
+                    var sceneObject = scene.GetSceneObject(writer);
+                    writer.Content.AddScene(sceneObject);
+                    foreach (var playerSlide in scene.GetSlides(writer))
+                    {
+                        publisher.CreateBridgewaterSlide(settings, playerSlide, sceneObject);
+                    }
+
+                    var stageObject = Assert.Single(writer.Content.Scenes).Slides[0].AllStageObjects.Single(o => o.Id == visited.UniqueKey);
+                    var release = Assert.Single(stageObject.Events.OfType<Zaldaren.Bridgewater.Player.Events.Object.Mouse.bwEvtRelease>());
+                    var adjust = Assert.IsType<Zaldaren.Bridgewater.Player.Actions.Object.bwActAdjustVar>(Assert.Single(release.Actions.Actions));
+                    Assert.Equal("_visited", adjust.VarName);
+                    Assert.Equal(Zaldaren.Bridgewater.Player.Objects.eValueType.boolean, adjust.ValueRef.Type);
+                }
+                finally
+                {
+                    Zaldaren.Instances.InProductContent = savedContent;
+                    ProjectFile.TimelineService = null;
+                    Zaldaren.Timeline.Model.TimelineContext.TimelineServiceProvider = null;
+                }
+            });
+        }
+
         // A slide's notes are the published course's notes: the player's frame publishes the transcripts of
         // the writer's content (PlayerData.AddTranscriptData), the story's slides with their notes, each under
         // its scene's and its own id. (Under Mono writing a note's text stops at the text engine, (b).)
