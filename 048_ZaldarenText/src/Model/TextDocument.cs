@@ -36,19 +36,20 @@ namespace Zaldaren.Text.Model
         /// <summary>
         /// Replaces all content and clears the undo stack, so loading a document cannot be undone.
         /// </summary>
-        private void SetDocument(IContent content)
+        private void SetDocument(IContent content, float? themeScale = null)
         {
+            var theme = themeScale ?? this.scale;
             this.editor.SetCaret(new Caret(0, 0));
             this.Document.Delete(new Range(0, this.Content.Length));
             // The style is reset on an empty range after deletion so the inserted content does not
             // inherit the old styling.
             this.Document.ResetStyle(new Range(0, 0));
-            // At scale 1 the editor's theme style is applied unchanged; otherwise the editor gets
-            // a scaled wrapper of it.
-            if (this.scale == 1.0)
+            // At scale 1 the editor's theme style is applied unchanged; otherwise the document gets
+            // a scaled wrapper of it, and the editor's own theme style is left as it is.
+            if (theme == 1.0)
                 this.Document.SetThemeStyle(this.editor.ThemeStyle);
             else
-                this.editor.ThemeStyle = new ScaledDynamicBlockStyle(this.editor.ThemeStyle, this.scale);
+                this.Document.SetThemeStyle(new ScaledDynamicBlockStyle(this.editor.ThemeStyle, theme));
             // Content is inserted through ScaledContent using the current Scale, so text loaded at
             // Scale 2 is stored doubled.
             this.Document.Insert(new InsertionPoint(), new ScaledContent(content, this.Scale));
@@ -124,9 +125,9 @@ namespace Zaldaren.Text.Model
                 if (this.scale == value)
                     return;
                 // During the reload the field temporarily holds the ratio, so going from 2 to 3
-                // rescales the existing content by 1.5 instead of 3.
+                // rescales the existing content by 1.5 instead of 3; the theme takes the new scale.
                 this.scale = value / this.scale;
-                this.SetDocument(new StringContent(this.Document.Content));
+                this.SetDocument(new StringContent(this.Document.Content), value);
                 // Set after the reload because SetDocument reads the temporary ratio.
                 this.scale = value;
             }
