@@ -402,6 +402,23 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A line motion path given a preset direction runs that way on the slide, where Y grows
+        // downward: Up ends above its start, Down below it.
+        [Fact]
+        public void ALineMotionPathsUpPresetEndsAboveItsStartAndDownBelow()
+        {
+            StoryModelTests.WithStory(fixture, (file, slide) =>
+            {
+                var picture = StoryModelTests.AddPicture(slide, new RectangleF(100, 200, 50, 40));
+                var path = ShapeFactory.CreateShape<Zaldaren.Design.Shapes.MotionPaths.ILineMotionPath>(created => created.Initialize(picture, false));
+
+                path.Direction = Zaldaren.Enums.MotionPathDirection.Up;
+                Assert.True(path.GetHandleLocation(Zaldaren.Design.Shapes.MotionPaths.Layers.MotionPathEndpointType.End).Y < path.GetHandleLocation(Zaldaren.Design.Shapes.MotionPaths.Layers.MotionPathEndpointType.Start).Y);
+                path.Direction = Zaldaren.Enums.MotionPathDirection.Down;
+                Assert.True(path.GetHandleLocation(Zaldaren.Design.Shapes.MotionPaths.Layers.MotionPathEndpointType.End).Y > path.GetHandleLocation(Zaldaren.Design.Shapes.MotionPaths.Layers.MotionPathEndpointType.Start).Y);
+            });
+        }
+
         // The exit gallery's float is made as an exit: it reports a float-out.
         [Fact]
         public void AFloatMadeAsAnExitAnimationIsAFloatOut()

@@ -202,7 +202,7 @@ namespace Zaldaren.Design.Shapes.MotionPaths
                 case MotionPathDirection.Up:
                     // Each preset is a 180-unit line from the origin whose sign sets its
                     // direction.
-                    _location = RectangleF.FromLTRB(0, 0, 0, 180);
+                    _location = RectangleF.FromLTRB(0, 0, 0, -180);
                     break;
                 case MotionPathDirection.Left:
                     _location = RectangleF.FromLTRB(0, 0, -180, 0);
@@ -211,7 +211,7 @@ namespace Zaldaren.Design.Shapes.MotionPaths
                     _location = RectangleF.FromLTRB(0, 0, 180, 0);
                     break;
                 case MotionPathDirection.Down:
-                    _location = RectangleF.FromLTRB(0, 0, 0, -180);
+                    _location = RectangleF.FromLTRB(0, 0, 0, 180);
                     break;
                 default:
                     throw new NotSupportedException();
