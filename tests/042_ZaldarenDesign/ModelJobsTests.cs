@@ -419,6 +419,48 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A layer that cannot be resized, shown always in a translated language only: its element
+        // carries that language's value, and the writer is told the file needs the multi-language
+        // timeline feature to be read.
+        [Fact]
+        public void ANonResizableLayerShownAlwaysInOneLanguageIsWrittenWithTheMultiLanguageTimelineFeature()
+        {
+            var savedSession = Zaldaren.Instances.AnalyticsSession;
+            // The display language change counts one in the session's analytics counters.
+            Zaldaren.Instances.AnalyticsSession = new Castle.DynamicProxy.ProxyGenerator().CreateInterfaceProxyWithoutTarget<Zaldaren.Analytics.IAnalyticsSession>(new Uncounted());
+            try
+            {
+                StoryModelTests.WithStory(fixture, (file, slide) =>
+                {
+                    var picture = StoryModelTests.AddPicture(slide, new RectangleF(10, 20, 50, 40));
+                    var languages = file.Project.Languages;
+                    languages.SetPrimaryCulture("en-US");
+                    languages.SetDisplayLanguage(languages.GetOrAdd("fr-FR"), Zaldaren.Translation.DisplayLanguageChangeReason.AuthorSelected);
+                    var context = new ElbeLia.SubFrame.ActionSubFrameTimeLayerContext(picture.TimeLayerContexts);
+                    context.AlwaysShow = true;
+
+                    var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+                    try
+                    {
+                        using (var package = StoryPackage.Create(path))
+                        using (var writer = new XWriter(package, package.AddMainPart(), new XStreamingContext(package, XContextState.File), file.Story.Assets))
+                        {
+                            Assert.NotNull(context.CreateXElement(writer).Element("localizedAlwaysShow"));
+                            Assert.True(writer.Context.ContainsWrittenFeature(Zaldaren.Model.ManifestFeatures.MultiLanguageTimelineSupport.FeatureName));
+                        }
+                    }
+                    finally
+                    {
+                        System.IO.File.Delete(path);
+                    }
+                });
+            }
+            finally
+            {
+                Zaldaren.Instances.AnalyticsSession = savedSession;
+            }
+        }
+
         // The exit gallery's float is made as an exit: it reports a float-out.
         [Fact]
         public void AFloatMadeAsAnExitAnimationIsAFloatOut()
@@ -478,6 +520,13 @@ namespace Zaldaren.Tests.Design
             using (var context = new EmptyStreamingContext())
             {
                 return context.CreateSlide(saved);
+            }
+        }
+
+        private sealed class Uncounted : Castle.DynamicProxy.IInterceptor
+        {
+            public void Intercept(Castle.DynamicProxy.IInvocation invocation)
+            {
             }
         }
 

@@ -438,13 +438,6 @@ namespace Zaldaren.Design.Shapes
                     return true;
                 }
 
-                // Layers that cannot resize report no feature, even when always-show or until-end
-                // overrides differ.
-                if (CanResize is false)
-                {
-                    return false;
-                }
-
                 if (localizedAlwaysShow?.Values.Any(value => value.Value != base.AlwaysShow) == true)
                 {
                     return true;
@@ -453,6 +446,12 @@ namespace Zaldaren.Design.Shapes
                 if (localizedShowUntilEnd?.Values.Any(value => value.Value != base.ShowUntilEnd) == true)
                 {
                     return true;
+                }
+
+                // Layers that cannot resize have no duration of their own to report.
+                if (CanResize is false)
+                {
+                    return false;
                 }
 
                 // a localized duration only matters when the duration can actually be changed - it can not when
