@@ -1297,7 +1297,7 @@ namespace ElbeLia.DataModel.Quiz {
                 quiz.MaxScoreType = eMaxScoreType.CalculatedMaxScore;
             }
 
-            quiz.ReviewType = Model.ResetIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.all;
+            quiz.ReviewType = Model.ReviewIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.all;
             quiz.ResetType = Model.ResetIncorrectQuestionsOnly ? eReviewType.MissedQuestionsOnly : eReviewType.all;
 
             // The timer's completion event runs this named action group through the path
