@@ -8,31 +8,30 @@ public partial class VideoGrabber : System.Windows.Forms.UserControl, IDisposabl
     #region Base Overrides
     #region BackColor
     /// <summary>
-    /// BackColor is hidden from the designer's property grid. It only updates the WinForms base
-    /// value and is never forwarded to the engine.
+    /// BackColor is hidden from the designer's property grid. Because its setter calls into the
+    /// engine, a value set in code or in InitializeComponent is forwarded as soon as the property
+    /// is assigned.
     /// </summary>
     [System.ComponentModel.Browsable(false)]
     public override System.Drawing.Color BackColor
     {
         get { return base.BackColor; }
-        set { base.BackColor = value; }
+        // The base color is stored first, then the same color goes to the engine's background
+        // color setter as a packed ARGB integer from Color.ToArgb(). This is the only base
+        // override here that reaches the engine.
+        set { base.BackColor = value; _SetBackgroundColor(m_VideoGrabber, value.ToArgb()); }
     }
     #endregion
     #region ForeColor
     /// <summary>
-    /// ForeColor stays visible in the designer. Because its setter calls into the engine, a value
-    /// set at design time or in InitializeComponent is forwarded as soon as the property is
-    /// assigned.
+    /// ForeColor stays visible in the designer. It only updates the WinForms base value and is
+    /// never forwarded to the engine.
     /// </summary>
     [System.ComponentModel.Browsable(true)]
     public override System.Drawing.Color ForeColor
     {
         get { return base.ForeColor; }
-        // The base color is stored first, then the same color goes to the engine's background
-        // color setter as a packed ARGB integer from Color.ToArgb(). This is the only base
-        // override here that reaches the engine, so the engine sees ForeColor changes but never
-        // BackColor changes.
-        set { base.ForeColor = value; _SetBackgroundColor(m_VideoGrabber, value.ToArgb()); }
+        set { base.ForeColor = value; }
     }
     #endregion
     #endregion
