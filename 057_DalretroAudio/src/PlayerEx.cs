@@ -507,7 +507,7 @@ namespace Dalretro.Audio {
 			for(int i=0;i<hdrArr.Length;i++) {
 				hdrArr[i]=new WinApi.WaveHdr();
 				hdlArr[i]=System.Runtime.InteropServices.GCHandle.Alloc(
-					hdlArr[i], System.Runtime.InteropServices.GCHandleType.Pinned
+					hdrArr, System.Runtime.InteropServices.GCHandleType.Pinned
 				);
 			}
 			_state=DeviceState.Closed;

@@ -21,6 +21,15 @@ namespace Dalretro.Audio {
 
             _state = DeviceState.Closed;
         }
+
+        protected override void Dispose(bool disposing) {
+            // The headers stay pinned for the recorder's life, as the driver may hold them while
+            // recording.
+            if (wh1h.IsAllocated) wh1h.Free();
+            if (wh2h.IsAllocated) wh2h.Free();
+            if (wh3h.IsAllocated) wh3h.Free();
+            base.Dispose(disposing);
+        }
         #endregion
 
         #region GetRecordPosition()
@@ -144,7 +153,9 @@ namespace Dalretro.Audio {
 		#region Fields
 
 		private const int MinBuffer = 4000;
-		private WinApi.WaveHdr wh1 = new WinApi.WaveHdr(), wh2= new WinApi.WaveHdr(), wh3=new WinApi.WaveHdr();
+		// Each header sits in a one-element array that the constructor pins, so the address the
+		// driver holds from prepare to unprepare, and writes its flags to, does not move.
+		private WinApi.WaveHdr[] wh1 = new WinApi.WaveHdr[1], wh2= new WinApi.WaveHdr[1], wh3=new WinApi.WaveHdr[1];
 		private GCHandle wh1h, wh2h, wh3h;
 		private int hwi=0;
 		private GCHandle WaveData1, WaveData2, WaveData3;
@@ -197,13 +208,13 @@ namespace Dalretro.Audio {
 			CheckInError(WinApi.waveInReset(hwi));
 			_state=DeviceState.Stopped;
 
-            CheckInError(WinApi.waveInUnprepareHeader(hwi, ref wh1, Helper.SizeOfWaveHdr));
+            CheckInError(WinApi.waveInUnprepareHeader(hwi, ref wh1[0], Helper.SizeOfWaveHdr));
 			// Each data buffer is unpinned only after its header is unprepared, when the device no
 			// longer refers to it.
 			WaveData1.Free();
-            CheckInError(WinApi.waveInUnprepareHeader(hwi, ref wh2, Helper.SizeOfWaveHdr));
+            CheckInError(WinApi.waveInUnprepareHeader(hwi, ref wh2[0], Helper.SizeOfWaveHdr));
 			WaveData2.Free();
-            CheckInError(WinApi.waveInUnprepareHeader(hwi, ref wh3, Helper.SizeOfWaveHdr));
+            CheckInError(WinApi.waveInUnprepareHeader(hwi, ref wh3[0], Helper.SizeOfWaveHdr));
 			WaveData3.Free();
 
 			CheckInError(WinApi.waveInClose(hwi));
@@ -283,31 +294,31 @@ namespace Dalretro.Audio {
 				// ignored in rw_Open.
 				OnOpen();
 
-				wh1.lpData = WaveData1.AddrOfPinnedObject();
-				wh1.dwBufferLength = WaveDataLength;
-				wh1.dwUser = IntPtr.Zero;
+				wh1[0].lpData = WaveData1.AddrOfPinnedObject();
+				wh1[0].dwBufferLength = WaveDataLength;
+				wh1[0].dwUser = IntPtr.Zero;
 				// Flags are cleared before preparing, as prepare expects.
-				wh1.dwFlags = 0;
+				wh1[0].dwFlags = 0;
 
-				wh2.lpData = WaveData2.AddrOfPinnedObject();
-				wh2.dwBufferLength = WaveDataLength;
-				wh2.dwUser = IntPtr.Zero;
-				wh2.dwFlags = 0;
+				wh2[0].lpData = WaveData2.AddrOfPinnedObject();
+				wh2[0].dwBufferLength = WaveDataLength;
+				wh2[0].dwUser = IntPtr.Zero;
+				wh2[0].dwFlags = 0;
 
-				wh3.lpData = WaveData3.AddrOfPinnedObject();
-				wh3.dwBufferLength = WaveDataLength;
-				wh3.dwUser = IntPtr.Zero;
-				wh3.dwFlags = 0;
+				wh3[0].lpData = WaveData3.AddrOfPinnedObject();
+				wh3[0].dwBufferLength = WaveDataLength;
+				wh3[0].dwUser = IntPtr.Zero;
+				wh3[0].dwFlags = 0;
 
 				// All three buffers are prepared and queued before waveInStart so the device has
 				// somewhere to write from the first sample.
-				CheckInError(WinApi.waveInPrepareHeader(hwi, ref wh1, Helper.SizeOfWaveHdr));
-				CheckInError(WinApi.waveInPrepareHeader(hwi, ref wh2, Helper.SizeOfWaveHdr));
-				CheckInError(WinApi.waveInPrepareHeader(hwi, ref wh3, Helper.SizeOfWaveHdr));
+				CheckInError(WinApi.waveInPrepareHeader(hwi, ref wh1[0], Helper.SizeOfWaveHdr));
+				CheckInError(WinApi.waveInPrepareHeader(hwi, ref wh2[0], Helper.SizeOfWaveHdr));
+				CheckInError(WinApi.waveInPrepareHeader(hwi, ref wh3[0], Helper.SizeOfWaveHdr));
 
-				CheckInError(WinApi.waveInAddBuffer(hwi, ref wh1, Helper.SizeOfWaveHdr));
-				CheckInError(WinApi.waveInAddBuffer(hwi, ref wh2, Helper.SizeOfWaveHdr));
-				CheckInError(WinApi.waveInAddBuffer(hwi, ref wh3, Helper.SizeOfWaveHdr));
+				CheckInError(WinApi.waveInAddBuffer(hwi, ref wh1[0], Helper.SizeOfWaveHdr));
+				CheckInError(WinApi.waveInAddBuffer(hwi, ref wh2[0], Helper.SizeOfWaveHdr));
+				CheckInError(WinApi.waveInAddBuffer(hwi, ref wh3[0], Helper.SizeOfWaveHdr));
 				
 			}
 			CheckInError(WinApi.waveInStart(hwi));
@@ -324,12 +335,12 @@ namespace Dalretro.Audio {
 			WriteData(ref WaveHeader);
 			if (stop) return;
 			// Comparing with 1 works because WHDR_DONE is bit 0.
-			if ((wh1.dwFlags & Helper.WHDR_DONE) == 1)
-				RecordData(ref wh1);
-			if ((wh2.dwFlags & Helper.WHDR_DONE) == 1)
-				RecordData(ref wh2);
-			if ((wh3.dwFlags & Helper.WHDR_DONE) == 1)
-				RecordData(ref wh3);
+			if ((wh1[0].dwFlags & Helper.WHDR_DONE) == 1)
+				RecordData(ref wh1[0]);
+			if ((wh2[0].dwFlags & Helper.WHDR_DONE) == 1)
+				RecordData(ref wh2[0]);
+			if ((wh3[0].dwFlags & Helper.WHDR_DONE) == 1)
+				RecordData(ref wh3[0]);
 		}
 
 		#endregion

@@ -186,6 +186,17 @@ namespace Dalretro.Audio {
 			CloseAcmConvert();
 		}
 
+		/// <summary>
+		/// The headers stay pinned for the recorder's life, as the driver may hold them while
+		/// recording.
+		/// </summary>
+		protected override void Dispose(bool disposing) {
+			if(wh1h.IsAllocated) wh1h.Free();
+			if(wh2h.IsAllocated) wh2h.Free();
+			if(wh3h.IsAllocated) wh3h.Free();
+			base.Dispose(disposing);
+		}
+
 		private void CloseAcmConvert() {
 			if(_convertToPcm) {
 				if(_ac != null) {

@@ -397,8 +397,10 @@ namespace Dalretro.Audio
             public short cbSize;
         }
 
+        // A class, so a header is passed to the driver by address, and the pinned header the
+        // driver holds until unprepare is the same object whose flags the caller reads.
         [StructLayout(LayoutKind.Sequential, Pack = 1)]
-        public struct WaveHdr
+        public class WaveHdr
         {
             public IntPtr lpData;
             public int dwBufferLength;
