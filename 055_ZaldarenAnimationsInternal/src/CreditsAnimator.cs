@@ -57,7 +57,8 @@ internal sealed class CreditsAnimator : Animator
         pt1.Y -= animatable.StageGeometry.BoundingBox.Top - animatable.LocalGeometry.BoundingBox.Top + (animatable.StageSize.Height - animatable.LocalGeometry.BoundingBox.Bottom);
         pt2.Y += animatable.StageGeometry.BoundingBox.Top - animatable.LocalGeometry.BoundingBox.Top + animatable.LocalGeometry.BoundingBox.Top;
 
-        tweenPosition.Segments.Add(new bwPositionSegment(new bwVarPoint(pt1.X, pt1.Y), new bwVarPoint(pt2.X, pt2.Y)));
+        // pt2 is the point below the stage and pt1 the one above it.
+        tweenPosition.Segments.Add(new bwPositionSegment(new bwVarPoint(pt2.X, pt2.Y), new bwVarPoint(pt1.X, pt1.Y)));
     }
 
     /// <summary>

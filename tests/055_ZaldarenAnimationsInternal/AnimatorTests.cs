@@ -86,6 +86,20 @@ namespace Zaldaren.Tests.ZaldarenAnimationsInternal
         }
 
         [Fact]
+        public void CreditsExitScrollsTheShapeUpwardLikeTheEntrance()
+        {
+            var shape = Shape();
+            var animation = new ModelAnimation { AnimationType = AnimationType.Credits, Exit = true };
+            AnimatorFactory.CreateAnimator(animation).Animate(new AnimatableStageObject(shape, new Size(720, 540)));
+
+            var tween = Assert.Single(shape.Animations).Tweens.Single(t => t.TweenPosition != null);
+            var segment = Assert.Single(tween.TweenPosition.Segments);
+            // Starts lower on the stage than it ends.
+            Assert.True(float.Parse(segment.AnchorA.y, System.Globalization.CultureInfo.InvariantCulture)
+                > float.Parse(segment.AnchorB.y, System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        [Fact]
         public void HideAfterAnimationOnAShapeWithoutTextBuildsItsDimAnimation()
         {
             var shape = Shape();
