@@ -225,6 +225,38 @@ namespace Zaldaren.Tests.Design
             });
         }
 
+        // A name in Hebrew letters, which the name's validator accepts, pasted into the variable
+        // editor's name box: the paste is let through.
+        [Fact]
+        public void ANameInHebrewLettersPastedIntoTheVariableNameBoxIsLetThrough()
+        {
+            Exception failure = null;
+            WindowsFormsThread.Context.Send(_ =>
+            {
+                try
+                {
+                    var type = typeof(Zaldaren.Design.Triggers.UI.VariableEditor).Assembly.GetType("Zaldaren.Design.Triggers.UI.VariableNameTextBox", true);
+                    using (var box = (System.Windows.Forms.TextBox)Activator.CreateInstance(type, true))
+                    {
+                        const string name = "\u05E9\u05DD";
+                        Assert.True(name.All(new Zaldaren.Design.Triggers.UI.VariableValidator().IsValidVariableNameChar));
+                        System.Windows.Forms.Clipboard.SetText(name);
+                        // The box's check on WM_PASTE, which swallows the paste when it answers true
+                        // (Mono's text box does no paste of its own on the message).
+                        Assert.False((bool)type.GetMethod("HandlePasted", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.Invoke(box, null));
+                    }
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            }, null);
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+        }
+
         /// <summary>The copied content's variables: GetVariableGuids gives the given guids.</summary>
         private sealed class VariableGuids : Castle.DynamicProxy.IInterceptor
         {

@@ -35,10 +35,6 @@ namespace Zaldaren.Design.Triggers.UI
                     {
                         return true;
                     }
-                    if (char.GetUnicodeCategory(clipboardText[i]) == UnicodeCategory.OtherLetter)
-                    {
-                        return true;
-                    }
                     // An underscore is refused only as the first character. Elsewhere it is
                     // allowed.
                     if (clipboardText[i] == '_' && i == 0)
