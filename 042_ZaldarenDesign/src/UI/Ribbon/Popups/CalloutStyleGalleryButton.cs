@@ -82,7 +82,7 @@ public sealed class CalloutStyleGalleryButton : QuickStyleGalleryButton
                     }
                 }
 
-                GaussianBlur gaussianBlur = new (shadowMargin) { BlurType = BlurType.VerticalOnly };
+                GaussianBlur gaussianBlur = new (shadowMargin) { BlurType = BlurType.Both };
 
                 using var preProcessBitmap = gaussianBlur.ProcessImage (bitmap);
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
