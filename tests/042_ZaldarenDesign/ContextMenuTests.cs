@@ -211,6 +211,33 @@ namespace Zaldaren.Tests.Design
             }
         }
 
+        // The theme gallery's menu on the default theme's button: Set as default, checked there,
+        // taken again leaves no default theme.
+        [Fact]
+        public void SetAsDefaultOnTheDefaultThemeLeavesNoDefaultTheme()
+        {
+            CommandTests.InStory(fixture, (file, window) =>
+            {
+                var saved = Workspace.DefaultThemeGuid;
+                var theme = ProjectProvider.Current.DefaultTheme;
+                try
+                {
+                    using (var gallery = new Zaldaren.Design.UI.Ribbon.Widgets.ThemeGallery())
+                    {
+                        Workspace.DefaultThemeGuid = theme.Guid;
+                        ((RibbonContextPopup)gallery.ContextPopup).Widget = new Zaldaren.Design.UI.Ribbon.Widgets.ThemeGalleryButton(gallery, theme, true, true);
+                        gallery.ContextMenu.Items.OfType<RibbonMenuItem>()
+                            .Single(item => item.Text == Zaldaren.Resources.Properties.Resources.SetAsDefaultTheme).PerformActivate();
+                        Assert.Equal(Guid.Empty, Workspace.DefaultThemeGuid);
+                    }
+                }
+                finally
+                {
+                    Workspace.DefaultThemeGuid = saved;
+                }
+            });
+        }
+
         /// <summary>The command set, finding the commands looked up by name in the given one.</summary>
         private sealed class CommandsByName : Castle.DynamicProxy.IInterceptor
         {

@@ -345,7 +345,7 @@ public sealed class ThemeGallery : RibbonGallery, IThemeGallery
                 MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                 if (theme.Guid == Workspace.DefaultThemeGuid) {
-                    Workspace.DefaultThemeGuid = Workspace.DefaultThemeGuid;
+                    Workspace.DefaultThemeGuid = Guid.Empty;
                     ThemesProvider.Current.NotifyCustomThemesChanged();
                 } else {
                     ThemesProvider.Current.RemoveCustomTheme(button.Theme as ITheme);
@@ -359,7 +359,7 @@ public sealed class ThemeGallery : RibbonGallery, IThemeGallery
         ITheme? theme = button?.Theme as ITheme;
         if (theme != null) {
             if (Workspace.DefaultThemeGuid == theme.Guid) {
-                Workspace.DefaultThemeGuid = Workspace.DefaultThemeGuid;
+                Workspace.DefaultThemeGuid = Guid.Empty;
             } else {
                 Workspace.DefaultThemeGuid = theme.Guid;
             }
